@@ -1,0 +1,6 @@
+/// <summary>
+/// Casting to int gives X = 0, Y = 1, Z = 2.
+/// </summary>
+public enum Asse {
+    X, Y ,Z
+}

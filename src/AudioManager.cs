@@ -1,0 +1,140 @@
+using UnityEngine;
+using FD.Dev;
+
+/// <summary>
+/// Singleton that creates numeroCanali child AudioSources in Awake and plays clips on them.
+/// </summary>
+[AddComponentMenu("Tools/AudioManager")]
+public class AudioManager : Singleton<AudioManager>
+{
+    [Header("Riproduzioni canali audio:"), Space(2)]
+
+    [Tooltip("Quanti canali avra l'end manager", order = 0)]
+    public int numeroCanali = 4;
+
+
+    [Header("Limita suoni contemporanei:"), Space(2)]
+    [Tooltip("Se attivo limita quante tracce audio possono essere contemporanee", order = 1)]
+    public bool limitaSuoniContemporanei = false;
+    [EnableIf("limitaSuoniContemporanei", true), Tooltip("Massimo suoni contemporanei", order = 2)]
+    public int maxSuoniContemporanei = 9; 
+
+    private AudioSource[] canali;
+
+    public override void Awake()
+    {
+        base.Awake();
+        // The array size is fixed when Awake runs. Changing numeroCanali afterwards makes the
+        // loops below index past the array.
+        canali = new AudioSource[numeroCanali];
+
+        for (int i = 0; i < numeroCanali; i++)
+        {
+            var ao = new GameObject("AudioSourceCreated");
+            ao.transform.SetParent(transform);
+            var source = ao.AddComponent<AudioSource>();
+            canali[i] = source;
+        }
+    }
+    
+    /// <summary>
+    /// Se channel = -1 cerca automaticamente il primo channel libero
+    /// </summary>
+    public void Play(AudioClip clip, float pitch = 1, float randomPitch = 0, float volume = 1, int channel = 0, bool waitForComplete = false, bool playOnEmptyChannel = true)
+    {
+        if (limitaSuoniContemporanei)
+        {
+            int isPlayingNumero = 0;
+            for (int i = 0; i < numeroCanali; i++)
+            {
+                if (IsChannelPlaying(i))
+                {
+                    isPlayingNumero++;
+                }
+            }
+            // Playback is skipped only when the count of playing channels is strictly greater than
+            // maxSuoniContemporanei.
+            if (isPlayingNumero > maxSuoniContemporanei)
+            {
+                return;
+            }
+        }
+
+        // Se non trova nessun canale ritorna
+        if (channel >= numeroCanali || (channel == -1 && IsChannelPlaying(canali.Length - 1) == true))
+        {
+            return;
+        }
+
+        // The pitch is randomised inside [pitch - randomPitch, pitch + randomPitch]. For example,
+        // 1 with 0.2 gives a value from 0.8 to 1.2.
+        float destinationPitch = pitch + Random.Range(-randomPitch, randomPitch);
+
+        if (channel == -1) // Se channel = -1 cerca il primo libero e riproducilo in quel canale
+        {
+            for (int i = 0; i < numeroCanali; i++)
+            {
+                // A channel counts as busy if its time is above zero or it is playing. If every
+                // channel is busy, the loop finds no channel and nothing plays.
+                if (waitForComplete
+                    && (canali[i].time > 0 || canali[i].isPlaying)) continue;
+
+                if(playOnEmptyChannel && (canali[i].time > 0 || canali[i].isPlaying))
+                {
+                    continue;
+                }
+
+                canali[i].pitch = destinationPitch;
+                // PlayOneShot layers the clip on top of any sound already playing on the source.
+                // The source pitch applies to all of those sounds.
+                canali[i].PlayOneShot(clip, volume);
+                break;
+            }
+        }
+        else // Se channel è valido riproduce nel canale che gli è stato passato
+        {
+            if (waitForComplete
+                    && (canali[channel].time > 0 || canali[channel].isPlaying)) return;
+
+            if (playOnEmptyChannel && (canali[channel].time > 0 || canali[channel].isPlaying))
+            {
+                return;
+            }
+
+            canali[channel].pitch = destinationPitch;
+            canali[channel].PlayOneShot(clip, volume);
+        }
+    }
+
+
+    /// <summary>
+    /// Riproduce
+    /// </summary>
+    public void Play(AudioClip[] arrayClip, float pitch = 1, float randomPitch = 0, float volume = 1, int channel = 0, bool waitForComplete = false, bool playOnEmptyChannel = true)
+    {
+        // Picks one clip at random. This throws if the array is empty.
+        Play(arrayClip[Random.Range(0, arrayClip.Length)], pitch, randomPitch, volume, channel, waitForComplete, playOnEmptyChannel);
+    }
+
+    /// <summary> Riproduci una clip su un canale vuoto, pitch e volume default </summary>
+    public void Play(AudioClip suono)
+    {
+        // Always uses channel 0 and passes playOnEmptyChannel as false, so it can overlap a sound
+        // already playing there.
+        Play(suono, 1f, 0f, 1f, 0, false, false);
+    }
+
+    /// <summary> Riproduci una clip su un canale vuoto, pitch random e volume default </summary>
+    public void PlayWithRandomPitch(AudioClip suono)
+    {
+        Play(suono, 1f, 0.2f, 1f, 0, false, false);
+    }
+
+    /// <summary>
+    /// Ritorna se il canale sta giocando una musica
+    /// </summary>
+    public bool IsChannelPlaying(int canaleDaControllare)
+    {
+        return canali[canaleDaControllare].isPlaying;
+    }
+}

@@ -1,0 +1,136 @@
+using System;
+using UnityEngine;
+
+public partial class Bolla : MonoBehaviour
+{
+	public float velocitaAnimazione;
+
+	private float treshold;
+
+	public int indice;
+
+	public float tempoAnimazione;
+
+	private Collider2D col;
+
+	public AudioClip[] suoni;
+
+	private SpriteRenderer _renderer;
+
+	private MaterialPropertyBlock _propBlock;
+
+	private Vector3 scalaIniziale;
+
+	public SpriteRenderer ombra;
+
+	private Color coloreOmbraIniziale;
+
+	public GameObject[] riflessi;
+
+	private void Awake()
+	{
+		this.scalaIniziale = base.transform.localScale;
+		this.coloreOmbraIniziale = this.ombra.color;
+		this._renderer = base.GetComponent<SpriteRenderer>();
+		this._propBlock = new MaterialPropertyBlock();
+	}
+
+	private void Start()
+	{
+		this.col = base.GetComponent<Collider2D>();
+	}
+
+	private void Update()
+	{
+		// Runs only when the shared index moves, so the shadow toggle happens once per advance,
+		// not every frame.
+		bool flag = this.treshold != (float)Bolla.indiceCorrente;
+		if (flag)
+		{
+			this.treshold = (float)Bolla.indiceCorrente;
+			// Shadows stay visible only for bubbles still ahead of or at the current index.
+			this.ombra.gameObject.SetActive((float)this.indice >= (float)Bolla.indiceCorrente);
+		}
+		// At index zero a bubble without a collider is removed with the shorter dissolve.
+		bool flag2 = (float)Bolla.indiceCorrente == 0f && this.col == null;
+		if (flag2)
+		{
+			this.Scompari();
+		}
+		bool flag3 = (float)this.indice == (float)Bolla.indiceCorrente;
+		if (flag3)
+		{
+			// Layer mask 1 limits the point test to layer 0; only hits on layer 5 are then
+			// destroyed, after taking this bubble's animation speed.
+			foreach (Collider2D collider2D in Physics2D.OverlapPointAll(new Vector2(base.transform.position.x, base.transform.position.y), 1))
+			{
+				bool flag4 = collider2D.gameObject.layer == 5;
+				if (flag4)
+				{
+					Bolla component = collider2D.gameObject.GetComponent<Bolla>();
+					component.velocitaAnimazione = this.velocitaAnimazione;
+					UnityEngine.Object.Destroy(collider2D.gameObject);
+				}
+			}
+			// The index advances before this bubble starts disappearing, so the next bubble in the
+			// chain triggers on a later frame.
+			Bolla.indiceCorrente++;
+			this.Scomparsa();
+			// Random.Range with ints excludes the upper bound, so only the first two clips are
+			// picked.
+			AudioScript.instance.PlayOneShot(this.suoni[global::UnityEngine.Random.Range(0, 2)], 1f);
+			uint i = 0U;
+			// Adds 0.03 times (1+4+9+16+25) = 1.65 to every bubble's speed per pop.
+			while (i < 5U)
+			{
+				foreach (Bolla bolla in UnityEngine.Object.FindObjectsOfType<Bolla>())
+				{
+					bolla.velocitaAnimazione += (i + 1U) * (i + 1U) * 0.03f;
+				}
+				i += 1U;
+			}
+			// When only one Bolla is left (this one, still being destroyed) the level is reported
+			// done.
+			bool flag5 = UnityEngine.Object.FindObjectsOfType<Bolla>().Length == 1;
+			if (flag5)
+			{
+				GameController.instance.UnaLd();
+			}
+		}
+	}
+
+	private void Scompari()
+	{
+		global::UnityEngine.Debug.Log("Scompari");
+		// The delay grows by 5 ms per index, so higher-index bubbles finish later.
+		LeanTween.value(base.gameObject, new Action<float>(this.updateValueExampleCallback), 1f, 0f, this.tempoAnimazione + 0.005f * (float)this.indice).setEaseInBack().setOnComplete(delegate()
+		{
+			UnityEngine.Object.Destroy(base.gameObject);
+		});
+	}
+
+	private void updateValueExampleCallback(float val)
+	{
+		this._propBlock.SetFloat("_Scala", val);
+		this._renderer.SetPropertyBlock(this._propBlock);
+	}
+
+	private void Scomparsa()
+	{
+		// Each index adds 0.05 s, e.g. index 10 adds half a second to tempoAnimazione.
+		float num = this.tempoAnimazione + 0.05f * (float)this.indice;
+		base.gameObject.GetComponent<Collider2D>().enabled = false;
+		foreach (GameObject gameObject in this.riflessi)
+		{
+			gameObject.GetComponent<SpriteRenderer>().color = new Vector4(255f, 255f, 255f, 0f);
+		}
+		LeanTween.value(base.gameObject, new Action<float>(this.updateValueExampleCallback), 1f, 0f, num).setEaseInBack().setOnComplete(delegate()
+		{
+			UnityEngine.Object.Destroy(base.gameObject);
+		});
+		LeanTween.value(this.ombra.gameObject, new Action<float>(this.updateValueExampleCallback), 1f, 0f, num).setEaseInBack().setOnComplete(delegate()
+		{
+			this.ombra.gameObject.SetActive(false);
+		});
+	}
+}

@@ -1,0 +1,206 @@
+using System;
+using UnityEngine;
+
+public class BollaImballaggio : MonoBehaviour
+{
+	public GestoreBubbleWrap gestoreBolle;
+
+	public bool scoppiata;
+
+	public SpriteRenderer spriteRenderer;
+
+	public int numero;
+
+	public Collider2D coll;
+
+	public Color coloreScoppiata;
+
+	public Camera teleCamera;
+
+	/// <summary>
+	/// Prepares a wrap bubble for use: random sprite, not popped, collider on, layer 18.
+	/// </summary>
+	public void Inizializza(int num)
+	{
+		this.spriteRenderer = base.GetComponent<SpriteRenderer>();
+		base.gameObject.GetComponent<BoxCollider2D>().enabled = true;
+		this.gestoreBolle = GestoreBubbleWrap.instance;
+		this.numero = num;
+		// Integer range 1 to 5; slot 0 of bubblewrapSprites is never picked here.
+		int num2 = UnityEngine.Random.Range(1, 6);
+		this.spriteRenderer.sprite = GameController.instance.bubblewrapSprites[num2];
+		this.scoppiata = false;
+		this.coloreScoppiata = base.transform.GetChild(0).GetComponent<SpriteRenderer>().color;
+		this.coloreScoppiata.b = 123f;
+		int layer = LayerMask.NameToLayer(LayerMask.LayerToName(18));
+		base.gameObject.layer = layer;
+	}
+
+	private void Update()
+	{
+		// Forces unit scale every frame, overriding anything else that resizes the bubble.
+		bool flag = base.transform.localScale != Vector3.one;
+		if (flag)
+		{
+			base.transform.localScale = Vector3.one;
+		}
+		bool isEditor = this.gestoreBolle.isEditor;
+		if (isEditor)
+		{
+			base.transform.GetComponent<SpriteRenderer>().sprite = GameController.instance.bubblewrapSprites[SceneManager.instance.sfondo];
+			bool flag2 = this.scoppiata || this.gestoreBolle.scoperta;
+			if (flag2)
+			{
+				this.spriteRenderer.color = this.coloreScoppiata;
+			}
+			else
+			{
+				this.spriteRenderer.color = Color.white;
+			}
+		}
+		else
+		{
+			bool flag3 = this.scoppiata || this.gestoreBolle.scoperta;
+			if (flag3)
+			{
+				this.spriteRenderer.color = this.coloreScoppiata;
+			}
+			else
+			{
+				// Tint goes from the second child's colour at 0.6 units from the finger to white
+				// at 2.6 units or more.
+				this.spriteRenderer.color = Color.Lerp(base.transform.GetChild(1).GetComponent<SpriteRenderer>().color, Color.white, Mathf.InverseLerp(0.6f, 2.6f, Vector2.Distance(base.transform.position, GestoreBubbleWrap.instance.deditoProssimita.position)));
+			}
+		}
+		bool flag4 = this.gestoreBolle != null;
+		if (flag4)
+		{
+			bool flag5 = this.gestoreBolle.scoperta;
+			if (flag5)
+			{
+				this.spriteRenderer.color = Color.Lerp(base.transform.GetChild(1).GetComponent<SpriteRenderer>().color, Color.white, Mathf.InverseLerp(0.6f, 2.6f, Vector2.Distance(base.transform.position, GestoreBubbleWrap.instance.deditoProssimita.position)));
+			}
+			bool scoperta = this.gestoreBolle.scoperta;
+			if (scoperta)
+			{
+				this.coll.enabled = false;
+			}
+			Vector3 position = base.transform.position;
+			bool flag6 = this.gestoreBolle.deditoIndice != null;
+			if (flag6)
+			{
+				position = this.gestoreBolle.deditoIndice.position;
+			}
+			// Within 0.45 units of the index finger counts as a touch; the sound and event fire
+			// only if the bubble is not yet popped.
+			bool flag7 = Vector2.Distance(base.transform.position, position) < 0.45f;
+			if (flag7)
+			{
+				bool flag8 = !this.scoppiata;
+				if (flag8)
+				{
+					AudioScript.instance.Play(GameController.instance.suoni[2], UnityEngine.Random.Range(0.15f, 0.3f));
+					FirebaseAnalyticsScript.instance.LogEvent("BollaBubbleWrapScoppiata", new string[]
+					{
+						string.Concat(SceneManager.instance.sfondo + 1)
+					});
+				}
+				this.coll.enabled = false;
+				this.gestoreBolle.controllaTutteScoppiate();
+			}
+			bool flag9 = this.scoppiata;
+			if (flag9)
+			{
+				// A popped bubble pops neighbours sharing the exact same x, and below, the same y;
+				// InverseLerp under 1 means closer than 0.5 units.
+				foreach (BollaImballaggio bollaImballaggio in this.gestoreBolle.bolleVisibili)
+				{
+					bool flag10 = bollaImballaggio.transform.position.x == base.transform.position.x;
+					if (flag10)
+					{
+						bool flag11 = Mathf.InverseLerp(0.36f, 0.5f, Vector2.Distance(base.transform.position, bollaImballaggio.gameObject.transform.position)) < 1f;
+						if (flag11)
+						{
+							bollaImballaggio.Scoppia();
+						}
+					}
+				}
+				foreach (BollaImballaggio bollaImballaggio2 in this.gestoreBolle.bolleVisibili)
+				{
+					bool flag12 = bollaImballaggio2.transform.position.y == base.transform.position.y;
+					if (flag12)
+					{
+						bool flag13 = Mathf.InverseLerp(0.36f, 0.5f, Vector2.Distance(base.transform.position, bollaImballaggio2.gameObject.transform.position)) < 1f;
+						if (flag13)
+						{
+							bollaImballaggio2.Scoppia();
+						}
+					}
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Guarded by scoppiata so repeated calls from neighbours do nothing after the first.
+	/// </summary>
+	public void Scoppia()
+	{
+		bool flag = !this.scoppiata;
+		if (flag)
+		{
+			this.scoppiata = true;
+			this.coll.enabled = false;
+			foreach (SpriteRenderer spriteRenderer in base.GetComponentsInChildren<SpriteRenderer>(true))
+			{
+				SpriteRenderer component = spriteRenderer.GetComponent<Transform>().GetComponent<SpriteRenderer>();
+				// Only grandchildren and deeper are hidden; direct children of the bubble are left
+				// as they are.
+				bool flag2 = spriteRenderer.gameObject.transform.parent != base.transform && component != null && spriteRenderer.gameObject.transform.parent != null;
+				if (flag2)
+				{
+					Color color = component.color;
+					component.color = new Color(color.r, color.g, color.b, 0f);
+					component.gameObject.SetActive(false);
+				}
+			}
+			base.GetComponent<Animator>().SetTrigger("Scoppia");
+			// About one pop in five raises numScoppiate and fires a camera trigger named after
+			// that count.
+			bool flag3 = UnityEngine.Random.Range(0, 100) >= 80;
+			if (flag3)
+			{
+				this.gestoreBolle.numScoppiate++;
+				this.teleCamera.GetComponent<Animator>().SetTrigger(this.gestoreBolle.numScoppiate.ToString());
+			}
+			this.gestoreBolle.controllaTutteScoppiate();
+		}
+	}
+
+	/// <summary>
+	/// Reverses Scoppia for reuse: restores deep children's alpha and re-enables the collider.
+	/// </summary>
+	public void Rigenera(int num)
+	{
+		this.spriteRenderer = base.GetComponent<SpriteRenderer>();
+		this.scoppiata = false;
+		this.coll.enabled = true;
+		this.numero = num;
+		int num2 = UnityEngine.Random.Range(1, 6);
+		this.spriteRenderer.sprite = GameController.instance.bubblewrapSprites[num2];
+		foreach (Transform transform in base.GetComponentsInChildren<Transform>(true))
+		{
+			SpriteRenderer component = transform.GetComponent<SpriteRenderer>();
+			bool flag = transform.gameObject.transform.parent != base.transform && component != null && transform.gameObject.transform.parent != null;
+			if (flag)
+			{
+				Color color = component.color;
+				component.color = new Color(color.r, color.g, color.b, 1f);
+				component.gameObject.SetActive(true);
+			}
+		}
+		this.coloreScoppiata = new Color(this.coloreScoppiata.r, this.coloreScoppiata.g, this.coloreScoppiata.b, 1f);
+		int mask = LayerMask.NameToLayer(LayerMask.LayerToName(18));
+		base.gameObject.layer = mask;
+	}
+}

@@ -1,0 +1,122 @@
+using System;
+using UnityEngine;
+
+public class BollaPellicola : MonoBehaviour
+{
+	public Transizione transizione;
+
+	public bool apparsa;
+
+	private bool inizializzata;
+
+	private Vector3 posizioneIniziale;
+
+	private void Inizializza()
+	{
+		this.posizioneIniziale = this.transizione.bollaPellicola.localPosition;
+	}
+
+	public void Appari()
+	{
+		bool flag = !this.inizializzata;
+		if (flag)
+		{
+			this.Inizializza();
+			this.inizializzata = true;
+		}
+		// When the film is already shown and not inverted, every bubble after this one in the list
+		// is also shown.
+		bool flag2 = this.transizione.apparsa && this.transizione.materialePellicola.GetFloat("Invert") == 0f;
+		if (flag2)
+		{
+			this.transizione.AppariPellicola();
+			int num = this.transizione.bolle.IndexOf(this.transizione.bollaPellicola);
+			for (int i = 0; i < this.transizione.bolle.Count; i++)
+			{
+				// If this bubble is the last in the list, none of the later ones are shown.
+				bool flag3 = i > num && num != this.transizione.bolle.Count - 1;
+				if (flag3)
+				{
+					this.transizione.bolle[i].Appari();
+				}
+			}
+		}
+		// Position reset and sound happen only on the first appearance.
+		bool flag4 = !this.apparsa;
+		if (flag4)
+		{
+			this.transizione.bollaPellicola.localPosition = this.posizioneIniziale;
+			AudioScript.instance.PlayOneShot(this.transizione.suono, 1f);
+		}
+		this.apparsa = true;
+		this.transizione.apparsa = true;
+		Color color = base.transform.GetChild(base.transform.childCount - 2).GetComponent<SpriteRenderer>().color;
+		color.a = 1f;
+		base.transform.GetChild(0).GetComponent<SpriteRenderer>().color = color;
+		LTDescr ltdescr = LeanTween.value(1f, -2f, this.transizione.TEMPO_TRANSIZIONE).setOnUpdate(delegate(float value)
+		{
+			this.transizione.materialePellicola.SetFloat("Clip_Position", value);
+		});
+		Debug.LogWarning("posizione minima");
+		ltdescr.setEase(this.transizione.easingTransizione);
+		// The bubble whose name contains the list count takes the horizontal slide instead of the
+		// vertical drop.
+		bool flag5 = !this.gameObject.name.Contains(this.transizione.bolle.Count.ToString());
+		if (flag5)
+		{
+			// Drop distance scales with sibling position: sibling index 2 moves down three film
+			// heights.
+			LTDescr ltdescr2 = LeanTween.moveLocalY(this.transizione.bollaPellicola.gameObject, this.transizione.bollaPellicola.position.y - (float)(1 * (base.transform.GetSiblingIndex() + 1)) * this.transizione.ALTEZZA_PELLICOLA, this.transizione.TEMPO_TRANSIZIONE * 1.1f);
+			ltdescr2.setEase(this.transizione.easingTransizione);
+			ltdescr2.setOnComplete(delegate()
+			{
+				this.transizione.materialePellicola.SetFloat("Clip_Position", 1f);
+			});
+		}
+		else
+		{
+			LTDescr ltdescr3 = LeanTween.value(base.gameObject, 0f, -1f - this.transizione.bollaPellicola.localPosition.x, this.transizione.TEMPO_TRANSIZIONE * 1.1f);
+			ltdescr3.setOnUpdate(delegate(float value)
+			{
+				this.transizione.bollaPellicola.localPosition = new Vector3(this.transizione.bollaPellicola.localPosition.x + value, this.transizione.bollaPellicola.localPosition.y);
+			});
+			ltdescr3.setEase(LeanTweenType.easeInOutSine);
+			ltdescr3.setOnComplete(delegate()
+			{
+				this.transizione.materialePellicola.SetFloat("Clip_Position", 1f);
+			});
+		}
+	}
+
+	public void Scompari()
+	{
+		this.transizione.materialePellicola.SetFloat("Clip_Position", 1f);
+		Color color = base.transform.GetChild(base.transform.childCount - 2).GetComponent<SpriteRenderer>().color;
+		color.a = 0f;
+		base.transform.GetChild(0).GetComponent<SpriteRenderer>().color = color;
+		// Any bubble whose name lacks "1" slides up by one film height; only those with "1" play
+		// the sound and slide sideways.
+		bool flag = !base.gameObject.name.Contains("1");
+		if (flag)
+		{
+			LTDescr ltdescr = LeanTween.moveLocalY(this.transizione.bollaPellicola.gameObject, this.transizione.bollaPellicola.localPosition.y + this.transizione.ALTEZZA_PELLICOLA, this.transizione.TEMPO_TRANSIZIONE * 1.1f);
+			ltdescr.setEase(this.transizione.easingTransizione);
+			ltdescr.setOnComplete(delegate()
+			{
+				this.transizione.materialePellicola.SetFloat("Clip_Position", 1f);
+			});
+			return;
+		}
+		AudioScript.instance.PlayOneShot(this.transizione.suono, 1f);
+		LTDescr ltdescr2 = LeanTween.value(base.gameObject, 0f, -1f - this.transizione.bollaPellicola.localPosition.x, this.transizione.TEMPO_TRANSIZIONE * 1.1f);
+		ltdescr2.setOnUpdate(delegate(float value)
+		{
+			this.transizione.bollaPellicola.localPosition = new Vector3(this.transizione.bollaPellicola.localPosition.x + value, this.transizione.bollaPellicola.localPosition.y);
+		});
+		ltdescr2.setEase(LeanTweenType.easeInOutSine);
+		ltdescr2.setOnComplete(delegate()
+		{
+			this.transizione.materialePellicola.SetFloat("Clip_Position", 1f);
+		});
+	}
+}

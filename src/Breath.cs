@@ -1,0 +1,135 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.UI;
+
+public partial class Breath : MonoBehaviour
+{
+	public Transform bolla;
+
+	public float scalaInizialeBolla;
+
+	public float scalaFinaleBolla;
+
+	public float modificatoreVolume;
+
+	[Space]
+	public Transform bollaSfondo;
+
+	public float scalaInizialeBollaSfondo;
+
+	public float scalaFinaleBollaSfondo;
+
+	[Space]
+	public Transform scrittaBreath;
+
+	public float scalaInizialeScritta;
+
+	public float scalaFinaleScritta;
+
+	public MeshFilter meshFilterBreath;
+
+	public Mesh mesh_IN;
+
+	public Mesh mesh_OUT;
+
+	[Space]
+	public Transform overlayTransizione;
+
+	public Material materialeTransizione;
+
+	public AnimationCurve curvaTransizione;
+
+	[Space]
+	public AudioSource myAudioSource;
+
+	public bool muto;
+
+	[Space]
+	public float tempoRespiro;
+
+	public AnimationCurve easingBreathIn;
+
+	public AnimationCurve easingBreathOut;
+
+	public AnimationCurve easingBreathInScritta;
+
+	public AnimationCurve easingBreathOutScritta;
+
+	/// <summary>
+	/// Plays the reverse text transition half a second in, then hides the text 0.25 s later.
+	/// </summary>
+	private IEnumerator Start()
+	{
+		yield return new WaitForSeconds(0.5f);
+		this.VaiIndietroTransizione(Transizione.TipoTransizione.Scritta);
+		yield return new WaitForSeconds(0.25f);
+		this.scrittaTransizione.gameObject.SetActive(false);
+	}
+
+	private void Ingrandisci()
+	{
+		LTDescr ltdescr = LeanTween.moveLocal(this.bolla.gameObject, new Vector3(0f, this.scalaFinaleBolla, 0f), this.tempoRespiro).setOnUpdate(delegate(float valore)
+		{
+			this.bollaSfondo.transform.localScale = new Vector3(1f, (float)global::UnityEngine.Time.frameCount, 1f);
+		});
+		ltdescr.setEase(this.easingBreathIn);
+		LTDescr ltdescr2 = LeanTween.moveLocal(this.scrittaBreath.gameObject, new Vector3(0f, this.scalaFinaleScritta, 0f), this.tempoRespiro);
+		ltdescr2.setEase(this.easingBreathInScritta);
+		bool flag = !this.muto;
+		if (flag)
+		{
+			// The tweened 0 to 120 value is not used; each update only unmutes the source.
+			LTDescr ltdescr3 = LeanTween.value(this.myAudioSource.gameObject, 0f, 120f, this.tempoRespiro).setOnUpdate(delegate(float volume)
+			{
+				this.SetVolume(1f);
+			});
+			ltdescr3.setEase(this.easingBreathIn);
+		}
+	}
+
+	private void Riduci()
+	{
+		LTDescr ltdescr = LeanTween.moveLocal(this.bolla.gameObject, new Vector3(0f, this.scalaInizialeBolla, 0f), this.tempoRespiro).setOnUpdate(delegate(float valore)
+		{
+			this.bollaSfondo.transform.localScale = new Vector3(1f, (float)global::UnityEngine.Time.frameCount, 1f);
+		});
+		ltdescr.setEase(this.easingBreathOut);
+		LTDescr ltdescr2 = LeanTween.moveLocal(this.scrittaBreath.gameObject, new Vector3(0f, this.scalaInizialeScritta, 0f), this.tempoRespiro);
+		ltdescr2.setEase(this.easingBreathOutScritta);
+		bool flag = !this.muto;
+		if (flag)
+		{
+			// Each update mutes the source; the volume is on or off, never faded.
+			LTDescr ltdescr3 = LeanTween.value(this.myAudioSource.gameObject, 0f, 120f, this.tempoRespiro).setOnUpdate(delegate(float volume)
+			{
+				this.SetVolume(0f);
+			});
+			ltdescr3.setEase(this.easingBreathOut);
+		}
+	}
+
+	/// <summary>
+	/// The slider value is used directly as the breath duration in seconds for the next tweens.
+	/// </summary>
+	public void CambiaVelocita(Slider slider)
+	{
+		this.tempoRespiro = slider.value;
+	}
+
+	/// <summary>
+	/// Muting also flips outSprite and always turns vibration off.
+	/// </summary>
+	public void ToggleMusica()
+	{
+		this.muto = !this.muto;
+		this.SetVolume((float)(this.muto ? 0 : 1));
+		this.outSprite = !this.outSprite;
+		SceneManager.instance.vuoleVibrazioni = false;
+	}
+
+	public void SetVolume(float volume)
+	{
+		// Only exactly zero mutes; any other value unmutes.
+		this.myAudioSource.mute = (volume == 0f);
+	}
+}

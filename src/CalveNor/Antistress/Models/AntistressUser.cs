@@ -1,0 +1,52 @@
+using CalveNor.Shared.Constants;
+using System;
+
+namespace CalveNor.Antistress.Models
+{
+    /// <summary>
+    /// User record with quiet-pack ownership and the interstitial count, stored under "user-1.0".
+    /// </summary>
+    internal class AntistressUser : CalveNor.Shared.Models.User
+    {
+        private static readonly string HAS_QUIET_PACK_PREF = "hasQuietPack:user";
+        private static readonly string INTERSTITIAL_ADS_SHOWN_PREF = "interstitialAdsShown:user";
+
+        private static readonly Version FIRST_VERSION_WITH_INTERSTITIALS = new Version(1, 4);
+
+        internal bool hasQuietPack;
+
+        // How many ads have been shown since start.
+        internal int interstitialAdsShown;
+
+        internal static AntistressUser instance { get; private set; }
+
+        internal override void Load()
+        {
+            base.Load();
+            // Base fields load first, then the two extra values from their own preference keys.
+            hasQuietPack = CellarDoor.GetBool(HAS_QUIET_PACK_PREF);
+            interstitialAdsShown = CellarDoor.GetInt(INTERSTITIAL_ADS_SHOWN_PREF);
+        }
+
+        internal override void Save()
+        {
+            base.Save();
+            CellarDoor.SetBool(HAS_QUIET_PACK_PREF, hasQuietPack);
+            CellarDoor.SetInt(INTERSTITIAL_ADS_SHOWN_PREF, interstitialAdsShown);
+        }
+
+        public AntistressUser() : base("user-1.0")
+        {
+        }
+
+        /// <summary>
+        /// The static constructor creates and loads the single instance the first time the class is
+        /// used.
+        /// </summary>
+        static AntistressUser()
+        {
+            instance = new AntistressUser();
+            instance.Load();
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace CalveNor.Antistress.Models
+{
+    internal class RemoteConfigModel : CalveNor.Shared.Models.RemoteConfigBase
+    {
+        /// <summary>
+        /// Created on first access and shared through the base class's _instance field, which this
+        /// property hides.
+        /// </summary>
+        internal static new RemoteConfigModel instance => _instance ?? (_instance = new RemoteConfigModel());
+    }
+}

@@ -1,0 +1,321 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using DG.Tweening;
+using UnityEngine;
+
+namespace CalveNor.TwoPlayers.Solitaire
+{
+    /// <summary>
+    /// Drives one solitaire round. It deals the piles, maps each CardInfo to its scene Card, finds
+    /// legal destinations, keeps the score and runs the win animation.
+    /// </summary>
+    public class SolitaireController : ControllerLivello
+    {
+        public static SolitaireController instance;
+
+        public Camera myCamera;
+
+        [Header("Prefabs")]
+        public GameObject cardPrefab;
+
+        [SerializeField]
+        [Header("Piles")]
+        private BigPile bigPile;
+
+        public GamePile[] gamePiles;
+
+        public TargetPile[] targetPiles;
+
+        public Sprite[] numberSprites;
+
+        public Sprite[] suitSprites;
+
+        public GameObject winParticle;
+
+        [Header("Layout")]
+        public float verticalDistance;
+
+        public float hiddenDistance;
+
+        public Vector2 targetPileDistance;
+
+        [Tooltip("The visual position correction when higlighting a card or group of cards. Main use is the prevention of mouse & card pos mismatch.")]
+        public float verticalOffset;
+
+        [Tooltip("The visual position correction when higlighting a card or group of cards. Main use is the prevention of mouse & card pos mismatch.")]
+        public float horizontalDistance;
+
+        public Color redColor;
+
+        public Color blackColor;
+
+        [Header("Animation")]
+        public float moveDuration;
+
+        public float bigPileDuration;
+
+        public float bigPileReturnDuration;
+
+        public AnimationCurve accelerationCurve;
+
+        public float winAnimationDelay;
+
+        [Header("Score")]
+        public int reachGamePile;
+
+        public int reachTargetPile;
+
+        public int revealCard;
+
+        public int[] resetBigPile;
+
+        public int score;
+
+        [Header("Audio")]
+        public AudioClip moveCardSound;
+
+        public AudioClip flipCardSound;
+
+        public AudioClip moveToTargetSound;
+
+        public AudioClip returnToBigPileSound;
+
+        public AudioClip winGameSound;
+
+        public float[] pitches;
+
+        public Dictionary<CardInfo, Card> cardObjects;
+
+        public bool isEnding;
+
+        private void Awake()
+        {
+            // Other scripts reach the controller through this static field. It holds whichever
+            // instance woke last.
+            SolitaireController.instance = this;
+        }
+
+        private void OnDestroy()
+        {
+            // Cleared so nothing keeps using a destroyed controller.
+            SolitaireController.instance = null;
+        }
+
+        public override void Start()
+        {
+            base.Start();
+        }
+
+        public override void Inizializza()
+        {
+            base.Inizializza();
+            // A new map is made on every initialisation. Cards tracked by the previous map are no
+            // longer tracked, but their objects are not destroyed here.
+            this.cardObjects = new Dictionary<CardInfo, Card>();
+            this.InitCards();
+        }
+
+        private void Update()
+        {
+        }
+
+        public void InitCards()
+        {
+            base.StartCoroutine(this.InitCardsRoutine());
+        }
+
+        private IEnumerator InitCardsRoutine()
+        {
+            yield return new WaitForSeconds(0.25f);
+            foreach (GamePile pile in this.gamePiles)
+            {
+                pile.Init();
+            }
+            // Target piles are set up only after the game piles, one second later.
+            yield return new WaitForSeconds(1f);
+            foreach (TargetPile pile2 in this.targetPiles)
+            {
+                pile2.Init();
+            }
+            yield break;
+        }
+
+        public Card Instantiate(CardInfo info, Transform parent)
+        {
+            Card card = UnityEngine.Object.Instantiate<GameObject>(this.cardPrefab, parent).GetComponent<Card>();
+            card.info = info;
+            card.Init();
+            // The indexer replaces any earlier entry for the same info instead of throwing.
+            this.cardObjects[info] = card;
+            return card;
+        }
+
+        public Card GetCard(CardInfo info)
+        {
+            Card result;
+            if (!this.cardObjects.ContainsKey(info))
+            {
+                // An untracked info gives null, so callers must check.
+                result = null;
+            }
+            else
+            {
+                result = this.cardObjects[info];
+            }
+            return result;
+        }
+
+        public void Destroy(CardInfo info, bool onlyReference = false)
+        {
+            if (this.cardObjects.ContainsKey(info))
+            {
+                // With onlyReference the scene object is kept and only the mapping is dropped. An
+                // unknown info does nothing.
+                if (!onlyReference)
+                {
+                    this.cardObjects[info].DestroyCard();
+                }
+                this.cardObjects.Remove(info);
+            }
+        }
+
+        public void AddToScore(int value)
+        {
+            // Nothing clamps the value, so a negative value lowers the score.
+            this.score += value;
+        }
+
+        public void UpdateBigPile()
+        {
+            this.bigPile.Target().Cards(true, null);
+        }
+
+        public TargetPile GetPossibleTargetPile(CardInfo info)
+        {
+            // Returns the first target pile whose allowedSuit matches, or null if none does.
+            return this.targetPiles.FirstOrDefault((TargetPile x) => x.allowedSuit == info.suit);
+        }
+
+        public Action<List<Card>> GetFirstAvailablePosition(Card origin, HashSet<CardInfo> excluded)
+        {
+            // The destination card is captured now, but the insert runs later when the delegate is
+            // invoked.
+            Pile pile = GetAvailablePile(origin, true);
+            Card card = pile != null ? pile.GetLast(excluded) : null;
+            TargetPile targetPile = GetPossibleTargetPile(origin.info);
+            return delegate (List<Card> a)
+            {
+                // If no card accepts the move, the cards go to the suit's target pile. Failing
+                // that, they go to the big pile's backpile.
+                bool flag = card == null;
+                if (flag)
+                {
+                    bool flag2 = targetPile != null;
+                    if (flag2)
+                    {
+                        targetPile.Insert(a);
+                    }
+                    else
+                    {
+                        bigPile.Backpile().Insert(a);
+                    }
+                }
+                else
+                {
+                    card.Pile.Insert(a, card, null, true);
+                }
+            };
+        }
+
+        public Pile GetAvailablePile(Card card, bool draggingMultipleCards = false)
+        {
+            // An ace is only ever offered its suit's target pile, which may be null.
+            bool flag = card.info.number == 1;
+            Pile result;
+            if (flag)
+            {
+                result = GetPossibleTargetPile(card.info);
+            }
+            else
+            {
+                // The first game pile in array order wins. A pile with no last card never matches
+                // here.
+                result = gamePiles.FirstOrDefault(delegate (GamePile x)
+                {
+                    Card cardBelow = x.GetLast(null, false, draggingMultipleCards);
+                    return cardBelow != null && card.CanPlaceOnTopOf(cardBelow, false, true);
+                });
+            }
+            return result;
+        }
+
+        public void ResetHighlight()
+        {
+            GamePile[] array = gamePiles;
+            for (int i = 0; i < array.Length; i++)
+            {
+                array[i].Highlight(null, false, false, false);
+            }
+            TargetPile[] array2 = targetPiles;
+            for (int i = 0; i < array2.Length; i++)
+            {
+                array2[i].Highlight(null, false, false, false);
+            }
+            bigPile.Target().Highlight(null, false, false, false);
+        }
+
+        public void UpdateUnrevealedCards()
+        {
+            GamePile[] array = gamePiles;
+            for (int i = 0; i < array.Length; i++)
+            {
+                array[i].UpdateUnrevealedCards();
+            }
+        }
+
+        public void TryEndAnimation()
+        {
+            // Win condition: the big pile target is empty and every target pile is filled.
+            // isEnding keeps the routine from starting twice.
+            bool flag = !isEnding && bigPile.Target().IsEmpty() && Array.TrueForAll(targetPiles, (TargetPile x) => x.IsFilled());
+            if (flag)
+            {
+                StartCoroutine(EndAnimationRoutine());
+            }
+        }
+
+        private IEnumerator EndAnimationRoutine()
+        {
+            isEnding = true;
+            yield return new WaitForSeconds(winAnimationDelay);
+            for (int i = 0; i < 200; i++)
+            {
+                float num = UnityEngine.Random.Range(1f, 10f);
+                // Spawn x falls in -13.5..13.5 and y in -6.75..6.75, because both ranges are
+                // scaled by 0.45.
+                GameObject particle = UnityEngine.Object.Instantiate<GameObject>(winParticle, new Vector3(UnityEngine.Random.Range(-30f, 30f), UnityEngine.Random.Range(-15f, 15f), 0f) * 0.45f, Quaternion.Euler(0f, 0f, UnityEngine.Random.Range(0f, 360f))) as GameObject;
+                particle.SetActive(true);
+                // The integer Range excludes its maximum, so indices 0..12 are used. numberSprites
+                // needs at least 13 entries.
+                particle.GetComponent<SpriteRenderer>().sprite = numberSprites[UnityEngine.Random.Range(0, 13)];
+                particle.GetComponent<SpriteRenderer>().color = (UnityEngine.Random.Range(0, 2) == 0) ? redColor : blackColor;
+                float a = UnityEngine.Random.Range(2f, 10f);
+
+                // The gap between spawns is 2/30..10/30 s, about 0.07..0.33 s. Each particle sits
+                // still during this wait.
+                yield return new WaitForSeconds(a / 30f);
+                // The relative move goes num*1..1.5 right and num*2..3 down. For num 10 that is up
+                // to 15 right and 30 down. It starts after 0.3 s, lasts 1 s, and then the particle
+                // is destroyed.
+                particle.transform.DOMove(new Vector3(num * UnityEngine.Random.Range(1, 1.5f), num * -UnityEngine.Random.Range(4, 6f) / 2, 0f), 1f, false).SetDelay(0.3f).SetRelative(true).SetEase(accelerationCurve).OnComplete(delegate
+                {
+                    UnityEngine.Object.Destroy(particle);
+                });
+            }
+        
+        yield break;
+        }
+    }
+}

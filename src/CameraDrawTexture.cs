@@ -1,0 +1,274 @@
+using UnityEngine;
+using UnityEngine.Experimental.Rendering;
+
+public partial class CameraDrawTexture : MonoBehaviour
+{
+	private void Start()
+	{
+		if (this.onStart)
+		{
+			this.Inizializza();
+		}
+	}
+
+	/// <summary>
+	/// Renders a camera into a render texture, feeds a custom render texture through a material for
+	/// display, and samples a low-resolution copy to measure colour coverage.
+	/// </summary>
+	public void Inizializza(int width, int height)
+	{
+		this.width = width;
+		this.height = height;
+		this.Inizializza();
+	}
+
+	public void Inizializza()
+	{
+		// The sampling texture uses the control resolution, 16x16 by default, not width/height, so
+		// coverage is counted on few pixels.
+		Texture2D texture = new Texture2D(this.risoluzioneControlliPercentuale.x, this.risoluzioneControlliPercentuale.y, TextureFormat.RGBA32, false, false);
+		this.textureControlloColore = texture;
+		if (UtilityUnity.SupportoColoreHDR())
+		{
+			// This choice reads usaDepthBuffer before it is reassigned below, so it depends on the
+			// value left from the Inspector or from a previous call.
+			this.formatoRenderTexture = (this.usaDepthBuffer ? RenderTextureFormat.ARGBHalf : RenderTextureFormat.ARGBFloat);
+			this.formatoColore = (this.usaDepthBuffer ? GraphicsFormat.R8G8B8A8_SRGB : GraphicsFormat.R16G16B16A16_SFloat);
+		}
+		else
+		{
+			this.formatoRenderTexture = RenderTextureFormat.ARGB32;
+			this.formatoColore = GraphicsFormat.R8G8B8A8_SRGB;
+		}
+		// 32-bit depth when supported, otherwise none.
+		this.usaDepthBuffer = UtilityUnity.SupportoDepthBuffer();
+		RenderTexture renderTexture = new RenderTexture(this.width, this.height, this.usaDepthBuffer ? 32 : 0, this.formatoRenderTexture);
+		renderTexture.filterMode = this.modalitaFiltro;
+		renderTexture.Create();
+		this.renderTextureCamera = renderTexture;
+		CustomRenderTexture customRenderTexture = new CustomRenderTexture(this.width, this.height, this.formatoColore);
+		customRenderTexture.doubleBuffered = this.doubleBufferedOutput;
+		customRenderTexture.filterMode = this.modalitaFiltroOutput;
+		customRenderTexture.material = this.materialeSuCuiDisegnare;
+		customRenderTexture.Create();
+		this.renderTextureOutput = customRenderTexture;
+		this.telecameraCheDisegna.targetTexture = this.renderTextureCamera;
+		if (this.quadTela)
+		{
+			// Accessing material creates a per-renderer instance, so the quad's shared material is
+			// left unchanged.
+			this.quadTela.GetComponent<MeshRenderer>().material.mainTexture = this.renderTextureOutput;
+		}
+		this.inizializzato = true;
+		CameraDrawTexture.EventoRenderTexture eventoRenderTexture = this.eventoInizializzato;
+		if (eventoRenderTexture == null)
+		{
+			return;
+		}
+		eventoRenderTexture.Invoke();
+	}
+
+	public void ResizeQuadTexture()
+	{
+		if (this.quadTela)
+		{
+			if (this.width > this.height)
+			{
+				// Keeps the longer side at 1 and scales the shorter one by the aspect ratio, e.g.
+				// 1920x1080 gives a Y scale of 0.5625.
+				this.quadTela.localScale = new Vector3(1f, (float)this.height * 100f / (float)this.width / 100f, 1f);
+				return;
+			}
+			this.quadTela.localScale = new Vector3((float)this.width * 100f / (float)this.height / 100f, 1f, 1f);
+		}
+	}
+
+	private void Update()
+	{
+		if (this.inizializzato && this.creaAtRuntime)
+		{
+			this.CopiaRenderTextureInTextureControllo();
+		}
+	}
+
+	public float PercentualeColore(Color colore, float tolleranza = 0.1f, bool ancheAlfa = false)
+	{
+		Color32[] pixels = this.textureControlloColore.GetPixels32();
+		int num = 0;
+		foreach (Color32 color in pixels)
+		{
+			if (UtilityColor.ConfrontaColori(color, colore, (byte)(tolleranza * 255f), ancheAlfa))
+			{
+				num++;
+			}
+		}
+		// A fraction from 0 to 1 of the sampled pixels that match within the tolerance, scaled
+		// from 0..1 to 0..255.
+		return (float)num / (float)pixels.Length;
+	}
+
+	public Color PercentualeCanaleRGBA()
+	{
+		Color32[] pixels = this.textureControlloColore.GetPixels32();
+		int num = 0;
+		int num2 = 0;
+		int num3 = 0;
+		int num4 = 0;
+		foreach (Color32 color in pixels)
+		{
+			// Counts channels strictly above 128, so a value of exactly 128 counts as off.
+			if (color.r > 128)
+			{
+				num++;
+			}
+			if (color.g > 128)
+			{
+				num2++;
+			}
+			if (color.b > 128)
+			{
+				num3++;
+			}
+			if (color.a > 128)
+			{
+				num4++;
+			}
+		}
+		return new Color((float)num / (float)pixels.Length, (float)num2 / (float)pixels.Length, (float)num3 / (float)pixels.Length, (float)num4 / (float)pixels.Length);
+	}
+
+	public float PercentualeNero()
+	{
+		Color32[] pixels = this.textureControlloColore.GetPixels32();
+		// The sum of per-pixel luminance is divided by the pixel count, giving a mean on a 0..255
+		// scale where higher means brighter.
+		return this.AverageColor(pixels) / (float)pixels.Length;
+	}
+
+	public Texture2D CopiaRenderTextureInTextureControllo()
+	{
+		Texture2D result = null;
+		if (this.renderTextureCamera != null)
+		{
+			// The active render target is saved and restored, so ReadPixels reads from the camera
+			// texture without disturbing other rendering.
+			RenderTexture active = RenderTexture.active;
+			RenderTexture.active = this.renderTextureCamera;
+			Texture2D texture2D = this.textureControlloColore;
+			if (texture2D != null)
+			{
+				// ReadPixels reads width x height from the camera texture into a smaller control
+				// texture; only the part that fits is kept.
+				texture2D.ReadPixels(new Rect(0f, 0f, (float)this.renderTextureCamera.width, (float)this.renderTextureCamera.height), 0, 0, false);
+			}
+			Texture2D texture2D2 = this.textureControlloColore;
+			if (texture2D2 != null)
+			{
+				texture2D2.Apply(false);
+			}
+			RenderTexture.active = active;
+			result = this.textureControlloColore;
+		}
+		CameraDrawTexture.EventoRenderTexture eventoRenderTexture = this.eventoInizializzatoTextureSenzaModifiche;
+		if (eventoRenderTexture != null)
+		{
+			eventoRenderTexture.Invoke();
+		}
+		return result;
+	}
+
+	private float AverageColor(Color32[] pixels)
+	{
+		int num = 0;
+		if (pixels != null)
+		{
+			int num2 = pixels.Length;
+			for (int i = 0; i < num2; i++)
+			{
+				Color32 color = pixels[i];
+				// Rec. 601 luma weights; the int sum can overflow only at very large pixel counts.
+				num += (int)(0.299f * (float)color.r + 0.587f * (float)color.g + 0.114f * (float)color.b);
+			}
+		}
+		return (float)num;
+	}
+
+	public void Resetta()
+	{
+		this.Inizializza();
+		// This is cleared after reinitialising, so Update stops copying until something sets the
+		// flag again.
+		this.inizializzato = false;
+	}
+
+	private void OnDestroy()
+	{
+		if (this.renderTextureCamera)
+		{
+			this.renderTextureCamera.Release();
+		}
+		if (this.renderTextureOutput)
+		{
+			this.renderTextureOutput.Release();
+		}
+		this.inizializzato = false;
+	}
+
+	private void Reset()
+	{
+		this.risoluzioneControlliPercentuale = new Vector2Int(16, 16);
+	}
+
+	public Material materialeSuCuiDisegnare;
+
+	public Camera telecameraCheDisegna;
+
+	public bool onStart;
+
+	public bool creaAtRuntime;
+
+	public bool limitaDimensioneMassimaPerDevice;
+
+	public int width;
+
+	public int height;
+
+	public RenderTextureFormat formatoRenderTexture;
+
+	public FilterMode modalitaFiltro;
+
+	public bool doubleBufferedOutput;
+
+	public bool usaDepthBuffer;
+
+	public GraphicsFormat formatoColore;
+
+	public FilterMode modalitaFiltroOutput;
+
+	public Vector2Int risoluzioneControlliPercentuale;
+
+	public bool autoResize;
+
+	public Transform quadTela;
+
+	public int dimensioneMassima;
+
+	[ReadOnly]
+	public RenderTexture renderTextureCamera;
+
+	[ReadOnly]
+	public CustomRenderTexture renderTextureOutput;
+
+	[ReadOnly]
+	public Texture2D textureControlloColore;
+
+	[ReadOnly]
+	public bool inizializzato;
+
+	[SerializeField]
+	private bool inspector_bottone_20;
+
+	public CameraDrawTexture.EventoRenderTexture eventoInizializzato;
+
+	public CameraDrawTexture.EventoRenderTexture eventoInizializzatoTextureSenzaModifiche;
+}

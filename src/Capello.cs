@@ -1,0 +1,56 @@
+using UnityEngine;
+
+public class Capello : MonoBehaviour
+{
+	public DynamicBone dynamicBone;
+	public SkinnedMeshRenderer meshRenderer;
+	public Material materialeCapello;
+	public Material materialeCapelloTrasparente;
+	public Material materialeCapelloTagliato;
+	public Material materialeCapelloDaTagliare;
+	public ParticleSystem particellaCapelli;
+	public ControllerForbici controller;
+	public bool tagliato;
+	[SerializeField]
+	[ButtonInspector]
+	private bool inspector_bottone_13;
+	[ButtonInspector]
+	[SerializeField]
+	private bool inspector_bottone_20;
+	/// <summary>
+	/// Shows the strand as transparent and starts its sound; Taglia stops that sound.
+	/// </summary>
+	private void PrendiDito()
+	{
+		meshRenderer.material = materialeCapelloTrasparente;
+		// GetComponentInChildren also searches this object itself.
+		AudioSource componentInChildren = GetComponentInChildren<AudioSource>();
+		if ((bool)componentInChildren)
+		{
+			componentInChildren.Play();
+		}
+	}
+	public void Resetta()
+	{
+		tagliato = false;
+		meshRenderer.material = materialeCapello;
+	}
+	public void Taglia()
+	{
+		AudioSource componentInChildren = GetComponentInChildren<AudioSource>();
+		if ((bool)componentInChildren)
+		{
+			componentInChildren.Stop();
+		}
+		meshRenderer.material = materialeCapelloTagliato;
+	}
+	public void OnTriggerEnter(Collider collider)
+	{
+		if (collider.name == "Palla")
+		{
+			// A ball level with or right of the parent pushes the bone by +3.5, otherwise by -3.5.
+			bool flag = collider.transform.position.x >= base.transform.parent.position.x;
+			dynamicBone.SetForce(flag ? 3.5f : (-3.5f));
+		}
+	}
+}

@@ -1,0 +1,58 @@
+using UnityEngine;
+public class CaroselloGiostra : MonoBehaviour
+{
+	public Rotazione scriptRotazioneTop;
+	public Muovi[] scriptMovimentoSlitte;
+	public AudioSource audioSource;
+	public AudioClip suonoInterruttore;
+	private bool acceso;
+	/// <summary>
+	/// Everything starts switched off, matching acceso being false.
+	/// </summary>
+	private void Start()
+	{
+		scriptRotazioneTop.enabled = false;
+		Muovi[] array = scriptMovimentoSlitte;
+		for (int i = 0; i < array.Length; i++)
+		{
+			array[i].enabled = false;
+		}
+	}
+	/// <summary>
+	/// Each tap flips the ride between on and off.
+	/// </summary>
+	public void OnTap(Tocco tocco)
+	{
+		if (!acceso)
+		{
+			Accendi();
+		}
+		else
+		{
+			Spegni();
+		}
+	}
+	public void Accendi(bool suonoInterruttore = true)
+	{
+		scriptRotazioneTop.enabled = true;
+		Muovi[] array = scriptMovimentoSlitte;
+		for (int i = 0; i < array.Length; i++)
+		{
+			array[i].enabled = true;
+		}
+		// Play starts the clip from its beginning on every switch-on.
+		audioSource.Play();
+		acceso = true;
+	}
+	public void Spegni()
+	{
+		scriptRotazioneTop.enabled = false;
+		Muovi[] array = scriptMovimentoSlitte;
+		for (int i = 0; i < array.Length; i++)
+		{
+			array[i].enabled = false;
+		}
+		audioSource.Stop();
+		acceso = false;
+	}
+}

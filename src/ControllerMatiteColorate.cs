@@ -1,0 +1,248 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class ControllerMatiteColorate : MonoBehaviour
+{
+	/// <summary>
+	/// Serializable so that listaSchemi can be edited in the Inspector.
+	/// </summary>
+	[Serializable]
+	public class Schema
+	{
+		public Color coloreScatola;
+
+		public Color[] listaColori;
+
+		[SerializeField]
+		[ButtonInspector]
+		private bool inspector_bottone_64;
+
+		private void Lerpa()
+		{
+		}
+	}
+
+	[Header("SETTAGGI")]
+	[ReadOnly]
+	public bool canTap;
+
+	public float raggioMatita;
+
+	public float coordinataMatitaSollevata;
+
+	public float velocitaMovimentoMatite;
+
+	public float velocitaMovimentoTelecamera;
+
+	public AnimationCurve curvaAnimazioneMovimentoTelecamera;
+
+	public float velocitaLerpMatite;
+
+	public AudioClip suonoMischia;
+
+	public AudioClip[] suoniMatitaLasciata;
+
+	public AudioClip suonoVittoria;
+
+	[ReadOnly]
+	public MatitaColorata matitaPresa;
+
+	[ReadOnly]
+	public IncavoMatitaColorata incavoPreso;
+
+	public Box areaTocco;
+
+	[Header("SCATOLA")]
+	public GameObject coperchioBox;
+
+	public Transform rotazioneBoxChiuso;
+
+	public Transform rotazioneBoxAperto;
+
+	public float tempoAperturaBox;
+
+	public AnimationCurve curvaAnimazioneAperturaBox;
+
+	public float tempoChiusuraBox;
+
+	public AnimationCurve curvaAnimazioneChiusuraBox;
+
+	/// <summary>
+	/// The opening and closing flags are shown read-only in the Inspector because they hold runtime
+	/// state rather than settings.
+	/// </summary>
+	[ReadOnly]
+	public bool isAprendoBox;
+
+	[ReadOnly]
+	public bool isChiudendoBox;
+
+	[Header("PARTICELLE VITTORIA")]
+	public ParticleSystem particelleVittoria;
+
+	public Material materialeScatola;
+
+	public GameObject box;
+
+	public Transform posizioneCameraAlto;
+
+	public Transform pernoCamera;
+
+	/// <summary>
+	/// The bool fields marked ButtonInspector appear as buttons in the Inspector; the ones marked
+	/// EnableInPlayMode are enabled only in Play Mode.
+	/// </summary>
+	[SerializeField]
+	[EnableInPlayMode]
+	[ButtonInspector]
+	private bool inspector_bottone_45;
+
+	/// <summary>
+	/// Selects which entry of listaSchemi the Inspector button applies in the editor.
+	/// </summary>
+	public int schemaDaApplicareEditor;
+
+	public List<Schema> listaSchemi;
+
+	public MatitaColorata[] listaMatiteColorate;
+
+	public IncavoMatitaColorata[] listaIncavi;
+
+	[SerializeField]
+	[ButtonInspector]
+	[EnableInPlayMode]
+	private bool inspector_bottone_28;
+
+	[SerializeField]
+	[ButtonInspector]
+	[EnableInPlayMode]
+	private bool inspector_bottone_281;
+
+	[SerializeField]
+	[EnableInPlayMode]
+	[ButtonInspector]
+	private bool inspector_bottone_44;
+
+	private Vector3 posizioneTelecameraIniziale;
+
+	private bool isCambiandoScatola;
+
+	private float coordinataBoxIniziale;
+
+	private RandomizerNonRipete randomizzatoreSchemi;
+
+	private void ApplicaSchemaInspector()
+	{
+	}
+
+	/// <summary>
+	/// Unity runs a Start that returns IEnumerator as a coroutine, so it can span several frames.
+	/// </summary>
+	private System.Collections.IEnumerator Start()
+	{
+		yield break;
+	}
+
+	private System.Collections.IEnumerator MischiaMultiplo()
+	{
+		yield break;
+	}
+
+	private System.Collections.IEnumerator Mischia()
+	{
+		yield break;
+	}
+
+	public void CambiaScatola()
+	{
+	}
+
+	private System.Collections.IEnumerator CambiaScatolaCoroutine()
+	{
+		yield break;
+	}
+
+	public void ApriBox()
+	{
+	}
+
+	private System.Collections.IEnumerator ApriBoxCoroutine()
+	{
+		yield break;
+	}
+
+	public void ChiudiBox()
+	{
+	}
+
+	private System.Collections.IEnumerator ChiudiBoxCoroutine()
+	{
+		yield break;
+	}
+
+	public void ApplicaSchema(Schema schema)
+	{
+	}
+
+	public bool IsManoLibera()
+	{
+		return default(bool);
+	}
+
+	public bool IsMatitaPresa()
+	{
+		return default(bool);
+	}
+
+	public void PrendiMatitaColorata(MatitaColorata matita)
+	{
+	}
+
+	private void Update()
+	{
+	}
+
+	/// <summary>
+	/// OnPress, OnKeep and OnRelease take the same Tocco type, one per phase of a touch.
+	/// </summary>
+	public void OnPress(Tocco tocco)
+	{
+	}
+
+	public void OnKeep(Tocco tocco)
+	{
+	}
+
+	public void OnRelease(Tocco tocco)
+	{
+	}
+
+	private bool ControllaSeCompletato()
+	{
+		return default(bool);
+	}
+
+	/// <summary>
+	/// Both arguments are slot indices, the starting slot and the destination slot.
+	/// </summary>
+	public void SpostaMatita(int incavoDiPartenza, int incavoArrivo)
+	{
+	}
+
+	/// <summary>
+	/// The optional pencil to exclude defaults to null when the caller leaves it out, so by default
+	/// no pencil is skipped.
+	/// </summary>
+	private MatitaColorata PrendiMatita(Vector3 posizioneTocco, [Optional] MatitaColorata matitaDaEscludere)
+	{
+		return null;
+	}
+
+	private IncavoMatitaColorata PrendiIncavo(Vector3 posizioneTocco)
+	{
+		return null;
+	}
+}

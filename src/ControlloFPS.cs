@@ -1,0 +1,69 @@
+using System;
+using UnityEngine;
+using UnityEngine.Events;
+
+/// <summary>
+/// Watches the frame rate and fires each entry's events when it falls below, or rises back above,
+/// that entry's threshold.
+/// </summary>
+public class ControlloFPS : MonoBehaviour
+{
+	// Fields
+	[HeaderStackable]
+	[SerializeField]
+	private bool inspector_header_29;
+
+	[Space]
+	[Reordable]
+	[Colorato]
+	public EventoFPS[] listaEventi;
+
+	[SerializeField]
+	[ButtonInspector]
+	private bool inspector_bottone_45;
+
+	private float mediaFPS;
+
+	private int frame;
+
+	private float timer;
+
+	// Methods
+	private void AggiungiEvento()
+	{
+	}
+
+	private void Reset()
+	{
+	}
+
+	/// <summary>
+	/// One threshold rule: the rate must stay under sogliaFPS for secondiDaMonitorare seconds
+	/// before eventoSottoFPS fires.
+	/// </summary>
+	[Serializable]
+	public class EventoFPS
+	{
+		// Fields
+		[Header("Se il frame rate scende sotto questa soglia in FPS")]
+		public int sogliaFPS;
+
+		[Header("Telecamera sotto soglia per questo numero di secondi")]
+		public float secondiDaMonitorare;
+
+		[Header("Chiama l\'evento scelto")]
+		public UnityEvent eventoSottoFPS;
+
+		[Header("Così come appena superi la soglia, chiama l\'evento scelto")]
+		public UnityEvent eventoSopraFPS;
+
+		// Methods
+		public void ChiamaEventoSotto()
+		{
+		}
+
+		public void ChiamaEventoSopra()
+		{
+		}
+	}
+}

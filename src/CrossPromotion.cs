@@ -1,0 +1,21 @@
+public class CrossPromotion : UnityEngine.MonoBehaviour {
+	public int accensioniNecessarie; // 0x18
+	public GiocoMoreGames[] listaGiochi; // 0x20
+	public UnityEngine.GameObject interfaccia; // 0x28
+	public VideoStreaming video; // 0x30
+	public Scritta scrittaNomeGioco; // 0x38
+	/// <summary>
+	/// Serialized yet ReadOnly, so the Inspector shows the chosen game without letting it be edited
+	/// there.
+	/// </summary>
+	[UnityEngine.SerializeField]
+	[ReadOnly]
+	public GiocoMoreGames giocoDaPubblicizzare; // 0x40
+
+	/// <summary>
+	/// When called with no argument, accensioniGiaFatte defaults to 0.
+	/// </summary>
+	public void MostraAppCrossPromotion(int accensioniGiaFatte = 0) { }
+	public void BottoneNonMiInteressaPremuto() { }
+	public void BottoneGuardaAppPremuto() { }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+public class FacciaRubik : MonoBehaviour {
+    /// <summary>
+    /// Set per face in the Inspector.
+    /// </summary>
+    public Direzione direzione;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+/// <summary>
+/// ExecuteInEditMode also runs its callbacks in the editor without Play.
+/// </summary>
+[ExecuteInEditMode]
+public class FiltroAntiErrori : MonoBehaviour {
+
+    public Controller controller;
+
+}

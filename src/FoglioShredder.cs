@@ -1,0 +1,54 @@
+using DG.Tweening;
+using UnityEngine;
+
+/// <summary>
+/// Holds a shredder paper sheet's rest pose and materials so it can be tweened back and retextured.
+/// </summary>
+public class FoglioShredder : MonoBehaviour
+{
+	public DynamicBone dynamicBone;
+
+	public SkinnedMeshRenderer meshRenderer;
+
+	public Material[] materialiTexture;
+
+	public bool appoggiato;
+
+	public bool inserito;
+
+	[HideInInspector]
+	public Vector3 posizioneIniziale;
+
+	[HideInInspector]
+	public Quaternion rotazioneIniziale;
+
+	[HideInInspector]
+	public Tween tweenMovimento;
+
+	[HideInInspector]
+	public Tween tweenRotazione;
+
+	public void Inizializza()
+	{
+		// Position is stored in world space but rotation in local space; restoring must use the
+		// same spaces.
+		this.posizioneIniziale = base.transform.position;
+		this.rotazioneIniziale = base.transform.localRotation;
+		this.meshRenderer = base.GetComponentInChildren<SkinnedMeshRenderer>();
+		this.materialiTexture = this.meshRenderer.materials;
+	}
+
+	private void Start()
+	{
+		// Only initialises when no renderer was assigned, so a sheet prepared earlier keeps its
+		// stored pose.
+		if (this.meshRenderer == null)
+		{
+			this.Inizializza();
+		}
+	}
+
+	private void Update()
+	{
+	}
+}

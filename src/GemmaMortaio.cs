@@ -1,0 +1,76 @@
+using UnityEngine;
+
+public class GemmaMortaio : MonoBehaviour
+{
+    public int vitaIniziale;
+    public bool isRiducibileInPolvere;
+    /// <summary>
+    /// This only matters for gems that turn to dust, so the Inspector enables it only while
+    /// isRiducibileInPolvere is set.
+    /// </summary>
+    [EnableIf("isRiducibileInPolvere")]
+    public float raggioSpargimento;
+    public Rigidbody myRigid;
+    public MeshRenderer meshRenderer;
+    public Collider myCollider;
+    public string tagPestello;
+    public AudioClip suonoRotto;
+    /// <summary>
+    /// Each ButtonInspector names the method its Inspector button calls. The bool itself holds no
+    /// data.
+    /// </summary>
+    [ButtonInspector("Colora Children", "ColoraChildren")]
+    [SerializeField]
+    private bool inspector_bottone_111;
+    [Space(5f)]
+    public Material materialeDaColorare;
+    public Material materialeDaColorarePolverina;
+    [SerializeField]
+    [ButtonInspector("Prendi Children", "PrendiChildren")]
+    private bool inspector_bottone_1311;
+    [Space(5f)]
+    [ButtonInspector("Imposta", "Imposta")]
+    [SerializeField]
+    private bool inspector_bottone_11;
+    [SerializeField]
+    [ButtonInspector("Rompi", "Rompi")]
+    private bool inspector_bottone_12;
+    public GameObject[] figli;
+    [SerializeField]
+    [ReadOnly]
+    private int colpi;
+    public void ColoraChildren()
+    {
+    }
+
+    private void Start()
+    {
+    }
+
+    private void SpargiPolverina()
+    {
+    }
+
+    private void Imposta()
+    {
+    }
+
+    public void Rompi()
+    {
+    }
+
+    public void PrendiChildren()
+    {
+    }
+
+    private void OnCollisionEnter(Collision collisione)
+    {
+    }
+
+    /// <summary>
+    /// Unity calls Reset in the editor when the component is added or reset, not during play.
+    /// </summary>
+    private void Reset()
+    {
+    }
+}

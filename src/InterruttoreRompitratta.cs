@@ -1,0 +1,155 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class InterruttoreRompitratta : MonoBehaviour
+{
+    public float tempoTransizione = 1.5f;
+
+    public Transform pernoCamera;
+    public float angolo = 30f;
+
+    public Transform pulsante;
+    public Transform posizioneOn;
+    public Transform posizioneOff;
+    public bool acceso;
+    public AnimationCurve curvaPulsante;
+    public float velocitaPulsante;
+    bool pulsantePreso;
+
+    public AudioClip[] suoni;
+    public Material materiale;
+    public Color coloreSpento, coloreAcceso;
+
+    public Text scrittaPunti;
+    int punti;
+
+    bool canTurnOff = true, canTurnOn = true;
+    bool isTurningOff, isTurningOn;
+
+    Coroutine coroutineSpegni, coroutineAccendi;
+    public AudioSource grilli;
+
+    Vector3 smoothAcceleration;
+
+    void Start()
+    {
+        if (GameSaver.instance != null)
+        {
+            // Saved progress of 1 or 2 lights the bulb on load. At 2 the crickets are also muted.
+            punti = GameSaver.instance.PrendiDecine();
+            if (punti == 1)
+            {
+                AccendiLuce();
+            }
+            else if (punti == 2)
+            {
+                AccendiLuce();
+                grilli.volume = 0f;
+            }
+            scrittaPunti.text = punti.ToString();
+
+            // acceso is reset after AccendiLuce runs, so the switch always starts in the off
+            // state. The on colour's alpha is forced to 0.1 and the off colour's to 1.
+            acceso=false;
+            coloreSpento = new Color(coloreSpento.r, coloreSpento.g, coloreSpento.b, 1f);
+            coloreAcceso.a = 0.1f;
+            materiale.SetColor("_BaseColor", coloreSpento);
+        }
+    }
+
+    private void Update()
+    {
+        if (pernoCamera != null)
+        {
+            // Mouse X and Y are mapped to 0..1 and inverted. Doubled and scaled by angolo, they
+            // give a tilt of 0 to 60 degrees with the default 30.
+            float targetX = 1 - (Input.mousePosition.x / Screen.width);
+            float targetY = 1 - (Input.mousePosition.y / Screen.height);
+            // Both axes damp from localRotation.x, which is a quaternion component and not an
+            // angle.
+            targetX = Mathf.SmoothDamp(pernoCamera.localRotation.x, angolo * (targetX * 2), ref smoothAcceleration.x, 0.1f);
+            targetY = Mathf.SmoothDamp(pernoCamera.localRotation.x, angolo * (targetY * 2), ref smoothAcceleration.y, 0.1f);
+            pernoCamera.localRotation = Quaternion.Euler(-targetY, targetX, 0);
+        }
+
+        if (posizioneOn != null)
+        {
+            // While the button is held it is pulled toward the opposite position. The Lerp factor
+            // is velocitaPulsante per frame, so the speed depends on frame rate.
+            if (pulsantePreso && acceso)
+            {
+                pulsante.position = Vector3.Lerp(pulsante.position, posizioneOff.position, velocitaPulsante);
+            }
+            else if (pulsantePreso)
+            {
+                pulsante.position = Vector3.Lerp(pulsante.position, posizioneOn.position, velocitaPulsante);
+            }
+            else if (!acceso)
+            {
+                pulsante.localPosition = Vector3.Lerp(posizioneOff.localPosition, posizioneOn.localPosition, curvaPulsante.Evaluate(Time.time * velocitaPulsante));
+            }
+            else
+            {
+                pulsante.localPosition = Vector3.Lerp(posizioneOff.localPosition, posizioneOn.localPosition, curvaPulsante.Evaluate((Time.time + 1f) * velocitaPulsante));
+            }
+        }
+    }
+
+    #region Schedina
+
+    public void OnPressOnPosition(Tocco tocco)
+    {
+        pulsantePreso = true;
+    }
+    public void OnPressOffPosition(Tocco tocco)
+    {
+        pulsantePreso = true;
+    }
+    public void OnRelease(Tocco tocco)
+    {
+        pulsantePreso = false;
+    }
+    public void OnEnterOffPosition(Tocco tocco)
+    {
+        if (canTurnOff)
+        {
+            SpegniLuce();
+        }
+    }
+    public void OnEnterOnPosition(Tocco tocco)
+    {
+        if (canTurnOn)
+        {
+            AccendiLuce();
+        }
+    }
+
+    public void SpegniLuce()
+    {
+        // The isTurningOff and isTurningOn flags block repeat triggers. Nothing shown here clears
+        // them, so each action happens only once.
+        if (acceso && !isTurningOff)
+        {
+            isTurningOff = true;
+            // suoni needs at least three clips, played at 0.2, 0.25 and 0.3 seconds.
+            SFXManager.instance.RitardaSuono(suoni[0], transform.position, 0.2f, true);
+            SFXManager.instance.RitardaSuono(suoni[1], transform.position, 0.25f, true);
+            SFXManager.instance.RitardaSuono(suoni[2], transform.position, 0.3f, true);
+            CancellaAzioni();
+        }
+    }
+
+    public void AccendiLuce()
+    {
+        if (!acceso && !isTurningOn)
+        {
+            isTurningOn = true;
+            SFXManager.instance.RitardaSuono(suoni[0], transform.position, 0.2f, true);
+            SFXManager.instance.RitardaSuono(suoni[1], transform.position, 0.25f, true);
+            SFXManager.instance.RitardaSuono(suoni[2], transform.position, 0.3f, true);
+            CancellaAzioni();
+        }
+    }
+    #endregion
+}

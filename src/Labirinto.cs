@@ -1,0 +1,46 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+public class Labirinto : MonoBehaviour
+{
+    public GameObject[] pezziSopra;
+    public GameObject[] pezziSotto;
+    public GameObject pallina;
+    public Transform partenzaPallina;
+    void Start()
+    {
+
+    }
+    [ContextMenu("Genera Puzzle")]
+    public void GeneraPuzzle()
+    {
+        if (partenzaPallina != null)
+        {
+            pallina.SetActive(true);
+            pallina.transform.position = partenzaPallina.position;
+        }
+    }
+
+    /// <summary>
+    /// This is called by name through SendMessage from LabirintoCollider. Renaming it breaks that
+    /// call without any compile error.
+    /// </summary>
+    void TogliPezzi()
+    {
+        // The puzzle sound is skipped if the shared source is already playing, so sounds do not
+        // stack.
+        if (!SFXManager.instance.source.isPlaying)
+        {
+            SFXManager.instance.PlayISfx("suoniPuzzle", 01, 0.5f);
+        }
+        // The upper pieces are hidden and the lower pieces shown, which drops the maze's pieces.
+        foreach (GameObject pezzo in pezziSopra)
+        {
+            pezzo.SetActive(false);
+        }
+        foreach (GameObject pezzo in pezziSotto)
+        {
+            pezzo.SetActive(true);
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using Il2CppDummyDll;
+using UnityEngine;
+
+/// <summary>
+/// Button target that opens the url field.
+/// </summary>
+public class OpenUrl : MonoBehaviour
+{
+	/// <summary>
+	/// Public with no parameters so a Unity UI Button OnClick can call it.
+	/// </summary>
+	public void ApriUrl()
+	{
+	}
+
+	[FieldOffset(Offset = "0x18")]
+	public string url;
+}

@@ -1,0 +1,65 @@
+/// <summary>
+/// Swings the object back and forth about one axis, shaped by a curve, with pauses between cycles,
+/// a phase offset and timed events.
+/// </summary>
+public class Pendolo : UnityEngine.MonoBehaviour
+{
+	// Fields
+	[UnityEngine.Tooltip("stato di riproduzione dell'animazione")]
+	public bool isPlaying;
+	[UnityEngine.Tooltip("l'asse di rotazione del pendolo")]
+	[UnityEngine.Space]
+	[UnityEngine.SerializeField]
+	private Asse asseRotazione;
+	[UnityEngine.Tooltip("angolo di rotazione")]
+	public float angolo;
+	[UnityEngine.Tooltip("velocità angolare di rotazione")]
+	public float velocita;
+	[UnityEngine.Tooltip("true = indipendente da timeScale - false = utilizza deltaTime")]
+	public bool timeIndipendent;
+	[UnityEngine.Tooltip("curva di interpolazione")]
+	public UnityEngine.AnimationCurve curva;
+	[UnityEngine.Tooltip("tempo in secondi da attendere fra una ripetizione e l'altra")]
+	public float pausaTraAnimazioni;
+	/// <summary>
+	/// Kept between 0 and 1, so it shifts the phase by a fraction of the cycle, e.g. 0.5 starts
+	/// half a cycle ahead.
+	/// </summary>
+	[UnityEngine.Tooltip("per sfalsare l'animazione di un certo valore, tra 0 e 1 - utile per fare riprodurre una animazione non all'unisono a più oggetti")]
+	[UnityEngine.Range(0, 1)]
+	public float offsetAnimazione;
+	/// <summary>
+	/// Read only in the inspector; shows the current progress through the cycle.
+	/// </summary>
+	[ReadOnly]
+	[RangeStackable]
+	public float percentualeProgresso;
+	[EnableInPlayMode]
+	[UnityEngine.Space]
+	[UnityEngine.SerializeField]
+	[ButtonInspector]
+	private bool inspector_bottone_PlayOneShot;
+	/// <summary>
+	/// Each entry pairs an event with the progress value at which it fires.
+	/// </summary>
+	[UnityEngine.Space]
+	[UnityEngine.Header("Eventi - tuple di (evento, valoreEvento)")]
+	[Reordable]
+	public EventoAnimazione[] eventiAnimazione;
+	[UnityEngine.SerializeField]
+	[ButtonInspector]
+	private bool inspector_bottone_54;
+	/// <summary>
+	/// Rotation at setup, used as the base the swing angle is added to.
+	/// </summary>
+	private UnityEngine.Vector3 angoliIniziali;
+	private UnityEngine.Transform trans;
+	private float tempo;
+	private float valoreParametro;
+	private float currentKeyframe;
+	private float oldPercentualeProgresso;
+	private float tempoNormalizzato;
+	private float deltaTime;
+	private float timerPausaTraAnimazioni;
+	private bool animazioneOneShotConclusa;
+}

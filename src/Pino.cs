@@ -1,0 +1,125 @@
+using UnityEngine;
+
+public class Pino : MonoBehaviour
+{
+	public float potenzaThrow;
+	public float velocitaDrag;
+	public float velocitaMassima;
+	public float potenzaShake;
+	public LayerMask layerMaskAlbero;
+	public AudioClip suonoPallinaAttaccata;
+	public Vector3 gravita;
+	public DynamicBone dynamicBoneScript;
+	public PallaNatale[] palleNatale;
+	private GameObject pallaPresa;
+	private Rigidbody pallaRigid;
+
+	private void Update()
+	{
+		Vector3 position = base.transform.position;
+		// With Physics.gravity.y negative, as by default, this moves the object up, about 9.81
+		// units per second at -9.81.
+		position.y -= Time.deltaTime * Physics.gravity.y * 1f;
+		base.transform.position = position;
+	}
+
+	public void Shake()
+	{
+		foreach (PallaNatale pallaNatale in this.palleNatale)
+		{
+			// Only balls behind this object on z and with a rigidbodyComp are pushed.
+			if (pallaNatale.transform.position.z < base.transform.position.z && pallaNatale.rigidbodyComp)
+			{
+				Vector3 vector;
+				// Per-axis weights damp x and z. A direction of (0.6, 0.8, 0) becomes (0.45, 0.8,
+				// 0), no longer unit length.
+				vector = new Vector3(0.75f, 1f, 0.5f);
+				Vector3 normalized = (pallaNatale.transform.position - base.transform.position).normalized;
+				normalized.x *= vector.x;
+				normalized.y *= vector.y;
+				normalized.z *= vector.z;
+				pallaNatale.rigidbodyComp.AddForce(normalized * this.potenzaShake, ForceMode.VelocityChange);
+			}
+		}
+	}
+
+	public void OnPress(GameObject palla)
+	{
+		// A press while a ball is held detaches the held ball and ignores palla.
+		if (this.pallaPresa != null)
+		{
+			this.pallaPresa.GetComponent<PallaNatale>().StaccaDallAnelloDiRilascio();
+			return;
+		}
+		this.pallaPresa = palla;
+		this.pallaRigid = palla.GetComponent<Rigidbody>();
+		// Velocities are zeroed and gravity turned off so the ball stays where OnKeep drives it.
+		this.pallaRigid.velocity = Vector3.zero;
+		Rigidbody rigidbody = this.pallaRigid;
+		Vector3 vector = Vector3.zero;
+		rigidbody.angularVelocity = vector;
+		this.pallaRigid.velocity = vector;
+		this.pallaRigid.useGravity = false;
+		AudioController._instance.RiproduciSuonoLoop(this.suonoPallinaAttaccata, false);
+	}
+
+	public void OnRelease(Tocco tocco)
+	{
+		if (this.pallaPresa != null)
+		{
+			this.StaccaPallina(tocco);
+		}
+		this.dynamicBoneScript.SetWeight(0f);
+	}
+
+	public void StaccaPallina(Tocco tocco)
+	{
+		this.pallaPresa.transform.position = this.pallaRigid.position;
+		this.pallaRigid.isKinematic = false;
+		this.pallaRigid.useGravity = true;
+		Vector3 acceleration = Input.acceleration;
+		// Both branches store a positive value, so the sign is lost: -5 becomes 3 and -0.2 becomes
+		// 0.5.
+		if (Mathf.Abs(tocco.DeltaPosition.x) > 3f)
+		{
+			tocco.DeltaPosition.x = 3f;
+		}
+		else if (Mathf.Abs(tocco.DeltaPosition.x) < 0.5f)
+		{
+			tocco.DeltaPosition.x = 0.5f;
+		}
+		// The impulse opposes the finger movement, and device tilt adds acceleration times 100.
+		this.pallaRigid.AddForceAtPosition(-tocco.DeltaPosition * 50f + acceleration * 100f, this.pallaRigid.position, ForceMode.Impulse);
+		this.pallaRigid.AddTorque(tocco.DeltaPosition * 50f, ForceMode.Impulse);
+		AudioController._instance.StoppaAudio();
+		this.pallaPresa = null;
+	}
+
+	public void OnKeep(Tocco tocco)
+	{
+		this.pallaRigid.isKinematic = true;
+		// Pixel deltas scale to 6.3 world units per screen width and 11.2 per height. 540 px on a
+		// 1080-wide screen gives 3.15.
+		Vector3 vector = new Vector3(tocco.PositionInWorld.x + tocco.DeltaPosition.x / Screen.width * 6.3f, base.transform.position.y - tocco.DeltaPosition.y / Screen.height * 11.2f, tocco.PositionInWorld.z);
+		if (vector.x > 3f)
+		{
+			vector.x = 3f;
+		}
+		if (vector.x < -3f)
+		{
+			vector.x = -3f;
+		}
+		// x is kept within [-3, 3] and z is fixed at 0.2.
+		vector.z = 0.2f;
+		AudioController._instance.PlaySound(AudioController._instance.suonoCambioPosizione, false);
+		Vector3 vector2 = vector - this.pallaRigid.position;
+		// Beyond 0.3 units the speed is capped at 10. Closer, it is proportional: 0.2 away gives
+		// 2.
+		if (vector2.magnitude > 0.3f)
+		{
+			this.pallaRigid.velocity = vector2.normalized * 10f;
+			return;
+		}
+		this.pallaRigid.velocity = vector2 * 10f;
+	}
+}

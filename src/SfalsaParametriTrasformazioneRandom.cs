@@ -1,0 +1,62 @@
+using UnityEngine;
+
+/// <summary>
+/// Randomises animation parameters so identical animated objects fall out of step.
+/// </summary>
+public class SfalsaParametriTrasformazioneRandom : MonoBehaviour {
+
+	public bool onStart;
+	public bool onEnable;
+
+	public Pendolo[] pendoli;
+	public Scala[] scale;
+	public Rotazione[] rotazioni;
+	public Muovi[] muovi;
+	public SquashStretch[] squashStretches;
+
+	// Use this for initialization
+	void Start () {
+		if(onStart)
+			Sfalsa();
+	}
+
+	void OnEnable () {
+		if(onEnable)
+			Sfalsa();
+	}
+
+	/// <summary>
+	/// Overwrites the values in place, so each call randomises values that were already randomised;
+	/// every array must be assigned or the loop throws.
+	/// </summary>
+	public void Sfalsa()
+	{
+		foreach(Pendolo pendolo in pendoli)
+		{
+			pendolo.ampiezzaOscillazione = RuleOfThumb.Random(pendolo.ampiezzaOscillazione);
+			pendolo.frequenzaOscillazione = RuleOfThumb.Random(pendolo.frequenzaOscillazione);
+		}
+		foreach(Scala scala in scale)
+		{
+			scala.velocita = RuleOfThumb.Random(scala.velocita);
+			scala.pausaTraAnimazioni = RuleOfThumb.Random(scala.pausaTraAnimazioni);
+		}
+		foreach(Rotazione rotazione in rotazioni)
+		{
+			rotazione.velocitaRotazione = RuleOfThumb.Random(rotazione.velocitaRotazione);
+			rotazione.posizioneCentro = RuleOfThumb.Random(rotazione.posizioneCentro);
+		}
+		foreach(Muovi muovi in muovi)
+		{
+			muovi.velocita = RuleOfThumb.Random(muovi.velocita);
+			muovi.pausaTraAnimazioni = RuleOfThumb.Random(muovi.pausaTraAnimazioni);
+		}
+		foreach(SquashStretch ss in squashStretches)
+        {
+			ss.mixSquashStretchDimension = RuleOfThumb.Random(ss.mixSquashStretchDimension);
+			ss.ampiezzaDeformazione = RuleOfThumb.Random(ss.ampiezzaDeformazione);
+			ss.pausaTraAnimazioni = RuleOfThumb.Random(ss.pausaTraAnimazioni);
+			ss.velocita = RuleOfThumb.Random(ss.velocita);
+        }
+	}
+}

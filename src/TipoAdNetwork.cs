@@ -1,0 +1,10 @@
+public enum TipoAdNetwork
+{
+	/// <summary>
+	/// Nessuno is value zero, so it is the default of an unset field.
+	/// </summary>
+	Nessuno,
+	UnityAds,
+	BrireVioAds,
+	CalveNor
+}

@@ -1,0 +1,11 @@
+public enum TipoBuild
+{
+	/// <summary>
+	/// Normale is value zero and the default; appending keeps stored values stable.
+	/// </summary>
+	Normale,
+	Education,
+	BrireVio,
+	GovernoCinese,
+	Huawei
+}

@@ -1,0 +1,163 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// One peg of the tower puzzle; listaDischi holds slots from the top down, so index Length-1 is the
+/// bottom position.
+/// </summary>
+public class TorreHanoi : MonoBehaviour
+{
+	public int numeroTorre;
+	public Transform rootBase;
+	public ControllerHanoi controllerLivello;
+	public Touchable scriptTouchable;
+	public DiscoHanoi[] listaDischi;
+	public Vector3[] posizioniDischi;
+
+	void Start()
+	{
+	}
+
+	public void GeneraPosizioni()
+	{
+		// Removes old slot objects; DestroyImmediate is used outside play mode because Destroy is
+		// not allowed there.
+		if (this.listaDischi != null && this.listaDischi.Length > 0)
+		{
+			for (int i = 0; i < this.listaDischi.Length; i++)
+			{
+				if (this.listaDischi[i] != null)
+				{
+					if (Application.isPlaying)
+					{
+						UnityEngine.Object.Destroy(this.listaDischi[i].gameObject);
+					}
+					else
+					{
+						UnityEngine.Object.DestroyImmediate(this.listaDischi[i].gameObject);
+					}
+				}
+			}
+		}
+		this.listaDischi = new DiscoHanoi[this.posizioniDischi.Length];
+		for (int j = 0; j < this.posizioniDischi.Length; j++)
+		{
+			GameObject gameObject = new GameObject("Posizione Torre " + this.numeroTorre.ToString() + " " + j.ToString());
+			DiscoHanoi item = gameObject.AddComponent<DiscoHanoi>();
+			gameObject.transform.SetParent(this.rootBase);
+			gameObject.transform.localPosition = this.posizioniDischi[j];
+			this.listaDischi[j] = item;
+		}
+        this.rootBase.localScale = Vector3.one;
+	}
+
+	public void PopolaTorre(int numeroPiani)
+	{
+		// Spawns from the largest disc down so the largest lands at the bottom; disc i gets width
+		// 0.7 + 0.25i, e.g. 1.45 for i = 3.
+		for (int i = numeroPiani; i > 0; i--)
+		{
+			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.controllerLivello.spawnDisco, this.controllerLivello.parentDiConato);
+			DiscoHanoi component = gameObject.GetComponent<DiscoHanoi>();
+			component.Spawnato();
+			component.numeroDisco = i;
+			gameObject.transform.localScale = new Vector3(0.7f + (float)i * 0.25f, 0.15f, 0.7f + (float)i * 0.25f);
+			this.AggiungiDisco(component);
+		}
+	}
+
+	public bool IsCompleta()
+	{
+        // Any disc above slot 0 means the tower is not yet complete.
+        for (int i = 1; i < this.listaDischi.Length; i++)
+        {
+            if (this.listaDischi[i] != null)
+            {
+                return false;
+            }
+        }
+		foreach (DiscoHanoi discoHanoi in this.listaDischi)
+		{
+			// Discs numbered above numeroPiani minus monetineDaPagare also make the tower
+			// incomplete.
+			if (discoHanoi != null && discoHanoi.numeroDisco > this.controllerLivello.numeroPiani - this.controllerLivello.monetineDaPagare)
+			{
+				return false;
+			}
+		}
+		return true;
+	}
+
+	public void TogliDisco(DiscoHanoi disco)
+	{
+		// numeroPosizione counts from the bottom, so the slot index is mirrored; 20 marks a disc
+		// as on no peg.
+		this.listaDischi[this.listaDischi.Length - disco.numeroPosizione - 1] = null;
+		disco.numeroPosizione = 20;
+	}
+
+	public void AggiungiDisco(DiscoHanoi disco)
+	{
+		// Clears the disc's old slot only when it holds a valid position below the 20 marker.
+		if (disco.numeroPosizione < 20 && disco.numeroPosizione >= 0)
+		{
+			this.listaDischi[this.listaDischi.Length - disco.numeroPosizione - 1] = null;
+		}
+		this.listaDischi[this.listaDischi.Length - (this.listaDischi.Length - this.CalcolaPosizioneDisco()) - 1] = disco;
+		disco.numeroPosizione = this.listaDischi.Length - (this.listaDischi.Length - this.CalcolaPosizioneDisco());
+	}
+
+	public DiscoHanoi PrendiDiscoInCima()
+	{
+		int num = this.CalcolaPosizioneDisco();
+		if (num >= 0)
+		{
+			DiscoHanoi discoHanoi = this.listaDischi[this.listaDischi.Length - this.CalcolaPosizioneDisco() - 1];
+			this.TogliDisco(discoHanoi);
+			return discoHanoi;
+		}
+		return null;
+	}
+
+	private int CalcolaPosizioneDisco()
+	{
+		// Scans from the top slot; returns -1 when the top slot is taken (peg full), 0 when the
+		// peg is empty, otherwise one above the highest filled slot.
+		for (int i = this.listaDischi.Length - 1; i >= 0; i--)
+		{
+			if (this.listaDischi[i] != null)
+			{
+				if (i >= this.listaDischi.Length - 1)
+				{
+					return -1;
+				}
+				return i + 1;
+			}
+		}
+		return 0;
+	}
+
+	public void OnPress(Tocco tocco)
+	{
+		this.controllerLivello.PremutoSuTorre(this);
+	}
+
+	public bool ControllaSeCompleta()
+	{
+		// Top-down walk; each disc must have a lower number than the one seen before it, with 20
+		// as a ceiling above any disc.
+		int num = 20;
+		for (int i = this.listaDischi.Length - 1; i >= 0; i--)
+		{
+			if (this.listaDischi[i] != null)
+			{
+				if (this.listaDischi[i].numeroDisco >= num)
+				{
+					return false;
+				}
+				num = this.listaDischi[i].numeroDisco;
+			}
+		}
+		return true;
+	}
+}

@@ -1,0 +1,125 @@
+using System;
+using System.Collections;
+using UnityEngine;
+using Random = UnityEngine.Random;
+
+public class ZenGarden : MonoBehaviour {
+    //OGGETTI PARTE INIZIALE
+    public Transform rastrello;
+    public Transform struttura;
+
+    //OGGETTI PARTE FINALE
+    public Transform ondaTrans; //TRASFORMAZIONE ONDA
+    public SpriteRenderer onda; //Sprite che disegna le linee
+    public SpriteRenderer[] sassi;
+
+    public Transform ondaAlto; //Linea arcobaleno
+    public Transform ondaBasso; //Linea ondosa
+    
+    public Transform[] ditaObj;
+
+    public LayerMask layerMaskRastrello;
+	public LayerMask layerMaskBottoneCancellaOnda;
+
+	public AnimationCurve ondaEntra;
+	public AnimationCurve ondaEsci;
+	public float tempoOndaEntra;
+	public float tempoOndaEsci;
+	public float tempoSu;
+	public GameObject prefabScia;
+	private GameObject nuovaScia;
+	private GameObject nuovaScia1;
+
+	private bool isAnimating = false;
+
+	bool tocco1isDown;
+
+	bool tocco2isDown;
+
+    Vector3 incremento;
+
+	Vector3 posizioneOld;
+
+	Camera teleCamera;
+
+	private bool audioIsPlaying = false;
+
+	private Vector3 rastrelloStartPosition;
+	private Vector3 strutturaStartPosition;
+	public AudioClip suonoSabbia;
+	public AudioClip suonoOnda;
+	
+	
+	private void Start(){
+		rastrelloStartPosition = rastrello.position;
+		strutturaStartPosition = struttura.position;
+		incremento = Vector3.zero;
+	}
+
+
+
+	private void Update () {
+	}
+	 
+    private void AumentaIncremento() {
+	    
+    }
+
+	private IEnumerator SuonoSabbia() {
+		Audio.PlayHand(suonoSabbia);
+		yield return new WaitForSeconds(0.2f);
+		if (isAnimating) {
+			Audio.PlayHand(suonoSabbia);
+		}
+	}
+
+	/// <summary>
+	/// Ignored while an animation runs, so taps cannot stack coroutines.
+	/// </summary>
+	public void Cancella() {
+		if (!isAnimating) {
+			if (!prefabScia) {
+				Debug.LogError("ATTENZIONE!!! Prefab onda non presente");
+				return;
+			}
+			StartCoroutine(CancellaCoroutine());
+		}
+	}
+
+	private IEnumerator CancellaCoroutine() {
+		//Va a scuro la sabbia a tempo. Spinge la sabbia. Lo accompagna con un tween
+		
+		isAnimating = true;
+		// Shows the rake layer only for the darkening phase.
+		teleCamera.cullingMask = teleCamera.cullingMask | layerMaskRastrello.value;
+		nuovaScia = Instantiate(prefabScia, new Vector3(0, 2.1f, 0), Quaternion.identity);
+		// Trails are destroyed after 5 seconds regardless of the animation.
+		Destroy(nuovaScia, 5f);
+		nuovaScia1 = Instantiate(prefabScia, new Vector3(0, 2.1f, 0), Quaternion.identity);
+		Destroy(nuovaScia1, 5f);
+		if (SoundManager.Audio) StartCoroutine(SuonoSabbia());
+		
+		// Darkens the sand sprite from white to black over tempoOndaEntra, eased by ondaEntra.
+		var sand = Tween.Main.colore(ondaTrans.gameObject.GetComponent<SpriteRenderer>(), Color.white, Color.black, tempoOndaEntra);
+		sand.asseAnimazione(ondaEntra);
+		
+		ondaTrans.localScale = Vector3.zero;
+		yield return StartCoroutine(sand.Animazione());
+		// Clearing the bits hides the rake layer again.
+		teleCamera.cullingMask = teleCamera.cullingMask & ~layerMaskRastrello.value;
+		// Collider is live for only 0.2 seconds, so contacts register just in that window.
+		ondaTrans.GetComponent<BoxCollider2D>().enabled = true;
+		yield return new WaitForSeconds(0.2f);
+		ondaTrans.GetComponent<BoxCollider2D>().enabled = false;
+		
+		var CancellazioneETwweenObject = Tween.Main.fraseChiudi(Vector3.one, 0.5f);
+		CancellazioneETwweenObject.asseAnimazione(ondaEsci);
+		// Z of -3 places the wave in front of the sand for the closing tween.
+		ondaTrans.localPosition = new Vector3(0, 0, -3);
+		yield return StartCoroutine(CancellazioneETwweenObject.Animazione());
+
+		// Reset only when the coroutine finishes; if the object is disabled midway, Cancella stays
+		// blocked.
+		isAnimating = false;
+	}
+}
