@@ -1,0 +1,241 @@
+// Stand-in for UnityEngine's Mathf (float math helpers with Unity's documented semantics).
+using System;
+
+namespace UnityEngine
+{
+    public static class Mathf
+    {
+        public const float PI = MathF.PI;
+        public const float Infinity = float.PositiveInfinity;
+        public const float NegativeInfinity = float.NegativeInfinity;
+        public const float Deg2Rad = MathF.PI / 180f;
+        public const float Rad2Deg = 180f / MathF.PI;
+        public static readonly float Epsilon = float.Epsilon;
+
+        // Frame time used by the SmoothDamp overloads that take no deltaTime; the frame loop sets it.
+        public static float StandInDeltaTime = 0.02f;
+
+        public static float Sin(float f) => MathF.Sin(f);
+        public static float Cos(float f) => MathF.Cos(f);
+        public static float Tan(float f) => MathF.Tan(f);
+        public static float Asin(float f) => MathF.Asin(f);
+        public static float Acos(float f) => MathF.Acos(f);
+        public static float Atan(float f) => MathF.Atan(f);
+        public static float Atan2(float y, float x) => MathF.Atan2(y, x);
+        public static float Sqrt(float f) => MathF.Sqrt(f);
+        public static float Abs(float f) => MathF.Abs(f);
+        public static int Abs(int value) => Math.Abs(value);
+
+        public static float Min(float a, float b) => a < b ? a : b;
+        public static float Min(params float[] values)
+        {
+            if (values == null || values.Length == 0) return 0f;
+            float m = values[0];
+            for (int i = 1; i < values.Length; i++) if (values[i] < m) m = values[i];
+            return m;
+        }
+        public static int Min(int a, int b) => a < b ? a : b;
+        public static int Min(params int[] values)
+        {
+            if (values == null || values.Length == 0) return 0;
+            int m = values[0];
+            for (int i = 1; i < values.Length; i++) if (values[i] < m) m = values[i];
+            return m;
+        }
+        public static float Max(float a, float b) => a > b ? a : b;
+        public static float Max(params float[] values)
+        {
+            if (values == null || values.Length == 0) return 0f;
+            float m = values[0];
+            for (int i = 1; i < values.Length; i++) if (values[i] > m) m = values[i];
+            return m;
+        }
+        public static int Max(int a, int b) => a > b ? a : b;
+        public static int Max(params int[] values)
+        {
+            if (values == null || values.Length == 0) return 0;
+            int m = values[0];
+            for (int i = 1; i < values.Length; i++) if (values[i] > m) m = values[i];
+            return m;
+        }
+
+        public static float Pow(float f, float p) => MathF.Pow(f, p);
+        public static float Exp(float power) => MathF.Exp(power);
+        public static float Log(float f, float p) => (float)Math.Log(f, p);
+        public static float Log(float f) => MathF.Log(f);
+        public static float Log10(float f) => MathF.Log10(f);
+        public static float Ceil(float f) => MathF.Ceiling(f);
+        public static float Floor(float f) => MathF.Floor(f);
+        public static float Round(float f) => MathF.Round(f);
+        public static int CeilToInt(float f) => (int)Math.Ceiling(f);
+        public static int FloorToInt(float f) => (int)Math.Floor(f);
+        public static int RoundToInt(float f) => (int)Math.Round(f);
+        public static float Sign(float f) => f >= 0f ? 1f : -1f;
+
+        public static float Clamp(float value, float min, float max) => value < min ? min : (value > max ? max : value);
+        public static int Clamp(int value, int min, int max) => value < min ? min : (value > max ? max : value);
+        public static float Clamp01(float value) => value < 0f ? 0f : (value > 1f ? 1f : value);
+
+        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+        public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
+        public static float LerpAngle(float a, float b, float t)
+        {
+            float delta = Repeat(b - a, 360f);
+            if (delta > 180f) delta -= 360f;
+            return a + delta * Clamp01(t);
+        }
+        public static float InverseLerp(float a, float b, float value) => a != b ? Clamp01((value - a) / (b - a)) : 0f;
+
+        public static float MoveTowards(float current, float target, float maxDelta)
+        {
+            if (Abs(target - current) <= maxDelta) return target;
+            return current + Sign(target - current) * maxDelta;
+        }
+        public static float MoveTowardsAngle(float current, float target, float maxDelta)
+        {
+            float delta = DeltaAngle(current, target);
+            if (-maxDelta < delta && delta < maxDelta) return target;
+            return MoveTowards(current, current + delta, maxDelta);
+        }
+
+        public static float SmoothStep(float from, float to, float t)
+        {
+            t = Clamp01(t);
+            t = t * t * (3f - 2f * t);
+            return to * t + from * (1f - t);
+        }
+
+        public static float Gamma(float value, float absmax, float gamma)
+        {
+            bool negative = value < 0f;
+            float absval = Abs(value);
+            if (absval > absmax) return negative ? -absval : absval;
+            float result = Pow(absval / absmax, gamma) * absmax;
+            return negative ? -result : result;
+        }
+
+        public static bool Approximately(float a, float b) =>
+            Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8f);
+
+        public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed) =>
+            SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, StandInDeltaTime);
+        public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime) =>
+            SmoothDamp(current, target, ref currentVelocity, smoothTime, Infinity, StandInDeltaTime);
+        public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
+        {
+            // Critically damped spring (Game Programming Gems 4, ch. 1.10).
+            smoothTime = Max(0.0001f, smoothTime);
+            float omega = 2f / smoothTime;
+            float x = omega * deltaTime;
+            float exp = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
+            float change = current - target;
+            float originalTo = target;
+            float maxChange = maxSpeed * smoothTime;
+            change = Clamp(change, -maxChange, maxChange);
+            target = current - change;
+            float temp = (currentVelocity + omega * change) * deltaTime;
+            currentVelocity = (currentVelocity - omega * temp) * exp;
+            float output = target + (change + temp) * exp;
+            if ((originalTo - current > 0f) == (output > originalTo))
+            {
+                output = originalTo;
+                currentVelocity = deltaTime > 0f ? (output - originalTo) / deltaTime : 0f;
+            }
+            return output;
+        }
+
+        public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed) =>
+            SmoothDampAngle(current, target, ref currentVelocity, smoothTime, maxSpeed, StandInDeltaTime);
+        public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime) =>
+            SmoothDampAngle(current, target, ref currentVelocity, smoothTime, Infinity, StandInDeltaTime);
+        public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
+        {
+            target = current + DeltaAngle(current, target);
+            return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, deltaTime);
+        }
+
+        public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0f, length);
+        public static float PingPong(float t, float length)
+        {
+            t = Repeat(t, length * 2f);
+            return length - Abs(t - length);
+        }
+        public static float DeltaAngle(float current, float target)
+        {
+            float delta = Repeat(target - current, 360f);
+            if (delta > 180f) delta -= 360f;
+            return delta;
+        }
+
+        public static bool IsPowerOfTwo(int value) => value > 0 && (value & (value - 1)) == 0;
+        public static int NextPowerOfTwo(int value)
+        {
+            if (value <= 0) return 0;
+            value--;
+            value |= value >> 1; value |= value >> 2; value |= value >> 4; value |= value >> 8; value |= value >> 16;
+            return value + 1;
+        }
+        public static int ClosestPowerOfTwo(int value)
+        {
+            if (value <= 0) return 0;
+            int next = NextPowerOfTwo(value);
+            int prev = next >> 1;
+            if (next == value) return value;
+            return (value - prev) < (next - value) ? prev : next;
+        }
+
+        public static float GammaToLinearSpace(float value) =>
+            value <= 0.04045f ? value / 12.92f : MathF.Pow((value + 0.055f) / 1.055f, 2.4f);
+        public static float LinearToGammaSpace(float value) =>
+            value <= 0.0031308f ? value * 12.92f : 1.055f * MathF.Pow(value, 1f / 2.4f) - 0.055f;
+
+        public static ushort FloatToHalf(float val) => BitConverter.HalfToUInt16Bits((Half)val);
+        public static float HalfToFloat(ushort val) => (float)BitConverter.UInt16BitsToHalf(val);
+
+        // Gradient (Perlin-style) noise, deterministic, roughly in 0..1.
+        static readonly int[] perm = BuildPermutation();
+        static int[] BuildPermutation()
+        {
+            var p = new int[512];
+            for (int i = 0; i < 256; i++) p[i] = i;
+            uint s = 0x9E3779B9u;
+            for (int i = 255; i > 0; i--)
+            {
+                s ^= s << 13; s ^= s >> 17; s ^= s << 5;
+                int j = (int)(s % (uint)(i + 1));
+                (p[i], p[j]) = (p[j], p[i]);
+            }
+            for (int i = 0; i < 256; i++) p[256 + i] = p[i];
+            return p;
+        }
+        static float Fade(float t) => t * t * t * (t * (t * 6f - 15f) + 10f);
+        static float Grad(int hash, float x, float y)
+        {
+            switch (hash & 7)
+            {
+                case 0: return x + y;
+                case 1: return -x + y;
+                case 2: return x - y;
+                case 3: return -x - y;
+                case 4: return 1.41421356f * x;
+                case 5: return -1.41421356f * x;
+                case 6: return 1.41421356f * y;
+                default: return -1.41421356f * y;
+            }
+        }
+        public static float PerlinNoise(float x, float y)
+        {
+            float fx = MathF.Floor(x), fy = MathF.Floor(y);
+            int xi = (int)((long)fx & 255), yi = (int)((long)fy & 255);
+            x -= fx; y -= fy;
+            float u = Fade(x), v = Fade(y);
+            int aa = perm[perm[xi] + yi], ab = perm[perm[xi] + yi + 1];
+            int ba = perm[perm[xi + 1] + yi], bb = perm[perm[xi + 1] + yi + 1];
+            float n0 = LerpUnclamped(Grad(aa, x, y), Grad(ba, x - 1f, y), u);
+            float n1 = LerpUnclamped(Grad(ab, x, y - 1f), Grad(bb, x - 1f, y - 1f), u);
+            float n = LerpUnclamped(n0, n1, v);
+            return Clamp01(0.5f + 0.5f * n);
+        }
+        public static float PerlinNoise1D(float x) => PerlinNoise(x, 0.5f);
+    }
+}
