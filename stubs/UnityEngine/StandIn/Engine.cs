@@ -92,7 +92,9 @@ namespace StandIn
         }
 
         /// Builds objects as a scene would hold them: Awake and OnEnable run once all of them exist.
-        internal static void Build(Action build)
+        internal static void Build(Action build) => MainThread.Run(() => BuildBody(build));
+
+        static void BuildBody(Action build)
         {
             building++;
             try { build(); }
@@ -127,7 +129,9 @@ namespace StandIn
                 if (mb.started && mb.isActiveAndEnabled) Messages.Call(mb, message);
         }
 
-        internal static void Frame()
+        internal static void Frame() => MainThread.Run(FrameBody);
+
+        static void FrameBody()
         {
             Time.BeginFrame();
             Input.NewFrame();
@@ -140,6 +144,7 @@ namespace StandIn
             }
             RunStarts();
             Broadcast("Update");
+            MainThread.Drain();
             Invokes.Tick();
             Coroutines.Tick(Coroutines.Phase.Normal);
             Broadcast("LateUpdate");

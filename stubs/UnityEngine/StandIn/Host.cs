@@ -26,6 +26,7 @@ namespace StandIn
             Engine.DestroyAll();
             Coroutines.Clear();
             Invokes.Clear();
+            MainThread.Clear();
             Time.Reset();
             Input.Reset();
             Screen.Reset();

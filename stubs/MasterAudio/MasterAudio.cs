@@ -1,0 +1,7 @@
+// Stand-in for Master Audio (DarkTonic.MasterAudio): src/ only imports the namespace and calls none of its members.
+namespace DarkTonic.MasterAudio
+{
+    public class MasterAudio : UnityEngine.MonoBehaviour
+    {
+    }
+}
