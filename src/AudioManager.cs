@@ -1,5 +1,4 @@
 using UnityEngine;
-using FD.Dev;
 
 /// <summary>
 /// Singleton that creates numeroCanali child AudioSources in Awake and plays clips on them.

@@ -34,17 +34,17 @@ public static class AudioManagerExtensionMethod
 
             // The fallback first waits suono.length seconds and only then plays. It is run on
             // AudioManager.Instance.
-            WaitAction.Singolo.Start(suono.length, delegate {
+            AudioManager.Instance.WaitAndDoAction(suono.length, delegate {
                 AudioSource audioSource = new GameObject("AudioSourceEmergenza").AddComponent<AudioSource>();
 
                 audioSource.pitch = pitch + UnityEngine.Random.Range(-randomPitch, randomPitch);
                 audioSource.volume = volume;
                 audioSource.PlayOneShot(suono);
                 // The temporary object is destroyed one clip length after it starts playing.
-                WaitAction.Singolo.Start(suono.length, delegate {
+                AudioManager.Instance.WaitAndDoAction(suono.length, delegate {
                     GameObject.Destroy(audioSource.gameObject);
                 });
-            }).Run(AudioManager.Instance);
+            });
         }
     }
 }

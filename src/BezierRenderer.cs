@@ -1,5 +1,4 @@
 using UnityEngine;
-using FD.Dev;
 
 /// <summary>
 /// ExecuteAlways makes LateUpdate run in edit mode as well, so the curve updates while editing.
@@ -41,7 +40,7 @@ public class BezierRenderer : MonoBehaviour
     public void Disegna()
     {
         // risoluzioneLinea is passed on unchanged and sets how many segments are drawn.
-        curva.DisegnaCurva(lineRenderer, risoluzioneLinea);
+        curva.Disegna(lineRenderer, risoluzioneLinea);
     }
 
     private void Reset()

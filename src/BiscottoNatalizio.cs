@@ -71,7 +71,7 @@ public class BiscottoNatalizio : MonoBehaviour
             // Active cookies are simulated; inactive ones go kinematic so physics leaves them
             // alone.
             this.touchable.GetComponent<Rigidbody>().isKinematic = false;
-            this.draggable.IsEnabled = true;
+            this.draggable.enabled = true;
             // Stores the screen position at activation time.
             this.posizioneIniziale = Camera.main.WorldToScreenPoint(base.transform.position);
             return;
@@ -83,7 +83,7 @@ public class BiscottoNatalizio : MonoBehaviour
         this.touchable.enabled = false;
         this.touchable.dragDisabled = true;
         this.touchable.GetComponent<Rigidbody>().isKinematic = true;
-        this.draggable.IsEnabled = false;
+        this.draggable.enabled = false;
     }
 
     public bool IsAttivo()
@@ -96,7 +96,7 @@ public class BiscottoNatalizio : MonoBehaviour
         SuonoCollisione suonoCollisione = this.suonoCollisione;
         Vector3 position = base.transform.position;
         float magnitude = collisione.relativeVelocity.magnitude;
-        float magnitude2 = this.touchable.Velocity.magnitude;
+        float magnitude2 = this.touchable.tocco?.velocita ?? 0f;
         // Falls back to Male when the other object has no cookie controller above it.
         TipoBiscotto tipoRottura = TipoBiscotto.Male;
         ControllerBiscottoNatalizio componentInParent = collisione.transform.GetComponentInParent<ControllerBiscottoNatalizio>();

@@ -240,7 +240,7 @@ public partial class Bottone : MonoBehaviour, IPointerDownHandler,
         // When the Touchable is inactive, the button is still marked pressed so OnRelease can
         // clear it. Until then, Update calls OnKeep every frame, but no press callback or
         // animation runs.
-        if (touchable.IsAttivo() == false) {
+        if (touchable.isActiveAndEnabled == false) {
             premuto = true;
             return;
         }
@@ -318,7 +318,7 @@ public partial class Bottone : MonoBehaviour, IPointerDownHandler,
             return;
         // This mirrors OnPress. It clears the press set while the Touchable was inactive without
         // firing any callback.
-        if (touchable.IsAttivo() == false) {
+        if (touchable.isActiveAndEnabled == false) {
             premuto = false;
             return;
         }

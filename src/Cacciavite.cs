@@ -64,7 +64,7 @@ public class Cacciavite : MonoBehaviour
 
 	public void OnPressAvvita(Tocco tocco)
 	{
-		if (tocco.isCommandTocco())
+		if (tocco.idTocco < 0)
 		{
 			if (!this.cacciaviteInMano)
 			{
@@ -94,7 +94,7 @@ public class Cacciavite : MonoBehaviour
 
 	public void OnPressSvita(Tocco tocco)
 	{
-		if (tocco.isCommandTocco())
+		if (tocco.idTocco < 0)
 		{
 			if (!this.cacciaviteInMano)
 			{
@@ -192,11 +192,11 @@ public class Cacciavite : MonoBehaviour
 	public void OnReleaseCacciavite(Tocco tocco)
 	{
 		// Command touches are handled by the press callbacks, so release ignores them.
-		if (tocco.isCommandTocco())
+		if (tocco.idTocco < 0)
 		{
 			return;
 		}
-		if (tocco.eToccoValido())
+		if (tocco.hit.collider)
 		{
 			this.PrendiViteSottoCacciavite();
 		}
@@ -210,7 +210,7 @@ public class Cacciavite : MonoBehaviour
 		Vector3 localScale = this.posizionePartenzaRaycast.transform.localScale;
 		float d = 1.8f;
 		float d2 = 1f;
-		bool flag = tocco.Pressa();
+		bool flag = tocco.tipoTocco == Tocco.TipoTocco.Press;
 		if (flag)
 		{
 			this.posizionePrimaDelTocco = vector;

@@ -59,7 +59,7 @@ public class CalamitaController : MonoBehaviour
 
 	public void OnKeep(Tocco tocco)
 	{
-		if (tocco.eToccoValido())
+		if (tocco.hit.collider)
 		{
 			if (!this.isGirando)
 			{

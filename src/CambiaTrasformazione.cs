@@ -37,7 +37,7 @@ public class CambiaTrasformazione : MonoBehaviour
 			if (this.targetMovimento != null)
 			{
 				Vector3 position = trasformazione.posizioneDaRaggiungere.localPosition;
-				Tween tween = this.tweenMovimento;
+				DG.Tweening.Tween tween = this.tweenMovimento;
 				if (tween != null)
 				{
 					// The previous tween on the same channel is killed first so two tweens never
@@ -52,7 +52,7 @@ public class CambiaTrasformazione : MonoBehaviour
 			if (this.targetRotazione != null)
 			{
 				Vector3 vector = trasformazione.rotazioneDaRaggiungere.localEulerAngles;
-				Tween tween2 = this.tweenRotazione;
+				DG.Tweening.Tween tween2 = this.tweenRotazione;
 				if (tween2 != null)
 				{
 					tween2.Kill(false);
@@ -76,7 +76,7 @@ public class CambiaTrasformazione : MonoBehaviour
 			if (this.targetScala != null)
 			{
 				Vector3 localScale = trasformazione.scalaDaRaggiungere.localScale;
-				Tween tween3 = this.tweenScala;
+				DG.Tweening.Tween tween3 = this.tweenScala;
 				if (tween3 != null)
 				{
 					tween3.Kill(false);
@@ -204,11 +204,11 @@ public class CambiaTrasformazione : MonoBehaviour
 
 	public List<CambiaTrasformazione.Trasformazione> listaTrasformazioni;
 
-	private Tween tweenMovimento;
+	private DG.Tweening.Tween tweenMovimento;
 
-	private Tween tweenRotazione;
+	private DG.Tweening.Tween tweenRotazione;
 
-	private Tween tweenScala;
+	private DG.Tweening.Tween tweenScala;
 
 	[Serializable]
 	public class Trasformazione

@@ -65,7 +65,7 @@ public partial class CameraDrawTexture : MonoBehaviour
 		{
 			return;
 		}
-		eventoRenderTexture.Invoke();
+		eventoRenderTexture.Invoke(this.renderTextureOutput);
 	}
 
 	public void ResizeQuadTexture()
@@ -172,7 +172,7 @@ public partial class CameraDrawTexture : MonoBehaviour
 		CameraDrawTexture.EventoRenderTexture eventoRenderTexture = this.eventoInizializzatoTextureSenzaModifiche;
 		if (eventoRenderTexture != null)
 		{
-			eventoRenderTexture.Invoke();
+			eventoRenderTexture.Invoke(this.renderTextureCamera);
 		}
 		return result;
 	}

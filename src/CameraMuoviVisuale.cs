@@ -21,6 +21,6 @@ public class CameraMuoviVisuale : MonoBehaviour
     public void OnKeep(Tocco tocco)
     {
         // Yaw only, about world up, so the pivot's tilt does not skew the turn.
-        pernoCamera.Rotate(0f, tocco.distanza.x * velocitaRotazioneAsseOrizzontale, 0f, Space.World);
+        pernoCamera.Rotate(0f, tocco.deltaPosizioneSchermo.x * velocitaRotazioneAsseOrizzontale, 0f, Space.World);
     }
 }

@@ -12,7 +12,7 @@ public class CameraOrbit : MonoBehaviour
 	public void Gira(Tocco tocco)
 	{
 		// Yaw in world space and pitch in local space, so pitch follows the current heading.
-		asseY.Rotate(0f, tocco.distanza.x * velocitaRotazioneY, 0f, Space.World);
-		asseX.Rotate((0f - tocco.distanza.y) * velocitaRotazioneX, 0f, 0f, Space.Self);
+		asseY.Rotate(0f, tocco.deltaPosizioneSchermo.x * velocitaRotazioneY, 0f, Space.World);
+		asseX.Rotate((0f - tocco.deltaPosizioneSchermo.y) * velocitaRotazioneX, 0f, 0f, Space.Self);
 	}
 }

@@ -10,18 +10,18 @@ public class CameraOrbita : MonoBehaviour
 	{
 		// Horizontal drag turns around Y and vertical drag around X, with the axes swapped to
 		// match Ruota's parameter order.
-		this.Ruota(new Vector2(tocco.delta.y, -tocco.delta.x));
+		this.Ruota(new Vector2(tocco.deltaPosizioneSchermo.y, -tocco.deltaPosizioneSchermo.x));
 		this.modificatore = this.velocitaRotazione;
 	}
 
 	public void OnPress(Tocco tocco)
 	{
-		Tween tween = this.tweenInerzia;
+		DG.Tweening.Tween tween = this.tweenInerzia;
 		if (tween != null)
 		{
 			tween.Kill(false);
 		}
-		this.colliderTouchableToccato = (this.intercettabileDagliOggetti && tocco.colliderTofrutto);
+		this.colliderTouchableToccato = (this.intercettabileDagliOggetti && tocco.hit.collider);
 	}
 
 	public void OnRelease(Tocco tocco)
@@ -32,7 +32,7 @@ public class CameraOrbita : MonoBehaviour
 		if (this.inerzia && this.modificatore >= this.velocitaRotazione / 2f)
 		{
 			float num = this.modificatore / this.velocitaRotazione;
-			Tween tween = this.tweenInerzia;
+			DG.Tweening.Tween tween = this.tweenInerzia;
 			if (tween != null)
 			{
 				tween.Kill(false);
@@ -42,7 +42,7 @@ public class CameraOrbita : MonoBehaviour
 				// Each tween step adds a rotation rather than setting one, so the eased value acts
 				// as a per-frame increment.
 				this.Ruota(vettore * this.velocitaRotazione);
-			}, new Vector2(tocco.delta.y, -tocco.delta.x), this.durataInerzia * num).SetEase(this.curvaInerzia);
+			}, new Vector2(tocco.deltaPosizioneSchermo.y, -tocco.deltaPosizioneSchermo.x), this.durataInerzia * num).SetEase(this.curvaInerzia);
 		}
 	}
 
@@ -88,5 +88,5 @@ public class CameraOrbita : MonoBehaviour
 
 	private bool colliderTouchableToccato;
 
-	private Tween tweenInerzia;
+	private DG.Tweening.Tween tweenInerzia;
 }

@@ -133,7 +133,7 @@ public class ClickDelMouse : MonoBehaviour
                     case PulsanteDelMouse.Rotellina:
                         // The particle restarts only when the touch hit the collider targeted by
                         // its effect. particella must carry a SistemaDiParticelle.
-                        if(controller.scrollWheel && tocco != null && tocco.bersaglio != null && tocco.bersaglio == particella.GetComponent<SistemaDiParticelle>().bersaglioEffetto.colliderBersaglio)
+                        if(controller.scrollWheel && tocco != null && tocco.hit.collider != null && tocco.hit.collider == particella.GetComponent<SistemaDiParticelle>().bersaglioEffetto.colliderBersaglio)
                         {
                             // Switching it off and on again re-runs its OnEnable even if it is
                             // already active.

@@ -223,14 +223,14 @@ public class ControllerAlchemy : MonoBehaviour
             ingredienteInMano.RiabilitaRigidbody();
             ingredienteInMano.SmettiPosizioneInMano();
             // The shake strength is the touch's drag distance from start to end.
-            ingredienteInMano.EssereShakerato(Vector3.Distance(tocco.orarioInizio.posizioneIniziale, tocco.orarioFine.posizioneFinale));
+            ingredienteInMano.EssereShakerato(Vector3.Distance(tocco.posizioneMondoIniziale, tocco.posizioneMondo));
 
             var moduloEmissione = particellaIngredienteLasciato.emission;
             moduloEmissione.enabled = false;
             AudioManager.Istanza.SuonaClipInput(suonoIngredienteLasciato, transform.position);
         }
 
-        float distanzaDittaLanciata = Vector3.Distance(tocco.orarioInizio.posizioneFinale, tocco.orarioFine.posizioneFinale);
+        float distanzaDittaLanciata = Vector3.Distance(tocco.posizioneMondoIniziale, tocco.posizioneMondo);
 
         // The box and tray close only when the age setting is Cattivo. Every other age stops here.
         if (RangeTimer.Istanza.etaAttuale != RangeTimer.TipoEta.Cattivo)

@@ -355,7 +355,7 @@ public class ControllerBowling : MonoBehaviour
         pallaLanciata = true;
 
         // mando messaggio di lancio al controller
-        Lancia(tocco.directionRoll);
+        Lancia(tocco.direzioneDaInizioTocco);
     }
 
     public void OnRelease(Tocco tocco)

@@ -286,7 +286,7 @@ public class ControllerCake : MonoBehaviour
                 if (splineCorrente == null)
                     splineCorrente = CreaSpline();
 
-                var mousePos = tocco.posizione;
+                var mousePos = tocco.posizioneSchermo;
 
                 // PrendiPuntoSuperficieColpita returns Vector3.zero to mean "nothing hit", so a
                 // hit exactly at the world origin is treated as a miss here and in every other
@@ -346,7 +346,7 @@ public class ControllerCake : MonoBehaviour
         {
             // AGGIUNTA NUOVO NODO
 
-            var mousePos = tocco.posizione;
+            var mousePos = tocco.posizioneSchermo;
 
             // The distance to the last node decides whether the drag has moved far enough for a
             // new node. The raycast is repeated below because each helper casts its own ray.
@@ -359,7 +359,7 @@ public class ControllerCake : MonoBehaviour
             {
                 // imposta posizione puntale panna
 
-                cursorePanna.position = Vector3.Lerp(cursorePanna.position, PrendiPuntoSuperficieColpita(mousePos) + (normaleSuperficieColpita * 0.1f), tocco.fattoreVelocita * 15);
+                cursorePanna.position = Vector3.Lerp(cursorePanna.position, PrendiPuntoSuperficieColpita(mousePos) + (normaleSuperficieColpita * 0.1f), tocco.velocita * 15);
 
                 // aggiunta nodo
 
@@ -402,7 +402,7 @@ public class ControllerCake : MonoBehaviour
             else
             {
                 var posizioneCamera = Camera.main.transform.position;
-                var direzioneRaycastPannaPosizioneVoluta = (PrendiPuntoSuperficieColpita(tocco.posizione)) - posizioneCamera;
+                var direzioneRaycastPannaPosizioneVoluta = (PrendiPuntoSuperficieColpita(tocco.posizioneSchermo)) - posizioneCamera;
 
                 Ray raycastPanna = new Ray(posizioneCamera, direzioneRaycastPannaPosizioneVoluta.normalized);
 
@@ -417,7 +417,7 @@ public class ControllerCake : MonoBehaviour
         #region topping
         else if (strumentoCorrente == StrumentoCorrente.Topping)
         {
-            var mousePos = tocco.posizione;
+            var mousePos = tocco.posizioneSchermo;
 
             if (PrendiPuntoSuperficieColpita(mousePos) != Vector3.zero)
             {
@@ -486,7 +486,7 @@ public class ControllerCake : MonoBehaviour
         #region frutta
         else if (strumentoCorrente == StrumentoCorrente.Frutta)
         {
-            var mousePos = tocco.posizione;
+            var mousePos = tocco.posizioneSchermo;
             var raycastPosition = PrendiPuntoSuperficieColpita(mousePos);
             var normaleSuperficieColpita = PrendiNormaleSuperficieColpita(mousePos);
 
@@ -569,7 +569,7 @@ public class ControllerCake : MonoBehaviour
         #region gomma
         else if (strumentoCorrente == StrumentoCorrente.Gomma)
         {
-            var mousePos = tocco.posizione;
+            var mousePos = tocco.posizioneSchermo;
 
             if (PrendiPuntoSuperficieColpita(mousePos) != Vector3.zero)
             {
@@ -589,7 +589,7 @@ public class ControllerCake : MonoBehaviour
 
                     Physics.SyncTransforms();
 
-                    Ray rayCamera = Camera.main.ScreenPointToRay(tocco.posizione);
+                    Ray rayCamera = Camera.main.ScreenPointToRay(tocco.posizioneSchermo);
 
                     // First ray: up to 10 units onto the "Controllo" layer. Second ray: from that
                     // point toward the last node, up to 2 units. Any collider hit by the second

@@ -133,15 +133,13 @@ public class ControllerCarCleaner : MonoBehaviour
             else
             {
                 // Without a hit, a release is sent so that no stroke stays open.
-                Tocco b = default(Tocco);
-                b.Azione = Tocco.Stato.Lasciato;
+                Tocco b = new Tocco(Tocco.TipoTocco.Release);
                 this.scriptCheDisegna.AggiungiTocco(b);
             }
         }
         else if (num == this.oldDotProduct)
         {
-            Tocco b2 = default(Tocco);
-            b2.Azione = Tocco.Stato.Lasciato;
+            Tocco b2 = new Tocco(Tocco.TipoTocco.Release);
             this.scriptCheDisegna.AggiungiTocco(b2);
         }
         // Must stay last so the next frame compares against this frame's value.
@@ -182,8 +180,8 @@ public class ControllerCarCleaner : MonoBehaviour
         {
             return;
         }
-        // Every release is turned into Lasciato whatever state the caller passed.
-        tocco.Azione = Tocco.Stato.Lasciato;
+        // Every release is turned into Release whatever state the caller passed.
+        tocco.tipoTocco = Tocco.TipoTocco.Release;
         this.scriptCheDisegna.AggiungiTocco(tocco);
     }
 
@@ -193,9 +191,8 @@ public class ControllerCarCleaner : MonoBehaviour
         // fall speed at that later moment.
         yield return new WaitForSeconds(0.2f);
         this.coroutineSpruzzino = null;
-        Tocco tocco = default(Tocco);
-        tocco.Direzione = (posizioneTocco - this.spruzzino.position).normalized * this.velocitaCadutaAcqua;
-        tocco.Azione = Tocco.Stato.Premuto;
+        Tocco tocco = new Tocco(Tocco.TipoTocco.Press);
+        tocco.direzione = (posizioneTocco - this.spruzzino.position).normalized * this.velocitaCadutaAcqua;
         this.scriptCheDisegna.AggiungiTocco(tocco);
         yield break;
     }
@@ -212,9 +209,8 @@ public class ControllerCarCleaner : MonoBehaviour
             base.StopCoroutine(this.coroutineSpruzzino);
             this.coroutineSpruzzino = null;
         }
-        Tocco tocco = default(Tocco);
-        tocco.Direzione = this.spruzzino.up * -1f;
-        tocco.Azione = Tocco.Stato.Premuto;
+        Tocco tocco = new Tocco(Tocco.TipoTocco.Press);
+        tocco.direzione = this.spruzzino.up * -1f;
         this.scriptCheDisegna.AggiungiTocco(tocco);
         // This is the only place where cleanliness unlocks the next-window button, so wiping alone
         // does not unlock it until the next spray.

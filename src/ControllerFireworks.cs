@@ -96,26 +96,26 @@ public class ControllerFireworks : MonoBehaviour
 		// right, down and up, all projected at depth 6 from the main camera.
 		for (int i = 0; i < 5; i++)
 		{
-			Vector3 vector = tocco.posMondo;
+			Vector3 vector = tocco.posizioneMondo;
 			if (i == 0)
 			{
-				vector = Camera.main.ScreenToWorldPoint(new Vector3(tocco.posSchermo.x, tocco.posSchermo.y, 6f));
+				vector = Camera.main.ScreenToWorldPoint(new Vector3(tocco.posizioneSchermo.x, tocco.posizioneSchermo.y, 6f));
 			}
 			else if (i == 1)
 			{
-				vector = Camera.main.ScreenToWorldPoint(new Vector3(tocco.posSchermo.x - 50f, tocco.posSchermo.y, 6f));
+				vector = Camera.main.ScreenToWorldPoint(new Vector3(tocco.posizioneSchermo.x - 50f, tocco.posizioneSchermo.y, 6f));
 			}
 			else if (i == 2)
 			{
-				vector = Camera.main.ScreenToWorldPoint(new Vector3(tocco.posSchermo.x + 50f, tocco.posSchermo.y, 6f));
+				vector = Camera.main.ScreenToWorldPoint(new Vector3(tocco.posizioneSchermo.x + 50f, tocco.posizioneSchermo.y, 6f));
 			}
 			else if (i == 3)
 			{
-				vector = Camera.main.ScreenToWorldPoint(new Vector3(tocco.posSchermo.x, tocco.posSchermo.y - 50f, 6f));
+				vector = Camera.main.ScreenToWorldPoint(new Vector3(tocco.posizioneSchermo.x, tocco.posizioneSchermo.y - 50f, 6f));
 			}
 			else if (i == 4)
 			{
-				vector = Camera.main.ScreenToWorldPoint(new Vector3(tocco.posSchermo.x, tocco.posSchermo.y + 50f, 6f));
+				vector = Camera.main.ScreenToWorldPoint(new Vector3(tocco.posizioneSchermo.x, tocco.posizioneSchermo.y + 50f, 6f));
 			}
 			ControllerFirework component = this.poolFuochiArtificiali.DequeueFromPool().GetComponent<ControllerFirework>();
 			component.transform.position = vector;
@@ -144,12 +144,12 @@ public class ControllerFireworks : MonoBehaviour
 		}
 		// Skips points closer than 0.5 world units to the last stored one, because 0.25 is the
 		// squared distance.
-		if (associazioniToccoScia.scia.posizioni.Count > 0 && (tocco.posMondo - associazioniToccoScia.scia.posizioni[associazioniToccoScia.scia.posizioni.Count - 1].posizione).sqrMagnitude < 0.25f)
+		if (associazioniToccoScia.scia.posizioni.Count > 0 && (tocco.posizioneMondo - associazioniToccoScia.scia.posizioni[associazioniToccoScia.scia.posizioni.Count - 1].posizione).sqrMagnitude < 0.25f)
 		{
 			return;
 		}
 		PositionAgeData item = default(PositionAgeData);
-		item.posizione = tocco.posMondo;
+		item.posizione = tocco.posizioneMondo;
 		item.timeStamp = Time.time;
 		associazioniToccoScia.scia.posizioni.Add(item);
 	}

@@ -47,7 +47,7 @@ public class ControllerForbici : MonoBehaviour
     public Transform rotazioneForbiceGiuChiusa;
     public Transform rotazioneForbiceGiuAperta;
 
-    Tween tweenMovimento;
+    DG.Tweening.Tween tweenMovimento;
     int caselleDaAvanzare;
     public bool canTap = false;
     bool premuto;
@@ -89,7 +89,7 @@ public class ControllerForbici : MonoBehaviour
 
     public void OnPressDito(Tocco tocco)
     {
-        if(tocco == Tocco.WINDOWS)
+        if(tocco.idTocco == 0)
         {
             OnPress();
         }
@@ -97,7 +97,7 @@ public class ControllerForbici : MonoBehaviour
 
     public void OnKeepDito(Tocco tocco)
     {
-        if (tocco == Tocco.WINDOWS)
+        if (tocco.idTocco == 0)
         {
             OnPress();
         }
@@ -105,7 +105,7 @@ public class ControllerForbici : MonoBehaviour
 
     public void OnReleaseDito(Tocco tocco)
     {
-        if (tocco == Tocco.WINDOWS)
+        if (tocco.idTocco == 0)
         {
             OnRelease();
         }

@@ -212,14 +212,14 @@ using IK;
         // With the eraser a tap only spawns the effect and leaves the tool where it is. A coloured
         // chalk first jumps to the touch.
         case TipoGesso.Gomma:
-          IstanziaTap(tocco.worldPos);
+          IstanziaTap(tocco.posizioneMondo);
           break;
         case TipoGesso.Bianco:
         case TipoGesso.Blu:
         case TipoGesso.Rosso:
         case TipoGesso.Verde:
-          SetPosizioneTocco(tocco.worldPos);
-          IstanziaTap(tocco.worldPos);
+          SetPosizioneTocco(tocco.posizioneMondo);
+          IstanziaTap(tocco.posizioneMondo);
           break;
       }
     }
@@ -246,7 +246,7 @@ using IK;
         // shares the pressing finger's id.
         foreach(var controllo in FindObjectsOfType<Touchable>())
         {
-          if(controllo.touchable.fingerId == tocco.touchable.fingerId)
+          if(controllo == tocco.touchable)
           {
             // The parent's name picks the chalk by substring; Bianco is tested first. Re-pressing
             // the current chalk changes nothing.
@@ -272,13 +272,13 @@ using IK;
         case TipoGesso.Gomma:
           // Both branches follow the finger; SetPosizioneTocco applies the size for the active
           // tool.
-          SetPosizioneTocco(tocco.worldPos);
+          SetPosizioneTocco(tocco.posizioneMondo);
           break;
         case TipoGesso.Bianco:
         case TipoGesso.Blu:
         case TipoGesso.Rosso:
         case TipoGesso.Verde:
-          SetPosizioneTocco(tocco.worldPos);
+          SetPosizioneTocco(tocco.posizioneMondo);
           break;
       }
     }

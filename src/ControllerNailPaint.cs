@@ -259,7 +259,7 @@ public class ControllerNailPaint : MonoBehaviour
 
 		// Touches at x of 100 or less, in unnormalised units, are not treated as painting; they
 		// reset the polish pivot or end nail removal.
-		if ( tocco.posizioneXNonNormalizzata > 100 )
+		if ( tocco.posizioneSchermo.x > 100 )
 		{
 			if ( strumentoCorrente == 0 )
 			{
@@ -307,7 +307,7 @@ public class ControllerNailPaint : MonoBehaviour
 		}
 
 
-		if ( tocco.posizioneXNonNormalizzata > 100 )
+		if ( tocco.posizioneSchermo.x > 100 )
 		{
 			if ( strumentoCorrente == 0 )
 			{

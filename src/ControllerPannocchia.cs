@@ -116,11 +116,11 @@ public partial class ControllerPannocchia : MonoBehaviour
     {
         if (!canTap)
             return;
-        scriptTriggerPannocchia.transformPannocchia.position = new Vector3(tocco.transform.position.x, scriptTriggerPannocchia.transformPannocchia.position.y, -1);
+        scriptTriggerPannocchia.transformPannocchia.position = new Vector3(tocco.posizioneMondo.x, scriptTriggerPannocchia.transformPannocchia.position.y, -1);
 
         pannocchiaAttiva.SetActive(true);
 
-        scriptTriggerPannocchia.posizioneOggetto0 = tocco.transform.position;
+        scriptTriggerPannocchia.posizioneOggetto0 = tocco.posizioneMondo;
     }
     public void EsciTrigger()
     {
@@ -275,6 +275,6 @@ public partial class ControllerPannocchia : MonoBehaviour
     private void SetCanTap(bool val)
     {
         canTap = val;
-        touchableSfondo.Disable(!val);
+        touchableSfondo.enabled = val;
     }
 }

@@ -111,7 +111,7 @@ public class ControllerPaperShred : MonoBehaviour
             // While touched, the sheet eases toward the pointer at the depth of the grabbed pose;
             // otherwise it eases back to the resting pose. Both use frame-rate scaled lerp.
             Touchable touchable = foglioInMano.GetComponent<Touchable>();
-            if (touchable.isBeingTouched) // muove verso il tocco
+            if (touchable.tocco != null) // muove verso il tocco
             {
                 Vector3 posizioneInSchermo = new Vector3(Input.mousePosition.x, Input.mousePosition.y, rotazioneFoglioPreso.position.z), Coordinate = Camera.main.ScreenToWorldPoint(posizioneInSchermo);
                 foglioInMano.transform.position = Vector3.Lerp(foglioInMano.transform.position, Coordinate, velocitaLerpFoglioInMano * Time.deltaTime);
@@ -195,7 +195,7 @@ public class ControllerPaperShred : MonoBehaviour
         }
 
 
-        Touchable triggerFoglio = tocco.transform.GetComponent<Touchable>();
+        Touchable triggerFoglio = tocco.touchable;
 
         // effettua un cambio del foglio se: un cambio è stato effettuato, è avvenuto su di un foglio e siamo in modalità "prendi foglio"
         bool isCambioFoglio = !Outfits.IsDemoRunning() && (triggerFoglio.timeUp || triggerFoglio.timeDown || triggerFoglio.dist) && modalitaAttuale == Modalita.PrendiFoglio;
@@ -236,10 +236,9 @@ public class ControllerPaperShred : MonoBehaviour
         }
         #region suono
         // indentifica se c'è stata una variazione significativa del posizionamento del mouse (almeno di sogliaMovimentoPerSuono), in tal caso abilita il suono. Piano piano lo silenzia
-        Touchable ma = tocco.transform.GetComponent<Touchable>();
         // Sound restarts only when the touch moved farther than the threshold between samples; a
         // running fade is reset to full volume so it does not stack.
-        if (Vector3.Distance(ma.previousTouchPosLater, ma.touchPosLater) > sogliaMovimentoPerSuono)
+        if (tocco.deltaPosizioneMondo.magnitude > sogliaMovimentoPerSuono)
         {
             // evita il play all'infinito
             if (tweenAudio != null)
@@ -357,7 +356,7 @@ public class ControllerPaperShred : MonoBehaviour
         // The transition index is one less than the chances value in the loaded settings asset.
         ScaloneTransition.PlayTransition2((int)Resources.Load<WSVariablesSettings>("variables").chances - 1);
 
-        triggerCollider.Disable();
+        triggerCollider.enabled = false;
     }
 
     // serbatoio ammonitore

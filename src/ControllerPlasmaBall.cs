@@ -144,20 +144,20 @@ public class ControllerPlasmaBall : MonoBehaviour
     }
 
     /// <summary>
-    /// tocco.go must be one of tocchiPlasmaBall, since an unmatched object gives null here.
+    /// tocco.touchable.gameObject must be one of tocchiPlasmaBall, since an unmatched object gives null here.
     /// </summary>
     public void OnPress(Tocco tocco)
     {
-        this.PrendiToccoDaObject(tocco.go).onPress();
+        this.PrendiToccoDaObject(tocco.touchable.gameObject).onPress();
     }
 
     public void OnKeep(Tocco tocco)
     {
-        this.PrendiToccoDaObject(tocco.go).onKeep();
+        this.PrendiToccoDaObject(tocco.touchable.gameObject).onKeep();
     }
 
     public void OnRelease(Tocco tocco)
     {
-        this.PrendiToccoDaObject(tocco.go).onBack();
+        this.PrendiToccoDaObject(tocco.touchable.gameObject).onBack();
     }
 }

@@ -237,7 +237,7 @@ public class ControllerPopIt : MonoBehaviour
     {      
         // This runs every frame while the touch is held. isAnimando keeps it from restarting an
         // animation mid-way.
-        var bolla = PrendiBolla(tocco.to);
+        var bolla = PrendiBolla(tocco.posizioneMondo);
         Debug.Log(bolla);
         if(bolla != null)
             bolla.Premi(direzioneAttuale);

@@ -81,18 +81,18 @@ public class ControllerScintille : MonoBehaviour
         }
 
         // The larger horizontal delta steers x; a mostly z drag steers x with its sign flipped.
-        if (Mathf.Abs(tocco.currentTouch.deltaPosition.x) > Mathf.Abs(tocco.currentTouch.deltaPosition.z))
+        if (Mathf.Abs(tocco.deltaPosizioneMondo.x) > Mathf.Abs(tocco.deltaPosizioneMondo.z))
         {
-            direzione.x = tocco.currentTouch.deltaPosition.x;
+            direzione.x = tocco.deltaPosizioneMondo.x;
         }
         else
         {
-            direzione.x = -tocco.currentTouch.deltaPosition.z;
+            direzione.x = -tocco.deltaPosizioneMondo.z;
         }
         
         direzione.x /= zona.distanzaDivisoreX;
-        direzione.y = tocco.currentTouch.deltaPosition.y / zona.distanzaDivisoreY;
-        direzione.z = tocco.currentTouch.deltaPosition.z / zona.distanzaDivisoreZ;
+        direzione.y = tocco.deltaPosizioneMondo.y / zona.distanzaDivisoreY;
+        direzione.z = tocco.deltaPosizioneMondo.z / zona.distanzaDivisoreZ;
     }
 
     public void OnRelease(Tocco tocco)

@@ -296,7 +296,7 @@ public class ControllerScrapbook : MonoBehaviour
         // an object at (1,1) gives (2,1).
         if (modalitaTrasformazione == ModalitaTrasformazione.Scala)
         {
-            Vector2 posizioneCliccata = tocco.posizioneAssoluta;
+            Vector2 posizioneCliccata = tocco.posizioneMondo;
             Vector2 posizioneOggetto = oggettoSelezionato.transform.position;
             oggettoSelezionato.offset = posizioneCliccata - posizioneOggetto;
         }

@@ -289,7 +289,7 @@ public class ControllerSeaview : MonoBehaviour {
 
     public void OnKeepOrologio(Tocco tocco) {
         // Moves the pivot halfway toward the touch on every call, which smooths the dragging.
-        pernoOrologio.position = Vector3.Lerp(pernoOrologio.position, tocco.posizioneInWorld, 0.5f);
+        pernoOrologio.position = Vector3.Lerp(pernoOrologio.position, tocco.posizioneMondo, 0.5f);
     }
 
     public void OnReleaseOrologio(Tocco tocco) {

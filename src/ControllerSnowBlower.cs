@@ -307,7 +307,7 @@ public class ControllerSnowBlower : MonoBehaviour
 				{
 					// A press only confirms when the held ray hits the button itself. Any other
 					// collider just clears premuto.
-					bool flag3 = tocco.datiRaycast.collider.gameObject == this.bottoneInneva.gameObject;
+					bool flag3 = tocco.hit.collider.gameObject == this.bottoneInneva.gameObject;
 					if (flag3)
 					{
 

@@ -71,10 +71,10 @@ public class ControllerStaccionata : MonoBehaviour
     livelloStaccionata.transform.position += new Vector3(0,0,-coordinataInizialeStaccionata); 
     livelloSfondo.transform.position += new Vector3(0,0,-coordinataInizialeSfondo); 
     livelloNuvole.transform.position += new Vector3(0,0,-coordinataInizialeNuvole);
-    triggerTouchable.riceviTocco = OnPress;
-    triggerTouchable.riceviDrag = OnDrag;
-    triggerTouchable.rilascio = OnRelease;
-    triggerTouchable.tenuto = OnKeep;
+    triggerTouchable.eventi.onPress.AddListener(OnPress);
+    triggerTouchable.eventi.onDrag.AddListener(OnDrag);
+    triggerTouchable.eventi.onRelease.AddListener(OnRelease);
+    triggerTouchable.eventi.onKeep.AddListener(OnKeep);
     while (true)
     {
       if(GameManager.instance.giocatoreMorto)
@@ -159,12 +159,12 @@ public class ControllerStaccionata : MonoBehaviour
   }
   public void OnPress(Tocco tocco)
   {
-      if (tocco.isPressed)
+      if (tocco.tipoTocco == Tocco.TipoTocco.Press)
       {
       #if UNITY_EDITOR
-        Ray ray = Camera.main.ScreenPointToRay(Camera.main.ScreenToViewportPoint(tocco.positionDown));
+        Ray ray = Camera.main.ScreenPointToRay(Camera.main.ScreenToViewportPoint(tocco.posizioneSchermo));
       #else
-        Ray ray = Camera.main.ScreenPointToRay(Camera.main.ScreenToViewportPoint(tocco.positionDrag));
+        Ray ray = Camera.main.ScreenPointToRay(Camera.main.ScreenToViewportPoint(tocco.posizioneSchermo));
       #endif
         Physics.Raycast(ray, out RaycastHit hit);
         Debug.DrawLine(hit.point, direzione.transform.position, Color.red, 1f);
@@ -179,9 +179,9 @@ public class ControllerStaccionata : MonoBehaviour
       if (toccoGiu && canTap)
       {
       #if UNITY_EDITOR
-        Ray ray = Camera.main.ScreenPointToRay(Camera.main.ScreenToViewportPoint(tocco.positionDown));
+        Ray ray = Camera.main.ScreenPointToRay(Camera.main.ScreenToViewportPoint(tocco.posizioneSchermo));
       #else
-        Ray ray = Camera.main.ScreenPointToRay(Camera.main.ScreenToViewportPoint(tocco.positionDrag));
+        Ray ray = Camera.main.ScreenPointToRay(Camera.main.ScreenToViewportPoint(tocco.posizioneSchermo));
       #endif
         Physics.Raycast(ray, out RaycastHit hit1);
         pennelloTransform.position = new Vector3(pennelloTransform.position.x + (hit1.point.x - pennelloTransform.localPosition.x), pennelloTransform.position.y, pennelloTransform.position.z + (hit1.point.z - pennelloTransform.localPosition.z));
@@ -198,9 +198,9 @@ public class ControllerStaccionata : MonoBehaviour
       if (toccoGiu && canTap)
       {
       #if UNITY_EDITOR
-        Ray ray = Camera.main.ScreenPointToRay(Camera.main.ScreenToViewportPoint(tocco.positionDown));
+        Ray ray = Camera.main.ScreenPointToRay(Camera.main.ScreenToViewportPoint(tocco.posizioneSchermo));
       #else
-        Ray ray = Camera.main.ScreenPointToRay(Camera.main.ScreenToViewportPoint(tocco.positionDrag));
+        Ray ray = Camera.main.ScreenPointToRay(Camera.main.ScreenToViewportPoint(tocco.posizioneSchermo));
       #endif
         Physics.Raycast(ray, out RaycastHit hit1);
         pennelloTransform.position = new Vector3(pennelloTransform.position.x + (hit1.point.x - pennelloTransform.localPosition.x), pennelloTransform.position.y, pennelloTransform.position.z + (hit1.point.z - pennelloTransform.localPosition.z));

@@ -266,7 +266,7 @@ public class ControllerTeahouse : MonoBehaviour
     {
         // Touch x is doubled and kept within 0..360 to form the sky angle. Update then clamps it
         // again to rotazioneMassimaAngolo.
-        float a = Mathf.Clamp(tocco.currentPosition.x * 2, 0, 360);
+        float a = Mathf.Clamp(tocco.posizioneSchermo.x * 2, 0, 360);
         vettoreAngoloOrologio = new Vector3(a, 0, 0);
 
         rotazioneAccumulata = 0;
@@ -284,12 +284,12 @@ public class ControllerTeahouse : MonoBehaviour
         // When the wall collider is off, the wall moves by the total offset since the press. When
         // it is on, it moves by this frame's delta only.
         if(colliderPareteSX.enabled == false)
-            valoreSpostamento = new Vector3(tocco.currentPosition.x - tocco.initialPosition.x, 0f, 0f);
+            valoreSpostamento = new Vector3(tocco.posizioneMondo.x - tocco.posizioneMondoIniziale.x, 0f, 0f);
         else
-            valoreSpostamento = new Vector3(tocco.frameMovement.x, 0, 0f);
+            valoreSpostamento = new Vector3(tocco.deltaPosizioneMondo.x, 0, 0f);
         
         Debug.Log("Drag sinistra: " + valoreSpostamento);
-        Debug.Log("Tocco init: " + tocco.initialPosition + " | current: " + tocco.currentPosition + " | frame: " + tocco.frameMovement);
+        Debug.Log("Tocco init: " + tocco.posizioneMondoIniziale + " | current: " + tocco.posizioneMondo + " | frame: " + tocco.deltaPosizioneMondo);
 
         pareteSinistra.transform.localPosition += valoreSpostamento;
     }
@@ -299,9 +299,9 @@ public class ControllerTeahouse : MonoBehaviour
         Vector3 valoreSpostamento;
         
         if(colliderPareteDX.enabled == false)
-            valoreSpostamento = new Vector3(tocco.currentPosition.x - tocco.initialPosition.x, 0f, 0f);
+            valoreSpostamento = new Vector3(tocco.posizioneMondo.x - tocco.posizioneMondoIniziale.x, 0f, 0f);
         else
-            valoreSpostamento = new Vector3(tocco.frameMovement.x, 0, 0f);
+            valoreSpostamento = new Vector3(tocco.deltaPosizioneMondo.x, 0, 0f);
 
         pareteDestra.transform.localPosition += valoreSpostamento;
     }
@@ -453,10 +453,10 @@ public class ControllerTeahouse : MonoBehaviour
             // it is held.
             teiera.localEulerAngles = posizioneBassaTeieraInMano.localEulerAngles;
             // The pot sits 0.75 above the finger, keeping the initial depth.
-            Vector3 posizioneFinale = new Vector3(tocco.currentPosition.x, tocco.currentPosition.y + 0.75f, posizioneInizialeTeiera.z);
+            Vector3 posizioneFinale = new Vector3(tocco.posizioneMondo.x, tocco.posizioneMondo.y + 0.75f, posizioneInizialeTeiera.z);
 
             Vector3 flussoPosizioneTocco = Camera.main.WorldToScreenPoint(triggerTeieraInMano.transform.position);
-            flussoPosizioneTocco = new Vector3(tocco.currentPosition.x, tocco.currentPosition.y, flussoPosizioneTocco.z);
+            flussoPosizioneTocco = new Vector3(tocco.posizioneSchermo.x, tocco.posizioneSchermo.y, flussoPosizioneTocco.z);
             // Finger height as 0 at the bottom of the screen and 1 at the top. The same value
             // drives stream width, volume and pitch through curvaSpessoreTeiera.
             altezzaNormalizzataTeiera = Mathf.InverseLerp(0, Screen.height, flussoPosizioneTocco.y);
@@ -475,7 +475,7 @@ public class ControllerTeahouse : MonoBehaviour
                 if(posizioneFinale.y < 0.1f)
                     teiera.transform.DOLocalMove(posizioneInizialeTeiera + new Vector3(0, 100f, 0), 0.6f).SetEase(Ease.InBack, 1.25f);
                 else
-                    teiera.transform.localPosition = new Vector3(tocco.currentPosition.x, 1f, posizioneInizialeTeiera.z);
+                    teiera.transform.localPosition = new Vector3(tocco.posizioneMondo.x, 1f, posizioneInizialeTeiera.z);
                 
                 if(!flussoFermato)
                     FermaFlussoTeiera();
@@ -485,7 +485,7 @@ public class ControllerTeahouse : MonoBehaviour
                 if(posizioneFinale.y > 7.8f && posizioneFinale.y < 100f)
                     teiera.transform.DOLocalMove(posizioneAltaTeieraInMano.localPosition, 0.6f).SetEase(Ease.OutBack, 0.8f);
                 else
-                    teiera.transform.localPosition = new Vector3(tocco.currentPosition.x, 7.8f, posizioneInizialeTeiera.z);
+                    teiera.transform.localPosition = new Vector3(tocco.posizioneMondo.x, 7.8f, posizioneInizialeTeiera.z);
 
                 if(!flussoFermato)
                     FermaFlussoTeiera();
@@ -495,8 +495,8 @@ public class ControllerTeahouse : MonoBehaviour
             pareteSinistra.transform.localPosition = new Vector3(-10, 0, 0);
             pareteDestra.transform.localPosition = new Vector3(10f, 0, 0);
 
-            pareteSinistra.transform.DOLocalMove(new Vector3(tocco.currentPosition.x - potenzaSorso, 0, 0), 0.25f).SetEase(Ease.InOutSine, 0.5f);
-            pareteDestra.transform.DOLocalMove(new Vector3(tocco.currentPosition.x + potenzaSorso, 0, 0), 0.25f).SetEase(Ease.InOutSine, 0.5f);
+            pareteSinistra.transform.DOLocalMove(new Vector3(tocco.posizioneMondo.x - potenzaSorso, 0, 0), 0.25f).SetEase(Ease.InOutSine, 0.5f);
+            pareteDestra.transform.DOLocalMove(new Vector3(tocco.posizioneMondo.x + potenzaSorso, 0, 0), 0.25f).SetEase(Ease.InOutSine, 0.5f);
 
             colliderPareteSX.enabled = true;
             colliderPareteDX.enabled = true;

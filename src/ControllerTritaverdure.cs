@@ -115,10 +115,10 @@ public class ControllerTritaverdure : MonoBehaviour
 		this.modificatoreSpostamento = ((this.verduraCorrente == ControllerTritaverdure.Verdura.Carota) ? 1f : 1.7f);
 		// While the tutorial finger is enabled, drag moves are far larger (0.3 against 0.003 or
 		// 0.0051 per unit of delta), so the first push is quick.
-		float z = this.verduraPresa.localPosition.z + -tocco.delta.y * (this.ditoTutorial.enabled ? 0.3f : (this.modificatoreSpostamento * 0.003f));
+		float z = this.verduraPresa.localPosition.z + -tocco.deltaPosizioneSchermo.y * (this.ditoTutorial.enabled ? 0.3f : (this.modificatoreSpostamento * 0.003f));
 		this.verduraPresa.localPosition = new Vector3(0f, 0f, Mathf.Lerp(this.verduraPresa.localPosition.z, z, Time.deltaTime * this.velocitaLerp));
 		this.ditoTutorial.transform.localPosition = this.verduraPresa.localPosition;
-		this.Spingi(-tocco.delta.y * (this.ditoTutorial.enabled ? 0.05f : (this.modificatoreSpostamento * 0.001f)));
+		this.Spingi(-tocco.deltaPosizioneSchermo.y * (this.ditoTutorial.enabled ? 0.05f : (this.modificatoreSpostamento * 0.001f)));
 	}
 
 	/// <summary>

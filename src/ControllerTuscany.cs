@@ -222,7 +222,7 @@ public partial class ControllerTuscany : MonoBehaviour
 	{
 		if (this.unitaStatistica.rispostaGiocoCorretta == 0)
 		{
-			this.pernoOrologio.RotateX(tocco.delta.y);
+			this.pernoOrologio.RotateX(tocco.deltaPosizioneSchermo.y);
 		}
 	}
 

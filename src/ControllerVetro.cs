@@ -57,7 +57,7 @@ public class ControllerVetro : MonoBehaviour
 
 	public void OnPress(Tocco tocco)
 	{
-		poolTocchiPulizia.Spawna(tocco.puntoTocco);
+		poolTocchiPulizia.Spawna(tocco.posizioneMondo);
 	}
 	public void CambiaTemperatura(float temperatura)
 	{

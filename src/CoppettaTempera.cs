@@ -29,7 +29,7 @@ public class CoppettaTempera : MonoBehaviour
     {
         // With no tool selected, a press only hands the colour to the controller and skips the
         // opacity check below.
-        if (tocco.type == SwipeType.Press && controller.strumento == null)
+        if (tocco.tipoTocco == Tocco.TipoTocco.Press && controller.strumento == null)
         {
             controller.ColoraSinistroPiuDestroColoring(transform, 0f, colore);
             return;
@@ -40,14 +40,14 @@ public class CoppettaTempera : MonoBehaviour
             return;
         }
 
-        if (tocco.type == SwipeType.Press && controller.materialeStendere==null)
+        if (tocco.tipoTocco == Tocco.TipoTocco.Press && controller.materialeStendere==null)
         {
             controller.StartPupillaMuovt();
             controller.materialeStendere = controller.materialeAppenaSpruzzo;
             isPressing = true;
             return;
         }
-        if (tocco.type == SwipeType.Release)
+        if (tocco.tipoTocco == Tocco.TipoTocco.Release)
         {
             controller.StopPupillaMuovt();
             controller.materialeStendere = null;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using EditorAttributes;
 
 /// <summary>
 /// Cubic Bézier from two end points and two handles; with usaTransform the points come from the

@@ -11,7 +11,11 @@ public enum Direzione {
     Right,
     //@note: Tre Dimensioni
     Back,
-    Front
+    Front,
+    //@note: Pop-it
+    Alto,
+    Basso,
+    Neutro
 }
 
 /// <summary>

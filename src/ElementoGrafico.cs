@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Linq;
-using Brivelix.IO;
 
 /// <summary>
 /// Classe di utilità che raccoglie un gameobject e la maggior parte dei componenti che lo rappresentano
@@ -72,6 +71,18 @@ public class ElementoGrafico
 	}
 	
 	public GameObject gameObject;
+
+	/// <summary>
+	/// Shader property whose value runs 1 to 0 while a punch tween plays.
+	/// </summary>
+	public static readonly int shaderDamageAmount = Shader.PropertyToID("_DamageAmount");
+
+	/// <summary>
+	/// The particle system the element is drawn by, if any: its start colour is what fades.
+	/// </summary>
+	public ParticleSystem particleSystem;
+	public bool appartieneAUnParticleEmitter => particleSystem != null;
+
 	[SerializeField]
 	[ButtonInspector("targetNomeCampo", "Aggiorna Componenti")]
 	private bool inspector_bottone;
@@ -347,7 +358,8 @@ public class ElementoGrafico
 			{ //oppure uno spriterenderer
 				// Alpha uses a fallback order: canvas group, then graphic, then sprite, then
 				// generic renderer. Only the first component present is changed.
-				componenti.spriteRenderer.SetAlpha(alfa);
+				Color coloreSprite = componenti.spriteRenderer.color;
+				componenti.spriteRenderer.color = new Color(coloreSprite.r, coloreSprite.g, coloreSprite.b, alfa);
 			}
 			else if (IsRenderer())
 			{ //oppure un componente renderer generico	al quale è collegato un material
@@ -364,6 +376,27 @@ public class ElementoGrafico
 		}
 	}
 	
+	/// <summary>
+	/// Sets the alphas read by GetAlphas; the element takes one alpha, the first.
+	/// </summary>
+	public void SetListaValoriColore(float[] alfe)
+	{
+		SetAlpha(alfe[0]);
+	}
+
+	/// <summary>
+	/// As many copies of colore as GetColori returns colours.
+	/// </summary>
+	public Color[] GetListaValoriColoreFillate(Color colore)
+	{
+		return GetColori().Select(c => colore).ToArray();
+	}
+
+	public Material[] GetMaterials()
+	{
+		return IsRenderer() ? componenti.renderer.materials : null;
+	}
+
 	///<summary>
 	/// questo metodo serve per aggiornare il reference value dei componenti collegati al gameobject.
 	/// non utilizzare per nessun motivo il metodo GetComponent! occorre semplicemente chiamare questo.
@@ -382,6 +415,7 @@ public class ElementoGrafico
 				textMesh = this.gameObject.GetComponent<TextMesh>(),
 				renderer = this.gameObject.GetComponent<Renderer>()
 			};
+			particleSystem = this.gameObject.GetComponent<ParticleSystem>();
 			// Duplicates must be removed before the count, or the same visual would be counted
 			// twice.
 			componenti.EliminaDoppioni();
@@ -406,5 +440,37 @@ public class ElementoGrafico
 				}
 			}
 		}
+	}
+}
+
+/// <summary>
+/// Alpha setters for a renderer's material colour and a particle system's start colour.
+/// </summary>
+public static class AlphaExtensionMethod
+{
+	/// <summary>
+	/// The alpha of the particles' start colour, as a one-value list.
+	/// </summary>
+	public static float[] SaveColor(this ParticleSystem particleSystem)
+	{
+		return new[] { particleSystem.main.startColor.color.a };
+	}
+
+	public static void SetColor(this ParticleSystem particleSystem, float[] alfe)
+	{
+		ParticleSystem.MainModule main = particleSystem.main;
+		Color colore = main.startColor.color;
+		colore.a = alfe[0];
+		main.startColor = colore;
+	}
+
+	/// <summary>
+	/// Writes the instanced material, so other renderers sharing the material keep their alpha.
+	/// </summary>
+	public static void SetAlpha(this Renderer renderer, float alfa, string nomeProprietaColore = "_Color")
+	{
+		Color colore = renderer.material.GetColor(nomeProprietaColore);
+		colore.a = alfa;
+		renderer.material.SetColor(nomeProprietaColore, colore);
 	}
 }

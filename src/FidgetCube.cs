@@ -170,12 +170,12 @@ public class FidgetCube : MonoBehaviour
 	public void GiraSfera(Tocco tocco)
 	{
 		Vector3 a = default(Vector3);
-		a.x = -tocco.deltaY * this.velocitaRotazioneSferaY * Time.deltaTime;
+		a.x = -tocco.deltaPosizioneSchermo.y * this.velocitaRotazioneSferaY * Time.deltaTime;
 		if (this.canGiraSfera)
 		{
 			// Sideways spin is applied only while canGiraSfera is set; vertical drag always
 			// rotates the ball.
-			a.z = tocco.deltaX * this.velocitaRotazioneSferaX * Time.deltaTime;
+			a.z = tocco.deltaPosizioneSchermo.x * this.velocitaRotazioneSferaX * Time.deltaTime;
 		}
 		this.sfera.transform.Rotate(a, Space.Self);
 		if (this.sfera.localEulerAngles.z >= 0f && this.sfera.localEulerAngles.z <= 180f)
@@ -219,7 +219,7 @@ public class FidgetCube : MonoBehaviour
 		Vector3 a = default(Vector3);
 		// Gears reuse the ball's X speed; ingranaggioAttivo must be set by PrendiIngranaggio to a
 		// valid index first.
-		a.y = -tocco.deltaY * this.velocitaRotazioneSferaX * Time.deltaTime;
+		a.y = -tocco.deltaPosizioneSchermo.y * this.velocitaRotazioneSferaX * Time.deltaTime;
 		this.ingranaggi[this.ingranaggioAttivo].transform.Rotate(a, Space.Self);
 	}
 
@@ -236,7 +236,7 @@ public class FidgetCube : MonoBehaviour
 
 	public void GiraJoystick(Tocco tocco)
 	{
-		this.colliderJoystick.position = tocco.worldPosition;
+		this.colliderJoystick.position = tocco.posizioneMondo;
 		// The collider is flattened onto the joystick's local plane so LookAt only yields a
 		// heading.
 		this.colliderJoystick.localPosition = new Vector3(this.colliderJoystick.localPosition.x, 0f, this.colliderJoystick.localPosition.z);
@@ -289,7 +289,7 @@ public class FidgetCube : MonoBehaviour
 
 	public void GiraGirello(Tocco tocco)
 	{
-		this.colliderGirello.position = tocco.worldPosition;
+		this.colliderGirello.position = tocco.posizioneMondo;
 		this.colliderGirello.localPosition = new Vector3(this.colliderGirello.localPosition.x, 0f, this.colliderGirello.localPosition.z);
 		this.girello.LookAt(this.colliderGirello);
 		this.girello.localEulerAngles = new Vector3(0f, this.girello.localEulerAngles.y, 0f);

@@ -23,10 +23,10 @@ public class FoglioShredder : MonoBehaviour
 	public Quaternion rotazioneIniziale;
 
 	[HideInInspector]
-	public Tween tweenMovimento;
+	public DG.Tweening.Tween tweenMovimento;
 
 	[HideInInspector]
-	public Tween tweenRotazione;
+	public DG.Tweening.Tween tweenRotazione;
 
 	public void Inizializza()
 	{

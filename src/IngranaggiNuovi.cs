@@ -67,8 +67,8 @@ public class IngranaggiNuovi : MonoBehaviour
     {
         if (preso)
         {
-            Vector3 direzionePresa = tocco.creatoreRoutine.transform.position - manopola.transform.position;
-            Vector3 direzionePresaInizialeNormalizzata = tocco.creatoreRoutine.transform.position - tocco.partenza;
+            Vector3 direzionePresa = tocco.posizioneMondo - manopola.transform.position;
+            Vector3 direzionePresaInizialeNormalizzata = tocco.posizioneMondo - tocco.posizioneMondoIniziale;
             Vector2 midAcc = new Vector2(direzionePresa.x, direzionePresa.z);
             Vector2 midPrec = new Vector2(direzionePresaInizialeNormalizzata.x, direzionePresaInizialeNormalizzata.z);
             float angoloTra = Vector2.SignedAngle(midAcc, midPrec);
@@ -133,8 +133,8 @@ public class IngranaggiNuovi : MonoBehaviour
     {
         Camera cam = ControllerGenerico.i.cameraMain;
 
-        Vector3 direzionePresa = tocco.creatoreRoutine.transform.position - manopola.transform.position;
-        Vector3 direzionePresaInizialeNormalizzata = tocco.creatoreRoutine.transform.position - tocco.partenza;
+        Vector3 direzionePresa = tocco.posizioneMondo - manopola.transform.position;
+        Vector3 direzionePresaInizialeNormalizzata = tocco.posizioneMondo - tocco.posizioneMondoIniziale;
         Vector2 midAcc = new Vector2(direzionePresa.x, direzionePresa.z);
         Vector2 midPrec = new Vector2(direzionePresaInizialeNormalizzata.x, direzionePresaInizialeNormalizzata.z);
         float angoloTra = Vector2.SignedAngle(midAcc, midPrec);
@@ -189,7 +189,7 @@ public class IngranaggiNuovi : MonoBehaviour
     
     public void OnPressBlocco(Tocco tocco)
     {
-        particelleBlocco.transform.position = tocco.creatoreRoutine.transform.position;
+        particelleBlocco.transform.position = tocco.posizioneMondo;
         particelleBlocco.Emit(10);
     }
 }

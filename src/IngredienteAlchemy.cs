@@ -20,7 +20,7 @@ public class IngredienteAlchemy : MonoBehaviour
     public Transform scaler;
     [ReadOnly]
     public bool isOnCalderone = false;
-    Tween tweenMovimento;
+    DG.Tweening.Tween tweenMovimento;
 
     /// <summary>
     /// Sends the object to its off position and then runs the transition from there.

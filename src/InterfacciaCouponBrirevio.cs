@@ -9,7 +9,7 @@ public class InterfacciaCouponBrirevio : MonoBehaviour
     public Button bottone;
     public InputField inputField;
     public Transizione loader;
-    Tween tweenTimeOut;
+    DG.Tweening.Tween tweenTimeOut;
     bool isSubmitting;
 
     private void OnEnable()

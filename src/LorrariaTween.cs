@@ -35,7 +35,7 @@ public partial class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         }
 	}
 
-    public List<Tween> listaTween;
+    public List<Tween> listaTween = new List<Tween>();
 
     [HideInInspector]
     public float deltaTime;
@@ -62,19 +62,18 @@ public partial class LorrariaTween : SingletonIstanziabile<LorrariaTween>
 
 
     /// <summary>
-    /// The curves are built once in Awake and kept here for reuse. The back and pulse curves are
-    /// all taken from ResourceRerefence.instance, which must already exist when Awake runs.
+    /// The curves are built once in Awake and kept here for reuse.
     /// </summary>
     void CreaCurveAnimazioneCache()
 	{
-        curvaAnimazioneLineare = AnimationCurve.Linear(0, 0, 1, 1);
-        curvaAnimazioneLineareInversa = AnimationCurve.Linear(0, 1, 1, 0);
-        curvaAnimazioneSmooth = AnimationCurve.EaseInOut(0, 0, 1, 1);
-        curvaAnimazioneEsponenziale = AnimationCurve.EaseInOut(0, 0, 1, 1);
-        curvaAnimazioneLogaritmica = AnimationCurve.EaseInOut(0, 1, 1, 1);
-        curvaAnimazioneBackOut = ResourceRerefence.instance.curveAnimazione;
-        curvaAnimazioneBackIn = ResourceRerefence.instance.curveAnimazione;
-        curvaAnimazionePulse = ResourceRerefence.instance.curveAnimazione;
+        curvaAnimazioneLineare = CurvaAnimazione.Lineare();
+        curvaAnimazioneLineareInversa = CurvaAnimazione.LineareInversa();
+        curvaAnimazioneSmooth = CurvaAnimazione.Smooth();
+        curvaAnimazioneEsponenziale = CurvaAnimazione.Esponenziale();
+        curvaAnimazioneLogaritmica = CurvaAnimazione.Logaritmica();
+        curvaAnimazioneBackOut = CurvaAnimazione.BackOut();
+        curvaAnimazioneBackIn = CurvaAnimazione.BackIn();
+        curvaAnimazionePulse = CurvaAnimazione.Pulse();
 	}
 
     public void Crea()
@@ -156,7 +155,6 @@ public partial class LorrariaTween : SingletonIstanziabile<LorrariaTween>
 
     public void AggiungiTween(Tween tween)
     {
-        // listaTween must already be assigned when this runs. Nothing in this class creates it.
         listaTween.Add(tween);
 
         // tweenAttivi is a snapshot of the list size taken here and in RimuoviTween. Entries
@@ -202,7 +200,7 @@ public partial class LorrariaTween : SingletonIstanziabile<LorrariaTween>
 
     public static Tween DelayedCall(GameObject gameObject, Action metodoDaInvocare, float delay)
     {
-        return Tween.Instanzia().Inizializza(gameObject, delay);
+        return Tween.Instanzia().Inizializza(gameObject, metodoDaInvocare, delay);
     }
 
 
@@ -608,7 +606,7 @@ public partial class LorrariaTween : SingletonIstanziabile<LorrariaTween>
 
         foreach (Tween tween in LorrariaTween.instance.listaTween)
         {
-            if (tween.Completato())
+            if (tween.completato)
             {
                 tweenCompletati.Add(tween);
             }
@@ -616,7 +614,7 @@ public partial class LorrariaTween : SingletonIstanziabile<LorrariaTween>
 
         foreach (Tween tween in tweenCompletati)
         {
-            CancellaTweenCompletati(tween);
+            Cancella(tween);
         }
     }
 }

@@ -131,9 +131,9 @@ public partial class Matita : MonoBehaviour
     public void Gira(Tocco tocco)
     {
 
-        if (tocco.stato == Tocco.Keep)
+        if (tocco.tipoTocco == Tocco.TipoTocco.Keep)
         {
-            Vector3 bersaglio = (Vector3)tocco.pos - centroAngolo.position;
+            Vector3 bersaglio = (Vector3)tocco.posizioneMondo - centroAngolo.position;
 
             angolo = Vector3.SignedAngle(centroAngolo.up, bersaglio, Vector3.forward);
 
@@ -141,20 +141,20 @@ public partial class Matita : MonoBehaviour
 
             // Only moves of more than 2 degrees around the pivot count, which filters jitter;
             // Vector3.Angle is never negative, so the second test never holds.
-            if ((Vector3.Angle((Vector3)oldTocco.pos - centroAngolo.position, (Vector3)tocco.pos - centroAngolo.position) > 2 || Vector3.Angle((Vector3)oldTocco.pos - centroAngolo.position, (Vector3)tocco.pos - centroAngolo.position) < -2) && oldTocco.pos != tocco.pos)
+            if ((Vector3.Angle((Vector3)oldTocco.posizioneMondo - centroAngolo.position, (Vector3)tocco.posizioneMondo - centroAngolo.position) > 2 || Vector3.Angle((Vector3)oldTocco.posizioneMondo - centroAngolo.position, (Vector3)tocco.posizioneMondo - centroAngolo.position) < -2) && oldTocco.posizioneMondo != tocco.posizioneMondo)
             {
 
-                float a = GeometryUtility.Area(centroAngolo.position, oldTocco.pos, tocco.pos);
+                float a = GeometryUtility.Area(centroAngolo.position, oldTocco.posizioneMondo, tocco.posizioneMondo);
                 // The area from GeometryUtility is turned into an angle through 2·asin(√a) and
                 // added to the turn total.
                 float angolo = 2 * Mathf.Asin(Mathf.Sqrt(a));
                 girataAttuale += angolo;
                 // The sharpening check uses the previous touch angle, not the current one.
-                Tempera(Vector3.SignedAngle(centroAngolo.up, (Vector3)oldTocco.pos - centroAngolo.position, Vector3.forward));
+                Tempera(Vector3.SignedAngle(centroAngolo.up, (Vector3)oldTocco.posizioneMondo - centroAngolo.position, Vector3.forward));
                 oldTocco = tocco;
             }
         }
-        else if (tocco.stato == Tocco.Release)
+        else if (tocco.tipoTocco == Tocco.TipoTocco.Release)
         {
             // On release the rotation resets, and oldTocco updates so the next drag starts from
             // the release point.

@@ -25,21 +25,21 @@ public class Minigolf : MonoBehaviour
     public void Lancia(Tocco tocco)
     {
         // Press does nothing here; aiming begins on Keep.
-        if (tocco.stato == Tocco.Press)
+        if (tocco.tipoTocco == Tocco.TipoTocco.Press)
         {
             return;
         }
-        else if (tocco.stato == Tocco.Keep)
+        else if (tocco.tipoTocco == Tocco.TipoTocco.Keep)
         {
-            Vector3 direzione = Camera.main.ScreenPointToRay(tocco.pos).direction;
+            Vector3 direzione = Camera.main.ScreenPointToRay(tocco.posizioneSchermo).direction;
 
             // The touch is projected onto the horizontal plane through the ball, so aiming ignores
             // height.
             Plane piano = new Plane(Vector3.up, pallina.position);
 
-            if (piano.Raycast(new Ray(Camera.main.ScreenPointToRay(tocco.pos).origin, direzione), out float distanza))
+            if (piano.Raycast(new Ray(Camera.main.ScreenPointToRay(tocco.posizioneSchermo).origin, direzione), out float distanza))
             {
-                this.direzioneLancio = Camera.main.ScreenPointToRay(tocco.pos).origin + direzione * distanza;
+                this.direzioneLancio = Camera.main.ScreenPointToRay(tocco.posizioneSchermo).origin + direzione * distanza;
                 // Only the direction is kept; the shot strength is always potenza.
                 direzioneLancio = (direzioneLancio - pallina.position).normalized;
 
@@ -50,7 +50,7 @@ public class Minigolf : MonoBehaviour
                 traiettoria.forward = direzioneLancio;
             }
         }
-        else if (tocco.stato == Tocco.Release)
+        else if (tocco.tipoTocco == Tocco.TipoTocco.Release)
         {
             freccia.gameObject.SetActive(false);
             traiettoria.gameObject.SetActive(false);
@@ -62,12 +62,12 @@ public class Minigolf : MonoBehaviour
 
     public void OnKeep(Tocco tocco)
     {
-        Vector3 direzione = Camera.main.ScreenPointToRay(tocco.pos).direction;
+        Vector3 direzione = Camera.main.ScreenPointToRay(tocco.posizioneSchermo).direction;
         Plane piano = new Plane(Vector3.up, pallina.position);
 
-        if (piano.Raycast(new Ray(Camera.main.ScreenPointToRay(tocco.pos).origin, direzione), out float distanza))
+        if (piano.Raycast(new Ray(Camera.main.ScreenPointToRay(tocco.posizioneSchermo).origin, direzione), out float distanza))
         {
-            this.direzioneLancio = Camera.main.ScreenPointToRay(tocco.pos).origin + direzione * distanza;
+            this.direzioneLancio = Camera.main.ScreenPointToRay(tocco.posizioneSchermo).origin + direzione * distanza;
             direzioneLancio = (direzioneLancio - pallina.position).normalized;
 
             freccia.gameObject.SetActive(true);

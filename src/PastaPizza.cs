@@ -145,9 +145,9 @@ public class PastaPizza : MonoBehaviour
 
 	public void OnKeep(Tocco tocco)
     {
-		GameObject _pelo = Instantiate(tocco.draggable.gameObject).transform.GetChild(0).gameObject;
+		GameObject _pelo = Instantiate(tocco.touchable.gameObject).transform.GetChild(0).gameObject;
 		_pelo.transform.parent = transform;
-		_pelo.transform.position = tocco.transform.position;
+		_pelo.transform.position = tocco.posizioneMondo;
 		_pelo.GetComponent<Rigidbody>().isKinematic = true;
 		_pelo.GetComponent<Rigidbody>().detectCollisions = false;
 		_pelo.transform.localScale = Vector3.one * 3;

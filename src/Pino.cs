@@ -80,17 +80,17 @@ public class Pino : MonoBehaviour
 		Vector3 acceleration = Input.acceleration;
 		// Both branches store a positive value, so the sign is lost: -5 becomes 3 and -0.2 becomes
 		// 0.5.
-		if (Mathf.Abs(tocco.DeltaPosition.x) > 3f)
+		if (Mathf.Abs(tocco.deltaPosizioneSchermo.x) > 3f)
 		{
-			tocco.DeltaPosition.x = 3f;
+			tocco.deltaPosizioneSchermo.x = 3f;
 		}
-		else if (Mathf.Abs(tocco.DeltaPosition.x) < 0.5f)
+		else if (Mathf.Abs(tocco.deltaPosizioneSchermo.x) < 0.5f)
 		{
-			tocco.DeltaPosition.x = 0.5f;
+			tocco.deltaPosizioneSchermo.x = 0.5f;
 		}
 		// The impulse opposes the finger movement, and device tilt adds acceleration times 100.
-		this.pallaRigid.AddForceAtPosition(-tocco.DeltaPosition * 50f + acceleration * 100f, this.pallaRigid.position, ForceMode.Impulse);
-		this.pallaRigid.AddTorque(tocco.DeltaPosition * 50f, ForceMode.Impulse);
+		this.pallaRigid.AddForceAtPosition(-tocco.deltaPosizioneSchermo * 50f + acceleration * 100f, this.pallaRigid.position, ForceMode.Impulse);
+		this.pallaRigid.AddTorque(tocco.deltaPosizioneSchermo * 50f, ForceMode.Impulse);
 		AudioController._instance.StoppaAudio();
 		this.pallaPresa = null;
 	}
@@ -100,7 +100,7 @@ public class Pino : MonoBehaviour
 		this.pallaRigid.isKinematic = true;
 		// Pixel deltas scale to 6.3 world units per screen width and 11.2 per height. 540 px on a
 		// 1080-wide screen gives 3.15.
-		Vector3 vector = new Vector3(tocco.PositionInWorld.x + tocco.DeltaPosition.x / Screen.width * 6.3f, base.transform.position.y - tocco.DeltaPosition.y / Screen.height * 11.2f, tocco.PositionInWorld.z);
+		Vector3 vector = new Vector3(tocco.posizioneMondo.x + tocco.deltaPosizioneSchermo.x / Screen.width * 6.3f, base.transform.position.y - tocco.deltaPosizioneSchermo.y / Screen.height * 11.2f, tocco.posizioneMondo.z);
 		if (vector.x > 3f)
 		{
 			vector.x = 3f;

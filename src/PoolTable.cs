@@ -107,7 +107,7 @@ public partial class PoolTable : MonoBehaviour
 		this.traiettoria.gameObject.SetActive(true);
 		// Deltas scale to 20 world units per screen width and 40 per height. 108 px on a 1080-wide
 		// screen gives 2.
-		Vector3 vector = new Vector3(tocco.PositionInWorld.x - tocco.DeltaPosition.x * 2f / (float)Screen.width * 10f, tocco.PositionInWorld.y - tocco.DeltaPosition.y * 4f / (float)Screen.height * 10f, 0.2f);
+		Vector3 vector = new Vector3(tocco.posizioneMondo.x - tocco.deltaPosizioneSchermo.x * 2f / (float)Screen.width * 10f, tocco.posizioneMondo.y - tocco.deltaPosizioneSchermo.y * 4f / (float)Screen.height * 10f, 0.2f);
 		// A pull more than 90° from the aim is replaced by a point opposite the launch position,
 		// modificatorePotenza away.
 		if (Vector3.Angle(vector - this.posizionePallaBiancaAlLancio, (base.transform.position - this.pallaBianca.position).normalized) > 90f)

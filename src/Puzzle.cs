@@ -125,7 +125,7 @@ public class Puzzle : MonoBehaviour
     {
         // Using the negated camera Z as the depth puts the point at world Z 0 when the camera sits
         // on negative Z; Y is then pinned to 5.
-        Vector3 posTrascinata = Camera.main.ScreenToWorldPoint(new Vector3(tocco.tocco.position.x, tocco.tocco.position.y, Camera.main.transform.position.z * -1f));
+        Vector3 posTrascinata = Camera.main.ScreenToWorldPoint(new Vector3(tocco.posizioneSchermo.x, tocco.posizioneSchermo.y, Camera.main.transform.position.z * -1f));
         posTrascinata = new Vector3(posTrascinata.x, 5f, posTrascinata.z);
         isPezzoPreso = true;
         // Applica il movimento direttamente se pezzoSelezionato è valido

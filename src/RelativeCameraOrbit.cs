@@ -21,9 +21,9 @@ public class RelativeCameraOrbit : MonoBehaviour
             // Rotating around the camera's axes in world space keeps vertical drags tilting and
             // horizontal drags turning as seen on screen.
             Vector3 direzione = telecamera.right.normalized;
-            oggetto.Rotate(direzione, tocco.deltaPosizione.y * velocita, Space.World);
+            oggetto.Rotate(direzione, tocco.deltaPosizioneSchermo.y * velocita, Space.World);
             direzione = telecamera.up.normalized;
-            oggetto.Rotate(direzione, -tocco.deltaPosizione.x * velocita, Space.World);
+            oggetto.Rotate(direzione, -tocco.deltaPosizioneSchermo.x * velocita, Space.World);
         }
     }
 

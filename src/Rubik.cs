@@ -156,7 +156,7 @@ public class Rubik : MonoBehaviour
         }
         if (!isRotating)
         {
-            Vector3 direzione = (Vector3)tocco.direzioneInv;
+            Vector3 direzione = (Vector3)tocco.direzioneDaInizioTocco;
             // Short swipes are ignored. For example, with sogliaDifferenzaSwipe at 20, the swipe
             // must be longer than 65 units.
             if (direzione.magnitude > sogliaDifferenzaSwipe * 3.25f)

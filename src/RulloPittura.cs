@@ -111,16 +111,16 @@ public class RulloPittura : MonoBehaviour
 
     public void OnKeep(Tocco tocco)
     {
-        Vector3 target = new Vector3(tocco.position.x, tocco.position.y, transform.position.z);
+        Vector3 target = new Vector3(tocco.posizioneMondo.x, tocco.posizioneMondo.y, transform.position.z);
 
         // The lerp factor applies per frame, so the follow speed depends on the frame rate. At 0.2
         // the roller closes 20% of the gap each frame.
         transform.position = Vector3.Lerp(transform.position, target, velocitaLerp);
-        transform.right = tocco.direzioneInv.normalized;
+        transform.right = tocco.direzioneDaInizioTocco.normalized;
         // The roller's right axis is aligned to the drag, then it is turned -90 degrees about its
         // own up axis.
         transform.Rotate(Vector3.up, -90, Space.Self);
-        particelleVernice.transform.up = -tocco.direzioneInv.normalized;
+        particelleVernice.transform.up = -tocco.direzioneDaInizioTocco.normalized;
     }
 
     public void OnRelease(Tocco tocco)

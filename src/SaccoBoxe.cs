@@ -28,7 +28,7 @@ public class SaccoBoxe : MonoBehaviour
 	{
 		// A touch is dropped only when hits are blocked and it lies within 20 units of
 		// previousToccoPosition; a touch farther away always hits.
-		if (!this.canHit && Vector2.Distance(tocco.posizione, this.previousToccoPosition) <= 20f)
+		if (!this.canHit && Vector2.Distance(tocco.posizioneSchermo, this.previousToccoPosition) <= 20f)
 		{
 			return;
 		}
@@ -39,7 +39,7 @@ public class SaccoBoxe : MonoBehaviour
 
 	public void ColpitoSwipe(Tocco tocco)
 	{
-		if (!this.canHit && Vector2.Distance(tocco.posizione, this.previousToccoPosition) <= 20f)
+		if (!this.canHit && Vector2.Distance(tocco.posizioneSchermo, this.previousToccoPosition) <= 20f)
 		{
 			return;
 		}
@@ -49,7 +49,7 @@ public class SaccoBoxe : MonoBehaviour
 
 	public void ColpitoDestraSwipe(Tocco tocco)
 	{
-		if (!this.canHit && Vector2.Distance(tocco.posizione, this.previousToccoPosition) <= 20f)
+		if (!this.canHit && Vector2.Distance(tocco.posizioneSchermo, this.previousToccoPosition) <= 20f)
 		{
 			return;
 		}
@@ -59,7 +59,7 @@ public class SaccoBoxe : MonoBehaviour
 
 	public void ColpitoSinistraSwipe(Tocco tocco)
 	{
-		if (!this.canHit && Vector2.Distance(tocco.posizione, this.previousToccoPosition) <= 20f)
+		if (!this.canHit && Vector2.Distance(tocco.posizioneSchermo, this.previousToccoPosition) <= 20f)
 		{
 			return;
 		}
@@ -69,7 +69,7 @@ public class SaccoBoxe : MonoBehaviour
 
 	public void ColpitoCentro(Tocco tocco)
 	{
-		if (!this.canHit && Vector2.Distance(tocco.posizione, this.previousToccoPosition) <= 20f)
+		if (!this.canHit && Vector2.Distance(tocco.posizioneSchermo, this.previousToccoPosition) <= 20f)
 		{
 			return;
 		}
@@ -79,7 +79,7 @@ public class SaccoBoxe : MonoBehaviour
 
 	public void ColpitoDestra(Tocco tocco)
 	{
-		if (!this.canHit && Vector2.Distance(tocco.posizione, this.previousToccoPosition) <= 20f)
+		if (!this.canHit && Vector2.Distance(tocco.posizioneSchermo, this.previousToccoPosition) <= 20f)
 		{
 			return;
 		}
@@ -89,7 +89,7 @@ public class SaccoBoxe : MonoBehaviour
 
 	public void ColpitoSinistra(Tocco tocco)
 	{
-		if (!this.canHit && Vector2.Distance(tocco.posizione, this.previousToccoPosition) <= 20f)
+		if (!this.canHit && Vector2.Distance(tocco.posizioneSchermo, this.previousToccoPosition) <= 20f)
 		{
 			return;
 		}

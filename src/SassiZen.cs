@@ -160,13 +160,13 @@ public class SassiZen : MonoBehaviour
 		}
 		// Offset between the current touch and the first touch, so the stone does not jump on drag
 		// start.
-		this.offsetTocco = tocco.posizione - tocco.primoTocco.posizione;
+		this.offsetTocco = tocco.posizioneMondo - tocco.posizioneMondoIniziale;
 		this.dragIniziato = true;
 	}
 
 	public void OnKeep(Tocco tocco)
 	{
-		Vector3 vector = tocco.posizione - this.offsetTocco;
+		Vector3 vector = tocco.posizioneMondo - this.offsetTocco;
 		// A fixed depth of 350 keeps the dragged stone on a single plane.
 		vector.z = 350f;
 		if (this.pietraPresa != null)

@@ -10,7 +10,6 @@ public class SetMaxSuoniContemporanei : MonoBehaviour
     void Start()
     {
         // cambia runtime la max contemporaneità di suoni
-        AudioManager.Player player = AudioManager.PLAYER;
-        player.MaxSuoniContemporanei = maxSuoniContemporanei;
+        AudioManager.Instance.maxSuoniContemporanei = maxSuoniContemporanei;
     }
 }

@@ -6,61 +6,136 @@ public class Shaker : MonoBehaviour
 {
 	private bool IsRicercaManuale()
 	{
-		return false;
+		return metodoRicercaVolumi == TipoRicercaVolumi.Manuale;
 	}
 
 	private bool IsRicercaContinua()
 	{
-		return false;
+		return metodoRicercaVolumi == TipoRicercaVolumi.Continua;
 	}
 
 	private bool IsRicercaObserver()
 	{
-		return false;
+		return metodoRicercaVolumi == TipoRicercaVolumi.Observer;
 	}
 
 	private void Awake()
 	{
+		rectTransform = GetComponent<RectTransform>();
+		isUI = rectTransform != null;
+		posizioneLocalIniziale = isUI ? (Vector3)rectTransform.anchoredPosition : transform.localPosition;
+		if (listaVolumi == null) listaVolumi = new List<VolumeShaker>();
+		if (listaOneShot == null) listaOneShot = new List<OneShotShake>();
 	}
 
 	private void OnEnable()
 	{
+		if (usaVolumi && cercaVolumiOnEnable)
+			CercaVolumi();
 	}
 
+	/// <summary>
+	/// Sums the constant, the volumes near this object and the running one-shots into intensita,
+	/// then moves the object around its starting local position by that much.
+	/// </summary>
 	private void LateUpdate()
 	{
+		if (!attivo)
+		{
+			if (wasAttivo)
+				Sposta(Vector3.zero);
+			wasAttivo = false;
+			return;
+		}
+		wasAttivo = true;
+
+		float valore = usaCostante ? intensitaCostante : 0f;
+		if (usaVolumi)
+		{
+			if (IsRicercaContinua() && (timerAggiornamentoRicercaVolumi += Time.deltaTime) >= 1f / frequenzaAggiornamentoRicercaVolumi)
+			{
+				timerAggiornamentoRicercaVolumi = 0f;
+				CercaVolumi();
+			}
+			foreach (VolumeShaker volume in listaVolumi)
+			{
+				if (volume == null || (!volume.attivo && !prendiAncheVolumiInattivi))
+					continue;
+				float distanza = Vector3.Distance(transform.position, volume.transform.position);
+				if (distanza < volume.raggio)
+					valore += volume.curvaFalloff.Evaluate(1f - distanza / volume.raggio) * volume.intensitaAlCentro / 100f;
+			}
+		}
+		for (int i = listaOneShot.Count - 1; i >= 0; i--)
+		{
+			listaOneShot[i].Update();
+			valore += listaOneShot[i].GetIntensitaCorrente();
+			if (listaOneShot[i].IsTerminato())
+				RimuoviOneShot(listaOneShot[i]);
+		}
+		intensita = Mathf.Clamp01(valore);
+
+		timer += Time.deltaTime;
+		if (timer >= tempoMovimento)
+		{
+			timer = 0f;
+			GeneraPosizioneRandom();
+		}
+		parametro = tempoMovimento > 0f ? timer / tempoMovimento : 1f;
+		Sposta(Vector3.LerpUnclamped(posizioneRandomPrecedente, posizioneRandom, curvaMovimento != null && curvaMovimento.length > 0 ? curvaMovimento.Evaluate(parametro) : parametro));
+	}
+
+	private void Sposta(Vector3 scostamento)
+	{
+		if (isUI)
+			rectTransform.anchoredPosition = posizioneLocalIniziale + scostamento;
+		else
+			transform.localPosition = posizioneLocalIniziale + scostamento;
 	}
 
 	public void Attiva()
 	{
+		attivo = true;
 	}
 
 	public void Disattiva()
 	{
+		attivo = false;
 	}
 
 	private void GeneraPosizioneRandom()
 	{
+		posizioneRandomPrecedente = posizioneRandom;
+		posizioneRandom = Vector3.Scale(Random.insideUnitSphere, modificatoreIntensita) * intensita;
 	}
 
 	public void CercaVolumi()
 	{
+		listaVolumi = new List<VolumeShaker>(FindObjectsOfType<VolumeShaker>(prendiAncheVolumiInattivi));
 	}
 
 	public void RegistraVolume(VolumeShaker volume)
 	{
+		if (!listaVolumi.Contains(volume))
+			listaVolumi.Add(volume);
 	}
 
 	public void UnregistraVolume(VolumeShaker volume)
 	{
+		listaVolumi.Remove(volume);
 	}
 
 	private void OneShotInspector()
 	{
+		OneShot(oneShotTest);
 	}
 
+	/// <summary>
+	/// Plays a copy, so the same settings can be shot again while an earlier shot still runs.
+	/// </summary>
 	public void OneShot(OneShotShake oneShot)
 	{
+		OneShot(oneShot.intensita, oneShot.tempo, oneShot.curva);
 	}
 
 	/// <summary>
@@ -69,14 +144,17 @@ public class Shaker : MonoBehaviour
 	/// </summary>
 	public void OneShot([Optional] [DefaultParameterValue(0.5f)] float intensita, [Optional] [DefaultParameterValue(0.15f)] float tempo, [Optional] AnimationCurve curva)
 	{
+		AggiungiOneShot(new OneShotShake { intensita = intensita, tempo = tempo, curva = curva });
 	}
 
 	private void AggiungiOneShot(OneShotShake oneShot)
 	{
+		listaOneShot.Add(oneShot);
 	}
 
 	private void RimuoviOneShot(OneShotShake oneShot)
 	{
+		listaOneShot.Remove(oneShot);
 	}
 
 	private void OnValidate()

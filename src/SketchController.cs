@@ -21,7 +21,7 @@ public class SketchController : MonoBehaviour {
 		if (!GameManager.menuGettoni) {
 
             // Move the sketch to the press location
-            matita.position = tocco.posizione;
+            matita.position = tocco.posizioneMondo;
             FindObjectOfType<GameManager>().ripro = true;
 
             // Play a random audio clip
@@ -43,7 +43,7 @@ public class SketchController : MonoBehaviour {
 
 		if (!GameManager.menuGettoni) {
 			// Store input position
-			Vector3 pos = tocco.posizione;
+			Vector3 pos = tocco.posizioneMondo;
 
 			// Lerp the position of the sketch
 			matita.position = Vector3.Lerp(matita.position, pos, Time.deltaTime * velocitaLerp);

@@ -160,7 +160,7 @@ public class TagliaErba : MonoBehaviour
                 {
                     item.Rotate(new Vector3(0, 0, 7 * Time.deltaTime), Space.Self);
                 }
-                if (tocco.DeltaPos.magnitude > 0.05f)
+                if (tocco.deltaPosizioneMondo.magnitude > 0.05f)
                 {
                     Debug.Log("rilassa");
                 }

@@ -77,15 +77,15 @@ public class Transizione : MonoBehaviour
 		{
 			float totale = 0;
 			if( SCALA )
-				totale = Mathf.Max( totale, scala.parametri.durataAnimazione + scala.parametri.delayAnimazione );
+				totale = Mathf.Max( totale, scala.parametri.durata + scala.parametri.delay );
 			if( MOVIMENTO )
-				totale = Mathf.Max( totale, movimento.parametri.durataAnimazione + movimento.parametri.delayAnimazione );
+				totale = Mathf.Max( totale, movimento.parametri.durata + movimento.parametri.delay );
 			if( ROTAZIONE )
-				totale = Mathf.Max( totale, rotazione.parametri.durataAnimazione + rotazione.parametri.delayAnimazione );
+				totale = Mathf.Max( totale, rotazione.parametri.durata + rotazione.parametri.delay );
 			if( OPACITA )
-				totale = Mathf.Max( totale, opacita.parametri.durataAnimazione + opacita.parametri.delayAnimazione );
+				totale = Mathf.Max( totale, opacita.parametri.durata + opacita.parametri.delay );
 			if( SUONO )
-				totale = Mathf.Max( totale, suono.suono.Length != 0 ? ( suono.suono[0].length * ( 1f / ( suono.pitch * suono.randomPitch ) ) ) : Differenza.tempoMinimoAPICall );
+				totale = Mathf.Max( totale, suono.suono.Length != 0 ? ( suono.suono[0].length * ( 1f / ( suono.pitch * suono.randomPitch ) ) ) : 0f );
 			
 			return totale;
 		}
@@ -259,9 +259,9 @@ public class Transizione : MonoBehaviour
 	}
 	private void Awake( )
 	{
-		// Only initialised here when GameController.instance exists; otherwise the first Appari or
+		// Only initialised here when GameManager.Instance exists; otherwise the first Appari or
 		// Scompari does it.
-		if( GameController.instance != null )
+		if( GameManager.Instance != null )
 			Inizializza();
 
 		// Opacity is read from the entry settings so renderer-based objects use the configured
@@ -401,7 +401,7 @@ public class Transizione : MonoBehaviour
 			}
 			else
 			{
-				sequenza.Insert( animazioneEntrata.scala.parametri.delayAnimazione, myTransform.DOScale( animazioneEntrata.scala.scala, animazioneEntrata.scala.parametri.durataAnimazione ).SetEase( animazioneEntrata.scala.parametri.tipoCurvaScala ) );
+				sequenza.Insert( animazioneEntrata.scala.parametri.delay, myTransform.DOScale( animazioneEntrata.scala.scala, animazioneEntrata.scala.parametri.durata ).SetEase( animazioneEntrata.scala.parametri.curva ) );
 			}
 		}
 		if( animazioneEntrata.MOVIMENTO && statico == false )
@@ -427,10 +427,10 @@ public class Transizione : MonoBehaviour
 				else
 					myTransform.position = trovaArrivo;
 			}
-			else if( !Differenza.attivoPer3D )
+			else
 			{
-				Tween t = locale ? myTransform.DOLocalMove( trovaArrivo, animazioneEntrata.movimento.parametri.durataAnimazione ) : myTransform.DOMove( trovaArrivo, animazioneEntrata.movimento.parametri.durataAnimazione );
-				sequenza.Insert( animazioneEntrata.movimento.parametri.delayAnimazione, t.SetEase( animazioneEntrata.movimento.parametri.tipoCurvaScala ) );
+				DG.Tweening.Tween t = locale ? myTransform.DOLocalMove( trovaArrivo, animazioneEntrata.movimento.parametri.durata ) : myTransform.DOMove( trovaArrivo, animazioneEntrata.movimento.parametri.durata );
+				sequenza.Insert( animazioneEntrata.movimento.parametri.delay, t.SetEase( animazioneEntrata.movimento.parametri.curva ) );
 			}
 		}
 		if( animazioneEntrata.ROTAZIONE && statico == false )
@@ -443,12 +443,11 @@ public class Transizione : MonoBehaviour
 			}
 			else
 			{
-				if( !Differenza.attivoPer3D )
 				{
 					// SetRelative makes the Euler value an offset from the current rotation, and
 					// FastBeyond360 lets offsets above 360° spin fully instead of taking the
 					// shortest path.
-					sequenza.Insert( animazioneEntrata.rotazione.parametri.delayAnimazione, myTransform.DOLocalRotate( animazioneEntrata.rotazione.rotazione, animazioneEntrata.rotazione.parametri.durataAnimazione, RotateMode.FastBeyond360 ).SetRelative().SetEase( animazioneEntrata.rotazione.parametri.tipoCurvaScala ) );
+					sequenza.Insert( animazioneEntrata.rotazione.parametri.delay, myTransform.DOLocalRotate( animazioneEntrata.rotazione.rotazione, animazioneEntrata.rotazione.parametri.durata, RotateMode.FastBeyond360 ).SetRelative().SetEase( animazioneEntrata.rotazione.parametri.curva ) );
 				}
 			}
 		}
@@ -469,7 +468,7 @@ public class Transizione : MonoBehaviour
 				// opacity, and the fade is skipped.
 				float opacitaPartenza = GetOpacity( animazioneEntrata.opacita );
 				if( opacitaPartenza != -1f )
-					sequenza.Insert( animazioneEntrata.opacita.parametri.delayAnimazione, DOTween.To( ( valore ) => SetOpacity( valore, animazioneEntrata.opacita ), opacitaPartenza, animazioneEntrata.opacita.opacita, animazioneEntrata.opacita.parametri.durataAnimazione ).SetEase( animazioneEntrata.opacita.parametri.tipoCurvaScala ) );
+					sequenza.Insert( animazioneEntrata.opacita.parametri.delay, DOTween.To( ( valore ) => SetOpacity( valore, animazioneEntrata.opacita ), opacitaPartenza, animazioneEntrata.opacita.opacita, animazioneEntrata.opacita.parametri.durata ).SetEase( animazioneEntrata.opacita.parametri.curva ) );
 			}
 		}
 
@@ -479,7 +478,7 @@ public class Transizione : MonoBehaviour
 			// sequence's completion are independent of it.
 			if( animazioneEntrata.suono.suono.Length != 0 )
 			{
-				SuonoPlayer.PlaySuoni( animazioneEntrata.suono.suono, 0f, animazioneEntrata.suono.volume, animazioneEntrata.suono.pitch, animazioneEntrata.suono.randomPitch );
+				AudioManager.Instance.Play( animazioneEntrata.suono.suono, animazioneEntrata.suono.pitch, animazioneEntrata.suono.randomPitch, animazioneEntrata.suono.volume, -1 );
 			}
 		}
 
@@ -536,7 +535,7 @@ public class Transizione : MonoBehaviour
 				myTransform.localScale = animazioneUscita.scala.scala;
 			}
 			else
-				sequenza.Insert( animazioneUscita.scala.parametri.delayAnimazione, myTransform.DOScale( animazioneUscita.scala.scala, animazioneUscita.scala.parametri.durataAnimazione ).SetEase( animazioneUscita.scala.parametri.tipoCurvaScala ) );
+				sequenza.Insert( animazioneUscita.scala.parametri.delay, myTransform.DOScale( animazioneUscita.scala.scala, animazioneUscita.scala.parametri.durata ).SetEase( animazioneUscita.scala.parametri.curva ) );
 		}
 		if( animazioneUscita.MOVIMENTO && statico == false )
 		{
@@ -560,10 +559,10 @@ public class Transizione : MonoBehaviour
 				else
 					myTransform.position = trovaArrivo;
 			}
-			else if( !Differenza.attivoPer3D )
+			else
 			{
-				Tween t = locale ? myTransform.DOLocalMove( trovaArrivo, animazioneUscita.movimento.parametri.durataAnimazione ) : myTransform.DOMove( trovaArrivo, animazioneUscita.movimento.parametri.durataAnimazione );
-				sequenza.Insert( animazioneUscita.movimento.parametri.delayAnimazione, t.SetEase( animazioneUscita.movimento.parametri.tipoCurvaScala ) );
+				DG.Tweening.Tween t = locale ? myTransform.DOLocalMove( trovaArrivo, animazioneUscita.movimento.parametri.durata ) : myTransform.DOMove( trovaArrivo, animazioneUscita.movimento.parametri.durata );
+				sequenza.Insert( animazioneUscita.movimento.parametri.delay, t.SetEase( animazioneUscita.movimento.parametri.curva ) );
 			}
 		}
 		if( animazioneUscita.ROTAZIONE && statico == false )
@@ -574,9 +573,8 @@ public class Transizione : MonoBehaviour
 			}
 			else
 			{
-				if( !Differenza.attivoPer3D )
 				{
-					sequenza.Insert( animazioneUscita.rotazione.parametri.delayAnimazione, myTransform.DOLocalRotate( animazioneUscita.rotazione.rotazione, animazioneUscita.rotazione.parametri.durataAnimazione, RotateMode.FastBeyond360 ).SetRelative().SetEase( animazioneUscita.rotazione.parametri.tipoCurvaScala ) );
+					sequenza.Insert( animazioneUscita.rotazione.parametri.delay, myTransform.DOLocalRotate( animazioneUscita.rotazione.rotazione, animazioneUscita.rotazione.parametri.durata, RotateMode.FastBeyond360 ).SetRelative().SetEase( animazioneUscita.rotazione.parametri.curva ) );
 				}
 			}
 		}
@@ -592,7 +590,7 @@ public class Transizione : MonoBehaviour
 			{
 				float opacitaPartenza = GetOpacity( animazioneUscita.opacita );
 				if( opacitaPartenza != -1f )
-					sequenza.Insert( animazioneUscita.opacita.parametri.delayAnimazione, DOTween.To( ( valore ) => SetOpacity( valore, animazioneUscita.opacita ), opacitaPartenza, animazioneUscita.opacita.opacita, animazioneUscita.opacita.parametri.durataAnimazione ).SetEase( animazioneUscita.opacita.parametri.tipoCurvaScala ) );
+					sequenza.Insert( animazioneUscita.opacita.parametri.delay, DOTween.To( ( valore ) => SetOpacity( valore, animazioneUscita.opacita ), opacitaPartenza, animazioneUscita.opacita.opacita, animazioneUscita.opacita.parametri.durata ).SetEase( animazioneUscita.opacita.parametri.curva ) );
 			}
 		}
 
@@ -600,7 +598,7 @@ public class Transizione : MonoBehaviour
 		{
 			if( animazioneUscita.suono.suono.Length != 0 )
 			{
-				SuonoPlayer.PlaySuoni( animazioneUscita.suono.suono, 0f, animazioneUscita.suono.volume, animazioneUscita.suono.pitch, animazioneUscita.suono.randomPitch );
+				AudioManager.Instance.Play( animazioneUscita.suono.suono, animazioneUscita.suono.pitch, animazioneUscita.suono.randomPitch, animazioneUscita.suono.volume, -1 );
 			}
 		}
 

@@ -12,19 +12,19 @@ using System;
 public static class TransizioneExtensionMethod
 {
     /// <summary>
-    /// Only TranstitionBase components on this same object are reached, not those on children. With
+    /// Only Transizione components on this same object are reached, not those on children. With
     /// none, the call does nothing. Every component gets the same callback.
     /// </summary>
     public static void Appari(this GameObject proprietario, Action callbackAppari = null)
     {
-        foreach (TranstitionBase t in proprietario.GetComponents<TranstitionBase>())
+        foreach (Transizione t in proprietario.GetComponents<Transizione>())
         {
             t.Appari(callbackAppari);
         }
     }
     public static void Appari(this Transform proprietario, Action callbackAppari = null)
     {
-        foreach (TranstitionBase t in proprietario.GetComponents<TranstitionBase>())
+        foreach (Transizione t in proprietario.GetComponents<Transizione>())
         {
             t.Appari(callbackAppari);
         }
@@ -32,7 +32,7 @@ public static class TransizioneExtensionMethod
 
     public static void Scompari(this GameObject proprietario, bool disattiva = true, Action callbackScompari = null)
     {
-        foreach (TranstitionBase t in proprietario.GetComponents<TranstitionBase>())
+        foreach (Transizione t in proprietario.GetComponents<Transizione>())
         {
             t.Scompari(disattiva, callbackScompari);
         }
@@ -44,7 +44,7 @@ public static class TransizioneExtensionMethod
     /// </summary>
     public static void Scompari(this GameObject proprietario, Action callbackScompari)
     {
-        foreach (TranstitionBase t in proprietario.GetComponents<TranstitionBase>())
+        foreach (Transizione t in proprietario.GetComponents<Transizione>())
         {
             t.Scompari(false, callbackScompari);
         }
@@ -52,7 +52,7 @@ public static class TransizioneExtensionMethod
 
     public static void Scompari(this Transform proprietario, bool disattiva = true, Action callbackScompari = null)
     {
-        foreach (TranstitionBase t in proprietario.GetComponents<TranstitionBase>())
+        foreach (Transizione t in proprietario.GetComponents<Transizione>())
         {
             t.Scompari(disattiva, callbackScompari);
         }
@@ -60,7 +60,7 @@ public static class TransizioneExtensionMethod
 
     public static void Scompari(this Transform proprietario, Action callbackScompari = null)
     {
-        foreach (TranstitionBase t in proprietario.GetComponents<TranstitionBase>())
+        foreach (Transizione t in proprietario.GetComponents<Transizione>())
         {
             t.Scompari(true, callbackScompari);
         }

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using GoogleMobileAds.Api;
 using TMPro;
 
 public partial class Tween {
@@ -87,6 +86,7 @@ public partial class Tween {
 	private int					    numeroMaterialiPresentiSulRenderer;
 	private bool 					    hasSetFrom;
 	private float					    delayTrascorso;
+	private float					    tempoTrascorso;
 	public float  				    percentualeProgresso;
 	public bool      			    prontoPerEssereEliminato;
 	private float				    fixedDeltaTime;
@@ -114,7 +114,7 @@ public partial class Tween {
 	}
 	//======================================== - SetCurvaAnimazione - ========================================
 	public Tween SetCurvaAnimazione(TipoCurvaAnimazione tipoCurvaAnimazione) {
-		curvaAnimazione = MyAnimationCurve.GetTweenAnimationCurve(tipoCurvaAnimazione);
+		curvaAnimazione = CurvaAnimazione.TipoCurva(tipoCurvaAnimazione);
 
 		return this;
 	}
@@ -310,7 +310,7 @@ public partial class Tween {
 				valoreVector3Tweening = valoreVector3Iniziale;
 
 				if (curvaBezierMovimento != null)
-					curvaBezierMovimento.pathPercent = 0;
+					curvaBezierMovimento.Aggiorna();
 				
 			}
 			break;
@@ -381,8 +381,8 @@ public partial class Tween {
 										listaValoriFloatInizialiChildren[index] = elementoGraficoChildren.particleSystem.SaveColor();
 										listaValoriFloatTweeningChildren[index] = elementoGraficoChildren.particleSystem.SaveColor();
 									} else {
-										listaValoriFloatInizialiChildren[index] = elementoGraficoChildren.GetListaValoriColore();
-										listaValoriFloatTweeningChildren[index] = elementoGraficoChildren.GetListaValoriColore();
+										listaValoriFloatInizialiChildren[index] = elementoGraficoChildren.GetAlphas();
+										listaValoriFloatTweeningChildren[index] = elementoGraficoChildren.GetAlphas();
 									}
 								}
 							}
@@ -394,8 +394,8 @@ public partial class Tween {
 					listaValoriFloatIniziali = elementoGrafico.particleSystem.SaveColor();
 					listaValoriFloatTweening = elementoGrafico.particleSystem.SaveColor();
 				} else {
-					listaValoriFloatIniziali = elementoGrafico.GetListaValoriColore();
-					listaValoriFloatTweening = elementoGrafico.GetListaValoriColore();
+					listaValoriFloatIniziali = elementoGrafico.GetAlphas();
+					listaValoriFloatTweening = elementoGrafico.GetAlphas();
 				}
 			}
 			break;
@@ -441,11 +441,11 @@ public partial class Tween {
 									// A clear colour means "no start colour given", so each child
 									// starts from its own current colours.
 									if (valoreColoreIniziale == Color.clear)
-										listaValoriColoriInizialiChildren[index] = elementoGraficoChildren.GetListaValoriColore();
+										listaValoriColoriInizialiChildren[index] = elementoGraficoChildren.GetColori();
 									else
 										listaValoriColoriInizialiChildren[index] = elementoGraficoChildren.GetListaValoriColoreFillate(valoreColoreIniziale);
 									
-									listaValoriColoriTweeningChildren[index]	= elementoGraficoChildren.GetListaValoriColore();
+									listaValoriColoriTweeningChildren[index]	= elementoGraficoChildren.GetColori();
 								
 									listaMaterialiSulRendererChildren[index]	= elementoGraficoChildren.GetMaterials();
 
@@ -459,11 +459,11 @@ public partial class Tween {
 				}
 
 				if (valoreColoreIniziale == Color.clear)
-					listaValoriColoriIniziali = elementoGrafico.GetListaValoriColore();
+					listaValoriColoriIniziali = elementoGrafico.GetColori();
 				else
 					listaValoriColoriIniziali = elementoGrafico.GetListaValoriColoreFillate(valoreColoreIniziale);
 				
-				listaValoriColoriTweening	= elementoGrafico.GetListaValoriColore();
+				listaValoriColoriTweening	= elementoGrafico.GetColori();
 				
 				listaMaterialiSulRenderer	= elementoGrafico.GetMaterials();
 
@@ -479,7 +479,7 @@ public partial class Tween {
 		// Progress is elapsed time divided by duration, so it passes 1 once the duration has
 		// elapsed. A zero duration gives an infinite or NaN ratio. Example: 0.5 s elapsed of a 2 s
 		// tween gives 0.25.
-		return usaUnscaledTimeScale ? lorrariaTween.GetUnscaledTimeSinceStartup() / tempo : lorrariaTween.GetTimeSinceStartup() / tempo;
+		return tempoTrascorso / tempo;
 	}
 	//======================================== - Update - ========================================
 	public void Update() {
@@ -508,6 +508,8 @@ public partial class Tween {
 			return;
 		}
 
+		tempoTrascorso += GetDeltaTime();
+
 		if (!eventoOnStartInvocato) {
 			eventoOnStart?.Invoke();
 
@@ -520,6 +522,8 @@ public partial class Tween {
 		}
 		
 		percentualeProgresso = GetPercentualeProgresso();
+		// The tween ends when its time is up, whatever value the curve gives then.
+		bool terminato = percentualeProgresso >= 1f;
 
 		// Delayed calls keep linear progress so they fire exactly at the end. Other types are
 		// eased, with EaseInOutCubic when no curve is set.
@@ -527,50 +531,25 @@ public partial class Tween {
 			if (curvaAnimazione != null)
 				percentualeProgresso = curvaAnimazione.Evaluate(percentualeProgresso);
 			else
-				percentualeProgresso = Easings.GetPercentuale(EaseType.EaseInOutCubic, percentualeProgresso);
+				percentualeProgresso = lorrariaTween.curvaAnimazioneSmooth.Evaluate(percentualeProgresso);
 		}
 		
 		switch (tipoTween) {
 			case TipoTween.Muovi: {
-				if (curvaBezierMovimento != null && curvaBezierMovimento.punti != null) {
-					if (usaUnscaledTimeScale) {
-						// The curve path is described and started only while its own time has not
-						// yet advanced. Both time-scale branches do the same thing.
-						if (curvaBezierMovimento.TimeAttuale <= 0) {
-							curvaBezierMovimento.SetDescription(tempo,
-															    curvaAnimazione,
-														    	curvaBezierMovimento.invertiPercorso,
-														    	usaUnscaledTimeScale);
-							
-							curvaBezierMovimento.GetPunto(0);
+				if (curvaBezierMovimento != null)
+					valoreVector3Tweening = curvaBezierMovimento.GetPosizione(percentualeProgresso);
+				else
+					valoreVector3Tweening = Vector3.LerpUnclamped(valoreVector3Iniziale, valoreVector3DaRaggiungere, percentualeProgresso);
 
-							curvaBezierMovimento.UpdatePlaying();
-						}
-					} else if (!usaUnscaledTimeScale) {
-						if (curvaBezierMovimento.TimeAttuale <= 0) {
-							curvaBezierMovimento.SetDescription(tempo,
-															    curvaAnimazione,
-														    	curvaBezierMovimento.invertiPercorso,
-														    	usaUnscaledTimeScale);
-							
-							curvaBezierMovimento.GetPunto(0);
+				// When the time is up the stored value snaps to the target, undoing any overshoot
+				// from the unclamped lerp.
+				if (terminato)
+					valoreVector3Tweening = valoreVector3DaRaggiungere;
 
-							curvaBezierMovimento.UpdatePlaying();
-						}
-					}
-				}
-
-				// The transform receives the value computed on the previous call. The new value is
-				// computed after and applied on the next call.
 				if (localCoordinate)
 					transform.localPosition = valoreVector3Tweening;
 				else
 					transform.position 		= valoreVector3Tweening;
-				
-				if (curvaBezierMovimento != null && curvaBezierMovimento.punti != null)
-					valoreVector3Tweening = curvaBezierMovimento.punto;
-				else
-					valoreVector3Tweening = Vector3.LerpUnclamped(valoreVector3Iniziale, valoreVector3DaRaggiungere, percentualeProgresso);
 
 				// Only the flagged axes are taken from the tween. The other axes keep whatever the
 				// transform already has.
@@ -593,34 +572,29 @@ public partial class Tween {
 					if (muoviZ)
 						transform.position = new Vector3(transform.position.x, transform.position.y, valoreVector3Tweening.z);
 				}
-				
-				// Progress of 1 or more snaps the stored value to the target, undoing any
-				// overshoot from the unclamped lerp.
-				if (percentualeProgresso >= 1)
-					valoreVector3Tweening = valoreVector3DaRaggiungere;
 			}
 			break;
 			case TipoTween.Scala: {
-				transform.localScale    = valoreVector3Tweening;
-				
 				valoreVector3Tweening = Vector3.LerpUnclamped(valoreVector3Iniziale, valoreVector3DaRaggiungere, percentualeProgresso);
 				
-				if (percentualeProgresso >= 1)
+				if (terminato)
 					valoreVector3Tweening = valoreVector3DaRaggiungere;
+
+				transform.localScale    = valoreVector3Tweening;
 			}
 			break;
 			case TipoTween.Ruota: {
-				if (localCoordinate)
-					transform.localRotation = valoreQuaternioneTweening;
-				else
-					transform.rotation      = valoreQuaternioneTweening;
-
 				valoreQuaternioneTweening = Quaternion.LerpUnclamped(valoreQuaternioneIniziale,
 																      valoreQuaternioneDaRaggiungere,
 																      percentualeProgresso);
 				
-				if (percentualeProgresso >= 1)
+				if (terminato)
 					valoreQuaternioneTweening = valoreQuaternioneDaRaggiungere;
+
+				if (localCoordinate)
+					transform.localRotation = valoreQuaternioneTweening;
+				else
+					transform.rotation      = valoreQuaternioneTweening;
 			}
 			break;
 			case TipoTween.ValoreFloat: {
@@ -683,7 +657,7 @@ public partial class Tween {
 				if (listaMaterialiSulRenderer == null) {
 					// Without materials, progress is pushed along by unscaled time while running,
 					// or while the time scale is zero.
-					if ((!inPausa || Time.timeScale == 0) && (lorrariaTween == null || lorrariaTween.Playing))
+					if (!inPausa || Time.timeScale == 0)
 						percentualeProgresso += Time.unscaledDeltaTime;
 				} else {
 					if (listaMaterialiSulRenderer[0] != null) {
@@ -790,16 +764,16 @@ public partial class Tween {
 				
 				valoreVector3Tweening = Vector3.LerpUnclamped(valoreVector3Iniziale, valoreVector3DaRaggiungere, percentualeProgresso);
 				
-				if (percentualeProgresso >= 1)
+				if (terminato)
 					valoreVector3Tweening = valoreVector3DaRaggiungere;
 			}
 			break;
 			case TipoTween.Audio: {
 				// Volume is adjusted every frame, with the end state flagged once progress reaches
 				// 1. The tween then cancels itself unless marked non-cancellable.
-				bool turno = (percentualeProgresso >= 1);
+				bool turno = terminato;
 				
-				AudioManager.AggiustaVolume(audioSource, turno);
+				audioSource.volume = Mathf.Lerp(valoreFloatIniziale, valoreFloatDaRaggiungere, percentualeProgresso);
 				
 				if (turno && !nonCancellabile)
 					Cancella();
@@ -810,7 +784,7 @@ public partial class Tween {
 		eventoOnUpdate?.Invoke();
 
 		// The ready-to-delete flag stops completion from running again after a cancel.
-		if (!prontoPerEssereEliminato && percentualeProgresso >= 1f) {
+		if (!prontoPerEssereEliminato && terminato) {
 			Completato();
 
 			if (eliminaOnComplete) {
@@ -820,6 +794,7 @@ public partial class Tween {
 				// delay is waited out again.
 				completato 	= false;
 				delayTrascorso = 0;
+				tempoTrascorso = 0;
 			}
 		}
 	}
@@ -833,18 +808,14 @@ public partial class Tween {
 	//======================================== - Pausa - ========================================
 	public void Pausa() {
 		inPausa = true;
-		
-		lorrariaTween?.Pausa();
 	}
 	//======================================== - Riprendi - ========================================
 	public void Riprendi() {
 		inPausa = false;
-		
-		lorrariaTween?.Riprendi();
 	}
 	//======================================== - PlayTween - ========================================
 	public void PlayTween() {
-		lorrariaTween?.Play();
+		Riprendi();
 	}
 	//======================================== - Cancella - ========================================
 	public void Cancella(bool chiamaEventoOnCancel = true) {

@@ -194,7 +194,7 @@ public class Zipper : MonoBehaviour
         if (canInput)
         {
             pirulinoToccato = true;
-            EmissionFeedback.Instance.PlayFeedback(tocco.GetIndexTocco(), pirulinoToccato);
+            EmissionFeedback.Instance.PlayFeedback(tocco.idTocco, pirulinoToccato);
         }
     }
 
@@ -241,7 +241,7 @@ public class Zipper : MonoBehaviour
     {
         pirulinoToccato = false;
         dentiFatti = 0;
-        EmissionFeedback.Instance.StopFeedback(tocco.GetIndexTocco());
+        EmissionFeedback.Instance.StopFeedback(tocco.idTocco);
     }
 
     public void ToccaPull(Tocco tocco)

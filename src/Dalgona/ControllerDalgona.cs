@@ -85,7 +85,7 @@ namespace Dalgona
             Vector3 position = ago.transform.position;
             scriptCamera.SettaBinStatico(tocco, ref position);
 
-            if (canTap) EmissionFeedback.Instance.PlayFeedback(tocco.GetIndexTocco());
+            if (canTap) EmissionFeedback.Instance.PlayFeedback(tocco.idTocco);
         }
 
         public void OnKeep(Tocco tocco)
@@ -96,7 +96,7 @@ namespace Dalgona
 
         public void OnRelease(Tocco tocco)
         {
-            EmissionFeedback.Instance.StopFeedback(tocco.GetIndexTocco());
+            EmissionFeedback.Instance.StopFeedback(tocco.idTocco);
         }
 
         public void PremiBottoneCambiaSchema()

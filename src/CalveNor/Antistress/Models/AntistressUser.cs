@@ -10,6 +10,7 @@ namespace CalveNor.Antistress.Models
     {
         private static readonly string HAS_QUIET_PACK_PREF = "hasQuietPack:user";
         private static readonly string INTERSTITIAL_ADS_SHOWN_PREF = "interstitialAdsShown:user";
+        private static readonly string LEVEL_PREF = "level:user";
 
         private static readonly Version FIRST_VERSION_WITH_INTERSTITIALS = new Version(1, 4);
 
@@ -18,14 +19,17 @@ namespace CalveNor.Antistress.Models
         // How many ads have been shown since start.
         internal int interstitialAdsShown;
 
+        internal int level;
+
         internal static AntistressUser instance { get; private set; }
 
         internal override void Load()
         {
             base.Load();
-            // Base fields load first, then the two extra values from their own preference keys.
+            // Base fields load first, then the extra values from their own preference keys.
             hasQuietPack = CellarDoor.GetBool(HAS_QUIET_PACK_PREF);
             interstitialAdsShown = CellarDoor.GetInt(INTERSTITIAL_ADS_SHOWN_PREF);
+            level = CellarDoor.GetInt(LEVEL_PREF);
         }
 
         internal override void Save()
@@ -33,6 +37,7 @@ namespace CalveNor.Antistress.Models
             base.Save();
             CellarDoor.SetBool(HAS_QUIET_PACK_PREF, hasQuietPack);
             CellarDoor.SetInt(INTERSTITIAL_ADS_SHOWN_PREF, interstitialAdsShown);
+            CellarDoor.SetInt(LEVEL_PREF, level);
         }
 
         public AntistressUser() : base("user-1.0")

@@ -1,5 +1,6 @@
 namespace CalveNor.Shared.Loader {
   using System.Collections;
+  using CalveNor.Shared.Ads.AdMob;
   using CalveNor.Shared.Core;
   using CalveNor.Shared.Models;
   using CalveNor.Shared.Tools;
@@ -32,7 +33,7 @@ namespace CalveNor.Shared.Loader {
 
     private protected abstract void InitializeTracking();
 
-    private protected abstract void InitializeAdsManager();
+    internal abstract void InitializeAdsManager();
 
     private protected abstract IEnumerator WaitForMainViewCo();
 
@@ -64,7 +65,7 @@ namespace CalveNor.Shared.Loader {
       RegisterSingletons(container);
 
       // Initialize RemoteConfig.
-      yield return RemoteConfigManager.instance.InitializeCo();
+      yield return RemoteConfigBase.instance.InitializeCo();
 
       // Initialize Firebase.
       yield return InitializeFirebaseCo();
@@ -96,6 +97,8 @@ namespace CalveNor.Shared.Loader {
 
       yield break;
     }
+    private Container GetContainer() => Container.instance;
+
     private IEnumerator InitializeFirebaseCo() {
       var firebaseWrapper = FirebaseManager.instance.firebaseWrapper;
 
@@ -110,12 +113,12 @@ namespace CalveNor.Shared.Loader {
       var ready = false;
       void OnInitialized2() { ready = true; }
       // Subscribes before waiting so the initialized event can set ready.
-      AdsManager.instance.nendPlugin.initialized += OnInitialized2;
+      AdMobWrapper.instance.Initialize(OnInitialized2);
 
       yield return new WaitUntil(() => ready);
 
       // Unsubscribes so the plugin does not keep this local handler after loading.
-      AdsManager.instance.nendPlugin.initialized -= OnInitialized2;
+      AdMobWrapper.instance.OnReady -= OnInitialized2;
     }
 
     internal void FadeInCover() {

@@ -11,9 +11,11 @@ namespace CalveNor.Shared.Loader
         internal static SceneLoader instance;
 
         private string[] gameAllScenes = new string[]{
+            "MainScene", "Menu"
         };
 
         private string[] gameInitialScenes = new string[]{
+            "MainScene", "Menu"
         };
 
 
@@ -44,7 +46,7 @@ namespace CalveNor.Shared.Loader
                 SceneLoader.instance = this;
             }
 
-            Loader.InitializeAdManager();
+            LoaderView.instance.InitializeAdsManager();
 
             this.Initialize();
         }

@@ -29,5 +29,13 @@ namespace CalveNor.Shared.Models
 		{
 			return default(T_Interface);
 		}
+
+		/// <summary>
+		/// Drops the singletons created so far.
+		/// </summary>
+		internal void Reset()
+		{
+			singletons = null;
+		}
 	}
 }

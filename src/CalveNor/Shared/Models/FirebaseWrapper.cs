@@ -1,9 +1,12 @@
 using Firebase;
 using Firebase.Extensions;
+using CalveNor.Shared.Firebase;
+using CalveNor.Shared.Tracking;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using UnityEngine;
 
 namespace CalveNor.Shared.Models
 {
@@ -30,12 +33,20 @@ namespace CalveNor.Shared.Models
         /// Preference key holding how many times initialization has been attempted.
         /// </summary>
         private static readonly string INITIALIZE_COUNT_PREF = "FirebaseInitializeCount";
-        internal bool ready => false;
-        internal bool initializing => false;
+        /// <summary>
+        /// True once initialization has ended, whether it succeeded or failed.
+        /// </summary>
+        internal bool ready => stateMachine.state == State.Ready || stateMachine.state == State.Failed;
+        internal bool succeeded => stateMachine.state == State.Ready;
+        internal bool initializing => stateMachine.state != State.Blank && !ready;
         internal int initializeCount = 0;
         internal StateMachine<State> stateMachine;
         internal FirebaseApp app { get; private set; }
-        private event Action<bool> OnReady = null;
+        internal event Action<bool> OnReady = null;
+        /// <summary>
+        /// Passed to Initialize by InitializeCo.
+        /// </summary>
+        internal Action<bool> initializeCallback;
         /// <summary>
         /// Holds log messages and exceptions raised before the service is ready.
         /// </summary>
@@ -43,7 +54,37 @@ namespace CalveNor.Shared.Models
         private static FirebaseWrapper _instance = null;
         internal static FirebaseWrapper instance => _instance;
 
-        internal void Initialize(Action<bool> callback = null) { }
+        internal FirebaseWrapper()
+        {
+            _instance = this;
+            stateMachine = new StateMachine<State>();
+        }
+
+        /// <summary>
+        /// Starts the dependency check once; the callback gets the result, at once if it is known.
+        /// </summary>
+        internal void Initialize(Action<bool> callback = null)
+        {
+            if (ready)
+            {
+                callback?.Invoke(succeeded);
+                return;
+            }
+            OnReady += callback;
+            if (initializing) return;
+
+            Load();
+            initializeCount++;
+            Save();
+            stateMachine.ChangeState(State.Checking);
+            CheckDependencies(true);
+        }
+
+        internal IEnumerator InitializeCo()
+        {
+            Initialize(initializeCallback);
+            while (!ready) yield return null;
+        }
 
         private void CheckDependencies(bool firstCheck)
         {
@@ -59,10 +100,32 @@ namespace CalveNor.Shared.Models
 
         private void CheckDependenciesResult(Task<DependencyStatus> task, bool firstCheck)
         {
+            if (task.Status == TaskStatus.RanToCompletion && task.Result == DependencyStatus.Available)
+            {
+                stateMachine.ChangeState(State.GetReference);
+                app = FirebaseApp.DefaultInstance;
+                TriggerReady(true, "FirebaseInitializeSuccess");
+            }
+            else if (firstCheck)
+            {
+                // One more check after the fix attempt.
+                stateMachine.ChangeState(State.Fixing);
+                stateMachine.ChangeState(State.Checking2);
+                CheckDependencies(false);
+            }
+            else
+            {
+                TriggerReady(false, "FirebaseInitializeFailed");
+            }
         }
 
         private void TriggerReady(bool success, string trackingKey)
         {
+            stateMachine.ChangeState(success ? State.Ready : State.Failed);
+            TrackingsManager.instance.Track(new FirebaseTracking(trackingKey));
+            var onReady = OnReady;
+            OnReady = null;
+            onReady?.Invoke(success);
         }
 
         private IEnumerator TrackCo(string trackingKey, int initializeCount) { yield break; }
@@ -71,9 +134,9 @@ namespace CalveNor.Shared.Models
 
         internal void LogException(Exception exception) { }
 
-        internal override void Load() { }
+        internal override void Load() { initializeCount = PlayerPrefs.GetInt(INITIALIZE_COUNT_PREF, 0); }
 
-        internal override void Save() { }
+        internal override void Save() { PlayerPrefs.SetInt(INITIALIZE_COUNT_PREF, initializeCount); }
 
         /// <summary>
         /// One queued log entry; time records when it was raised, not when it is sent.

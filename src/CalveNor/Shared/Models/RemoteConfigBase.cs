@@ -12,6 +12,9 @@ namespace CalveNor.Shared.Models
 {
     abstract class RemoteConfigBase : ModelBase
     {
+        private protected static RemoteConfigBase _instance;
+        internal static RemoteConfigBase instance => _instance;
+
         internal int adsInterstitialsInterval { get; private set; }
         internal int adsMinFreeRam { get; private set; }
 
@@ -175,6 +178,15 @@ namespace CalveNor.Shared.Models
             FirebaseManager.instance.RequestFlavorForApp(BuildFlavorManager.instance.currentFlavor, OnFirebaseReady);
         }
 
+        /// <summary>
+        /// Starts the pipeline and waits up to ten seconds for it; start-up goes on either way.
+        /// </summary>
+        internal IEnumerator InitializeCo()
+        {
+            Initialize();
+            yield return WaitForInitializedCo(10f);
+        }
+
         void OnFirebaseReady(bool success)
         {
             if (!success)
@@ -264,6 +276,11 @@ namespace CalveNor.Shared.Models
                 initializationDelay += 5;
             }
         }
+
+        /// <summary>
+        /// The settings kept under key, as text (empty when none arrived).
+        /// </summary>
+        internal string GetModelConfig(string key) => firebaseRemoteConfig?.GetValue(key).StringValue ?? "";
 
         private protected void GetConfigValue(string key, Action<ConfigValue> successCallback)
         {

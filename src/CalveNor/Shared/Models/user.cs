@@ -23,7 +23,7 @@ namespace CalveNor.Shared.Models {
         }
         internal Version firstAppVersionAsVersion { get; private set; }
         internal bool removeAdsOpenedToday => false;
-        internal bool startConsentGiven => false;
+        internal bool startConsentGiven => startConsentGivenAt != default;
         /// <summary>
         /// Day key for comparison with removeAdsLastOpenedAt, which is kept as a string rather than
         /// a DateTime.
@@ -38,7 +38,11 @@ namespace CalveNor.Shared.Models {
         /// <summary>
         /// Override of the base storage name that prefixes stored keys for this model.
         /// </summary>
-        private protected override string storageName => null;
+        private protected override string storageName => "user";
+
+        internal User(string storageId) {
+            this.storageId = storageId;
+        }
 
         internal void AppInstalled() {
         }
@@ -46,8 +50,18 @@ namespace CalveNor.Shared.Models {
         }
 
         override internal void Load() {
+            firstAppVersion = GetPrefString(FIRST_APP_VERSION_PREF, null);
+            lastANRAt = GetPrefDateTime(LAST_ANR_AT_PREF, default);
+            removeAdsLastOpenedAt = GetPrefString(REMOVE_ADS_LAST_OPENED_AT_PREF, null);
+            startConsentGivenAt = GetPrefDateTime(START_CONSENT_GIVEN_AT_PREF, default);
+            targetedAds = GetPrefBool(TARGETED_ADS_PREF, false);
         }
         override internal void Save() {
+            SetPrefString(FIRST_APP_VERSION_PREF, firstAppVersion);
+            SetPrefDateTime(LAST_ANR_AT_PREF, lastANRAt);
+            SetPrefString(REMOVE_ADS_LAST_OPENED_AT_PREF, removeAdsLastOpenedAt);
+            SetPrefDateTime(START_CONSENT_GIVEN_AT_PREF, startConsentGivenAt);
+            SetPrefBool(TARGETED_ADS_PREF, targetedAds);
         }
     }
 }

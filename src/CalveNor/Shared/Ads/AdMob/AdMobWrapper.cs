@@ -7,6 +7,8 @@ using GoogleMobileAds.Api;
 
 using Gallelin.Common;
 
+using CalveNor.Shared.Models;
+
 
 namespace CalveNor.Shared.Ads.AdMob {
 
@@ -57,7 +59,14 @@ namespace CalveNor.Shared.Ads.AdMob {
         }
 
 
-        event Action OnReady;
+        internal event Action OnReady;
+
+
+        internal AdMobWrapper() {
+
+            _instance = this;
+            stateMachine = new StateMachine<State>();
+        }
 
 
         internal void Initialize(Action callback) {
@@ -70,7 +79,7 @@ namespace CalveNor.Shared.Ads.AdMob {
                     return;
                 }
 
-                var firebaseReady = FirebaseApp.defaultInstance != null && FirebaseApp.defaultInstance.ready;
+                var firebaseReady = FirebaseWrapper.instance != null && FirebaseWrapper.instance.ready;
 
                 if(!firebaseReady) {
 
@@ -79,16 +88,16 @@ namespace CalveNor.Shared.Ads.AdMob {
                     return;
                 }
 
-                if(FirebaseApp.defaultInstance.succeeded) {
+                if(FirebaseWrapper.instance.succeeded) {
 
                     // Passes ready, which is known to be true on this path, as the success flag.
-                    InitializeOnFirebaseReady(FirebaseApp.defaultInstance.ready);
+                    InitializeOnFirebaseReady(FirebaseWrapper.instance.ready);
                 }
                 else {
 
                     stateMachine.ChangeState(State.WaitForFirebase);
 
-                    FirebaseApp.defaultInstance.onReady += InitializeOnFirebaseReady;
+                    FirebaseWrapper.instance.OnReady += InitializeOnFirebaseReady;
                 }
             };
 

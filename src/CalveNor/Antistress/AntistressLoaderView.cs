@@ -1,0 +1,45 @@
+using System.Collections;
+using CalveNor.Antistress.Menus;
+using CalveNor.Antistress.Models;
+using CalveNor.Antistress.Trackings;
+using CalveNor.Shared.Ads.AdMob;
+using CalveNor.Shared.Loader;
+using CalveNor.Shared.Models;
+using CalveNor.Shared.ObvaLix;
+using UnityEngine;
+
+namespace CalveNor.Antistress
+{
+    /// <summary>
+    /// The game's loader: its remote config, tracking, ads, start consent and menu.
+    /// </summary>
+    internal class AntistressLoaderView : ObvaLixLoaderView
+    {
+        private protected override void RegisterSingletons(Container container)
+        {
+            // Creates the game's remote config, which the shared code reaches as RemoteConfigBase.
+            _ = RemoteConfigModel.instance;
+            // Reads the player's saved data, the start consent among it.
+            AntistressUser.instance.Load();
+        }
+
+        private protected override void InitializeTracking() => new AntistressLogstashTracking().Initialize();
+
+        internal override void InitializeAdsManager() => new AdMobWrapper();
+
+        private protected override IEnumerator OpenAndWaitForConsentPopupCo()
+        {
+            if (AntistressUser.instance.startConsentGiven) yield break;
+            FindObjectOfType<MenuConsent>(true).Open();
+            yield return new WaitUntil(() => AntistressUser.instance.startConsentGiven);
+        }
+
+        private protected override IEnumerator WaitForMainViewCo()
+        {
+            yield return new WaitUntil(() => !SceneLoader.instance.isLoading && MainMenuLoader.instance != null);
+            if (RemoteConfigModel.instance.isAppVersionExpired)
+                FindObjectOfType<MenuUpdateRequired>(true).Open();
+            yield return FadeOutCoverCo();
+        }
+    }
+}

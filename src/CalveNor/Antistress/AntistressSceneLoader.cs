@@ -1,0 +1,6 @@
+using CalveNor.Shared.Loader;
+
+namespace CalveNor.Antistress
+{
+    internal class AntistressSceneLoader : SceneLoader { }
+}

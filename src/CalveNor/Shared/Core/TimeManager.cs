@@ -1,0 +1,9 @@
+using System;
+
+namespace CalveNor.Shared.Core
+{
+    internal static class TimeManager
+    {
+        internal static DateTime utcNow => DateTime.UtcNow;
+    }
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+
+/// <summary>
+/// Makes its collider, or its children's, touchable: GestoreTocchi raises on eventi the phases of
+/// the touches over it. A disabled Touchable is passed over by new touches.
+/// </summary>
+public class Touchable : MonoBehaviour
+{
+    public EventiTocco eventi = new EventiTocco();
+    [Tooltip("Non riceve onBeginDrag e onDrag")] public bool dragDisabled;
+    /// <summary>The touch that last pressed it, until a release or a cancel; null otherwise.</summary>
+    [HideInInspector] public Tocco tocco;
+
+    [Header("Soglie")]
+    [Tooltip("Pixel oltre i quali il tocco diventa un trascinamento")] public float sogliaDrag = 10f;
+    [Tooltip("Secondi entro cui un tocco senza trascinamento è un tap")] public float tempoTap = 0.3f;
+    [Tooltip("Secondi di tocco fermo per il long press")] public float tempoLongPress = 0.6f;
+    [Tooltip("Secondi massimi fra due tap per il doppio tap")] public float tempoDoppioTap = 0.3f;
+    [Tooltip("Pixel al secondo, dalla pressione al rilascio, oltre i quali un trascinamento è uno swipe")] public float velocitaSwipe = 800f;
+
+    internal float orarioUltimoTap = float.NegativeInfinity;
+
+    void Update() => GestoreTocchi.Aggiorna();
+
+    public void PressInvoke(Tocco tocco)
+    {
+        this.tocco = tocco;
+        eventi.onPress.Invoke(tocco);
+    }
+
+    public void ReleaseInvoke(Tocco tocco)
+    {
+        this.tocco = null;
+        eventi.onRelease.Invoke(tocco);
+    }
+
+    public void CancelInvoke(Tocco tocco)
+    {
+        this.tocco = null;
+        eventi.onCancel.Invoke(tocco);
+    }
+}

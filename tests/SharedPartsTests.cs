@@ -1,0 +1,159 @@
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+public class SharedPartsTests : TestBase
+{
+    static AudioClip Clip(string name) => AudioClip.Create(name, 4410, 1, 44100, false);
+
+    [Fact]
+    public void TransizioneMovesItsObjectInAndOutAndDeactivatesIt()
+    {
+        Transizione pulsante = null;
+        Host.Build(() =>
+        {
+            pulsante = new GameObject("Pulsante").AddComponent<Transizione>();
+            pulsante.transform.position = new Vector3(0f, -5f, 0f);
+            pulsante.ENTRATA = pulsante.USCITA = true;
+            pulsante.animazioneEntrata = new Transizione.AnimazioneCompleta { MOVIMENTO = true, movimento = new Transizione.AnimazioneMovimento { vettoreMovimento = new Vector3(0f, 5f, 0f), parametri = new ParametriAnimazione { durata = 0.5f } } };
+            // With no target transform, a Posizione movement goes back to the starting position.
+            pulsante.animazioneUscita = new Transizione.AnimazioneCompleta { MOVIMENTO = true, movimento = new Transizione.AnimazioneMovimento { tipoMovimento = Transizione.AnimazioneMovimento.TipoMovimento.Posizione, parametri = new ParametriAnimazione { durata = 0.5f } } };
+        });
+
+        pulsante.Appari();
+        Host.StepSeconds(0.25f);
+        Assert.InRange(pulsante.transform.position.y, -4.9f, -0.1f);
+        Host.StepSeconds(0.5f);
+        Assert.Equal(0f, pulsante.transform.position.y, 3);
+        Assert.False(pulsante.isAppearing);
+
+        pulsante.Scompari();
+        Host.StepSeconds(0.8f);
+        Assert.Equal(-5f, pulsante.transform.position.y, 3);
+        Assert.False(pulsante.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void LorrariaTweenMovesAlongItsCurveFrameByFrame()
+    {
+        GameObject biglia = null;
+        Host.Build(() => biglia = new GameObject("Biglia"));
+        biglia.transform.localPosition = new Vector3(1f, 0f, 0f);
+        AnimationCurve backOut = CurvaAnimazione.BackOut();
+        bool completato = false;
+
+        LorrariaTween.Muovi(biglia, new Vector3(3f, 0f, 0f), 1f).SetCurvaAnimazione(TipoCurvaAnimazione.BackOut).SetOnComplete(() => completato = true);
+        float massimo = 0f;
+        for (int frame = 1; frame < 50; frame++)
+        {
+            Host.Step();
+            Assert.Equal(1f + 2f * backOut.Evaluate(frame * 0.02f), biglia.transform.localPosition.x, 3);
+            massimo = Mathf.Max(massimo, biglia.transform.localPosition.x);
+        }
+        // BackOut overshoots the target before settling on it.
+        Assert.True(massimo > 3.1f);
+        Assert.False(completato);
+        // A second's worth of frame steps adds up to 1 s give or take a float's rounding.
+        Assert.True(Host.RunUntil(() => completato, 2));
+        Assert.Equal(3f, biglia.transform.localPosition.x, 4);
+        Host.Step(5);
+        Assert.Empty(LorrariaTween.instance.listaTween);
+    }
+
+    [Fact]
+    public void ShakerShakesTheCameraForTheOneShotAndSettlesBack()
+    {
+        Shaker shaker = null;
+        Host.Build(() =>
+        {
+            shaker = new GameObject("Telecamera").AddComponent<Shaker>();
+            shaker.transform.localPosition = new Vector3(0f, 1f, -10f);
+            shaker.Attiva();
+            shaker.modificatoreIntensita = new Vector3(1f, 1f, 0f);
+            shaker.tempoMovimento = 0.05f;
+            shaker.curvaMovimento = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+        });
+        Host.Step();
+        Assert.Equal(new Vector3(0f, 1f, -10f), shaker.transform.localPosition);
+
+        // A drum hit shakes the camera: intensity 0.8 for 0.3 seconds.
+        shaker.OneShot(0.8f, 0.3f);
+        float scostamentoMassimo = 0f;
+        for (int i = 0; i < 15; i++)
+        {
+            Host.Step();
+            scostamentoMassimo = Mathf.Max(scostamentoMassimo, Vector3.Distance(shaker.transform.localPosition, new Vector3(0f, 1f, -10f)));
+            Assert.Equal(-10f, shaker.transform.localPosition.z, 4);
+        }
+        Assert.True(scostamentoMassimo > 0.05f);
+
+        Host.StepSeconds(0.5f);
+        Assert.Equal(0f, shaker.intensita);
+        Assert.True(Vector3.Distance(shaker.transform.localPosition, new Vector3(0f, 1f, -10f)) < 1e-4f);
+    }
+
+    [Fact]
+    public void CameraDrawTexturePaintsBrushStrokesAndReportsHowMuchIsPainted()
+    {
+        CameraDrawTexture tela = null;
+        Host.Build(() =>
+        {
+            var telecamera = new GameObject("Telecamera").AddComponent<Camera>();
+            telecamera.orthographic = true;
+            telecamera.orthographicSize = 1f;
+            telecamera.aspect = 1f;
+            telecamera.transform.position = new Vector3(0f, 10f, 0f);
+            telecamera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+            tela = new GameObject("Tela").AddComponent<CameraDrawTexture>();
+            tela.telecameraCheDisegna = telecamera;
+            tela.width = tela.height = 16;
+            tela.risoluzioneControlliPercentuale = new Vector2Int(16, 16);
+            tela.onStart = tela.creaAtRuntime = true;
+            tela.raggioSchermoDaMettere = 0.25f;
+        });
+        Host.Step();
+        Assert.Same(tela.renderTextureCamera, tela.telecameraCheDisegna.targetTexture);
+        Assert.Equal(0f, tela.PercentualeColore(Color.white));
+
+        // The fence toy's brush at the middle of the view: a disc of radius 4 on 16 x 16 pixels.
+        tela.CallBrush(new Vector2(0f, 0f));
+        Host.Step();
+        float dipinto = tela.PercentualeColore(Color.white);
+        Assert.InRange(dipinto, 45f / 256f, 55f / 256f);
+
+        tela.CallBrush(new Vector2(-1f, -1f));
+        Host.Step();
+        Assert.True(tela.PercentualeColore(Color.white) > dipinto);
+
+        tela.EliminaTraccia();
+        Host.Step();
+        Assert.Equal(0f, tela.PercentualeColore(Color.white));
+    }
+
+    [Fact]
+    public void AudioManagerPlaysTheGamesSoundsOnItsChannels()
+    {
+        AudioManager audio = null;
+        Transizione pannello = null;
+        AudioClip tamburo = Clip("Tamburo"), fruscio = Clip("Fruscio");
+        Host.Build(() =>
+        {
+            audio = new GameObject("AudioManager").AddComponent<AudioManager>();
+            audio.numeroCanali = 3;
+            pannello = new GameObject("Pannello").AddComponent<Transizione>();
+            pannello.ENTRATA = true;
+            pannello.animazioneEntrata = new Transizione.AnimazioneCompleta { SUONO = true, suono = new Transizione.ParametriSuono { suono = new[] { fruscio }, pitch = 1f, volume = 1f } };
+            pannello.animazioneUscita = new Transizione.AnimazioneCompleta();
+        });
+        AudioSource[] canali = audio.GetComponentsInChildren<AudioSource>();
+        Assert.Equal(3, canali.Length);
+
+        tamburo.Play(channel: 2);
+        Assert.Equal(new[] { 0, 0, 1 }, System.Array.ConvertAll(canali, Host.OneShots));
+        Assert.Same(tamburo, Host.LastOneShot(canali[2]));
+
+        pannello.Appari();
+        Assert.Equal(new[] { 1, 0, 1 }, System.Array.ConvertAll(canali, Host.OneShots));
+        Assert.Same(fruscio, Host.LastOneShot(canali[0]));
+    }
+}
