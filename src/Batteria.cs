@@ -8,10 +8,10 @@ public class Batteria : MonoBehaviour
 {
     public void OnPressKick(Tocco tocco)
     {
-        this.telecameraShaker.Shake(this.tempoShaker, this.intensitaShaker);
+        this.telecameraShaker.OneShot(this.intensitaShaker, this.tempoShaker);
         // Drums burst 100 particles while cymbals emit a single one.
         this.particellaPercussioni.Emit(100);
-        this.kickSquash.Fai();
+        this.kickSquash.PlayOneShot();
         // A missing clip is skipped; the visual feedback still plays.
         if (this.suonoKick)
         {
@@ -21,9 +21,9 @@ public class Batteria : MonoBehaviour
 
     public void OnPressSnare(Tocco tocco)
     {
-        this.telecameraShaker.Shake(this.tempoShaker, this.intensitaShaker);
+        this.telecameraShaker.OneShot(this.intensitaShaker, this.tempoShaker);
         this.particellaPercussioni.Emit(100);
-        this.snareSquash.Fai();
+        this.snareSquash.PlayOneShot();
         if (this.suonoSnare)
         {
             AudioSource.PlayClipAtPoint(this.suonoSnare, base.transform.position);
@@ -32,9 +32,9 @@ public class Batteria : MonoBehaviour
 
     public void OnPressTom1(Tocco tocco)
     {
-        this.telecameraShaker.Shake(this.tempoShaker, this.intensitaShaker);
+        this.telecameraShaker.OneShot(this.intensitaShaker, this.tempoShaker);
         this.particellaPercussioni.Emit(100);
-        this.tom1Squash.Fai();
+        this.tom1Squash.PlayOneShot();
         if (this.suonoTom1)
         {
             AudioSource.PlayClipAtPoint(this.suonoTom1, base.transform.position);
@@ -43,9 +43,9 @@ public class Batteria : MonoBehaviour
 
     public void OnPressTom2(Tocco tocco)
     {
-        this.telecameraShaker.Shake(this.tempoShaker, this.intensitaShaker);
+        this.telecameraShaker.OneShot(this.intensitaShaker, this.tempoShaker);
         this.particellaPercussioni.Emit(100);
-        this.tom2Squash.Fai();
+        this.tom2Squash.PlayOneShot();
         if (this.suonoTom2)
         {
             AudioSource.PlayClipAtPoint(this.suonoTom2, base.transform.position);
@@ -54,9 +54,9 @@ public class Batteria : MonoBehaviour
 
     public void OnPressHiHat(Tocco tocco)
     {
-        this.telecameraShaker.Shake(this.tempoShaker, this.intensitaShaker);
+        this.telecameraShaker.OneShot(this.intensitaShaker, this.tempoShaker);
         this.particellaPiatti.Emit(1);
-        this.hiHatSquash.Fai();
+        this.hiHatSquash.PlayOneShot();
         if (this.suonohiHat)
         {
             AudioSource.PlayClipAtPoint(this.suonohiHat, base.transform.position);
@@ -65,10 +65,10 @@ public class Batteria : MonoBehaviour
 
     public void OnPressCymbal1(Tocco tocco)
     {
-        this.telecameraShaker.Shake(this.tempoShaker, this.intensitaShaker);
+        this.telecameraShaker.OneShot(this.intensitaShaker, this.tempoShaker);
         this.particellaPiatti.Emit(1);
         // Cymbals swing through Pendolo instead of squashing.
-        this.cymbal1Pendolo.InizioAnim();
+        this.cymbal1Pendolo.PlayOneShot();
         if (this.suonoCymbal1)
         {
             AudioSource.PlayClipAtPoint(this.suonoCymbal1, base.transform.position);
@@ -77,9 +77,9 @@ public class Batteria : MonoBehaviour
 
     public void OnPressCymbal2(Tocco tocco)
     {
-        this.telecameraShaker.Shake(this.tempoShaker, this.intensitaShaker);
+        this.telecameraShaker.OneShot(this.intensitaShaker, this.tempoShaker);
         this.particellaPiatti.Emit(1);
-        this.cymbal2Pendolo.InizioAnim();
+        this.cymbal2Pendolo.PlayOneShot();
         if (this.suonoCymbal2)
         {
             AudioSource.PlayClipAtPoint(this.suonoCymbal2, base.transform.position);

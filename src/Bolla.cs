@@ -78,7 +78,7 @@ public partial class Bolla : MonoBehaviour
 			this.Scomparsa();
 			// Random.Range with ints excludes the upper bound, so only the first two clips are
 			// picked.
-			AudioScript.instance.PlayOneShot(this.suoni[global::UnityEngine.Random.Range(0, 2)], 1f);
+			AudioManager.Instance.Play(this.suoni[global::UnityEngine.Random.Range(0, 2)], volume: 1f);
 			uint i = 0U;
 			// Adds 0.03 times (1+4+9+16+25) = 1.65 to every bubble's speed per pop.
 			while (i < 5U)

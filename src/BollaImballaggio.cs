@@ -99,7 +99,7 @@ public class BollaImballaggio : MonoBehaviour
 				bool flag8 = !this.scoppiata;
 				if (flag8)
 				{
-					AudioScript.instance.Play(GameController.instance.suoni[2], UnityEngine.Random.Range(0.15f, 0.3f));
+					AudioManager.Instance.Play(GameController.instance.suoni[2], UnityEngine.Random.Range(0.15f, 0.3f));
 					FirebaseAnalyticsScript.instance.LogEvent("BollaBubbleWrapScoppiata", new string[]
 					{
 						string.Concat(SceneManager.instance.sfondo + 1)

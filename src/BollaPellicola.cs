@@ -46,7 +46,7 @@ public class BollaPellicola : MonoBehaviour
 		if (flag4)
 		{
 			this.transizione.bollaPellicola.localPosition = this.posizioneIniziale;
-			AudioScript.instance.PlayOneShot(this.transizione.suono, 1f);
+			AudioManager.Instance.Play(this.transizione.suono, volume: 1f);
 		}
 		this.apparsa = true;
 		this.transizione.apparsa = true;
@@ -107,7 +107,7 @@ public class BollaPellicola : MonoBehaviour
 			});
 			return;
 		}
-		AudioScript.instance.PlayOneShot(this.transizione.suono, 1f);
+		AudioManager.Instance.Play(this.transizione.suono, volume: 1f);
 		LTDescr ltdescr2 = LeanTween.value(base.gameObject, 0f, -1f - this.transizione.bollaPellicola.localPosition.x, this.transizione.TEMPO_TRANSIZIONE * 1.1f);
 		ltdescr2.setOnUpdate(delegate(float value)
 		{

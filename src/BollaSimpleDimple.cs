@@ -28,7 +28,7 @@ public partial class BollaSimpleDimple : MonoBehaviour
 		if (flag)
 		{
 			MonoBehaviour.print("Ti sei distratto");
-			GameManager.instance.SconfittaSimpleDimple();
+			GameManager.Instance.SconfittaSimpleDimple();
 		}
 		else
 		{
@@ -62,28 +62,28 @@ public partial class BollaSimpleDimple : MonoBehaviour
 		else
 		{
 			Direzione direzione2 = this.direzioneAttuale;
-			if (direzione2 != Direzione.Su)
+			if (direzione2 != Direzione.Up)
 			{
-				if (direzione2 != Direzione.Giu)
+				if (direzione2 != Direzione.Down)
 				{
-					bool flag2 = direzione == Direzione.Giu;
+					bool flag2 = direzione == Direzione.Down;
 					if (flag2)
 					{
-						AudioScript.instance.Play(SceneManager.instance.suoni[UnityEngine.Random.Range(0, 2)], UnityEngine.Random.Range(1.5f, 1.75f));
+						AudioManager.Instance.Play(SceneManager.instance.suoni[UnityEngine.Random.Range(0, 2)], UnityEngine.Random.Range(1.5f, 1.75f));
 					}
 					else
 					{
-						AudioScript.instance.Play(SceneManager.instance.suoni[3], UnityEngine.Random.Range(1.5f, 1.75f));
+						AudioManager.Instance.Play(SceneManager.instance.suoni[3], UnityEngine.Random.Range(1.5f, 1.75f));
 					}
 				}
 				else
 				{
-					AudioScript.instance.Play(SceneManager.instance.suoni[3], UnityEngine.Random.Range(1.5f, 1.75f));
+					AudioManager.Instance.Play(SceneManager.instance.suoni[3], UnityEngine.Random.Range(1.5f, 1.75f));
 				}
 			}
 			else
 			{
-				AudioScript.instance.Play(SceneManager.instance.suoni[UnityEngine.Random.Range(0, 2)], UnityEngine.Random.Range(1.5f, 1.75f));
+				AudioManager.Instance.Play(SceneManager.instance.suoni[UnityEngine.Random.Range(0, 2)], UnityEngine.Random.Range(1.5f, 1.75f));
 			}
 			// A press during an animation targets weight 0, otherwise 1.
 			bool flag3 = this.isAnimando;
@@ -97,20 +97,20 @@ public partial class BollaSimpleDimple : MonoBehaviour
 			}
 			// Any direction but Su becomes Su; Su becomes Giu.
 			Direzione direzione3 = this.direzioneAttuale;
-			if (direzione3 != Direzione.Su)
+			if (direzione3 != Direzione.Up)
 			{
-				if (direzione3 != Direzione.Giu)
+				if (direzione3 != Direzione.Down)
 				{
-					this.direzioneAttuale = Direzione.Su;
+					this.direzioneAttuale = Direzione.Up;
 				}
 				else
 				{
-					this.direzioneAttuale = Direzione.Su;
+					this.direzioneAttuale = Direzione.Up;
 				}
 			}
 			else
 			{
-				this.direzioneAttuale = Direzione.Giu;
+				this.direzioneAttuale = Direzione.Down;
 			}
 			this.valoreAttuale = this.skinnedMesh.GetBlendShapeWeight(0);
 			this.isAnimando = true;

@@ -18,7 +18,7 @@ public class BottoneXilofono : MonoBehaviour
 	{
 		// In stone mode with no touches and not touched, pitch drops by 0.03845 per second, about
 		// 0.38 every ten seconds.
-		bool flag = this.myCollider.enabled && Input.touchCount <= 0 && GameManager.instance.isStoneMode && !this.toccato;
+		bool flag = this.myCollider.enabled && Input.touchCount <= 0 && GameManager.Instance.isStoneMode && !this.toccato;
 		if (flag)
 		{
 			this.pitch += -0.03845f * Time.deltaTime;
@@ -27,6 +27,6 @@ public class BottoneXilofono : MonoBehaviour
 
 	public void Suona(Tocco tocco)
 	{
-		AudioScript.instance.Play(this.suono, this.pitch);
+		AudioManager.Instance.Play(this.suono, this.pitch);
 	}
 }

@@ -102,13 +102,13 @@ using UnityEngine;
                 if(usaAstri)
                 {
                     sole.transform.localPosition = Vector3.Lerp(
-                        new Vector3(areaSoleLuna.rx,areaSoleLuna.y,0),
-                        new Vector3(-areaSoleLuna.rx,areaSoleLuna.y,0),
+                        new Vector3(areaSoleLuna.dimensione.x / 2,areaSoleLuna.posizione.y,0),
+                        new Vector3(-areaSoleLuna.dimensione.x / 2,areaSoleLuna.posizione.y,0),
                         curvaMovimentoSole.Evaluate(oraDelGiorno));
                     
                     luna.transform.localPosition = Vector3.Lerp(
-                        new Vector3(areaSoleLuna.rx,areaSoleLuna.y,0),
-                        new Vector3(-areaSoleLuna.rx,areaSoleLuna.y,0),
+                        new Vector3(areaSoleLuna.dimensione.x / 2,areaSoleLuna.posizione.y,0),
+                        new Vector3(-areaSoleLuna.dimensione.x / 2,areaSoleLuna.posizione.y,0),
                         curvaMovimentoSole.Evaluate(1-oraDelGiorno));
                         
                     stelle.transform.Rotate(new Vector3(((invertiRotazioneAstri? -1 : 1) * Time.deltaTime) * oraDelGiorno/360,0,0));
@@ -149,7 +149,7 @@ using UnityEngine;
             stelle = null;
             sole = null;
             luna = null;
-            areaSoleLuna = new Box(0,0,0,0);
+            areaSoleLuna = new Box();
             curvaMovimentoSole = new AnimationCurve(new Keyframe(0.28f,0,-0.17f,-0.17f),new Keyframe(0.5f,1,0.87f,0.87f),new Keyframe(0.73f,0,-0.17f,-0.17f));
             curvaBuio = new AnimationCurve(new Keyframe(0.28f,0,-0.17f,-0.17f),new Keyframe(0.5f,1,0.87f,0.87f),new Keyframe(0.73f,0,-0.17f,-0.17f));
 
@@ -174,8 +174,8 @@ using UnityEngine;
             Box area = areaSoleLuna;
             float curva = curvaMovimentoSole.Evaluate(oraDelGiorno);
 
-            Vector2 v1=new Vector2(Mathf.Lerp(area.x-area.rx,area.x+area.rx,curva),area.y+area.ry);
-            Vector2 v2=new Vector2(Mathf.Lerp(area.x-area.rx,area.x+area.rx,curva),area.y-area.ry);
+            Vector2 v1=new Vector2(Mathf.Lerp(area.posizione.x-area.dimensione.x / 2,area.posizione.x+area.dimensione.x / 2,curva),area.posizione.y+area.dimensione.y / 2);
+            Vector2 v2=new Vector2(Mathf.Lerp(area.posizione.x-area.dimensione.x / 2,area.posizione.x+area.dimensione.x / 2,curva),area.posizione.y-area.dimensione.y / 2);
             
             Gizmos.color=Color.green;
             Gizmos.DrawLine(new Vector3(v1.x,v1.y,0),new Vector3(v2.x,v2.y,0));

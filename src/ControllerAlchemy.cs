@@ -191,7 +191,7 @@ public class ControllerAlchemy : MonoBehaviour
         var moduloEmissione = particellaIngredienteLasciato.emission;
         moduloEmissione.enabled = true;
         moduloEmissione.rateOverTime = 15;
-        AudioManager.Istanza.SuonaClipInput(suonoIngredientePreso, transform.position);
+        AudioManager.Instance.Play(suonoIngredientePreso);
     }
 
     public void OnKeepIngrediente(Tocco tocco)
@@ -227,7 +227,7 @@ public class ControllerAlchemy : MonoBehaviour
 
             var moduloEmissione = particellaIngredienteLasciato.emission;
             moduloEmissione.enabled = false;
-            AudioManager.Istanza.SuonaClipInput(suonoIngredienteLasciato, transform.position);
+            AudioManager.Instance.Play(suonoIngredienteLasciato);
         }
 
         float distanzaDittaLanciata = Vector3.Distance(tocco.posizioneMondoIniziale, tocco.posizioneMondo);
@@ -301,7 +301,7 @@ public class ControllerAlchemy : MonoBehaviour
         // straight on.
         for (int i = 0; i < ingredientiInseriti.Length;)
         {
-            AudioManager.Istanza.SuonaClipInput(suonoIngredienteInserito, posizioneCalderone.position);
+            AudioManager.Instance.Play(suonoIngredienteInserito);
             yield return new WaitForSeconds(3f);
             i++;
         }

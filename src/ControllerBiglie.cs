@@ -91,11 +91,11 @@ public class ControllerBiglie: MonoBehaviour
 
             if (distanzaLinea > 0)
             {
-                pulsanteRiportaBiglione.Mostra();
+                pulsanteRiportaBiglione.Appari();
             }
             else
             {
-                pulsanteRiportaBiglione.Nascondi();
+                pulsanteRiportaBiglione.Scompari();
                 // Latches once per throw; the line distance is not checked again until
                 // RiportaBiglione clears it.
                 isBiglioneOltreLinea = true;
@@ -105,11 +105,11 @@ public class ControllerBiglie: MonoBehaviour
         {
             if (!isRiportandoBiglione)
             {
-                pulsanteRiportaBiglione.Mostra();
+                pulsanteRiportaBiglione.Appari();
             }
             else
             {
-                pulsanteRiportaBiglione.Nascondi();
+                pulsanteRiportaBiglione.Scompari();
             }
         }
 
@@ -188,10 +188,10 @@ public class ControllerBiglie: MonoBehaviour
             SetTouchableBiglie(false);
             draggableBiglione.enabled = false;
         }
-        pulsanteRiportaBiglione.Nascondi();
+        pulsanteRiportaBiglione.Scompari();
 
         // Waits for the button's hide animation before moving the marble.
-        yield return new WaitForSeconds(pulsanteRiportaBiglione.durataAnimazione);
+        yield return new WaitForSeconds(pulsanteRiportaBiglione.animazioneUscita.TempoAnimazioneTotale());
 
         float interpolazione = 0;
         // Local copy of the current position shadows the stored start position; the lerp target is
@@ -211,7 +211,7 @@ public class ControllerBiglie: MonoBehaviour
         SetTouchableBiglie(true);
         draggableBiglione.enabled = true;
         isRiportandoBiglione = false;
-        pulsanteRiportaBiglione.Mostra();
+        pulsanteRiportaBiglione.Appari();
         // Called directly so touch state and the button are recomputed right away instead of next
         // frame.
         Update();

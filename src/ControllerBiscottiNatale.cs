@@ -231,7 +231,7 @@ public class ControllerBiscottiNatale : MonoBehaviour {
         {
             RotazioneTavolo();
             teglia.GetComponent<Animation>().Play("FORNO_Teglia_apertura_Animation");
-            AudioManager.instance.PlayOneShot(suonoSlideTeglia);
+            AudioManager.Instance.Play(suonoSlideTeglia);
             particelleFumo.Stop();
             particelleFumo.Clear();
 
@@ -254,7 +254,7 @@ public class ControllerBiscottiNatale : MonoBehaviour {
             listaBiscotti[i].gameObject.SetActive(true);
 
 		SetBiscottiAttivi(true);
-        AudioManager.instance.PlayAudio(suonoCampanelloForno, 0.2f);
+        AudioManager.Instance.Play(suonoCampanelloForno, volume: 0.2f);
 
         int size = areeBiscotti.Length;
 
@@ -363,7 +363,7 @@ public class ControllerBiscottiNatale : MonoBehaviour {
         LeanTween.rotate(rotazioneBiscotti_B.gameObject, new Vector3(0, 0, 180), 1f);
         yield return new WaitForSeconds(0.5f);
         coperchio.GetComponent<Animation>().Play();
-        AudioManager.instance.PlayOneShot(suonoScatolaChiusa);
+        AudioManager.Instance.Play(suonoScatolaChiusa);
         yield return new WaitForSeconds(0.7f);
         // Signals the box as ready only after the lid animation has had time to play.
         GameController.scatolaPronta = true;

@@ -297,7 +297,7 @@ public class ControllerBowling : MonoBehaviour
         // disablito i box collider dei birilli
         List<Transform> birilliInPiedi = PrendiBirilliInPiedi();
         // Only the pins still standing get their Box component turned off.
-        for (int j = 0; j < birilli.Length; j++) if (birilliInPiedi.Contains(birilli[j])) birilli[j].GetComponent<Box>().enabled = false;
+        for (int j = 0; j < birilli.Length; j++) if (birilliInPiedi.Contains(birilli[j])) birilli[j].GetComponent<BoxCollider>().enabled = false;
 
         // comunico la fine del lancio
         GestioneUI.instance.FinishBowling(birilliInPiedi.Count);

@@ -23,7 +23,7 @@ public class ControllerCarCleaner : MonoBehaviour
         {
             yield break;
         }
-        this.vetroFinestra.material.SetTexture("_MainTex", this.scriptCheDisegna.renderTexture);
+        this.vetroFinestra.material.SetTexture("_MainTex", this.scriptCheDisegna.renderTextureOutput);
         // Keeps the coroutine alive until at least one interior is in the list; nothing follows
         // the wait.
         while (this.listaInterni.Count == 0)

@@ -28,15 +28,15 @@ public class ControllerFireworks : MonoBehaviour
 	private IEnumerator Start()
 	{
 		SceneStateMachine.includeSceneToLoad = true;
-		this.poolScie.AddOnPoolInitializedListener(new Action(this.PoolSystemScieInizializzato));
-		this.poolFuochiArtificiali.AddOnPoolInitializedListener(new Action(this.PoolSystemFuochiInizializzato));
+		this.poolScie.callbackInizializzazione.AddListener(this.PoolSystemScieInizializzato);
+		this.poolFuochiArtificiali.callbackInizializzazione.AddListener(this.PoolSystemFuochiInizializzato);
 		yield break;
 	}
 
 	public void PoolSystemScieInizializzato()
 	{
 		PoolSystemInitializers component = GetComponent<PoolSystemInitializers>();
-		foreach (SciaFirework sciaFirework in this.poolScie.AllPoolElements<SciaFirework>())
+		foreach (SciaFirework sciaFirework in this.poolScie.GetArrayFromPool<SciaFirework>())
 		{
 			component.InitScia(sciaFirework);
 		}
@@ -117,7 +117,7 @@ public class ControllerFireworks : MonoBehaviour
 			{
 				vector = Camera.main.ScreenToWorldPoint(new Vector3(tocco.posizioneSchermo.x, tocco.posizioneSchermo.y + 50f, 6f));
 			}
-			ControllerFirework component = this.poolFuochiArtificiali.DequeueFromPool().GetComponent<ControllerFirework>();
+			ControllerFirework component = this.poolFuochiArtificiali.Istanzia(vector).GetComponent<ControllerFirework>();
 			component.transform.position = vector;
 			component.Startt();
 		}

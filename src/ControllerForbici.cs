@@ -137,7 +137,7 @@ public class ControllerForbici : MonoBehaviour
         // OnStart runs once when the tween first plays, not at press time.
         tweenMovimento = dito.transform.DOMove(forbici.position, velocitaMovimento).SetId(gameObject.GetInstanceID()).SetEase(Ease.Linear).OnStart(new TweenCallback(delegate ()
         {
-            GameManager.i.assetAudio[2].Play();
+            GameManager.Instance.assetAudio[2].Play();
 
             DOTween.To(() => aperturaForbici, (val) => aperturaForbici = val, 0, velocitaChiusura).SetId(gameObject.GetInstanceID()).SetEase(curvaChiusura);
 
@@ -158,8 +158,8 @@ public class ControllerForbici : MonoBehaviour
             // Kills every tween with this id, including the closing tween, so aperturaForbici
             // stops wherever it is.
             DOTween.Kill(gameObject.GetInstanceID());
-            GameManager.i.assetAudio[3].enabled = true;
-            GameManager.i.assetAudio[3].Play();
+            GameManager.Instance.assetAudio[3].enabled = true;
+            GameManager.Instance.assetAudio[3].Play();
         }));
     }
 
@@ -189,7 +189,7 @@ public class ControllerForbici : MonoBehaviour
 
         tweenMovimento = dito.transform.DOMove(transformTagliato.position, velocitaMovimento).SetId(gameObject.GetInstanceID()).OnStart(delegate ()
         {
-            GameManager.i.assetAudio[3].Play();
+            GameManager.Instance.assetAudio[3].Play();
             // Reopening is fixed at 0.2 s, independent of velocitaApertura.
             DOTween.To(() => aperturaForbici, (val) => aperturaForbici = val, 1, 0.2f).SetId(gameObject.GetInstanceID());
             colliderForbice.SetActive(false);

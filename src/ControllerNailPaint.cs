@@ -76,7 +76,7 @@ public class ControllerNailPaint : MonoBehaviour
 		suonoPennellino.Inizializza();
 		suonoGlitter.Inizializza();
 
-		Inizializza( scriptCheDisegna.renderTexture );
+		Inizializza( scriptCheDisegna.renderTextureOutput );
 	}
 
 
@@ -117,8 +117,8 @@ public class ControllerNailPaint : MonoBehaviour
 		Vector2 vAlibi = new Vector2( Screen.width / 2, Screen.height / 2 );
 		int xProporzionale = (int) ( ( scriptCheDisegna.direzioneCursore.x + 1f ) * vAlibi.x );
 		int yProporzionale = (int) ( ( scriptCheDisegna.direzioneCursore.y + 1f ) * vAlibi.y );
-		xProporzionale = Mathf.Clamp( xProporzionale, 0, scriptCheDisegna.renderTexture.width - 2 );
-		yProporzionale = Mathf.Clamp( yProporzionale, 0, scriptCheDisegna.renderTexture.height - 2 );
+		xProporzionale = Mathf.Clamp( xProporzionale, 0, scriptCheDisegna.renderTextureOutput.width - 2 );
+		yProporzionale = Mathf.Clamp( yProporzionale, 0, scriptCheDisegna.renderTextureOutput.height - 2 );
 
 		Vector3 posizioneCursoreTelecamera = Camera.main.ScreenToViewportPoint( new Vector3( xProporzionale, yProporzionale, Camera.main.transform.position.z ) );
 
@@ -166,7 +166,7 @@ public class ControllerNailPaint : MonoBehaviour
 																										scriptCheDisegna.puntoSuTexturaQuandoPremo.y,
 																										Camera.main.transform.position.z ) );
 
-			spriteDisegnaPennellone.transform.localScale = scriptCheDisegna.raggioSchermoDaMettere * scriptCheDisegna.renderTexture.width * Vector3.one;
+			spriteDisegnaPennellone.transform.localScale = scriptCheDisegna.raggioSchermoDaMettere * scriptCheDisegna.renderTextureOutput.width * Vector3.one;
 
 			//Pennellino questo non ha un effetto speciale qua. Il pennellino ha una posizione simile a quella del pennellone, lo script della telecamera la dà per pennellone
 			//E' per questo che qua ingrandisco il suo sprite

@@ -38,12 +38,12 @@ public class ControllerPopIt : MonoBehaviour
             
             switch (direzione)
             {
-                case Direzione.Alto:                    
+                case Direzione.Up:                    
                     // Alto targets a positive weight and Basso a negative one. Any other direction
                     // leaves valoreVoluto as it was.
                     valoreVoluto = controller.curvaPremuta.Evaluate(1);
                     break;
-                case Direzione.Basso:                    
+                case Direzione.Down:                    
                     valoreVoluto = -controller.curvaPremuta.Evaluate(1);
                     break;
             }
@@ -152,10 +152,10 @@ public class ControllerPopIt : MonoBehaviour
             // though it got a shadow.
             if(i < (((float)bolleTotali) / 2))
             {
-                bolla.direzioneBolla = Direzione.Alto;                
+                bolla.direzioneBolla = Direzione.Up;                
             }else
             {
-                bolla.direzioneBolla = Direzione.Basso;
+                bolla.direzioneBolla = Direzione.Down;
             }
 
             bolla.gameObject = bolleObj[i];
@@ -183,7 +183,7 @@ public class ControllerPopIt : MonoBehaviour
     {
         // A flip already in progress blocks a new one.
         if(isGirando) yield break;
-        if(Audio.active) Audio.PlaySingle(suonoGirata, transform, true);
+        AudioManager.Instance.Play(suonoGirata);
         isGirando = true;
 
         // The target is 180 degrees below the current z angle.

@@ -241,7 +241,7 @@ public class ControllerSantaHouse : MonoBehaviour
 
         lettera.GetComponent<AppariLetterine>().ScompariTutto();
 
-        AudioManager.Instance.PlaySFX(suonoLetteraPresa);
+        AudioManager.Instance.Play(suonoLetteraPresa);
         scritpTestaGnomo.PrendeVelocitaMax();
         // The counter goes up on every call, including repeat takes of a letter already counted.
         scrittaContatore.text = (++letterePrese).ToString();

@@ -237,7 +237,7 @@ public class ControllerSeaview : MonoBehaviour {
 
     public void OnPressRadio(Tocco tocco) {
         if(!isSuonando) {
-            squashRadio.OnTrasformazione();
+            squashRadio.PlayOneShot();
             particelleRadio.Emit(20);
             audioRadio.PlayOneShot(suonoPulsanteRadio);
 

@@ -59,7 +59,7 @@ public class ControllerStaccionata : MonoBehaviour
   private bool inspector_bottone_41;
   // Start is called before the first frame update
   private IEnumerator Start() {
-    Inizializza(scriptCheDisegna.m_BrushTexture);
+    Inizializza(scriptCheDisegna.renderTextureCamera);
     staccionataCorrente.GetComponent<MeshRenderer>().material= materialeStaccionataDaDipingere;
     staccionataTemp = Instantiate(staccionataCorrente);
     staccionataTemp.GetComponent<MeshRenderer>().material = new Material(materialeStaccionataDipinta.shader);
@@ -77,7 +77,7 @@ public class ControllerStaccionata : MonoBehaviour
     triggerTouchable.eventi.onKeep.AddListener(OnKeep);
     while (true)
     {
-      if(GameManager.instance.giocatoreMorto)
+      if(GameManager.Instance.giocatoreMorto)
       {
         yield break;
       }
@@ -154,7 +154,7 @@ public class ControllerStaccionata : MonoBehaviour
     staccionataCorrente.transform.rotation = Quaternion.identity;
     particellaTerra.Stop();
     int indiceSuonoCasuale = Random.Range(0, suoniPennello.Length);
-    GameManager.instance.GetComponent<AudioManager>().PlayFinoAlFine(suoniPennello[indiceSuonoCasuale], AudioManager.tipiAudio.generico);
+    AudioManager.Instance.Play(suoniPennello[indiceSuonoCasuale]);
     SetCanTap(true);
   }
   public void OnPress(Tocco tocco)
@@ -252,7 +252,7 @@ public class ControllerStaccionata : MonoBehaviour
     {
       Observer.instance.aggiornaValuta(Observer.instance.valutaPerStaccionata);
       scrittaMetri.color = Color.green;
-      GameManager.instance.GetComponent<AudioManager>().PlayFinoAlFine(suonoTerra, AudioManager.tipiAudio.generico);
+      AudioManager.Instance.Play(suonoTerra);
       particellaTerra.Play();
     }
     else

@@ -319,7 +319,7 @@ public class ControllerTeahouse : MonoBehaviour
                 Invoke(nameof(ResetTimerTazza), 2.5f);
                 // The int Random.Range excludes the upper bound, so every clip can be picked. The
                 // array must not be empty.
-                AudioController._instance.Play(suoniSipping[Random.Range(0, suoniSipping.Length)], Random.Range(0.7f, 1f));
+                AudioManager.Instance.Play(suoniSipping[Random.Range(0, suoniSipping.Length)], Random.Range(0.7f, 1f));
                 particelleSpruzzo.GetComponent<AudioSource>().volume = Random.Range(0.2f, 0.4f);
                 particelleSpruzzo.Play();
             }
@@ -345,7 +345,7 @@ public class ControllerTeahouse : MonoBehaviour
     {
         isMangiandoMochi = true;
 
-        AudioController._instance.Play(suoniMochiMangiati[Random.Range(0, suoniMochiMangiati.Length)], 1f);
+        AudioManager.Instance.Play(suoniMochiMangiati[Random.Range(0, suoniMochiMangiati.Length)], 1f);
 
         // The index advances and wraps to 0 after the last mochi.
         listaMochi[mochiMangiati].StartRotation();
@@ -372,7 +372,7 @@ public class ControllerTeahouse : MonoBehaviour
     {
         isCambiandoMochi = true;
 
-        AudioController._instance.Play(suonoPortaMochi, 1f);
+        AudioManager.Instance.Play(suonoPortaMochi, 1f);
 
         DOTween.To(() => portaMochi.localPosition, val => portaMochi.localPosition = val, posizionePortaMochiFuori.localPosition, 0.5f);
 
@@ -410,7 +410,7 @@ public class ControllerTeahouse : MonoBehaviour
 
     public void OnPressMusicbox(Tocco tocco)
     {
-        AudioController._instance.Play(suonoMusicBoxAttivato, Random.Range(0.9f, 1.1f));
+        AudioManager.Instance.Play(suonoMusicBoxAttivato, Random.Range(0.9f, 1.1f));
 
         particelleMusicali.Play();
 

@@ -238,7 +238,7 @@ public class ControllerTritaverdure : MonoBehaviour
 	public void SuonoTaglio()
 	{
 		this.particellaAttiva.Emit(6);
-		SoundManager.Instance().PlaySound(this.suonoSlice, 0.6f, 1f);
+		AudioManager.Instance.Play(this.suonoSlice, volume: 0.6f);
 	}
 
 	private void OnParticleTrigger()

@@ -118,7 +118,7 @@ public partial class ControllerTuscany : MonoBehaviour
 		this.ingranaggioPitchDesiderato = Mathf.Lerp(this.ingranaggioPitchDesiderato, 0.6f + this.ingranaggioVolumeDesiderato, Time.deltaTime * this.velocitaLerpSuonoIngranaggio * 0.5f);
 		if (this.pernoOrologio.localEulerAngles.x == 0f && this.ingranaggioVolumeDesiderato != 0f && (this.ore >= 23.9f || this.ore < 0.2f))
 		{
-			SoundManager.Instance().PlaySound(this.suonoTicchettio[UnityEngine.Random.Range(0, this.suonoTicchettio.Length)], UnityEngine.Random.Range(0.7f, 0.5f), 1f);
+			AudioManager.Instance.Play(this.suonoTicchettio[UnityEngine.Random.Range(0, this.suonoTicchettio.Length)], volume: UnityEngine.Random.Range(0.7f, 0.5f));
 		}
 		if (this.suonoIngranaggio != null)
 		{
@@ -185,7 +185,7 @@ public partial class ControllerTuscany : MonoBehaviour
 
 	public void OnPressTazza()
 	{
-		SoundManager.Instance().PlaySound(this.suoniSipping[UnityEngine.Random.Range(0, this.suoniSipping.Length)], 0.6f, 1f);
+		AudioManager.Instance.Play(this.suoniSipping[UnityEngine.Random.Range(0, this.suoniSipping.Length)], volume: 0.6f);
 	}
 
 	public void OnPressIPod(Tocco tocco)

@@ -57,7 +57,7 @@ public class ControllerVetro : MonoBehaviour
 
 	public void OnPress(Tocco tocco)
 	{
-		poolTocchiPulizia.Spawna(tocco.posizioneMondo);
+		poolTocchiPulizia.Istanzia(tocco.posizioneMondo);
 	}
 	public void CambiaTemperatura(float temperatura)
 	{

@@ -69,7 +69,7 @@ public class CreatoreOnde : MonoBehaviour
                     Vector3 pos = new Vector3(gameObject.transform.position.x, parent.position.y, gameObject.transform.position.z);
                     poolOnde[i].transform.position = pos;
                     int casuale = Random.Range(0, suoniAcqua.Length);
-                    SoundManager.PlaySfx(suoniAcqua[casuale], gameObject).pitch = Random.Range(0.8f, 1.2f);
+                    AudioManager.Instance.Play(suoniAcqua[casuale], 1f, 0.2f);
                     break;
                 }
             }

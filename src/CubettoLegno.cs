@@ -40,7 +40,7 @@ public class CubettoLegno : MonoBehaviour
         if (rigid.velocity.magnitude > sogliaRumore)
         {
             int casuale = Random.Range(0, suoniCubetto.Length);
-            SoundManager.PlaySfx(suoniCubetto[casuale], gameObject).volume = modificatoreVolume;
+            AudioManager.Instance.Play(suoniCubetto[casuale], volume: modificatoreVolume);
         }
     }
     private void OnCollisionStay2D(Collision2D collision)
@@ -58,7 +58,7 @@ public class CubettoLegno : MonoBehaviour
             {
                 if (Time.time - slideTime >= 0.5f)
                 {
-                    SoundManager.PlaySfx(suonoSlide, gameObject);
+                    AudioManager.Instance.Play(suonoSlide);
                     slideTime = 0;
                 }
 

@@ -35,7 +35,7 @@ public class CuoreHeartbreaker : MonoBehaviour
     {
         isJoining = true;
         // The heart's x position is used as stereo pan, which AudioSource clamps to -1..1.
-        SoundManager.PlaySfx(suono, gameObject).GetComponent<AudioSource>().panStereo = transform.position.x;
+        AudioManager.Instance.Play(suono);
         particelle.gameObject.SetActive(true);
         particelle.Play();
 

@@ -13,8 +13,6 @@ public enum Direzione {
     Back,
     Front,
     //@note: Pop-it
-    Alto,
-    Basso,
     Neutro
 }
 

@@ -133,9 +133,9 @@ public class InterruttoreRompitratta : MonoBehaviour
         {
             isTurningOff = true;
             // suoni needs at least three clips, played at 0.2, 0.25 and 0.3 seconds.
-            SFXManager.instance.RitardaSuono(suoni[0], transform.position, 0.2f, true);
-            SFXManager.instance.RitardaSuono(suoni[1], transform.position, 0.25f, true);
-            SFXManager.instance.RitardaSuono(suoni[2], transform.position, 0.3f, true);
+            AudioManager.Instance.WaitAndDoAction(0.2f, () => AudioManager.Instance.Play(suoni[0]));
+            AudioManager.Instance.WaitAndDoAction(0.25f, () => AudioManager.Instance.Play(suoni[1]));
+            AudioManager.Instance.WaitAndDoAction(0.3f, () => AudioManager.Instance.Play(suoni[2]));
             CancellaAzioni();
         }
     }
@@ -145,9 +145,9 @@ public class InterruttoreRompitratta : MonoBehaviour
         if (!acceso && !isTurningOn)
         {
             isTurningOn = true;
-            SFXManager.instance.RitardaSuono(suoni[0], transform.position, 0.2f, true);
-            SFXManager.instance.RitardaSuono(suoni[1], transform.position, 0.25f, true);
-            SFXManager.instance.RitardaSuono(suoni[2], transform.position, 0.3f, true);
+            AudioManager.Instance.WaitAndDoAction(0.2f, () => AudioManager.Instance.Play(suoni[0]));
+            AudioManager.Instance.WaitAndDoAction(0.25f, () => AudioManager.Instance.Play(suoni[1]));
+            AudioManager.Instance.WaitAndDoAction(0.3f, () => AudioManager.Instance.Play(suoni[2]));
             CancellaAzioni();
         }
     }

@@ -50,7 +50,7 @@ public class LampadinaSantaHouse : MonoBehaviour
         isRotta = true;
         acceso = false;
         bloom.SetActive(false);
-        SFXManager.instance.RitardaSuono(suonoLampadinaRotta, transform.position, 0.2f, true);
+        AudioManager.Instance.WaitAndDoAction(0.2f, () => AudioManager.Instance.Play(suonoLampadinaRotta));
         particelleLampadina.gameObject.SetActive(true);
         // Adding 2 per switch-off means it reaches 6 after three switch-offs.
         accensioni+=2;
@@ -65,7 +65,7 @@ public class LampadinaSantaHouse : MonoBehaviour
         meshRenderer.material = materialeAcceso;
         acceso = true;
         bloom.SetActive(true);
-        SFXManager.instance.RitardaSuono(suonoLampadinaAccesa, transform.position, 0.2f, true);
+        AudioManager.Instance.WaitAndDoAction(0.2f, () => AudioManager.Instance.Play(suonoLampadinaAccesa));
     }
 
     void Rompi()

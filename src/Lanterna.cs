@@ -35,18 +35,18 @@ public class Lanterna : MonoBehaviour
         {
             halo.SetActive(true);
             lucciole.SetActive(false);
-            SFXManager.instance.RitardaSuono(suonoVetro[1], transform.position, 0.00f, true);
-            SFXManager.instance.RitardaSuono(suonoVetro[3], transform.position, 0.18f, true);
+            AudioManager.Instance.Play(suonoVetro[1]);
+            AudioManager.Instance.WaitAndDoAction(0.18f, () => AudioManager.Instance.Play(suonoVetro[3]));
         }
 
         else
         {
             halo.SetActive(false);
             lucciole.SetActive(true);
-            SFXManager.instance.RitardaSuono(suonoVetro[2], transform.position, 0.00f, true);
-            SFXManager.instance.RitardaSuono(suonoVetro[3], transform.position, 0.18f, true);
+            AudioManager.Instance.Play(suonoVetro[2]);
+            AudioManager.Instance.WaitAndDoAction(0.18f, () => AudioManager.Instance.Play(suonoVetro[3]));
 
         }
-        SFXManager.instance.RitardaSuono(suonoVetro[0], transform.position, 0.00f, true);
+        AudioManager.Instance.Play(suonoVetro[0]);
     }
 }

@@ -20,7 +20,7 @@ public partial class LookAt : MonoBehaviour
     public bool allineaAsseTarget = false;
 
     [Tooltip("Specifica la normale da cui vogliamo farci ruotare")]
-    public Asse asseLocalUp = Asse.forward;
+    public Asse asseLocalUp = Asse.Z;
 
 
     [Tooltip("Guarda il target soltanto se è il primo frame")]

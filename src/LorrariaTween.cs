@@ -268,22 +268,25 @@ public partial class LorrariaTween : SingletonIstanziabile<LorrariaTween>
 
     public static Tween Audio(AudioSource audioSource, float valoreDaRaggiungere, float tempo)
     {
-        return Tween.Instanzia().Inizializza(audioSource.gameObject, audioSource.volume, valoreDaRaggiungere, tempo);
+        Tween tween = Tween.Instanzia().Inizializza(audioSource.gameObject, audioSource.volume, valoreDaRaggiungere, tempo);
+        tween.tipoTween = Tween.TipoTween.Audio;
+        tween.audioSource = audioSource;
+        return tween;
     }
 
     public static Tween Alpha(CanvasGroup canvasGroup, float valoreDaRaggiungere, float tempo)
     {
-        return Tween.Instanzia().Inizializza(canvasGroup.gameObject, canvasGroup.alpha, valoreDaRaggiungere, tempo);
+        return Tween.Instanzia().Inizializza(canvasGroup.gameObject, canvasGroup.alpha, valoreDaRaggiungere, tempo).SetOnUpdate((float alfa) => canvasGroup.alpha = alfa);
     }
 
     public static Tween Alpha(UnityEngine.UI.Graphic graphic, float valoreDaRaggiungere, float tempo)
     {
-        return Valore(graphic.gameObject, graphic.color.a, valoreDaRaggiungere, tempo);
+        return Tween.Instanzia().Inizializza(graphic.gameObject, graphic.color.a, valoreDaRaggiungere, tempo, true);
     }
 
     public static Tween Alpha(SpriteRenderer spriteRenderer, float valoreDaRaggiungere, float tempo)
     {
-        return Valore(spriteRenderer.gameObject, spriteRenderer.color.a, valoreDaRaggiungere, tempo);
+        return Tween.Instanzia().Inizializza(spriteRenderer.gameObject, spriteRenderer.color.a, valoreDaRaggiungere, tempo, true);
     }
 
     public static Tween Alpha(TextMesh textMesh, float valoreDaRaggiungere, float tempo)

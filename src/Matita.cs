@@ -101,7 +101,7 @@ public partial class Matita : MonoBehaviour
         else if (girataAttuale >= 700 && particelle.isPlaying)
         {
             particelle.Stop();
-            FindObjectOfType<AudioManager>().Suona(suoniTempera[UnityEngine.Random.Range(0, suoniTempera.Length)], 0.4f, 0f);
+            AudioManager.Instance.Play(suoniTempera[UnityEngine.Random.Range(0, suoniTempera.Length)], volume: 0.4f);
             // Each sharpening removes less; with lunghezzaNormalizzata 1 the steps are 1, then
             // 1/11, then 1/21.
             lunghezza -= lunghezzaNormalizzata / (10 * matiteAppuntite + 1);

@@ -26,7 +26,7 @@ public class MinifacciaRubik : MonoBehaviour
         catch (Exception)
         {
             // An unmatched position or an unfilled array falls back to frontale.
-            return Direzione.frontale;
+            return Direzione.Front;
         }
     }
 

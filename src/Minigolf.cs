@@ -56,7 +56,7 @@ public class Minigolf : MonoBehaviour
             traiettoria.gameObject.SetActive(false);
             pallina.AddForce(direzioneLancio * potenza, ForceMode.Impulse);
 
-            FindObjectOfType<AudioManager>().PlayOneShotWithStartVolume(FindObjectOfType<AudioReferences>().audiocolpo,0.4f,0f);
+            AudioManager.Instance.Play(FindObjectOfType<AudioReferences>().audiocolpo, volume: 0.4f);
         }
     }
 
@@ -179,7 +179,7 @@ public class Minigolf : MonoBehaviour
         // the applause can be heard.
         if (GetComponent<GiocoInterno>().roundAttuali == 2)
         {
-            FindObjectOfType<AudioManager>().Suona(applauso, 1, 0);
+            AudioManager.Instance.Play(applauso);
             particelleVittoria.Play();
             Invoke("CambiaScena", 2.5f);
         }

@@ -63,7 +63,7 @@ public class MuoviNuovo : MonoBehaviour
 				// The drag time is the last key's time divided by velocita, e.g. 2 / 10 = 0.2, and
 				// it is remapped to the easing speed.
 				float tempoNecessarioPerRaggiungereDistanza = distanza / velocita;
-				float velocitaEasing =_Utilities.remap(2.1f, 1.0f, 0.00f, 2.0f, tempoNecessarioPerRaggiungereDistanza);
+				float velocitaEasing =Mathf.LerpUnclamped(0.00f, 2.0f, (tempoNecessarioPerRaggiungereDistanza - 2.1f) / (1.0f - 2.1f));
 				// The curve parameter advances at five hundredths of the remapped speed per
 				// second.
 				t += Time.deltaTime * velocitaEasing * 0.05f;
@@ -124,7 +124,7 @@ public class MuoviNuovo : MonoBehaviour
 
 				float distanza = curva.keys[curva.keys.Length - 1].time;
 				float tempoNecessarioPerRaggiungereDistanza = distanza / velocita;
-				float velocitaEasing = _Utilities.remap(2.1f, 1.0f, 0.00f, 2.0f, tempoNecessarioPerRaggiungereDistanza);
+				float velocitaEasing = Mathf.LerpUnclamped(0.00f, 2.0f, (tempoNecessarioPerRaggiungereDistanza - 2.1f) / (1.0f - 2.1f));
 				t += Time.deltaTime * velocitaEasing * 0.05f;
 				currentKeyframe = curva.Evaluate(t);
 				if (currentKeyframe <= oldKeyframe && t <= 1)

@@ -13,7 +13,7 @@ public class Pallina : MonoBehaviour
     {
         if (collision.relativeVelocity.magnitude > sogliaRumore)
         {
-            Audio.instance.Play(suono);
+            AudioManager.Instance.Play(suono);
         }
     }
 

@@ -102,7 +102,8 @@ public class PallinaPingPong : MonoBehaviour
     {
         switch (tipoCollisione)
         {
-            case TipoCollisore.Racchetta:
+            case TipoCollisore.RacchettaNord:
+            case TipoCollisore.RacchettaSud:
                 // The racket speed is taken as the distance between its stored previous direction
                 // and the touched collider's position.
                 racchettaCheHaColpito.GetVelocita = Vector3.Distance(racchettaCheHaColpito.direzionePrecedente, colliderToccato.transform.position);
@@ -186,7 +187,7 @@ public class PallinaPingPong : MonoBehaviour
     {
         // The score is compared before the increment: a tie plays suonoPunto, otherwise
         // suonoPerso.
-        Audio.instance.Play(puntiSud == puntiNord ? suonoPunto : suonoPerso);
+        AudioManager.Instance.Play(puntiSud == puntiNord ? suonoPunto : suonoPerso);
         puntiSud++;
 
         AggiornaPunteggio();
@@ -195,7 +196,7 @@ public class PallinaPingPong : MonoBehaviour
 
     void PuntoNORD()
     {
-        Audio.instance.Play(puntiSud == puntiNord ? suonoPunto : suonoPerso);
+        AudioManager.Instance.Play(puntiSud == puntiNord ? suonoPunto : suonoPerso);
         puntiNord++;
         AggiornaPunteggio();
         ResettaPallina();

@@ -62,4 +62,59 @@ public class Pendolo : UnityEngine.MonoBehaviour
 	private float deltaTime;
 	private float timerPausaTraAnimazioni;
 	private bool animazioneOneShotConclusa;
+
+	private void Start()
+	{
+		trans = transform;
+		angoliIniziali = trans.localEulerAngles;
+	}
+
+	/// <summary>
+	/// Advances the cycle by velocita and turns the object by angolo times the curve about its axis;
+	/// after each cycle it waits pausaTraAnimazioni, and a one-shot stops at its first cycle's end.
+	/// </summary>
+	private void Update()
+	{
+		deltaTime = timeIndipendent ? UnityEngine.Time.unscaledDeltaTime : UnityEngine.Time.deltaTime;
+		if (!isPlaying)
+			return;
+		if (timerPausaTraAnimazioni > 0)
+		{
+			timerPausaTraAnimazioni -= deltaTime;
+			return;
+		}
+
+		float durata = curva[curva.length - 1].time;
+		valoreParametro = velocita * deltaTime;
+		tempo += valoreParametro;
+		percentualeProgresso = UnityEngine.Mathf.Repeat(tempo + offsetAnimazione * durata, durata);
+		if (percentualeProgresso < oldPercentualeProgresso)
+		{
+			timerPausaTraAnimazioni = pausaTraAnimazioni;
+			if (animazioneOneShotConclusa)
+			{
+				isPlaying = false;
+				percentualeProgresso = 0;
+			}
+		}
+		oldPercentualeProgresso = percentualeProgresso;
+
+		currentKeyframe = curva.Evaluate(percentualeProgresso);
+		UnityEngine.Vector3 angoli = angoliIniziali;
+		angoli[(int)asseRotazione] += angolo * currentKeyframe;
+		trans.localEulerAngles = angoli;
+
+		tempoNormalizzato = percentualeProgresso / durata;
+		foreach (EventoAnimazione evento in eventiAnimazione)
+			evento.InvocaEvento(tempoNormalizzato);
+	}
+
+	/// <summary>
+	/// One swing from the start of the curve, then the pendulum rests.
+	/// </summary>
+	public void PlayOneShot()
+	{
+		tempo = percentualeProgresso = oldPercentualeProgresso = timerPausaTraAnimazioni = offsetAnimazione = 0;
+		animazioneOneShotConclusa = isPlaying = true;
+	}
 }

@@ -12,10 +12,16 @@ public class PendoloController : MonoBehaviour
         // Cycles 0, 1, 2, 0 regardless of velocitaAmmesse length; that array needs at least three
         // entries.
         modalita = modalita == 2 ? 0 : ++modalita;
+        foreach (Pendolo pendolo in pendoli)
+            pendolo.velocita = velocitaAmmesse[modalita];
     }
 
+    /// <summary>
+    /// The tick, called by the pendulums' animation events.
+    /// </summary>
     public void Suono()
     {
+        suonoTick.Play();
     }
 
 }

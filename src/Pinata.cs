@@ -148,7 +148,7 @@ public class Pinata : MonoBehaviour
             {
                 // Suona suono bastonata finale
                 if (suonoBastonataFinale != null)
-                    AudioCollector.Istance.PlaySuono(suonoBastonataFinale);
+                    AudioManager.Instance.Play(suonoBastonataFinale);
             }
             else
             {
@@ -160,7 +160,7 @@ public class Pinata : MonoBehaviour
 
             // Shake strength grows with remaining life: with intervalloVita.y = 10 and 4 lives
             // left it is Lerp(30, 150, 0.5) = 90 frames or units, and values above 1 clamp to 150.
-            shakerTelecamera.Shake(Mathf.RoundToInt(Mathf.Lerp(30, 150, ((float) vitaPinata + 1) / intervalloVita.y)));
+            shakerTelecamera.OneShot(Mathf.RoundToInt(Mathf.Lerp(30, 150, ((float) vitaPinata + 1) / intervalloVita.y)) / 100f);
 
             // Suona suono bastonata casuale
             int suoneVari = suoniBastonate.Length;
@@ -181,7 +181,7 @@ public class Pinata : MonoBehaviour
 
                     suonoEscluso = num;
 
-                    AudioCollector.Istance.PlaySuono(suoniBastonate[num]);
+                    AudioManager.Instance.Play(suoniBastonate[num]);
                 }
                 else
                 {
@@ -195,7 +195,7 @@ public class Pinata : MonoBehaviour
 
                     suonoEscluso = num;
 
-                    AudioCollector.Istance.PlaySuono(suoniBastonate[num]);
+                    AudioManager.Instance.Play(suoniBastonate[num]);
                 }
             }
         }
@@ -426,7 +426,7 @@ public class Pinata : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
 
         ColoraPinata();
-        shakerTelecamera.Shake(200);
+        shakerTelecamera.OneShot(2f);
         myRigidbody.isKinematic = false;
         fovInizialeCamera = telecamera.fieldOfView;
         fovFinaleCamera = Mathf.Max(40, fovInizialeCamera - differenzaFovCamera);

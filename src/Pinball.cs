@@ -80,7 +80,7 @@ public class Pinball : MonoBehaviour
     private void PlaySuonoBraccio()
     {
         if (suonoBraccio != null)
-            AudioCollector.Istance.PlaySuono(suonoBraccio);
+            AudioManager.Instance.Play(suonoBraccio);
     }
 
     public void AlzaBraccio(Braccio tipoBraccio)
@@ -124,7 +124,7 @@ public class Pinball : MonoBehaviour
     public void Perdi()
     {
         if (suonoMorte != null)
-            AudioCollector.Istance.PlaySuono(suonoMorte);
+            AudioManager.Instance.Play(suonoMorte);
 
         // A new ball appears one second after a loss; the lost ball object is handled by
         // PallinaPinball.
@@ -136,7 +136,7 @@ public class Pinball : MonoBehaviour
         GameObject palla = Instantiate(pallina.gameObject, spawner.position, Quaternion.identity);
 
         if (suonoLancio != null)
-            AudioCollector.Istance.PlaySuono(suonoLancio);
+            AudioManager.Instance.Play(suonoLancio);
 
         palla.GetComponent<PallinaPinball>().lineaMorte = lineaMorte;
         palla.GetComponent<PallinaPinball>().pinball = this;
@@ -196,7 +196,7 @@ public class Pinball : MonoBehaviour
     public void PrendiObiettivo()
     {
         if (suonoObiettivo != null)
-            AudioCollector.Istance.PlaySuono(suonoObiettivo);
+            AudioManager.Instance.Play(suonoObiettivo);
 
         particelle.transform.position = obiettivo.position;
         particelle.Play();

@@ -32,7 +32,7 @@ public class Pisello : MonoBehaviour
 	/// </summary>
 	private IEnumerator Premuto()
 	{
-		AudioController.Instance.PlaySound(this.suono, false);
+		AudioManager.Instance.Play(this.suono);
 		this.spriteRenderer.sprite = this.spritePremuto;
 		this.piselloBullet.gameObject.SetActive(true);
 		Vector3 a = this.traiettoriaBullet.position - this.startPositionBullet.position;

@@ -6,7 +6,7 @@ public class PlaySound : MonoBehaviour
 	public void Suona()
 	{
 		// The int overload excludes the maximum, so every clip can play. An empty suono throws.
-		AudioController._instance.PlaySound(this.suono[UnityEngine.Random.Range(0, this.suono.Length)], false);
+		AudioManager.Instance.Play(this.suono[UnityEngine.Random.Range(0, this.suono.Length)], this.pitch, this.randomPitch, this.volume, 0, this.waitForComplete);
 	}
 
 	public AudioClip[] suono;

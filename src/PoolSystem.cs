@@ -226,6 +226,14 @@ public class PoolSystem : MonoBehaviour
 		return oggettoDaInstanziare;
 	}
 	
+	/// <summary>
+	/// The component T of every object in the pool, in pool order.
+	/// </summary>
+	public T[] GetArrayFromPool<T>() where T : Component
+	{
+		return oggettiPool.Select(oggetto => oggetto.GetComponent<T>()).ToArray();
+	}
+
 	//disattiva tutti gli oggetti in pool
 	public void DisattivaTutti()
 	{

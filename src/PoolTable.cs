@@ -200,7 +200,7 @@ public partial class PoolTable : MonoBehaviour
 		this.vinto = true;
 		AudioClip sfx = this.suonoVittoria;
 		AudioController.Instance.StoppaAudio();
-		AudioController.Instance.PlayAudioSfx(sfx, null, false, 1f, 1f, null);
+		AudioManager.Instance.Play(sfx);
 		// Range(0, 100) yields 0..99, so 75 and above is a 25% chance.
 		bool mostraPubblicita = UnityEngine.Random.Range(0, 100) >= 75;
 		if (ManagerPubblicita.livKit && mostraPubblicita && ManagerPubblicita.Istanza.controllaPubblicita() >= 2 && !ManagerPubblicita.Istanza.pubblicazioneInterstialPause)

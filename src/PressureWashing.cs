@@ -89,11 +89,11 @@ public class PressureWashing : MonoBehaviour
         {
             scriptCameraDraw.materials[i].SetTexture("_PatternTexture", texture);
             // These two values do not depend on i and are set again on every pass.
-            materialePathwayPulito.SetFloat("_Threshold", areaUtile.width);  
-            materialePathwayPulito.SetVector("_AreaUtileCentro", new Vector4(areaUtile.center.x, areaUtile.center.y, areaUtile.center.z, 0f ) );
+            materialePathwayPulito.SetFloat("_Threshold", areaUtile.dimensione.x);  
+            materialePathwayPulito.SetVector("_AreaUtileCentro", new Vector4(areaUtile.posizione.x, areaUtile.posizione.y, areaUtile.posizione.z, 0f ) );
 
             scriptCameraDraw.materials[i].SetFloat("_Velocita", velocita);
-            scriptCameraDraw.materials[i].SetVector("_AreaUtileCentro", new Vector4(areaUtile.center.x, areaUtile.center.y, areaUtile.center.z, 0f ) );
+            scriptCameraDraw.materials[i].SetVector("_AreaUtileCentro", new Vector4(areaUtile.posizione.x, areaUtile.posizione.y, areaUtile.posizione.z, 0f ) );
         }
     }
 

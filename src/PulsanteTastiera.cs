@@ -22,7 +22,7 @@ public class PulsanteTastiera : MonoBehaviour
     public void Premi(Tocco tocco)
     {
         isPressing = true;
-        AudioManager.instance.PlaySFXVariation(suonoPremuto);
+        AudioManager.Instance.PlayWithRandomPitch(suonoPremuto);
         // Captured by the tween callbacks below, so it always holds the latest eased value.
         float Incidenza = 0f; // Variabile condivisa
         Color nuovoColore = Color.blue; // Colore iniziale
@@ -63,7 +63,7 @@ public class PulsanteTastiera : MonoBehaviour
     public void Lascia(Tocco tocco)
     {
         isPressing = false;
-        AudioManager.instance.PlaySFXVariation(suonoLasciato);
+        AudioManager.Instance.PlayWithRandomPitch(suonoLasciato);
         float Incidenza = 0f; // Variabile condivisa
         Color nuovoColore = Color.white; // Colore iniziale
 

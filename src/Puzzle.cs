@@ -49,7 +49,7 @@ public class Puzzle : MonoBehaviour
         {
             // 99 serves as "no piece selected".
             pezzoSelezionato = 99;
-            AudioManager.instance.PlaySFX(suonoOtturatore);
+            AudioManager.Instance.Play(suonoOtturatore);
             StartCoroutine(RiordinaCoroutine());
         }
         else
@@ -172,7 +172,7 @@ public class Puzzle : MonoBehaviour
                     pezzi[pezzoMesso].GetComponent<ShaderFlashController>().mat.SetFloat("_Flash", val);
                 });
 
-                AudioManager.instance.PlaySFX(suonoPezzoMesso);
+                AudioManager.Instance.Play(suonoPezzoMesso);
                 // The placed flag is set before CheckPezzi, so the last piece placed can complete
                 // the puzzle.
                 pezziMessi[pezzoSelezionato] = true;
@@ -220,11 +220,11 @@ public class Puzzle : MonoBehaviour
         triggerOverlay.SetActive(false); griglia.GetComponent<MeshRenderer>().material.SetTextureOffset("_EmissiveColorMap", new Vector2(0f, 0.5f));
         // Set so that the next Inizializza skips the shuffle once.
         primaVolta = true;
-        AudioManager.instance.PlaySFX(suonoVittoria);
+        AudioManager.Instance.Play(suonoVittoria);
         switch (numPuzzle)
         {
             case 0:
-                GameManager.instance.aperturaPuzzle_Scomparsa(gameObject);
+                GameManager.Instance.aperturaPuzzle_Scomparsa(gameObject);
                 break;
             case 11:
                 StartCoroutine(PuzzleFinitoCoroutine());
@@ -248,10 +248,10 @@ public class Puzzle : MonoBehaviour
                     Timer.transform.localPosition = newPos; // Applica la nuova posizione
                 }).setEase(Easings.Ease.InOutCubic);
                 Debug.Log("Partita Finita");
-                GameManager.instance.CloseScreen(gameObject);
+                GameManager.Instance.CloseScreen(gameObject);
                 break;
             default:
-                GameManager.instance.nextPuzzle();
+                GameManager.Instance.nextPuzzle();
                 break;
         }
     }
@@ -312,7 +312,7 @@ public class Puzzle : MonoBehaviour
         LeanTween.value(0f, 1f, 3f).setEase(Easings.Ease.InOutCubic).setOnUpdate((float val) =>
         {
             flash.color = new Color(1f, 1f, 1f, val);
-        }).setOnComplete(() => GameManager.instance.nextPuzzle());
+        }).setOnComplete(() => GameManager.Instance.nextPuzzle());
     }
 
     private void SetInput(bool val)

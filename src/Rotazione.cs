@@ -178,13 +178,13 @@ public class Rotazione : MonoBehaviour
             case TipoRotazione.Lineare:
                 switch (asseRotazione)
                 {
-                    case Asse._X:
+                    case Asse.X:
                         asse = Vector3.right;
                         break;
-                    case Asse._Y:
+                    case Asse.Y:
                         asse = Vector3.up;
                         break;
-                    case Asse._Z:
+                    case Asse.Z:
                         asse = Vector3.forward;
                         break;
                 }
@@ -223,13 +223,13 @@ public class Rotazione : MonoBehaviour
 
                 switch (asseRotazione)
                 {
-                    case Asse._X:
+                    case Asse.X:
                         asse = Vector3.right;
                         break;
-                    case Asse._Y:
+                    case Asse.Y:
                         asse = Vector3.up;
                         break;
-                    case Asse._Z:
+                    case Asse.Z:
                         asse = Vector3.forward;
                         break;
                 }
@@ -278,17 +278,17 @@ public class Rotazione : MonoBehaviour
 
     void OnValidate()
     {
-        if (asseRotazione == Asse._X)
+        if (asseRotazione == Asse.X)
         {
             rotazione = new Vector3(0, rotazione.y, rotazione.z);
         }
 
-        if (asseRotazione == Asse._Y)
+        if (asseRotazione == Asse.Y)
         {
             rotazione = new Vector3(rotazione.x, 0, rotazione.z);
         }
 
-        if (asseRotazione == Asse._Z)
+        if (asseRotazione == Asse.Z)
         {
             rotazione = new Vector3(rotazione.x, rotazione.y, 0);
         }

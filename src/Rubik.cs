@@ -171,54 +171,54 @@ public class Rubik : MonoBehaviour
                 // The first true flag wins, checked from bottom to left. Top and bottom react to
                 // swipe x, front and back to y, left and right to z. Opposite faces use opposite
                 // senses, so the same swipe turns the cube the same way on screen.
-                if (facciaSelezionata.sotto)
+                if (facciaSelezionata == Direzione.Down)
                 {
                     if (direzione.x > 0)
                         Ruota(perniRotazioneY[0], containerCubo.up, SensoRotazione.Orario);
                     else
-                        Ruota(perniRotazioneY[0], containerCubo.up, SensoRotazione.AntiOrario);
+                        Ruota(perniRotazioneY[0], containerCubo.up, SensoRotazione.Antiorario);
                     Debug.Log("SOTTO ");
                 }
-                else if (facciaSelezionata.sopra)
+                else if (facciaSelezionata == Direzione.Up)
                 {
                     if (direzione.x > 0)
-                        Ruota(perniRotazioneY[1], containerCubo.up, SensoRotazione.AntiOrario);
+                        Ruota(perniRotazioneY[1], containerCubo.up, SensoRotazione.Antiorario);
                     else
                         Ruota(perniRotazioneY[1], containerCubo.up, SensoRotazione.Orario);
 
                     Debug.Log("SOPRA ");
                 }
-                else if (facciaSelezionata.davanti)
+                else if (facciaSelezionata == Direzione.Front)
                 {
                     if (direzione.y > 0)
                         Ruota(perniRotazioneZ[1], containerCubo.forward, SensoRotazione.Orario);
                     else
-                        Ruota(perniRotazioneZ[1], containerCubo.forward, SensoRotazione.AntiOrario);
+                        Ruota(perniRotazioneZ[1], containerCubo.forward, SensoRotazione.Antiorario);
                     Debug.Log("DAVANTI ");
 
                 }
-                else if (facciaSelezionata.dietro)
+                else if (facciaSelezionata == Direzione.Back)
                 {
                     if (direzione.y > 0)
-                        Ruota(perniRotazioneZ[0], containerCubo.forward, SensoRotazione.AntiOrario);
+                        Ruota(perniRotazioneZ[0], containerCubo.forward, SensoRotazione.Antiorario);
                     else
                         Ruota(perniRotazioneZ[0], containerCubo.forward, SensoRotazione.Orario);
                     Debug.Log("DIETRO ");
 
                 }
-                else if (facciaSelezionata.destra)
+                else if (facciaSelezionata == Direzione.Right)
                 {
                     if (direzione.z > 0)
                         Ruota(perniRotazioneX[0], containerCubo.right, SensoRotazione.Orario);
                     else
-                        Ruota(perniRotazioneX[0], containerCubo.right, SensoRotazione.AntiOrario);
+                        Ruota(perniRotazioneX[0], containerCubo.right, SensoRotazione.Antiorario);
                     Debug.Log("DESTRA ");
 
                 }
-                else if (facciaSelezionata.sinistra)
+                else if (facciaSelezionata == Direzione.Left)
                 {
                     if (direzione.z > 0)
-                        Ruota(perniRotazioneX[1], containerCubo.right, SensoRotazione.AntiOrario);
+                        Ruota(perniRotazioneX[1], containerCubo.right, SensoRotazione.Antiorario);
                     else
                         Ruota(perniRotazioneX[1], containerCubo.right, SensoRotazione.Orario);
                     Debug.Log("SINISTRA ");
@@ -293,10 +293,10 @@ public class Rubik : MonoBehaviour
 
             // The win sound plays on every solve. The win screen appears only once contatoreRubik
             // is 3 or more.
-            AudioController.PlaySound(suonoVittoria);
+            AudioManager.Instance.Play(suonoVittoria);
 
             if (Rubik_Control.current.contatoreRubik >= 3)
-                UIManager.current.canvasWinRubik.SetActive(true);
+                UiManager.Instance.canvasWinRubik.SetActive(true);
         }
 
         isRotating = false;
@@ -322,13 +322,13 @@ public class Rubik : MonoBehaviour
                     switch (UnityEngine.Random.Range(0, 4))
                     {
                         case 0:
-                            Ruota(perniRotazioneZ[0], containerCubo.forward, SensoRotazione.AntiOrario);
+                            Ruota(perniRotazioneZ[0], containerCubo.forward, SensoRotazione.Antiorario);
                             break;
                         case 1:
                             Ruota(perniRotazioneZ[1], containerCubo.forward, SensoRotazione.Orario);
                             break;
                         case 2:
-                            Ruota(perniRotazioneY[0], containerCubo.up, SensoRotazione.AntiOrario);
+                            Ruota(perniRotazioneY[0], containerCubo.up, SensoRotazione.Antiorario);
                             break;
                         case 3:
                             Ruota(perniRotazioneY[1], containerCubo.up, SensoRotazione.Orario);
@@ -346,13 +346,13 @@ public class Rubik : MonoBehaviour
                             Ruota(perniRotazioneZ[1], containerCubo.forward, SensoRotazione.Orario);
                             break;
                         case 1:
-                            Ruota(perniRotazioneZ[0], containerCubo.forward, SensoRotazione.AntiOrario);
+                            Ruota(perniRotazioneZ[0], containerCubo.forward, SensoRotazione.Antiorario);
                             break;
                         case 2:
                             Ruota(perniRotazioneY[1], containerCubo.up, SensoRotazione.Orario);
                             break;
                         case 3:
-                            Ruota(perniRotazioneY[0], containerCubo.up, SensoRotazione.AntiOrario);
+                            Ruota(perniRotazioneY[0], containerCubo.up, SensoRotazione.Antiorario);
                             break;
                         default:
                             break;

@@ -11,7 +11,7 @@ public class Rumore3D : MonoBehaviour
         // Only impacts faster than sogliaRumore make noise. The suoni array must not be empty.
         if (collision.relativeVelocity.magnitude > sogliaRumore)
         {
-            AudioController.PlaySound(suoni[UnityEngine.Random.Range(0, suoni.Length)]);
+            AudioManager.Instance.Play(suoni[UnityEngine.Random.Range(0, suoni.Length)]);
 
             if (!noVibrazione)
                 Handheld.Vibrate();

@@ -102,7 +102,7 @@ public class SaccoBoxe : MonoBehaviour
 		float volume = this.volume;
 		Vector3 centroSacco = this.centroSacco.position;
 		// Picks a random punch clip; an empty suonoPugno would make the index out of range.
-		SfxManager.Play(this.suonoPugno[UnityEngine.Random.Range(0, this.suonoPugno.Length)], 0, 1f, volume, 1f, centroSacco, default(Vector3), 2048f);
+		AudioManager.Instance.Play(this.suonoPugno[UnityEngine.Random.Range(0, this.suonoPugno.Length)], volume: volume);
 	}
 
 	/// <summary>

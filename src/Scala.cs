@@ -89,7 +89,8 @@ public class Scala : MonoBehaviour {
 
 	void AggiungiEvento()
 	{
-		eventiAnimazione = ExtendedArray.AddElement(eventiAnimazione);
+		System.Array.Resize(ref eventiAnimazione, eventiAnimazione.Length + 1);
+		eventiAnimazione[eventiAnimazione.Length - 1] = new EventoAnimazione();
 	}
 
 	void Update () {
@@ -198,7 +199,7 @@ public class Scala : MonoBehaviour {
 
 		while(isPlaying)
 		{
-			yield return Yielders.EndOfFrame;
+			yield return new WaitForEndOfFrame();
 		}
 	}
 

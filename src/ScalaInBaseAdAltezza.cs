@@ -77,11 +77,11 @@ public class ScalaInBaseAdAltezza : MonoBehaviour {
 		{
 			case Asse.nessuno:
 			return 0;
-			case Asse.x:
+			case Asse.X:
 			return transform.position.x;
-			case Asse.y:
+			case Asse.Y:
 			return transform.position.y;
-			case Asse.z:
+			case Asse.Z:
 			return transform.position.z;
 		}
 		return 0;

@@ -33,8 +33,8 @@ public class SfalsaParametriTrasformazioneRandom : MonoBehaviour {
 	{
 		foreach(Pendolo pendolo in pendoli)
 		{
-			pendolo.ampiezzaOscillazione = RuleOfThumb.Random(pendolo.ampiezzaOscillazione);
-			pendolo.frequenzaOscillazione = RuleOfThumb.Random(pendolo.frequenzaOscillazione);
+			pendolo.angolo = RuleOfThumb.Random(pendolo.angolo);
+			pendolo.velocita = RuleOfThumb.Random(pendolo.velocita);
 		}
 		foreach(Scala scala in scale)
 		{
@@ -54,7 +54,7 @@ public class SfalsaParametriTrasformazioneRandom : MonoBehaviour {
 		foreach(SquashStretch ss in squashStretches)
         {
 			ss.mixSquashStretchDimension = RuleOfThumb.Random(ss.mixSquashStretchDimension);
-			ss.ampiezzaDeformazione = RuleOfThumb.Random(ss.ampiezzaDeformazione);
+			ss.stretch = RuleOfThumb.Random(ss.stretch);
 			ss.pausaTraAnimazioni = RuleOfThumb.Random(ss.pausaTraAnimazioni);
 			ss.velocita = RuleOfThumb.Random(ss.velocita);
         }

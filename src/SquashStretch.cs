@@ -94,10 +94,10 @@ public class SquashStretch : MonoBehaviour
             velocitaFrameAttuale = (transform.position - posizioneOldFrame) / Time.deltaTime;
             // Only speed increases count: a negative change in magnitude is clamped away, so
             // slowing down produces no squash.
-            deltaSpeed = VariabiliStatiche.ClampMin((velocitaFrameAttuale.magnitude - velocitaFramePrecedente.magnitude) / Time.deltaTime);
-            wantedStretch = VariabiliStatiche.ClampMax(deltaSpeed);
+            deltaSpeed = VariabiliAmbiente.ClampMin((velocitaFrameAttuale.magnitude - velocitaFramePrecedente.magnitude) / Time.deltaTime);
+            wantedStretch = VariabiliAmbiente.ClampMax(deltaSpeed);
 
-            direzioneAsse = VariabiliStatiche.ClampSegno(direzioneAsse);
+            direzioneAsse = VariabiliAmbiente.ClampSegno(direzioneAsse);
 
             // With direzioneAsse below 0 the main axis grows by wantedStretch, otherwise it
             // shrinks; scalaMinima always takes the opposite sign.
@@ -106,15 +106,15 @@ public class SquashStretch : MonoBehaviour
 
             switch (asse)
             {
-                case Asse.x: scalaSquash = new Vector3(scalaMassima, scalaMinima, scalaMinima); break;
-                case Asse.y: scalaSquash = new Vector3(scalaMinima, scalaMassima, scalaMinima); break;
-                case Asse.z: scalaSquash = new Vector3(scalaMinima, scalaMinima, scalaMassima); break;
+                case Asse.X: scalaSquash = new Vector3(scalaMassima, scalaMinima, scalaMinima); break;
+                case Asse.Y: scalaSquash = new Vector3(scalaMinima, scalaMassima, scalaMinima); break;
+                case Asse.Z: scalaSquash = new Vector3(scalaMinima, scalaMinima, scalaMassima); break;
             }
             switch (asse)
             {
-                case Asse.x: scalaStretch = new Vector3(scalaMinima, scalaMassima, scalaMassima); break;
-                case Asse.y: scalaStretch = new Vector3(scalaMassima, scalaMinima, scalaMassima); break;
-                case Asse.z: scalaStretch = new Vector3(scalaMassima, scalaMassima, scalaMinima); break;
+                case Asse.X: scalaStretch = new Vector3(scalaMinima, scalaMassima, scalaMassima); break;
+                case Asse.Y: scalaStretch = new Vector3(scalaMassima, scalaMinima, scalaMassima); break;
+                case Asse.Z: scalaStretch = new Vector3(scalaMassima, scalaMassima, scalaMinima); break;
             }
 
             // The lerp factor is deltaTime times velocitaLerpVelocityBased, so a higher value
@@ -153,7 +153,8 @@ public class SquashStretch : MonoBehaviour
         }
 
         Aggiorna();
-        EventiAnimazione.Invoke(this, ref oldPercentualeProgresso, ref percentualeProgresso, ref eventiAnimazione);
+        foreach (EventoAnimazione evento in eventiAnimazione)
+            evento.InvocaEvento(percentualeProgresso);
         oldPercentualeProgresso = percentualeProgresso;
     }
 
@@ -182,23 +183,23 @@ public class SquashStretch : MonoBehaviour
 
         switch (asse)
         {
-            case Asse.x: scalaSquash = new Vector3(scalaMassima, scalaMinima, scalaMinima); break;
-            case Asse.y: scalaSquash = new Vector3(scalaMinima, scalaMassima, scalaMinima); break;
-            case Asse.z: scalaSquash = new Vector3(scalaMinima, scalaMinima, scalaMassima); break;
+            case Asse.X: scalaSquash = new Vector3(scalaMassima, scalaMinima, scalaMinima); break;
+            case Asse.Y: scalaSquash = new Vector3(scalaMinima, scalaMassima, scalaMinima); break;
+            case Asse.Z: scalaSquash = new Vector3(scalaMinima, scalaMinima, scalaMassima); break;
         }
         switch (asse)
         {
-            case Asse.x: scalaStretch = new Vector3(scalaMinima, scalaMassima, scalaMassima); break;
-            case Asse.y: scalaStretch = new Vector3(scalaMassima, scalaMinima, scalaMassima); break;
-            case Asse.z: scalaStretch = new Vector3(scalaMassima, scalaMassima, scalaMinima); break;
+            case Asse.X: scalaStretch = new Vector3(scalaMinima, scalaMassima, scalaMassima); break;
+            case Asse.Y: scalaStretch = new Vector3(scalaMassima, scalaMinima, scalaMassima); break;
+            case Asse.Z: scalaStretch = new Vector3(scalaMassima, scalaMassima, scalaMinima); break;
         }
 
         // All three cases give the same result; only the squash shape is ever applied.
         switch (asse)
         {
-            case Asse.x: transform.localScale = new Vector3(scalaSquash.x, scalaSquash.y, scalaSquash.z); break;
-            case Asse.y: transform.localScale = new Vector3(scalaSquash.x, scalaSquash.y, scalaSquash.z); break;
-            case Asse.z: transform.localScale = new Vector3(scalaSquash.x, scalaSquash.y, scalaSquash.z); break;
+            case Asse.X: transform.localScale = new Vector3(scalaSquash.x, scalaSquash.y, scalaSquash.z); break;
+            case Asse.Y: transform.localScale = new Vector3(scalaSquash.x, scalaSquash.y, scalaSquash.z); break;
+            case Asse.Z: transform.localScale = new Vector3(scalaSquash.x, scalaSquash.y, scalaSquash.z); break;
         }
 
         // When progress goes backward a loop has ended, so the pause between loops starts again.
@@ -254,7 +255,7 @@ public class SquashStretch : MonoBehaviour
     {
         stretch = .2f;
         modificatore = 1.5f;
-        asse = Asse.y;
+        asse = Asse.Y;
         mantieniPivotAllaBase = false;
         velocita = 1f;
         // The default curve gives two pulses for each cycle.

@@ -15,9 +15,9 @@ public partial class StringaTradotta : ScriptableObject
     /// </summary>
     public string GetStringaTradotta()
     {
-        if (GameManager.istanza == null)
+        if (GameManager.Instance == null)
             return Traduzione(lingua);
-        return Traduzione(GameManager.istanza.linguaScelta);
+        return Traduzione(GameManager.Instance.linguaScelta);
     }
 
 
@@ -29,8 +29,8 @@ public partial class StringaTradotta : ScriptableObject
     {
         if (listaTraduzioni.Length == 0)
             return 1;
-        if (GameManager.istanza == null)
+        if (GameManager.Instance == null)
             return listaTraduzioni[(int)lingua].resize;
-        return listaTraduzioni[(int)GameManager.istanza.linguaScelta].resize;
+        return listaTraduzioni[(int)GameManager.Instance.linguaScelta].resize;
     }
 }

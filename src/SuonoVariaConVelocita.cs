@@ -36,19 +36,52 @@ public class SuonoVariaConVelocita : MonoBehaviour
 
     private bool fermo;
 
+    /// <summary>
+    /// Where the touch is, followed when there is no target.
+    /// </summary>
+    private Vector3 posizioneTocco;
+
 
     void Awake()
     {
         // The first position is read in Awake so the first Update does not measure a jump from the
         // origin.
-        posizione = target.position;
+        posizione = target != null ? target.position : posizioneTocco;
         deltaTime = Random.Range(0, 1000);
+    }
+
+    /// <summary>
+    /// Silent until the next press; speed is measured from where the target is now.
+    /// </summary>
+    public void Inizializza()
+    {
+        attivo = false;
+        posizione = target != null ? target.position : posizioneTocco;
+    }
+
+    public void OnPress(Tocco tocco)
+    {
+        posizioneTocco = posizione = tocco.posizioneMondo;
+        attivo = true;
+    }
+
+    public void OnKeep(Tocco tocco)
+    {
+        posizioneTocco = tocco.posizioneMondo;
+    }
+
+    /// <summary>
+    /// No new sound starts; the one playing stops once the measured speed drops.
+    /// </summary>
+    public void OnRelease()
+    {
+        attivo = false;
     }
 
     void Update()
     {
         oldPosizione = posizione;
-        posizione = target.position;
+        posizione = target != null ? target.position : posizioneTocco;
 
         // Speed in units per second. Dividing by deltaPosizionePerVariazioneMassima gives 1 at
         // that speed, which is the loudest and highest point.
@@ -74,7 +107,7 @@ public class SuonoVariaConVelocita : MonoBehaviour
 
         if (attivo)
         {
-            audioSource.volume = Mathf.Lerp(audioSource.volume, VariabiliStatiche.Clamp(output, volumeMinimo, volumeMassimo), Time.deltaTime * velocitaLerp);
+            audioSource.volume = Mathf.Lerp(audioSource.volume, VariabiliAmbiente.Clamp(output, volumeMinimo, volumeMassimo), Time.deltaTime * velocitaLerp);
 
             if (pitch)
             {

@@ -12,7 +12,7 @@ public class TastoKalimba : MonoBehaviour
 		base.GetComponent<Animator>().SetTrigger("Click");
 		if (this.pendolo != null)
 		{
-			this.pendolo.Suona();
+			this.pendolo.PlayOneShot();
 		}
 		if (this.particella != null)
 		{

@@ -1,9 +1,11 @@
 /// <summary>
-/// Implicit values 0 to 2; saved Inspector values shift if members are reordered.
+/// Implicit values 0 to 4; saved Inspector values shift if members are reordered.
 /// </summary>
 public enum TipoCollisore
 {
 	RacchettaNord,
 	RacchettaSud,
-	Tavolo
+	Tavolo,
+	BorderPallina,
+	Terra
 }

@@ -140,6 +140,6 @@ public class Toothpaste : MonoBehaviour
     {
 		// suoni must hold at least one clip, or the index lookup fails.
 		int index = UnityEngine.Random.Range(0, suoni.Length);
-		UiManager.Instance.AudioManager.PlayAudioEffect(suoni[index]);
+		AudioManager.Instance.Play(suoni[index]);
     }
 }

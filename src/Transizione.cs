@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using System;
+using System.Collections;
 using System.Linq;
 
 public class Transizione : MonoBehaviour
@@ -486,6 +487,26 @@ public class Transizione : MonoBehaviour
 			CallbackApparsa( callbackAppariRuntime );
 		else
 			sequenza.OnComplete( () => CallbackApparsa( callbackAppariRuntime ) );
+	}
+	/// <summary>
+	/// Appari as a routine, which ends when the entry has finished.
+	/// </summary>
+	public IEnumerator AppearCo()
+	{
+		bool finita = false;
+		Appari( () => finita = true );
+		while( !finita )
+			yield return null;
+	}
+	/// <summary>
+	/// Scompari as a routine, which ends when the exit has finished (at once with USCITA off).
+	/// </summary>
+	public IEnumerator DisappearCo()
+	{
+		bool finita = !USCITA;
+		Scompari( true, () => finita = true );
+		while( !finita )
+			yield return null;
 	}
 	public void Scompari( bool disattiva )
 	{

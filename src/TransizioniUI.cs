@@ -239,14 +239,15 @@ public class TransizioniUI : MonoBehaviour
         }
 
         if (movimentoAppari) {
-            rect.MuoviOverTime(rect, vettoreMovimentoAppari, large: true, easingMovimentoAppari, delayMovimentoAppari, tempoMovimentoAppari);
+            // The panel starts vettoreMovimentoAppari away from its resting place and moves back.
+            rect.MuoviOverTime(rect, -vettoreMovimentoAppari, large: true, easingMovimentoAppari, delayMovimentoAppari, tempoMovimentoAppari);
         }
 
         if (rotazioneAppari) {
             // Rotation restarts from the stored angle so repeated entries do not stack on one
             // another.
             trans.localRotation = rotazioneIniziale;
-            trans.RuotaOverTime(Quaternion.Euler(0, 0, gradiRotazioneAppari), easingRotazioneAppari, delayRotazioneAppari, tempoRotazioneAppari);
+            trans.RuotaOverTime(Quaternion.Euler(0, 0, -gradiRotazioneAppari), easingRotazioneAppari, delayRotazioneAppari, tempoRotazioneAppari);
         }
 
         // Fires after the longest enabled effect, including its delay.

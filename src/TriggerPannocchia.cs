@@ -14,7 +14,7 @@ public class TriggerPannocchia : MonoBehaviour
 	public void EsplodiChicco(GameObject chicco)
 	{
 		// Pitch varies between 1.0 and 1.2 so repeated pops differ.
-		UiManager.Instance.AudioManager.PlayAudioEffect(suonoPopCorn[UnityEngine.Random.Range(0, this.suonoPopCorn.Length)], 1.1f + UnityEngine.Random.Range(-0.1f, 0.1f));
+		AudioManager.Instance.Play(suonoPopCorn[UnityEngine.Random.Range(0, this.suonoPopCorn.Length)], 1.1f + UnityEngine.Random.Range(-0.1f, 0.1f));
 		UnityEngine.Object.Instantiate(this.controllerPannocchia.fumo, chicco.transform.position, Quaternion.identity);
 		UnityEngine.Object.Instantiate(this.controllerPannocchia.chiccoScoppiato, chicco.transform.position, Quaternion.identity);
 		// The count is updated before ControllaPottorino runs, so that check sees this kernel; the

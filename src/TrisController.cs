@@ -3,8 +3,8 @@ using UnityEngine;
 public class TrisController : MonoBehaviour
 {
 	/// <summary>
-	/// Board cells 0 to 8 in rows; 0 is empty and 1 marks a placed piece, and the device's moves
-	/// also write 1 at doveMetteNemico.
+	/// Board cells 0 to 8 in rows; 0 is empty, 1 marks the player's piece and -1 the device's,
+	/// placed at doveMetteNemico.
 	/// </summary>
 	public int[] matrice;
 	public Color[] colori;
@@ -87,12 +87,6 @@ public class TrisController : MonoBehaviour
 					this.Compari(1, -9999);
 				}
 			}
-			// The scan stops at the first cell that is not -1, so with 1 as the only placed value
-			// the move below is reached only when every cell holds -1.
-			if (this.matrice[i] != -1)
-			{
-				return;
-			}
 		}
 		if (this.IsPieno() && !this.vinto)
 		{
@@ -100,8 +94,8 @@ public class TrisController : MonoBehaviour
 		}
 		else
 		{
-			this.xObj[this.doveMetteNemico].SetActive(value: true);
-			this.matrice[this.doveMetteNemico] = 1;
+			this.oObj[this.doveMetteNemico].SetActive(value: true);
+			this.matrice[this.doveMetteNemico] = -1;
 			this.ControllaSeVinto();
 			if (!this.vinto)
 			{
@@ -305,11 +299,12 @@ public class TrisController : MonoBehaviour
 	public void Ripeti()
 	{
 		this.vinto = false;
-		// xObj is indexed by cell here, so it needs at least nine entries.
+		// xObj and oObj are indexed by cell here, so they need at least nine entries.
 		for (int i = 0; i < this.matrice.Length; i++)
 		{
 			this.matrice[i] = 0;
 			this.xObj[i].SetActive(value: false);
+			this.oObj[i].SetActive(value: false);
 		}
 		for (int j = 0; j < this.lineeVittoria.Length; j++)
 		{

@@ -66,10 +66,10 @@ public class ZenGarden : MonoBehaviour {
     }
 
 	private IEnumerator SuonoSabbia() {
-		Audio.PlayHand(suonoSabbia);
+		AudioManager.Instance.Play(suonoSabbia);
 		yield return new WaitForSeconds(0.2f);
 		if (isAnimating) {
-			Audio.PlayHand(suonoSabbia);
+			AudioManager.Instance.Play(suonoSabbia);
 		}
 	}
 

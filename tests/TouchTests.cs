@@ -87,7 +87,7 @@ public class TouchTests : TestBase
             var touchable = container.AddComponent<Touchable>();
             popIt = new GameObject("PopIt").AddComponent<ControllerPopIt>();
             popIt.raggioTocco = 0.25f;
-            popIt.direzioneAttuale = Direzione.Alto;
+            popIt.direzioneAttuale = Direzione.Up;
             popIt.durataAnimazioneBolla = 0.1f;
             popIt.curvaPremuta = AnimationCurve.Linear(0f, 0f, 1f, 1f);
             popIt.bolleTotali = 2;
@@ -120,6 +120,6 @@ public class TouchTests : TestBase
 
         Assert.Equal(100f, bolle[0].GetBlendShapeWeight(0), 3);
         Assert.Equal(0f, bolle[1].GetBlendShapeWeight(0));
-        Assert.Equal(Direzione.Alto, popIt.direzioneAttuale);
+        Assert.Equal(Direzione.Up, popIt.direzioneAttuale);
     }
 }

@@ -125,7 +125,7 @@ namespace Dalgona
             dalgonaAttuale.Inizializza(this);
 
             // The splat texture is cleared so marks from the previous cookie don't carry over.
-            scriptCamera.PulisciSplatmap();
+            scriptCamera.EliminaTraccia();
 
             // The needle is put back at offsetAgo relative to the controller, with zero rotation.
             ago.transform.SetParent(transform);

@@ -1,6 +1,8 @@
 using System;
 using UnityEngine;
-using calveNor.antistress;
+using UnityEngine.UI;
+using CalveNor.Antistress.Models;
+using CalveNor.TwoPlayers.Models;
 
 namespace CalveNor.TwoPlayers
 {
@@ -23,6 +25,18 @@ namespace CalveNor.TwoPlayers
 
         public bool CPU => controllerLivello.CPU;
         internal bool vinto;
+
+        [Header("UI")]
+        /// <summary>
+        /// Il testo del punteggio di ogni giocatore, nell'ordine di Giocatore (in single player il primo).
+        /// </summary>
+        public Text[] testiPunteggio;
+        public RectTransform uiPunteggio;
+        public RectTransform uiEsci;
+        /// <summary>
+        /// Mostrata a fine partita quando showAnimation è true.
+        /// </summary>
+        public GameObject animazioneFine;
         
         private void Awake()
         {
@@ -66,34 +80,54 @@ namespace CalveNor.TwoPlayers
         /// <param name="showAnimation"> If true, a finishing animation will be shown. </param>
         public void GameFinishedSingle(CalveNor.TwoPlayers.Models.GameFinishedState gameFinishedState, bool canShowRatePopup, bool showAnimation)
         {
-            controllerLivello.GameFinishedSingle(gameFinishedState, canShowRatePopup, showAnimation: showAnimation);
+            vinto = gameFinishedState == GameFinishedState.SINGLE_WIN;
+            if (showAnimation && animazioneFine) animazioneFine.SetActive(true);
+            if (canShowRatePopup) RateApp.instance.Trigger();
         }
         
         internal void AttivaCoolDown(float gameRotation, Action inizializza) {
             // Marks the game rotation as chosen before running the callback; the gameRotation
             // argument is not used.
-            PlayerPrefsX.Bool.SetBool(PlayerPrefsX.GameRotationChosen(), true);
+            CellarDoor.SetBool("GameRotationChosen", true);
             inizializza?.Invoke();
         }
 
         internal void Punto(Giocatore giocatore, int punteggioGiocatore)
         {
+            int indice = (int)giocatore - 1;
+            if (testiPunteggio != null && indice < testiPunteggio.Length) testiPunteggio[indice].text = punteggioGiocatore.ToString();
         }
 
         internal void ShowBannerAd()
         {}
         
         internal void ShowUIPunteggio(bool v)
-        {}
+        {
+            uiPunteggio.gameObject.SetActive(v);
+        }
         
         internal void MettiUIPunteggioInBasso()
-        {}
+        {
+            MettiInBasso(uiPunteggio);
+        }
         
         internal void MettiUIEsciInBasso()
-        {}
+        {
+            MettiInBasso(uiEsci);
+        }
+
+        private static void MettiInBasso(RectTransform ui)
+        {
+            ui.anchorMin = new Vector2(ui.anchorMin.x, 0f);
+            ui.anchorMax = new Vector2(ui.anchorMax.x, 0f);
+            ui.pivot = new Vector2(ui.pivot.x, 0f);
+            ui.anchoredPosition = new Vector2(ui.anchoredPosition.x, Mathf.Abs(ui.anchoredPosition.y));
+        }
         
         internal void PuntoSingle(int score)
-        {}
+        {
+            Punto(Giocatore.ROSSO, score);
+        }
     }
     
     [System.Serializable]

@@ -1,9 +1,9 @@
 #define UNITY_ANALYTICS
 
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
-using calveNor.antistress;
-using CalveNor.Antistress.Utils;
 using CalveNor.TwoPlayers.Models;
 
 namespace CalveNor.TwoPlayers
@@ -40,7 +40,7 @@ namespace CalveNor.TwoPlayers
         [ReadOnly]
         public bool vinto;
         
-        [Header(Header.UltimiParametri)]
+        [Header("Ultimi parametri")]
         [Tooltip("Indica il valore minimo e massimo che può avere il punteggio di vantaggio di un giocatore sull'atro calcolato" +
                  " considerando i due estremi della difficoltà. Nel caso in cui sia presente il CPU come avversare " +
                  "è necessario che il valore sia pari al numero di punti per cui vuoi far vincere il giocatore reale.")]
@@ -64,11 +64,11 @@ namespace CalveNor.TwoPlayers
         {
             switch (impostazioneDifficolta)
             {
-                case Difficolta.Facile:     
+                case Difficolta.Easy:     
                     return intervalloDifficoltaEasy;
-                case Difficolta.Media:    
+                case Difficolta.Medium:    
                     return intervalloDifficoltaMedium;
-                case Difficolta.Difficile: 
+                case Difficolta.Hard: 
                     return intervalloDifficoltaHard;
                 default:
                     Debug.LogError("Solo difficoltà: facile, media e difficile implementate in metodo PrendiIntervalloDifficolta");
@@ -104,6 +104,7 @@ namespace CalveNor.TwoPlayers
                 controller.gameObject.name = "Controller";
                 controller.InitilizeGame("cube", gameObject);
             }
+            controller = Controller.Instance;
             
             // Inizializza runs only through this callback, so inizializzato stays false until
             // AttivaCoolDown invokes it.
@@ -145,47 +146,64 @@ namespace CalveNor.TwoPlayers
         public bool AumentaPunteggioGiocatore(Giocatore giocatore, int puntiDaAggiungere = 1, bool chiamaCallbackVittoriaAutomatica = true,
             Action<Giocatore> callbackVittoria = null, float tempoAttesaVittoria = 0f, TipoCalcoloDifficolta tipoCalcoloDifficolta = TipoCalcoloDifficolta.Elastico)
         {
-            // Recomputes difficulty on every score change and always reports true; the other
-            // arguments are not used.
-            CalcolaDifficolta(tipoCalcoloDifficolta);
-            
-            return true;
+            return CambiaPunteggio(giocatore, puntiDaAggiungere, chiamaCallbackVittoriaAutomatica, callbackVittoria, tempoAttesaVittoria, tipoCalcoloDifficolta, false);
         }
         
         public bool DiminuisciPunteggioGiocatore(Giocatore giocatore, int puntiDaTogliere = 1, bool chiamaCallbackVittoriaAutomatica = false, Action<Giocatore> callbackVittoria = null,
             float tempoAttesaVittoria = 0f, TipoCalcoloDifficolta tipoCalcoloDifficolta = TipoCalcoloDifficolta.Elastico, bool invertiCondizioneVittoria = false)
         {
-            // Also always returns true, ignoring the arguments.
-            CalcolaDifficolta(tipoCalcoloDifficolta);
-            
-            return true;
+            return CambiaPunteggio(giocatore, -puntiDaTogliere, chiamaCallbackVittoriaAutomatica, callbackVittoria, tempoAttesaVittoria, tipoCalcoloDifficolta, invertiCondizioneVittoria);
+        }
+
+        private readonly Dictionary<Giocatore, int> punteggi = new Dictionary<Giocatore, int>();
+
+        /// <summary>
+        /// Cambia il punteggio, lo comunica al Controller e ricalcola la difficoltà. Vince chi raggiunge
+        /// differenzaDiPunteggioPerEstremiDifficolta punti di vantaggio (invertita: chi ci scende sotto).
+        /// </summary>
+        private bool CambiaPunteggio(Giocatore giocatore, int punti, bool chiamaCallbackVittoriaAutomatica, Action<Giocatore> callbackVittoria,
+            float tempoAttesaVittoria, TipoCalcoloDifficolta tipoCalcoloDifficolta, bool invertiCondizioneVittoria)
+        {
+            punteggi[giocatore] = GetPunteggioGiocatore(giocatore) + punti;
+            if (controller) controller.Punto(giocatore, punteggi[giocatore]);
+            if (tipoCalcoloDifficolta != TipoCalcoloDifficolta.Nessuno) CalcolaDifficolta(tipoCalcoloDifficolta);
+
+            int vantaggio = GetPunteggioGiocatore(giocatore) - punteggi.Where(p => p.Key != giocatore).Select(p => p.Value).DefaultIfEmpty(0).Max();
+            bool vittoria = invertiCondizioneVittoria ? vantaggio <= -differenzaDiPunteggioPerEstremiDifficolta : vantaggio >= differenzaDiPunteggioPerEstremiDifficolta;
+            if (vittoria && chiamaCallbackVittoriaAutomatica)
+            {
+                vinto = true;
+                this.WaitAndDoAction(tempoAttesaVittoria, () => callbackVittoria?.Invoke(giocatore));
+            }
+            return vittoria;
         }
 
         public void GameFinishedSingle(CalveNor.TwoPlayers.Models.GameFinishedState gameFinishedState, bool canShowRatePopup, float delay = 0f, bool showAnimation = true)
         {
             // Runs after the delay in seconds, then stops every coroutine on this object,
             // including any that are still pending.
-            StartCoroutine(Utilities.Delay(() => {
+            this.WaitAndDoAction(delay, () => {
                 // Skipped when no controller is assigned, so the end of the game is never
                 // reported.
                 if(controller) controller.GameFinishedSingle(gameFinishedState, canShowRatePopup, showAnimation);
                 StopAllCoroutines();
-            }, delay));
+            });
         }
         
         public int GetPunteggioGiocatore(Giocatore giocatore) 
         {
-            return 0;
+            return punteggi.TryGetValue(giocatore, out int punteggio) ? punteggio : 0;
         }
 
         public Giocatore GetGiocatoreConPunteggioMaggiore() 
         {           
-            return Giocatore.Giocatore1;
+            return punteggi.Count == 0 ? Giocatore.ROSSO : punteggi.OrderByDescending(p => p.Value).First().Key;
         }
 
         public int GetDifferenzaPunteggi()
         {            
-            return 0;
+            var ordinati = punteggi.Values.OrderByDescending(p => p).Concat(new[] { 0, 0 }).ToList();
+            return ordinati[0] - ordinati[1];
         }
         #endregion
     }

@@ -17,7 +17,11 @@ namespace UnityEngine
         internal bool destroyPending;
         string objectName = "";
 
-        public string name { get => objectName; set => objectName = value ?? ""; }
+        public string name
+        {
+            get => this is Component c && c.gameObjectRef != null ? c.gameObjectRef.name : objectName;
+            set { if (this is Component c && c.gameObjectRef != null) c.gameObjectRef.name = value; else objectName = value ?? ""; }
+        }
         public HideFlags hideFlags { get; set; }
         public int GetInstanceID() => instanceId;
         public override int GetHashCode() => instanceId;

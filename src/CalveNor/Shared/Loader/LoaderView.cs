@@ -152,6 +152,7 @@ namespace CalveNor.Shared.Loader {
     }
 
     internal void LogTime(string checkpoint) {
+      Debug.Log(checkpoint + " " + Time.realtimeSinceStartup.ToString("0.000") + "s");
     }
   }
 }

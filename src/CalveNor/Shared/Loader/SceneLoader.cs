@@ -151,6 +151,8 @@ namespace CalveNor.Shared.Loader
 
         private void ActivateGameObjectsOnStart(string sceneName)
         {
+            foreach (var rootGameObject in SceneManager.GetSceneByName(sceneName).GetRootGameObjects())
+                rootGameObject.SetActive(true);
         }
 
         private void AllScenesLoaded()

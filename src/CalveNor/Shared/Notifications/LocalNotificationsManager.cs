@@ -1,5 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
+using CalveNor.Shared.Firebase;
+using CalveNor.Shared.Tracking;
 using UnityEngine;
 
 namespace CalveNor.Shared.Notifications
@@ -15,32 +17,45 @@ namespace CalveNor.Shared.Notifications
 		private bool tokenReceived;
 		private bool askedForPermission;
 
-		public static LocalNotificationsManager instance => _instance;
-		public bool permissionGranted { get; }
+		public static LocalNotificationsManager instance => _instance ?? (_instance = new LocalNotificationsManager());
+		public bool permissionGranted => localNotificationsService.permissionGranted;
+
+		private LocalNotificationsManager()
+		{
+#if UNITY_ANDROID
+			localNotificationsService = new AndroidLocalNotificationsService();
+#else
+			localNotificationsService = new DummyLocalNotificationsService();
+#endif
+		}
 
 		public void AskForPermission()
 		{
+			askedForPermission = true;
+			localNotificationsService.AskForPermission();
 		}
 
 		public void CreateNotification(NotificationDescriptor notificationDescriptor, string title, string text, int delaySeconds)
 		{
+			localNotificationsService.CreateNotification(notificationDescriptor, title, text, delaySeconds);
 		}
 
 		public void CancelAllNotifications()
 		{
+			localNotificationsService.CancelAllNotifications();
 		}
 
 		public void ClearAllNotifications()
 		{
+			localNotificationsService.ClearAllNotifications();
 		}
 
 		/// <summary>
-		/// Reports which reminder opened the game; currently returns null, so callers must handle
-		/// that case.
+		/// Reports which reminder opened the game, or null when none did.
 		/// </summary>
 		public NotificationDescriptor GetNotificationDescriptorOnEnterGame()
 		{
-			return null;
+			return localNotificationsService.GetNotificationDescriptorOnEnterGame();
 		}
 	}
 
@@ -70,15 +85,16 @@ namespace CalveNor.Shared.Notifications
 
 	/// <summary>
 	/// Subclasses supply the reminders to schedule through notificationSchedules; each entry pairs
-	/// a key and text with a delay.
+	/// a day with a message. They are scheduled when the player leaves and cleared when the player
+	/// comes back.
 	/// </summary>
 	public abstract class NotificationsViewBase : MonoBehaviour
 	{
 		private protected class NotificationSchedule
 		{
 			public string key;
-			public int delay;
-			public string text;
+			public int Day;
+			public string Message;
 		}
 
 		private static readonly int SCHEDULE_INTERVAL;
@@ -87,7 +103,7 @@ namespace CalveNor.Shared.Notifications
 		/// <summary>
 		/// Holds the reminder ids handed out so far, so a set can be found and cancelled together.
 		/// </summary>
-		private HashSet<int> trackedIds;
+		private HashSet<int> trackedIds = new HashSet<int>();
 		private Coroutine scheduleCoroutine;
 		private Coroutine scheduleAllCoroutine;
 		private float lastScheduleAt;
@@ -96,14 +112,24 @@ namespace CalveNor.Shared.Notifications
 
 		public void Start()
         {
+			InitOnEnterGame();
 		}
 
 		public void OnApplicationPause(bool paused)
         {
+			// The routine has no wait, so it schedules everything before the app is paused.
+			if (paused)
+				scheduleAllCoroutine = StartCoroutine(ScheduleAllCo());
+			else
+				InitOnEnterGame();
 		}
 
 		private void InitOnEnterGame()
 		{
+			var descriptor = LocalNotificationsManager.instance.GetNotificationDescriptorOnEnterGame();
+			if (descriptor != null)
+				StartCoroutine(TrackClickCo(descriptor.key));
+			CancelAll();
 		}
 
 		private IEnumerator SchedulerCo()
@@ -113,16 +139,27 @@ namespace CalveNor.Shared.Notifications
 
 		private IEnumerator ScheduleAllCo()
 		{
-			return null;
+			CancelAll();
+			foreach (var schedule in notificationSchedules)
+			{
+				var descriptor = new NotificationDescriptor { id = ++incrementalId, key = schedule.key ?? "day" + schedule.Day };
+				trackedIds.Add(descriptor.id);
+				LocalNotificationsManager.instance.CreateNotification(descriptor, Application.productName, schedule.Message, schedule.Day * 24 * 60 * 60);
+			}
+			yield break;
 		}
 
 		private void CancelAll()
 		{
+			LocalNotificationsManager.instance.CancelAllNotifications();
+			LocalNotificationsManager.instance.ClearAllNotifications();
+			trackedIds.Clear();
 		}
 
 		private IEnumerator TrackClickCo(string key)
 		{
-			return null;
+			TrackingsManager.instance.Track(new FirebaseTracking("NotificationOpened_" + key));
+			yield break;
 		}
 	}
 }

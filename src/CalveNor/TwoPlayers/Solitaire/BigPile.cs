@@ -26,6 +26,7 @@ namespace CalveNor.TwoPlayers.Solitaire
         public override void Setup([Optional] List<CardInfo> initialCards)
         {
             DestroyCards();
+            base.Setup(initialCards);
 
             // Setup has no null check here, so initialCards must be passed even though it is
             // marked optional.
@@ -138,7 +139,7 @@ namespace CalveNor.TwoPlayers.Solitaire
             // The count is synced only after every routine has finished.
             cardCount = cards.Count;
 
-            controller.CheckBoard();
+            controller.TryEndAnimation();
         }
 
         #region Destroy & Update
@@ -160,7 +161,7 @@ namespace CalveNor.TwoPlayers.Solitaire
             {
                 // The insert routine is wrapped by the placement routine, so it runs as part of
                 // the card's move animation.
-                var routine = solitaireController.controller.Insert(PileType.BIG, card.info);
+                var routine = controller.Insert(PileType.BIG, card.info);
 
                 routine = card.PlaceCardRoutine(transform.position, true, routine);
                 routines.Add(routine);
@@ -210,7 +211,7 @@ namespace CalveNor.TwoPlayers.Solitaire
                 }
 
                 Vector2 pos = new Vector2(returnCard.transform.localPosition.x,
-                                          transform.localPosition.y - ((controller.totalCards - 1) * 0.3f));
+                                          transform.localPosition.y - ((cardCount - 1) * 0.3f));
 
                 if (returnCard.transform.localPosition.y < transform.localPosition.y)
                     pos.y -= 2;

@@ -8,6 +8,13 @@ namespace CalveNor.TwoPlayers.Solitaire {
     public class CardInfo : IEquatable<CardInfo> {
         public int number;
         public Suit suit;
+        /// <summary>
+        /// Scoperta: la fine di una pila girata a faccia in su.
+        /// </summary>
+        public bool visible;
+
+        public CardRank rank => (CardRank)number;
+        public bool isRed => suit == Suit.HEARTS || suit == Suit.DIAMONDS;
 
         public override string ToString() {
             return suit + "" + number;
@@ -151,7 +158,7 @@ namespace CalveNor.TwoPlayers.Solitaire {
             // currentPile is set, so SetValues calls SetPile before Reveal or Hide.
             currentPile.size = 1;
             // audio
-            if(playSound) SolitaireController.Get().PlayEffect(2);
+            if(playSound) SolitaireController.instance.PlayEffect(2);
         }
 
         public void Hide(bool playSound = true) {
@@ -160,7 +167,7 @@ namespace CalveNor.TwoPlayers.Solitaire {
             isRevealed = false;
             currentPile.size = 0.19f;
             // audio
-            if(playSound) SolitaireController.Get().PlayEffect(2);
+            if(playSound) SolitaireController.instance.PlayEffect(2);
         }
 
         public void OnClick() {
@@ -174,17 +181,17 @@ namespace CalveNor.TwoPlayers.Solitaire {
             // from the first. clickTime starts at -100 so the very first click never counts.
             if(Time.time - clickTime < 0.2f && Vector3.Distance(clickPosition, Input.mousePosition) < 50) {
                 if(isRevealed && IsOnPileEnd()) {
-                    SolitaireController solitaire = SolitaireController.Get();
-                    // A card on a pile that is not a game pile goes to whatever FindAnyPile
+                    SolitaireController solitaire = SolitaireController.instance;
+                    // A card on a pile that is not a game pile goes to whatever GetAvailablePile
                     // returns. That pile's move rules live there.
                     if(!currentPile.isGamepile) {
                         // audio
-                        currentPile.Move(new List<Card>() { this }, FindAnyPile(this), 0.45f, () => {
-                            SolitaireController c = SolitaireController.Get();
+                        currentPile.Move(new List<Card>() { this }, solitaire.GetAvailablePile(this), 0.45f, () => {
+                            SolitaireController c = SolitaireController.instance;
                             if(c.erase && c.CanErase()) {
                                 c.ToggleErase();
                             }
-                            c.CheckForGameEnd();
+                            c.TryEndAnimation();
                         });
                         solitaire.PlayEffect(4);
                         return;
@@ -194,15 +201,15 @@ namespace CalveNor.TwoPlayers.Solitaire {
                     if(info.number == 12 && solitaire.waterPile.Size() < 9 && currentPile.Size() == 1) {
                         // audio
                         currentPile.Move(new List<Card>() { this }, solitaire.waterPile, 0.45f, () => {
-                            SolitaireController c = SolitaireController.Get();
+                            SolitaireController c = SolitaireController.instance;
                             if(c.erase && c.CanErase()) {
                                 c.ToggleErase();
                             }
-                            c.CheckForGameEnd();
+                            c.TryEndAnimation();
                         });
                         solitaire.PlayEffect(4);
                     }else {
-                        Pile[] piles = solitaire.piles;
+                        Pile[] piles = solitaire.gamePiles;
                         for(int i = 0; i < piles.Length; i++) {
                             // A card may go on a game pile only when the pile's last card has the
                             // opposite colour and a number one higher. For example, a red 5 goes
@@ -211,11 +218,11 @@ namespace CalveNor.TwoPlayers.Solitaire {
                             if(piles[i].cards[piles[i].cards.Count-1].info.number == info.number + 1) {
                                 // audio
                                 currentPile.Move(new List<Card>() { this }, piles[i], 0.45f, () => {
-                                    SolitaireController c = SolitaireController.Get();
+                                    SolitaireController c = SolitaireController.instance;
                                     if(c.erase && c.CanErase()) {
                                         c.ToggleErase();
                                     }
-                                    c.CheckForGameEnd();
+                                    c.TryEndAnimation();
                                 });
                                 solitaire.PlayEffect(4);
                                 return;
@@ -225,27 +232,27 @@ namespace CalveNor.TwoPlayers.Solitaire {
                         // last. There the needed card has the same suit and a number one higher.
                         if(solitaire.deck.cards.Count > 0 && solitaire.deck.cards[0].info.suit == info.suit && solitaire.deck.cards[0].info.number == info.number + 1) {
                             currentPile.Move(new List<Card>() { this }, solitaire.deck, 0.45f, () => {
-                                SolitaireController c = SolitaireController.Get();
+                                SolitaireController c = SolitaireController.instance;
                                 if(c.erase && c.CanErase()) {
                                     c.ToggleErase();
                                 }
-                                c.CheckForGameEnd();
+                                c.TryEndAnimation();
                             });
                             solitaire.PlayEffect(4);
                         } else if(solitaire.penaltyPile.cards.Count > 0 && solitaire.penaltyPile.cards[0].info.suit == info.suit && solitaire.penaltyPile.cards[0].info.number == info.number + 1) {
                             currentPile.Move(new List<Card>() { this }, solitaire.penaltyPile, 0.45f, () => {
-                                SolitaireController c = SolitaireController.Get();
+                                SolitaireController c = SolitaireController.instance;
                                 if(c.erase && c.CanErase()) {
                                     c.ToggleErase();
                                 }
-                                c.CheckForGameEnd();
+                                c.TryEndAnimation();
                             });
                             solitaire.PlayEffect(4);
                         }
                     }
                 }
                 else {
-                    SolitaireController.Get().NoMove();
+                    SolitaireController.instance.NoMove();
                 }
             }
             clickTime = Time.time;
@@ -257,9 +264,10 @@ namespace CalveNor.TwoPlayers.Solitaire {
                 StartCoroutine(Drag());
         }
         IEnumerator Drag() { // pseudo drag and drop
-            // _dropped is cleared here and read in EndDrag. Something else is expected to set it
-            // when the drop lands on a pile.
-            SolitaireController.Get()._dropped = false;
+            // _dropped is cleared here and read in EndDrag. SolitaireController.Update sets it
+            // when the dragged activeCard is released.
+            SolitaireController.instance._dropped = false;
+            SolitaireController.instance.activeCard = this;
             Highlight(false);
             Camera cam = Camera.main;
             if (cam == null) cam = FindObjectOfType<Camera>();
@@ -281,14 +289,14 @@ namespace CalveNor.TwoPlayers.Solitaire {
                 transform.position = cam.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, -1));
                 yield return null;
             }
-            // The loop ends when the button is released. The drop is then always reported against
-            // the pile the drag started from.
-            EndDrag(movedCards, invalidPile);
+            // The loop ends when the button is released. The drop is reported against the pile
+            // highlighted under the pointer, or else the pile the drag started from.
+            EndDrag(movedCards, SolitaireController.instance.highlightedPile ?? invalidPile);
         }
         public void EndDrag(List<Card> movedCards, Pile highlightedPile) {
-            SolitaireController c = SolitaireController.Get();
+            SolitaireController c = SolitaireController.instance;
             // In erase mode, a drop of the active card sends the dragged stack to a null
-            // destination pile with the last flag set.
+            // destination pile, which puts it back on its own pile.
             if(c._dropped && c.erase && c.activeCard == this) {
                 c._dropped = false;
                 foreach(var card in movedCards) {
@@ -296,12 +304,12 @@ namespace CalveNor.TwoPlayers.Solitaire {
                     Debug.Log(card);
                 }
                 movedCards[0].currentPile.Move(movedCards, null, 0.45f, () => {
-                    SolitaireController cc = SolitaireController.Get();
+                    SolitaireController cc = SolitaireController.instance;
                     if(cc.erase && cc.activeCard != this && cc.CanErase()) {
                         cc.ToggleErase();
                     }
-                    cc.CheckForGameEnd();
-                }, true);
+                    cc.TryEndAnimation();
+                });
             }else if(!c._dropped && c.erase) {
                 c.ToggleErase();
                 c._dropped = true;
@@ -311,7 +319,7 @@ namespace CalveNor.TwoPlayers.Solitaire {
                 }
                 if(highlightedPile == null) {
                     Card matchCard;
-                    Pile[] piles = c.piles;
+                    Pile[] piles = c.gamePiles;
                     if(currentPile.isFoundation) {
                         foreach(var card in movedCards) {
                             // Cards dragged off a foundation snap to x 0.64 or 1.39 at y -2.69.
@@ -359,7 +367,7 @@ namespace CalveNor.TwoPlayers.Solitaire {
                                     return;
                                 }
                                 // audio
-                                SolitaireController.Get().PlayEffect(1);
+                                SolitaireController.instance.PlayEffect(1);
                                 return;
                             }
                             c.activeCard.Move(pile.localPosition, 0.45f);
@@ -369,12 +377,12 @@ namespace CalveNor.TwoPlayers.Solitaire {
                 }
                 else if(highlightedPile != null) {
                     highlightedPile.Move(movedCards, highlightedPile, 0.45f, () => {
-                        SolitaireController cc = SolitaireController.Get();
+                        SolitaireController cc = SolitaireController.instance;
                         if(cc.erase && cc.CanErase()) {
                             cc.ToggleErase();
                         }
-                        cc.CheckForGameEnd();
-                    }, true);
+                        cc.TryEndAnimation();
+                    });
                 }
             }
         }
@@ -388,7 +396,7 @@ namespace CalveNor.TwoPlayers.Solitaire {
             StartCoroutine(MoveRoutine(endPosition, duration, local, endCallback));
         }
         public IEnumerator MoveRoutine(Vector2 endPosition, float duration, bool local = false, Action endCallback = null) {
-            SolitaireController controller = SolitaireController.Get();
+            SolitaireController controller = SolitaireController.instance;
             Vector2 start = local ? (Vector2) transform.localPosition : (Vector2) transform.position;
             // t grows by the frame time divided by duration, so a duration of 0 makes the step
             // infinite and the loop ends at once. SmoothStep eases in and out.
@@ -405,7 +413,7 @@ namespace CalveNor.TwoPlayers.Solitaire {
             transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z - 0.01f); // <- ensures rendering order
             // Every finished move asks for an end-of-game check before the callback runs. Callers
             // that also check in their callback trigger it twice.
-            controller.CheckForGameEnd();
+            controller.TryEndAnimation();
             if (endCallback != null) endCallback();
         }
     }

@@ -29,8 +29,19 @@ namespace CalveNor.TwoPlayers.Solitaire
             UpdateCamConfig();
         }
 
+        /// <summary>
+        /// Shows horizontalUnits across the screen (the 2048 value from that width up) and moves
+        /// the camera to the y offset of a 4:9 or narrower, or a 3:4 or wider, screen.
+        /// </summary>
         private void UpdateCamConfig()
         {
+            float aspect = (float)Screen.width / Screen.height;
+            float units = Screen.width >= 2048 ? horizontalUnits2048 : horizontalUnits1080;
+            myCamera.orthographicSize = units / aspect / 2f;
+            Vector3 position = myCamera.transform.position;
+            if (aspect <= 4f / 9f) position.y = yOffsetFor4d9;
+            else if (aspect >= 3f / 4f) position.y = yOffsetFor3;
+            myCamera.transform.position = position;
         }
     }
 }

@@ -14,13 +14,14 @@ namespace CalveNor.TwoPlayers.Solitaire
     /// </summary>
     public class GamePile : Pile
     {
+        private AudioManager audio;
         public SpriteRenderer background;
         public Color defaultColor;
         public Color highlightColor;
 
         public override void Setup([Optional] List<CardInfo> initialCards)
         {
-            base.Setup();
+            base.Setup(initialCards);
 
             // Each pass writes the same value, so grabbable ends up as the last initial card.
             for (int i = 0; i < initialCards.Count; i++) //face down
@@ -55,7 +56,10 @@ namespace CalveNor.TwoPlayers.Solitaire
                     break;
                 }
                 else
+                {
                     list.Add(cards[i - 1]);
+                    cards.RemoveAt(i - 1);
+                }
             }
 
             // Runs after removal so the newly exposed card can be flipped.
@@ -79,10 +83,10 @@ namespace CalveNor.TwoPlayers.Solitaire
 
             foreach (var card in cards)
             {
-                // Every card in one call gets the same position, because this.cards.Count does not
-                // change inside this loop.
+                // Each card takes the next place down and joins the pile at once.
                 Vector2 pos = new Vector2(transform.position.x,
                                           transform.position.y - (this.cards.Count * spacing.y));
+                Add(card);
 
                 var routine = card.PlaceCardRoutine(pos);
                 routines.Add(routine);
@@ -98,7 +102,7 @@ namespace CalveNor.TwoPlayers.Solitaire
                 if (audio == null)
                     audio = FindObjectOfType<AudioManager>();
 
-                audio.PlaySound("Card_Single");
+                audio.Play(solitaireController.moveCardSound);
 
                 yield return new WaitForSeconds(0.05f);
             }
@@ -109,6 +113,7 @@ namespace CalveNor.TwoPlayers.Solitaire
 
         public override void Return(List<Card> cards)
         {
+            base.Return(cards);
         }
 
         #endregion
@@ -147,7 +152,7 @@ namespace CalveNor.TwoPlayers.Solitaire
                 StartCoroutine(AnimateRoutine());
             }
 
-            controller.CheckBoard();
+            controller.TryEndAnimation();
         }
 
         public override void Highlight(bool state)

@@ -90,6 +90,38 @@ namespace CalveNor.TwoPlayers.Solitaire
 
         public bool isEnding;
 
+        [Header("Other piles")]
+        public Pile waterPile;
+
+        public Pile penaltyPile;
+
+        /// <summary>
+        /// The deck still to be played is the big pile.
+        /// </summary>
+        public Pile deck => bigPile;
+
+        [Header("Drag")]
+        [ReadOnly] public Card activeCard;
+
+        /// <summary>
+        /// The pile under the pointer that takes the dragged activeCard, highlighted.
+        /// </summary>
+        [ReadOnly] public Pile highlightedPile;
+
+        [ReadOnly] public bool _dropped;
+
+        [ReadOnly] public bool erase;
+
+        /// <summary>
+        /// The card placement running now, which a pile's flip waits for.
+        /// </summary>
+        public Coroutine currentCoroutine;
+
+        /// <summary>
+        /// The 52 cards in the order they are dealt: game pile i takes i + 1, the big pile the rest.
+        /// </summary>
+        private List<CardInfo> shuffledDeck;
+
         private void Awake()
         {
             // Other scripts reach the controller through this static field. It holds whichever
@@ -117,13 +149,52 @@ namespace CalveNor.TwoPlayers.Solitaire
             this.InitCards();
         }
 
+        /// <summary>
+        /// While activeCard is dragged, highlights the pile under the pointer that takes it; on
+        /// release marks the drop.
+        /// </summary>
         private void Update()
         {
+            if (activeCard == null) return;
+            ResetHighlight();
+            highlightedPile = PileUnderPointer();
+            if (Input.GetMouseButtonUp(0))
+            {
+                _dropped = true;
+                activeCard = null;
+            }
+            else if (highlightedPile != null) highlightedPile.Highlight(true);
+        }
+
+        private Pile PileUnderPointer()
+        {
+            Vector2 point = myCamera.ScreenToWorldPoint(Input.mousePosition);
+            foreach (Collider2D hit in Physics2D.OverlapPointAll(point))
+            {
+                Card card = hit.GetComponent<Card>();
+                Pile pile = card != null ? card.currentPile : hit.GetComponent<Pile>();
+                if (pile != null && pile != activeCard.currentPile && pile.CanPlaceHere(activeCard.info)) return pile;
+            }
+            return null;
         }
 
         public void InitCards()
         {
+            shuffledDeck = Enumerable.Range(0, 52).Select(n => new CardInfo { number = n % 13 + 1, suit = (Suit)(n / 13) })
+                .OrderBy(x => UnityEngine.Random.value).ToList();
             base.StartCoroutine(this.InitCardsRoutine());
+        }
+
+        /// <summary>
+        /// The pile's share of the deck: game pile i takes i + 1 cards, the big pile the rest,
+        /// the others none.
+        /// </summary>
+        public List<CardInfo> InitialCards(Pile pile)
+        {
+            int i = Array.IndexOf(gamePiles, pile);
+            int dealt = gamePiles.Length * (gamePiles.Length + 1) / 2;
+            if (i >= 0) return shuffledDeck.GetRange(i * (i + 1) / 2, i + 1);
+            return pile.IsBigPile() ? shuffledDeck.GetRange(dealt, shuffledDeck.Count - dealt) : new List<CardInfo>();
         }
 
         private IEnumerator InitCardsRoutine()
@@ -133,6 +204,7 @@ namespace CalveNor.TwoPlayers.Solitaire
             {
                 pile.Init();
             }
+            UpdateBigPile();
             // Target piles are set up only after the game piles, one second later.
             yield return new WaitForSeconds(1f);
             foreach (TargetPile pile2 in this.targetPiles)
@@ -189,13 +261,47 @@ namespace CalveNor.TwoPlayers.Solitaire
 
         public void UpdateBigPile()
         {
-            this.bigPile.Target().Cards(true, null);
+            this.bigPile.Init();
+        }
+
+        /// <summary>
+        /// Puts the card of info in the pile of that type.
+        /// </summary>
+        public IEnumerator Insert(PileType type, CardInfo info)
+        {
+            Card card = GetCard(info);
+            bigPile.cards.Add(card);
+            card.SetPile(bigPile);
+            yield break;
+        }
+
+        /// <summary>
+        /// Plays effect i: 0 move, 1 return, 2 flip, 3 win, 4 move to a target pile.
+        /// </summary>
+        public void PlayEffect(int i)
+        {
+            AudioManager.Instance.Play(new[] { moveCardSound, returnToBigPileSound, flipCardSound, winGameSound, moveToTargetSound }[i]);
+        }
+
+        /// <summary>
+        /// A tap that moves nothing: the return sound.
+        /// </summary>
+        public void NoMove()
+        {
+            PlayEffect(1);
+        }
+
+        public bool CanErase() => activeCard != null;
+
+        public void ToggleErase()
+        {
+            erase = !erase;
         }
 
         public TargetPile GetPossibleTargetPile(CardInfo info)
         {
-            // Returns the first target pile whose allowedSuit matches, or null if none does.
-            return this.targetPiles.FirstOrDefault((TargetPile x) => x.allowedSuit == info.suit);
+            // Returns the first target pile whose suit matches, or null if none does.
+            return this.targetPiles.FirstOrDefault((TargetPile x) => x.suit == info.suit);
         }
 
         public Action<List<Card>> GetFirstAvailablePosition(Card origin, HashSet<CardInfo> excluded)
@@ -208,7 +314,7 @@ namespace CalveNor.TwoPlayers.Solitaire
             return delegate (List<Card> a)
             {
                 // If no card accepts the move, the cards go to the suit's target pile. Failing
-                // that, they go to the big pile's backpile.
+                // that, they go to the big pile.
                 bool flag = card == null;
                 if (flag)
                 {
@@ -219,12 +325,12 @@ namespace CalveNor.TwoPlayers.Solitaire
                     }
                     else
                     {
-                        bigPile.Backpile().Insert(a);
+                        bigPile.Insert(a);
                     }
                 }
                 else
                 {
-                    card.Pile.Insert(a, card, null, true);
+                    card.Pile.Insert(a);
                 }
             };
         }
@@ -244,7 +350,7 @@ namespace CalveNor.TwoPlayers.Solitaire
                 // here.
                 result = gamePiles.FirstOrDefault(delegate (GamePile x)
                 {
-                    Card cardBelow = x.GetLast(null, false, draggingMultipleCards);
+                    Card cardBelow = x.GetLast(null, false);
                     return cardBelow != null && card.CanPlaceOnTopOf(cardBelow, false, true);
                 });
             }
@@ -256,14 +362,14 @@ namespace CalveNor.TwoPlayers.Solitaire
             GamePile[] array = gamePiles;
             for (int i = 0; i < array.Length; i++)
             {
-                array[i].Highlight(null, false, false, false);
+                array[i].Highlight(false);
             }
             TargetPile[] array2 = targetPiles;
             for (int i = 0; i < array2.Length; i++)
             {
-                array2[i].Highlight(null, false, false, false);
+                array2[i].Highlight(false);
             }
-            bigPile.Target().Highlight(null, false, false, false);
+            bigPile.Highlight(false);
         }
 
         public void UpdateUnrevealedCards()
@@ -271,15 +377,15 @@ namespace CalveNor.TwoPlayers.Solitaire
             GamePile[] array = gamePiles;
             for (int i = 0; i < array.Length; i++)
             {
-                array[i].UpdateUnrevealedCards();
+                array[i].TryRevealPileEnd();
             }
         }
 
         public void TryEndAnimation()
         {
-            // Win condition: the big pile target is empty and every target pile is filled.
+            // Win condition: the big pile is empty and every target pile is filled.
             // isEnding keeps the routine from starting twice.
-            bool flag = !isEnding && bigPile.Target().IsEmpty() && Array.TrueForAll(targetPiles, (TargetPile x) => x.IsFilled());
+            bool flag = !isEnding && bigPile.IsEmpty() && Array.TrueForAll(targetPiles, (TargetPile x) => x.IsFilled());
             if (flag)
             {
                 StartCoroutine(EndAnimationRoutine());

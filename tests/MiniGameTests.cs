@@ -1,0 +1,252 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using CalveNor.Antistress.Models;
+using CalveNor.TwoPlayers;
+using CalveNor.TwoPlayers.Solitaire;
+using CalveNor.TwoPlayers.Models;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class MiniGameTests : TestBase
+{
+    [Fact]
+    public void TwoPlayerSessionStartsTheLevelScoresAndFinishesTheGame()
+    {
+        Controller controller = null;
+        GameObject scena = null;
+        Host.Build(() =>
+        {
+            controller = new GameObject("Controller").AddComponent<Controller>();
+            controller.testiPunteggio = new[] { new GameObject("Punteggio").AddComponent<Text>() };
+            controller.animazioneFine = new GameObject("Fine");
+            controller.animazioneFine.SetActive(false);
+            scena = new GameObject("Scena");
+        });
+        controller.InitilizeGame("pingpong", scena);
+        var livello = scena.GetComponent<ControllerLivello>();
+        livello.impostazioneDifficolta = Difficolta.Medium;
+        livello.intervalloDifficoltaMedium = new Vector2(0.4f, 0.6f);
+        Host.Step(2);
+
+        Assert.Equal("pingpong", controller.tag);
+        Assert.True(livello.inizializzato);
+        Assert.Equal(1, PlayerPrefs.GetInt("GameRotationChosen"));
+
+        var vincitori = new List<Giocatore>();
+        Assert.False(livello.AumentaPunteggioGiocatore(Giocatore.ROSSO, 3, callbackVittoria: vincitori.Add));
+        Assert.InRange(livello.difficoltaCalcolata, 0.4f, 0.6f);
+        Assert.Equal(1f, livello.difficoltaCalcolata + livello.difficoltaCalcolataInversa, 3);
+        Assert.True(livello.AumentaPunteggioGiocatore(Giocatore.ROSSO, 1, callbackVittoria: vincitori.Add, tempoAttesaVittoria: 0.5f));
+        Assert.Equal("4", controller.testiPunteggio[0].text);
+        Assert.Empty(vincitori);
+        Host.StepSeconds(0.6f);
+        Assert.Equal(new[] { Giocatore.ROSSO }, vincitori);
+
+        int richieste = RateApp.instance.triggersCount;
+        livello.GameFinishedSingle(GameFinishedState.SINGLE_WIN, true, 0.5f);
+        Host.StepSeconds(0.6f);
+        Assert.True(controller.vinto);
+        Assert.True(controller.animazioneFine.activeSelf);
+        Assert.Equal(richieste + 1, RateApp.instance.triggersCount);
+        Host.Step(10);
+        Assert.Equal(richieste + 1, RateApp.instance.triggersCount);
+    }
+
+    // An orthographic camera at z = -10 on a 1000 x 1000 screen: one world unit is 100 pixels, (500, 500) is the origin.
+    static Camera Telecamera()
+    {
+        Host.SetScreen(1000, 1000);
+        var go = new GameObject("Camera") { tag = "MainCamera" };
+        go.transform.position = new Vector3(0f, 0f, -10f);
+        var camera = go.AddComponent<Camera>();
+        camera.orthographic = true;
+        camera.orthographicSize = 5f;
+        return camera;
+    }
+
+    static Vector2 Schermo(Vector3 mondo) => new Vector2(500f + mondo.x * 100f, 500f + mondo.y * 100f);
+
+    static void Imposta(object oggetto, string campo, object valore) =>
+        oggetto.GetType().GetField(campo, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(oggetto, valore);
+
+    static T NuovaPila<T>(string nome, float x, float y) where T : Pile
+    {
+        var go = new GameObject(nome);
+        go.transform.position = new Vector3(x, y, 0f);
+        go.AddComponent<BoxCollider2D>().size = new Vector2(0.9f, 1.2f);
+        var pila = go.AddComponent<T>();
+        pila.spacing = new Vector2(0f, 0.3f);
+        return pila;
+    }
+
+    static GameObject NuovaCarta()
+    {
+        var go = new GameObject("Card");
+        go.transform.position = new Vector3(50f, 50f, 0f);
+        go.AddComponent<ObjectPooler>();
+        var carta = go.AddComponent<Card>();
+        carta.boxCollider2D = go.AddComponent<BoxCollider2D>();
+        carta.boxCollider2D.size = new Vector2(0.9f, 1.2f);
+        carta.back = new GameObject("Back");
+        carta.front = new GameObject("Front");
+        carta.back.transform.SetParent(go.transform, false);
+        carta.front.transform.SetParent(go.transform, false);
+        carta.backSprite = carta.back.AddComponent<SpriteRenderer>();
+        carta.frontSprite = carta.front.AddComponent<SpriteRenderer>();
+        SpriteRenderer Parte(string nome) { var p = new GameObject(nome); p.transform.SetParent(carta.front.transform, false); return p.AddComponent<SpriteRenderer>(); }
+        carta.numberSprite = Parte("Number");
+        carta.suitSmall = Parte("SuitSmall");
+        carta.suitCenter = Parte("SuitCenter");
+        carta.border = Parte("Border");
+        return go;
+    }
+
+    static List<CardInfo> Carte(params (int numero, Suit seme, bool scoperta)[] carte) =>
+        carte.Select(c => new CardInfo { number = c.numero, suit = c.seme, visible = c.scoperta }).ToList();
+
+    /// Presses the mouse on the card (its scene calls OnClick), drags it to the pile and releases it there.
+    static void Trascina(Card carta, Pile pila)
+    {
+        var da = Schermo(carta.transform.position);
+        var a = Schermo(pila.cards.Count > 0 ? pila.cards[pila.cards.Count - 1].transform.position : pila.transform.position);
+        Host.MouseDown(da);
+        Host.Step();
+        carta.OnClick();
+        Host.MouseMove(a);
+        Host.Step(2);
+        Host.MouseUp(a);
+        Host.Step();
+        Host.StepSeconds(1f);
+    }
+
+    [Fact]
+    public void SolitaireDealsAndTakesOnlyLegalMovesScoringThemUntilTheWin()
+    {
+        SolitaireController solitario = null;
+        AudioManager audio = null;
+        Host.Build(() =>
+        {
+            var camera = Telecamera();
+            audio = new GameObject("Audio").AddComponent<AudioManager>();
+            solitario = new GameObject("Solitaire").AddComponent<SolitaireController>();
+            solitario.myCamera = camera;
+            solitario.cardPrefab = NuovaCarta();
+            solitario.gamePiles = Enumerable.Range(0, 7).Select(i => NuovaPila<GamePile>("GamePile" + i, i - 3f, 1f)).ToArray();
+            foreach (var pila in solitario.gamePiles) { pila.rule = PileRule.KING; pila.background = pila.gameObject.AddComponent<SpriteRenderer>(); }
+            solitario.targetPiles = Enumerable.Range(0, 4).Select(i => NuovaPila<TargetPile>("TargetPile" + i, i, 4f)).ToArray();
+            foreach (var pila in solitario.targetPiles) { pila.suit = (Suit)(System.Array.IndexOf(solitario.targetPiles, pila)); pila.spacing = Vector2.zero; pila.background = pila.gameObject.AddComponent<SpriteRenderer>(); }
+            var grande = NuovaPila<BigPile>("BigPile", -3f, 4f);
+            grande.spacing = Vector2.zero;
+            Imposta(grande, "cardPositions", new Transform[0]);
+            Imposta(grande, "normalSprite", new GameObject("Normal"));
+            Imposta(grande, "restartSprite", new GameObject("Restart"));
+            Imposta(solitario, "bigPile", grande);
+            solitario.penaltyPile = new GameObject("Penalty").AddComponent<Pile>();
+            solitario.waterPile = new GameObject("Water").AddComponent<Pile>();
+            solitario.moveDuration = 0.1f;
+            solitario.reachGamePile = 5;
+            solitario.reachTargetPile = 10;
+            solitario.revealCard = 5;
+            foreach (var suono in new[] { "moveCardSound", "flipCardSound", "moveToTargetSound", "returnToBigPileSound", "winGameSound" })
+                typeof(SolitaireController).GetField(suono).SetValue(solitario, AudioClip.Create(suono, 100, 1, 44100, false));
+            solitario.numberSprites = new Sprite[13];
+            solitario.winParticle = new GameObject("Particle");
+            solitario.winParticle.AddComponent<SpriteRenderer>();
+            solitario.winParticle.SetActive(false);
+        });
+        Host.StepSeconds(2f);
+
+        // The deal: game pile i holds i + 1 cards, only the last face up; the big pile the other 24.
+        for (int i = 0; i < 7; i++)
+        {
+            Assert.Equal(i + 1, solitario.gamePiles[i].cards.Count);
+            Assert.Equal(Enumerable.Range(0, i + 1).Select(j => j == i), solitario.gamePiles[i].cards.Select(c => c.isRevealed));
+        }
+        var grande = (BigPile)typeof(SolitaireController).GetField("bigPile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(solitario);
+        Assert.Equal(24, grande.cards.Count);
+        Assert.Equal(52, solitario.gamePiles.Concat<Pile>(new[] { grande }).SelectMany(p => p.cards).Select(c => c.info.ToString()).Distinct().Count());
+        Assert.All(solitario.targetPiles, p => Assert.True(p.IsEmpty()));
+        int suoni = audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots);
+
+        // A board of the player's: the eight of spades, over a king of hearts face down, may go on the nine of hearts.
+        grande.Setup(new List<CardInfo>());
+        foreach (var pila in solitario.gamePiles) pila.Setup(new List<CardInfo>());
+        solitario.gamePiles[0].Setup(Carte((13, Suit.HEARTS, false), (8, Suit.SPADES, true)));
+        solitario.gamePiles[1].Setup(Carte((9, Suit.CLUBS, false), (12, Suit.HEARTS, true)));
+        solitario.gamePiles[2].Setup(Carte((9, Suit.HEARTS, true)));
+        Host.Step();
+
+        // Illegal: the queen of hearts goes neither on the nine of hearts nor, before the ace, on the hearts' pile.
+        var regina = solitario.gamePiles[1].cards[1];
+        Trascina(regina, solitario.gamePiles[2]);
+        Trascina(regina, solitario.targetPiles[0]);
+        Assert.Same(solitario.gamePiles[1], regina.currentPile);
+        Assert.Equal(new Vector2(-2f, 0.7f), (Vector2)regina.transform.position);
+        Assert.Equal(0, solitario.score);
+
+        // Legal: the eight of spades on the nine of hearts reveals the king of hearts.
+        var otto = solitario.gamePiles[0].cards[1];
+        Trascina(otto, solitario.gamePiles[2]);
+        Assert.Same(solitario.gamePiles[2], otto.currentPile);
+        Assert.Equal(new Vector2(-1f, 0.7f), (Vector2)otto.transform.position);
+        Assert.True(solitario.gamePiles[0].cards[0].isRevealed);
+        Assert.Equal(10, solitario.score);
+        Assert.True(audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots) > suoni);
+
+        // The queen and king of hearts are left, the big pile is empty: the king on the hearts wins.
+        for (int s = 0; s < 4; s++) solitario.targetPiles[s].Setup(Carte(Enumerable.Range(1, s == 0 ? 11 : 13).Select(n => (n, (Suit)s, true)).ToArray()));
+        solitario.gamePiles[1].Setup(Carte((12, Suit.HEARTS, true)));
+        solitario.gamePiles[2].Setup(new List<CardInfo>());
+        Host.Step();
+        Trascina(solitario.gamePiles[1].cards[0], solitario.targetPiles[0]);
+        Assert.False(solitario.isEnding);
+        Trascina(solitario.gamePiles[0].cards[0], solitario.targetPiles[0]);
+        Assert.Equal(30, solitario.score);
+        Assert.True(solitario.targetPiles.All(p => p.IsFilled()));
+        Assert.True(solitario.isEnding);
+        Host.StepSeconds(1f);
+        Assert.Contains(Object.FindObjectsOfType<SpriteRenderer>(), r => r.name.StartsWith("Particle") && r.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TicTacToeAnswersEachMoveShowsTheWinningLineAndStartsOver()
+    {
+        TrisController tris = null;
+        Host.Build(() =>
+        {
+            new GameObject("UI").AddComponent<UiManager>();
+            new GameObject("Domande").AddComponent<QuestionDatabase>().cartaAttuale = 2;
+            tris = new GameObject("Tris").AddComponent<TrisController>();
+            tris.matrice = new int[9];
+            tris.colori = new Color[13];
+            GameObject Spento(string nome) { var go = new GameObject(nome); go.SetActive(false); return go; }
+            tris.xObj = Enumerable.Range(0, 9).Select(i => Spento("X" + i)).ToArray();
+            tris.oObj = Enumerable.Range(0, 13).Select(i => Spento("O" + i)).ToArray();
+            foreach (var indicatore in tris.oObj.Skip(9)) { indicatore.SetActive(true); indicatore.AddComponent<MeshRenderer>(); }
+            tris.lineeVittoria = Enumerable.Range(0, 8).Select(i => Spento("Linea" + i)).ToArray();
+            tris.cantTouch = false;
+        });
+        Host.Step();
+
+        tris.CliccaHotspot(0);
+        Assert.Equal(new[] { 1, 0, 0, 0, 0, 0, 0, 0, -1 }, tris.matrice);
+        Assert.True(tris.xObj[0].activeSelf);
+        Assert.True(tris.oObj[8].activeSelf);
+        tris.CliccaHotspot(8);
+        tris.CliccaHotspot(1);
+        Assert.Equal(new[] { 1, 1, 0, 0, 0, 0, 0, -1, -1 }, tris.matrice);
+        tris.CliccaHotspot(2);
+        Assert.Equal(new[] { 1, 1, 1, 0, 0, 0, 0, -1, -1 }, tris.matrice);
+        Assert.True(tris.lineeVittoria[0].activeSelf);
+        Assert.Equal(3, PlayerPrefs.GetInt("CartaFinale6"));
+        tris.CliccaHotspot(5);
+        Assert.Equal(0, tris.matrice[5]);
+
+        tris.Ripeti();
+        Assert.All(tris.matrice, c => Assert.Equal(0, c));
+        Assert.DoesNotContain(tris.xObj.Concat(tris.oObj.Take(9)).Concat(tris.lineeVittoria), go => go.activeSelf);
+    }
+}

@@ -1,0 +1,103 @@
+using System.Collections.Generic;
+using System.Linq;
+using CalveNor.Antistress.Menus;
+using CalveNor.Antistress.Models;
+using CalveNor.Antistress.Trackings;
+using CalveNor.Shared.Ads.AdMob;
+using CalveNor.Shared.Core;
+using CalveNor.Shared.Loader;
+using Firebase.RemoteConfig;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+public class StartTests : TestBase
+{
+    public StartTests() => GameScenes.Register();
+
+    [Fact]
+    public void LoaderRunsRemoteConfigFirebaseAdsAndConsentThenHandsOverToTheMenu()
+    {
+        Host.LoadScene(GameScenes.Loader);
+        var consent = Object.FindObjectOfType<MenuConsent>().GetComponent<Animator>();
+        Assert.True(Host.RunUntil(() => consent.GetBool("Open"), 600));
+        Assert.True(RemoteConfigModel.instance.initialized);
+        Assert.NotNull(FirebaseManager.instance.remoteConfig);
+        Assert.True(AdMobWrapper.instance.ready);
+        Assert.NotNull(LoaderView.instance);
+
+        Host.Click(consent.transform.Find("AcceptButton").gameObject);
+        Assert.True(Host.RunUntil(() => LoaderView.instance == null, 600));
+
+        Assert.False(consent.GetBool("Open"));
+        Assert.NotNull(MainMenuLoader.instance);
+        Assert.Equal("Menu", MainMenuLoader.instance.UIScene);
+        Assert.Equal(3, RemoteConfigModel.instance.adsInterstitialsInterval);
+        Assert.Equal(new[] { "### InitializeAdsCo 1", "LoadCo 0", "LoadCo 1", "LoadCo 2" }, Host.Log.Where(l => l.Contains("LoadCo") || l.Contains("Co 1")).Select(l => l.Substring(l.IndexOf(']') + 2)));
+        Assert.True(PlayerPrefs.HasKey("user.user-1.0.user.startConsentGivenAt.v1"));
+        Assert.False(AntistressUser.instance.hasQuietPack);
+    }
+
+    [Fact]
+    public void ExpiredVersionOpensUpdateRequiredWhoseStoreButtonOpensTheStorePage()
+    {
+        Host.LoadScene(GameScenes.Loader);
+        var consent = Object.FindObjectOfType<MenuConsent>();
+        Host.RunUntil(() => consent.GetComponent<Animator>().GetBool("Open"), 600);
+        // The server lists this version as expired.
+        FirebaseRemoteConfig.DefaultInstance.SetDefaultsAsync(new Dictionary<string, object> { ["expiredVersions"] = "0.9,1.0" });
+        RemoteConfigModel.instance.Load();
+        consent.AcceptPressed();
+        Assert.True(Host.RunUntil(() => LoaderView.instance == null, 600));
+
+        var update = Object.FindObjectOfType<MenuUpdateRequired>();
+        Assert.True(update.GetComponent<Animator>().GetBool("Open"));
+        update.StorePressed();
+        Assert.Equal("https://play.google.com/store/apps/details?id=" + Application.identifier, Host.OpenedUrls.Single());
+        Assert.False(update.GetComponent<Animator>().GetBool("Open"));
+    }
+
+    [Fact]
+    public void CurrentVersionLeavesUpdateRequiredClosed()
+    {
+        Assert.True(GameScenes.RunToMenu());
+        Assert.False(Object.FindObjectOfType<MenuUpdateRequired>().GetComponent<Animator>().GetBool("Open"));
+    }
+
+    [Fact]
+    public void ToyBeginQuitAndFinishReachTheTrackingLog()
+    {
+        Assert.True(GameScenes.RunToMenu());
+
+        Tracking.instance.TrackLevelBegin("bubble");
+        Tracking.instance.TrackLevelQuit("bubble", 12f);
+        Tracking.instance.TrackLevelFinished("bubble", 30f);
+
+        Assert.Contains(Host.Log, l => l.Contains("[Logstash] screen_view {\"screen_name\":\"bubbleActivity\""));
+        Assert.Contains(Host.Log, l => l.Contains("[Logstash] begin {\"meta_id\":\"bubble\",\"game_mode\":\"button\""));
+        Assert.Contains(Host.Log, l => l.Contains("[Logstash] quit {\"meta_id\":\"bubble\"") && l.Contains("\"playtime\":12"));
+        Assert.Contains(Host.Log, l => l.Contains("[Logstash] perfect_win {\"meta_id\":\"bubble\"") && l.Contains("\"playtime\":30"));
+    }
+
+    [Fact]
+    public void RateAppAsksOnQuietPackMigrationUntilRatedAndRemembersTheAnswer()
+    {
+        Assert.True(GameScenes.RunToMenu());
+        var rateApp = RateApp.instance;
+        rateApp.Load();
+        AntistressUser.instance.level = 3;
+
+        rateApp.TriggerOnQuietPackMigration();
+        Assert.Equal(1, rateApp.askedCount);
+        Assert.Contains(Host.Log, l => l.Contains("Player level is 3 on check, for triggers (3, 5), re-adding 3."));
+
+        rateApp.rated = true;
+        rateApp.Save();
+        rateApp.rated = false;
+        rateApp.Load();
+        Assert.True(rateApp.rated);
+        Assert.False(rateApp.Trigger());
+        Assert.Equal(1, rateApp.askedCount);
+        Assert.Equal(2, rateApp.triggersCount);
+    }
+}
