@@ -92,21 +92,97 @@ public class NailHammer : MonoBehaviour
 	[ButtonInspector]
 	private bool inspector_bottone_22;
 
-	private void Start() { }
+	private void Start()
+	{
+		MettiChiodiCaso();
+	}
 
-	public void OnPress(Tocco tocco) { }
+	public void OnPress(Tocco tocco)
+	{
+		if (canTap && !isHammering)
+			Martellata(tocco.posizioneMondo);
+	}
 
 	private void TestPosizioniCasuali() { }
 
-	private void MettiChiodiCaso() { }
+	/// <summary>
+	/// Nails a random number of the free posizioniCasuali, one nail a position.
+	/// </summary>
+	private void MettiChiodiCaso()
+	{
+		posizioniOccupate = new bool[posizioniCasuali.Length];
+		numeroChiodi = UnityEngine.Random.Range(1, posizioniCasuali.Length + 1);
+		for (int i = 0; i < numeroChiodi; i++)
+		{
+			int indice;
+			do indice = UnityEngine.Random.Range(0, posizioniCasuali.Length); while (posizioniOccupate[indice]);
+			posizioniOccupate[indice] = true;
+			GameObject chiodo = Instantiate(prefabChiodo, posizioniCasuali[indice], prefabChiodo.transform.rotation, containerChiodi);
+			listaChiodiObj.Add(chiodo);
+			listaChiodi.Add(chiodo.GetComponent<Chiodo>());
+		}
+	}
 
-	private void CancellaChiodi() { }
+	private void CancellaChiodi()
+	{
+		foreach (GameObject chiodo in listaChiodiObj)
+			Destroy(chiodo);
+		listaChiodiObj.Clear();
+		listaChiodi.Clear();
+	}
 
-	public void Martellata(Vector3 posizione) { }
+	/// <summary>
+	/// The hammer comes down with its head on posizione: a nail under it goes in one pose (wood
+	/// otherwise), and each nail driven home scores a point.
+	/// </summary>
+	public void Martellata(Vector3 posizione)
+	{
+		isHammering = true;
+		pernoMartelloManico.rotation = verticeInBasso.rotation;
+		pernoMartelloManico.position += posizione - pernoMartelloTestaHitPoint.position;
 
-	private void SchemaFinito() { }
+		Vector3 origine = telecamera.transform.position;
+		if (Physics.Raycast(origine, posizione - origine, out RaycastHit hit, Mathf.Infinity, layerMaskChiodi) && hit.collider.GetComponentInParent<Chiodo>() != null)
+		{
+			particelleChiodoColpito.transform.position = posizione;
+			particelleChiodoColpito.Play();
+			AudioManager.Instance.Play(suoniChiodo);
+			if (hit.collider.GetComponentInParent<Chiodo>().Martellata())
+			{
+				numeroChiodiConficcati++;
+				scrittaPunteggio.text = numeroChiodiConficcati.ToString();
+				if (listaChiodi.TrueForAll(chiodo => chiodo.conficcato))
+					SchemaFinito();
+			}
+		}
+		else
+		{
+			particelleLegnoColpito.transform.position = posizione;
+			particelleLegnoColpito.Play();
+			AudioManager.Instance.Play(suoniLegno);
+		}
+	}
 
-	private void Update() { }
+	/// <summary>
+	/// Every nail is in: a new pattern of nails replaces it.
+	/// </summary>
+	private void SchemaFinito()
+	{
+		CancellaChiodi();
+		MettiChiodiCaso();
+	}
+
+	/// <summary>
+	/// After a blow the hammer swings back up to verticeInAlto; a new blow waits until it is there.
+	/// </summary>
+	private void Update()
+	{
+		if (!isHammering)
+			return;
+		pernoMartelloManico.rotation = Quaternion.RotateTowards(pernoMartelloManico.rotation, verticeInAlto.rotation, 720f * Time.deltaTime);
+		if (Quaternion.Angle(pernoMartelloManico.rotation, verticeInAlto.rotation) < 1f)
+			isHammering = false;
+	}
 }
 
 // Ninfea
@@ -122,23 +198,47 @@ public class Ninfea : MonoBehaviour
 	private Transform trans;
 	private Vector3 posIniziale;
 
-	private void Start() { }
+	private void Start()
+	{
+		trans = transform;
+		posIniziale = trans.position;
+		Genera();
+	}
 
 	/// <summary>
 	/// Unity calls this only when no camera renders the object, and in the editor that includes the
-	/// Scene view camera.
+	/// Scene view camera. The lily drifted off screen: a new one starts from where this one began.
 	/// </summary>
-	private void OnBecameInvisible() { }
+	private void OnBecameInvisible()
+	{
+		trans.position = posIniziale;
+		Genera();
+	}
 
 	/// <summary>
 	/// Unity calls this only if both objects have a Collider2D and at least one has a non-kinematic
-	/// Rigidbody2D.
+	/// Rigidbody2D. A bump sounds and makes the lily's flower bloom.
 	/// </summary>
-	private void OnCollisionEnter2D(Collision2D collision) { }
+	private void OnCollisionEnter2D(Collision2D collision)
+	{
+		AudioManager.Instance.Play(suonoCollisione);
+		Nasci();
+	}
 
-	private void Nasci() { }
+	private void Nasci()
+	{
+		fiore.SetActive(true);
+	}
 
-	private void Genera() { }
+	/// <summary>
+	/// A new lily: leaf and flower get random colours, and the flower waits to bloom.
+	/// </summary>
+	private void Genera()
+	{
+		spriteFoglia.color = coloriNinfea[UnityEngine.Random.Range(0, coloriNinfea.Length)];
+		spriteFiore.color = coloriFiore[UnityEngine.Random.Range(0, coloriFiore.Length)];
+		fiore.SetActive(false);
+	}
 }
 
 public class NonDrawingImage : Graphic
@@ -194,21 +294,62 @@ public class OggettoScrapbook : MonoBehaviour
 	
 	[HideInInspector]
 	public Vector3 scalaIniziale;
+
+	/// <summary>Where the touch took the object, from its centre.</summary>
+	[HideInInspector]
+	public Vector2 offset;
 	
 	private SpriteRenderer[] listaSprite;
 	private bool spritePresi;
 
-	public void Inizializza() { }
+	public void Inizializza()
+	{
+		scalaIniziale = transform.localScale;
+		PrendiListaSprite();
+	}
 
 	public void ToggleRitagliato() { }
 
-	public void ImpostaLivello(int livello) { }
+	/// <summary>
+	/// The stacking level: sorted above the lower ones, and lower on y by 0.01 a level, as
+	/// ControllerScrapbook places it.
+	/// </summary>
+	public void ImpostaLivello(int livello)
+	{
+		livelloOccupato = livello;
+		if (sortingGroup != null) sortingGroup.sortingOrder = livello;
+		transform.position = new Vector3(transform.position.x, 0 - 0.01f * livello, transform.position.z);
+	}
 
-	public void SetSelezionato(bool valore) { }
+	/// <summary>The selected object wears the outline material.</summary>
+	public void SetSelezionato(bool valore)
+	{
+		spriteSuCuiApplicareOutline.material = valore ? materialeSelezionato : materialeDefault;
+	}
+
+	public void DisattivaMesh()
+	{
+		SetSelezionato(true);
+	}
+
+	public void AttivaMesh()
+	{
+		SetSelezionato(false);
+	}
+
+	public void Distruggi()
+	{
+		Destroy(gameObject);
+	}
 
 	private void OnDrawGizmosSelected() { }
 
-	private void PrendiListaSprite() { }
+	private void PrendiListaSprite()
+	{
+		if (spritePresi) return;
+		listaSprite = GetComponentsInChildren<SpriteRenderer>();
+		spritePresi = true;
+	}
 }
 
 // Ombra Biglia
@@ -218,11 +359,17 @@ public class OmbraBiglia : MonoBehaviour
 	public float coordinataPavimentoY;
 	private Vector3 offset;
 
-	private void Start() { }
+	private void Start()
+	{
+		offset = transform.position - target.position;
+	}
 
 	/// <summary>
 	/// Unity runs LateUpdate after every Update in the frame, so this sees the target's position
-	/// after it has moved this frame.
+	/// after it has moved this frame: the shadow keeps its offset under the marble, on the floor.
 	/// </summary>
-	private void LateUpdate() { }
+	private void LateUpdate()
+	{
+		transform.position = new Vector3(target.position.x + offset.x, coordinataPavimentoY, target.position.z + offset.z);
+	}
 }

@@ -115,6 +115,31 @@ public class AudioManager : Singleton<AudioManager>
         Play(arrayClip[Random.Range(0, arrayClip.Length)], pitch, randomPitch, volume, channel, waitForComplete, playOnEmptyChannel);
     }
 
+    [Header("Sorgenti in loop:"), Space(2)]
+    [Tooltip("Sorgenti proprie dei suoni in loop di un giocattolo (sabbia e giro della calamita)")]
+    public AudioSource migliorSuonoRumoreSabbia;
+    public AudioSource migliorAccessorioCalamita;
+
+    /// <summary>
+    /// Puts the clip on one of the loop sources and plays it in a loop; a null clip stops it.
+    /// </summary>
+    public void UpdatedAudioSource(AudioSource source, AudioClip clip)
+    {
+        source.clip = clip;
+        source.loop = true;
+        if (clip == null) source.Stop();
+        else source.Play();
+    }
+
+    /// <summary>
+    /// Plays a scene's own source in a loop next to the channels (a toy's background sound).
+    /// </summary>
+    public void AddAudioSourceLoopingNoPause(AudioSource source)
+    {
+        source.loop = true;
+        if (!source.isPlaying) source.Play();
+    }
+
     /// <summary> Riproduci una clip su un canale vuoto, pitch e volume default </summary>
     public void Play(AudioClip suono)
     {
@@ -135,5 +160,58 @@ public class AudioManager : Singleton<AudioManager>
     public bool IsChannelPlaying(int canaleDaControllare)
     {
         return canali[canaleDaControllare].isPlaying;
+    }
+
+    /// <summary>
+    /// Plays clip in a loop on the last channel until StoppaAudio.
+    /// </summary>
+    public void RiproduciSuonoLoop(AudioClip clip)
+    {
+        AudioSource canale = canali[numeroCanali - 1];
+        canale.clip = clip;
+        canale.loop = true;
+        canale.Play();
+    }
+
+    /// <summary>
+    /// Stops every channel, the loop included.
+    /// </summary>
+    public void StoppaAudio()
+    {
+        foreach (AudioSource canale in canali)
+            canale.Stop();
+    }
+
+    /// <summary>
+    /// Starts a scene's source from silence and brings it up to full volume over tempo seconds,
+    /// a step every passo seconds.
+    /// </summary>
+    public void FadeIn(AudioSource source, float tempo, float passo)
+    {
+        source.volume = 0f;
+        source.Play();
+        StartCoroutine(Dissolvenza(source, 1f, tempo, passo, false));
+    }
+
+    /// <summary>
+    /// Brings a scene's source down to silence over tempo seconds, a step every passo seconds, then
+    /// stops it.
+    /// </summary>
+    public void FadeOut(AudioSource source, float tempo, float passo)
+    {
+        StartCoroutine(Dissolvenza(source, 0f, tempo, passo, true));
+    }
+
+    private System.Collections.IEnumerator Dissolvenza(AudioSource source, float volumeFinale, float tempo, float passo, bool ferma)
+    {
+        float volumeIniziale = source.volume;
+        for (float trascorso = passo; trascorso < tempo; trascorso += passo)
+        {
+            source.volume = Mathf.Lerp(volumeIniziale, volumeFinale, trascorso / tempo);
+            yield return new WaitForSeconds(passo);
+        }
+        source.volume = volumeFinale;
+        if (ferma)
+            source.Stop();
     }
 }

@@ -99,13 +99,13 @@ public class BiscottoNatalizio : MonoBehaviour
         float magnitude2 = this.touchable.tocco?.velocita ?? 0f;
         // Falls back to Male when the other object has no cookie controller above it.
         TipoBiscotto tipoRottura = TipoBiscotto.Male;
-        ControllerBiscottoNatalizio componentInParent = collisione.transform.GetComponentInParent<ControllerBiscottoNatalizio>();
+        ControllerBiscottiNatale componentInParent = collisione.transform.GetComponentInParent<ControllerBiscottiNatale>();
         if (componentInParent != null)
         {
             tipoRottura = componentInParent.tipoRottura;
         }
         // Sound reacts to both the impact speed and the drag speed.
-        suonoCollisione.Usa(position, magnitude, magnitude2, tipoRottura);
+        suonoCollisione.Impatto(Mathf.Max(magnitude, magnitude2), collisione.gameObject);
     }
 
     [OnValueChanged]
@@ -141,4 +141,51 @@ public class BiscottoNatalizio : MonoBehaviour
     public bool tipoAssegnato;
 
     private Vector3 posizioneIniziale;
+
+    /// <summary>
+    /// Numbers the copies made by the controller's CreaSchema, which resets it for each layout.
+    /// </summary>
+    public static int copiaContatore;
+
+    public enum ETipoBiscotto { Default }
+
+    [Header("Forma")]
+    public Vector3 scala = Vector3.one;
+    public Vector3 centroMassa;
+    /// <summary>
+    /// Height of the slot this cookie fits, passed to IncavoBiscotti.setOffset.
+    /// </summary>
+    public float offsetIncavo;
+    /// <summary>
+    /// 1 or -1: the way the cookie turns when the areas place it.
+    /// </summary>
+    public int direzioneBiscotto = 1;
+    public float durataMovimento = 0.5f;
+
+    public int getDirezioneBiscotto()
+    {
+        return direzioneBiscotto;
+    }
+
+    /// <summary>
+    /// Sets up a copy made by the controller: its number, its visible mesh, its collider mesh and,
+    /// when the texture source is valid, its texture.
+    /// </summary>
+    public void Init(Texture2D texture, Mesh mesh, Mesh meshCollisore, bool textureValida)
+    {
+        name = "Biscotto " + copiaContatore++;
+        meshFilter.mesh = mesh;
+        meshCollider.sharedMesh = meshCollisore;
+        if (textureValida)
+            GetComponent<MeshRenderer>().material.mainTexture = texture;
+    }
+
+    /// <summary>
+    /// Slides the cookie to the local position and turns it to the rotation given.
+    /// </summary>
+    public void VaiVerso(Vector3 posizione, Quaternion rotazione)
+    {
+        LeanTween.moveLocal(gameObject, posizione, durataMovimento).setEase(LeanTweenType.easeOutQuad);
+        LeanTween.rotate(gameObject, rotazione.eulerAngles, durataMovimento).setEase(LeanTweenType.easeOutQuad);
+    }
 }

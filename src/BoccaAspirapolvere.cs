@@ -32,7 +32,7 @@ public class BoccaAspirapolvere : MonoBehaviour
         }
         // Inside a room that is not new and has a puzzle, the puzzle is checked and nothing is
         // sucked up.
-        if ((componentInParent == null || (componentInParent != null && !componentInParent.nuovaStanza)) && componentInParent.puzzle != null)
+        if (componentInParent != null && !componentInParent.nuovaStanza && componentInParent.puzzle != null)
         {
             componentInParent.CheckPuzzle();
             return;

@@ -9,6 +9,9 @@ public partial class Bolla : MonoBehaviour
 
 	public int indice;
 
+	/// <summary>The index of the next bubble to pop, shared by all the bubbles.</summary>
+	public static int indiceCorrente;
+
 	public float tempoAnimazione;
 
 	private Collider2D col;
@@ -94,7 +97,7 @@ public partial class Bolla : MonoBehaviour
 			bool flag5 = UnityEngine.Object.FindObjectsOfType<Bolla>().Length == 1;
 			if (flag5)
 			{
-				GameController.instance.UnaLd();
+				GameManager.Instance.UnaLd();
 			}
 		}
 	}

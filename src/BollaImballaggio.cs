@@ -1,4 +1,6 @@
 using System;
+using CalveNor.Shared.Firebase;
+using CalveNor.Shared.Tracking;
 using UnityEngine;
 
 public class BollaImballaggio : MonoBehaviour
@@ -28,7 +30,7 @@ public class BollaImballaggio : MonoBehaviour
 		this.numero = num;
 		// Integer range 1 to 5; slot 0 of bubblewrapSprites is never picked here.
 		int num2 = UnityEngine.Random.Range(1, 6);
-		this.spriteRenderer.sprite = GameController.instance.bubblewrapSprites[num2];
+		this.spriteRenderer.sprite = this.gestoreBolle.spriteBolleSane[num2];
 		this.scoppiata = false;
 		this.coloreScoppiata = base.transform.GetChild(0).GetComponent<SpriteRenderer>().color;
 		this.coloreScoppiata.b = 123f;
@@ -47,7 +49,7 @@ public class BollaImballaggio : MonoBehaviour
 		bool isEditor = this.gestoreBolle.isEditor;
 		if (isEditor)
 		{
-			base.transform.GetComponent<SpriteRenderer>().sprite = GameController.instance.bubblewrapSprites[SceneManager.instance.sfondo];
+			base.transform.GetComponent<SpriteRenderer>().sprite = this.gestoreBolle.spriteBolleSane[this.gestoreBolle.sfondo];
 			bool flag2 = this.scoppiata || this.gestoreBolle.scoperta;
 			if (flag2)
 			{
@@ -99,11 +101,8 @@ public class BollaImballaggio : MonoBehaviour
 				bool flag8 = !this.scoppiata;
 				if (flag8)
 				{
-					AudioManager.Instance.Play(GameController.instance.suoni[2], UnityEngine.Random.Range(0.15f, 0.3f));
-					FirebaseAnalyticsScript.instance.LogEvent("BollaBubbleWrapScoppiata", new string[]
-					{
-						string.Concat(SceneManager.instance.sfondo + 1)
-					});
+					AudioManager.Instance.Play(GameManager.Instance.suoni[2], UnityEngine.Random.Range(0.15f, 0.3f));
+					TrackingsManager.instance.Track(new FirebaseTracking("BollaBubbleWrapScoppiata_" + (this.gestoreBolle.sfondo + 1)));
 				}
 				this.coll.enabled = false;
 				this.gestoreBolle.controllaTutteScoppiate();
@@ -187,7 +186,7 @@ public class BollaImballaggio : MonoBehaviour
 		this.coll.enabled = true;
 		this.numero = num;
 		int num2 = UnityEngine.Random.Range(1, 6);
-		this.spriteRenderer.sprite = GameController.instance.bubblewrapSprites[num2];
+		this.spriteRenderer.sprite = this.gestoreBolle.spriteBolleSane[num2];
 		foreach (Transform transform in base.GetComponentsInChildren<Transform>(true))
 		{
 			SpriteRenderer component = transform.GetComponent<SpriteRenderer>();

@@ -19,6 +19,20 @@ public partial class BollaSimpleDimple : MonoBehaviour
 
 	private float valoreAttuale;
 
+	private bool bollaPremuta;
+
+	/// <summary>
+	/// Another bubble of the board was pressed: this one, if still animating, keeps its shape
+	/// instead of springing back.
+	/// </summary>
+	public void OnAltrePressioni(Tocco tocco, BollaSimpleDimple premuta)
+	{
+		if (this.isAnimando)
+		{
+			this.bollaPremuta = true;
+		}
+	}
+
 	/// <summary>
 	/// A wrong press ends the game; a right one notifies every other bubble of the press.
 	/// </summary>
@@ -53,7 +67,7 @@ public partial class BollaSimpleDimple : MonoBehaviour
 	public bool Premi(Direzione direzione)
 	{
 		// In the editor build every press counts as wrong.
-		bool flag = GameController.instance.isEditor;
+		bool flag = Application.isEditor;
 		bool result;
 		if (flag)
 		{
@@ -69,21 +83,21 @@ public partial class BollaSimpleDimple : MonoBehaviour
 					bool flag2 = direzione == Direzione.Down;
 					if (flag2)
 					{
-						AudioManager.Instance.Play(SceneManager.instance.suoni[UnityEngine.Random.Range(0, 2)], UnityEngine.Random.Range(1.5f, 1.75f));
+						AudioManager.Instance.Play(GameManager.Instance.suoni[UnityEngine.Random.Range(0, 2)], UnityEngine.Random.Range(1.5f, 1.75f));
 					}
 					else
 					{
-						AudioManager.Instance.Play(SceneManager.instance.suoni[3], UnityEngine.Random.Range(1.5f, 1.75f));
+						AudioManager.Instance.Play(GameManager.Instance.suoni[3], UnityEngine.Random.Range(1.5f, 1.75f));
 					}
 				}
 				else
 				{
-					AudioManager.Instance.Play(SceneManager.instance.suoni[3], UnityEngine.Random.Range(1.5f, 1.75f));
+					AudioManager.Instance.Play(GameManager.Instance.suoni[3], UnityEngine.Random.Range(1.5f, 1.75f));
 				}
 			}
 			else
 			{
-				AudioManager.Instance.Play(SceneManager.instance.suoni[UnityEngine.Random.Range(0, 2)], UnityEngine.Random.Range(1.5f, 1.75f));
+				AudioManager.Instance.Play(GameManager.Instance.suoni[UnityEngine.Random.Range(0, 2)], UnityEngine.Random.Range(1.5f, 1.75f));
 			}
 			// A press during an animation targets weight 0, otherwise 1.
 			bool flag3 = this.isAnimando;

@@ -124,7 +124,7 @@ public partial class Breath : MonoBehaviour
 		this.muto = !this.muto;
 		this.SetVolume((float)(this.muto ? 0 : 1));
 		this.outSprite = !this.outSprite;
-		SceneManager.instance.vuoleVibrazioni = false;
+		VibrationManager.instance.SetVibrazioneAttiva(false);
 	}
 
 	public void SetVolume(float volume)

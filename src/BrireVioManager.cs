@@ -1,4 +1,6 @@
 using System;
+using CalveNor.Antistress;
+using CalveNor.Antistress.Models;
 using UnityEngine;
 
 /// <summary>
@@ -23,33 +25,85 @@ public class BrireVioManager : Singleton<BrireVioManager>
 
 	[ButtonInspector] [SerializeField] private bool inspector_bottone_21;
 
-	public bool IsAdsEnabled() { return false; }
+	/// <summary>
+	/// Set by the inspector's buttons for the BrireVio store's build.
+	/// </summary>
+	[HideInInspector]
+	public bool buildBrireVio;
 
-	public void Inizializza() {}
+	private bool inizializzato;
 
-	public void InizializzazioneCompletata() {}
+	/// <summary>
+	/// Ads run in the BrireVio build once the app is initialised.
+	/// </summary>
+	public bool IsAdsEnabled() { return buildBrireVio && inizializzato; }
 
-	public void ShowAd() {}
+	/// <summary>
+	/// The BrireVio build has no platform to wait for: initialisation completes at once.
+	/// </summary>
+	public void Inizializza()
+	{
+		if (buildBrireVio) InizializzazioneCompletata();
+	}
+
+	public void InizializzazioneCompletata()
+	{
+		inizializzato = true;
+		SetActiveOggettiDaMostrare(true);
+		SetActiveOggettiDaNascondere(false);
+	}
+
+	public void ShowAd()
+	{
+		if (!IsAdsEnabled()) return;
+		AntistressGameObject.instance.interstitial.Show(InterstitialAdPlacement.GameFinished.ToString(), (mostrato, info) => { });
+	}
 
 	/// <summary>
 	/// callbackFallimento is optional and may be left null.
 	/// </summary>
-	public void ShowRewardedAd(Action callbackSuccesso, Action callbackFallimento = null) {}
+	public void ShowRewardedAd(Action callbackSuccesso, Action callbackFallimento = null)
+	{
+		if (!IsAdsEnabled()) { callbackFallimento?.Invoke(); return; }
+		AntistressGameObject.instance.rewardedAd.Show(RewardedAdPlacement.UnlockAll.ToString(), (mostrato, info) =>
+		{
+			if (mostrato && info == "videoViewed") callbackSuccesso();
+			else callbackFallimento?.Invoke();
+		});
+	}
 
-	public void Logout() {}
+	public void Logout()
+	{
+		inizializzato = false;
+		SetActiveOggettiDaMostrare(false);
+		SetActiveOggettiDaNascondere(true);
+	}
 
-	public void Rate() {}
+	public void Rate()
+	{
+		Application.OpenURL(Data.GetProductUrl());
+	}
 
 	/// <summary>
 	/// Both callbacks are optional.
 	/// </summary>
-	public void InserisciCoupon(string codice, Action callbackSuccesso = null, Action callbackFallimento = null) {}
+	public void InserisciCoupon(string codice, Action callbackSuccesso = null, Action callbackFallimento = null)
+	{
+		if (CouponSystem.instance != null && CouponSystem.instance.CheckCouponInWhitelist(codice)) callbackSuccesso?.Invoke();
+		else callbackFallimento?.Invoke();
+	}
 
-	public void MettiBuildBrireVio()  {}
+	public void MettiBuildBrireVio() { buildBrireVio = true; }
 
-	public void TogliBuildBrireVio() {}
+	public void TogliBuildBrireVio() { buildBrireVio = false; }
 
-	void SetActiveOggettiDaMostrare(bool valore) {}
+	void SetActiveOggettiDaMostrare(bool valore)
+	{
+		foreach (var oggetto in oggettiDaMostrare) oggetto.SetActive(valore);
+	}
 
-	void SetActiveOggettiDaNascondere(bool valore) {}
+	void SetActiveOggettiDaNascondere(bool valore)
+	{
+		foreach (var oggetto in oggettiDaNascondere) oggetto.SetActive(valore);
+	}
 }

@@ -167,7 +167,7 @@ public class Cacciavite : MonoBehaviour
 	{
 		if (this.cacciaviteInMano)
 		{
-			Haptics.setAmp(1f);
+			VibrationManager.instance.VibraHeavy();
 		}
 		ColorFade colorFade = this.bottoneProssimoSchema.GetComponent<ColorFade>();
 		// The button is highlighted only while engaged and turning; otherwise it shows its normal
@@ -206,7 +206,7 @@ public class Cacciavite : MonoBehaviour
 
 	public void OnKeepTouchable(Tocco tocco)
 	{
-		Vector3 vector = base.transform.FromWorldToRelative(tocco.hit.point);
+		Vector3 vector = base.transform.InverseTransformPoint(tocco.hit.point);
 		Vector3 localScale = this.posizionePartenzaRaycast.transform.localScale;
 		float d = 1.8f;
 		float d2 = 1f;
@@ -229,7 +229,7 @@ public class Cacciavite : MonoBehaviour
 		this.puntaCacciavite.position = position;
 		// The tip sits at 0.08 on z while the touch is inside the screwdriver area and at 0.16
 		// outside it.
-		this.puntaCacciaviteContainer.transform.changeZ(this.areaCacciavite.eToccoValido() ? 0.08f : 0.16f);
+		this.puntaCacciaviteContainer.transform.changeZ(this.areaCacciavite.isPremuto ? 0.08f : 0.16f);
 	}
 
 	public Vector3 PosizioneRaycast()
@@ -423,9 +423,9 @@ public class Cacciavite : MonoBehaviour
 			// Every screw is detached, each starting 0.1 s after the previous one.
 			base.StartCoroutine(this.viti[i].staccaVite(0.1f * i));
 		}
-		for (int j = 0; j < schemaViti.viti.Length; j++)
+		for (int j = 0; j < schemaViti.listaViti.Length; j++)
 		{
-			// Only the first schemaViti.viti.Length screws are restarted, 1.05 s apart; the layout
+			// Only the first schemaViti.listaViti.Length screws are restarted, 1.05 s apart; the layout
 			// must not have more entries than viti.
 			this.viti[j].IniziaStripStach(j * 1.05f);
 		}

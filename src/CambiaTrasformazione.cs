@@ -187,6 +187,34 @@ public class CambiaTrasformazione : MonoBehaviour
 
 	public bool modalitaCiclo;
 
+	/// <summary>
+	/// Seconds a CambiaCameraConOffset move lasts.
+	/// </summary>
+	public float durataCambioCamera = 1f;
+
+	/// <summary>
+	/// Set while a CambiaCameraConOffset move is running.
+	/// </summary>
+	[HideInInspector]
+	public bool isFermoCameraMovimento;
+
+	/// <summary>
+	/// Moves to the pose at indiceTrasformazione over durataCambioCamera; isFermoCameraMovimento
+	/// clears offset seconds from the move's end (negative: before it), so what follows can overlap.
+	/// </summary>
+	public void CambiaCameraConOffset(int indiceTrasformazione, float offset)
+	{
+		Cambia("", indiceTrasformazione, durataCambioCamera);
+		isFermoCameraMovimento = true;
+		CancelInvoke(nameof(FineMovimentoCamera));
+		Invoke(nameof(FineMovimentoCamera), Mathf.Max(0f, durataCambioCamera + offset));
+	}
+
+	private void FineMovimentoCamera()
+	{
+		isFermoCameraMovimento = false;
+	}
+
 	public string idTrasformazioneDaRaggiungere;
 
 	public Transform targetMovimento;

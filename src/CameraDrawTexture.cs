@@ -221,6 +221,12 @@ public partial class CameraDrawTexture : MonoBehaviour
 
 	public Material materialeSuCuiDisegnare;
 
+	/// <summary>
+	/// The materials of what draws into the camera's texture (a pressure washer's jets); their
+	/// users set the pattern and the working area on them.
+	/// </summary>
+	public Material[] materials;
+
 	public Camera telecameraCheDisegna;
 
 	public bool onStart;

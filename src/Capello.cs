@@ -30,6 +30,15 @@ public class Capello : MonoBehaviour
 			componentInChildren.Play();
 		}
 	}
+	/// <summary>
+	/// A strand not cut yet that lies ahead of the scissors (to their left, where they move) shows
+	/// as the next to cut.
+	/// </summary>
+	public void ControllaDistanza()
+	{
+		if (!tagliato && transform.position.x < controller.forbici.position.x)
+			meshRenderer.material = materialeCapelloDaTagliare;
+	}
 	public void Resetta()
 	{
 		tagliato = false;

@@ -40,8 +40,26 @@ public class Carota : MonoBehaviour
         Application.targetFrameRate = 60;
     }
 
+    /// <summary>
+    /// A tap while the carrot is seated brings the knife down (its animation and sound) and slices
+    /// the carrot.
+    /// </summary>
     void Update()
     {
+        if (!canSlice)
+            return;
+        foreach (Touch tocco in CalveNor.Shared.Utils.InputUtil.touches)
+        {
+            if (tocco.phase == TouchPhase.Began)
+            {
+                canSlice = false;
+                tagli++;
+                animazione.Play();
+                AudioManager.Instance.Play(suonoTaglio);
+                Affetta();
+                return;
+            }
+        }
     }
 
     public void Affetta()

@@ -23,10 +23,33 @@ public class CentroSpinner : MonoBehaviour
 
     }
 
-    // Update is called once per frame
+    /// <summary>
+    /// A finger held on the centre (a hit on layerMask from the camera) brakes the spinner, taking
+    /// velocita of its spin away each frame; held past sogliaTimer seconds it stops it. Presses on
+    /// the centre are counted.
+    /// </summary>
     void Update()
     {
-
+        if (teleCamera == null)
+            teleCamera = Camera.main;
+        inputOn = false;
+        foreach (Touch tocco in CalveNor.Shared.Utils.InputUtil.touches)
+        {
+            inputPosition = tocco.position;
+            if (Physics.Raycast(teleCamera.ScreenPointToRay(inputPosition), out RaycastHit hit, Mathf.Infinity, layerMask) && hit.transform == transform)
+            {
+                inputOn = true;
+                if (tocco.phase == TouchPhase.Began)
+                {
+                    numTocchi++;
+                    timer = 0;
+                }
+            }
+        }
+        if (!inputOn)
+            return;
+        timer += Time.deltaTime;
+        spinner.velocitaAngolare = timer >= sogliaTimer ? 0f : spinner.velocitaAngolare * (1f - velocita);
     }
 
 

@@ -55,6 +55,23 @@ using UnityEngine;
         [ButtonInspector] [SerializeField] bool inspector_bottone_41;
         public ColoreSpriteGiornoNotte[] listaSprite;
 
+    [Space]
+    [SerializeField,HeaderStackable] bool inspector_header_2123;
+        public ProprietaCrepuscolo dawnProperties = new ProprietaCrepuscolo();
+        public ProprietaCrepuscolo duskProperties = new ProprietaCrepuscolo();
+
+        /// <summary>
+        /// The hours (0 to 24) of one twilight: when it starts, when its blue light ends, when it
+        /// ends, and the day's span with the hour in play (x first hour, y now, z last hour).
+        /// </summary>
+        [System.Serializable] public class ProprietaCrepuscolo
+        {
+            public float dawnStart;
+            public float dawnBlueEnd;
+            public float dawnEnd;
+            public Vector3 timeOfDay;
+        }
+
     #endregion
     #region FUNZIONE UFFICIALE
 

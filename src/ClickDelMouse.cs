@@ -30,6 +30,23 @@ public class ClickDelMouse : MonoBehaviour
         return this.pulsante == PulsanteDelMouse.Rotellina;
     }
 
+    /// <summary>
+    /// Porta la coordinata locale z della mesh a quella di fuori, poi a quella di dentro; ogni tratto dura 1 / velocita secondi.
+    /// </summary>
+    System.Collections.IEnumerator StringaOutIn(Transform mesh, Vector3 fuori, Vector3 dentro, float velocita)
+    {
+        foreach (Vector3 arrivo in new[] { fuori, dentro })
+        {
+            float partenza = mesh.localPosition.z;
+            for (float t = 0; t < 1; t += velocita * Time.deltaTime)
+            {
+                mesh.localPosition = new Vector3(mesh.localPosition.x, mesh.localPosition.y, Mathf.Lerp(partenza, arrivo.z, t));
+                yield return null;
+            }
+            mesh.localPosition = new Vector3(mesh.localPosition.x, mesh.localPosition.y, arrivo.z);
+        }
+    }
+
     //---UNITY
     void Start()
     {
@@ -101,6 +118,7 @@ public class ClickDelMouse : MonoBehaviour
 
     public void OnPress(Tocco tocco)
     {
+        OnKeep(tocco);
     }
 
     public void OnRelease(Tocco tocco)

@@ -13,7 +13,7 @@ public class ColliderDado : MonoBehaviour
     void FixedUpdate()
     {
         // Distance moved in one physics step, not per second.
-        velocita = (oldPosition.To3f() - transform.position.To3f()).magnitude;
+        velocita = (oldPosition - transform.position).magnitude;
             
         oldPosition = transform.position;
     }

@@ -87,8 +87,8 @@ public class ControllerAlchemy : MonoBehaviour
         // Sets a very large start value for transparency on the fluid at scene start.
         materialeFluido.SetFloat("_InizioTrasparenza", 1000);
 
-        strutturaCappa.FineTransizione();
-        ombraCappa.FineTransizione();
+        strutturaCappa.Scompari();
+        ombraCappa.Scompari();
     }
     public void Update()
     {
@@ -172,7 +172,7 @@ public class ControllerAlchemy : MonoBehaviour
 
         faseAttuale = Fase.Ingredienti;
 
-        settingIngredienti.InizioTransizione();
+        settingIngredienti.Appari();
     }
     public void PrendiIngrediente(IngredienteAlchemy ingrediente)
     {
@@ -184,7 +184,7 @@ public class ControllerAlchemy : MonoBehaviour
         rotazioneFinale.z = 0;
 
         ingredienteInMano.StopMovimento();
-        ingredienteInMano.orarioMovimento.FineTransizione();
+        ingredienteInMano.transizione.Scompari();
         ingredienteInMano.PosizionaIngredienteInMano(telecamera, offsetTocco, rotazioneFinale);
         ingredienteInMano.DisabilitaRigidbody();
 
@@ -199,7 +199,7 @@ public class ControllerAlchemy : MonoBehaviour
         if (faseAttuale != Fase.Ingredienti)
             return;
 
-        if (!settingIngredienti.comeVariabili.isAttivo)
+        if (!settingIngredienti.gameObject.activeSelf)
             return;
 
         if (!boxIngredienti.isFollowed || !mantice.mettendoSolfo || isCambiandoFase)
@@ -215,10 +215,8 @@ public class ControllerAlchemy : MonoBehaviour
 
         if (ingredienteInMano)
         {
-            // The release animation plays back in reverse over 0.1 seconds.
-            ingredienteInMano.orarioMovimento.durataEsecuzione = 0.1f;
-            ingredienteInMano.orarioMovimento.InvertiLoop();
-            ingredienteInMano.orarioMovimento.InizioTransizione();
+            // The ingredient's transition plays its entry again as it is let go.
+            ingredienteInMano.transizione.Appari();
 
             ingredienteInMano.RiabilitaRigidbody();
             ingredienteInMano.SmettiPosizioneInMano();
@@ -233,21 +231,20 @@ public class ControllerAlchemy : MonoBehaviour
         float distanzaDittaLanciata = Vector3.Distance(tocco.posizioneMondoIniziale, tocco.posizioneMondo);
 
         // The box and tray close only when the age setting is Cattivo. Every other age stops here.
-        if (RangeTimer.Istanza.etaAttuale != RangeTimer.TipoEta.Cattivo)
+        if (RangeTimer.instance.etaAttuale != RangeTimer.TipoEta.Cattivo)
         {
             return;
         }
 
         // The remote value must parse as "true" or "false", ignoring case. Any other string makes
         // bool.Parse throw and ends this handler.
-        bool isAllInterno = bool.Parse(ConfigManager.Istanza.manager.GetValue("tiro_allinterno").StringValue);
+        bool isAllInterno = bool.Parse(CalveNor.Shared.Core.FirebaseManager.instance.remoteConfig.GetValue("tiro_allinterno").StringValue);
         // The distance is measured in touch-position units. A throw longer than 200, or the remote
         // flag, closes the box.
         if (distanzaDittaLanciata > 200 || isAllInterno)
         {
             boxIngredienti.OpenCloseComeOggetto();
-            settingIngredienti.orarioMovimento.InvertiLoop();
-            settingIngredienti.orarioMovimento.InizioTransizione();
+            settingIngredienti.Scompari();
         }
 
     }
@@ -268,14 +265,13 @@ public class ControllerAlchemy : MonoBehaviour
             yield return null;
 
         isCambiandoFase = true;
-        strutturaCappa.InizioTransizione();
-        ombraCappa.InizioTransizione();
+        strutturaCappa.Appari();
+        ombraCappa.Appari();
 
         // The tray starts leaving once the hood is a third of the way through its transition.
-        yield return new WaitForSeconds(strutturaCappa.comeVariabili.durataEsecuzione * 0.33f);
+        yield return new WaitForSeconds(strutturaCappa.animazioneEntrata.TempoAnimazioneTotale() * 0.33f);
 
-        settingIngredienti.orarioMovimento.InvertiLoop();
-        settingIngredienti.orarioMovimento.InizioTransizione();
+        settingIngredienti.Scompari();
 
         yield return new WaitForSeconds(0.5f);
 
@@ -377,8 +373,8 @@ public class ControllerAlchemy : MonoBehaviour
         // Adds a 2 second pause after heat reaches 0 before the hood and camera move.
         yield return new WaitForSeconds(2f);
 
-        ombraCappa.FineTransizione();
-        strutturaCappa.InizioTransizione();
+        ombraCappa.Scompari();
+        strutturaCappa.Appari();
 
         scriptCamera.CambiaCameraConOffset(7, -0.5f);
 

@@ -114,12 +114,14 @@ public partial class ControllerBarba : MonoBehaviour
 
     public void OnRelease(Tocco tocco)
     {
-
+        // The eyes stay on the razor where it was let go.
+        OnKeep(tocco);
     }
 
     public void OnPress(Tocco tocco)
     {
-
+        // The eyes turn to the razor from the first frame of the touch.
+        OnKeep(tocco);
     }
 
     public void Update()
@@ -143,7 +145,7 @@ public partial class ControllerBarba : MonoBehaviour
         rasoio.position = Vector3.Lerp(rasoio.position, wantedPosition, velocitaLerp * Time.deltaTime);
 
         if (barba)
-            barba.transform.localPosition = new Vector3(0.5f * (Cursor.main.normalizePosition.x - .5f), 0.1f * (Cursor.main.normalizePosition.y - .5f), 0);
+            barba.transform.localPosition = new Vector3(0.5f * (Camera.main.ScreenToViewportPoint(Input.mousePosition).x - .5f), 0.1f * (Camera.main.ScreenToViewportPoint(Input.mousePosition).y - .5f), 0);
 
         // Occhio SX guarda verso rasoio
         occhioSX.LookAt(posizioneLookOcchio);
@@ -152,7 +154,7 @@ public partial class ControllerBarba : MonoBehaviour
         occhioDX.LookAt(posizioneLookOcchio);
 
         if (telecamera)
-            telecamera.transform.localPosition = new Vector3(-2 * (Cursor.main.normalizePosition.x - .5f), 0, 0);
+            telecamera.transform.localPosition = new Vector3(-2 * (Camera.main.ScreenToViewportPoint(Input.mousePosition).x - .5f), 0, 0);
     }
 
     public void AlzaSopracciglia()

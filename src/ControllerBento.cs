@@ -222,32 +222,65 @@ public class ControllerBento : MonoBehaviour
 	[global::Il2CppDummyDll.AddressAttribute(RVA = "0xCB4F9C", Offset = "0xCB4F9C", VA = "0xCB4F9C")]
 	private void PrendiSpawner()
 	{
+		listaSpawner = new List<SpawnerOggetti>(containerSpawner.GetComponentsInChildren<SpawnerOggetti>(true));
 	}
 
 	[global::Il2CppDummyDll.TokenAttribute(Token = "0x6000CAE")]
 	[global::Il2CppDummyDll.AddressAttribute(RVA = "0xCB50F0", Offset = "0xCB50F0", VA = "0xCB50F0")]
 	private void PrendiSchemiBento()
 	{
+		listaSchemaBento = new List<SchemaBento>(containerSchemi.GetComponentsInChildren<SchemaBento>(true));
 	}
 
 	[global::Il2CppDummyDll.TokenAttribute(Token = "0x6000CAF")]
 	[global::Il2CppDummyDll.AddressAttribute(RVA = "0xCB5244", Offset = "0xCB5244", VA = "0xCB5244")]
 	[global::Il2CppDummyDll.AttributeAttribute(Name = "IteratorStateMachineAttribute", RVA = "0x5CA494", Offset = "0x5CA494")]
+	/// <summary>
+	/// Lays the first food on the conveyor, then the pieces can be taken.
+	/// </summary>
 	public IEnumerator Start()
 	{
-		return null;
+		PrendiSpawner();
+		PrendiSchemiBento();
+		SpawnaOggetti(indiceSpawnerCorrente);
+		yield return null;
+		canTap = true;
 	}
 
 	[global::Il2CppDummyDll.TokenAttribute(Token = "0x6000CB0")]
 	[global::Il2CppDummyDll.AddressAttribute(RVA = "0xCB52B0", Offset = "0xCB52B0", VA = "0xCB52B0")]
 	public void PrendiPezzoBento(PezzoBento pezzo, Vector3 posizioneInizialePezzo)
 	{
+		pezzoInMano = pezzo;
+		haPezzoInMano = true;
+		posizioneInizialePezzoInMano = posizioneInizialePezzo;
+		pezzo.Preso();
+		AudioManager.Instance.Play(suonoPezzoPreso);
 	}
 
 	[global::Il2CppDummyDll.TokenAttribute(Token = "0x6000CB1")]
 	[global::Il2CppDummyDll.AddressAttribute(RVA = "0xCB5430", Offset = "0xCB5430", VA = "0xCB5430")]
+	/// <summary>
+	/// A piece let go in the box stays there; anywhere else it goes back where it was taken. The
+	/// finish button shows while the box holds something.
+	/// </summary>
 	public void LasciaPezzo(PezzoBento pezzo)
 	{
+		pezzo.Lasciato();
+		if (IsInBento(pezzo.transform))
+		{
+			if (!listaOggettiPresi.Contains(pezzo.transform)) listaOggettiPresi.Add(pezzo.transform);
+			pezzo.transform.SetParent(containerPezzi);
+		}
+		else
+		{
+			listaOggettiPresi.Remove(pezzo.transform);
+			pezzo.transform.position = posizioneInizialePezzoInMano;
+		}
+		pezzoInMano = null;
+		haPezzoInMano = false;
+		if (EsistonoPezziNelBento()) pulsanteFinisciBento.Appari();
+		else pulsanteFinisciBento.Scompari();
 	}
 
 	[global::Il2CppDummyDll.TokenAttribute(Token = "0x6000CB2")]
@@ -260,15 +293,19 @@ public class ControllerBento : MonoBehaviour
 	[global::Il2CppDummyDll.AddressAttribute(RVA = "0xCB54B8", Offset = "0xCB54B8", VA = "0xCB54B8")]
 	private bool EsistonoPezziNelBento()
 	{
-		bool esito;
-		esito = default(bool);
-		return esito;
+		foreach (Transform oggetto in listaOggettiPresi)
+			if (oggetto != null && IsInBento(oggetto)) return true;
+		return false;
 	}
 
 	[global::Il2CppDummyDll.TokenAttribute(Token = "0x6000CB4")]
 	[global::Il2CppDummyDll.AddressAttribute(RVA = "0xCB56A0", Offset = "0xCB56A0", VA = "0xCB56A0")]
+	/// <summary>
+	/// The chopsticks follow the touch, carrying the piece in hand.
+	/// </summary>
 	public void OnKeep(Tocco tocco)
 	{
+		if (haPezzoInMano) pezzoInMano.Aggiorna(tocco.posizioneMondo);
 	}
 
 	[global::Il2CppDummyDll.TokenAttribute(Token = "0x6000CB5")]
@@ -301,24 +338,42 @@ public class ControllerBento : MonoBehaviour
 	[global::Il2CppDummyDll.AddressAttribute(RVA = "0xCB58A8", Offset = "0xCB58A8", VA = "0xCB58A8")]
 	public bool IsOnNastro(Transform oggetto)
 	{
-		bool esito;
-		esito = default(bool);
-		return esito;
+		return IsInBox(boxNastro, oggetto.position);
 	}
 
 	[global::Il2CppDummyDll.TokenAttribute(Token = "0x6000CBA")]
 	[global::Il2CppDummyDll.AddressAttribute(RVA = "0xCB55E4", Offset = "0xCB55E4", VA = "0xCB55E4")]
 	public bool IsInBento(Transform oggetto)
 	{
-		bool esito;
-		esito = default(bool);
-		return esito;
+		return IsInBox(boxBento, oggetto.position);
+	}
+
+	/// <summary>
+	/// Whether posizione is over the box, seen from above (x and z).
+	/// </summary>
+	private static bool IsInBox(Box box, Vector3 posizione)
+	{
+		Vector3 distanza = posizione - box.posizione;
+		return Mathf.Abs(distanza.x) <= box.width / 2 && Mathf.Abs(distanza.z) <= box.height / 2;
 	}
 
 	[global::Il2CppDummyDll.TokenAttribute(Token = "0x6000CBB")]
 	[global::Il2CppDummyDll.AddressAttribute(RVA = "0xCB5964", Offset = "0xCB5964", VA = "0xCB5964")]
+	/// <summary>
+	/// Lays the food of spawner indice on the conveyor, one piece at each point of the matching
+	/// schema, carried by the conveyor.
+	/// </summary>
 	public void SpawnaOggetti(int indice)
 	{
+		spawnerCorrente = listaSpawner[indice];
+		SchemaBento schema = listaSchemaBento[indice % listaSchemaBento.Count];
+		foreach (Transform posizione in schema.posizioni)
+		{
+			GameObject oggetto = spawnerCorrente.Instantiate(posizione.position, posizione.rotation);
+			oggetto.transform.SetParent(nastroTrasportatore, true);
+			oggetto.GetComponent<PezzoBento>().controllerBento = this;
+			oggettiDaEliminare.Add(oggetto);
+		}
 	}
 
 	[global::Il2CppDummyDll.TokenAttribute(Token = "0x6000CBC")]

@@ -170,13 +170,13 @@ public class ControllerBiglie: MonoBehaviour
         biglione.velocity = Vector3.zero;
         biglione.angularVelocity = Vector3.zero;
 
-        pulsanteResetta.Play(0);
+        pulsanteResetta.gameObject.ScalaOneShot();
     }
 
     public void RiportaBiglione()
     {
         StartCoroutine(RiportaBiglioneCoroutine());
-        pulsanteRiportaBiglione.Play(0);
+        pulsanteRiportaBiglione.gameObject.ScalaOneShot();
     }
 
     private IEnumerator RiportaBiglioneCoroutine()

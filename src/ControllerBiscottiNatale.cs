@@ -7,11 +7,36 @@ public class Box{
 	public Vector3 posizione;
 	public Vector3 dimensione;
     public Color debugColor;
+    /// <summary> Whether a touch is holding the box's area down (the nail paint's sound box) </summary>
+    public bool isPremuto;
+    /// <summary> The snow blower's area: unchanged since the last level (uguale) and its snow already reset (resettata) </summary>
+    public bool uguale, resettata;
+    public float width => dimensione.x;
+    public float height => dimensione.z;
     private Vector3 posizioneRandom;
     private Quaternion rotazioneRandom;
 
     public Vector3 PosizioneRandom { get => posizioneRandom; private set => posizioneRandom = value; }
     public Quaternion RotazioneRandom { get => rotazioneRandom; private set => rotazioneRandom = value; }
+
+    [Header("Scatola ingredienti")]
+    /// <summary>
+    /// The ingredients in the box; the first one is picked up first.
+    /// </summary>
+    public IngredienteAlchemy[] ingredienti;
+    /// <summary>
+    /// Set while the box follows the touch.
+    /// </summary>
+    public bool isFollowed;
+    public bool isAperta;
+
+    /// <summary>
+    /// Opens the box if closed, closes it if open.
+    /// </summary>
+    public void OpenCloseComeOggetto()
+    {
+        isAperta = !isAperta;
+    }
 
     public void GeneraPosizioneRandom(int direzioneBiscotto){
         // Picks a point uniformly inside the box centred on posizione. For example, posizione.x =
@@ -124,6 +149,15 @@ public class ControllerBiscottiNatale : MonoBehaviour {
 
     [ReadOnly] public int coloreAttuale;
 
+    [Header("Tipi")]
+    [ReadOnly] public TipoBiscotto tipoRottura;
+    public TipoDimensione dimensioni;
+    public TipoDimensione dimensioneAttuale;
+    /// <summary>
+    /// Resources folder of the cookies' materials, with the final slash.
+    /// </summary>
+    public string percorsoMateriali;
+
     [SerializeField, ButtonInspector("CreaSchema"), EnableInPlayMode] private bool inspector_bottone_21;
     [SerializeField, ButtonInspector("RiposizionaBiscotti")] private bool inspector_bottone_22;
     [SerializeField, ButtonInspector("SfornaBiscotti")] private bool inspector_bottone_3;
@@ -142,12 +176,12 @@ public class ControllerBiscottiNatale : MonoBehaviour {
         posizioneContainerIniziale = containerBiscotti.position;
         for (int i = 0; i < areeBiscotti.Length; i++)
             posizioniBiscottiIniziali[i] = areeBiscotti[i].posizione;
-        // The first round starts at the oven, which builds a new set of cookies.
-        SfornaBiscotti(true);
         canTap = true;
         isSfornando = false;
         isChiudendoCoperchio = false;
         coloreAttuale = 0;
+        // The first round starts at the oven, which builds a new set of cookies.
+        SfornaBiscotti(true);
     }
 
     public void CreaSchema()
@@ -345,7 +379,7 @@ public class ControllerBiscottiNatale : MonoBehaviour {
             if (!listaIncavi[i].puoContenereBiscotto) metaBiscotti--;
         }
         if(metaBiscotti == 0)
-            GameController.partitaConclusa = true;
+            GameManager.Instance.partitaConclusa = true;
     }
 
     public void ChiudiCoperchio()
@@ -366,7 +400,7 @@ public class ControllerBiscottiNatale : MonoBehaviour {
         AudioManager.Instance.Play(suonoScatolaChiusa);
         yield return new WaitForSeconds(0.7f);
         // Signals the box as ready only after the lid animation has had time to play.
-        GameController.scatolaPronta = true;
+        GameManager.Instance.scatolaPronta = true;
     }
 
     void RotazioneForno()

@@ -1,4 +1,3 @@
-using GestioneInput;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -300,7 +299,7 @@ public class ControllerBowling : MonoBehaviour
         for (int j = 0; j < birilli.Length; j++) if (birilliInPiedi.Contains(birilli[j])) birilli[j].GetComponent<BoxCollider>().enabled = false;
 
         // comunico la fine del lancio
-        GestioneUI.instance.FinishBowling(birilliInPiedi.Count);
+        UiManager.Instance.FinishBowling(birilliInPiedi.Count);
     }
 
     private List<Transform> PrendiBirilliInPiedi()

@@ -1,3 +1,4 @@
+using DG.Tweening;
 using SplineMesh;
 using System.Collections;
 using System.Collections.Generic;
@@ -234,7 +235,7 @@ public class ControllerCake : MonoBehaviour
         public Vector3 posizioneVoluta;
     }
 
-    private Tween tweenSuonoPanna;
+    private DG.Tweening.Tween tweenSuonoPanna;
 
     private void LowMemory()
     {
@@ -309,7 +310,7 @@ public class ControllerCake : MonoBehaviour
                     // to press.
                     for (int i = 0; i < Random.Range(1, 4); i++)
                     {
-                        PrendiSpawner().Spawn(cursorePanna.position, cursorePanna.rotation);
+                        PrendiSpawner().Instantiate(cursorePanna.position, cursorePanna.rotation);
                     }
 
                     // Finishes at once every tween that targets this controller, so a new splash
@@ -380,7 +381,7 @@ public class ControllerCake : MonoBehaviour
 
                     for (int i = 0; i < Random.Range(1, 4); i++)
                     {
-                        PrendiSpawner().Spawn(cursorePanna.position, cursorePanna.rotation);
+                        PrendiSpawner().Instantiate(cursorePanna.position, cursorePanna.rotation);
                     }
 
                     var tweens = DOTween.TweensByTarget(this, false);
@@ -537,11 +538,11 @@ public class ControllerCake : MonoBehaviour
                 if (tweens == null || tweens != null && tweens.Count == 0)
                 {
                     if (fruttaCorrente == TipoFrutta.Ciliegie)
-                        spawnerCiliegie.Spawn(posizioneSpawn, transform.rotation);
+                        spawnerCiliegie.Instantiate(posizioneSpawn, transform.rotation);
                     else if (fruttaCorrente == TipoFrutta.Fragole)
-                        spawnerFragole.Spawn(posizioneSpawn, transform.rotation);
+                        spawnerFragole.Instantiate(posizioneSpawn, transform.rotation);
                     else if (fruttaCorrente == TipoFrutta.Mirtilli)
-                        spawnerMirtilli.Spawn(posizioneSpawn, transform.rotation);
+                        spawnerMirtilli.Instantiate(posizioneSpawn, transform.rotation);
 
                     var tweens2 = DOTween.TweensByTarget(this, false);
 
@@ -877,8 +878,7 @@ public class ControllerCake : MonoBehaviour
                 {
                     materialePanna.SetInt("_saccapocheAperta", 1);
 
-                    transizioneSaccapoche.target = 0;
-                    transizioneSaccapoche.AggiornaTransizione();
+                    transizioneSaccapoche.Scompari(false);
 
                     saccapoche.gameObject.SetActive(true);
                 }
@@ -894,13 +894,9 @@ public class ControllerCake : MonoBehaviour
             }
             else if (!DOTween.IsTweening("avvisoTroppaPanna"))
             {
-                // Setting the target to 0 and then to 1 restarts the warning animation from the
-                // beginning.
-                avvisoTroppaPanna.target = 0;
-                avvisoTroppaPanna.AggiornaTransizione();
-
-                avvisoTroppaPanna.target = 1;
-                avvisoTroppaPanna.AggiornaTransizione();
+                // Hiding and then showing the warning replays its animation.
+                avvisoTroppaPanna.Scompari(false);
+                avvisoTroppaPanna.Appari();
 
                 suonoPanna.PlayOneShot(suonoTroppaPanna);
             }
@@ -1096,25 +1092,25 @@ public class ControllerCake : MonoBehaviour
 
         if (chiamante != selettoreColoriPanna)
         {
-            if (selettoreColoriPanna && selettoreColoriPanna.isSelezionato)
+            if (selettoreColoriPanna && selettoreColoriPanna.isAperto)
                 selettoreColoriPanna.Toggle();
         }
 
         if (chiamante != selettoreColoriTorta)
         {
-            if (selettoreColoriTorta && selettoreColoriTorta.isSelezionato)
+            if (selettoreColoriTorta && selettoreColoriTorta.isAperto)
                 selettoreColoriTorta.Toggle();
         }
 
         if (chiamante != selettoreTopping)
         {
-            if (selettoreTopping && selettoreTopping.isSelezionato)
+            if (selettoreTopping && selettoreTopping.isAperto)
                 selettoreTopping.Toggle();
         }
 
         if (chiamante != selettoreFrutta)
         {
-            if (selettoreFrutta && selettoreFrutta.isSelezionato)
+            if (selettoreFrutta && selettoreFrutta.isAperto)
                 selettoreFrutta.Toggle();
         }
     }
@@ -1131,7 +1127,7 @@ public class ControllerCake : MonoBehaviour
         // Both branches call Toggle, so every press flips the picker open or closed.
         if (selettoreColoriPanna)
         {
-            if (selettoreColoriPanna.isSelezionato)
+            if (selettoreColoriPanna.isAperto)
                 selettoreColoriPanna.Toggle();
             else
                 selettoreColoriPanna.Toggle();
@@ -1162,7 +1158,7 @@ public class ControllerCake : MonoBehaviour
 
         if (selettoreColoriTorta)
         {
-            if (selettoreColoriTorta.isSelezionato)
+            if (selettoreColoriTorta.isAperto)
                 selettoreColoriTorta.Toggle();
             else
                 selettoreColoriTorta.Toggle();
@@ -1205,7 +1201,7 @@ public class ControllerCake : MonoBehaviour
 
         if (selettoreTopping)
         {
-            if (selettoreTopping.isSelezionato)
+            if (selettoreTopping.isAperto)
                 selettoreTopping.Toggle();
             else
                 selettoreTopping.Toggle();
@@ -1248,7 +1244,7 @@ public class ControllerCake : MonoBehaviour
 
         if (selettoreFrutta)
         {
-            if (selettoreFrutta.isSelezionato)
+            if (selettoreFrutta.isAperto)
                 selettoreFrutta.Toggle();
             else
                 selettoreFrutta.Toggle();
@@ -1369,5 +1365,8 @@ public class ControllerCake : MonoBehaviour
 
     private void OnDestroy()
     {
+        // Tweens still writing to this controller stop with it.
+        tweenSuonoPanna?.Kill();
+        DOTween.Kill(this);
     }
 }

@@ -7,22 +7,52 @@ public class ControllerCalcio : MonoBehaviour
 	// Token: 0x06000D6C RID: 3436 RVA: 0x00CBAA88 File Offset: 0x00CBAA88
 	public void PoolInizializzato()
 	{
+		// The pool's callback: once the balls exist, the first one rolls in.
+		EntraPalla();
 	}
 
 	// Token: 0x06000D6D RID: 3437 RVA: 0x00CBAAC4 File Offset: 0x00CBAAC4
 	public void OnExit(Tocco tocco)
 	{
+		// The finger flicking off the ball kicks it: the flick's direction picks the point of the
+		// goal aimed at (sideways across it, upwards up to the crossbar).
+		if (pallaCorrente == null || isEntrandoPalla)
+			return;
+		Vector2 flick = tocco.direzioneDaInizioTocco.normalized;
+		Vector3 bersaglio = new Vector3(
+			Mathf.Lerp(angoloBassoSinistraPorta.position.x, angoloAltoDestraPorta.position.x, 0.5f + flick.x / 2f),
+			Mathf.Lerp(angoloBassoSinistraPorta.position.y, angoloAltoDestraPorta.position.y, Mathf.Clamp01(flick.y)),
+			angoloAltoDestraPorta.position.z);
+		LanciaPallaCorrente(tocco, (bersaglio - pallaCorrente.position).normalized, Time.time - tocco.orarioInizio);
 	}
 
 	// Token: 0x06000D6E RID: 3438 RVA: 0x00CBAB30 File Offset: 0x00CBAB30
 	private void LanciaPallaCorrente(Tocco tocco, Vector3 direzione, float tempoTocco)
 	{
+		// The quicker the flick, the stronger the kick, up to potenzaMassima.
+		float potenza = Mathf.Min(potenzaMassima, modificatorePotenzaTiro / Mathf.Max(tempoTocco, 0.01f));
+		pallaCorrente.isKinematic = false;
+		pallaCorrente.AddForce(direzione * potenza, ForceMode.Impulse);
+		particellaColpo.transform.position = pallaCorrente.position;
+		particellaColpo.Play();
+		AudioManager.Instance.Play(suoniPallaCalcio);
+		pallaCorrente = null;
+		EntraPalla();
 	}
 
 	// Token: 0x06000D6F RID: 3439 RVA: 0x00CBAA8C File Offset: 0x00CBAA8C
 	public void EntraPalla()
 	{
-		
+		// The next ball from the pool rolls from its spawn point onto the penalty spot at
+		// velocitaEntrataPalla; it can be kicked once there.
+		GameObject palla = poolPalle.Istanzia(posizioneSpawnPalla.position);
+		pallaCorrente = palla.GetComponent<Rigidbody>();
+		pallaCorrente.isKinematic = true;
+		listaPalleInCampo.Add(palla);
+		numeroPalleInCampo = listaPalleInCampo.Count;
+		isEntrandoPalla = true;
+		float tempo = Vector3.Distance(posizioneSpawnPalla.position, posizioneDischetto.position) / velocitaEntrataPalla;
+		LorrariaTween.Muovi(palla, posizioneDischetto.position, tempo).SetOnComplete(() => isEntrandoPalla = false);
 	}
 
 	// Token: 0x04000EA1 RID: 3745

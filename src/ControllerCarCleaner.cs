@@ -48,7 +48,7 @@ public class ControllerCarCleaner : MonoBehaviour
         this.vetroFinestra.material.SetTexture("_MainTex", renderTexture);
         this.vetroFinestraTransform.position = this.muroFinestraCorrente.vetroPosizione.position;
         this.vetroFinestraTransform.rotation = this.muroFinestraCorrente.vetroPosizione.rotation;
-        this.bottoneProssimaFinestra.canTap = false;
+        this.bottoneProssimaFinestra.Scompari();
         this.direzioneVolutaTergivetro = base.transform.forward;
         this.canTap = true;
     }
@@ -233,7 +233,7 @@ public class ControllerCarCleaner : MonoBehaviour
         {
             return;
         }
-        this.bottoneProssimaFinestra.canTap = true;
+        this.bottoneProssimaFinestra.Appari();
     }
 
     public void PulsanteProssimoSchemaPremuto()
@@ -281,7 +281,7 @@ public class ControllerCarCleaner : MonoBehaviour
         }
         this.pernoCameraPostProcessing.gameObject.SetActive(true);
         // The button relocks for the new dirty window.
-        this.bottoneProssimaFinestra.canTap = false;
+        this.bottoneProssimaFinestra.Scompari();
         yield break;
     }
 

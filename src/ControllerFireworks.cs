@@ -117,9 +117,9 @@ public class ControllerFireworks : MonoBehaviour
 			{
 				vector = Camera.main.ScreenToWorldPoint(new Vector3(tocco.posizioneSchermo.x, tocco.posizioneSchermo.y + 50f, 6f));
 			}
-			ControllerFirework component = this.poolFuochiArtificiali.Istanzia(vector).GetComponent<ControllerFirework>();
+			// The firework goes off as the pool activates it (FuocoArtificiale.OnEnable).
+			FuocoArtificiale component = this.poolFuochiArtificiali.Istanzia(vector).GetComponent<FuocoArtificiale>();
 			component.transform.position = vector;
-			component.Startt();
 		}
 	}
 

@@ -137,7 +137,7 @@ public class ControllerForbici : MonoBehaviour
         // OnStart runs once when the tween first plays, not at press time.
         tweenMovimento = dito.transform.DOMove(forbici.position, velocitaMovimento).SetId(gameObject.GetInstanceID()).SetEase(Ease.Linear).OnStart(new TweenCallback(delegate ()
         {
-            GameManager.Instance.assetAudio[2].Play();
+            AudioManager.Instance.Play(suoniForbiciChiuse);
 
             DOTween.To(() => aperturaForbici, (val) => aperturaForbici = val, 0, velocitaChiusura).SetId(gameObject.GetInstanceID()).SetEase(curvaChiusura);
 
@@ -158,8 +158,7 @@ public class ControllerForbici : MonoBehaviour
             // Kills every tween with this id, including the closing tween, so aperturaForbici
             // stops wherever it is.
             DOTween.Kill(gameObject.GetInstanceID());
-            GameManager.Instance.assetAudio[3].enabled = true;
-            GameManager.Instance.assetAudio[3].Play();
+            AudioManager.Instance.Play(suoniForbiciAperte);
         }));
     }
 
@@ -189,7 +188,7 @@ public class ControllerForbici : MonoBehaviour
 
         tweenMovimento = dito.transform.DOMove(transformTagliato.position, velocitaMovimento).SetId(gameObject.GetInstanceID()).OnStart(delegate ()
         {
-            GameManager.Instance.assetAudio[3].Play();
+            AudioManager.Instance.Play(suoniForbiciAperte);
             // Reopening is fixed at 0.2 s, independent of velocitaApertura.
             DOTween.To(() => aperturaForbici, (val) => aperturaForbici = val, 1, 0.2f).SetId(gameObject.GetInstanceID());
             colliderForbice.SetActive(false);

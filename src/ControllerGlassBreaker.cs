@@ -45,66 +45,111 @@ public class ControllerGlassBreaker : MonoBehaviour
     [SerializeField] bool inspector_bottone_20;
     void Start()
     {
-
+        palleRimanentiIniziali = palleRimanenti;
+        posizioniCausaliPiene = new bool[posizioniCasuali.Length];
+        canTap = false;
     }
 
-
-
-
-
+    /// <summary>
+    /// The balls' pool is ready: the first scene is built.
+    /// </summary>
     public void PoolSystemPronto()
     {
-
-
+        CreaScena();
     }
 
+    /// <summary>
+    /// Throws a ball from the camera through the point touched; the last ball ends the round.
+    /// </summary>
     public void LanciaPallina(Tocco tocco)
     {
-
+        if (!canTap || isCambiandoScena || palleRimanenti <= 0)
+            return;
+        GameObject pallina = poolSystemPallina.Istanzia(telecamera.position);
+        pallina.GetComponent<Rigidbody>().velocity = Camera.main.ScreenPointToRay(tocco.posizioneSchermo).direction * velocitaLancioPalle;
+        palleRimanenti--;
+        scrittaPalleRimanenti.text = palleRimanenti.ToString();
+        if (palleRimanenti == 0)
+            PalleFinite();
     }
 
     public void CreaScena()
     {
-
-        
+        StartCoroutine(CreaScenaCoroutine());
     }
 
+    /// <summary>
+    /// Puts bottles and goblets, chosen at random, on random free places (at least one, at most
+    /// one a place) and gives back every ball.
+    /// </summary>
     IEnumerator CreaScenaCoroutine()
     {
+        isCambiandoScena = true;
+        numeroOggetti = Random.Range(1, posizioniCasuali.Length + 1);
+        for (int i = 0; i < numeroOggetti; i++)
+        {
+            int posizione;
+            do
+                posizione = Random.Range(0, posizioniCasuali.Length);
+            while (posizioniCausaliPiene[posizione]);
+            posizioniCausaliPiene[posizione] = true;
+            Instantiate(Random.Range(0, 2) == 0 ? prefabBottiglia : prefabCalice, posizioniCasuali[posizione].position, posizioniCasuali[posizione].rotation, container);
+        }
+        oggettiRotti = 0;
+        palleRimanenti = palleRimanentiIniziali;
+        scrittaPalleRimanenti.text = palleRimanenti.ToString();
         yield return null;
+        isCambiandoScena = false;
+        canTap = true;
     }
 
     public void ResettaScena()
     {
-       
-       
+        StartCoroutine(ResettaScenaCoroutine());
     }
 
+    /// <summary>
+    /// Behind the curtain the objects left are cleared and a new scene is built.
+    /// </summary>
     IEnumerator ResettaScenaCoroutine()
     {
-        yield return null;
+        isCambiandoScena = true;
+        canTap = false;
+        AnimazioneCambiaScena();
+        yield return new WaitForSeconds(1f);
+        foreach (Transform oggetto in container)
+            Destroy(oggetto.gameObject);
+        posizioniCausaliPiene = new bool[posizioniCasuali.Length];
+        sipario.SetActive(false);
+        CreaScena();
     }
 
+    /// <summary>
+    /// No balls left: the scene starts over.
+    /// </summary>
     public void PalleFinite()
     {
-      
+        canTap = false;
+        ResettaScena();
     }
 
-    
-
+    /// <summary>
+    /// The curtain comes down over the scene while it changes.
+    /// </summary>
     public void AnimazioneCambiaScena()
     {
-      
-     
+        sipario.SetActive(true);
     }
 
-
-
+    /// <summary>
+    /// An object broke (its glass calls this): the sound of glass, and once every object of the
+    /// scene is broken a new scene comes.
+    /// </summary>
     public void RompiOggetto()
     {
-
-
+        oggettiRotti++;
+        AudioManager.Instance.Play(suoniVetro, channel: -1);
+        if (oggettiRotti >= numeroOggetti)
+            ResettaScena();
     }
-
-    
 }

@@ -72,11 +72,11 @@ using UnityEngine;
 
       posizioneFettaIniziale = prefabFetta.transform.position;
 
-      ElectronicDevice.PlaySound(suonoSabbia[0], prefabFetta.transform.position);
+      AudioManager.Instance.Play(suonoSabbia[0]);
       // suonoSabbia needs at least two clips, since index 1 is used elsewhere. The integer
       // Random.Range excludes its upper bound, so any clip can play, including index 0 a second
       // time.
-      ElectronicDevice.PlaySound(suonoSabbia[Random.Range(0, suonoSabbia.Length)], prefabFetta.transform.position);
+      AudioManager.Instance.Play(suonoSabbia[Random.Range(0, suonoSabbia.Length)]);
 
       // Crea fette
       for (int x = 0; x < limitiFette.x; x++)
@@ -144,11 +144,11 @@ using UnityEngine;
       // numeroFette and stay silent.
       if(fetteTagliate == numeroFette)
       {
-        ElectronicDevice.PlaySound(suonoSabbia[1], prefabFetta.transform.position);
+        AudioManager.Instance.Play(suonoSabbia[1]);
       }
     }
     public void ImpattoSuolo()
     {
-      ElectronicDevice.PlaySound(suonoSabbia[1], prefabFetta.transform.position);
+      AudioManager.Instance.Play(suonoSabbia[1]);
     }
   }

@@ -189,20 +189,31 @@ public class ControllerMatiteColorate : MonoBehaviour
 
 	public bool IsManoLibera()
 	{
-		return default(bool);
+		return matitaPresa == null;
 	}
 
 	public bool IsMatitaPresa()
 	{
-		return default(bool);
+		return matitaPresa != null;
 	}
 
 	public void PrendiMatitaColorata(MatitaColorata matita)
 	{
+		matitaPresa = matita;
+		incavoPreso = matita.incavoDiAppartenenza;
+		matita.PrendiMatita();
 	}
 
+	/// <summary>
+	/// Every pencil resting in its slot glides back into it; the one in the hand is left to the touch.
+	/// </summary>
 	private void Update()
 	{
+		foreach (var incavo in listaIncavi)
+		{
+			if (!incavo.isMuovendo && incavo.matitaDiAppartenenza != null)
+				incavo.MuoviMatita(Vector3.Lerp(incavo.matitaDiAppartenenza.transform.position, incavo.transform.position, velocitaLerpMatite * Time.deltaTime));
+		}
 	}
 
 	/// <summary>
@@ -210,19 +221,52 @@ public class ControllerMatiteColorate : MonoBehaviour
 	/// </summary>
 	public void OnPress(Tocco tocco)
 	{
+		if (!IsManoLibera())
+			return;
+		MatitaColorata matita = PrendiMatita(tocco.posizioneMondo);
+		if (matita != null)
+			PrendiMatitaColorata(matita);
 	}
 
 	public void OnKeep(Tocco tocco)
 	{
+		// The pencil in the hand follows the finger, lifted to coordinataMatitaSollevata.
+		if (IsMatitaPresa())
+			matitaPresa.SetPosizione(new Vector3(tocco.posizioneMondo.x, coordinataMatitaSollevata, tocco.posizioneMondo.z));
 	}
 
 	public void OnRelease(Tocco tocco)
 	{
+		if (!IsMatitaPresa())
+			return;
+		// Dropped over another slot the two pencils swap places; anywhere else it goes back to its own.
+		IncavoMatitaColorata incavo = PrendiIncavo(tocco.posizioneMondo);
+		if (incavo != null && incavo != incavoPreso)
+			SpostaMatita(incavoPreso.posizioneIncavo, incavo.posizioneIncavo);
+		else
+			matitaPresa.LasciaMatita();
+		matitaPresa = null;
+		incavoPreso = null;
+		AudioManager.Instance.Play(suoniMatitaLasciata);
+
+		if (ControllaSeCompletato())
+		{
+			particelleVittoria.Play();
+			AudioManager.Instance.Play(suonoVittoria);
+		}
 	}
 
+	/// <summary>
+	/// Complete when every slot holds the pencil whose number is the slot's position.
+	/// </summary>
 	private bool ControllaSeCompletato()
 	{
-		return default(bool);
+		foreach (var incavo in listaIncavi)
+		{
+			if (incavo.matitaDiAppartenenza == null || incavo.matitaDiAppartenenza.numeroMatita != incavo.posizioneIncavo)
+				return false;
+		}
+		return true;
 	}
 
 	/// <summary>
@@ -230,6 +274,12 @@ public class ControllerMatiteColorate : MonoBehaviour
 	/// </summary>
 	public void SpostaMatita(int incavoDiPartenza, int incavoArrivo)
 	{
+		IncavoMatitaColorata partenza = listaIncavi[incavoDiPartenza];
+		IncavoMatitaColorata arrivo = listaIncavi[incavoArrivo];
+		MatitaColorata matitaPartenza = partenza.matitaDiAppartenenza;
+		MatitaColorata matitaArrivo = arrivo.matitaDiAppartenenza;
+		partenza.InserisciMatita(matitaArrivo);
+		arrivo.InserisciMatita(matitaPartenza);
 	}
 
 	/// <summary>
@@ -238,11 +288,34 @@ public class ControllerMatiteColorate : MonoBehaviour
 	/// </summary>
 	private MatitaColorata PrendiMatita(Vector3 posizioneTocco, [Optional] MatitaColorata matitaDaEscludere)
 	{
-		return null;
+		// The nearest pencil within raggioMatita, measured on the box's plane (x and z).
+		MatitaColorata vicina = null;
+		float distanzaMinima = raggioMatita;
+		foreach (var matita in listaMatiteColorate)
+		{
+			float distanza = Vector2.Distance(new Vector2(matita.transform.position.x, matita.transform.position.z), new Vector2(posizioneTocco.x, posizioneTocco.z));
+			if (matita != matitaDaEscludere && distanza < distanzaMinima)
+			{
+				vicina = matita;
+				distanzaMinima = distanza;
+			}
+		}
+		return vicina;
 	}
 
 	private IncavoMatitaColorata PrendiIncavo(Vector3 posizioneTocco)
 	{
-		return null;
+		IncavoMatitaColorata vicino = null;
+		float distanzaMinima = raggioMatita;
+		foreach (var incavo in listaIncavi)
+		{
+			float distanza = Vector2.Distance(new Vector2(incavo.transform.position.x, incavo.transform.position.z), new Vector2(posizioneTocco.x, posizioneTocco.z));
+			if (distanza < distanzaMinima)
+			{
+				vicino = incavo;
+				distanzaMinima = distanza;
+			}
+		}
+		return vicino;
 	}
 }

@@ -33,20 +33,66 @@ public class ControllerMemory : MonoBehaviour
 
 	public void Start()
 	{
+		CreaSchema();
 	}
 
 	// Creazione Gioco
 
+	/// <summary>
+	/// Deals the first tessere.Length / 2 fruits, two tiles each, at random and covers every tile.
+	/// </summary>
 	public void CreaSchema()
 	{
+		listaFruttiCreati = new List<TesseraMemory.TipoTesseraMemory>();
+		foreach (var tessera in tessere)
+		{
+			TesseraMemory.TipoTesseraMemory frutto;
+			do frutto = (TesseraMemory.TipoTesseraMemory)Random.Range(0, tessere.Length / 2);
+			while (ContaFrutti(frutto) >= 2);
+			listaFruttiCreati.Add(frutto);
+			tessera.CreaTessera(frutto);
+			tessera.coperta = true;
+		}
+		tentativi = 0;
+		punti = 0;
+		primaGirata = false;
+		scrittaTentativi.text = tentativi.ToString();
+		canInput = true;
 	}
 
 	private int ContaFrutti(TesseraMemory.TipoTesseraMemory frutto)
 	{
-		return 0;
+		return listaFruttiCreati.FindAll(f => f == frutto).Count;
 	}
 
+	/// <summary>
+	/// A tile has finished turning face up: the first of a pair is kept, the second is compared
+	/// with it; two different fruits are covered again.
+	/// </summary>
 	public void GiraCarta(TesseraMemory tessera)
 	{
+		if (!primaGirata)
+		{
+			primaTessera = tessera;
+			fruttoGirato = tessera.frutto;
+			primaGirata = true;
+			return;
+		}
+		secondaTessera = tessera;
+		primaGirata = false;
+		tentativi++;
+		scrittaTentativi.text = tentativi.ToString();
+		if (secondaTessera.frutto == fruttoGirato)
+		{
+			punti++;
+			AudioManager.Instance.Play(punti == tessere.Length / 2 ? suonoApplauso : suonoCorretto);
+		}
+		else
+		{
+			primaTessera.coperta = true;
+			secondaTessera.coperta = true;
+			primaTessera.CopriTessera();
+			secondaTessera.CopriTessera();
+		}
 	}
 }

@@ -9,19 +9,30 @@ public class ControllerMercurio : MonoBehaviour
 	/// </summary>
 	public Rigidbody[] rigidbodies;
 
+	/// <summary>
+	/// Throws every blob in a random direction with potenzaShake.
+	/// </summary>
 	public void Shake()
 	{
+		foreach (var rigidbody in rigidbodies)
+			rigidbody.AddForce(Random.insideUnitSphere * potenzaShake, ForceMode.Impulse);
 	}
 
+	/// <summary>
+	/// The finger pushes the blobs while the touch lasts.
+	/// </summary>
 	public void OnPress()
 	{
+		dito.SetActive(true);
 	}
 
 	public void OnKeep(Tocco tocco)
 	{
+		dito.transform.position = tocco.posizioneMondo;
 	}
 
 	public void OnRelease()
 	{
+		dito.SetActive(false);
 	}
 }

@@ -15,6 +15,11 @@ public class ControllerMouse : MonoBehaviour
 	public Transform bottone;
 	public TextMesh scrittaPunti;
 
+	[Header( "Suoni" )]
+	public AudioSource source;
+	/// <summary> Se la rotellina rilancia le particelle del suo effetto quando viene lasciata </summary>
+	public bool scrollWheel;
+
 	[Header( "Cursore sopra a palle" )]
 	public Transform cursore;
 	public GameObject cursorePuntatore;
@@ -156,8 +161,22 @@ public class ControllerMouse : MonoBehaviour
 	}
 
 
-	public void OnKeep( Tocco tocco ) { }
-	public void OnPressLeftButton( Tocco tocco ) { }
+	/// <summary> Trascinando il mouse il cursore va nella direzione del dito </summary>
+	public void OnKeep( Tocco tocco ) { MuoviCursore( tocco.deltaPosizioneSchermo.normalized ); }
+
+	/// <summary> Un click con il cursore sul bottone fa un punto </summary>
+	public void OnPressLeftButton( Tocco tocco )
+	{
+		if ( !isOnBottone )
+			return;
+		punteggio++;
+		scrittaPunti.text = punteggio.ToString();
+		particelleBottone.Play();
+	}
+
+	// The click counts on the press; the release has nothing to undo.
 	public void OnReleaseLeftButton( Tocco tocco ) { }
-	public void OnPressRightButton( Tocco tocco ) { }
+
+	/// <summary> Anche il tasto destro clicca il bottone </summary>
+	public void OnPressRightButton( Tocco tocco ) { OnPressLeftButton( tocco ); }
 }

@@ -77,7 +77,8 @@ public partial class ControllerPadella : MonoBehaviour
 
 	private void Start()
 	{
-
+		// Resetta brings the lifted pivot back to this rotation.
+		this.rotazionePernoIniziale = this.rotazionePernoAlzato.rotation;
     }
 
     public void Inizializza(RenderTexture renderTexture)
@@ -180,8 +181,13 @@ public partial class ControllerPadella : MonoBehaviour
 		yield break;
 	}
 
+	/// <summary>
+	/// The egg is in the pan: its cooking starts from raw.
+	/// </summary>
 	private void UovoCotto()
 	{
+		this.uovoCotto = true;
+		this.cotturaUovo = 0f;
 	}
 
 	private System.Collections.IEnumerator AlzaPadella()
@@ -255,9 +261,9 @@ public partial class ControllerPadella : MonoBehaviour
 
 		this.scriptOssa.man.enabled = false;
 
-		this.material.SetColor("_ColoreUovoAlbume", this.materialeAlbume.color);
+		this.materialePadellaCentro.SetColor("_ColoreUovoAlbume", this.materialeAlbume.color);
 
-		this.material.SetColor("_ColoreUovoTuorlo", this.materialeTuorlo.color);
+		this.materialePadellaCentro.SetColor("_ColoreUovoTuorlo", this.materialeTuorlo.color);
 
 		this.scriptCheDisegna.EliminaTraccia();
 
@@ -299,7 +305,7 @@ public partial class ControllerPadella : MonoBehaviour
 
 		this.panetto.transform.position = this.posizioneInizialePanetto.position;
 
-        this.padella.localScale = new Vector3(0.12f, 0.12f, 0.12f);
+        this.transform.localScale = new Vector3(0.12f, 0.12f, 0.12f);
 
         this.rotazionePernoIniziale = new Quaternion(0f, 0f, 0f, 1f);
 

@@ -40,8 +40,21 @@ public partial class ControllerPalleNeve : MonoBehaviour
 		this.lowPassFilterFactor = 1f;
 	}
 	
+	// Una scossa piu' forte della soglia sveglia le palline
 	private void FixedUpdate()
 	{
+		if (this.deltaAcceleration.sqrMagnitude >= this.shakeDetectionThreshold * this.shakeDetectionThreshold)
+		{
+			this.SvegliaPalle();
+		}
+	}
+
+	// Filtro passa basso: il valore filtrato si avvicina alla lettura di lowPassFilterFactor
+	private Vector3 LowPassFilterAccelerometer(Vector3 vettore)
+	{
+		this.lowPassValue = Vector3.Lerp(this.lowPassValue, vettore, this.lowPassFilterFactor);
+
+		return this.lowPassValue;
 	}
 	
 	// Ricevo il vettore dell'accelerometer e effettuo la rotazione del pupazzo, l'innaffio, e l'utilizzo del filtro.

@@ -132,7 +132,7 @@ public class ControllerPaperShred : MonoBehaviour
             {
                 // Maps distance to the target from 0 to 56 onto the 0 to 0.172 progress range, the
                 // same upper bound as the field's slider.
-                progressoFoglio = Utility.Map(distanza, 0, 56, 0, 0.172f);
+                progressoFoglio = Utility.Map(0, 56, 0, 0.172f, distanza);
             }
 
             // arrivato a destinazione
@@ -264,12 +264,29 @@ public class ControllerPaperShred : MonoBehaviour
     #endregion
 
     #region trigger shredder
+    /// <summary>
+    /// Pressing the shredder while it is ready to shred starts it on the sheet laid in it.
+    /// </summary>
     public void OnPress(Tocco tocco)
     {
-
+        if (modalitaAttuale != Modalita.TritaFoglio || foglioInMano)
+            return;
+        foglioInShredder = rismaFogli[foglioCorrente];
+        suonoShredder.volume = 1;
+        suonoShredder.Play();
     }
+    /// <summary>
+    /// While held, the shredder eats the sheet in velocitaConsumoFoglio seconds, pulling it toward
+    /// socketShredderFinito; then the next sheet comes.
+    /// </summary>
     public void OnKeep(Tocco tocco)
     {
+        if (!foglioInShredder)
+            return;
+        progressoFoglio = Mathf.Min(progressoFoglio + Time.deltaTime / velocitaConsumoFoglio * 0.172f, 0.172f);
+        foglioInShredder.transform.position = Vector3.Lerp(posizioneFoglioFinale.position, socketShredderFinito.position, progressoFoglio / 0.172f);
+        if (progressoFoglio >= 0.172f)
+            FoglioFinito();
     }
     /// <summary>
     /// Release on the shredder advances modes: holding a sheet in pick-up goes to placing, and an

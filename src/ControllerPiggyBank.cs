@@ -95,8 +95,25 @@ public partial class ControllerPiggyBank : MonoBehaviour
         InizializzaSalvadanaio();
     }
 
+    /*
+     * Il conteggio delle monete segue quelle inserite nel salvadanaio
+     */
     private void Update()
     {
+        monete = moneteInSalvadanaio.Count;
+    }
+
+    /*
+     * Salvadanaio vuoto, occhi aperti
+     */
+    private void InizializzaSalvadanaio()
+    {
+        moneteInSalvadanaio = new List<GameObject>();
+        listaMoneteRigid = new Rigidbody[listaMonete.Length];
+        for (int i = 0; i < listaMonete.Length; i++)
+            listaMoneteRigid[i] = listaMonete[i].GetComponent<Rigidbody>();
+        occhioChiuso.SetActive(false);
+        occhioAperto.SetActive(true);
     }
 
     /*

@@ -168,8 +168,15 @@ public class ControllerPizza : MonoBehaviour
 
     }
 
+    /*
+     * In forno: il blocco pizza scivola alla sua posizione finale e la fotocamera lo segue
+     */
     public void Update()
     {
+        if (modalitaCorrente != Modalita.Inforna)
+            return;
+        bloccoPizza.position = Vector3.MoveTowards(bloccoPizza.position, posizioneFinaleBloccoPizza.position, velocitaInfornata * Time.deltaTime);
+        pernoCamera.position = Vector3.Lerp(pernoCamera.position, posizioneCameraInforna.position, velocitaMovimentoCamera * Time.deltaTime);
     }
 
     /*

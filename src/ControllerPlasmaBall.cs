@@ -23,6 +23,11 @@ public class ControllerPlasmaBall : MonoBehaviour
     public float volumeBasso;
     public float volumeAlto;
 
+    [Header("Raggi")]
+    public float offsetDestro = 1f; //Moltiplicatore della deformazione dei raggi verso destra
+    public float offsetSinistro = 1f; //Moltiplicatore della deformazione dei raggi verso sinistra
+    [ReadOnly] public float intensitaTotale; //Intensità condivisa da cui partono tutti i raggi
+
     public PoolSystem poolTocchi;
     public ToccoPlasmaBall[] tocchiPlasmaBall;
     public RaggioPlasma[] raggi;

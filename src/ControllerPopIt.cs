@@ -228,9 +228,17 @@ public class ControllerPopIt : MonoBehaviour
         return bolleDistanti[0];
     }   
 
+    /// <summary>
+    /// The bubble under the finger pops with a sound and is counted.
+    /// </summary>
     public void OnPress(Tocco tocco)
     {
-
+        var bolla = PrendiBolla(tocco.posizioneMondo);
+        if (bolla != null && bolla.Premi(direzioneAttuale))
+        {
+            BollaPremuta(bolla);
+            AudioManager.Instance.Play(suonoBolla);
+        }
     }
 
     public void OnKeep(Tocco tocco)
@@ -243,9 +251,9 @@ public class ControllerPopIt : MonoBehaviour
             bolla.Premi(direzioneAttuale);
     }
 
+    // A bubble pops on the press; lifting the finger leaves it as it is.
     public void OnRelease(Tocco tocco)
     {
-
     }
 
     void OnDrawGizmos()

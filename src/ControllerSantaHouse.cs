@@ -103,6 +103,7 @@ public class ControllerSantaHouse : MonoBehaviour
 
         // Removing by index keeps each letter drawn at most once until the pool is refilled.
         listaLettereDaEstrarre.RemoveAt(randomIndex);
+        listaLettereEstratte.Add(lettera);
 
 
         return lettera;
@@ -144,13 +145,13 @@ public class ControllerSantaHouse : MonoBehaviour
         if (isGattoFacendoFusa)
         {
             clipAnimazioneDaFare = clipAnimazioneGattoIdle;
-            AudioManager.Instance.FermaSingoloSFX(AudioManager.Instance.suonoGatto);
+            AudioManager.Instance.StoppaAudio();
             attendiSoloPrimoClip = true;
         }
         else
         {
             clipAnimazioneDaFare = clipAnimazioneGattoFusa;
-            AudioManager.Instance.PlaySFX(AudioManager.Instance.suonoGatto);
+            AudioManager.Instance.RiproduciSuonoLoop(audioGatto[0]);
         }
 
 

@@ -33,8 +33,8 @@ public class ControllerScintille : MonoBehaviour
 
     void Start()
     {
-        ordigno.OnStartStop += OrdignoSpento;
-        ordigno.OnStopStop += OrdignoButtatoViaCompletamente;
+        ordigno.OnSpento += OrdignoSpento;
+        ordigno.OnGettatoViaCompletamente += OrdignoButtatoViaCompletamente;
         // Speed lies in 0 to 0.1 per frame; spin lies in 1 to 11 degrees per second.
         velocitaMovimento = Random.value / 10f;
         velocitaRotazione = 1 + Random.value * 10f;

@@ -68,23 +68,28 @@ public class ControllerScrapbook : MonoBehaviour
 
     void Start()
     {
-        
+        limitiMensola = CalcolaLimitiMensola();
+        canTap = true;
     }
 
+    /// <summary>
+    /// The sheet shows what the scrapbook's camera renders.
+    /// </summary>
     public void OnCameraInizializzata(RenderTexture renderTexture)
     {
+        spriteRendererFoglio.material.mainTexture = renderTexture;
     }
 
     OggettoScrapbook TrovaOggettoAlLivelloCorrispondente(int livello){
         foreach(OggettoScrapbook oggetto in listaOggettiSulFoglio){
-            if (oggetto.livello == livello) return oggetto;
+            if (oggetto.livelloOccupato == livello) return oggetto;
         }
         return null;
     }
 
     /// <summary>
-    /// A non-null argument selects the object and hides its mesh. A null argument deselects, and
-    /// restores the mesh of the current selection if there is one.
+    /// A non-null argument selects the object and shows it outlined. A null argument deselects, and
+    /// gives the current selection, if there is one, its plain look back.
     /// </summary>
     public void SelezionaOggetto(OggettoScrapbook oggetto){
         if (oggetto != null){
@@ -99,8 +104,22 @@ public class ControllerScrapbook : MonoBehaviour
 
     #region UPDATE
 
+    /// <summary>
+    /// A shelf let go keeps sliding with the speed it had, slowing by velocitaInerzia, inside its
+    /// limits.
+    /// </summary>
     void Update()
     {
+        if (mensolaSpawnerCanMove || inerziaMensola == 0f)
+            return;
+        MuoviMensola(inerziaMensola * Time.deltaTime);
+        inerziaMensola = Mathf.Lerp(inerziaMensola, 0f, velocitaInerzia * Time.deltaTime);
+    }
+
+    private void MuoviMensola(float spostamento)
+    {
+        float x = Mathf.Clamp(mensolaSpawner.position.x + spostamento, limitiMensola.x, limitiMensola.y);
+        mensolaSpawner.position = new Vector3(x, mensolaSpawner.position.y, mensolaSpawner.position.z);
     }
 
     #endregion
@@ -110,20 +129,20 @@ public class ControllerScrapbook : MonoBehaviour
     public void AbbassaDiUnLivello ()
     {
         if (!IsOggettoSelezionato()) return;
-        if(oggettoSelezionato.livello == 0) return;
-        if(oggettoSelezionato.livello > 0){
+        if(oggettoSelezionato.livelloOccupato == 0) return;
+        if(oggettoSelezionato.livelloOccupato > 0){
             // Looks up the neighbour before decrementing, so the lookup uses the selected object's
             // old level minus one. The two objects then trade places. Level 0 is the floor and
             // never goes negative here.
-            OggettoScrapbook oggettoe = TrovaOggettoAlLivelloCorrispondente(oggettoSelezionato.livello - 1);
-            oggettoSelezionato.livello--;
+            OggettoScrapbook oggettoe = TrovaOggettoAlLivelloCorrispondente(oggettoSelezionato.livelloOccupato - 1);
+            oggettoSelezionato.livelloOccupato--;
             oggettoSelezionato.transform.position = new Vector3(oggettoSelezionato.transform.position.x, 
-				                                        				0 - 0.01f * oggettoSelezionato.livello, 
+				                                        				0 - 0.01f * oggettoSelezionato.livelloOccupato, 
                                                                          oggettoSelezionato.transform.position.z);
             if(oggettoe != null){
-                oggettoe.livello++;
+                oggettoe.livelloOccupato++;
 				oggettoe.transform.position = new Vector3 (oggettoe.transform.position.x, 
-				                                           0 - 0.01f * oggettoe.livello, 
+				                                           0 - 0.01f * oggettoe.livelloOccupato, 
 				                                           oggettoe.transform.position.z);
             }
         }
@@ -135,16 +154,16 @@ public class ControllerScrapbook : MonoBehaviour
     /// </summary>
     public void AlzaDiUnLivello(){
         if (!IsOggettoSelezionato()) return;
-        if(oggettoSelezionato.livello >= livelloPiuInAlto) return;
-        OggettoScrapbook oggettoe = TrovaOggettoAlLivelloCorrispondente(oggettoSelezionato.livello + 1);
-        oggettoSelezionato.livello++;
+        if(oggettoSelezionato.livelloOccupato >= livelloPiuInAlto) return;
+        OggettoScrapbook oggettoe = TrovaOggettoAlLivelloCorrispondente(oggettoSelezionato.livelloOccupato + 1);
+        oggettoSelezionato.livelloOccupato++;
 		oggettoSelezionato.transform.position = new Vector3 (oggettoSelezionato.transform.position.x, 
-		                                           0 - 0.01f * oggettoSelezionato.livello, 
+		                                           0 - 0.01f * oggettoSelezionato.livelloOccupato, 
 		                                           oggettoSelezionato.transform.position.z);
 		if (oggettoe != null) {
-            oggettoe.livello--;
+            oggettoe.livelloOccupato--;
 			oggettoe.transform.position = new Vector3 (oggettoe.transform.position.x, 
-			                                           0 - 0.01f * oggettoe.livello, 
+			                                           0 - 0.01f * oggettoe.livelloOccupato, 
 			                                           oggettoe.transform.position.z);
 		} else 
 		{
@@ -158,19 +177,19 @@ public class ControllerScrapbook : MonoBehaviour
     public void PortaInFondo ()
     {
         if (!IsOggettoSelezionato()) return;
-        if(oggettoSelezionato.livello == 0) return;
+        if(oggettoSelezionato.livelloOccupato == 0) return;
         // Shifts every object up by the selected object's level, the selected one included, before
         // the loop and the reset below. The selected object ends at level 0 with y = 0.
-        AggiungiLivello(oggettoSelezionato.livello);
+        AggiungiLivello(oggettoSelezionato.livelloOccupato);
         foreach(OggettoScrapbook oggettoe in listaOggettiSulFoglio){
-            oggettoe.livello += (oggettoSelezionato.livello);
+            oggettoe.livelloOccupato += (oggettoSelezionato.livelloOccupato);
 			oggettoe.transform.position = new Vector3 (oggettoe.transform.position.x, 
-			                                           0 - 0.01f * oggettoe.livello, 
+			                                           0 - 0.01f * oggettoe.livelloOccupato, 
 			                                           oggettoe.transform.position.z);
         }
         // Subtracting the level from itself sets it to 0, which matches the y = 0 written just
         // below.
-        oggettoSelezionato.livello -= oggettoSelezionato.livello;
+        oggettoSelezionato.livelloOccupato -= oggettoSelezionato.livelloOccupato;
         oggettoSelezionato.transform.position = new Vector3 (oggettoSelezionato.transform.position.x, 
                                            0, 
                                            oggettoSelezionato.transform.position.z);
@@ -180,12 +199,12 @@ public class ControllerScrapbook : MonoBehaviour
     public void PortaInCima ()
     {       
         if(!IsOggettoSelezionato()) return;
-        if(oggettoSelezionato.livello == livelloPiuInAlto) return;
+        if(oggettoSelezionato.livelloOccupato == livelloPiuInAlto) return;
         // Raises every object, the selected one included, by the gap to the top. The selected
         // object is then pinned to livelloPiuInAlto. For example, with top 5 and selected level 2,
         // all objects rise by 3.
-        AggiungiLivello(livelloPiuInAlto - oggettoSelezionato.livello);
-        oggettoSelezionato.livello = livelloPiuInAlto;
+        AggiungiLivello(livelloPiuInAlto - oggettoSelezionato.livelloOccupato);
+        oggettoSelezionato.livelloOccupato = livelloPiuInAlto;
 		oggettoSelezionato.transform.position = new Vector3 (oggettoSelezionato.transform.position.x, 
 		                                           0 - 0.01f * livelloPiuInAlto, 
 		                                           oggettoSelezionato.transform.position.z);
@@ -204,7 +223,7 @@ public class ControllerScrapbook : MonoBehaviour
         // Removal comes before recomputing the top level, so the deleted object is not counted in
         // the new top.
         listaOggettiSulFoglio.Remove(oggettoSelezionato);
-        if (oggettoSelezionato.livello == livelloPiuInAlto)
+        if (oggettoSelezionato.livelloOccupato == livelloPiuInAlto)
         {
             livelloPiuInAlto = TrovaLivelloPiuInAlto();
         }
@@ -214,7 +233,7 @@ public class ControllerScrapbook : MonoBehaviour
 		// The suono parameter lets callers delete an object without playing the removal sound. The
 		// disappearance effect still plays.
 		if (suono)
-			PuntoAudioScrapbook.CreaInPosizione(1, 2.0f, oggettoSelezionato.transform.position, "SFX_scrapbook_remove", true);
+			MusicBox.instance.Suona("SFX_scrapbook_remove", true, 1f);
 		oggettoSelezionato.Distruggi();
         SelezionaOggetto(null);
     }
@@ -225,15 +244,15 @@ public class ControllerScrapbook : MonoBehaviour
     /// </summary>
     int TrovaLivelloPiuInAlto(){
         int idx = listaOggettiSulFoglio.Count - 1;
-        if(idx >= 0) return listaOggettiSulFoglio[idx].livello;
+        if(idx >= 0) return listaOggettiSulFoglio[idx].livelloOccupato;
         return 0;
     }
 
     private void AggiungiLivello(int livelliDaAggiungere){
         foreach(OggettoScrapbook oggettoe in listaOggettiSulFoglio){
-            oggettoe.livello += livelliDaAggiungere;
+            oggettoe.livelloOccupato += livelliDaAggiungere;
 			oggettoe.transform.position = new Vector3 (oggettoe.transform.position.x, 
-				0 - 0.01f * oggettoe.livello, 
+				0 - 0.01f * oggettoe.livelloOccupato, 
 				oggettoe.transform.position.z);
         }
         return;
@@ -243,8 +262,21 @@ public class ControllerScrapbook : MonoBehaviour
     {
     }
 
+    /// <summary>
+    /// Selects the highest object under the touch; a touch on the bare sheet deselects.
+    /// </summary>
     public void OnPressTrigger(Tocco tocco)
     {
+        if (!canTap) return;
+        OggettoScrapbook toccato = null;
+        foreach (RaycastHit hit in tocco.hits)
+        {
+            OggettoScrapbook oggetto = hit.collider.GetComponentInParent<OggettoScrapbook>();
+            if (oggetto != null && (toccato == null || oggetto.livelloOccupato > toccato.livelloOccupato))
+                toccato = oggetto;
+        }
+        SelezionaOggetto(null);
+        if (toccato != null) SelezionaOggetto(toccato);
     }
 
     #endregion
@@ -253,12 +285,12 @@ public class ControllerScrapbook : MonoBehaviour
 
     public void EffettoComparsa(Vector3 posizione)
     {
-        SfxTempController.Crea(suonoCreazione, posizione);
+        AudioManager.Instance.Play(suonoCreazione);
     }
 
     public void EffettoScomparsa(Vector3 posizione)
     {
-        SfxTempController.Crea(suonoDistruzione, posizione);
+        AudioManager.Instance.Play(suonoDistruzione);
     }
 
     public void GiraPagina()
@@ -276,7 +308,7 @@ public class ControllerScrapbook : MonoBehaviour
         // the previous turn ended elsewhere.
         pernoFoglio.transform.position = rotazioneIniziale.transform.position;
         pernoFoglio.transform.rotation = rotazioneIniziale.transform.rotation;
-        SfxTempController.Crea(suonoPaginaGirata);
+        AudioManager.Instance.Play(suonoPaginaGirata);
         // The three steps run in sequence, 0.2 s + 0.5 s + 0.2 s = 0.9 s in total. The middle step
         // flips the sheet 180° on Y.
         yield return AnimazioniScript.RuotaPosizione(pernoFoglio.transform, rotazioneMedia.transform.position, rotazioneMedia.transform.rotation, 0.2f, false, false);
@@ -302,14 +334,37 @@ public class ControllerScrapbook : MonoBehaviour
         }
     }
 
+    // The object stays where the drag left it.
     public void OnReleaseOggetto(Tocco tocco)
     {
     }
 
+    /// <summary>
+    /// Dragging over the sheet moves, turns or scales the selection, as modalitaTrasformazione says.
+    /// The sheet lies on x and z; y is kept for the stacking level.
+    /// </summary>
     public void OnDragTrigger(Tocco tocco)
     {
+        if (!IsOggettoSelezionato()) return;
+        Transform oggetto = oggettoSelezionato.transform;
+        Vector3 delta = tocco.deltaPosizioneMondo;
+        switch (modalitaTrasformazione)
+        {
+            case ModalitaTrasformazione.Trascinamento:
+                oggetto.position += new Vector3(delta.x, 0f, delta.z);
+                break;
+            case ModalitaTrasformazione.Rotazione:
+                oggetto.Rotate(0f, delta.x * velocitaRotazione, 0f, Space.World);
+                break;
+            case ModalitaTrasformazione.Scala:
+                float scala = Mathf.Clamp(oggetto.localScale.x / oggettoSelezionato.scalaIniziale.x + delta.x * modificatoreScala,
+                    oggettoSelezionato.intervalloScala.x, oggettoSelezionato.intervalloScala.y);
+                oggetto.localScale = oggettoSelezionato.scalaIniziale * scala;
+                break;
+        }
     }
 
+    // Lifting the finger ends the transformation; the selection stays.
     public void OnReleaseTrigger(Tocco tocco)
     {
     }
@@ -336,21 +391,31 @@ public class ControllerScrapbook : MonoBehaviour
 
     public void OnPressMensolaSpawner(Tocco tocco)
     {
+        mensolaSpawnerCanMove = true;
+        inerziaMensola = 0f;
     }
 
+    /// <summary> The shelf slides sideways with the finger. </summary>
     public void OnDragMensolaSpawner(Tocco tocco)
     {
+        if (!mensolaSpawnerCanMove) return;
+        MuoviMensola(tocco.deltaPosizioneMondo.x);
+        inerziaMensola = Time.deltaTime > 0f ? tocco.deltaPosizioneMondo.x / Time.deltaTime * potenzaInerzia : 0f;
     }
 
     public void OnReleaseMensolaSpawner(Tocco tocco)
     {
+        mensolaSpawnerCanMove = false;
     }
 
     Vector2 limitiMensola;
 
+    float inerziaMensola;
+
+    /// <summary> The x the shelf may reach, between the sheet's mask limits. </summary>
     private Vector2 CalcolaLimitiMensola()
     {
-        return Vector2.zero;
+        return new Vector2(limiteSXMask.position.x, limiteDXMask.position.x);
     }
 
     #endregion
@@ -364,6 +429,7 @@ public class ControllerScrapbook : MonoBehaviour
 
     public void CambiaModalitaInterazione(ModalitaTrasformazione modalita)
     {
+        modalitaTrasformazione = modalita;
     }
 
     #endregion

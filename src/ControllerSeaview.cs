@@ -232,7 +232,24 @@ public class ControllerSeaview : MonoBehaviour {
         }
     }
 
+    /// <summary>
+    /// A sip: a random sipping sound, the liquid sinks by percentualeRisucchioTazza of the cup and
+    /// then fills back up.
+    /// </summary>
     public void OnPressTazza() {
+        suonoIngranaggio.PlayOneShot(suoniSipping[Random.Range(0, suoniSipping.Length)]);
+        posizioneVolutaLiquidoTazza = 1f - percentualeRisucchioTazza;
+        StopCoroutine("RiempiTazza");
+        StartCoroutine("RiempiTazza");
+    }
+
+    System.Collections.IEnumerator RiempiTazza() {
+        while(posizioneLiquidoTazza < 0.999f) {
+            posizioneVolutaLiquidoTazza = Mathf.MoveTowards(posizioneVolutaLiquidoTazza, 1f, Time.deltaTime / velocitaRiempimentoLiquidoTazza);
+            posizioneLiquidoTazza = Mathf.Lerp(posizioneLiquidoTazza, posizioneVolutaLiquidoTazza, Time.deltaTime * velocitaLerpLiquidoTazza);
+            liquidoTazza.position = Vector3.Lerp(posizioneLiquidoInBasso.position, posizioneLiquidoInAlto.position, posizioneLiquidoTazza);
+            yield return null;
+        }
     }
 
     public void OnPressRadio(Tocco tocco) {

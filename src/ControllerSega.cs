@@ -45,8 +45,50 @@ public class ControllerSega : MonoBehaviour
 		this.progresso = 0f;
 	}
 
+	/// <summary>
+	/// The finger pushes the saw back and forth along its blade (posizioneSegaMinima to
+	/// posizioneSegaMassima); every stroke cuts deeper and the stroke sinks from
+	/// posizioneSegaMinimaProgresso_0 to _1, until at progressoMassimo the slice falls.
+	/// </summary>
 	public void OnKeep(Tocco tocco)
 	{
+		if (this.isCambiandoTrancio)
+		{
+			return;
+		}
+		Vector3 asse = this.posizioneSegaMassima.position - this.posizioneSegaMinima.position;
+		this.oldPosizioneSega = this.posizioneSega;
+		this.posizioneSega = Vector3.Project(this.posizioneSega + tocco.deltaPosizioneMondo * this.velocitaSega, asse);
+		if (Vector3.Dot(this.posizioneSega, asse) < 0f)
+		{
+			this.posizioneSega = Vector3.zero;
+		}
+		else if (this.posizioneSega.sqrMagnitude > asse.sqrMagnitude)
+		{
+			this.posizioneSega = asse;
+		}
+		this.progresso += Vector3.Distance(this.posizioneSega, this.oldPosizioneSega);
+		this.progressoNormalizzato = Mathf.Clamp01(this.progresso / this.progressoMassimo);
+		this.posizioneWanted = Vector3.Lerp(this.posizioneSegaMinimaProgresso_0.position, this.posizioneSegaMinimaProgresso_1.position, this.progressoNormalizzato) + this.posizioneSega;
+		this.sega.position = Vector3.Lerp(this.sega.position, this.posizioneWanted, this.velocitaLerpSega * Time.deltaTime);
+		// Sawdust for every further deltaProgresso of the cut.
+		if (Mathf.Abs(this.progresso - this.oldProgresso) >= this.deltaProgresso)
+		{
+			this.oldProgresso = this.progresso;
+			this.particelleSegatura.position = this.posizioneParticelle.position;
+			this.particelleSegatura.GetComponent<ParticleSystem>().Emit(1);
+		}
+		if (this.progresso >= this.progressoMassimo)
+		{
+			// The cut slice drops off the log, a new one takes its place and the count goes up.
+			this.tagli++;
+			this.scrittaPunteggio.text = this.tagli.ToString();
+			this.trancioAttuale.myRigidbody.isKinematic = false;
+			this.trancioAttuale.transform.SetParent(this.containerTranci, true);
+			this.trancioAttuale = Object.Instantiate(this.trancioPrefab, this.posizionePrimoTrancio.position, this.rotazioneTroncoNormale.rotation, this.containerMovibileTranci).GetComponent<TrancioTronco>();
+			this.listaTranci.Add(this.trancioAttuale);
+			this.TrancioTagliato();
+		}
 	}
 
 	public void OnPress(Tocco tocco)

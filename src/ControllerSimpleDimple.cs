@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 public partial class ControllerSimpleDimple : MonoBehaviour
@@ -7,7 +8,7 @@ public partial class ControllerSimpleDimple : MonoBehaviour
 	/// </summary>
 	public void Start()
 	{
-		SoundsManager instance = SoundsManager.Instance;
+		AudioManager instance = AudioManager.Instance;
 		if (instance != null)
 		{
 			instance.AddAudioSourceLoopingNoPause(base.gameObject.GetComponent<AudioSource>());
@@ -21,6 +22,38 @@ public partial class ControllerSimpleDimple : MonoBehaviour
 		{
 			base.StartCoroutine(this.GiraCoroutine());
 		}
+	}
+
+	/// <summary>
+	/// Flips every side of the board half a turn about its y axis in one second, with the flip
+	/// sound; a flipped bubble faces the other way.
+	/// </summary>
+	private IEnumerator GiraCoroutine()
+	{
+		this.isGirando = true;
+		AudioManager.Instance.Play(this.suonoGirata);
+		Quaternion[] inizio = new Quaternion[this.simpleDimples.Length];
+		for (int i = 0; i < inizio.Length; i++)
+		{
+			inizio[i] = this.simpleDimples[i].transform.rotation;
+		}
+		for (float a = 0f; a < 1f; a += Time.deltaTime)
+		{
+			for (int i = 0; i < inizio.Length; i++)
+			{
+				this.simpleDimples[i].transform.rotation = inizio[i] * Quaternion.Euler(0f, 180f * a, 0f);
+			}
+			yield return null;
+		}
+		for (int i = 0; i < inizio.Length; i++)
+		{
+			this.simpleDimples[i].transform.rotation = inizio[i] * Quaternion.Euler(0f, 180f, 0f);
+			foreach (BollaSimpleDimple bolla in this.simpleDimples[i].tutteLeBolle)
+			{
+				bolla.direzioneAttuale = bolla.direzioneAttuale == Direzione.Up ? Direzione.Down : Direzione.Up;
+			}
+		}
+		this.isGirando = false;
 	}
 
 	public AudioClip suonoGirata;

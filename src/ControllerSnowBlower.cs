@@ -114,7 +114,7 @@ public class ControllerSnowBlower : MonoBehaviour
 			// threshold 60 gives 1.2. Outside the tutorial the full height is used.
 			float altezzaInnevamento = Dependencies.configSnowblowers.snowblower[this.scriptDisegno.sogliaPercentuale].altezza * ((Dependencies.mostraTutorial ? this.sogliaAreaCompletata : 100f) / 100f);
 			this.bottoneInneva.ChangeValues(altezzaInnevamento, time);
-			this.bottoneInneva.PlayTransizione();
+			this.bottoneInneva.Appari();
 		}
 		yield break;
 	}
@@ -311,8 +311,8 @@ public class ControllerSnowBlower : MonoBehaviour
 					if (flag3)
 					{
 
-						Dependencies.manager.audioManager.SoundPlayOneShot(Dependencies.manager.audioManager.sounds[3]);
-						this.bottoneInneva.PlayTransizione();
+						AudioManager.Instance.Play(this.suoniNeve[3]);
+						this.bottoneInneva.Appari();
 
 						// Outside the tutorial, below 90% the player must confirm in a warning
 						// popup, and at 90% or more an info popup is shown. In the tutorial the
@@ -320,7 +320,7 @@ public class ControllerSnowBlower : MonoBehaviour
 						bool warningIncoming = !Dependencies.mostraTutorial && percentuale < 90;
 						Action continueNeveQuasiCompleta = delegate()
 						{
-							this.bottoneInneva.PlayANewTransizione(false);
+							this.bottoneInneva.Scompari(false);
 							this.bottoneInneva.gameObject.GetComponent<Collider>().enabled = false;
 							Dependencies.fine = true;
 							Dependencies.resettaAreaNeve = true;
@@ -335,8 +335,8 @@ public class ControllerSnowBlower : MonoBehaviour
 							}
 							Dependencies.manager.camerasManager.cameraNeve.Visibilita(false);
 							Dependencies.manager.camerasManager.sceneCamera.gameObject.AddComponent<DepthOfField>();
-							Dependencies.manager.audioManager.Sound5Fade(2f);
-							Dependencies.manager.audioManager.Play(8);
+							LorrariaTween.Audio(this.suonoMotore, 0f, 2f);
+							AudioManager.Instance.Play(this.suoniNeve[8]);
 							Dependencies.hat.anim.SetLayerWeight(1, 0f);
 							Dependencies.hat.anim.SetTrigger("Balla");
 							Dependencies.hat.cam.SwitchCamera(Dependencies.hat.camShow[Dependencies.hat.cam.vista]);
@@ -349,11 +349,11 @@ public class ControllerSnowBlower : MonoBehaviour
 									Dependencies.manager.cartelle.gruppi[l].root.GetComponent<ControllerCartelloNeve>().AbilitaSfere();
 								}
 							}
-							Dependencies.manager.audioManager.Play(12);
+							AudioManager.Instance.Play(this.suoniNeve[12]);
 						};
 						Action continueNeveCompleta = delegate ()
                         {
-							this.bottoneInneva.PlayANewTransizione(false);
+							this.bottoneInneva.Scompari(false);
 							this.bottoneInneva.gameObject.GetComponent<Collider>().enabled = false;
 							Dependencies.fine = true;
 							Dependencies.resettaAreaNeve = true;
@@ -361,8 +361,8 @@ public class ControllerSnowBlower : MonoBehaviour
 							Dependencies.hat.rigidbody.isKinematic = true;
 							Dependencies.manager.camerasManager.cameraNeve.Visibilita(false);
 							Dependencies.manager.camerasManager.sceneCamera.gameObject.AddComponent<DepthOfField>();
-							Dependencies.manager.audioManager.Sound5Fade(2f);
-							Dependencies.manager.audioManager.Play(8);
+							LorrariaTween.Audio(this.suonoMotore, 0f, 2f);
+							AudioManager.Instance.Play(this.suoniNeve[8]);
 							Dependencies.hat.anim.SetLayerWeight(1, 0f);
 							Dependencies.hat.anim.SetTrigger("Balla");
 							Dependencies.hat.cam.SwitchCamera(Dependencies.hat.camShow[Dependencies.hat.cam.vista]);
@@ -373,7 +373,7 @@ public class ControllerSnowBlower : MonoBehaviour
 									Dependencies.manager.cartelle.gruppi[l].root.GetComponent<ControllerCartelloNeve>().AbilitaSfere();
 								}
 							}
-							Dependencies.manager.audioManager.Play(12);
+							AudioManager.Instance.Play(this.suoniNeve[12]);
 						};
 						
 						if (warningIncoming)

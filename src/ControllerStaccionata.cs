@@ -162,9 +162,9 @@ public class ControllerStaccionata : MonoBehaviour
       if (tocco.tipoTocco == Tocco.TipoTocco.Press)
       {
       #if UNITY_EDITOR
-        Ray ray = Camera.main.ScreenPointToRay(Camera.main.ScreenToViewportPoint(tocco.posizioneSchermo));
+        Ray ray = Camera.main.ScreenPointToRay(tocco.posizioneSchermo);
       #else
-        Ray ray = Camera.main.ScreenPointToRay(Camera.main.ScreenToViewportPoint(tocco.posizioneSchermo));
+        Ray ray = Camera.main.ScreenPointToRay(tocco.posizioneSchermo);
       #endif
         Physics.Raycast(ray, out RaycastHit hit);
         Debug.DrawLine(hit.point, direzione.transform.position, Color.red, 1f);
@@ -179,14 +179,14 @@ public class ControllerStaccionata : MonoBehaviour
       if (toccoGiu && canTap)
       {
       #if UNITY_EDITOR
-        Ray ray = Camera.main.ScreenPointToRay(Camera.main.ScreenToViewportPoint(tocco.posizioneSchermo));
+        Ray ray = Camera.main.ScreenPointToRay(tocco.posizioneSchermo);
       #else
-        Ray ray = Camera.main.ScreenPointToRay(Camera.main.ScreenToViewportPoint(tocco.posizioneSchermo));
+        Ray ray = Camera.main.ScreenPointToRay(tocco.posizioneSchermo);
       #endif
         Physics.Raycast(ray, out RaycastHit hit1);
         pennelloTransform.position = new Vector3(pennelloTransform.position.x + (hit1.point.x - pennelloTransform.localPosition.x), pennelloTransform.position.y, pennelloTransform.position.z + (hit1.point.z - pennelloTransform.localPosition.z));
           pennelloMesh.position = pennelloTransform.position;
-          RaycastHit hit = new RaycastHit();
+          RaycastHit hit = hit1;
           direzione.position = hit.point;
           Vector3 destinazione = new Vector3(-hit.point.normalized.x, 0, -hit.point.normalized.z);
           Debug.DrawLine(hit.point, direzione.transform.position, Color.red, 1f);
@@ -198,14 +198,14 @@ public class ControllerStaccionata : MonoBehaviour
       if (toccoGiu && canTap)
       {
       #if UNITY_EDITOR
-        Ray ray = Camera.main.ScreenPointToRay(Camera.main.ScreenToViewportPoint(tocco.posizioneSchermo));
+        Ray ray = Camera.main.ScreenPointToRay(tocco.posizioneSchermo);
       #else
-        Ray ray = Camera.main.ScreenPointToRay(Camera.main.ScreenToViewportPoint(tocco.posizioneSchermo));
+        Ray ray = Camera.main.ScreenPointToRay(tocco.posizioneSchermo);
       #endif
         Physics.Raycast(ray, out RaycastHit hit1);
         pennelloTransform.position = new Vector3(pennelloTransform.position.x + (hit1.point.x - pennelloTransform.localPosition.x), pennelloTransform.position.y, pennelloTransform.position.z + (hit1.point.z - pennelloTransform.localPosition.z));
         pennelloMesh.position = pennelloTransform.position;
-        RaycastHit hit = new RaycastHit();
+        RaycastHit hit = hit1;
         direzione.position = hit.point;
         Vector3 destinazione = new Vector3(-hit.point.normalized.x, 0, -hit.point.normalized.z);
         Debug.DrawLine(hit.point, direzione.transform.position, Color.red, 1f);
@@ -263,6 +263,7 @@ public class ControllerStaccionata : MonoBehaviour
   }
   public int IsPulito()
   {
+      Inizializza(scriptCheDisegna.renderTextureCamera);
       int percentuale = AverageColor(texture2D.GetPixels32());
       return percentuale;
   }

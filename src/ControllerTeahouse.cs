@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using DG.Tweening;
 
 /// <summary>
 /// Update also runs in the editor, so moving the oraDelGiorno slider drives the music and the arm
@@ -201,12 +202,12 @@ public class ControllerTeahouse : MonoBehaviour
 
             if(rotazioneAccumulata > 0)
             {
-                braccioNeko.rotationSpeed = 0.25f;
-                braccioNeko.StartRotation();
+                braccioNeko.velocita = 0.25f;
+                braccioNeko.isPlaying = true;
             }
             else
             {
-                braccioNeko.rotationSpeed = 0f;
+                braccioNeko.velocita = 0f;
             }
         }
         else
@@ -232,8 +233,8 @@ public class ControllerTeahouse : MonoBehaviour
             
             //Muovo ora manualmente dallo slider in inspector
             rotazioneAccumulata = oraDelGiorno * 17.5f;
-            braccioNeko.rotationSpeed = 0.25f;
-            braccioNeko.StartRotation();
+            braccioNeko.velocita = 0.25f;
+            braccioNeko.isPlaying = true;
         }
     }
 
@@ -312,10 +313,10 @@ public class ControllerTeahouse : MonoBehaviour
         {
             // A speed of 5 marks a sip in progress. Further taps are ignored until ResetTimerTazza
             // sets it back to 0 after 2.5 s.
-            if(pendoloTazza.rotationSpeed != 5f)
+            if(pendoloTazza.velocita != 5f)
             {
-                pendoloTazza.rotationSpeed = 5f;
-                pendoloTazza.StartRotation();
+                pendoloTazza.velocita = 5f;
+                pendoloTazza.isPlaying = true;
                 Invoke(nameof(ResetTimerTazza), 2.5f);
                 // The int Random.Range excludes the upper bound, so every clip can be picked. The
                 // array must not be empty.
@@ -328,8 +329,8 @@ public class ControllerTeahouse : MonoBehaviour
 
     void ResetTimerTazza()
     {
-        pendoloTazza.rotationSpeed = 0f;
-        pendoloTazza.StopRotation();
+        pendoloTazza.velocita = 0f;
+        pendoloTazza.isPlaying = false;
     }
 
     public void OnPressMochi(Tocco tocco)
@@ -348,7 +349,7 @@ public class ControllerTeahouse : MonoBehaviour
         AudioManager.Instance.Play(suoniMochiMangiati[Random.Range(0, suoniMochiMangiati.Length)], 1f);
 
         // The index advances and wraps to 0 after the last mochi.
-        listaMochi[mochiMangiati].StartRotation();
+        listaMochi[mochiMangiati].Mangia();
 
         mochiMangiati++;
 

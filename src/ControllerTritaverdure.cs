@@ -1,4 +1,5 @@
 using System;
+using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -130,14 +131,14 @@ public class ControllerTritaverdure : MonoBehaviour
 		this.motoreAcceso = !this.motoreAcceso;
 		if (!this.motoreAcceso)
 		{
-			if (this.tweenAccensioneMotore != null && this.tweenAccensioneMotore.playing)
+			if (this.tweenAccensioneMotore != null && this.tweenAccensioneMotore.isPlaying)
 			{
-				this.tweenAccensioneMotore.Pause<Tween>();
+				this.tweenAccensioneMotore.Pausa();
 			}
 		}
 		else
 		{
-			this.tweenAccensioneMotore = base.DOTweenVector3(new Vector3(0f, 0f, (this.velocitaMotoreMassima + this.modificatoreVelocitaMotore) * 50f), this.velocitaAccensioneMotore, delegate(Vector3 valore)
+			this.tweenAccensioneMotore = LorrariaTween.Valore(base.gameObject, Vector3.zero, new Vector3(0f, 0f, (this.velocitaMotoreMassima + this.modificatoreVelocitaMotore) * 50f), this.velocitaAccensioneMotore).SetOnUpdate(delegate(Vector3 valore)
 			{
 				// Speed is read back from the motor's Z position divided by 50, matching the
 				// factor used for the tween target.
@@ -152,11 +153,11 @@ public class ControllerTritaverdure : MonoBehaviour
 	/// </summary>
 	private void SpegniMotore()
 	{
-		if (this.tweenAccensioneMotore != null && this.tweenAccensioneMotore.playing)
+		if (this.tweenAccensioneMotore != null && this.tweenAccensioneMotore.isPlaying)
 		{
-			this.tweenAccensioneMotore.Pause<Tween>();
+			this.tweenAccensioneMotore.Pausa();
 		}
-		this.tweenAccensioneMotore = base.DOTweenVector3(Vector3.zero, this.velocitaSpegnimentoMotore, delegate(Vector3 valore)
+		this.tweenAccensioneMotore = LorrariaTween.Valore(base.gameObject, Vector3.zero, Vector3.zero, this.velocitaSpegnimentoMotore).SetOnUpdate(delegate(Vector3 valore)
 		{
 			this.velocitaMotore = this.motore.localPosition.z / 50f;
 		});
@@ -330,7 +331,7 @@ public class ControllerTritaverdure : MonoBehaviour
 		if (this.accumuloVibrazione >= this.sogliaVibrazione)
 		{
 			this.sogliaVibrazione = 0f;
-			Utility.Vibration(10);
+			VibrationManager.instance.Vibra(10);
 		}
 	}
 

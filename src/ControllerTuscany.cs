@@ -1,4 +1,5 @@
 using System;
+using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -14,7 +15,7 @@ public partial class ControllerTuscany : MonoBehaviour
 		this.modificatoreTempoOrologio = 0.95f;
 		if (this.isSuonando)
 		{
-			SoundManager.Instance().PlayMusica(this.listaMateriali[0].color, this.listaMateriali[this.listaMateriali.Length - 1].color, this.listaMateriali.Length, 1f);
+			AudioManager.Instance.AddAudioSourceLoopingNoPause(this.audioIPod);
 		}
 		this.coloreMateriali.CopyPropertiesToList(this.listaMateriali);
 		if (this.buio != null)
@@ -194,9 +195,9 @@ public partial class ControllerTuscany : MonoBehaviour
 		// The clock and music player react only while the answer field is 0.
 		if (this.unitaStatistica.rispostaGiocoCorretta == 0)
 		{
-			this.scalaIPod.indicazione = Scala.Indicazione.Avanzando;
-			this.scalaIPod.Avanti();
-			if (this.scalaIPod.trackConIndirizzo.Count > 0)
+			this.scalaIPod.SetIsPlaying(true);
+			this.scalaIPod.PlayOneShot();
+			if (this.isSuonando)
 			{
 				// A random pale colour, each channel 0.7 to 1, shown only when the player has
 				// tracks.
@@ -207,7 +208,7 @@ public partial class ControllerTuscany : MonoBehaviour
 
 	public void OnReleaseIPod(Tocco tocco)
 	{
-		this.scalaIPod.indicazione = Scala.Indicazione.Fermo;
+		this.scalaIPod.SetIsPlaying(false);
 	}
 
 	public void OnPressOrologio(Tocco tocco)
@@ -222,7 +223,7 @@ public partial class ControllerTuscany : MonoBehaviour
 	{
 		if (this.unitaStatistica.rispostaGiocoCorretta == 0)
 		{
-			this.pernoOrologio.RotateX(tocco.deltaPosizioneSchermo.y);
+			this.pernoOrologio.Rotate(tocco.deltaPosizioneSchermo.y, 0f, 0f);
 		}
 	}
 
@@ -340,4 +341,12 @@ public partial class ControllerTuscany : MonoBehaviour
 	private Vector3 vettoreAngoloOrologioOld;
 
 	private bool isSpostandoOra;
+
+	private float ore;
+
+	private float minuti;
+
+	private float secondi;
+
+	public UnitaStatistica unitaStatistica = new UnitaStatistica();
 }

@@ -37,16 +37,26 @@ public class ControllerVesciche : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A new touch first clears the touch effect left by the last one.
+    /// </summary>
     public void OnPress()
     {
+        toccato = true;
     }
 
     public void OnExit()
     {
+        toccato = true;
     }
 
+    /// <summary>
+    /// Let go, the blister under the finger is left and the touch effect is cleared next time.
+    /// </summary>
     public void OnRelease()
     {
+        touchable.StremmingOnPattern(null);
+        toccato = true;
     }
 
     public void Update()
@@ -61,11 +71,11 @@ public class ControllerVesciche : MonoBehaviour
         // Index 0 and 1 pick their own colour pair; any other value, including negatives, falls
         // back to pair 2, so coppieColori needs at least three entries.
         if (colore == 0)
-            c = new Color(Random.Range(coppieColori[0].min.r, coppieColori[0].max.r), Random.Range(coppieColori[0].min.g, coppieColori[0].max.g), Random.Range(coppieColori[0].min.b, coppieColori[0].max.b));
+            c = new Color(Random.Range(coppieColori[0].color1.r, coppieColori[0].color2.r), Random.Range(coppieColori[0].color1.g, coppieColori[0].color2.g), Random.Range(coppieColori[0].color1.b, coppieColori[0].color2.b));
         else if (colore == 1)
-            c = new Color(Random.Range(coppieColori[1].min.r, coppieColori[1].max.r), Random.Range(coppieColori[1].min.g, coppieColori[1].max.g), Random.Range(coppieColori[1].min.b, coppieColori[1].max.b));
+            c = new Color(Random.Range(coppieColori[1].color1.r, coppieColori[1].color2.r), Random.Range(coppieColori[1].color1.g, coppieColori[1].color2.g), Random.Range(coppieColori[1].color1.b, coppieColori[1].color2.b));
         else
-            c = new Color(Random.Range(coppieColori[2].min.r, coppieColori[2].max.r), Random.Range(coppieColori[2].min.g, coppieColori[2].max.g), Random.Range(coppieColori[2].min.b, coppieColori[2].max.b));
+            c = new Color(Random.Range(coppieColori[2].color1.r, coppieColori[2].color2.r), Random.Range(coppieColori[2].color1.g, coppieColori[2].color2.g), Random.Range(coppieColori[2].color1.b, coppieColori[2].color2.b));
        
         // Inflated and deflated colours are set to the same random colour.
         coloreGonfio = c;
@@ -76,5 +86,6 @@ public class ControllerVesciche : MonoBehaviour
     }
     public void ToggleRotazione()
     {
+        scriptRotazione.SetIsPlaying(!scriptRotazione.isPlaying);
     }
 }

@@ -50,9 +50,12 @@ public class ControllerVetro : MonoBehaviour
 		materialeFinestra.SetTexture("RiflessoFinale", renderTexture);
 	}
 
+	/// <summary>
+	/// Tilting the device turns the view behind the glass by potenzaTilt degrees per unit of tilt.
+	/// </summary>
 	public void OnMuovi(Vector3 accelerazione)
 	{
-
+		telecamera.localEulerAngles = new Vector3(-accelerazione.y, accelerazione.x, 0f) * potenzaTilt;
 	}
 
 	public void OnPress(Tocco tocco)

@@ -31,10 +31,13 @@ public class ControlloFPS : MonoBehaviour
 	// Methods
 	private void AggiungiEvento()
 	{
+		Array.Resize(ref listaEventi, listaEventi.Length + 1);
+		listaEventi[listaEventi.Length - 1] = new EventoFPS();
 	}
 
 	private void Reset()
 	{
+		listaEventi = new EventoFPS[0];
 	}
 
 	/// <summary>
@@ -60,10 +63,12 @@ public class ControlloFPS : MonoBehaviour
 		// Methods
 		public void ChiamaEventoSotto()
 		{
+			eventoSottoFPS.Invoke();
 		}
 
 		public void ChiamaEventoSopra()
 		{
+			eventoSopraFPS.Invoke();
 		}
 	}
 }

@@ -15,7 +15,21 @@ public class CrossPromotion : UnityEngine.MonoBehaviour {
 	/// <summary>
 	/// When called with no argument, accensioniGiaFatte defaults to 0.
 	/// </summary>
-	public void MostraAppCrossPromotion(int accensioniGiaFatte = 0) { }
-	public void BottoneNonMiInteressaPremuto() { }
-	public void BottoneGuardaAppPremuto() { }
+	public void MostraAppCrossPromotion(int accensioniGiaFatte = 0) {
+		if (accensioniGiaFatte < accensioniNecessarie) return;
+		// The first game of the list that is not this app and that the device can run.
+		giocoDaPubblicizzare = System.Array.Find(listaGiochi, g => g.bundleId != UnityEngine.Application.identifier && g.ControllaSeRequisitiOK());
+		if (giocoDaPubblicizzare == null) return;
+		scrittaNomeGioco.ChangeText(giocoDaPubblicizzare.titoloGioco);
+		UnityEngine.PlayerPrefs.SetString(ConstValue.videoLink, giocoDaPubblicizzare.urlVideoClip);
+		interfaccia.SetActive(true);
+		video.Play();
+	}
+	public void BottoneNonMiInteressaPremuto() {
+		interfaccia.SetActive(false);
+	}
+	public void BottoneGuardaAppPremuto() {
+		UnityEngine.Application.OpenURL(giocoDaPubblicizzare.linkAndroid);
+		interfaccia.SetActive(false);
+	}
 }

@@ -30,6 +30,7 @@ public class CuoreHeartbreaker : MonoBehaviour
 
     public void UnisciCuore()
     {
+        if (!isJoining) StartCoroutine(UnisciCuoreCoroutine());
 	}
     IEnumerator UnisciCuoreCoroutine()
     {

@@ -20,6 +20,31 @@ public class CurvaBezier {
     [EnableIf(ConditionName = "usaTransform")] public Transform puntoFinaleTransform;
 
     /// <summary>
+    /// Of a curve built from a direction: its length and its end, relative to its start.
+    /// </summary>
+    [HideInInspector] public float lunghezza;
+    [HideInInspector] public Vector3 destinazione;
+
+    /// <summary>
+    /// The four points, start to end.
+    /// </summary>
+    public System.Collections.Generic.List<Vector3> Vettori => new System.Collections.Generic.List<Vector3> { puntoIniziale, manigliaIniziale, manigliaFinale, puntoFinale };
+
+    public CurvaBezier() { }
+
+    /// <summary>
+    /// A curve from the origin lunghezza along direzione, leaving along maniglia; both handles are
+    /// raised by altezzaArco.
+    /// </summary>
+    public CurvaBezier(Vector3 maniglia, Vector3 direzione, float lunghezza, float altezzaArco = 0f) {
+        this.lunghezza = lunghezza;
+        destinazione = direzione.normalized * lunghezza;
+        puntoFinale = destinazione;
+        manigliaIniziale = maniglia + Vector3.up * altezzaArco;
+        manigliaFinale = destinazione + Vector3.up * altezzaArco;
+    }
+
+    /// <summary>
     /// Samples the curve, percentuale 0 gives puntoIniziale and 1 gives puntoFinale; 0.5 weighs the
     /// four points 1/8, 3/8, 3/8, 1/8. Values outside 0..1 are not clamped and extrapolate.
     /// </summary>

@@ -26,6 +26,7 @@ public class EnvelopeController : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        Crea();
     }
     void Crea()
     {
@@ -81,11 +82,11 @@ public class EnvelopeController : MonoBehaviour
         // The new index is drawn from listaBustePrefab's length but is used to index listaBusteObj
         // in Crea, so both arrays need at least as many entries.
         bustaScelta = Random.Range(0, listaBustePrefab.Length);
-        SoundController.instance.PlaySingle(suonoTrovato);
+        AudioManager.Instance.Play(suonoTrovato);
     }
 
     public void RumoreShake()
     {
-        SoundController.instance.PlaySingle(suonoShake);
+        AudioManager.Instance.Play(suonoShake);
     }
 }

@@ -4,4 +4,8 @@ public class FacciaRubik : MonoBehaviour {
     /// Set per face in the Inspector.
     /// </summary>
     public Direzione direzione;
+    /// <summary>
+    /// The colour the face shows.
+    /// </summary>
+    public ColoreRubik colore;
 }

@@ -28,7 +28,14 @@ public class Fiammifero : MonoBehaviour
     private float stepFiamma;
     private Vector3 posizioneFiammella;
 
-    bool acceso = false;
+    [HideInInspector]
+    public bool acceso = false;
+
+    /// <summary>Burnt substance read by the head's flame: the burnt fraction.</summary>
+    public float sostanzaBruciata => bruciato;
+    public float sostanzaMassima = 1;
+    /// <summary>Rubbing speed used for lighting instead of the measured one, when positive.</summary>
+    public float speedSandpapper;
 
 
     float intensitaLuceIniziale;
@@ -63,7 +70,7 @@ public class Fiammifero : MonoBehaviour
             // stays at the cap.
             if (acceso)
             {
-                SoundController.instance.PlaySingle(suonoBruciatoInMano);
+                AudioManager.Instance.Play(suonoBruciatoInMano);
             }
             bruciato = 1;
             // A zero speed marks a match that has fully burned; Resetta checks for it.
@@ -107,6 +114,30 @@ public class Fiammifero : MonoBehaviour
         animazione.Play();
         luce.luceFiammifero.intensity = intensitaLuceIniziale;
         controller.CheckFiammiferiAccesi();
+    }
+
+    /// <summary>
+    /// Called by the head when rubbing has lit it: strike sound, burning sound, then the lit state.
+    /// </summary>
+    public void Accendi(TestaFiammifero testa, float velocitaSfregamento)
+    {
+        AudioManager.Instance.Play(suoniFiammiferoAcceso);
+        suonoBruciando.Play();
+        Accendi();
+    }
+
+    /// <summary>
+    /// Trigger contacts of the match and of its head: the head measures rubbing only while it is on
+    /// the sandpaper, and a lit head keeps burning once off it.
+    /// </summary>
+    public void OnTriggerEnter(Collider collider)
+    {
+        testa.enabled = true;
+    }
+
+    public void OnTriggerExit(Collider collider)
+    {
+        if (!acceso) testa.enabled = false;
     }
 
     public void Spegni()

@@ -152,7 +152,7 @@ public class FidgetCube : MonoBehaviour
 			// the flag, so a release arriving after the tween ends finds the flag false and does
 			// nothing.
 			this.bottoni[tasto].DOLocalMoveZ(-(this.rientranzaBottoni / 2f), this.velocitaBottoni / 2f, false).OnComplete(() => this.isBottoneAnimating[tasto] = false);
-			Helper.managerSuoni.RiproduciSuono(this.suonoBottone, 0.4f, 1f);
+			AudioManager.Instance.Play(this.suonoBottone, 1f, 0f, 0.4f);
 		}
 	}
 
@@ -198,7 +198,7 @@ public class FidgetCube : MonoBehaviour
 			// one starts enabled.
 			this.boxColliderInterruttoreGiu.enabled = !this.boxColliderInterruttoreGiu.enabled;
 			this.boxColliderInterruttoreSu.enabled = !this.boxColliderInterruttoreSu.enabled;
-			Helper.managerSuoni.RiproduciSuono(this.suonoInterrutore, 0.1f, 1f);
+			AudioManager.Instance.Play(this.suonoInterrutore, 1f, 0f, 0.1f);
 			return;
 		}
 		this.interruttoreAcceso = false;
@@ -206,7 +206,7 @@ public class FidgetCube : MonoBehaviour
 		this.interruttore.DOLocalRotateQuaternion(endValue2, this.velocitaInterruttore, false);
 		this.boxColliderInterruttoreGiu.enabled = !this.boxColliderInterruttoreGiu.enabled;
 		this.boxColliderInterruttoreSu.enabled = !this.boxColliderInterruttoreSu.enabled;
-		Helper.managerSuoni.RiproduciSuono(this.suonoInterrutore, 0.1f, 1f);
+		AudioManager.Instance.Play(this.suonoInterrutore, 1f, 0f, 0.1f);
 	}
 
 	public void PrendiIngranaggio(int val)
@@ -337,7 +337,7 @@ public class FidgetCube : MonoBehaviour
 		if (!this.breatheToccato)
 		{
 			this.breatheToccato = true;
-			Helper.LogStatic("BREATHE OK", 0);
+			Debug.Log("BREATHE OK");
 			this.audioSourceBreathe.volume = 0.2f;
 			this.audioSourceBreathe.pitch = UnityEngine.Random.Range(0.95f, 1.05f);
 			this.audioSourceBreathe.Play();
@@ -346,11 +346,11 @@ public class FidgetCube : MonoBehaviour
 
 	public void KeepBreathe(Tocco tocco)
 	{
-		Helper.LogStatic("KEEP BREATHE OK", 0);
+		Debug.Log("KEEP BREATHE OK");
 		if (!this.breatheToccato)
 		{
 			this.breatheToccato = true;
-			Helper.LogStatic("BREATHE OK", 0);
+			Debug.Log("BREATHE OK");
 			this.audioSourceBreathe.volume = 0.2f;
 			this.audioSourceBreathe.pitch = UnityEngine.Random.Range(0.95f, 1.05f);
 			this.audioSourceBreathe.Play();

@@ -16,6 +16,14 @@ public class FoglioShredder : MonoBehaviour
 
 	public bool inserito;
 
+	/// <summary>Set while the sheet is being carried.</summary>
+	[HideInInspector]
+	public bool movimento;
+
+	/// <summary>Set once AvviaFoglio has started the sheet.</summary>
+	[HideInInspector]
+	public bool avviato;
+
 	[HideInInspector]
 	public Vector3 posizioneIniziale;
 
@@ -48,7 +56,23 @@ public class FoglioShredder : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Starts the sheet: its pose and materials are taken where it is now.
+	/// </summary>
+	public void AvviaFoglio()
+	{
+		this.Inizializza();
+		this.avviato = true;
+	}
+
+	/// <summary>
+	/// The paper flaps (its dynamic bones run) only while it is carried.
+	/// </summary>
 	private void Update()
 	{
+		if (this.avviato && this.dynamicBone != null)
+		{
+			this.dynamicBone.enabled = this.movimento;
+		}
 	}
 }

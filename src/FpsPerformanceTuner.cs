@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.Events;
@@ -6,37 +7,72 @@ public class FpsPerformanceTuner : MonoBehaviour
 {
 	private bool IsPlaying()
 	{
-		return default(bool);
+		return Application.isPlaying;
 	}
 
 	private void AggiungiEvento()
 	{
+		Array.Resize(ref listaEventi, listaEventi.Length + 1);
+		listaEventi[listaEventi.Length - 1] = new EventoFPS();
 	}
 
 	private IEnumerator Start()
 	{
-		return null;
+		if (!onStart) yield break;
+		yield return new WaitForSeconds(delayOnStart);
+		Attiva();
 	}
 
+	/// <summary>
+	/// The band is how many thresholds the frame rate is under (the list runs from the highest
+	/// threshold down): going down a band calls the crossed thresholds' eventoSottoFPS, going up
+	/// their eventoSopraFPS.
+	/// </summary>
 	private IEnumerator Controllo()
 	{
-		return null;
+		while (isAttivo)
+		{
+			yield return new WaitForSeconds(1f / frequenzaInvocazioneEventi);
+			float fps = 1f / Time.smoothDeltaTime;
+			fasciaAttuale = Array.FindAll(listaEventi, e => fps < e.sogliaFPS).Length;
+			for (int i = fasciaPrecedente; i < fasciaAttuale; i++)
+				listaEventi[i].ChiamaEventoSotto();
+			for (int i = fasciaPrecedente - 1; i >= fasciaAttuale; i--)
+				listaEventi[i].ChiamaEventoSopra();
+			fasciaPrecedente = fasciaAttuale;
+		}
 	}
 
+	/// <summary>
+	/// Marks the thresholds that another entry repeats.
+	/// </summary>
 	public void OnValidate()
 	{
+		foreach (var evento in listaEventi)
+			evento.erroreDuplicato = Array.FindAll(listaEventi, e => e.sogliaFPS == evento.sogliaFPS).Length > 1;
 	}
 
+	/// <summary>
+	/// Orders the thresholds from the highest down.
+	/// </summary>
 	private void OrdinaEventi()
 	{
+		Array.Sort(listaEventi, (a, b) => b.sogliaFPS.CompareTo(a.sogliaFPS));
 	}
 
 	public void Attiva()
 	{
+		if (isAttivo) return;
+		isAttivo = true;
+		OrdinaEventi();
+		fasciaPrecedente = 0;
+		coroutineControllo = StartCoroutine(Controllo());
 	}
 
 	public void Disattiva()
 	{
+		isAttivo = false;
+		if (coroutineControllo != null) StopCoroutine(coroutineControllo);
 	}
 
 	[Tooltip("Attivo all'avvio?")]
@@ -108,10 +144,12 @@ public class FpsPerformanceTuner : MonoBehaviour
 	{
 		public void ChiamaEventoSotto()
 		{
+			eventoSottoFPS.Invoke();
 		}
 
 		public void ChiamaEventoSopra()
 		{
+			eventoSopraFPS.Invoke();
 		}
 
 		[Header("Sotto la soglia")]

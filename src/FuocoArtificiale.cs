@@ -24,19 +24,35 @@ public class FuocoArtificiale : MonoBehaviour
     private bool moduloOttenuto;
     public AudioClip suonoScoppio;
     public AudioSource suono;
+    /// <summary>
+    /// The burst takes a random pair of colours, its particles starting between the two.
+    /// </summary>
     private void CambiaColore()
     {
+        if (!moduloOttenuto)
+            PrendiModuloMain();
+        CoppiaColore coppia = colori[UnityEngine.Random.Range(0, colori.Length)];
+        moduloMain.startColor = new ParticleSystem.MinMaxGradient(coppia.coloreA, coppia.coloreB);
     }
 
     private void PrendiModuloMain()
     {
+        moduloMain = particella.main;
+        moduloOttenuto = true;
     }
 
     private void PlaySound()
     {
+        suono.PlayOneShot(suonoScoppio);
     }
 
+    /// <summary>
+    /// A firework goes off each time the pool activates it: new colours, the burst and its bang.
+    /// </summary>
     private void OnEnable()
     {
+        CambiaColore();
+        particella.Play();
+        PlaySound();
     }
 }

@@ -6,7 +6,7 @@ public class GameResetter : Singleton<GameResetter>
 {
     public GameObject canvasLoader;
     public Transizione loader;
-    private Controller controller;
+    private CalveNor.TwoPlayers.Controller controller;
     /// <summary>
     /// Shown in the Inspector but not editable there. It is public so other scripts can check
     /// whether a reset is running.
@@ -15,10 +15,22 @@ public class GameResetter : Singleton<GameResetter>
     public bool isResettandoGioco;
     public void ResettaGioco()
     {
+        if (isResettandoGioco) return;
+        StartCoroutine(ResettaGiocoCoroutine());
     }
 
+    /// <summary>
+    /// Covers the game with the loader, reloads the scene, then uncovers it.
+    /// </summary>
     private IEnumerator ResettaGiocoCoroutine()
     {
-        return default(IEnumerator);
+        isResettandoGioco = true;
+        canvasLoader.SetActive(true);
+        yield return loader.AppearCo();
+        SceneReloader.ReloadScene();
+        yield return null;
+        yield return loader.DisappearCo();
+        canvasLoader.SetActive(false);
+        isResettandoGioco = false;
     }
 }

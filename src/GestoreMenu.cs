@@ -36,7 +36,7 @@ public class GestoreMenu : MonoBehaviour
     /// The fields below are expected to be assigned in OnEnable or in the inspector.
     /// </summary>
     [Header("In OnEnable (ad esempio)")]
-    public Controller controller;
+    public CalveNor.TwoPlayers.Controller controller;
     public RectTransform rect;
     public RectTransform bloccoQuietPack;
     public RectTransform overlay;
@@ -149,7 +149,7 @@ public class GestoreMenu : MonoBehaviour
         //VITTORIA PROVVISORIA
         DataManager.Instance.Inventario.primaPosizioneParcheggiataLibri = 1;
         // Any shelf added counts as a win for the Controller in the scene.
-        FindObjectOfType<Controller>().vittoria = true;
+        FindObjectOfType<CalveNor.TwoPlayers.Controller>().vinto = true;
     }
 
     //PROV

@@ -48,6 +48,7 @@ public static class GestoreTocchi
             if (!tocchi.TryGetValue(touch.fingerId, out tocco)) continue;
 
             Touchable eraSopra = tocco.sopra;
+            tocco.RicordaPrecedente();
             Leggi(tocco, touch.position, telecamera);
             Touchable bersaglio = tocco.touchable;
             if (touch.phase == TouchPhase.Canceled)

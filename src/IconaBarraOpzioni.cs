@@ -12,11 +12,20 @@ public class IconaBarraOpzioni : MonoBehaviour
     public Color coloreAccesa;
     public Color coloreSpenta;
 
-    public void Entra() { }
+    /// <summary>
+    /// The icon's entry with the bar.
+    /// </summary>
+    public void Entra() => transizione.Appari();
 
-    public void Esci() { }
+    public void Esci() => transizione.Scompari();
 
-    public void SetAccesa(bool valore) { }
+    /// <summary>
+    /// Colours the icon by its setting: on (accesa) or off.
+    /// </summary>
+    public void SetAccesa(bool valore) => sprite.color = valore ? coloreAccesa : coloreSpenta;
 
-    public void SetAttiva(bool valore) { }
+    /// <summary>
+    /// Shows or hides the icon in the bar.
+    /// </summary>
+    public void SetAttiva(bool valore) => gameObject.SetActive(valore);
 }

@@ -26,7 +26,11 @@ public class ImpostazioniShadowURP : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Shadows are drawn up to distanzaMassima.
+    /// </summary>
     public void ApplicaImpostazioni()
     {
+        impostazioniRenderPipeline.shadowDistance = distanzaMassima;
     }
 }

@@ -29,6 +29,24 @@ public class IncavoMatitaColorata : MonoBehaviour
         }
     }
     
+    /// <summary>
+    /// The pencil has been picked up: the slot stops pulling it back until one is inserted again.
+    /// </summary>
+    public void RimuoviMatita()
+    {
+        isMuovendo = true;
+    }
+
+    /// <summary>
+    /// The pencil becomes this slot's own, and the slot pulls it in.
+    /// </summary>
+    public void InserisciMatita(MatitaColorata matita)
+    {
+        matitaDiAppartenenza = matita;
+        matita.incavoDiAppartenenza = this;
+        isMuovendo = false;
+    }
+
     private void OnDrawGizmosSelected()
     {
         Gizmos.color = Color.blue;

@@ -96,8 +96,26 @@ public class IngranaggiNuovi : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// While the knob is held, turns the free gears by the roll's change since the last frame (at
+    /// most valoreAngoloMassimoFrame) and clicks a tooth every angoloDente degrees.
+    /// </summary>
     void Update()
     {
+        vettoreAngolo = roll.localEulerAngles;
+        deltaAngolo = Mathf.Clamp(Mathf.DeltaAngle(oldVettoreAngolo.z, vettoreAngolo.z), -valoreAngoloMassimoFrame, valoreAngoloMassimoFrame) * modificatoreVelocitaManovella;
+        oldVettoreAngolo = vettoreAngolo;
+        if (!preso) return;
+
+        foreach (Ingranaggio ingr in listaIngranaggi)
+            if (!ingr.isBlocked) ingr.Gira(deltaAngolo);
+
+        timerDente += Mathf.Abs(deltaAngolo);
+        if (timerDente >= angoloDente)
+        {
+            timerDente = 0;
+            AudioManager.Instance.Play(suonoDente);
+        }
     }
     
     private Tocco tocco;

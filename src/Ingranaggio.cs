@@ -7,6 +7,15 @@ public class Ingranaggio : MonoBehaviour
     [Header("Qui trascino l'oggetto figlio che deve ruotare")]
     public Transform mesh;
     public Transform ombra;
+    /// <summary>A blocked gear does not turn with the knob.</summary>
+    public bool isBlocked;
+    /// <summary>Axis from the gear to the knob, taken when the knob is pressed.</summary>
+    public Vector3 axis;
+    /// <summary>The gear's facing on the ground plane (x, z).</summary>
+    public Vector2 direzione = Vector2.right;
+    /// <summary>The gear's angle about axis, now and on the last frame.</summary>
+    public float currentAngle;
+    public float lastFrameAxyAngle;
     public void Gira(float rotazione)
     {
         // The Z angle is rebuilt from Euler angles each call. A negative modificatoreRotazione

@@ -23,17 +23,73 @@ public class IngredienteAlchemy : MonoBehaviour
     DG.Tweening.Tween tweenMovimento;
 
     /// <summary>
-    /// Sends the object to its off position and then runs the transition from there.
+    /// Sends the object to its off position (the transition's exit) and then runs the transition's
+    /// entry from there.
     /// </summary>
     public void Lascia()
     {
-        transizione.transform.position = transizione.posOff;
-        transizione.FaiTransizione();
+        transizione.Scompari(false, () => transizione.Appari());
     }
 
     public void Resetta()
     {
-        transizione.transform.position = transizione.posOn;
+        transizione.Appari();
+    }
+
+    bool inMano;
+    Transform telecameraMano;
+    Vector3 offsetMano, rotazioneMano;
+
+    /// <summary>
+    /// Stops the tween moving the ingredient, if one is running.
+    /// </summary>
+    public void StopMovimento()
+    {
+        tweenMovimento?.Kill();
+    }
+
+    /// <summary>
+    /// Holds the ingredient in front of the camera: offset in camera axes (x right, y up, z
+    /// forward), turned to the euler angles given, until SmettiPosizioneInMano.
+    /// </summary>
+    public void PosizionaIngredienteInMano(Transform telecamera, Vector3 offset, Vector3 rotazione)
+    {
+        telecameraMano = telecamera;
+        offsetMano = offset;
+        rotazioneMano = rotazione;
+        inMano = true;
+        LateUpdate();
+    }
+
+    public void SmettiPosizioneInMano()
+    {
+        inMano = false;
+    }
+
+    public void DisabilitaRigidbody()
+    {
+        myTransform.GetComponent<Rigidbody>().isKinematic = true;
+    }
+
+    public void RiabilitaRigidbody()
+    {
+        myTransform.GetComponent<Rigidbody>().isKinematic = false;
+    }
+
+    /// <summary>
+    /// Shakes the ingredient's scaler with a punch as strong as forza (clamped to 1).
+    /// </summary>
+    public void EssereShakerato(float forza)
+    {
+        LorrariaTween.Punch(scaler.gameObject, 1f + Mathf.Clamp01(forza) * 0.3f);
+    }
+
+    void LateUpdate()
+    {
+        if (!inMano)
+            return;
+        myTransform.position = telecameraMano.position + offsetMano.z * telecameraMano.forward + offsetMano.x * telecameraMano.right + offsetMano.y * telecameraMano.up;
+        myTransform.eulerAngles = rotazioneMano;
     }
 
     /// <summary>

@@ -16,6 +16,9 @@ public class ButtonInspector : PropertyAttribute
     public ButtonInspector(params object[] argomenti) { this.argomenti = argomenti; Name = argomenti.Length > 0 ? argomenti[0] as string : null; }
 }
 
+/// <summary>When an inspector button shows.</summary>
+public enum ButtonVisibility { Editor }
+
 /// <summary>Inspector field that cannot be edited.</summary>
 [AttributeUsage(AttributeTargets.Field)] public class ReadOnly : PropertyAttribute { }
 
@@ -61,7 +64,7 @@ public class Reordable : PropertyAttribute
 
 /// <summary>Calls the named method when the field changes in the inspector.</summary>
 [AttributeUsage(AttributeTargets.Field)]
-public class OnValueChanged : PropertyAttribute { public string callbackName; public OnValueChanged(string callbackName) { this.callbackName = callbackName; } }
+public class OnValueChanged : PropertyAttribute { public string callbackName; public OnValueChanged(string callbackName = null) { this.callbackName = callbackName; } }
 
 /// <summary>Bool drawn as a toggle on the left of its label.</summary>
 [AttributeUsage(AttributeTargets.Field)] public class ToggleSinistra : PropertyAttribute { }

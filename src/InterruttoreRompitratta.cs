@@ -152,4 +152,13 @@ public class InterruttoreRompitratta : MonoBehaviour
         }
     }
     #endregion
+
+    /// <summary>
+    /// Stops the light's transitions still running.
+    /// </summary>
+    void CancellaAzioni()
+    {
+        if (coroutineSpegni != null) StopCoroutine(coroutineSpegni);
+        if (coroutineAccendi != null) StopCoroutine(coroutineAccendi);
+    }
 }

@@ -7,9 +7,10 @@ public class Labirinto : MonoBehaviour
     public GameObject[] pezziSotto;
     public GameObject pallina;
     public Transform partenzaPallina;
+    public AudioClip[] suoniPuzzle;
     void Start()
     {
-
+        GeneraPuzzle();
     }
     [ContextMenu("Genera Puzzle")]
     public void GeneraPuzzle()
@@ -29,9 +30,9 @@ public class Labirinto : MonoBehaviour
     {
         // The puzzle sound is skipped if the shared source is already playing, so sounds do not
         // stack.
-        if (!SFXManager.instance.source.isPlaying)
+        if (!AudioManager.Instance.IsChannelPlaying(0))
         {
-            SFXManager.instance.PlayISfx("suoniPuzzle", 01, 0.5f);
+            AudioManager.Instance.Play(suoniPuzzle[01], volume: 0.5f);
         }
         // The upper pieces are hidden and the lower pieces shown, which drops the maze's pieces.
         foreach (GameObject pezzo in pezziSopra)

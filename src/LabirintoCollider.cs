@@ -8,9 +8,9 @@ public class LabirintoCollider : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D other)
     {
         // Only objects carrying a Palla component complete the maze.
-        if (other.GetComponent<Palla>())
+        if (other.GetComponent<Pallina>())
         {
-            SFXManager.instance.PlayISfx(suonoVittoria, transform.position, 0.2f, false, 1.2f);
+            AudioManager.Instance.Play(suonoVittoria, 1.2f, 0f, 0.2f);
             labirinto.SendMessage("TogliPezzi");
 
         }

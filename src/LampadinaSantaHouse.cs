@@ -16,8 +16,14 @@ public class LampadinaSantaHouse : MonoBehaviour
     int accensioni;
     bool isRotta;
 
+    /// <summary>
+    /// The bulb starts off and whole.
+    /// </summary>
     private void Start()
     {
+        meshRenderer.material = materialeSpento;
+        bloom.SetActive(false);
+        particelleLampadina.gameObject.SetActive(false);
     }
 
     public void Premi()

@@ -61,21 +61,96 @@ public class MagicBall : MonoBehaviour
 
 	private Vector3 lowPassValue;
 
+	/// <summary>
+	/// Sets up the shake detection's low-pass filter (the threshold is kept squared) and hides the
+	/// answer.
+	/// </summary>
 	private void Start()
 	{
+		this.lowPassFilterFactor = this.accelerometerUpdateInterval / this.lowPassKernelWidthInSeconds;
+		this.shakeDetectionThreshold *= this.shakeDetectionThreshold;
+		this.lowPassValue = Input.acceleration;
+		this.scrittaRisposta.text = "";
+		this.ImpostaAlfa(0f);
 	}
 
+	/// <summary>
+	/// A jolt of the device past the threshold shakes the ball for half a second and fades out the
+	/// answer shown; when the shaking stops, a new answer fades in.
+	/// </summary>
 	private void Update()
 	{
+		this.acceleration = Input.acceleration;
+		this.lowPassValue = Vector3.Lerp(this.lowPassValue, this.acceleration, this.lowPassFilterFactor);
+		this.deltaAcceleration = this.acceleration - this.lowPassValue;
+		if (this.deltaAcceleration.sqrMagnitude >= this.shakeDetectionThreshold)
+		{
+			if (!this.isShaking)
+			{
+				this.suonoCassa.Play();
+				this.scrittaTutorial.SetActive(false);
+				if (this.rispostaRivelata) base.StartCoroutine(this.CoroutineRispostaOffusca());
+			}
+			this.isShaking = true;
+			this.hasShaked = true;
+			this.timerShaking = 0.5f;
+		}
+		if (this.isShaking)
+		{
+			this.timerShaking -= Time.deltaTime;
+			this.pernoDelPerno.localRotation = Quaternion.Euler(Random.insideUnitSphere * this.potenzaShake);
+			if (this.timerShaking <= 0f)
+			{
+				this.isShaking = false;
+				this.pernoDelPerno.localRotation = Quaternion.identity;
+			}
+		}
+		else if (this.hasShaked && !this.isPlaying)
+		{
+			this.hasShaked = false;
+			base.StartCoroutine(this.CoroutineRisposta());
+		}
 	}
 
+	/// <summary>
+	/// Shows a random answer in the device's language, with its sound, fading in at velocitaFadeOut.
+	/// </summary>
 	public IEnumerator CoroutineRisposta()
 	{
-		return null;
+		this.isPlaying = true;
+		this.scrittaRisposta.text = this.stringheRisposte[Random.Range(0, this.stringheRisposte.Length)].Valore();
+		AudioManager.Instance.Play(this.suonoAppari);
+		for (float alfa = 0f; alfa < 1f; alfa += Time.deltaTime * this.velocitaFadeOut)
+		{
+			this.ImpostaAlfa(alfa);
+			yield return null;
+		}
+		this.ImpostaAlfa(1f);
+		this.rispostaRivelata = true;
+		this.isPlaying = false;
 	}
 
+	/// <summary>
+	/// Fades the answer shown out at velocitaFadeOut.
+	/// </summary>
 	public IEnumerator CoroutineRispostaOffusca()
 	{
-		return null;
+		this.rispostaRivelata = false;
+		for (float alfa = 1f; alfa > 0f; alfa -= Time.deltaTime * this.velocitaFadeOut)
+		{
+			this.ImpostaAlfa(alfa);
+			yield return null;
+		}
+		this.ImpostaAlfa(0f);
+	}
+
+	private void ImpostaAlfa(float alfa)
+	{
+		Color colore = this.spriteRisposta.color;
+		colore.a = alfa;
+		this.spriteRisposta.color = colore;
+		colore = this.scrittaRisposta.color;
+		colore.a = alfa;
+		this.scrittaRisposta.color = colore;
 	}
 }

@@ -9,5 +9,12 @@ public class MangiaMonetePiggy : MonoBehaviour
 	/// </summary>
 	public void OnTriggerEnter(Collider collider)
 	{
+		// A coin dropped in the slot goes into the pig.
+		MonetaPiggy moneta = collider.GetComponentInParent<MonetaPiggy>();
+		if (moneta != null)
+		{
+			moneta.Disattiva();
+			controllerPiggy.MonetaInserita(moneta.gameObject);
+		}
 	}
 }

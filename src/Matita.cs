@@ -87,6 +87,23 @@ public partial class Matita : MonoBehaviour
     }
 
 
+    /// <summary>
+    /// The touch as it is now: the touch system hands the same Tocco every frame, so keeping the
+    /// object itself would keep no old position.
+    /// </summary>
+    static Tocco Istantanea(Tocco tocco)
+    {
+        return new Tocco(tocco.tipoTocco) { posizioneMondo = tocco.posizioneMondo };
+    }
+
+    /// <summary>
+    /// The pencil's angle now, for the debug sharpening.
+    /// </summary>
+    float klo()
+    {
+        return angolo;
+    }
+
     void Tempera(float angle)
     {
         // Sharpening counts only while the angle stays within half of sogliaTempera either side of
@@ -125,7 +142,7 @@ public partial class Matita : MonoBehaviour
 
     public void Tocca(Tocco tocco)
     {
-        oldTocco = tocco;
+        oldTocco = Istantanea(tocco);
     }
 
     public void Gira(Tocco tocco)
@@ -151,14 +168,14 @@ public partial class Matita : MonoBehaviour
                 girataAttuale += angolo;
                 // The sharpening check uses the previous touch angle, not the current one.
                 Tempera(Vector3.SignedAngle(centroAngolo.up, (Vector3)oldTocco.posizioneMondo - centroAngolo.position, Vector3.forward));
-                oldTocco = tocco;
+                oldTocco = Istantanea(tocco);
             }
         }
         else if (tocco.tipoTocco == Tocco.TipoTocco.Release)
         {
             // On release the rotation resets, and oldTocco updates so the next drag starts from
             // the release point.
-            oldTocco = tocco;
+            oldTocco = Istantanea(tocco);
             containerMatita.rotation = Quaternion.Euler(0, 0, 0);
         }
     }

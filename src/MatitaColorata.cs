@@ -37,6 +37,11 @@ public class MatitaColorata : MonoBehaviour
         incavoDiAppartenenza.InserisciMatita(this);
     }
 
+    public void SetPosizione(Vector3 posizione)
+    {
+        transform.position = posizione;
+    }
+
     public void Colora(Color colore)
     {
         Debug.Log("Set colore");

@@ -43,13 +43,14 @@ public class Mattone : MonoBehaviour
 
     public void OnPress(Tocco tocco)
     {
-        // The clip starts at half the current source volume and goes up to the full volume.
-        FindObjectOfType<AudioManager>().PlayOneShotWithStartVolume(FindObjectOfType<AudioReferences>().audioMattoni, FindObjectOfType<AudioManager>().audioSource.volume * 0.5f , 0f, false, FindObjectOfType<AudioManager>().audioSource.volume);
+        // The clip plays at half volume.
+        AudioManager.Instance.Play(FindObjectOfType<AudioReferences>().audioMattoni, volume: 0.5f);
 
     }
 
     public void OnKeep(Tocco tocco)
     {
+        draggable.OnKeep(tocco);
     }
 
     public void OnRelease(Tocco tocco)

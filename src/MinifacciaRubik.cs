@@ -38,6 +38,35 @@ public class MinifacciaRubik : MonoBehaviour
 
 
 
+    /// <summary>
+    /// Set when the sticker is on its own colour's wall.
+    /// </summary>
+    public bool isCorrect;
+    /// <summary>
+    /// The wall the sticker is on now, as the index of that side in the cube's facceCubo.
+    /// </summary>
+    public int indiceInMuro;
+
+    /// <summary>
+    /// Finds the wall the sticker is on from where it sits in the cube (its farthest coordinate
+    /// from the centre), and whether that is its colour's: the walls in the order yellow, orange,
+    /// red, white, green, blue.
+    /// </summary>
+    public void CheckIsCorrect()
+    {
+        Rubik rubik = GetComponentInParent<Rubik>();
+        Vector3 p = rubik.containerCubo.InverseTransformPoint(transform.position);
+        Direzione lato;
+        if (Mathf.Abs(p.x) >= Mathf.Abs(p.y) && Mathf.Abs(p.x) >= Mathf.Abs(p.z))
+            lato = p.x > 0 ? Direzione.Right : Direzione.Left;
+        else if (Mathf.Abs(p.y) >= Mathf.Abs(p.z))
+            lato = p.y > 0 ? Direzione.Up : Direzione.Down;
+        else
+            lato = p.z > 0 ? Direzione.Front : Direzione.Back;
+        indiceInMuro = Array.FindIndex(rubik.facceCubo, faccia => faccia.direzione == lato);
+        isCorrect = indiceInMuro == Array.IndexOf(new[] { ColoreRubik.Giallo, ColoreRubik.Arancione, ColoreRubik.Rosso, ColoreRubik.Bianco, ColoreRubik.Verde, ColoreRubik.Blu }, colore);
+    }
+
     public void AllargaCollider()
     {
     }

@@ -29,24 +29,60 @@ public class MoreGames : MonoBehaviour {
 	bool isDistruggendo;
 	bool isComparendo;
 
-	// Use this for initialization
-	public void Start() {}
+	/// <summary>
+	/// One card a game that is not this app and that the device can run, stacked gapTraSchede
+	/// apart; then the screen appears.
+	/// </summary>
+	public void Start() {
+		var giochi = listaGiochi.FindAll(g => g.bundleId != Application.identifier && g.ControllaSeRequisitiOK());
+		coordinatePrefab = prefabScheda.GetComponent<RectTransform>();
+		float passo = coordinatePrefab.sizeDelta.y + gapTraSchede;
+		listaSchede = new SchedaMoreGames[giochi.Count];
+		for (int i = 0; i < giochi.Count; i++) {
+			listaSchede[i] = Instantiate(prefabScheda, containerSchede).GetComponent<SchedaMoreGames>();
+			listaSchede[i].GetComponent<RectTransform>().anchoredPosition = new Vector2(coordinatePrefab.anchoredPosition.x, -i * passo);
+			listaSchede[i].Inizializza(giochi[i]);
+		}
+		contenutoScrollRect.sizeDelta = new Vector2(contenutoScrollRect.sizeDelta.x, giochi.Count * passo);
+		isComparendo = true;
+		transizione.Appari(Comparso);
+	}
 
-	public void Comparso() {}
+	/// <summary>
+	/// The screen has appeared: the cards' videos start.
+	/// </summary>
+	public void Comparso() {
+		isComparendo = false;
+		foreach (var scheda in listaSchede) scheda.InizializzaVideo();
+	}
 
-	// Update is called once per frame
-	void Update() {}
+	/// <summary>
+	/// Only the cards between the two limits play their video.
+	/// </summary>
+	void Update() {
+		if (isComparendo || isDistruggendo) return;
+		foreach (var scheda in listaSchede) {
+			float y = scheda.transform.position.y;
+			bool visibile = y <= limiteVideoAlto.position.y && y >= limiteVideoBasso.position.y;
+			if (visibile && !scheda.isPlaying) scheda.Riprendi();
+			else if (!visibile && scheda.isPlaying) scheda.Pausa();
+		}
+	}
 
 	//-----------
 
-	public void ChiudiMoreGames() {}
+	public void ChiudiMoreGames() {
+		if (isDistruggendo) return;
+		isDistruggendo = true;
+		transizione.Scompari(() => Destroy(gameObject));
+	}
 
 	//-----------
 
-	public static GameObject Istanzia() { return null; } //istanzia e restituisce il gameobject contenente MoreGames script
+	public static GameObject Istanzia() { return Instantiate(Resources.Load<GameObject>("MoreGames")); } //istanzia e restituisce il gameobject contenente MoreGames script
 
 	/// <summary>
 	/// Static, so it can be queried without holding the instance.
 	/// </summary>
-	public static bool IsAttivo() { return false; }
+	public static bool IsAttivo() { return FindObjectOfType<MoreGames>() != null; }
 }

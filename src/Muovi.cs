@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Mirelix;
 using UnityEngine;
 using UnityEngine.UI;
 #if UNITY_EDITOR

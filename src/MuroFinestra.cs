@@ -12,6 +12,19 @@ public class MuroFinestra : MonoBehaviour
 	public Transform posizioneFinaleTenda_R;
 	public Transform posizioneFinaleTenda_L;
 	public AudioClip[] suoniTende;
+	[Header("Finestra:")]
+	/// <summary>
+	/// Where the car cleaner's glass sits on this window.
+	/// </summary>
+	public Transform vetroPosizione;
+	/// <summary>
+	/// How far the house moves, in its own axes, to bring the next window in front of the camera.
+	/// </summary>
+	public Vector3 offsetSpostamento;
+	/// <summary>
+	/// Set once the window's glass is clean; the cleaning check the scene wires sets it.
+	/// </summary>
+	public bool finestraPulita;
 	[SerializeField][ButtonInspector("ApriTende")][EnableInPlayMode] private bool inspector_bottone_20;
 	[SerializeField][ButtonInspector("ChiudiTende")] private bool inspector_bottone_21;
 	[SerializeField][ButtonInspector("CompariTende")] private bool inspector_bottone_22;
@@ -24,6 +37,15 @@ public class MuroFinestra : MonoBehaviour
 	{
 		tenda_R.position = posizioneInizialeTenda_R.position;
 		tenda_L.position = posizioneInizialeTenda_L.position;
+	}
+	/// <summary>
+	/// Dresses the window for its next round: curtains closed and the dirty glass back.
+	/// </summary>
+	public void rigiembraFinestra()
+	{
+		ChiudiTendeIstantaneo();
+		if (vetroSporco != null)
+			vetroSporco.SetActive(true);
 	}
 	public void CompariTende()
 	{
@@ -59,6 +81,6 @@ public class MuroFinestra : MonoBehaviour
 
 			 });
 		});
-		StartCoroutine(SomeArray.PlayRandomAudioSourceInList(suoniTende, 1));
+		AudioManager.Instance.Play(suoniTende);
 	}
 }

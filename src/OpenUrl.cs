@@ -11,6 +11,7 @@ public class OpenUrl : MonoBehaviour
 	/// </summary>
 	public void ApriUrl()
 	{
+		Application.OpenURL(url);
 	}
 
 	[FieldOffset(Offset = "0x18")]

@@ -12,14 +12,25 @@ public class OrdignoPirotecnico : MonoBehaviour
 
 	public event Action OnSpento;
 
+	/// <summary>
+	/// Candles and sparkler wands burn down their mesh; the pinwheel does not.
+	/// </summary>
 	private bool IsDaAccorciare()
 	{
-		bool result = default(bool);
-		return result;
+		return this.meshDaAccorciare != null && this.tipoOrdigno != OrdignoPirotecnico.TipoOrdigno.GirandolaInfuocata;
 	}
 
+	/// <summary>
+	/// Lit from the start, with its sparks.
+	/// </summary>
 	private void Start()
 	{
+		this.acceso = true;
+		this.timerVita = 0f;
+		foreach (OrdignoPirotecnico.GruppoParticelle gruppo in this.gruppiParticelle)
+		{
+			gruppo.Play();
+		}
 	}
 
 	/// <summary>
@@ -29,12 +40,59 @@ public class OrdignoPirotecnico : MonoBehaviour
 	{
 	}
 
+	/// <summary>
+	/// While lit it burns through its life, its mesh shortening from estremiMeshDaAccorciare.x to
+	/// .y; at durataVitaMassima it goes out.
+	/// </summary>
 	private void Update()
 	{
+		if (!this.acceso)
+		{
+			return;
+		}
+		this.timerVita += Time.deltaTime;
+		if (this.IsDaAccorciare())
+		{
+			this.SetLunghezza(Mathf.Lerp(this.estremiMeshDaAccorciare.x, this.estremiMeshDaAccorciare.y, this.timerVita / this.durataVitaMassima));
+		}
+		if (this.timerVita >= this.durataVitaMassima)
+		{
+			this.Spegni();
+		}
+	}
+
+	private void SetLunghezza(float lunghezza)
+	{
+		this.meshDaAccorciare.localScale = new Vector3(this.meshDaAccorciare.localScale.x, lunghezza, this.meshDaAccorciare.localScale.z);
 	}
 
 	private void Spegni()
 	{
+		this.acceso = false;
+		foreach (OrdignoPirotecnico.GruppoParticelle gruppo in this.gruppiParticelle)
+		{
+			gruppo.Stop();
+		}
+		Action onSpento = this.OnSpento;
+		if (onSpento != null)
+		{
+			onSpento();
+		}
+	}
+
+	/// <summary>
+	/// What is left of it is burnt: the mesh at its shortest and the glow off.
+	/// </summary>
+	public void BruciaTutto()
+	{
+		if (this.IsDaAccorciare())
+		{
+			this.SetLunghezza(this.estremiMeshDaAccorciare.y);
+		}
+		foreach (GameObject alone in this.aloneLuce)
+		{
+			alone.SetActive(false);
+		}
 	}
 
 	/// <summary>
@@ -166,10 +224,18 @@ public class OrdignoPirotecnico : MonoBehaviour
 	{
 		public void Play()
 		{
+			foreach (ParticleSystem particella in this.particelle)
+			{
+				particella.Play();
+			}
 		}
 
 		public void Stop()
 		{
+			foreach (ParticleSystem particella in this.particelle)
+			{
+				particella.Stop();
+			}
 		}
 
 		[Token(Token = "0x4001B24")]

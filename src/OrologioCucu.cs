@@ -49,15 +49,30 @@ public class OrologioCucu : MonoBehaviour
 
 	public void OnTap(Tocco tocco)
 	{
+		Interagisci();
 	}
 
 	public void Interagisci()
 	{
+		if (!isAgendo)
+			StartCoroutine(CoroutineInterazione());
 	}
 
+	/// <summary>
+	/// The bird, the pendulums and the hands start together with the cuckoo's song; a new tap is
+	/// taken once the song is over.
+	/// </summary>
 	[Attribute(Name = "IteratorStateMachineAttribute", RVA = "0x5CF70C", Offset = "0x5CF70C")]
 	public IEnumerator CoroutineInterazione()
 	{
-		return default(IEnumerator);
+		isAgendo = true;
+		AudioManager.Instance.Play(suonoUccellino);
+		uccellino.PlayOneShot();
+		pendoloSinistra.PlayOneShot();
+		pendoloDestra.PlayOneShot();
+		lancettaMinuti.PlayOneShot();
+		lancettaOre.PlayOneShot();
+		yield return new WaitForSeconds(suonoUccellino.length);
+		isAgendo = false;
 	}
 }

@@ -1,4 +1,5 @@
 using Il2CppDummyDll;
+using CalveNor.Antistress.Models;
 using UnityEngine;
 
 [Token(Token = "0x200031D")]
@@ -9,5 +10,14 @@ public class OverlayQuietPack : MonoBehaviour
 	/// </summary>
 	private void OnDrawGizmos()
 	{
+	}
+
+	/// <summary>
+	/// Covers the quiet pack's toys until the player owns the pack.
+	/// </summary>
+	private void Update()
+	{
+		if (AntistressUser.instance.hasQuietPack)
+			gameObject.SetActive(false);
 	}
 }

@@ -17,5 +17,6 @@ public class PallaBiliardo : MonoBehaviour
 	/// </summary>
 	private void OnTriggerEnter(Collider collider)
 	{
+		controller.PallaInBuca(GetComponent<Rigidbody>(), transform, bianca);
 	}
 }

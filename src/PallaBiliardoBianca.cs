@@ -11,5 +11,6 @@ public class PallaBiliardoBianca : MonoBehaviour
 	/// </summary>
 	private void OnTriggerEnter(Collider collider)
 	{
+		controller.PallaInBuca(controller.pallaBianca, transform, true);
 	}
 }

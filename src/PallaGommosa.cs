@@ -26,13 +26,21 @@ public class PallaGommosa : MonoBehaviour
 
 	private void Start()
 	{
+		material = GetComponent<Renderer>().material;
+		material.color = colori[Random.Range(0, colori.Length)];
 	}
 
 	private void Update()
 	{
 	}
 
+	/// <summary>
+	/// Only bounces faster than sogliaRumore are heard, louder the faster they are.
+	/// </summary>
 	private void OnCollisionEnter(Collision collision)
 	{
+		float velocita = collision.relativeVelocity.magnitude;
+		if (velocita > sogliaRumore)
+			AudioManager.Instance.Play(suoni, volume: Mathf.Clamp01(velocita * modificatoreVolume));
 	}
 }

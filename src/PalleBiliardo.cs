@@ -81,11 +81,22 @@ public class PalleBiliardo : MonoBehaviour
     }
 
 
+    /// <summary>
+    /// A shake of the device is what the low-pass filtered acceleration misses by more than
+    /// shakeDetectionThreshold: the balls are flung each in a random direction.
+    /// </summary>
     void Update()
     {
+        lowPassFilterFactor = accelerometerUpdateInterval / lowPassKernelWidthInSeconds;
+        acceleration = Input.acceleration;
+        lowPassValue = Vector3.Lerp(lowPassValue, acceleration, lowPassFilterFactor);
+        deltaAcceleration = acceleration - lowPassValue;
 
-
-
+        if (deltaAcceleration.sqrMagnitude >= shakeDetectionThreshold * shakeDetectionThreshold)
+        {
+            for (int i = 0; i < palleRigid.Length; i++)
+                palleRigid[i].AddForce(Random.insideUnitCircle * potenzaShake, ForceMode2D.Impulse);
+        }
     }
 
 

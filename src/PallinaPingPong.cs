@@ -89,13 +89,38 @@ public class PallinaPingPong : MonoBehaviour
     [SerializeField]Racchetta racchettaCheHaColpito;
     #endregion
 
+    private void Awake()
+    {
+        tweenPallina = new Tween { gameObject = gameObject, transform = transform };
+    }
+
     private void Start()
     {
         trailRenderer = GetComponentInChildren<TrailRenderer>();
     }
 
+    /// <summary>
+    /// Moves the ball along traiettoria while the tween plays, then hands the first collider it
+    /// newly touches (a Collisore; a racket's names the racket that hit) to Collisione.
+    /// </summary>
     private void FixedUpdate()
     {
+        oldPosizione = transform.position;
+        if (traiettoria != null && !tweenPallina.inPausa)
+            transform.position = tweenPallina.Avanza(traiettoria, Time.fixedDeltaTime);
+        velocita = (transform.position - oldPosizione) / Time.fixedDeltaTime;
+
+        colliderToccati = Physics.OverlapSphere(transform.position, raggioPallina, layerMaskCollisori);
+        colliderToccato = System.Array.Find(colliderToccati, c => c.GetComponent<Collisore>() != null);
+        if (colliderToccato != null && colliderToccato != oldColliderToccato)
+        {
+            Collisore collisore = colliderToccato.GetComponent<Collisore>();
+            if (collisore.tipoCollisore == TipoCollisore.RacchettaSud || collisore.tipoCollisore == TipoCollisore.RacchettaNord)
+                racchettaCheHaColpito = colliderToccato.GetComponentInParent<Racchetta>();
+            Collisione(collisore.tipoCollisore);
+            ultimoCollisoreCheHaColpito = collisore.tipoCollisore;
+        }
+        oldColliderToccato = colliderToccato;
     }
 
     public void Collisione(TipoCollisore tipoCollisione)
@@ -131,7 +156,7 @@ public class PallinaPingPong : MonoBehaviour
                 tweenPallina.Add(ref traiettoria);
             
                 traiettoria = new CurvaBezier(temp*arcoTraiettoria, direzione, racchettaCheHaColpito.GetVelocita * modificatorePotenza, altezzaArco);
-                tweenPallina.Play();
+                tweenPallina.PlayTween();
 
                 
 
@@ -163,7 +188,7 @@ public class PallinaPingPong : MonoBehaviour
                     // The bounce shortens the path. Length 4 with coefficienteRimbalzo 0.8 gives
                     // 3.2.
                     traiettoria = new CurvaBezier(direzione, direzione, traiettoria.lunghezza * coefficienteRimbalzo);
-                    tweenPallina.Play();
+                    tweenPallina.PlayTween();
                 }
                 break;
 
@@ -258,7 +283,7 @@ public class PallinaPingPong : MonoBehaviour
         // Each serve step lasts 0.2 s.
         tweenPallina.durataSingoloPasso = 0.2f;
 
-        tweenPallina.Play();
+        tweenPallina.PlayTween();
     }
 
     void OnDrawGizmos()

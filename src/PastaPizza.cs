@@ -17,6 +17,9 @@ public class PastaPizza : MonoBehaviour
 	[SerializeField] [ReadOnly]
 	private float raggioMinimoOssa;
 
+	/// <summary> Set by the controller when the kneading step is over. </summary>
+	[HideInInspector] public bool onPlayerFinishCook;
+
 	[Header("---Suoni---")]
 	public AudioClip[] suoniPasta;
 

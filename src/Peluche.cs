@@ -139,9 +139,14 @@ public class Peluche : MonoBehaviour
 		preso = true;
     }
 
+	/// <summary>
+	/// The bear moved about (dragged, or rubbing its fur): faster than velocitaLancioSuono, it
+	/// squeaks.
+	/// </summary>
 	public void OnDrag(Tocco tocco)
 	{
-		
+		if (myRigid.velocity.magnitude > velocitaLancioSuono)
+			AudioManager.Instance.Play(suoniPanda, GetPitch());
 	}
 
 	public void OnRelease(Tocco tocco)

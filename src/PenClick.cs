@@ -83,7 +83,7 @@ public class PenClick : MonoBehaviour
                 iTween.MoveTo(parteMovibile, iTween.Hash("position", posizioneRiposoGiu.position, "time", tempoRitorno, "easetype", curvaAnimazioneRitorno));
                 // After the return time, the release flag clears and the sparks stop, matching the
                 // movement length.
-                TweenUtils.Wait(tempoRitorno, () =>
+                this.WaitAndDoAction(tempoRitorno, () =>
                 {
                     isReleasing = false;
                     particelle.Stop();

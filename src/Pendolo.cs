@@ -46,6 +46,18 @@ public class Pendolo : UnityEngine.MonoBehaviour
 	[UnityEngine.Header("Eventi - tuple di (evento, valoreEvento)")]
 	[Reordable]
 	public EventoAnimazione[] eventiAnimazione;
+	/// <summary>
+	/// The swing's current value on the curve: 0 at rest, 1 at the full angle.
+	/// </summary>
+	public float TargetX => currentKeyframe;
+	/// <summary>
+	/// How far the pendulum is from rest now, in degrees (angolo times the curve's value, either side).
+	/// </summary>
+	public float angle => UnityEngine.Mathf.Abs(angolo * currentKeyframe);
+	/// <summary>
+	/// The sign toys read TargetX with when they turn it into an angle of their own.
+	/// </summary>
+	public static int Segno = 1;
 	[UnityEngine.SerializeField]
 	[ButtonInspector]
 	private bool inspector_bottone_54;
@@ -107,6 +119,16 @@ public class Pendolo : UnityEngine.MonoBehaviour
 		tempoNormalizzato = percentualeProgresso / durata;
 		foreach (EventoAnimazione evento in eventiAnimazione)
 			evento.InvocaEvento(tempoNormalizzato);
+	}
+
+	/// <summary>
+	/// One swing given by a push, over when the pendulum is back at rest.
+	/// </summary>
+	public System.Collections.IEnumerator Inerzia()
+	{
+		PlayOneShot();
+		while (isPlaying)
+			yield return null;
 	}
 
 	/// <summary>

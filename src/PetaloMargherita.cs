@@ -5,13 +5,19 @@ public class PetaloMargherita : MonoBehaviour
 {
 	private void Start()
 	{
+		this.col = base.GetComponent<Collider2D>();
+		this.rigid = base.GetComponent<Rigidbody2D>();
 	}
 
 	/// <summary>
-	/// 2D trigger callback; it needs a Collider2D on this object or on the other one.
+	/// 2D trigger callback; it needs a Collider2D on this object or on the other one. The finger
+	/// touching the petal plucks it: it falls with gravita and takes no more touches.
 	/// </summary>
 	private void OnTriggerEnter2D(Collider2D other)
 	{
+		this.col.enabled = false;
+		this.rigid.gravityScale = this.gravita;
+		this.gestoreMargherita.Strappa();
 	}
 
 	private void Update()

@@ -4,10 +4,15 @@ public class PietraSkimming : MonoBehaviour
 {
 	public void MettiMaterialOpaque()
 	{
+		meshRenderer.material = materialeNormale;
 	}
 
+	/// <summary>
+	/// The stone sinks: it takes the sunken, see-through material.
+	/// </summary>
 	public void MettiMaterialTransparent()
 	{
+		meshRenderer.material = materialeInabissato;
 	}
 
 	public Material materialeNormale;

@@ -371,11 +371,11 @@ public class Pinata : MonoBehaviour
         myCollider.enabled = false;
 
         // Animazione pulsante resetta
-        if (pulsanteResetta != null && !pulsanteResetta.isRunning)
+        if (pulsanteResetta != null && !(pulsanteResetta.isAppearing || pulsanteResetta.isDisappearing))
         {
-            pulsanteResetta.isVisualizzato = false;
-            pulsanteResetta.Fai();
-            StartCoroutine(GestoreGUI.AbilitaDopoTreSecondi());
+            pulsanteResetta.gameObject.SetActive(true);
+            pulsanteResetta.Appari();
+            StartCoroutine(UiManager.Instance.AbilitaDopoTreSecondi());
         }
     }
 
@@ -415,10 +415,9 @@ public class Pinata : MonoBehaviour
         particella.Stop();
 
         // Disabilita Buttone Resetta
-        if (pulsanteResetta != null && pulsanteResetta.isVisualizzato)
+        if (pulsanteResetta != null && pulsanteResetta.gameObject.activeSelf)
         {
-            pulsanteResetta.isVisualizzato = false;
-            pulsanteResetta.Fai();
+            pulsanteResetta.Scompari();
         }
 
 

@@ -144,9 +144,9 @@ public class Pinball : MonoBehaviour
 
     public void AddPunti(int punti)
     {
-        // Points only count while the GUI is not enabled, for example not during the reset
-        // overlay.
-        if (!GestoreGUI.StatoAbilitazione)
+        // Points only count while the interface leaves the toys their touches, for example not
+        // during the reset overlay.
+        if (!UiManager.Instance.CantTouch)
         {
             punteggio += punti;
             scrittaPunti.text = punteggio + "";

@@ -23,7 +23,7 @@ public class Pinball_Bumper : MonoBehaviour
 	/// </summary>
 	private void OnTriggerEnter2D()
 	{
-		this.pinballScript.AnimazionePunteggio(this.punteggio);
+		this.pinballScript.AddPunti(this.punteggio);
 		this.scala = this.scalaGigante;
 	}
 

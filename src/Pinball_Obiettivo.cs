@@ -7,7 +7,7 @@ public class Pinball_Obiettivo : MonoBehaviour
 	/// </summary>
 	private void OnTriggerEnter2D()
 	{
-		this.scriptPinball.ObbiettivoRaggiunto();
+		this.scriptPinball.PrendiObiettivo();
 	}
 
 	public Pinball scriptPinball;

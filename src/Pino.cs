@@ -8,6 +8,10 @@ public class Pino : MonoBehaviour
 	public float potenzaShake;
 	public LayerMask layerMaskAlbero;
 	public AudioClip suonoPallinaAttaccata;
+	/// <summary>
+	/// Heard while a held bauble is moved to a new place.
+	/// </summary>
+	public AudioClip suonoCambioPosizione;
 	public Vector3 gravita;
 	public DynamicBone dynamicBoneScript;
 	public PallaNatale[] palleNatale;
@@ -60,7 +64,7 @@ public class Pino : MonoBehaviour
 		rigidbody.angularVelocity = vector;
 		this.pallaRigid.velocity = vector;
 		this.pallaRigid.useGravity = false;
-		AudioController._instance.RiproduciSuonoLoop(this.suonoPallinaAttaccata, false);
+		AudioManager.Instance.RiproduciSuonoLoop(this.suonoPallinaAttaccata);
 	}
 
 	public void OnRelease(Tocco tocco)
@@ -89,9 +93,9 @@ public class Pino : MonoBehaviour
 			tocco.deltaPosizioneSchermo.x = 0.5f;
 		}
 		// The impulse opposes the finger movement, and device tilt adds acceleration times 100.
-		this.pallaRigid.AddForceAtPosition(-tocco.deltaPosizioneSchermo * 50f + acceleration * 100f, this.pallaRigid.position, ForceMode.Impulse);
+		this.pallaRigid.AddForceAtPosition((Vector3)(-tocco.deltaPosizioneSchermo * 50f) + acceleration * 100f, this.pallaRigid.position, ForceMode.Impulse);
 		this.pallaRigid.AddTorque(tocco.deltaPosizioneSchermo * 50f, ForceMode.Impulse);
-		AudioController._instance.StoppaAudio();
+		AudioManager.Instance.StoppaAudio();
 		this.pallaPresa = null;
 	}
 
@@ -111,7 +115,7 @@ public class Pino : MonoBehaviour
 		}
 		// x is kept within [-3, 3] and z is fixed at 0.2.
 		vector.z = 0.2f;
-		AudioController._instance.PlaySound(AudioController._instance.suonoCambioPosizione, false);
+		AudioManager.Instance.Play(this.suonoCambioPosizione, waitForComplete: true);
 		Vector3 vector2 = vector - this.pallaRigid.position;
 		// Beyond 0.3 units the speed is capped at 10. Closer, it is proportional: 0.2 away gives
 		// 2.

@@ -234,6 +234,14 @@ public class PoolSystem : MonoBehaviour
 		return oggettiPool.Select(oggetto => oggetto.GetComponent<T>()).ToArray();
 	}
 
+	/// <summary>
+	/// Gives an object back to the pool: it goes inactive, ready to be handed out again.
+	/// </summary>
+	public void Return(GameObject oggetto)
+	{
+		oggetto.SetActive(false);
+	}
+
 	//disattiva tutti gli oggetti in pool
 	public void DisattivaTutti()
 	{

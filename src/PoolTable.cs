@@ -4,7 +4,6 @@ using Firebase.RemoteConfig;
 using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.SocialPlatforms;
 
 public partial class PoolTable : MonoBehaviour
 {
@@ -199,7 +198,7 @@ public partial class PoolTable : MonoBehaviour
 		}
 		this.vinto = true;
 		AudioClip sfx = this.suonoVittoria;
-		AudioController.Instance.StoppaAudio();
+		AudioManager.Instance.StoppaAudio();
 		AudioManager.Instance.Play(sfx);
 		// Range(0, 100) yields 0..99, so 75 and above is a 25% chance.
 		bool mostraPubblicita = UnityEngine.Random.Range(0, 100) >= 75;
@@ -212,6 +211,39 @@ public partial class PoolTable : MonoBehaviour
 			}
 			ScriptAdMan.returnMenu = false;
 			ScriptAdMan.HandleShowResultAd();
+		}
+	}
+
+	/// <summary>
+	/// Puts the white ball back on the table at posizione, still, turned by the Euler angles
+	/// rotazione.
+	/// </summary>
+	private void MettiLaPallaBianca(Vector3 posizione, Vector3 rotazione)
+	{
+		this.pallaBianca.gameObject.SetActive(true);
+		this.pallaBianca.transform.position = posizione;
+		this.pallaBianca.transform.eulerAngles = rotazione;
+		this.pallaBianca.velocity = Vector3.zero;
+		this.pallaBianca.angularVelocity = Vector3.zero;
+	}
+
+	/// <summary>
+	/// A ball fell in a pocket: it drops out of sight. The white ball comes back on the table; the
+	/// others count, and the last one wins the table.
+	/// </summary>
+	public void PallaInBuca(Rigidbody palla, Transform trans, bool bianca = false)
+	{
+		AudioManager.Instance.Play(this.suonoPallaInBuca);
+		this.CadiSotto(trans, bianca);
+		if (bianca)
+		{
+			this.RiposizionaBianca();
+			return;
+		}
+		this.palleInBuca++;
+		if (this.palleInBuca >= this.numeroPalle)
+		{
+			this.Vittoria();
 		}
 	}
 

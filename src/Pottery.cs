@@ -96,7 +96,8 @@ public class Pottery : MonoBehaviour
     }
     /// <summary>
     /// Called repeatedly while held; each call advances indiceBlendShape by one and wraps to 0, so
-    /// consecutive frames deform consecutive shapes.
+    /// consecutive frames deform consecutive shapes. A finger moved up from where it pressed
+    /// expands the clay, moved down shrinks it.
     /// </summary>
     public void Premuto(Tocco tocco) //Stile vaso
     {
@@ -106,7 +107,7 @@ public class Pottery : MonoBehaviour
             tipoTocco = TipoTocco.Fermo;
 
         else
-        if (tocco.tipoTocco == TipoTocco.Expand && blendShapes[indiceBlendShape] < maxDeformazione)
+        if (tocco.direzioneDaInizioTocco.y > 0 && blendShapes[indiceBlendShape] < maxDeformazione)
         {
             tipoTocco = TipoTocco.Expand;
 
@@ -131,7 +132,7 @@ public class Pottery : MonoBehaviour
         }
         else
 
-        if (tocco.tipoTocco == TipoTocco.Shrink && blendShapes[indiceBlendShape] > 0f)
+        if (tocco.direzioneDaInizioTocco.y < 0 && blendShapes[indiceBlendShape] > 0f)
         {
             tipoTocco = TipoTocco.Shrink;
 

@@ -177,19 +177,37 @@ public class PressureWashing : MonoBehaviour
 
     public void OnPress(Tocco tocco)
     {
+        isPremuto = true;
+        AttivaSpruzzo();
     }
 
+    /// <summary>
+    /// The lance aims at the touch, offsetVettore away from it, while the washer's hiss rises
+    /// toward volumeMassimo.
+    /// </summary>
     public void OnKeep(Tocco tocco)
     {
+        ImpostaWantedPosition(tocco.posizioneMondo + offsetVettore);
+        suonoIdropulitrice.volume = Mathf.Lerp(suonoIdropulitrice.volume, volumeMassimo, velocitaLerpSuono * Time.deltaTime);
     }
 
 
     public void OnRelease(Tocco tocco)
     {
+        isPremuto = false;
+        DisattivaSpruzzo();
+        suonoIdropulitrice.volume = 0f;
+        ControllaSeFinito();
     }
 
+    /// <summary>
+    /// What the spray cleaned is white in the drawing camera's texture: past sogliaCompletato the
+    /// button to the next tile comes up.
+    /// </summary>
     void ControllaSeFinito()
     {
+        if (scriptCameraDraw.PercentualeColore(Color.white) >= sogliaCompletato)
+            bottoneAvanti.Appari();
     }
 
     public void ImpostaWantedPosition(Vector3 posizione)

@@ -61,11 +61,16 @@ public class PrezzoLocalizzato : MonoBehaviour
 
     void PrendiReferences()
     {
+        scritta = GetComponent<Scritta>();
     }
     
 
+    /// <summary>
+    /// Runs in the editor when the component is added: the price goes in this object's label.
+    /// </summary>
     void Reset()
 	{
+        PrendiReferences();
 	}
 
 	void OnValidate()

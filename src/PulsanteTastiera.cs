@@ -22,7 +22,7 @@ public class PulsanteTastiera : MonoBehaviour
     public void Premi(Tocco tocco)
     {
         isPressing = true;
-        AudioManager.Instance.PlayWithRandomPitch(suonoPremuto);
+        AudioManager.Instance.Play(suonoPremuto, 1f, randomPitch);
         // Captured by the tween callbacks below, so it always holds the latest eased value.
         float Incidenza = 0f; // Variabile condivisa
         Color nuovoColore = Color.blue; // Colore iniziale
@@ -50,7 +50,7 @@ public class PulsanteTastiera : MonoBehaviour
             {
                 // The letter is sent only when the press tween completes, with the current SFX
                 // volume plus modificatoreVolume as its volume.
-                tastiera.tastoPremuto(lettera, AudioManager.instance.sfxSource.volume + modificatoreVolume, randomPitch);
+                tastiera.tastoPremuto(lettera, AudioListener.volume + modificatoreVolume, randomPitch);
             });
 
 
@@ -63,7 +63,7 @@ public class PulsanteTastiera : MonoBehaviour
     public void Lascia(Tocco tocco)
     {
         isPressing = false;
-        AudioManager.Instance.PlayWithRandomPitch(suonoLasciato);
+        AudioManager.Instance.Play(suonoLasciato, 1f, randomPitch);
         float Incidenza = 0f; // Variabile condivisa
         Color nuovoColore = Color.white; // Colore iniziale
 

@@ -117,8 +117,12 @@ public class Puzzle : MonoBehaviour
             pezziCollider[pezzoSelezionato].enabled = true;
     }
 
+    /// <summary>
+    /// The selected piece is taken up: another selection waits until it is let go.
+    /// </summary>
     public void OnBeginDrag(Tocco tocco)
     {
+        isPezzoPreso = pezzoSelezionato < pezzi.Length;
     }
 
     public void OnDrag(Tocco tocco)
@@ -234,11 +238,11 @@ public class Puzzle : MonoBehaviour
                 LeanTween.value(PulsanteAttacco, 1f, 0f, 1f).setOnUpdate((float val) =>
                 {
                     PulsanteAttacco.GetComponent<UnityEngine.UI.Image>().color = new Color(1f, 1f, 1f, val);
-                }).setEase(Easings.Ease.InOutCubic);
+                }).setEase(LeanTweenType.easeInOutCubic);
                 LeanTween.value(PowerPuzzle, 1f, 0f, 1f).setOnUpdate((float val) =>
                 {
                     PowerPuzzle.GetComponent<UnityEngine.UI.Image>().color = new Color(1f, 1f, 1f, val);
-                }).setEase(Easings.Ease.InOutCubic);
+                }).setEase(LeanTweenType.easeInOutCubic);
                 // The start value is read from the world X, but the update writes local X, so the
                 // first frame can jump.
                 LeanTween.value(Timer.transform.position.x, -1285f, 1f).setOnUpdate((float val) =>
@@ -246,7 +250,7 @@ public class Puzzle : MonoBehaviour
                     Vector3 newPos = Timer.transform.localPosition;
                     newPos.x = val; // Imposta la nuova coordinata X
                     Timer.transform.localPosition = newPos; // Applica la nuova posizione
-                }).setEase(Easings.Ease.InOutCubic);
+                }).setEase(LeanTweenType.easeInOutCubic);
                 Debug.Log("Partita Finita");
                 GameManager.Instance.CloseScreen(gameObject);
                 break;
@@ -292,7 +296,7 @@ public class Puzzle : MonoBehaviour
             yield return new WaitForSeconds(0.5f);
             if (GameObject.FindGameObjectWithTag("Riscatta") != null)
             {
-                LeanTween.moveLocal(GameObject.FindGameObjectWithTag("Riscatta"), new Vector3(0f, 0f, 0f), 0.5f).setEase(Easings.Ease.InOutCubic);
+                LeanTween.moveLocal(GameObject.FindGameObjectWithTag("Riscatta"), new Vector3(0f, 0f, 0f), 0.5f).setEase(LeanTweenType.easeInOutCubic);
             }
             GameObject.Find("Poi").SetActive(true);
         }
@@ -309,7 +313,7 @@ public class Puzzle : MonoBehaviour
     [ContextMenu("Test Finito")]
     public void Flash()
     {
-        LeanTween.value(0f, 1f, 3f).setEase(Easings.Ease.InOutCubic).setOnUpdate((float val) =>
+        LeanTween.value(0f, 1f, 3f).setEase(LeanTweenType.easeInOutCubic).setOnUpdate((float val) =>
         {
             flash.color = new Color(1f, 1f, 1f, val);
         }).setOnComplete(() => GameManager.Instance.nextPuzzle());
@@ -348,7 +352,7 @@ public class Puzzle : MonoBehaviour
     {
         GameObject piattoVincitore = GameObject.FindGameObjectWithTag("PiattoVincitore");
         LeanTween.scale(piattoVincitore, new Vector3(1.1f, 1.1f, 1.1f), 0.25f)
-            .setEase(Easings.Ease.InOutSine)
+            .setEase(LeanTweenType.easeInOutSine)
             .setLoopPingPong(); // Ridimensionamento continuo
     }
 }

@@ -36,6 +36,13 @@ public class Racchetta : MonoBehaviour
 
     public int numeroSampleParametri;
 
+    /// <summary>
+    /// The direction the ball last left this racket in, and the racket speed it took at that hit;
+    /// both written by the ball.
+    /// </summary>
+    [ReadOnly] public Vector3 direzionePrecedente;
+    [ReadOnly] public float GetVelocita;
+
     private bool frameDispari = false;
 
     private void Start()
@@ -123,7 +130,7 @@ public class Racchetta : MonoBehaviour
         float valoreAltezzaRacchetta = pallina.transform.position.y - myTransform.position.y;
         // Power is zero or negative-clamped to zero whenever the ball is below the paddle, because
         // the height difference multiplies the speed before Clamp01.
-        parametri.potenza = pallina.curvaForzaInImpostata.Evaluate(Mathf.Clamp01(velocitaNormalizzata * valoreAltezzaRacchetta)) * pallina.potenzaImpostata;
+        parametri.potenza = pallina.curvaAnimazione.Evaluate(Mathf.Clamp01(velocitaNormalizzata * valoreAltezzaRacchetta)) * pallina.modificatorePotenza;
 
         // This is a sideways vector, perpendicular to the swing and horizontal, with length half
         // the paddle width.

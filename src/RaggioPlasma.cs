@@ -20,6 +20,16 @@ public class RaggioPlasma : MonoBehaviour
 
     public ControllerPlasmaBall controller;
 
+    public Color coloreEvidenziato = Color.white; //Colore del raggio vicino a un dito
+    public Color coloreNonEvidenziato = Color.white; //Colore del raggio a riposo
+
+    //Colore del raggio, dato alla linea
+    public Color colore
+    {
+        get => linea.startColor;
+        set { linea.startColor = value; linea.endColor = value; }
+    }
+
     //Impostazioni Clamp dei parametri
     public Vector2 intervalloLunghezzaLinea;
     [ReadOnly] public float lunghezzaLinea;
@@ -55,6 +65,18 @@ public class RaggioPlasma : MonoBehaviour
 
     #endregion
     #region FUNZIONI
+
+    //Il raggio parte con il controller e con la sua intensità condivisa
+    public void Inizializza(ControllerPlasmaBall controller, ToccoPlasmaBall tocco)
+    {
+        this.controller = controller;
+        AggiornaIntensita(controller.intensitaTotale);
+    }
+
+    public void Distruggi()
+    {
+        Destroy(gameObject);
+    }
 
     public Tocco PrendiTocco()
     {

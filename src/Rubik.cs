@@ -56,6 +56,11 @@ public class Rubik : MonoBehaviour
             { minifacceGialle[6], minifacceArancioni[6], minifacceRosse[6] ,minifacceBianche[6], minifacceVerdi[6], minifacceBlu[6] },
             { minifacceGialle[7], minifacceArancioni[7], minifacceRosse[7] ,minifacceBianche[7], minifacceVerdi[7], minifacceBlu[7] },
             { minifacceGialle[8], minifacceArancioni[8], minifacceRosse[8] ,minifacceBianche[8], minifacceVerdi[8], minifacceBlu[8] },};
+
+        // perniRotazione holds the outer layers' pivots, two for each axis: x, then y, then z.
+        perniRotazioneX = new[] { perniRotazione[0], perniRotazione[1] };
+        perniRotazioneY = new[] { perniRotazione[2], perniRotazione[3] };
+        perniRotazioneZ = new[] { perniRotazione[4], perniRotazione[5] };
     }
 
     public void PrendiFacceInspector()
@@ -69,17 +74,17 @@ public class Rubik : MonoBehaviour
     /// </summary>
     public bool CheckCompletato()
     {
-        if (facceCubo[0].colore == FacciaRubik.Colore.Giallo)
+        if (facceCubo[0].colore == ColoreRubik.Giallo)
         {
-            if (facceCubo[1].colore == FacciaRubik.Colore.Arancione)
+            if (facceCubo[1].colore == ColoreRubik.Arancione)
             {
-                if (facceCubo[2].colore == FacciaRubik.Colore.Rosso)
+                if (facceCubo[2].colore == ColoreRubik.Rosso)
                 {
-                    if (facceCubo[3].colore == FacciaRubik.Colore.Bianco)
+                    if (facceCubo[3].colore == ColoreRubik.Bianco)
                     {
-                        if (facceCubo[4].colore == FacciaRubik.Colore.Verde)
+                        if (facceCubo[4].colore == ColoreRubik.Verde)
                         {
-                            if (facceCubo[5].colore == FacciaRubik.Colore.Blu)
+                            if (facceCubo[5].colore == ColoreRubik.Blu)
                             {
                                 return true;
                             }
@@ -124,16 +129,28 @@ public class Rubik : MonoBehaviour
         minifacciaSelezionata = null;
     }
 
+    /// <summary>
+    /// A swipe on a sticker turns its layer, as a release does; one turn a frame at most.
+    /// </summary>
     public void OnSwipeMinifaccia(Tocco tocco)
     {
+        OnRelase(tocco);
     }
 
     public void OnExitNuovo(Tocco tocco)
     {
     }
 
+    /// <summary>
+    /// A turn is made at once: the frame after it, it is concluded.
+    /// </summary>
     void Update()
     {
+        if (isRotating)
+        {
+            isRotating = false;
+            RotazioneConclusa();
+        }
     }
 
     /// <summary>
@@ -161,11 +178,9 @@ public class Rubik : MonoBehaviour
             // must be longer than 65 units.
             if (direzione.magnitude > sogliaDifferenzaSwipe * 3.25f)
             {
-                // Maps the sticker's row and column through its matrix to a wall and new
-                // coordinates. That pair then picks the face whose direction flags choose the
-                // layer.
-                IndiceRC indiceRC = minifacciaSelezionata.matrice.wmatrix.IndiceNuovo(Indici.Nuovo(minifacciaSelezionata.riga, minifacciaSelezionata.colonna));
-                int indiceFacciaCubo = RubikUtils.IndiceFace(indiceRC.indiceMuro, Indici.Nuovo(indiceRC.riga, indiceRC.colonna));
+                // The wall the sticker is on now picks the face whose direction chooses the layer.
+                minifacciaSelezionata.CheckIsCorrect();
+                int indiceFacciaCubo = minifacciaSelezionata.indiceInMuro;
                 facciaSelezionata = facceCubo[indiceFacciaCubo].direzione;
 
                 // The first true flag wins, checked from bottom to left. Top and bottom react to
@@ -238,9 +253,9 @@ public class Rubik : MonoBehaviour
             minifaccia.transform.parent = perno;
         }
 
-        // The enum's integer value scales the 90 degree turn, so it sets both the direction and
-        // the size of the turn.
-        perno.Rotate(asseRotazione, 90 * (int)sensoRotazione);
+        // A quarter turn, clockwise or back.
+        perno.Rotate(asseRotazione, sensoRotazione == SensoRotazione.Orario ? 90 : -90);
+        isRotating = true;
     }
 
     /// <summary>
@@ -396,27 +411,27 @@ public class Rubik : MonoBehaviour
 
             switch (minifaccia.colore)
             {
-                case FacciaRubik.Colore.Giallo:
+                case ColoreRubik.Giallo:
                     if (minifaccia.indiceInMuro != 0)
                         completo = false;
                     break;
-                case FacciaRubik.Colore.Arancione:
+                case ColoreRubik.Arancione:
                     if (minifaccia.indiceInMuro != 1)
                         completo = false;
                     break;
-                case FacciaRubik.Colore.Rosso:
+                case ColoreRubik.Rosso:
                     if (minifaccia.indiceInMuro != 2)
                         completo = false;
                     break;
-                case FacciaRubik.Colore.Bianco:
+                case ColoreRubik.Bianco:
                     if (minifaccia.indiceInMuro != 3)
                         completo = false;
                     break;
-                case FacciaRubik.Colore.Verde:
+                case ColoreRubik.Verde:
                     if (minifaccia.indiceInMuro != 4)
                         completo = false;
                     break;
-                case FacciaRubik.Colore.Blu:
+                case ColoreRubik.Blu:
                     if (minifaccia.indiceInMuro != 5)
                         completo = false;
                     break;

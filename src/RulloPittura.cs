@@ -103,7 +103,7 @@ public class RulloPittura : MonoBehaviour
 
     public void OnPress(Tocco tocco)
     {
-        AudioController.FadeIn(GetComponent<AudioSource>(), 0.35f, 0.05f);
+        AudioManager.Instance.FadeIn(GetComponent<AudioSource>(), 0.35f, 0.05f);
         particelleVernice.gameObject.SetActive(true);
         // The colour is read only on press, so a change mid-stroke shows from the next press.
         main.startColor = colori[indiceColoreAttuale];
@@ -125,7 +125,7 @@ public class RulloPittura : MonoBehaviour
 
     public void OnRelease(Tocco tocco)
     {
-        AudioController.FadeOut(GetComponent<AudioSource>(), 0.25f, 0.05f);
+        AudioManager.Instance.FadeOut(GetComponent<AudioSource>(), 0.25f, 0.05f);
         particelleVernice.gameObject.SetActive(false);
     }
 

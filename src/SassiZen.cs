@@ -128,7 +128,7 @@ public class SassiZen : MonoBehaviour
 		pietra.transform.localPosition = new Vector3(0f, 0.002f, 0f);
 		pietra.transform.localRotation = Quaternion.identity;
 		// Kinematic so physics leaves the stone alone while it is parented to the sky point.
-		pietra.rb.isKinematic = true;
+		pietra.myRigid.isKinematic = true;
 		pietra.isPreso = true;
 		this.pietraPresa = pietra;
 		this.pietraPresa.GetComponent<BoxCollider>().enabled = false;
@@ -148,7 +148,7 @@ public class SassiZen : MonoBehaviour
 		// Passing true keeps the stone's world position when it is re-parented.
 		this.pietraPresa.transform.SetParent(this.containerSassi, true);
 		this.pietraPresa.isPreso = false;
-		this.pietraPresa.rb.isKinematic = false;
+		this.pietraPresa.myRigid.isKinematic = false;
 		this.pietraPresa = null;
 	}
 

@@ -58,7 +58,7 @@ static public class SaveManager
                 break;
 
             case RuntimePlatform.Android:
-                percorso = Application.persistentDataPath + cartellaSalvataggio + "/";
+                percorso = Application.persistentDataPath + "/" + cartellaSalvataggio + "/";
                 break;
         }
 #endif
@@ -113,11 +113,11 @@ static public class SaveManager
             string temp = Base64.Encode(chiave);
             string nomeFile = UrlEncoding.Encode(temp);
 
-            File.WriteAllTextAsync(path + nomeFile + estensione, contenutoFile);
+            File.WriteAllText(path + nomeFile + estensione, contenutoFile);
         }
         else
         {
-            File.WriteAllTextAsync(path + chiave + estensione, contenutoFile);
+            File.WriteAllText(path + chiave + estensione, contenutoFile);
         }
 
         return contenutoFile;

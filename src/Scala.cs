@@ -21,6 +21,13 @@ public class Scala : MonoBehaviour {
 	[Tooltip("Velocità in moltiplicatore, negativa per invertire comportamento")]
 	public float velocita;
 
+	[Tooltip("Velocità raggiunta con PrendeVelocitaMax")]
+	public float velocitaMassima;
+
+	[Tooltip("Chiamato alla fine di ogni ciclo dell'animazione")]
+	[HideInInspector]
+	public System.Action cosaFare;
+
 	[Tooltip("Ignorare time.timescale per animazione individuale")]
 	public bool timeIndipendent;
 	
@@ -149,7 +156,10 @@ public class Scala : MonoBehaviour {
 		// A wrap, or progress not advancing, marks the one-shot as finished; this is checked
 		// before the pause so the flag is set even while paused.
 		if(percentualeProgresso <= oldPercentualeProgresso)
+		{
 			animazioneOneShotConclusa = true;
+			cosaFare?.Invoke();
+		}
 
 		if(tempoPausa > 0)
 		{
@@ -201,6 +211,22 @@ public class Scala : MonoBehaviour {
 		{
 			yield return new WaitForEndOfFrame();
 		}
+	}
+
+	/// <summary>
+	/// Stops the animation, leaving the scale where it is.
+	/// </summary>
+	public void StopProtezioning()
+	{
+		isPlaying = false;
+	}
+
+	/// <summary>
+	/// Runs at velocitaMassima from now on.
+	/// </summary>
+	public void PrendeVelocitaMax()
+	{
+		velocita = velocitaMassima;
 	}
 
 	public void SetIsPlaying(bool val)

@@ -21,11 +21,41 @@ public class SchedaMoreGames : MonoBehaviour {
 	/// </summary>
 	[HideInInspector] public bool wasPlaying;
 
-	public void Inizializza(GiocoMoreGames gioco) {}
+	GiocoMoreGames gioco;
 
-	public void InizializzaVideo() {}
+	/// <summary>
+	/// Title, thumbnail and store links of the game.
+	/// </summary>
+	public void Inizializza(GiocoMoreGames gioco) {
+		this.gioco = gioco;
+		scrittaTitolo.text = gioco.titoloGioco;
+		rawImage.texture = gioco.thumbnail;
+		scriptLinkUrl.diversificaUrl = true;
+		scriptLinkUrl.urlAndroid = gioco.linkAndroid;
+		scriptLinkUrl.urlIOS = gioco.linkIOS;
+	}
 
-	public void Riprendi() {}
+	/// <summary>
+	/// Streams the game's video, or plays the clip kept in the app when offline.
+	/// </summary>
+	public void InizializzaVideo() {
+		if (gioco.videoClip != null && Application.internetReachability == NetworkReachability.NotReachable)
+			videoPlayer.clip = gioco.videoClip;
+		else
+			videoPlayer.url = gioco.urlVideoClip;
+		videoPlayer.Play();
+		isPlaying = true;
+	}
 
-	public void Pausa() {}
+	public void Riprendi() {
+		if (!wasPlaying) return;
+		videoPlayer.Play();
+		isPlaying = true;
+	}
+
+	public void Pausa() {
+		wasPlaying = isPlaying;
+		videoPlayer.Pause();
+		isPlaying = false;
+	}
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class SciaFirework : MonoBehaviour
@@ -73,6 +74,49 @@ public class SciaFirework : MonoBehaviour
 	public bool disponibile;
 
 	private SciaFirework.Comando comandoNextFrame;
+
+	/// <summary>
+	/// The points the finger drew, newest last, each with the time it was drawn and its age.
+	/// </summary>
+	[HideInInspector]
+	public List<PositionAgeData> posizioni = new List<PositionAgeData>();
+
+	/// <summary>
+	/// Set once the finger drawing this trail has lifted.
+	/// </summary>
+	[HideInInspector]
+	public bool rilasciata;
+
+	public Material material => trail.material;
+
+	/// <summary>
+	/// Whether the trail is free to be drawn again.
+	/// </summary>
+	public bool DaColorareBianca()
+	{
+		return disponibile;
+	}
+
+	/// <summary>
+	/// The finger lifted: the trail's sparkles burst along what it drew.
+	/// </summary>
+	public void DequeueRiempimento()
+	{
+		if (!moduloOttenuto)
+			PrendiModuloEmissione();
+		moduloEmissione.enabled = true;
+	}
+
+	/// <summary>
+	/// Stops the sparkles, or puts the whole trail away when they were never taken.
+	/// </summary>
+	public void FadeOutEmissionOrKill()
+	{
+		if (moduloOttenuto)
+			moduloEmissione.enabled = false;
+		else
+			Disattiva();
+	}
 
 	public enum Comando
 	{

@@ -62,4 +62,25 @@ public class SelettoreElementi : MonoBehaviour
 	/// </summary>
 	public List<SelettoreElementi.ElementoSelettore> listaElementiSelettore;
 	public List<GameObject> listaElementiIstanziati;
+	/// <summary>
+	/// The button that opens the selector, coloured with the choice made.
+	/// </summary>
+	public UnityEngine.UI.Image bottoneColorato;
+	/// <summary>
+	/// Whether every selector's elements answer; a toy turns it off while one of its tools is in
+	/// use and back on with the next touch.
+	/// </summary>
+	public static bool AttivaTutti = true;
+
+	/// <summary>
+	/// Opens the selector if closed, closes it if open, through its transition.
+	/// </summary>
+	public void Toggle()
+	{
+		isAperto = !isAperto;
+		if (isAperto)
+			transizione.Appari();
+		else
+			transizione.Scompari(false);
+	}
 }

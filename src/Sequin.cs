@@ -59,6 +59,7 @@ public float sogliaVibra = 0.005f;
     // Start is called before the first frame update
     public void Start()
     {
+        Genera();
     }
 
     [ContextMenu("Rigenera")]
@@ -68,8 +69,25 @@ public float sogliaVibra = 0.005f;
         Genera();
     }
 
+    /// <summary>
+    /// Fills the rectangle between angoloAltoSx and angoloBassoDx with sequins facing up, rows
+    /// gapTraRighe apart and distanzaTraFili between sequins, numeroSequin at most, each in
+    /// colore or one of coloriCausali at random.
+    /// </summary>
     public void Genera()
     {
+        listaSequin = new GameObject[numeroSequin];
+        int n = 0;
+        for (float y = angoloAltoSx.position.y; y >= angoloBassoDx.position.y && n < numeroSequin; y -= gapTraRighe)
+            for (float x = angoloAltoSx.position.x; x <= angoloBassoDx.position.x && n < numeroSequin; x += distanzaTraFili)
+            {
+                GameObject sequin = Instantiate(prefabSequin, new Vector3(x, y, containerSequin.position.z), direzioneOrientatoInAlto.rotation, containerSequin);
+                sequin.GetComponent<GestitoreSequin>().timerSequinGenerato = Time.time;
+                Color coloreSequin = coloriCausali.Length > 0 ? coloriCausali[Random.Range(0, coloriCausali.Length)] : colore;
+                foreach (Renderer renderer in sequin.GetComponentsInChildren<Renderer>())
+                    renderer.material = new Material(materialeSequin) { color = coloreSequin };
+                listaSequin[n++] = sequin;
+            }
     }
 
     // Update is called once per frame
@@ -173,6 +191,23 @@ public float sogliaVibra = 0.005f;
         }
     }
 
+    /// <summary>
+    /// Moves the touch point (myTrans) under the finger, inside the sequins' rectangle, adding the
+    /// step to accelerazione.
+    /// </summary>
+    private void RilevaToccoNellaZona()
+    {
+        Touch[] tocchi = CalveNor.Shared.Utils.InputUtil.touches;
+        if (tocchi.Length == 0) return;
+        Camera telecamera = Camera.main;
+        float profondita = Vector3.Dot(myTrans.position - telecamera.transform.position, telecamera.transform.forward);
+        Vector3 punto = telecamera.ScreenToWorldPoint(new Vector3(tocchi[0].position.x, tocchi[0].position.y, profondita));
+        punto.x = Mathf.Clamp(punto.x, angoloAltoSx.position.x, angoloBassoDx.position.x);
+        punto.y = Mathf.Clamp(punto.y, angoloBassoDx.position.y, angoloAltoSx.position.y);
+        accelerazione += punto - myTrans.position;
+        myTrans.position = punto;
+    }
+
     private float CoordinataZ(Transform trans, bool invertita = false)
     {
         return trans.localEulerAngles.z;
@@ -191,8 +226,13 @@ public float sogliaVibra = 0.005f;
         listaSequinToccati.Clear();
     }
 
+    /// <summary>
+    /// Puts the touch point under the finger and lets the reflection fade in again.
+    /// </summary>
     public void OnPress(Tocco tocco)
     {
+        myTrans.position = new Vector3(tocco.posizioneMondo.x, tocco.posizioneMondo.y, myTrans.position.z);
+        trasparenzaRiflesso = 0;
     }
 
     public void Tocca(Tocco tocco)
@@ -251,8 +291,15 @@ public float sogliaVibra = 0.005f;
     }
 
 
+    /// <summary>
+    /// A sequin the touch point leaves flips the way the stroke goes: to the lower pose on a
+    /// stroke downward, to the upper one otherwise.
+    /// </summary>
     void OnTriggerExit(Collider other)
     {
+        if (other.GetComponentInParent<GestitoreSequin>() == null) return;
+        OrientaSequin(other.transform, accelerazione.y < 0 ? 1 : -1);
+        AudioManager.Instance.PlayWithRandomPitch(suonoSequin);
     }
     
     //***********************************

@@ -7,6 +7,7 @@ public class SimulaLinguaggio : Singleton<SimulaLinguaggio>
 {
 	private void Reset()
 	{
+		lingua = Application.systemLanguage;
 	}
 
 	public SystemLanguage lingua;

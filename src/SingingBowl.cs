@@ -44,6 +44,8 @@ public class SingingBowl : MonoBehaviour {
 	bool inputGiu;
 	bool inputSu;
 	bool inputOn;
+	// Kept from frame to frame, so a held touch begins once and ends once.
+	bool teneTouched;
 	Vector3 inputPosition;
 
 	public Camera teleCamera;
@@ -56,7 +58,6 @@ public class SingingBowl : MonoBehaviour {
 		
 		#region input mano
 
-		bool teneTouched = false;
 		inputGiu = false;
 		inputSu = false;
 		RaycastHit hit;

@@ -26,7 +26,7 @@ public class SketchController : MonoBehaviour {
 
             // Play a random audio clip
             if (suoniHit.Length > 0)
-                FindObjectOfType<Helper>().PlayAudio(this.transform, suoniHit[Random.Range(0, suoniHit.Length)], 1, false,0.5f,1.5f);
+                AudioManager.Instance.Play(suoniHit[Random.Range(0, suoniHit.Length)], 1f, 0.5f);
         }
 	}
 
@@ -50,11 +50,15 @@ public class SketchController : MonoBehaviour {
 
 			// Play a random audio clip
 			if (suoniTrascinamento.Length > 0)
-				FindObjectOfType<Helper>().PlayAudio(this.transform, suoniTrascinamento[Random.Range(0, suoniTrascinamento.Length)], 1, false,0.5f,1.5f);
+				AudioManager.Instance.Play(suoniTrascinamento[Random.Range(0, suoniTrascinamento.Length)], 1f, 0.5f);
 		}
 	}
 	
+	/// <summary>
+	/// The stroke ends where the finger lifts: the pencil, which eases behind the touch, catches up.
+	/// </summary>
 	public void OnRelease (Tocco tocco) {
+		if (!GameManager.menuGettoni) matita.position = tocco.posizioneMondo;
 	}
 	
 

@@ -2,7 +2,6 @@ using UnityEngine;
 
 using System;
 using System.Runtime.CompilerServices;
-using Unity.Collections.LowLevel.Unsafe;
 
 public class Slime : MonoBehaviour {
 	public MeshDeformer scriptMeshDeformer;

@@ -31,6 +31,8 @@ public class SmoothInk : MonoBehaviour {
     }
 
 	bool toccato;
+	// Kept from frame to frame, so a held touch begins once and ends once.
+	bool teneTouched;
 
 
 	/// <summary>
@@ -49,7 +51,6 @@ public class SmoothInk : MonoBehaviour {
     void Update () {
         #region input mano
 
-        bool teneTouched = false;
         bool inputGiu = false;
         bool inputSu = false;
 
@@ -94,7 +95,7 @@ public class SmoothInk : MonoBehaviour {
 				sciaAttuale = Instantiate(prefabTocco, hit.point, Quaternion.identity, containerScie);
 
 				if (suoni.Length > 0)
-					FindObjectOfType<Helper>().PlayAudio(hit.collider.gameObject.transform, suoni[UnityEngine.Random.Range(0, suoni.Length)], 0.5f, false, 0.95f, 1.05f);
+					AudioManager.Instance.Play(suoni[UnityEngine.Random.Range(0, suoni.Length)], 1f, 0.05f, 0.5f);
 
                 FindObjectOfType<GameManager>().ripro = true;
 

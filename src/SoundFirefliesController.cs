@@ -101,18 +101,45 @@ public class SoundFirefliesController : MonoBehaviour
 	[Address(RVA = "0x8B80EC", Offset = "0x8B80EC", VA = "0x8B80EC")]
 	private void Start()
 	{
+		attesaNota = new WaitForSeconds(tempoMinimoTraNote);
+		posizioneLocaleCamera = telecameraTrans.localPosition;
+		posizioneWantedCamera = posizioneLocaleCamera;
+		GeneraFireflies();
 	}
 
 	[Token(Token = "0x600176B")]
 	[Address(RVA = "0x8B8568", Offset = "0x8B8568", VA = "0x8B8568")]
+	/// <summary>
+	/// The camera eases toward where a touched firefly pushed it, and that point back to rest.
+	/// </summary>
 	private void Update()
 	{
+		telecameraTrans.localPosition = Vector3.Lerp(telecameraTrans.localPosition, posizioneWantedCamera, velocitaLerpMovimentoCamera * Time.deltaTime);
+		posizioneWantedCamera = Vector3.Lerp(posizioneWantedCamera, posizioneLocaleCamera, modificatoreMovimentoCamera * Time.deltaTime);
 	}
 
 	[Token(Token = "0x600176C")]
 	[Address(RVA = "0x8B81C0", Offset = "0x8B81C0", VA = "0x8B81C0")]
+	/// <summary>
+	/// Fills the screen between the two edge anchors with a grid of fireflies, spazioOrizzontale
+	/// and spazioVerticale apart, in the current colour.
+	/// </summary>
 	public void GeneraFireflies()
 	{
+		foreach (Transform vecchia in container) Destroy(vecchia.gameObject);
+		colonne = Mathf.FloorToInt((ancoraDestra.transform.position.x - ancoraSinistra.transform.position.x) / spazioOrizzontale) + 1;
+		righe = Mathf.FloorToInt(2f * telecamera.orthographicSize / spazioVerticale);
+		fireflies = new SoundFirefly[colonne, righe];
+		float yIniziale = telecamera.transform.position.y - (righe - 1) * spazioVerticale / 2f;
+		for (int x = 0; x < colonne; x++)
+			for (int y = 0; y < righe; y++)
+			{
+				Vector3 posizione = new Vector3(ancoraSinistra.transform.position.x + x * spazioOrizzontale, yIniziale + y * spazioVerticale, container.position.z);
+				SoundFirefly firefly = Instantiate(prefabFirefly, posizione, Quaternion.identity, container).GetComponent<SoundFirefly>();
+				firefly.Inizializza(this, x, y);
+				firefly.Colora(colori[coloreAttuale]);
+				fireflies[x, y] = firefly;
+			}
 	}
 
 	/// <summary>
@@ -123,7 +150,15 @@ public class SoundFirefliesController : MonoBehaviour
 	[Address(RVA = "0x8B883C", Offset = "0x8B883C", VA = "0x8B883C")]
 	public SoundFirefly[] PrendiCerchio(SoundFirefly firefly, int larghezza = 1)
 	{
-		return null;
+		var cerchio = new System.Collections.Generic.List<SoundFirefly>();
+		for (int x = -larghezza; x <= larghezza; x++)
+			for (int y = -larghezza; y <= larghezza; y++)
+			{
+				if (Mathf.Max(Mathf.Abs(x), Mathf.Abs(y)) != larghezza) continue;
+				SoundFirefly vicina = PrendiFireflyInPosizione(firefly.posizione.x + x, firefly.posizione.y + y);
+				if (vicina != null) cerchio.Add(vicina);
+			}
+		return cerchio.ToArray();
 	}
 
 	/// <summary>
@@ -134,20 +169,32 @@ public class SoundFirefliesController : MonoBehaviour
 	[Address(RVA = "0x8B9390", Offset = "0x8B9390", VA = "0x8B9390")]
 	public SoundFirefly PrendiFireflyInPosizione(int posizioneX, int posizioneY)
 	{
-		return null;
+		if (posizioneX < 0 || posizioneY < 0 || posizioneX >= colonne || posizioneY >= righe) return null;
+		return fireflies[posizioneX, posizioneY];
 	}
 
 	[Token(Token = "0x600176F")]
 	[Address(RVA = "0x8B9418", Offset = "0x8B9418", VA = "0x8B9418")]
 	public void Suona()
 	{
+		StartCoroutine(SuonaCoroutine());
 	}
 
 	[Token(Token = "0x6001770")]
 	[Address(RVA = "0x8B9450", Offset = "0x8B9450", VA = "0x8B9450")]
+	/// <summary>
+	/// Plays the melody's next note (a Pausa is silent) and holds the next one back for
+	/// tempoMinimoTraNote.
+	/// </summary>
 	private IEnumerator SuonaCoroutine()
 	{
-		return null;
+		isSuonando = true;
+		Melodia.Note nota = melodia.spartito[notaCorrente];
+		notaCorrente = (notaCorrente + 1) % melodia.spartito.Count;
+		if (nota != Melodia.Note.Pausa)
+			listaAudioSources[notaCorrente % listaAudioSources.Length].PlayOneShot(note[(int)nota - 1], volume);
+		yield return attesaNota;
+		isSuonando = false;
 	}
 
 	/// <summary>
@@ -157,5 +204,12 @@ public class SoundFirefliesController : MonoBehaviour
 	[Address(RVA = "0x8B94BC", Offset = "0x8B94BC", VA = "0x8B94BC")]
 	public void Toccato(SoundFirefly firefly)
 	{
+		if (isSuonando) return;
+		Suona();
+		coloreAttuale = (coloreAttuale + 1) % colori.Length;
+		firefly.Colora(colori[coloreAttuale]);
+		StartCoroutine(firefly.EsplodiDirettamente());
+		// The camera sways toward the touched firefly.
+		posizioneWantedCamera = posizioneLocaleCamera + Vector3.ClampMagnitude(firefly.transform.position - telecameraTrans.position, 1f) * ampiezzaMovimentoCamera;
 	}
 }

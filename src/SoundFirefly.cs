@@ -26,12 +26,16 @@ public class SoundFirefly : MonoBehaviour
 	[Address(RVA = "0x8B86B4", Offset = "0x8B86B4", VA = "0x8B86B4")]
 	public void PrendiReferences()
 	{
+		mainParticelleUno = particelle_1.main;
+		mainParticelleDue = particelle_2.main;
 	}
 
 	[Token(Token = "0x6001787")]
 	[Address(RVA = "0x8B8700", Offset = "0x8B8700", VA = "0x8B8700")]
 	public void Colora(Color colore)
 	{
+		mainParticelleUno.startColor = colore;
+		mainParticelleDue.startColor = colore;
 	}
 
 	/// <summary>
@@ -42,6 +46,9 @@ public class SoundFirefly : MonoBehaviour
 	[Address(RVA = "0x8B87F8", Offset = "0x8B87F8", VA = "0x8B87F8")]
 	public void Inizializza(SoundFirefliesController controller, int posizioneX, int posizioneY)
 	{
+		this.controller = controller;
+		posizione = new Vector2Int(posizioneX, posizioneY);
+		PrendiReferences();
 	}
 
 	/// <summary>
@@ -51,6 +58,7 @@ public class SoundFirefly : MonoBehaviour
 	[Address(RVA = "0x8B9538", Offset = "0x8B9538", VA = "0x8B9538")]
 	public void OnEnter(Tocco tocco)
 	{
+		controller.Toccato(this);
 	}
 
 	/// <summary>
@@ -60,7 +68,18 @@ public class SoundFirefly : MonoBehaviour
 	[Address(RVA = "0x8B9590", Offset = "0x8B9590", VA = "0x8B9590")]
 	public IEnumerator EsplodiDirettamente()
 	{
-		return null;
+		// The touched firefly bursts, then the burst spreads ring by ring to the grid's edges.
+		isSuonandoDirettamente = true;
+		cerchio.SetActive(true);
+		particelle.Play();
+		SoundFirefly[] anello;
+		for (int i = 1; (anello = controller.PrendiCerchio(this, i)).Length > 0; i++)
+		{
+			yield return new WaitForSeconds(controller.tempoTraNote);
+			anello.EsplodiCatena(i);
+		}
+		cerchio.SetActive(false);
+		isSuonandoDirettamente = false;
 	}
 
 	/// <summary>
@@ -68,7 +87,13 @@ public class SoundFirefly : MonoBehaviour
 	/// </summary>
 	[Token(Token = "0x600178B")]
 	[Address(RVA = "0x8B95FC", Offset = "0x8B95FC", VA = "0x8B95FC")]
+	/// <summary>
+	/// Reached by a burst cerchio rings away: glows, fewer sparks the farther the ring.
+	/// </summary>
 	public void EsplodiCatena(int cerchio)
 	{
+		if (isSuonandoDirettamente) return;
+		particelle_1.Emit(Mathf.Max(1, 10 / cerchio));
+		particelle_2.Play();
 	}
 }

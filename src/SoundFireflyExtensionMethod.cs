@@ -12,5 +12,6 @@ public static class SoundFireflyExtensionMethod
 	[Address(RVA = "0x8B96BC", Offset = "0x8B96BC", VA = "0x8B96BC")]
 	public static void EsplodiCatena(this SoundFirefly[] fireflies, int cerchio)
 	{
+		foreach (SoundFirefly firefly in fireflies) firefly.EsplodiCatena(cerchio);
 	}
 }

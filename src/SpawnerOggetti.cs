@@ -5,8 +5,7 @@ using UnityEngine;
 public class SpawnerOggetti : MonoBehaviour
 {
 	/// <summary>
-	/// Template that Istanzia and Instantiate copy into the container; every overload shown returns
-	/// null.
+	/// Template that Istanzia and Instantiate copy into the container.
 	/// </summary>
 	public GameObject prefab;
 
@@ -68,8 +67,12 @@ public class SpawnerOggetti : MonoBehaviour
 	// Token: 0x0600092C RID: 2348
 	public GameObject Instantiate(Vector3 posizione, Quaternion rotazione, bool usaRotazioneInEulerAngles = false, Vector3 rotazioneEuler = default(Vector3))
 	{
-		// Also returns null; no rotation parameter is read in the shown code.
-		return null;
+		// A copy of the template in the container, at the position and rotation given (the euler
+		// angles instead when asked), active and listed among the spawned objects.
+		GameObject oggetto = Object.Instantiate(prefab, posizione, usaRotazioneInEulerAngles ? Quaternion.Euler(rotazioneEuler) : rotazione, container);
+		oggetto.SetActive(true);
+		listaOggettiSpawnati.Add(oggetto);
+		return oggetto;
 	}
 
 	// Token: 0x0600092D RID: 2349

@@ -11,6 +11,28 @@ public partial class StringaTradotta : ScriptableObject
     public Traduzione[] listaTraduzioni;
 
     /// <summary>
+    /// The string labels translate with when they have none of their own.
+    /// </summary>
+    public static StringaTradotta globale;
+
+    /// <summary>
+    /// For a reminder: the day after leaving the game on which it is shown.
+    /// </summary>
+    public int day;
+
+    /// <summary>
+    /// The text in the game's language.
+    /// </summary>
+    public string Valore() => GetStringaTradotta();
+
+    public string value => Valore();
+
+    /// <summary>
+    /// The text in this language, indexed by the language's enum value as the list is.
+    /// </summary>
+    public string Traduzione(SystemLanguage lingua) => listaTraduzioni[(int)lingua].testo;
+
+    /// <summary>
     /// Without a GameManager, as in the editor, the lingua field chosen in debug is used instead.
     /// </summary>
     public string GetStringaTradotta()

@@ -33,7 +33,7 @@ public class TagliaErba : MonoBehaviour
     public Transform posizioneCameraFinale;
     public Transform posizioneCameraIniziale;
     public Transform telecamera;
-    Controller controller;
+    ControllerPrato controller;
     bool isCutting;
     float timerIsCutting;
     float timerVibrazione;
@@ -42,7 +42,7 @@ public class TagliaErba : MonoBehaviour
 
     void Start()
     {
-        controller = FindObjectOfType<Controller>();
+        controller = FindObjectOfType<ControllerPrato>();
         // When already initialised, blades are collected by tag and their rigidbodies made dynamic
         // instead of rebuilding.
         if (!inizializzato)
@@ -298,6 +298,24 @@ public class TagliaErba : MonoBehaviour
             }
         }
     }
+    /// <summary>
+    /// Cuts the rows of blades within half a row's gap of posizione (the shears): each loses its
+    /// joint and counts once, and the grass flies.
+    /// </summary>
+    public void TaglioErba(Vector3 posizione)
+    {
+        foreach (var filo in fili)
+        {
+            if (filo == null || Mathf.Abs(filo.transform.position.z - posizione.z) > gapTraRighe / 2) continue;
+            ConfigurableJoint giunto = filo.GetComponent<ConfigurableJoint>();
+            if (giunto == null) continue;
+            Destroy(giunto);
+            filiTagliati++;
+            metriTagliati += 1;
+        }
+        Emetti(true);
+    }
+
     public void Emetti(bool val)
     {
         particelleErba.gameObject.SetActive(true);

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -48,7 +49,31 @@ public partial class Tastiera : MonoBehaviour
 		base.StopCoroutine(this.cancelleCoroutine);
 	}
 
+	/// <summary>
+	/// A key finished its press: its letter is typed, with one of suoniTasto at volume, its pitch
+	/// varied by up to randomPitch.
+	/// </summary>
+	public void tastoPremuto(string lettera, float volume, float randomPitch)
+	{
+		this.Scrivi(lettera);
+		AudioManager.Instance.Play(this.suoniTasto, 1f, randomPitch, volume, -1);
+	}
+
+	/// <summary>
+	/// Deletes a letter every tempoRipetizione seconds while the delete key is held.
+	/// </summary>
+	private IEnumerator CancellaCoroutine()
+	{
+		while (true)
+		{
+			this.Cancella();
+			yield return new WaitForSeconds(this.tempoRipetizione);
+		}
+	}
+
 	public bool debug;
+
+	public AudioClip[] suoniTasto;
 
 	public float tempoRipetizione = 0.4f;
 

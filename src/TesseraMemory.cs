@@ -36,7 +36,7 @@ public class TesseraMemory : MonoBehaviour
 	{
 		if (!this.coperta)
 		{
-			this.controllerMemory.TesseraCoperta(this);
+			this.controllerMemory.GiraCarta(this);
 		}
 	}
 

@@ -106,6 +106,9 @@ public class TestaFiammifero : MonoBehaviour
 
 	public ParticleSystem particelle;
 
+	/// <summary>How far the burnt head has been worn away (1: the whole head), read by the match.</summary>
+	public float stepEliminazione = 1f;
+
 	public float particelleMassime;
 
 	public float velocitaSfregamentoMassima = 10f;

@@ -8,5 +8,6 @@ public enum TipoBiscotto
 	Guanto,
 	Stella,
 	Palla,
-	Bastoncino
+	Bastoncino,
+	Male
 }

@@ -47,6 +47,11 @@ public class Tocco
     /// <summary>Every 3D collider along the touch's ray this frame, nearest first.</summary>
     public RaycastHit[] hits = new RaycastHit[0];
 
+    /// <summary>The ZonaTouch of the collider under the touch this frame; null when it has none.</summary>
+    public ZonaTouch zonaTouch => hit.collider != null ? hit.collider.GetComponentInParent<ZonaTouch>() : null;
+    /// <summary>The touch as it was the frame before (null on the press).</summary>
+    public Tocco toccoPrecedente;
+
     /// <summary>A direction given to a touch made by code (ToccoVirtuale's arrows, a spray).</summary>
     public Vector3 direzione;
     /// <summary>Set by whoever takes this touch for itself, so that others leave it alone.</summary>
@@ -56,6 +61,13 @@ public class Tocco
     internal float orarioInizio;
     internal Touchable sopra;
     internal bool trascinato, premutoALungo;
+
+    /// <summary>Keeps this frame's state as toccoPrecedente before the touch is read again.</summary>
+    internal void RicordaPrecedente()
+    {
+        toccoPrecedente = null;
+        toccoPrecedente = (Tocco)MemberwiseClone();
+    }
 
     public Tocco(TipoTocco tipoTocco)
     {

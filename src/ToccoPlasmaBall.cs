@@ -23,6 +23,34 @@ public class ToccoPlasmaBall : MonoBehaviour
 		UnityEngine.Object.Destroy(this);
 	}
 
+	private void Awake()
+	{
+		this.posizioneRiposo = base.transform.position;
+	}
+
+	/// <summary>
+	/// The finger pressing this touchable becomes its touch, which it follows until it goes back
+	/// where it rested.
+	/// </summary>
+	public void onPress()
+	{
+		this.toccoAssociato = base.GetComponent<Touchable>().tocco;
+		this.isAttivo = true;
+	}
+
+	public void onKeep()
+	{
+		base.transform.position = this.toccoAssociato.posizioneMondo;
+	}
+
+	public void onBack()
+	{
+		this.isAttivo = false;
+		base.transform.position = this.posizioneRiposo;
+	}
+
+	private Vector3 posizioneRiposo;
+
 	[HideInInspector]
 	public Tocco toccoAssociato;
 

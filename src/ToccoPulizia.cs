@@ -12,7 +12,7 @@ public class ToccoPulizia : MonoBehaviour
 		RaycastHit raycastHit;
 		// A tile hit below marks it dirty and snaps the cursor 0.1 above the hit point, clearing
 		// and hiding the trail; a miss re-enables it.
-		if (Physics.Raycast(new Ray(base.transform.position, -base.transform.up * 2f), out raycastHit, this.tocco.controller.layerTocco))
+		if (Physics.Raycast(new Ray(base.transform.position, -base.transform.up * 2f), out raycastHit))
 		{
 			TilePathway component = raycastHit.collider.GetComponent<TilePathway>();
 			if (component != null)

@@ -14,8 +14,12 @@ public class TorreHanoi : MonoBehaviour
 	public DiscoHanoi[] listaDischi;
 	public Vector3[] posizioniDischi;
 
+	/// <summary>
+	/// A peg starts empty, with a slot for each of its positions.
+	/// </summary>
 	void Start()
 	{
+		this.listaDischi = new DiscoHanoi[this.posizioniDischi.Length];
 	}
 
 	public void GeneraPosizioni()
@@ -57,7 +61,7 @@ public class TorreHanoi : MonoBehaviour
 		// 0.7 + 0.25i, e.g. 1.45 for i = 3.
 		for (int i = numeroPiani; i > 0; i--)
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.controllerLivello.spawnDisco, this.controllerLivello.parentDiConato);
+			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.controllerLivello.prefabDisco, this.controllerLivello.containerDischi);
 			DiscoHanoi component = gameObject.GetComponent<DiscoHanoi>();
 			component.Spawnato();
 			component.numeroDisco = i;
@@ -80,7 +84,7 @@ public class TorreHanoi : MonoBehaviour
 		{
 			// Discs numbered above numeroPiani minus monetineDaPagare also make the tower
 			// incomplete.
-			if (discoHanoi != null && discoHanoi.numeroDisco > this.controllerLivello.numeroPiani - this.controllerLivello.monetineDaPagare)
+			if (discoHanoi != null && discoHanoi.numeroDisco > this.controllerLivello.numeroDischi - this.controllerLivello.monetineDaPagare)
 			{
 				return false;
 			}
@@ -103,16 +107,19 @@ public class TorreHanoi : MonoBehaviour
 		{
 			this.listaDischi[this.listaDischi.Length - disco.numeroPosizione - 1] = null;
 		}
-		this.listaDischi[this.listaDischi.Length - (this.listaDischi.Length - this.CalcolaPosizioneDisco()) - 1] = disco;
-		disco.numeroPosizione = this.listaDischi.Length - (this.listaDischi.Length - this.CalcolaPosizioneDisco());
+		// The free position is read once, before the disc takes it.
+		int posizione = this.CalcolaPosizioneDisco();
+		this.listaDischi[this.listaDischi.Length - posizione - 1] = disco;
+		disco.numeroPosizione = posizione;
 	}
 
 	public DiscoHanoi PrendiDiscoInCima()
 	{
+		// The top disc sits one position below the first free one; on a full peg it is slot 0.
 		int num = this.CalcolaPosizioneDisco();
-		if (num >= 0)
+		if (num != 0)
 		{
-			DiscoHanoi discoHanoi = this.listaDischi[this.listaDischi.Length - this.CalcolaPosizioneDisco() - 1];
+			DiscoHanoi discoHanoi = this.listaDischi[num < 0 ? 0 : this.listaDischi.Length - num];
 			this.TogliDisco(discoHanoi);
 			return discoHanoi;
 		}
@@ -121,17 +128,18 @@ public class TorreHanoi : MonoBehaviour
 
 	private int CalcolaPosizioneDisco()
 	{
-		// Scans from the top slot; returns -1 when the top slot is taken (peg full), 0 when the
-		// peg is empty, otherwise one above the highest filled slot.
-		for (int i = this.listaDischi.Length - 1; i >= 0; i--)
+		// Scans from the top slot (index 0); returns -1 when the top slot is taken (peg full), 0
+		// when the peg is empty, otherwise the position (from the bottom) one above the highest
+		// filled slot.
+		for (int i = 0; i < this.listaDischi.Length; i++)
 		{
 			if (this.listaDischi[i] != null)
 			{
-				if (i >= this.listaDischi.Length - 1)
+				if (i == 0)
 				{
 					return -1;
 				}
-				return i + 1;
+				return this.listaDischi.Length - i;
 			}
 		}
 		return 0;

@@ -10,6 +10,12 @@ public class Touchable : MonoBehaviour
     [Tooltip("Non riceve onBeginDrag e onDrag")] public bool dragDisabled;
     /// <summary>The touch that last pressed it, until a release or a cancel; null otherwise.</summary>
     [HideInInspector] public Tocco tocco;
+    /// <summary>
+    /// Another touch system's flags (a release in time, a press held, a drag past its distance) and
+    /// UI anchors, read by the paper shredder; nothing in this game's touch system sets them.
+    /// </summary>
+    [HideInInspector] public bool timeUp, timeDown, dist;
+    [HideInInspector] public RectTransform[] anchors = new RectTransform[0];
 
     [Header("Soglie")]
     [Tooltip("Pixel oltre i quali il tocco diventa un trascinamento")] public float sogliaDrag = 10f;
@@ -33,6 +39,30 @@ public class Touchable : MonoBehaviour
         this.tocco = null;
         eventi.onRelease.Invoke(tocco);
     }
+
+    /// <summary>
+    /// Streams a held touch to the pattern of Touchables lying under this one along its ray (pieces
+    /// behind a board that takes the touch): onExit to the one it leaves, onEnter to the one it
+    /// moves onto. A null touch leaves the pattern.
+    /// </summary>
+    public void StremmingOnPattern(Tocco tocco)
+    {
+        Touchable sotto = null;
+        if (tocco != null)
+            foreach (RaycastHit hit in tocco.hits)
+            {
+                Touchable touchable = hit.collider.GetComponentInParent<Touchable>();
+                if (touchable == null || touchable == this || !touchable.isActiveAndEnabled) continue;
+                sotto = touchable;
+                break;
+            }
+        if (sotto == sottoPattern) return;
+        if (sottoPattern != null) sottoPattern.eventi.onExit.Invoke(tocco);
+        if (sotto != null) sotto.eventi.onEnter.Invoke(tocco);
+        sottoPattern = sotto;
+    }
+
+    Touchable sottoPattern;
 
     public void CancelInvoke(Tocco tocco)
     {

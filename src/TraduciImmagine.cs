@@ -25,8 +25,8 @@ public class TraduciImmagine : MonoBehaviour
 
 	private void Traduci()
 	{
-		UiManager instance = UiManager.Instance;
-		if (instance.LinguaCorrente == this.lingua)
+		GameManager instance = GameManager.Instance;
+		if (instance.linguaScelta == this.lingua)
 		{
 			this.immagine.sprite = this.spriteCinese;
 		}

@@ -13,4 +13,15 @@ public class Traduzione
 	public string testo;
 
 	public int resize;
+
+	public Traduzione()
+	{
+	}
+
+	public Traduzione(SystemLanguage lingua, int resize, string testo)
+	{
+		this.lingua = lingua;
+		this.resize = resize;
+		this.testo = testo;
+	}
 }

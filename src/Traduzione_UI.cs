@@ -18,6 +18,21 @@ public class Traduzione_UI : MonoBehaviour
     [EnableIf(nameof(debug))] public ListaTraduzioni listaTraduzioni;
     private Scritta scritta;
 
+    /// <summary>
+    /// Translates the label with this string's texts instead.
+    /// </summary>
+    public StringaTradotta testo
+    {
+        set
+        {
+            assetTraduzione = value;
+            usaStringaGlobale = false;
+            listaTraduzioni.listaElementi = value.listaTraduzioni;
+            PrendiReferences();
+            Traduci();
+        }
+    }
+
     void Start()
     {
         // In debug mode the list edited in the inspector is kept as it is, so references are not
@@ -30,6 +45,8 @@ public class Traduzione_UI : MonoBehaviour
     private void PrendiReferences()
     {
         scritta = GetComponent<Scritta>();
+        // Outside debug the label shows the game's language.
+        lingua = GameManager.Instance != null ? GameManager.Instance.linguaScelta : Application.systemLanguage;
     }
 
     private void SetScritta(string testo, int resize)
@@ -55,7 +72,7 @@ public class Traduzione_UI : MonoBehaviour
             // Every entry matching the language is applied, so the last one wins. With no match,
             // the text stays unchanged.
             if (traduzione.lingua == lingua)
-                SetScritta(traduzione.scritta, traduzione.resize);
+                SetScritta(traduzione.testo, traduzione.resize);
         }
     }
 
@@ -92,7 +109,7 @@ public class Traduzione_UI : MonoBehaviour
 
         for (int elemento = 0; elemento < stringa.listaTraduzioni.Length; elemento++)
         {
-            string testo = stringa.listaTraduzioni[elemento].scritta;
+            string testo = stringa.listaTraduzioni[elemento].testo;
             SystemLanguage linguaAttuale = stringa.listaTraduzioni[elemento].lingua;
             int resize = stringa.listaTraduzioni[elemento].resize;
             Traduzione traduzione = listaTraduzioni.listaElementi[elemento] = new Traduzione(linguaAttuale, resize, testo);

@@ -153,10 +153,25 @@ public class Transizione : MonoBehaviour
 		public float volume;
 	}
 
+	/// <summary>
+	/// What a toy's own transition moves: its text (Breath's scrittaTransizione).
+	/// </summary>
+	public enum TipoTransizione { Scritta }
+
 	[Header("Impostazioni")][Tooltip("Usato per sapere se l'oggetto ha delle animazioni legate alla variabile timeScale")]
 	public bool timeIndipendent;
 	[Tooltip("Se il transform o il CanvasElement non saranno assegnati di default, ignorerà le animazioni di trasformazione.")]
 	public bool statico;
+	[Tooltip("Colori del bottone: normale e acceso")]
+	public Color coloreNormale = Color.white, coloreHighlight = Color.yellow;
+	/// <summary>
+	/// Raised when a touch comes onto the button: its Touchable's onEnter calls PassaInContattoConTocco.
+	/// </summary>
+	public event Action<Tocco> passaInContattoConTocco;
+	public void PassaInContattoConTocco( Tocco tocco )
+	{
+		passaInContattoConTocco?.Invoke( tocco );
+	}
 
 	[SpaceStackable(45)]
 	[SerializeField] private bool inspector_spaceAttribute_37;
@@ -359,6 +374,14 @@ public class Transizione : MonoBehaviour
 	public void BottoneScompari()
 	{
 		Scompari();
+	}
+	/// <summary>
+	/// Sets the entry's movement: up by altezza in durata seconds (the snow blower's snowfall).
+	/// </summary>
+	public void ChangeValues( float altezza, float durata )
+	{
+		animazioneEntrata.movimento.vettoreMovimento = new Vector3( 0f, altezza, 0f );
+		animazioneEntrata.movimento.parametri.durata = durata;
 	}
 	/// <summary>
 	/// Parameterless overload so inspector buttons, UnityEvents and Invoke-by-name can reach Appari

@@ -9,7 +9,20 @@ public class VescicheAntistress : MonoBehaviour {
     public Vector3 posizioneFaccia;
     public float gonfiaturaMassima;
 
+    /// <summary>
+    /// The blisters' own material, whose colour and touch effect are set from the controller.
+    /// </summary>
+    [HideInInspector] public Material material;
+
     private void Start() {
+        material = mesh.material;
+    }
+
+    /// <summary>
+    /// Fades the blisters to the colour in durata seconds.
+    /// </summary>
+    public void AnimaColore(Color colore, float durata) {
+        LorrariaTween.Colore(gameObject, material, colore, durata);
     }
 
     

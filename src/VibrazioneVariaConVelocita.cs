@@ -60,9 +60,9 @@ public class VibrazioneVariaConVelocita : MonoBehaviour
 		if (deltaTime >= (millisecondiDiPausa / 1000))
 		{
 			deltaTime = 0;
-			if (VibrationManager.hasVibrator())
+			if (SystemInfo.supportsVibration)
 			{
-				VibrationManager.Vibrate((long)millisecondiDiPausa);
+				VibrationManager.instance.Vibra((long)millisecondiDiPausa);
 			}
 		}
 
@@ -87,11 +87,11 @@ public class VibrazioneVariaConVelocita : MonoBehaviour
 
 		oldPosizione = posizione;
 
-		if (!VibrationManager.hasVibrator())
+		if (!SystemInfo.supportsVibration)
 		{
 			return;
 		}
-		VibrationManager.Vibrate((long)maper);
+		VibrationManager.instance.Vibra((long)maper);
 	}
 
 	void Reset()

@@ -138,8 +138,15 @@ public class VideoStreaming : MonoBehaviour
 		eventoOnPlay?.Invoke();
 	}
 
+	/// <summary>
+	/// A video already started plays on when its object comes back.
+	/// </summary>
 	void OnEnable()
 	{
+		if (inizializzato && videoPlayer != null)
+		{
+			videoPlayer.Play();
+		}
 	}
 
 	void Reset()

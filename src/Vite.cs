@@ -10,10 +10,108 @@ public class Vite : MonoBehaviour {
     public Transform posizioneDentro; //Posizione dentro alla tana
     
     public bool isAttiva;
+
+    [Header("   - SCHEMA"), Space(7)]
+    public int indice;
+    public float raggioTesta = 0.5f; //Raggio della testa, in x e z
+    public bool soluzione; //Vite da svitare dello schema
+    public bool svitaVersoDestra = true;
+
+    private Vector3 posizioneIniziale;
+
+    private void Awake() {
+        posizioneIniziale = mesh.localPosition;
+    }
     
     //Inizializza valori base
     public void Inizializza() {
         isAttiva = true;
+    }
+
+    public bool eAvvitata() {
+        return mesh.localPosition == posizioneDentro.localPosition;
+    }
+
+    public void attiva(bool valore) {
+        isAttiva = valore;
+        foreach (Collider collider in GetComponentsInChildren<Collider>())
+            collider.enabled = valore;
+    }
+
+    public bool HaIncavoPerCacciavite() {
+        return posizioneInnesto != null;
+    }
+
+    //Punto sopra la vite dove la punta resta sospesa
+    public Vector3 ottieniPuntoGalleggiamento() {
+        return posizioneFuori.position;
+    }
+
+    public bool ContieneXeZ(Vector3 posizione) {
+        return new Vector2(posizione.x - transform.position.x, posizione.z - transform.position.z).magnitude <= raggioTesta;
+    }
+
+    public bool eLaSoluzione() {
+        return soluzione;
+    }
+
+    public bool FacciaSvitataVersoDestra() {
+        return svitaVersoDestra;
+    }
+
+    public Quaternion ottieniRotazioneQuaternion() {
+        return posizioneInnesto.rotation;
+    }
+
+    public void prendiInMano(Cacciavite cacciavite, Vector3 punto) {
+        InserisciCacciavite();
+    }
+
+    public void staccaDaCacciavite(Cacciavite cacciavite) {
+        TogliCacciavite();
+    }
+
+    public void ritornaAllaPosizioneOriginale(System.Action callback, bool animata) {
+        mesh.localPosition = posizioneIniziale;
+        mesh.localRotation = Quaternion.identity;
+        callback?.Invoke();
+    }
+
+    public void aggiornaPosizione() {
+        percentualeAvvitamento = -Vector3.Distance(posizioneInnesto.localPosition, mesh.localPosition);
+    }
+
+    public bool Avvita() {
+        return Avvita(1f);
+    }
+
+    public bool Svita() {
+        return Svita(1f);
+    }
+
+    //Svita del tutto e rimonta la vite fuori dalla tana
+    public void svitaEriassembla() {
+        TogliCacciavite();
+        mesh.localPosition = posizioneFuori.localPosition;
+    }
+
+    public System.Collections.IEnumerator staccaVite(float ritardo) {
+        yield return new WaitForSeconds(ritardo);
+        isAttiva = false;
+    }
+
+    public void IniziaStripStach(float ritardo) {
+        Invoke(nameof(Inizializza), ritardo);
+    }
+
+    public void Nascondi() {
+        gameObject.SetActive(false);
+    }
+
+    //La vite fa parte del gruppo indicato ed e' mostrata
+    public void IndicePresente(int gruppo) {
+        indice = gruppo;
+        gameObject.SetActive(true);
     }
     
     public void InserisciCacciavite() {

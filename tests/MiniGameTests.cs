@@ -249,4 +249,88 @@ public class MiniGameTests : TestBase
         Assert.All(tris.matrice, c => Assert.Equal(0, c));
         Assert.DoesNotContain(tris.xObj.Concat(tris.oObj.Take(9)).Concat(tris.lineeVittoria), go => go.activeSelf);
     }
+
+    [Fact]
+    public void PingPongTheSouthRacketSendsTheBallOnAnArcPastTheNorthPlayerAndScores()
+    {
+        PallinaPingPong pallina = null;
+        Racchetta sud = null;
+        AudioManager audio = null;
+        Host.Build(() =>
+        {
+            // Seen from above: screen x is world x, screen y is world z, 100 pixels a unit.
+            Host.SetScreen(1000, 1000);
+            var camera = new GameObject("Camera") { tag = "MainCamera" };
+            camera.transform.position = new Vector3(0f, 10f, 0f);
+            camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+            camera.AddComponent<Camera>().orthographic = true;
+            camera.GetComponent<Camera>().orthographicSize = 5f;
+            audio = new GameObject("Audio").AddComponent<AudioManager>();
+            new GameObject("PingPong").AddComponent<PingPong>();
+
+            pallina = new GameObject("Pallina").AddComponent<PallinaPingPong>();
+            var servizio = new GameObject("Servizio").transform;
+            servizio.position = new Vector3(0f, 0.5f, -2.5f);
+            pallina.bezierPuntoIniziale = pallina.posizioneServizioSUD = servizio;
+            pallina.tempoAnimazioneIniziale = 0.04f;
+            pallina.modificatoreDirezione = 1f;
+            pallina.modificatorePotenza = 4f;
+            pallina.altezzaArco = 1f;
+            pallina.curvaAnimazione = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+            pallina.layerMaskCollisori = ~0;
+            pallina.scrittaPunti = new GameObject("Punti").AddComponent<TextMesh>();
+            pallina.suonoPunto = AudioClip.Create("punto", 100, 1, 44100, false);
+            pallina.suonoPerso = AudioClip.Create("perso", 100, 1, 44100, false);
+
+            Racchetta NuovaRacchetta(string nome, Vector3 posizione, TipoCollisore tipo)
+            {
+                var go = new GameObject(nome);
+                go.transform.position = posizione;
+                go.AddComponent<BoxCollider>().size = new Vector3(2f, 1f, 0.5f);
+                go.AddComponent<Collisore>().tipoCollisore = tipo;
+                var racchetta = go.AddComponent<Racchetta>();
+                racchetta.pallina = pallina;
+                racchetta.altezzaRacchetta = posizione.y;
+                racchetta.meshRacchetta = new GameObject("Mesh").transform;
+                racchetta.meshRacchetta.gameObject.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = new[] { new Vector3(-1f, 0f, 0f), new Vector3(1f, 0f, 0f) } };
+                return racchetta;
+            }
+            sud = NuovaRacchetta("Sud", new Vector3(0f, 0.4f, -4f), TipoCollisore.RacchettaSud);
+            pallina.racchettaSud = sud;
+            pallina.racchettaNord = NuovaRacchetta("Nord", new Vector3(4f, 0.4f, 4f), TipoCollisore.RacchettaNord);
+            var trascina = sud.gameObject.AddComponent<Draggable>();
+            var touchable = sud.gameObject.AddComponent<Touchable>();
+            touchable.eventi.onPress.AddListener(trascina.OnPress);
+            touchable.eventi.onKeep.AddListener(trascina.OnKeep);
+            touchable.eventi.onKeep.AddListener(sud.OnKeep);
+            touchable.eventi.onRelease.AddListener(trascina.OnRelease);
+            touchable.eventi.onRelease.AddListener(sud.OnRelease);
+
+            var terra = new GameObject("TerraNord");
+            terra.transform.position = new Vector3(0f, 5f, 10f);
+            terra.AddComponent<BoxCollider>().size = new Vector3(30f, 20f, 10f);
+            terra.AddComponent<Collisore>().tipoCollisore = TipoCollisore.Terra;
+        });
+        Host.Step(3);
+        Assert.Equal(new Vector3(0f, 0.5f, -2.5f), pallina.transform.position);
+
+        // The south player swings the racket up into the ball.
+        Host.TouchDown(0, new Vector2(500f, 100f));
+        Host.Step();
+        for (int y = 130; y <= 230; y += 20) { Host.TouchMove(0, new Vector2(500f, y)); Host.Step(); }
+        Assert.NotEmpty(sud.listaSampleVettoriTiro);
+        Assert.Equal(-2.7f, sud.transform.position.z, 3);
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.Empty(sud.listaSampleVettoriTiro);
+
+        // The ball flies north on its arc, well above the table, and past the north racket falls to the ground: a point for the south.
+        float piuAlta = 0f;
+        Assert.True(Host.RunUntil(() => { piuAlta = Mathf.Max(piuAlta, pallina.transform.position.y); return !string.IsNullOrEmpty(pallina.scrittaPunti.text); }, 100));
+        Assert.True(piuAlta > 2f);
+        Assert.Equal("1     0", pallina.scrittaPunti.text);
+        Assert.Equal(1, audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots));
+        Host.Step(3);
+        Assert.Equal(new Vector3(0f, 0.5f, -2.5f), pallina.transform.position);
+    }
 }

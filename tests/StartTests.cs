@@ -3,6 +3,7 @@ using System.Linq;
 using CalveNor.Antistress.Menus;
 using CalveNor.Antistress.Models;
 using CalveNor.Antistress.Trackings;
+using CalveNor.Antistress.Views;
 using CalveNor.Shared.Ads.AdMob;
 using CalveNor.Shared.Core;
 using CalveNor.Shared.Loader;
@@ -99,5 +100,27 @@ public class StartTests : TestBase
         Assert.False(rateApp.Trigger());
         Assert.Equal(1, rateApp.askedCount);
         Assert.Equal(2, rateApp.triggersCount);
+    }
+
+    [Fact]
+    public void RemindersAreScheduledWhenThePlayerLeavesAndCancelledWhenTheyComeBack()
+    {
+        var promemoria = ScriptableObject.CreateInstance<StringaTradotta>();
+        promemoria.day = 2;
+        promemoria.listaTraduzioni = new Traduzione[(int)SystemLanguage.English + 1];
+        promemoria.listaTraduzioni[(int)SystemLanguage.English] = new Traduzione(SystemLanguage.English, 0, "Your toys miss you");
+        NotificationsView view = null;
+        Host.Build(() =>
+        {
+            new GameObject("GameManager").AddComponent<GameManager>();
+            view = new GameObject("Notifications").AddComponent<NotificationsView>();
+            view.notifications = new[] { promemoria };
+        });
+        Host.Step();
+
+        Host.Send(view.gameObject, "OnApplicationPause", true);
+        Assert.Contains(Host.Log, l => l.EndsWith("Notification scheduled in 172800s: " + Application.productName + ": Your toys miss you {\"key\":\"day2\",\"id\":1}"));
+        Host.Send(view.gameObject, "OnApplicationPause", false);
+        Assert.EndsWith("Notifications cancelled: 1", Host.Log.Last());
     }
 }

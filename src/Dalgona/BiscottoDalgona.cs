@@ -44,10 +44,10 @@ namespace Dalgona
                     numeroPezziRotti++;
                     if (numeroPezziRotti >= 5)
                     {
-                        stato = StatoDalgona.Vinto;
+                        stato = StatoDalgona.Completato;
                         break;
                     }
-                    else stato = StatoDalgona.InCorso;
+                    else stato = StatoDalgona.Incompleto;
                 }
             }
 

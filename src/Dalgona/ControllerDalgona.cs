@@ -61,7 +61,7 @@ namespace Dalgona
             {
                 statoAttuale = temp;
 
-                if (statoAttuale == StatoDalgona.Vinto)
+                if (statoAttuale == StatoDalgona.Completato)
                 {
                     RenneNix.Mobile.MobileAdmobSample.ShowInterstitial();
                         
@@ -84,6 +84,7 @@ namespace Dalgona
         {
             Vector3 position = ago.transform.position;
             scriptCamera.SettaBinStatico(tocco, ref position);
+            ago.transform.position = position;
 
             if (canTap) EmissionFeedback.Instance.PlayFeedback(tocco.idTocco);
         }
@@ -92,6 +93,7 @@ namespace Dalgona
         {
             Vector3 position = ago.transform.position;
             scriptCamera.SettaBinStatico(tocco, ref position);
+            ago.transform.position = position;
         }
 
         public void OnRelease(Tocco tocco)

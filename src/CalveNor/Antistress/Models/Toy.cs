@@ -20,6 +20,15 @@ namespace CalveNor.Antistress.Models
 
         internal string id => Key;
 
+        /// <summary>
+        /// The toy with this id, its stored favourite read.
+        /// </summary>
+        private Toy(string id)
+        {
+            storageId = id;
+            Load();
+        }
+
         internal static void Add(string id)
         {
             var toy = new Toy(id);

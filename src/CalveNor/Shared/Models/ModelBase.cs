@@ -13,8 +13,19 @@ namespace CalveNor.Shared.Models
         /// </summary>
         internal string storageId { get; private protected set; } = null;
         private protected virtual string storageName => GetType().Name;
+        /// <summary>
+        /// The stored instance's identifier: its storageId.
+        /// </summary>
+        internal string Key => storageId;
+        /// <summary>
+        /// True while the model reads its stored fields; a Save then would write half-loaded state.
+        /// </summary>
+        private protected bool beingLoaded;
 
-        internal virtual void Save() { }
+        /// <summary>
+        /// Writes the preferences set by the model to disk.
+        /// </summary>
+        internal virtual void Save() => PlayerPrefs.Save();
 
         internal virtual void Load() { }
 

@@ -25,6 +25,22 @@ namespace CalveNor.Shared.Models {
 		private DateTime dateOfLastDailyScore;
 
 		private static Dictionary<string, TemporalHighscores> temporalHighscoresByStorageId;
+		/// <summary>
+		/// Keys are prefixed by the storage id, so each game and level keeps its own scores.
+		/// </summary>
+		private protected override string storageName => storageId;
+
+		/// <summary>
+		/// Reads the stored scores; days are shifted by the first Normalize after loading.
+		/// </summary>
+		private TemporalHighscores(string gameId, int level) {
+			this.gameId = gameId;
+			this.level = level;
+			storageId = GetStorageId(gameId, level);
+			beingLoaded = true;
+			Load();
+			beingLoaded = false;
+		}
 		static TemporalHighscores() {
 			temporalHighscoresByStorageId = new Dictionary<string, TemporalHighscores>();
 		}

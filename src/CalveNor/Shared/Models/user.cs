@@ -22,13 +22,13 @@ namespace CalveNor.Shared.Models {
             private set => _firstAppVersion = value;
         }
         internal Version firstAppVersionAsVersion { get; private set; }
-        internal bool removeAdsOpenedToday => false;
+        internal bool removeAdsOpenedToday => removeAdsLastOpenedAt == today;
         internal bool startConsentGiven => startConsentGivenAt != default;
         /// <summary>
         /// Day key for comparison with removeAdsLastOpenedAt, which is kept as a string rather than
         /// a DateTime.
         /// </summary>
-        private string today => null;
+        private string today => DateTime.UtcNow.ToString("yyyy-MM-dd");
         private string _firstAppVersion;
         internal DateTime lastANRAt;
         internal string removeAdsLastOpenedAt;
@@ -44,9 +44,17 @@ namespace CalveNor.Shared.Models {
             this.storageId = storageId;
         }
 
+        /// <summary>
+        /// Keeps the version the app was first installed with.
+        /// </summary>
         internal void AppInstalled() {
+            if (firstAppVersion != null) return;
+            firstAppVersion = Application.version;
+            Save();
         }
         internal void RemoveAdsOpenedNow() {
+            removeAdsLastOpenedAt = today;
+            Save();
         }
 
         override internal void Load() {

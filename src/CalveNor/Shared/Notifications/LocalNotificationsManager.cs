@@ -2,6 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using CalveNor.Shared.Firebase;
 using CalveNor.Shared.Tracking;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 
 namespace CalveNor.Shared.Notifications
@@ -69,17 +71,20 @@ namespace CalveNor.Shared.Notifications
 		/// </summary>
 		internal string ToJsonString(bool includeId)
 		{
-			return null;
+			var json = new JObject { ["key"] = key };
+			if (includeId) json["id"] = id;
+			return json.ToString(Formatting.None);
 		}
 
 		internal static NotificationDescriptor FromJsonString(string dataString)
 		{
-			return null;
+			var json = JObject.Parse(dataString);
+			return new NotificationDescriptor { id = (int?)json["id"] ?? 0, key = (string)json["key"] };
 		}
 
 		public override string ToString()
 		{
-			return null;
+			return ToJsonString(true);
 		}
 	}
 

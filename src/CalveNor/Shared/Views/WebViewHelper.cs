@@ -6,6 +6,46 @@ namespace CalveNor.Shared.Views
     {
         private GameObject webViewGameObject;
         private WebViewObject webViewObject;
+        private readonly string url;
+        private System.Action<bool> onClose;
+
+        /// <summary>
+        /// A full-screen web view of this address, made by SetupCommon and opened by Show.
+        /// </summary>
+        internal WebViewHelper(string url)
+        {
+            this.url = url;
+        }
+
+        /// <summary>
+        /// Creates the web view on this background colour; the page's "back" message closes it
+        /// going backward, any other "close" message closes it.
+        /// </summary>
+        internal void SetupCommon(string backgroundColor)
+        {
+            webViewGameObject = new GameObject("WebViewObject");
+            webViewObject = webViewGameObject.AddComponent<WebViewObject>();
+            webViewObject.Init(
+                cb: msg =>
+                {
+                    if (msg != "back" && msg != "close") return;
+                    Close();
+                    onClose?.Invoke(msg == "back");
+                },
+                err: msg => Debug.LogWarning($"WebViewHelper error: {msg}"),
+                transparent: false);
+            webViewObject.EvaluateJS($"document.body.style.background='{backgroundColor}'");
+        }
+
+        /// <summary>
+        /// Loads the address and shows it; onClose gets whether the page went backward.
+        /// </summary>
+        internal void Show(System.Action<bool> onClose)
+        {
+            this.onClose = onClose;
+            webViewObject.LoadURL(url);
+            webViewObject.SetVisibility(true);
+        }
 
         //call this method to see the web site displayed
         internal void OpenWebView(RectTransform contentRectTransform, string url)

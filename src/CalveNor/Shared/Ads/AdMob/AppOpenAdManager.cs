@@ -26,6 +26,11 @@ namespace CalveNor.Shared.Ads.AdMob
         /// </summary>
         private DateTime loadTime;
 
+        internal AppOpenAdManager()
+        {
+            _instance = this;
+        }
+
         /// <summary>
         /// Check if ad exists and can be shown.
         /// </summary>

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The timer bar of the puzzle game's screen; the finished puzzle slides it away.
+/// </summary>
+public class ProgressBar : MonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Picks random indices without repeating the last one (the coloured pencils' box schemes).
+/// </summary>
+public class RandomizerNonRipete
+{
+}

@@ -1,0 +1,710 @@
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+/// Toys, part 2 of 6: one test a toy, driven as its scene and its user would.
+public class ToysPart2Tests : TestBase
+{
+    // An orthographic camera at z = -10 on a 1000 x 1000 screen: one world unit is 100 pixels, (500, 500) is the origin.
+    static Camera Telecamera()
+    {
+        Host.SetScreen(1000, 1000);
+        var go = new GameObject("Camera") { tag = "MainCamera" };
+        go.transform.position = new Vector3(0f, 0f, -10f);
+        var camera = go.AddComponent<Camera>();
+        camera.orthographic = true;
+        camera.orthographicSize = 5f;
+        return camera;
+    }
+
+    static Touchable NuovoTouchable(string nome, Vector3 posizione, Vector3 dimensioni, Transform padre = null)
+    {
+        var go = new GameObject(nome);
+        go.transform.SetParent(padre);
+        go.transform.position = posizione;
+        go.AddComponent<BoxCollider>().size = dimensioni;
+        return go.AddComponent<Touchable>();
+    }
+
+    static AudioClip Clip(string nome) => AudioClip.Create(nome, 100, 1, 44100, false);
+
+    static Material Materiale() => new Material((Shader)null);
+
+    static int Suoni(AudioManager audio) => audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots);
+
+    static Vector2 Schermo(float x, float y) => new Vector2(500f + x * 100f, 500f + y * 100f);
+
+    [Fact]
+    public void KineticSandBuildsTheSlicesAndSoundsWhenTheLastIsCut()
+    {
+        ControllerKineticSand sabbia = null;
+        AudioManager audio = null;
+        Host.Build(() =>
+        {
+            audio = new GameObject("AudioManager").AddComponent<AudioManager>();
+            sabbia = new GameObject("KineticSand").AddComponent<ControllerKineticSand>();
+            sabbia.materialeOpaco = Materiale();
+            sabbia.materialeParticelle = Materiale();
+            sabbia.colori = new[] { Color.red, Color.blue };
+            sabbia.coltello = new GameObject("Coltello").AddComponent<ColtelloKineticSand>();
+            sabbia.touchableColtello = new GameObject("TouchableColtello").AddComponent<Touchable>();
+            sabbia.limitiFette = new Vector2Int(2, 1);
+            sabbia.prefabFetta = new GameObject("Fetta");
+            sabbia.prefabFetta.AddComponent<Rigidbody>();
+            sabbia.prefabFetta.AddComponent<IK.RigidbodySleep>();
+            sabbia.containerFette = new GameObject("Fette").transform;
+            sabbia.suonoSabbia = new[] { Clip("sabbia0"), Clip("sabbia1") };
+        });
+        Host.Step();
+
+        sabbia.CreaSabbia();
+        Assert.Equal(4, sabbia.containerFette.childCount);
+        Assert.Equal(2, Suoni(audio));
+
+        for (int i = 0; i < 4; i++) sabbia.FettaTagliata();
+        Assert.Equal(3, Suoni(audio));
+
+        sabbia.CambiaColore();
+        Assert.Equal(Color.blue, sabbia.materialeOpaco.GetColor("_Color2"));
+    }
+
+    [Fact]
+    public void KotoMovesTheCameraAgainstTheTilt()
+    {
+        ControllerKoto koto = null;
+        Host.Build(() =>
+        {
+            koto = new GameObject("Koto").AddComponent<ControllerKoto>();
+            koto.telecamera = new GameObject("Telecamera").transform;
+            koto.telecamera.position = new Vector3(0f, 1f, -10f);
+        });
+        Host.Step();
+
+        koto.OnUpdate(new Vector3(0.1f, 0f, 0f));
+
+        Assert.True(koto.telecamera.position == new Vector3(-0.2f, 1f, -10f));
+    }
+
+    [Fact]
+    public void ChalkboardPicksTheChalkPressedAndDrawsWhereTheFingerMoves()
+    {
+        ControllerLavagna lavagna = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            lavagna = new GameObject("Lavagna").AddComponent<ControllerLavagna>();
+            var board = NuovoTouchable("Board", Vector3.zero, new Vector3(6f, 6f, 1f));
+            board.eventi.onKeep.AddListener(lavagna.OnKeep);
+            var rosso = new GameObject("ControlliRosso").transform;
+            rosso.position = new Vector3(4f, -4f, 0f);
+            NuovoTouchable("Touch", new Vector3(4f, -4f, 0f), Vector3.one, rosso).eventi.onPress.AddListener(lavagna.OnPress);
+            Transform Punto(string nome, float y) { var t = new GameObject(nome).transform; t.position = new Vector3(0f, y, 0f); return t; }
+            lavagna.controlli_rosso = rosso;
+            lavagna.controlli_bianco = Punto("ControlliBianco", -4f);
+            lavagna.controlli_verde = Punto("ControlliVerde", -4f);
+            lavagna.controlli_blu = Punto("ControlliBlu", -4f);
+            lavagna.controlli_cancellino = Punto("ControlliCancellino", -4f);
+            lavagna.posizioneControlloSelezionato = Punto("Selezionato", -3.5f);
+            lavagna.posizioneControlloRiposo = Punto("Riposo", -4f);
+            lavagna.materialeLavagna = Materiale();
+            lavagna.trail = new GameObject("Trail").AddComponent<TrailRenderer>();
+            lavagna.gessetto = lavagna.trail.transform;
+            lavagna.spriteRenderGessetto = new GameObject("Sprite").AddComponent<SpriteRenderer>();
+            lavagna.cursoreGessetto = new GameObject("CursoreGessetto");
+            lavagna.cursoreCancellino = new GameObject("CursoreCancellino");
+        });
+        Host.StepSeconds(1.1f);
+
+        Host.TouchDown(0, Schermo(4f, -4f));
+        Host.Step();
+        Host.TouchUp(0);
+        Host.Step(5);
+        Assert.Equal(ControllerLavagna.TipoGesso.Rosso, lavagna.gesso);
+        Assert.Equal(new Color(1f, 50f / 255f, 50f / 255f, 0f), lavagna.trail.startColor);
+
+        Host.TouchDown(1, Schermo(0f, 0f));
+        Host.Step();
+        Host.TouchMove(1, Schermo(1f, 2f));
+        Host.Step();
+        Assert.True(lavagna.gessetto.position == new Vector3(1f, 2f, 0f));
+    }
+
+    [Fact]
+    public void MemoryCountsTheAttemptsAndCoversTwoDifferentFruits()
+    {
+        ControllerMemory memory = null;
+        var tessere = new TesseraMemory[4];
+        Host.Build(() =>
+        {
+            new GameObject("AudioManager").AddComponent<AudioManager>();
+            memory = new GameObject("Memory").AddComponent<ControllerMemory>();
+            memory.scrittaTentativi = new GameObject("Tentativi").AddComponent<UnityEngine.UI.Text>();
+            for (int i = 0; i < 4; i++)
+            {
+                tessere[i] = new GameObject("Tessera" + i).AddComponent<TesseraMemory>();
+                tessere[i].gameObject.AddComponent<Animator>();
+                tessere[i].gameObject.AddComponent<AudioSource>();
+                tessere[i].spriteImmagine = tessere[i].gameObject.AddComponent<SpriteRenderer>();
+                tessere[i].spriteFrutta = new Sprite[9];
+                tessere[i].controllerMemory = memory;
+            }
+            memory.tessere = tessere;
+        });
+        Host.Step();
+        // The tile's button turns it; its flip animation ends with GiroCompletato.
+        void Gira(TesseraMemory t) { t.GiraTessera(); t.GiroCompletato(); }
+
+        var prima = tessere[0];
+        var diversa = tessere.First(t => t.frutto != prima.frutto);
+        Gira(prima);
+        Gira(diversa);
+        Assert.Equal(1, memory.tentativi);
+        Assert.Equal(0, memory.punti);
+        Assert.True(prima.coperta && diversa.coperta);
+
+        Gira(prima);
+        Gira(tessere.First(t => t != prima && t.frutto == prima.frutto));
+        Assert.Equal(2, memory.tentativi);
+        Assert.Equal(1, memory.punti);
+        Assert.Equal("2", memory.scrittaTentativi.text);
+    }
+
+    [Fact]
+    public void MercuryFingerFollowsTheTouchAndLiftsOnRelease()
+    {
+        ControllerMercurio mercurio = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            mercurio = new GameObject("Mercurio").AddComponent<ControllerMercurio>();
+            mercurio.dito = new GameObject("Dito");
+            mercurio.dito.SetActive(false);
+            var piatto = NuovoTouchable("Piatto", Vector3.zero, new Vector3(8f, 8f, 1f));
+            piatto.eventi.onPress.AddListener(t => mercurio.OnPress());
+            piatto.eventi.onKeep.AddListener(mercurio.OnKeep);
+            piatto.eventi.onRelease.AddListener(t => mercurio.OnRelease());
+        });
+        Host.Step();
+
+        Host.TouchDown(0, Schermo(0f, 0f));
+        Host.Step();
+        Host.TouchMove(0, Schermo(2f, -1f));
+        Host.Step();
+        Assert.True(mercurio.dito.activeSelf);
+        Assert.True(mercurio.dito.transform.position == new Vector3(2f, -1f, 0f));
+
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.False(mercurio.dito.activeSelf);
+    }
+
+    [Fact]
+    public void MouseClickOnTheButtonScoresAndClicks()
+    {
+        ControllerMouse controller = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            controller = new GameObject("Mouse").AddComponent<ControllerMouse>();
+            var perno = new GameObject("Perno").transform;
+            controller.mouse = new GameObject("MouseFisico").transform;
+            controller.mouse.SetParent(perno);
+            controller.lookAtMouse = new GameObject("LookAt").transform;
+            controller.cursore = new GameObject("Cursore").transform;
+            controller.cursore.position = new Vector3(3f, 3f, 0f);
+            controller.cursorePuntatore = new GameObject("Puntatore");
+            controller.cursoreManina = new GameObject("Manina");
+            controller.limiteSchermoAltoSx = new GameObject("AltoSx").transform;
+            controller.limiteSchermoBassoDx = new GameObject("BassoDx").transform;
+            controller.scrittaPunti = new GameObject("Punti").AddComponent<TextMesh>();
+            controller.particelleBottone = new GameObject("Particelle").AddComponent<ParticleSystem>();
+            controller.source = controller.gameObject.AddComponent<AudioSource>();
+            var bottone = new GameObject("Bottone");
+            bottone.transform.position = new Vector3(3f, 3f, 0f);
+            bottone.AddComponent<SphereCollider>();
+
+            var sinistro = NuovoTouchable("Sinistro", new Vector3(-1f, -3f, 0f), Vector3.one, controller.transform);
+            var click = sinistro.gameObject.AddComponent<ClickDelMouse>();
+            click.pulsante = ClickDelMouse.PulsanteDelMouse.Sinistro;
+            click.pulsanteMesh = new GameObject("Mesh").transform;
+            click.pulsanteMesh.SetParent(sinistro.transform, false);
+            click.lunghezzaClick = -0.002f;
+            click.velocitaClick = 10f;
+            click.suoniClickGiu = new[] { Clip("giu") };
+            click.suoniClickSu = new[] { Clip("su") };
+            sinistro.eventi.onPress.AddListener(click.OnPress);
+            sinistro.eventi.onPress.AddListener(controller.OnPressLeftButton);
+            sinistro.eventi.onRelease.AddListener(click.OnRelease);
+            sinistro.eventi.onRelease.AddListener(controller.OnReleaseLeftButton);
+        });
+        Host.Step(2);
+        Assert.True(controller.cursoreManina.activeSelf);
+
+        Host.TouchDown(0, Schermo(-1f, -3f));
+        Host.Step();
+        Host.TouchUp(0);
+        Host.Step();
+
+        Assert.Equal("1", controller.scrittaPunti.text);
+        Assert.True(controller.particelleBottone.isPlaying);
+        Assert.Equal(2, Host.OneShots(controller.source));
+    }
+
+    [Fact]
+    public void NailPaintBrushDrawsWhileHeldAndTheSliderTintsTheNail()
+    {
+        ControllerNailPaint unghie = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            unghie = new GameObject("NailPaint").AddComponent<ControllerNailPaint>();
+            Transform T(string nome) => new GameObject(nome).transform;
+            var disegna = new GameObject("Disegna").AddComponent<CameraDrawTexture>();
+            disegna.onStart = true;
+            disegna.width = disegna.height = 64;
+            disegna.risoluzioneControlliPercentuale = new Vector2Int(16, 16);
+            disegna.telecameraCheDisegna = new GameObject("TelecameraDisegno").AddComponent<Camera>();
+            unghie.scriptCheDisegna = disegna;
+            unghie.pernoSmalto = T("PernoSmalto");
+            unghie.pernoCamera = T("PernoCamera");
+            unghie.telecamera = T("Telecamera");
+            unghie.centro = T("Centro");
+            unghie.limiteSinistro = T("LimiteSx");
+            unghie.limiteDestro = T("LimiteDx");
+            unghie.animatoreDito = new GameObject("Dito").AddComponent<Animator>();
+            unghie.spriteDisegnaPennellone = new GameObject("SpritePennellone").AddComponent<SpriteRenderer>();
+            unghie.spriteDisegnaPennellino = new GameObject("SpritePennellino").AddComponent<SpriteRenderer>();
+            unghie.trailDisegnaPennellone = new GameObject("TrailPennellone").AddComponent<TrailRenderer>();
+            unghie.trailDisegnaPennellino = new GameObject("TrailPennellino").AddComponent<TrailRenderer>();
+            unghie.particelleGlitter = new GameObject("Glitter").AddComponent<ParticleSystem>();
+            unghie.particelleVisiveGlitter = new GameObject("GlitterVisivo").AddComponent<ParticleSystem>();
+            SuonoVariaConVelocita Suono(string nome) { var suono = new GameObject(nome).AddComponent<SuonoVariaConVelocita>(); suono.audioSource = suono.gameObject.AddComponent<AudioSource>(); return suono; }
+            unghie.suonoPennellone = Suono("SuonoPennellone");
+            unghie.suonoPennellino = Suono("SuonoPennellino");
+            unghie.suonoGlitter = Suono("SuonoGlitter");
+            unghie.boxSuono = new Box();
+            unghie.sliderColori = new GameObject("Slider").AddComponent<UnityEngine.UI.Slider>();
+            unghie.sliderColori.onValueChanged.AddListener(unghie.CambiaColore);
+            unghie.immagineStrumento = new GameObject("Strumento").AddComponent<UnityEngine.UI.Image>();
+            unghie.colorPicker = new GameObject("Picker").AddComponent<UnityEngine.UI.Image>();
+            unghie.coloriDisponibili = new[] { Color.red, Color.blue };
+            unghie.materialeUnghia = Materiale();
+            unghie.materialePennellone = Materiale();
+            unghie.materialePennellino = Materiale();
+            var mano = NuovoTouchable("Mano", Vector3.zero, new Vector3(10f, 10f, 1f));
+            mano.eventi.onPress.AddListener(unghie.OnPress);
+            mano.eventi.onKeep.AddListener(unghie.OnKeep);
+            mano.eventi.onRelease.AddListener(unghie.OnRelease);
+        });
+        Host.Step(3);
+
+        Host.TouchDown(0, Schermo(1f, 0f));
+        Host.Step();
+        Assert.True(unghie.trailDisegnaPennellone.enabled);
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.False(unghie.trailDisegnaPennellone.enabled);
+
+        unghie.sliderColori.value = 1f;
+        Assert.Equal(Color.Lerp(Color.red, Color.blue, 0.5f), unghie.materialeUnghia.color);
+        Assert.Equal(unghie.materialeUnghia.color, unghie.colorPicker.color);
+    }
+
+    [Fact]
+    public void FryingPanCooksTheEggOnceButtered()
+    {
+        ControllerPadella padella = null;
+        Host.Build(() =>
+        {
+            padella = new GameObject("Padella").AddComponent<ControllerPadella>();
+            padella.rotazionePernoAlzato = new GameObject("PernoAlzato").transform;
+            padella.materialePadellaCentro = Materiale();
+            padella.materialeAlbume = Materiale();
+            padella.materialeAlbume.SetColor("_ColoreCruda", Color.clear);
+            padella.materialeAlbume.SetColor("_Colore", Color.white);
+            padella.materialeTuorlo = Materiale();
+            padella.velocitaCottura = 1f;
+            padella.padellaImburrata = true;
+        });
+
+        Host.StepSeconds(0.5f);
+        Assert.InRange(padella.cotturaUovo, 0.4f, 0.6f);
+        Host.StepSeconds(1f);
+        Assert.True(padella.cotturaUovo >= 1f);
+        Assert.Equal(Color.white, padella.materialePadellaCentro.GetColor("_ColoreUovoAlbume"));
+    }
+
+    [Fact]
+    public void SnowballsRollWithTheTiltAndWakeWhenTheSnowmanIsPressed()
+    {
+        ControllerPalleNeve neve = null;
+        Rigidbody2D palla = null;
+        Host.Build(() =>
+        {
+            neve = new GameObject("PalleNeve").AddComponent<ControllerPalleNeve>();
+            neve.testaPupazzo = new GameObject("Testa").transform;
+            palla = new GameObject("Palla").AddComponent<Rigidbody2D>();
+            neve.palleRigid = new[] { palla };
+        });
+        Host.Step();
+        palla.Sleep();
+
+        Host.SetAcceleration(new Vector3(0.5f, -1f, -0.5f));
+        Host.Step();
+        Assert.True(palla.velocity.x > 0f && palla.velocity.y < 0f);
+
+        neve.PupazzoPremuto();
+        Assert.False(palla.IsSleeping());
+    }
+
+    [Fact]
+    public void FurHairsLieDownTheWayTheStrokeGoes()
+    {
+        ControllerPeliNuovo peli = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            peli = new GameObject("Peli").AddComponent<ControllerPeliNuovo>();
+            peli.gameObject.AddComponent<SphereCollider>().isTrigger = true;
+            peli.myTrans = peli.transform;
+            Transform T(string nome, float x, float y) { var t = new GameObject(nome).transform; t.position = new Vector3(x, y, 0f); return t; }
+            peli.angoloAltoSx = T("AltoSx", -1f, 0f);
+            peli.angoloBassoDx = T("BassoDx", 1f, 0f);
+            peli.direzioneIniziale = T("Direzione", 0f, 0f);
+            peli.containerSequin = T("Container", 0f, 0f);
+            peli.gapTraRighe = peli.distanzaTraFili = 1f;
+            peli.prefabSequin = new GameObject("Pelo");
+            peli.prefabSequin.AddComponent<BoxCollider>();
+            peli.coloriCausali = new Color[0];
+            peli.listaSequinToccati = new System.Collections.Generic.List<Transform>();
+            peli.dampingRotazione = 1f;
+            peli.velocitaLerp = 10f;
+            peli.suonoSequin = new[] { Clip("pelo") };
+            new GameObject("AudioManager").AddComponent<AudioManager>();
+            var pelliccia = NuovoTouchable("Pelliccia", new Vector3(0f, 0f, 1f), new Vector3(6f, 6f, 1f));
+            pelliccia.eventi.onPress.AddListener(peli.OnPress);
+            pelliccia.eventi.onKeep.AddListener(peli.Tocca);
+            pelliccia.eventi.onRelease.AddListener(peli.FinisciTratto);
+        });
+        Host.Step();
+        Assert.Equal(3, peli.containerSequin.childCount);
+        var pelo = peli.containerSequin.GetChild(2);
+
+        Host.TouchDown(0, Schermo(1f, 0f));
+        Host.Step();
+        Host.Trigger(peli.gameObject, pelo.gameObject);
+        Host.TouchMove(0, Schermo(1f, -2f));
+        Host.Step(3);
+        Assert.True(Vector3.Angle(pelo.forward, Vector3.down) < 1f);
+
+        Host.Trigger(peli.gameObject, pelo.gameObject, "Exit");
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.Empty(peli.listaSequinToccati);
+    }
+
+    [Fact]
+    public void PiggyBankEatsTheCoinDroppedInAndSpitsOneBack()
+    {
+        ControllerPiggyBank maiale = null;
+        GameObject fessura = null, moneta = null;
+        AudioManager audio = null;
+        Host.Build(() =>
+        {
+            audio = new GameObject("AudioManager").AddComponent<AudioManager>();
+            new GameObject("MusicBox").AddComponent<MusicBox>().suoni = new[] { Clip("Moneta") };
+            maiale = new GameObject("Salvadanaio").AddComponent<ControllerPiggyBank>();
+            maiale.gameObject.AddComponent<AudioSource>();
+            maiale.suoniMaiale = new[] { Clip("sputo") };
+            maiale.occhioAperto = new GameObject("OcchioAperto");
+            maiale.occhioChiuso = new GameObject("OcchioChiuso");
+            maiale.posizioneSputo = new GameObject("PosizioneSputo").transform;
+            maiale.containerMonete = new GameObject("Monete").transform;
+            var modello = new GameObject("Modello");
+            modello.AddComponent<Rigidbody>();
+            modello.SetActive(false);
+            maiale.listaMonete = new[] { modello.transform };
+            fessura = new GameObject("Fessura");
+            fessura.AddComponent<BoxCollider>().isTrigger = true;
+            fessura.AddComponent<MangiaMonetePiggy>().controllerPiggy = maiale;
+            moneta = new GameObject("Moneta");
+            moneta.AddComponent<BoxCollider>();
+            moneta.AddComponent<MonetaPiggy>();
+        });
+        Host.Step();
+
+        Host.Trigger(fessura, moneta);
+        Host.Step();
+        Assert.True(moneta == null);
+        Assert.Equal(1, maiale.monete);
+        Assert.Equal(1, Suoni(audio));
+
+        maiale.SputaMoneta();
+        Host.Step();
+        Assert.Equal(0, maiale.monete);
+        Assert.Equal(1, maiale.containerMonete.childCount);
+        Assert.Equal(maiale.suoniMaiale[0], maiale.GetComponent<AudioSource>().clip);
+    }
+
+    [Fact]
+    public void PizzaMovesFromKneadingToToppingsToTheOven()
+    {
+        ControllerPizza pizza = null;
+        Host.Build(() =>
+        {
+            pizza = new GameObject("Pizza").AddComponent<ControllerPizza>();
+            pizza.pernoCamera = new GameObject("PernoCamera").transform;
+            pizza.bloccoPizza = new GameObject("BloccoPizza").transform;
+            pizza.posizioneFinaleBloccoPizza = new GameObject("Forno").transform;
+            pizza.posizioneFinaleBloccoPizza.position = new Vector3(0f, 0f, 5f);
+            pizza.posizioneCameraInforna = new GameObject("CameraInforna").transform;
+            pizza.velocitaInfornata = 10f;
+            pizza.velocitaMovimentoCamera = 1f;
+            pizza.particelleFumo = new GameObject("Fumo").AddComponent<ParticleSystem>();
+            pizza.scriptPastaPizza = new GameObject("Pasta").AddComponent<PastaPizza>();
+            pizza.scriptPastaPizza.enabled = false;
+            pizza.scriptCondimenti = new GameObject("Condimenti").AddComponent<CondimentiPizza>();
+            pizza.scriptCondimenti.enabled = false;
+        });
+        Host.Step();
+
+        pizza.PremiBottoneFineImpasto();
+        Host.StepSeconds(1.1f);
+        Assert.True(pizza.scriptPastaPizza.onPlayerFinishCook);
+        Assert.True(pizza.scriptCondimenti.enabled);
+
+        pizza.PremiBottoneFineCondimenti();
+        Host.StepSeconds(0.6f);
+        Assert.Equal(ControllerPizza.Modalita.Inforna, pizza.modalitaCorrente);
+        Assert.True(pizza.scriptCondimenti.onPlayerFinishCook);
+        Assert.True(pizza.bloccoPizza.position == pizza.posizioneFinaleBloccoPizza.position);
+    }
+
+    [Fact]
+    public void PlasmaBallRayLightsUpUnderTheFinger()
+    {
+        ControllerPlasmaBall plasma = null;
+        RaggioPlasma raggio = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            plasma = new GameObject("PlasmaBall").AddComponent<ControllerPlasmaBall>();
+            plasma.distanzaMassimaRaggi = 0.5f;
+            plasma.velocitaLerp = plasma.velocitaLerpLuce = 1f;
+            plasma.coloreLuceFioca = Color.black;
+            plasma.coloreLucePiena = Color.white;
+            plasma.luce = new GameObject("Luce").AddComponent<SpriteRenderer>();
+            raggio = new GameObject("Raggio").AddComponent<RaggioPlasma>();
+            raggio.transform.position = new Vector3(1f, 1f, 0f);
+            raggio.linea = raggio.gameObject.AddComponent<LineRenderer>();
+            raggio.coloreNonEvidenziato = Color.blue;
+            raggio.coloreEvidenziato = Color.magenta;
+            plasma.raggi = new[] { raggio };
+            var dito = NuovoTouchable("Dito", new Vector3(-3f, -3f, 0f), Vector3.one);
+            plasma.tocchiPlasmaBall = new[] { dito.gameObject.AddComponent<ToccoPlasmaBall>() };
+            dito.eventi.onPress.AddListener(plasma.OnPress);
+            dito.eventi.onKeep.AddListener(plasma.OnKeep);
+            dito.eventi.onRelease.AddListener(plasma.OnRelease);
+        });
+        Host.Step();
+        Assert.Equal(Color.blue, raggio.colore);
+
+        Host.TouchDown(0, Schermo(-3f, -3f));
+        Host.Step();
+        Host.TouchMove(0, Schermo(1f, 1f));
+        Host.Step(2);
+        Assert.Equal(Color.magenta, raggio.colore);
+        Assert.Equal(Color.white, plasma.luce.color);
+
+        Host.TouchUp(0);
+        Host.Step(2);
+        Assert.True(plasma.tocchiPlasmaBall[0].transform.position == new Vector3(-3f, -3f, 0f));
+        Assert.Equal(Color.blue, raggio.colore);
+    }
+
+    [Fact]
+    public void SantaHouseGnomeDrawsALetterAndTakingItCounts()
+    {
+        ControllerSantaHouse casa = null;
+        AudioManager audio = null;
+        Host.Build(() =>
+        {
+            audio = new GameObject("AudioManager").AddComponent<AudioManager>();
+            casa = new GameObject("SantaHouse").AddComponent<ControllerSantaHouse>();
+            casa.containerLettere = new GameObject("Lettere").transform;
+            for (int i = 0; i < 2; i++)
+            {
+                var lettera = new GameObject("Lettera" + i);
+                lettera.transform.SetParent(casa.containerLettere);
+                lettera.AddComponent<MeshRenderer>();
+                lettera.AddComponent<BoxCollider>();
+                lettera.AddComponent<AppariLetterine>();
+                lettera.SetActive(false);
+            }
+            casa.scritpTestaGnomo = new GameObject("TestaGnomo").AddComponent<Scala>();
+            casa.scritpTestaGnomo.curva = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+            casa.scritpTestaGnomo.velocita = 2f;
+            casa.scritpTestaGnomo.isPlaying = true;
+            casa.scritpTestaGnomo.eventiAnimazione = new EventoAnimazione[0];
+            casa.suonoLetteraPresa = Clip("lettera");
+            casa.scrittaContatore = new GameObject("Contatore").AddComponent<TMPro.TextMeshPro>();
+        });
+        Host.StepSeconds(0.6f);
+
+        var apparse = casa.listaLettereDaEstrarre.Count;
+        Assert.Equal(1, apparse);
+        var lettera = casa.containerLettere.Cast<Transform>().Single(t => t.gameObject.activeSelf).gameObject;
+        Assert.True(lettera.GetComponent<Renderer>().enabled);
+
+        casa.LetteraPresa(lettera);
+        Assert.Equal("1", casa.scrittaContatore.text);
+        Assert.False(lettera.activeSelf);
+        Assert.Equal(1, Suoni(audio));
+    }
+
+    [Fact]
+    public void SparklerBurnsDownAndGoesOut()
+    {
+        ControllerScintille scintille = null;
+        OrdignoPirotecnico ordigno = null;
+        QualityManager qualita = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            qualita = new GameObject("QualityManager").AddComponent<QualityManager>();
+            qualita.isOrdignoInAria = true;
+            scintille = new GameObject("Scintille").AddComponent<ControllerScintille>();
+            ordigno = new GameObject("Ordigno").AddComponent<OrdignoPirotecnico>();
+            ordigno.transform.SetParent(scintille.transform);
+            var mesh = new GameObject("Mesh").transform;
+            mesh.SetParent(ordigno.transform);
+            new GameObject("Punta").transform.SetParent(mesh);
+            ordigno.meshDaAccorciare = mesh;
+            ordigno.estremiMeshDaAccorciare = new Vector2(1f, 0.2f);
+            ordigno.durataVitaMassima = 0.5f;
+            var scintilla = new GameObject("Scintilla").AddComponent<ParticleSystem>();
+            ordigno.gruppiParticelle = new[] { new OrdignoPirotecnico.GruppoParticelle { particelle = new[] { scintilla } } };
+            ordigno.aloneLuce = new[] { new GameObject("Alone") };
+            scintille.ordigno = ordigno;
+            scintille.suono = scintille.gameObject.AddComponent<AudioSource>();
+            scintille.particelleFumo = new GameObject("Fumo").AddComponent<ParticleSystem>();
+            var zona = NuovoTouchable("Zona", Vector3.zero, new Vector3(10f, 10f, 1f));
+            zona.eventi.onPress.AddListener(scintille.OnPress);
+            zona.eventi.onRelease.AddListener(scintille.OnRelease);
+        });
+        Host.Step();
+        Assert.True(ordigno.gruppiParticelle[0].particelle[0].isPlaying);
+
+        Host.TouchDown(0, Schermo(0f, 0f));
+        Host.Step();
+        Assert.True(ordigno.meshDaAccorciare.GetChild(0).localScale == new Vector3(5f, 5f, 5f));
+        Host.TouchUp(0);
+        Host.StepSeconds(0.6f);
+
+        Assert.False(ordigno.acceso);
+        Assert.False(ordigno.gruppiParticelle[0].particelle[0].isPlaying);
+        Assert.Equal(0.2f, ordigno.meshDaAccorciare.localScale.y, 3);
+        Assert.False(ordigno.aloneLuce[0].activeSelf);
+        Assert.False(qualita.isOrdignoInAria);
+        var posizione = scintille.transform.position;
+        Host.Step();
+        Assert.True(scintille.transform.position == posizione);
+    }
+
+    [Fact]
+    public void PopItBubblePopsWithASoundAndTheBoardFlips()
+    {
+        ControllerPopIt popIt = null;
+        AudioManager audio = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            audio = new GameObject("AudioManager").AddComponent<AudioManager>();
+            var container = NuovoTouchable("Container", Vector3.zero, new Vector3(6f, 3f, 1f));
+            popIt = new GameObject("PopIt").AddComponent<ControllerPopIt>();
+            popIt.raggioTocco = 0.25f;
+            popIt.direzioneAttuale = Direzione.Up;
+            popIt.durataAnimazioneBolla = 0.1f;
+            popIt.curvaPremuta = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+            popIt.bolleTotali = 1;
+            popIt.colori = new[] { Color.red };
+            popIt.container = container.gameObject;
+            popIt.ombra = new GameObject("Ombra");
+            popIt.materiale = Materiale();
+            popIt.suonoBolla = new[] { Clip("pop") };
+            popIt.suonoGirata = Clip("girata");
+            var bolla = new GameObject("Bolla");
+            bolla.transform.SetParent(container.transform);
+            new GameObject("Mesh").AddComponent<SkinnedMeshRenderer>().transform.SetParent(bolla.transform, false);
+            popIt.bolleObj = new[] { bolla };
+            container.eventi.onPress.AddListener(popIt.OnPress);
+        });
+        Host.Step(2);
+
+        Host.TouchDown(0, Schermo(0f, 0f));
+        Host.Step();
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.Equal(1, Suoni(audio));
+
+        popIt.Gira();
+        Host.StepSeconds(2.2f);
+        Assert.Equal(2, Suoni(audio));
+        Assert.Equal(180f, popIt.container.transform.eulerAngles.z, 2);
+    }
+
+    [Fact]
+    public void PralineUnwrapsByDraggingAndTheChocolateGoesInTheTray()
+    {
+        ControllerPraline praline = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            new GameObject("AudioManager").AddComponent<AudioManager>();
+            praline = new GameObject("Praline").AddComponent<ControllerPraline>();
+            Transform T(string nome, float x, float y) { var t = new GameObject(nome).transform; t.position = new Vector3(x, y, 0f); return t; }
+            var pralina = new GameObject("Pralina");
+            var cioccolatino = T("Cioccolatino", 0f, 0f);
+            cioccolatino.SetParent(pralina.transform);
+            praline.listaPraline = new System.Collections.Generic.List<ControllerPraline.Pralina> { new ControllerPraline.Pralina {
+                gameObjectPralina = pralina, meshInvolucro = pralina.AddComponent<SkinnedMeshRenderer>(), cioccolatino = cioccolatino } };
+            praline.posizionePralinaFuori = T("Fuori", -8f, 0f);
+            praline.posizionePralinaCentrale = T("Centro", 0f, 0f);
+            praline.posizioneIncartoDaAppiattire = T("DaAppiattire", 0f, 1f);
+            praline.posizioniPralineInVassoio = new[] { T("Vassoio0", 3f, -3f) };
+            praline.modificatoreScartoccio = 0.5f;
+            praline.pulsanteAvanti = new GameObject("Avanti").AddComponent<Transizione>();
+            praline.pulsanteAvanti.animazioneEntrata = new Transizione.AnimazioneCompleta();
+            praline.toccoAppiattente = T("ToccoAppiattente", 0f, 0f);
+            praline.trailToccoAppiattente = praline.toccoAppiattente.gameObject.AddComponent<TrailRenderer>();
+            praline.suoniScartoccio = new[] { Clip("scartoccio") };
+            var tavolo = NuovoTouchable("Tavolo", Vector3.zero, new Vector3(10f, 10f, 1f));
+            tavolo.eventi.onPress.AddListener(praline.OnPress);
+            tavolo.eventi.onKeep.AddListener(praline.OnKeep);
+            tavolo.eventi.onRelease.AddListener(praline.OnRelease);
+        });
+        praline.RenderTextureInizializzata(null);
+        Host.StepSeconds(0.6f);
+        Assert.True(praline.gameObjectPralinaCorrente.transform.position == Vector3.zero);
+
+        Host.TouchDown(0, Schermo(0f, 0f));
+        Host.Step();
+        Host.TouchMove(0, Schermo(1f, 0f));
+        Host.Step(2);
+        Assert.Equal(50f, praline.meshInvolucroCorrente.GetBlendShapeWeight(0), 1);
+        Host.TouchMove(0, Schermo(3f, 0f));
+        Host.Step();
+        Host.TouchUp(0);
+        Host.StepSeconds(1.2f);
+        Assert.True(praline.cioccolatinoCorrente.position == new Vector3(3f, -3f, 0f));
+        Assert.Equal(ControllerPraline.Modalita.AppiattisciFoglio, praline.modalitaCorrente);
+
+        Host.TouchDown(1, Schermo(0f, 2f));
+        Host.Step();
+        Host.TouchMove(1, Schermo(1f, 2f));
+        Host.Step();
+        Assert.True(praline.toccoAppiattente.position == new Vector3(1f, 2f, 0f));
+        Assert.True(praline.trailToccoAppiattente.emitting);
+    }
+}

@@ -1,0 +1,846 @@
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+public class ToysPart4Tests : TestBase
+{
+    // An orthographic camera at z = -10 on a 1000 x 1000 screen: one world unit is 100 pixels, (500, 500) is the origin.
+    static Camera Telecamera()
+    {
+        Host.SetScreen(1000, 1000);
+        var go = new GameObject("Camera") { tag = "MainCamera" };
+        go.transform.position = new Vector3(0f, 0f, -10f);
+        var camera = go.AddComponent<Camera>();
+        camera.orthographic = true;
+        camera.orthographicSize = 5f;
+        return camera;
+    }
+
+    static AudioClip Clip(string name) => AudioClip.Create(name, 4410, 1, 44100, false);
+
+    /// How many times the clip was played as a one-shot on any of the sources under the object.
+    static int Suonato(Component audio, AudioClip clip) => audio.GetComponentsInChildren<AudioSource>().Count(s => Host.LastOneShot(s) == clip);
+
+    [Fact]
+    public void HeartbreakerTriggersOnceThenRejoinsTheHalvesAtTheOrigin()
+    {
+        CuoreHeartbreaker cuore = null;
+        AudioManager audio = null;
+        Host.Build(() =>
+        {
+            audio = new GameObject("Audio").AddComponent<AudioManager>();
+            cuore = new GameObject("Cuore").AddComponent<CuoreHeartbreaker>();
+            cuore.velocitaAnimazione = 2f;
+            cuore.curvaAnimazione = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+            cuore.particelle = new GameObject("Particelle").AddComponent<ParticleSystem>();
+            cuore.suono = Clip("unione");
+            cuore.pezzo1 = new GameObject("Pezzo1").AddComponent<PezzoCuoreSpezzato>();
+            cuore.pezzo1.gameObject.AddComponent<BoxCollider>();
+            cuore.pezzo1.transform.position = new Vector3(-3f, 1f, 0f);
+            cuore.pezzo2 = new GameObject("Pezzo2").AddComponent<PezzoCuoreSpezzato>();
+            cuore.pezzo2.transform.position = new Vector3(2f, -2f, 0f);
+            foreach (var i in new[] { 1, 2 })
+            {
+                var trigger = new GameObject("Trigger" + i).AddComponent<CuoreSpezzatoTrigger>();
+                trigger.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+                trigger.cuore = cuore;
+                if (i == 1) cuore.triggerPezzo1 = trigger; else cuore.triggerPezzo2 = trigger;
+            }
+        });
+
+        Host.Trigger(cuore.triggerPezzo1.gameObject, cuore.pezzo1.gameObject);
+        Assert.False(cuore.triggerPezzo1.GetComponent<BoxCollider>().enabled);
+        Assert.False(cuore.triggerPezzo2.GetComponent<BoxCollider>().enabled);
+
+        cuore.UnisciCuore();
+        Host.StepSeconds(1f);
+        Assert.Equal(Vector3.zero, cuore.pezzo1.transform.position);
+        Assert.Equal(Vector3.zero, cuore.pezzo2.transform.position);
+        Assert.Equal(50f, cuore.pezzo2.transform.localEulerAngles.z, 2);
+        Assert.Equal(1, Suonato(audio, cuore.suono));
+    }
+
+    [Fact]
+    public void EnvelopesAreScatteredInsideTheLimitsAndFindingTheHeartPlaysItsSound()
+    {
+        EnvelopeController buste = null;
+        AudioManager audio = null;
+        Host.Build(() =>
+        {
+            audio = new GameObject("Audio").AddComponent<AudioManager>();
+            buste = new GameObject("Buste").AddComponent<EnvelopeController>();
+            buste.listaBustePrefab = buste.listaBusteObj = new[] { new GameObject("Busta") };
+            buste.busteDaCreare = 5;
+            buste.container = new GameObject("Container").transform;
+            buste.suonoTrovato = Clip("trovato");
+            Transform Limite(float x, float y) { var t = new GameObject("Limite").transform; t.position = new Vector3(x, y, 0f); return t; }
+            buste.limiteSx = Limite(-2f, 0f); buste.limiteDx = Limite(2f, 0f);
+            buste.limiteGiu = Limite(0f, -1f); buste.limiteSu = Limite(0f, 1f);
+        });
+        Host.Step();
+
+        Assert.Equal(5, buste.container.childCount);
+        for (int i = 0; i < 5; i++)
+        {
+            var p = buste.container.GetChild(i).position;
+            Assert.InRange(p.x, -2f, 2f);
+            Assert.InRange(p.y, -1f, 1f);
+        }
+        buste.Trovato();
+        Assert.Equal(0, buste.bustaScelta);
+        Assert.Equal(1, Suonato(audio, buste.suonoTrovato));
+    }
+
+    [Fact]
+    public void RubbingTheMatchOnTheSandpaperLightsItAndItBurnsOut()
+    {
+        Fiammifero fiammifero = null;
+        ControllerFiammiferi controller = null;
+        AudioManager audio = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            audio = new GameObject("Audio").AddComponent<AudioManager>();
+            controller = new GameObject("Controller").AddComponent<ControllerFiammiferi>();
+            fiammifero = new GameObject("Fiammifero").AddComponent<Fiammifero>();
+            fiammifero.transform.SetParent(controller.transform);
+            fiammifero.gameObject.AddComponent<BoxCollider>();
+            fiammifero.controller = controller;
+            fiammifero.draggable = fiammifero.gameObject.AddComponent<Draggable>();
+            var touchable = fiammifero.gameObject.AddComponent<Touchable>();
+            touchable.eventi.onPress.AddListener(fiammifero.draggable.OnPress);
+            touchable.eventi.onKeep.AddListener(fiammifero.draggable.OnKeep);
+            touchable.eventi.onRelease.AddListener(fiammifero.draggable.OnRelease);
+            fiammifero.ossa = new[] { new GameObject("Osso0").transform, new GameObject("Osso1").transform, new GameObject("Osso2").transform };
+            fiammifero.meshRenderer = fiammifero.gameObject.AddComponent<SkinnedMeshRenderer>();
+            fiammifero.meshRenderer.material = new Material((Shader)null);
+            fiammifero.animazione = fiammifero.gameObject.AddComponent<Animation>();
+            fiammifero.particellaFiammataIniziale = new GameObject("Fiammata").AddComponent<ParticleSystem>();
+            fiammifero.suonoBruciando = fiammifero.gameObject.AddComponent<AudioSource>();
+            fiammifero.suonoBruciando.clip = Clip("bruciando");
+            fiammifero.suonoBruciando.loop = true;
+            fiammifero.suoniFiammiferoAcceso = new[] { Clip("acceso") };
+            fiammifero.suonoBruciatoInMano = Clip("bruciato");
+            fiammifero.luce = new GameObject("Luce").AddComponent<LuceFiammiferi>();
+            fiammifero.luce.luceFiammifero = fiammifero.luce.gameObject.AddComponent<Light>();
+            fiammifero.luce.luceFiammifero.intensity = 2f;
+            fiammifero.luce.materiale = new Material((Shader)null);
+            var testa = fiammifero.testa = new GameObject("Testa").AddComponent<TestaFiammifero>();
+            testa.transform.SetParent(fiammifero.transform);
+            testa.gameObject.AddComponent<SphereCollider>().isTrigger = true;
+            testa.enabled = false;
+            testa.fiammifero = fiammifero;
+            testa.particelle = new GameObject("Fiamma").AddComponent<ParticleSystem>();
+            testa.suonoSfregamento = testa.gameObject.AddComponent<AudioSource>();
+            testa.particelleMassime = 20f;
+            testa.sogliaTempoSfregamento = 0.05f;
+            testa.sogliaSfregamentoTotale = 3f;
+            testa.modificatoreVelocitaSfregamento = 1f;
+            testa.randomSfregamento = new Vector2(0f, 0.5f);
+            var carta = new GameObject("CartaVetrata");
+            carta.AddComponent<BoxCollider>().isTrigger = true;
+            carta.transform.position = new Vector3(0f, 5f, 0f);
+        });
+        fiammifero.velocitaBruciatura = 1f;
+        Host.Step();
+
+        // Rubbing away from the sandpaper does not count.
+        Host.TouchDown(0, new Vector2(500f, 500f));
+        Host.Step();
+        for (int i = 0; i < 10; i++) { Host.TouchMove(0, new Vector2(i % 2 == 0 ? 600f : 400f, 500f)); Host.Step(); }
+        Assert.False(fiammifero.acceso);
+
+        Host.Trigger(fiammifero.testa.gameObject, GameObject.Find("CartaVetrata"));
+        for (int i = 0; i < 30 && !fiammifero.acceso; i++) { Host.TouchMove(0, new Vector2(i % 2 == 0 ? 600f : 400f, 500f)); Host.Step(); }
+        Assert.True(fiammifero.acceso);
+        Assert.Equal(1, controller.fiammiferiAccesi);
+        Assert.True(fiammifero.suonoBruciando.isPlaying);
+        Assert.Equal(1, Suonato(audio, fiammifero.suoniFiammiferoAcceso[0]));
+        Assert.Equal(2f, fiammifero.luce.materiale.GetFloat("_Intensita"));
+
+        Host.StepSeconds(1.1f);
+        Assert.Equal(1f, fiammifero.bruciato);
+        Assert.Equal(0f, fiammifero.velocitaBruciatura);
+        fiammifero.Spegni();
+        Assert.Equal(0, controller.fiammiferiAccesi);
+        Host.Step();
+        Assert.Equal(0f, fiammifero.luce.materiale.GetFloat("_Intensita"));
+    }
+
+    [Fact]
+    public void FidgetCubeButtonGoesInWithItsSoundAndComesBackOnAQuickRelease()
+    {
+        FidgetCube cubo = null;
+        AudioManager audio = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            audio = new GameObject("Audio").AddComponent<AudioManager>();
+            cubo = new GameObject("FidgetCube").AddComponent<FidgetCube>();
+            cubo.coloriCasuali = new[] { Color.green };
+            cubo.materialePlastica = new Material((Shader)null);
+            cubo.velocitaBottoni = 0.2f;
+            cubo.rientranzaBottoni = 0.4f;
+            cubo.suonoBottone = Clip("bottone");
+            var bottone = new GameObject("Bottone");
+            bottone.AddComponent<MeshRenderer>();
+            bottone.AddComponent<BoxCollider>();
+            var touchable = bottone.AddComponent<Touchable>();
+            touchable.eventi.onPress.AddListener(t => cubo.PremiBottone(0));
+            touchable.eventi.onRelease.AddListener(t => cubo.RilasciaBottone(0));
+            cubo.bottoni = new[] { bottone.transform };
+            cubo.sfera = new GameObject("Sfera").transform;
+            cubo.sferaY = new GameObject("SferaY").transform;
+            cubo.sferaY.gameObject.AddComponent<MeshRenderer>();
+            cubo.colliderJoystick = new GameObject("ColliderJoystick").transform;
+            cubo.colliderGirello = new GameObject("ColliderGirello").transform;
+        });
+        Host.Step();
+        Assert.Equal(Color.green, cubo.bottoni[0].GetComponent<Renderer>().material.color);
+
+        // A release while the button is still going in sends it back out.
+        Host.TouchDown(0, new Vector2(500f, 500f));
+        Host.Step(3);
+        Assert.InRange(cubo.bottoni[0].localPosition.z, -0.2f, -0.01f);
+        Assert.Equal(1, Suonato(audio, cubo.suonoBottone));
+
+        Host.TouchUp(0);
+        Host.StepSeconds(0.3f);
+        Assert.Equal(0f, cubo.bottoni[0].localPosition.z, 3);
+    }
+
+    [Fact]
+    public void CupBasketCountsTheHolesAndWinsAtTheSixth()
+    {
+        GestoreCestinismo gestore = null;
+        VittoriaGiochi vittoria = null;
+        GameObject buca = null;
+        Host.Build(() =>
+        {
+            vittoria = new GameObject("VC").AddComponent<VittoriaGiochi>();
+            vittoria.schermataVittoria = new GameObject("Vittoria");
+            vittoria.schermataVittoria.SetActive(false);
+            gestore = new GameObject("Cestinismo").AddComponent<GestoreCestinismo>();
+            gestore.gameObject.AddComponent<SphereCollider>().isTrigger = true;
+            gestore.gameObject.AddComponent<AudioSource>();
+            gestore.suonoVittoria = Clip("vittoria");
+            gestore.scritta = new GameObject("Scritta").AddComponent<UnityEngine.UI.Text>();
+            gestore.pallina = new GameObject("Pallina").transform;
+            gestore.pallina.position = new Vector3(0f, 10f, 0f);
+            gestore.posizioni = new Transform[6];
+            for (int i = 0; i < 6; i++)
+            {
+                gestore.posizioni[i] = new GameObject("Posizione" + i).transform;
+                gestore.posizioni[i].gameObject.AddComponent<BoxCollider>();
+            }
+            buca = new GameObject("Buca") { layer = 6 };
+            buca.AddComponent<BoxCollider>().isTrigger = true;
+        });
+        Host.Step();
+        Assert.Equal("", gestore.scritta.text);
+
+        for (int i = 0; i < 5; i++) Host.Trigger(gestore.gameObject, buca);
+        Assert.Equal("Centra le buche!\n4 / 6", gestore.scritta.text);
+        Assert.Equal(0, Host.OneShots(gestore.GetComponent<AudioSource>()));
+
+        Host.Trigger(gestore.gameObject, buca);
+        Assert.Equal(6, gestore.buche);
+        Assert.Equal(gestore.suonoVittoria, Host.LastOneShot(gestore.GetComponent<AudioSource>()));
+        Host.StepSeconds(3.1f);
+        Assert.True(vittoria.schermataVittoria.activeSelf);
+    }
+
+    [Fact]
+    public void TurningTheGearsKnobTurnsTheFreeGearsWithToothClicks()
+    {
+        IngranaggiNuovi ingranaggi = null;
+        Ingranaggio ingranaggio = null;
+        AudioManager audio = null;
+        Host.Build(() =>
+        {
+            // Seen from above: screen right is world x, screen up is world z.
+            var camera = Telecamera();
+            camera.transform.position = new Vector3(0f, 10f, 0f);
+            camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+            audio = new GameObject("Audio").AddComponent<AudioManager>();
+            new GameObject("ControllerGenerico").AddComponent<ControllerGenerico>();
+            new GameObject("RuotazioniLibere").AddComponent<RuotazioniLibere>();
+            ingranaggi = new GameObject("Manopola").AddComponent<IngranaggiNuovi>();
+            ingranaggi.gameObject.AddComponent<SphereCollider>().radius = 1.5f;
+            ingranaggi.colliderManopola = ingranaggi.gameObject.AddComponent<CircleCollider2D>();
+            ingranaggi.colliderManopola.radius = 2f;
+            ingranaggi.suonoDente = Clip("dente");
+            Transform Figlio(string nome) { var t = new GameObject(nome).transform; t.SetParent(ingranaggi.transform, false); return t; }
+            ingranaggi.manopola = Figlio("Pomello");
+            ingranaggi.roll = Figlio("Roll");
+            ingranaggi.yaw = Figlio("Yaw");
+            ingranaggi.rotazioneMinimaYaw = Figlio("MinYaw");
+            ingranaggi.rotazioneMassimaYaw = Figlio("MaxYaw");
+            ingranaggi.rotazioneMinimaRoll = Figlio("MinRoll");
+            ingranaggi.rotazioneMassimaRoll = Figlio("MaxRoll");
+            ingranaggio = new GameObject("Ingranaggio").AddComponent<Ingranaggio>();
+            ingranaggio.transform.position = new Vector3(3f, 0f, 0f);
+            ingranaggio.mesh = new GameObject("Mesh").transform;
+            ingranaggio.ombra = new GameObject("Ombra").transform;
+            ingranaggi.listaIngranaggi = new System.Collections.Generic.List<Ingranaggio> { ingranaggio };
+            var touchable = ingranaggi.gameObject.AddComponent<Touchable>();
+            touchable.eventi.onPress.AddListener(ingranaggi.OnPress);
+            touchable.eventi.onKeep.AddListener(ingranaggi.OnKeep);
+            touchable.eventi.onRelease.AddListener(ingranaggi.OnRelease);
+        });
+        Host.Step();
+        Assert.True(ingranaggio.isBlocked);
+
+        // A quarter turn of the finger round the knob, in steps.
+        Host.TouchDown(0, new Vector2(600f, 500f));
+        Host.Step();
+        for (int i = 1; i <= 6; i++)
+        {
+            float a = i * 15f * Mathf.Deg2Rad;
+            Host.TouchMove(0, new Vector2(500f + 100f * Mathf.Cos(a), 500f + 100f * Mathf.Sin(a)));
+            Host.Step();
+        }
+        Assert.False(ingranaggio.isBlocked);
+        Assert.NotEqual(0f, Mathf.DeltaAngle(0f, ingranaggio.mesh.eulerAngles.z));
+        Assert.Equal(ingranaggio.mesh.eulerAngles.z, ingranaggio.ombra.eulerAngles.z, 3);
+        Assert.True(Suonato(audio, ingranaggi.suonoDente) > 0);
+
+        Host.TouchUp(0);
+        Host.StepSeconds(0.6f);
+        Assert.True(ingranaggio.isBlocked);
+        Assert.Equal(0f, ingranaggi.roll.localEulerAngles.z);
+        Assert.Equal(1f, ingranaggi.colliderManopola.radius, 3);
+    }
+
+    [Fact]
+    public void PluckingTheDaisysEightPetalsWinsAndSpaceBringsThemBack()
+    {
+        GestoreMargherita margherita = null;
+        VittoriaGiochi vittoria = null;
+        GameObject dito = null;
+        Host.Build(() =>
+        {
+            margherita = new GameObject("Margherita").AddComponent<GestoreMargherita>();
+            margherita.gameObject.AddComponent<AudioSource>();
+            margherita.suono = Clip("strappo");
+            vittoria = margherita.gameObject.AddComponent<VittoriaGiochi>();
+            vittoria.schermataVittoria = new GameObject("Vittoria");
+            vittoria.schermataVittoria.SetActive(false);
+            margherita.containerPetali = new GameObject("Petali");
+            var meshes = ScriptableObject.CreateInstance<ScriptableMesh>();
+            meshes.meshes = new[] { new Mesh(), new Mesh() };
+            for (int i = 0; i < 8; i++)
+            {
+                var petalo = new GameObject("Petalo" + i);
+                petalo.transform.SetParent(margherita.containerPetali.transform);
+                petalo.AddComponent<MeshRenderer>();
+                petalo.AddComponent<BoxCollider>();
+                petalo.AddComponent<MeshFilter>();
+                petalo.AddComponent<NetworkMeshGrafico>().scriptableMesh = meshes;
+                petalo.AddComponent<BoxCollider2D>();
+                petalo.AddComponent<Rigidbody2D>().gravityScale = 0f;
+                var script = petalo.AddComponent<PetaloMargherita>();
+                script.gestoreMargherita = margherita;
+                script.gravita = 2f;
+            }
+            dito = new GameObject("Dito");
+            dito.AddComponent<CircleCollider2D>().isTrigger = true;
+        });
+        Host.Step();
+        int farfalle = DataManager.Instance.Inventario.farfalle;
+
+        for (int i = 0; i < 7; i++) Host.Trigger2D(margherita.petali[i], dito);
+        Assert.Equal(7, margherita.strappati);
+        Assert.Equal(7, Host.OneShots(margherita.GetComponent<AudioSource>()));
+        Assert.Equal(2f, margherita.petali[0].GetComponent<Rigidbody2D>().gravityScale);
+        Assert.False(margherita.petali[6].GetComponent<MeshRenderer>().enabled);
+        Assert.True(margherita.petali[7].GetComponent<MeshRenderer>().enabled);
+        Assert.False(vittoria.vinto);
+
+        Host.Trigger2D(margherita.petali[7], dito);
+        Assert.True(vittoria.schermataVittoria.activeSelf);
+        Assert.False(margherita.containerPetali.activeSelf);
+        Assert.Equal(farfalle + 8 * 24, DataManager.Instance.Inventario.farfalle);
+
+        Host.KeyDown(KeyCode.Space);
+        Host.Step();
+        Assert.Equal(0, margherita.strappati);
+        Assert.True(margherita.containerPetali.activeSelf);
+        Assert.All(margherita.petali, p => Assert.True(p.GetComponent<MeshRenderer>().enabled));
+    }
+
+    [Fact]
+    public void SlidingOverAPeaShootsItOutAndCountsItOnThePod()
+    {
+        Pisello pisello = null;
+        GestorePisello baccello = null;
+        AudioManager audio = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            audio = new GameObject("Audio").AddComponent<AudioManager>();
+            baccello = new GameObject("Baccello").AddComponent<GestorePisello>();
+            baccello.gameObject.AddComponent<AudioSource>();
+            baccello.contatore = new GameObject("Contatore").AddComponent<TextMesh>();
+            pisello = new GameObject("Pisello").AddComponent<Pisello>();
+            pisello.transform.position = new Vector3(1f, 0f, 0f);
+            pisello.gameObject.AddComponent<SpriteRenderer>();
+            pisello.gameObject.AddComponent<BoxCollider2D>();
+            pisello.spriteAlzato = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero);
+            pisello.spritePremuto = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero);
+            pisello.suono = Clip("pisello");
+            pisello.gestorePisello = baccello;
+            pisello.velocitaBullet = 10f;
+            pisello.curvaAnimazione = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+            pisello.piselloBullet = new GameObject("Proiettile").transform;
+            pisello.piselloBullet.gameObject.SetActive(false);
+            pisello.startPositionBullet = new GameObject("Partenza").transform;
+            pisello.traiettoriaBullet = new GameObject("Arrivo").transform;
+            pisello.traiettoriaBullet.position = new Vector3(0f, 5f, 0f);
+            baccello.piselli = new[] { pisello };
+            var touchable = pisello.gameObject.AddComponent<Touchable>();
+            touchable.eventi.onEnter.AddListener(t => pisello.OnEnter());
+            touchable.eventi.onEnter.AddListener(t => baccello.PremiPisello());
+        });
+        Host.Step();
+
+        Host.TouchDown(0, new Vector2(300f, 500f));
+        Host.Step();
+        Host.TouchMove(0, new Vector2(600f, 500f));
+        Host.Step(2);
+        Assert.True(pisello.premuto);
+        Assert.Same(pisello.spritePremuto, pisello.GetComponent<SpriteRenderer>().sprite);
+        Assert.True(pisello.piselloBullet.gameObject.activeSelf);
+        Assert.Equal("1", baccello.contatore.text);
+        Assert.Equal(1, Suonato(audio, pisello.suono));
+
+        Host.StepSeconds(0.6f);
+        Assert.False(pisello.piselloBullet.gameObject.activeSelf);
+        Assert.Equal(new Vector3(0f, 5f, 0f), pisello.piselloBullet.position);
+    }
+
+    [Fact]
+    public void PoppingEveryBubbleOfTheWrapCountsThemAndTheWrapRegenerates()
+    {
+        GestoreBubbleWrap wrap = null;
+        AudioManager audio = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            Host.SetLayerName(18, "Bolle");
+            audio = new GameObject("Audio").AddComponent<AudioManager>();
+            wrap = new GameObject("BubbleWrap").AddComponent<GestoreBubbleWrap>();
+            wrap.xRighe = 2;
+            wrap.yColonne = 1;
+            wrap.distanzaX = wrap.distanzaY = 2f;
+            wrap.tempoRigenerazione = 1f;
+            wrap.spriteBolleSane = new Sprite[6];
+            wrap.scrittaBolle = new GameObject("Scritta").AddComponent<TextMesh>();
+            wrap.suonoApplauso = Clip("applauso");
+            wrap.deditoIndice = wrap.deditoProssimita = new GameObject("Dito").transform;
+            wrap.deditoIndice.position = new Vector3(100f, 100f, 0f);
+            var prefab = wrap.prefabBolla = new GameObject("Bolla");
+            prefab.AddComponent<SpriteRenderer>();
+            prefab.AddComponent<Animator>();
+            var bolla = prefab.AddComponent<BollaImballaggio>();
+            bolla.coll = prefab.AddComponent<BoxCollider2D>();
+            bolla.teleCamera = Camera.main;
+            Camera.main.gameObject.AddComponent<Animator>();
+            for (int i = 0; i < 2; i++) new GameObject("Figlio" + i).AddComponent<SpriteRenderer>().transform.SetParent(prefab.transform);
+            new GameObject("Riflesso").AddComponent<SpriteRenderer>().transform.SetParent(prefab.transform.GetChild(1));
+            prefab.SetActive(false);
+        });
+        Host.Step();
+        foreach (var bolla in wrap.bolleImballaggio)
+        {
+            bolla.gameObject.SetActive(true);
+            bolla.gameObject.AddComponent<Touchable>().eventi.onPress.AddListener(t => bolla.Scoppia());
+        }
+        Assert.Equal(new Vector3(2f, 0f, 0f), wrap.bolleImballaggio[1].transform.localPosition);
+
+        Host.TouchDown(0, new Vector2(500f, 500f));
+        Host.Step();
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.True(wrap.bolleImballaggio[0].scoppiata);
+        Assert.False(wrap.bolleImballaggio[0].transform.GetChild(1).GetChild(0).gameObject.activeSelf);
+        Assert.Equal("1", wrap.scrittaBolle.text);
+
+        Host.TouchDown(1, new Vector2(700f, 500f));
+        Host.Step();
+        Host.TouchUp(1);
+        Host.Step();
+        Assert.Equal("2", wrap.scrittaBolle.text);
+        Assert.True(wrap.scoperta);
+        Assert.Equal(1, Suonato(audio, wrap.suonoApplauso));
+
+        Host.StepSeconds(1.1f);
+        Assert.False(wrap.scoperta);
+        Assert.All(wrap.bolleImballaggio, b => Assert.False(b.scoppiata));
+        Assert.True(wrap.bolleImballaggio[0].coll.enabled);
+    }
+
+    [Fact]
+    public void BubblesPopOneAFrameInIndexOrderAndDissolve()
+    {
+        Bolla[] bolle = new Bolla[3];
+        AudioManager audio = null;
+        Host.Build(() =>
+        {
+            audio = new GameObject("Audio").AddComponent<AudioManager>();
+            for (int i = 2; i >= 0; i--)
+            {
+                bolle[i] = new GameObject("Bolla" + i).AddComponent<Bolla>();
+                bolle[i].transform.position = new Vector3(i * 2f, 0f, 0f);
+                bolle[i].gameObject.AddComponent<SpriteRenderer>();
+                bolle[i].gameObject.AddComponent<CircleCollider2D>();
+                bolle[i].indice = i;
+                bolle[i].tempoAnimazione = 0.2f;
+                bolle[i].suoni = new[] { Clip("pop"), Clip("pop") };
+                bolle[i].riflessi = new GameObject[0];
+                bolle[i].ombra = new GameObject("Ombra" + i).AddComponent<SpriteRenderer>();
+            }
+        });
+        Bolla.indiceCorrente = 0;
+        Host.Step();
+        Assert.Equal(1, Bolla.indiceCorrente);
+        Assert.False(bolle[0].GetComponent<Collider2D>().enabled);
+        Assert.True(bolle[1].GetComponent<Collider2D>().enabled);
+        Host.Step();
+        Assert.Equal(2, Bolla.indiceCorrente);
+        Assert.True(bolle[2].GetComponent<Collider2D>().enabled);
+
+        Host.StepSeconds(1f);
+        Assert.Equal(3, Bolla.indiceCorrente);
+        Assert.All(bolle, b => Assert.True(b == null));
+        Assert.Equal(3, audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots));
+    }
+
+    [Fact]
+    public void LightSwitchLightsFromTheSavedProgressAndFollowsTheFingerWhileHeld()
+    {
+        InterruttoreRompitratta interruttore = null;
+        AudioManager audio = null;
+        PlayerPrefs.SetString("GameSave", "{\"decineAapposto\":1}");
+        Host.Build(() =>
+        {
+            Telecamera();
+            audio = new GameObject("Audio").AddComponent<AudioManager>();
+            new GameObject("GameSaver").AddComponent<GameSaver>();
+            interruttore = new GameObject("Interruttore").AddComponent<InterruttoreRompitratta>();
+            interruttore.suoni = new[] { Clip("click0"), Clip("click1"), Clip("click2") };
+            interruttore.materiale = new Material((Shader)null);
+            interruttore.coloreSpento = new Color(0.2f, 0.2f, 0.2f, 0.5f);
+            interruttore.scrittaPunti = new GameObject("Punti").AddComponent<UnityEngine.UI.Text>();
+            interruttore.grilli = interruttore.gameObject.AddComponent<AudioSource>();
+            interruttore.curvaPulsante = AnimationCurve.Constant(0f, 1f, 0f);
+            interruttore.velocitaPulsante = 0.5f;
+            interruttore.pulsante = new GameObject("Pulsante").transform;
+            interruttore.posizioneOff = new GameObject("Off").transform;
+            interruttore.posizioneOn = new GameObject("On").transform;
+            interruttore.posizioneOn.position = new Vector3(0f, 1f, 0f);
+            interruttore.posizioneOn.gameObject.AddComponent<BoxCollider>();
+            var touchable = interruttore.posizioneOn.gameObject.AddComponent<Touchable>();
+            touchable.eventi.onPress.AddListener(interruttore.OnPressOnPosition);
+            touchable.eventi.onEnter.AddListener(interruttore.OnEnterOnPosition);
+            touchable.eventi.onRelease.AddListener(interruttore.OnRelease);
+        });
+        Host.StepSeconds(0.4f);
+        Assert.Equal("1", interruttore.scrittaPunti.text);
+        Assert.Equal(new Color(0.2f, 0.2f, 0.2f, 1f), interruttore.materiale.GetColor("_BaseColor"));
+        Assert.Equal(3, audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots));
+        Assert.Equal(1, Suonato(audio, interruttore.suoni[2]));
+        Assert.False(interruttore.acceso);
+
+        Host.TouchDown(0, new Vector2(500f, 600f));
+        Host.Step(10);
+        Assert.InRange(interruttore.pulsante.position.y, 0.99f, 1f);
+        Host.TouchUp(0);
+        Host.Step(2);
+        Assert.Equal(0f, interruttore.pulsante.localPosition.y);
+    }
+
+    [Fact]
+    public void LabyrinthStartsTheBallAndTheGoalDropsThePieces()
+    {
+        Labirinto labirinto = null;
+        LabirintoCollider traguardo = null;
+        AudioManager audio = null;
+        Host.Build(() =>
+        {
+            audio = new GameObject("Audio").AddComponent<AudioManager>();
+            labirinto = new GameObject("Labirinto").AddComponent<Labirinto>();
+            labirinto.pezziSopra = new[] { new GameObject("Sopra") };
+            labirinto.pezziSotto = new[] { new GameObject("Sotto") };
+            labirinto.pezziSotto[0].SetActive(false);
+            labirinto.suoniPuzzle = new[] { Clip("puzzle0"), Clip("puzzle1") };
+            labirinto.pallina = new GameObject("Pallina");
+            labirinto.pallina.AddComponent<CircleCollider2D>();
+            labirinto.pallina.AddComponent<Pallina>();
+            labirinto.pallina.SetActive(false);
+            labirinto.partenzaPallina = new GameObject("Partenza").transform;
+            labirinto.partenzaPallina.position = new Vector3(-3f, 2f, 0f);
+            traguardo = new GameObject("Traguardo").AddComponent<LabirintoCollider>();
+            traguardo.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+            traguardo.labirinto = labirinto;
+            traguardo.suonoVittoria = Clip("vittoria");
+        });
+        Host.Step();
+        Assert.True(labirinto.pallina.activeSelf);
+        Assert.Equal(new Vector3(-3f, 2f, 0f), labirinto.pallina.transform.position);
+
+        Host.Trigger2D(traguardo.gameObject, labirinto.pallina);
+        Assert.False(labirinto.pezziSopra[0].activeSelf);
+        Assert.True(labirinto.pezziSotto[0].activeSelf);
+        Assert.Equal(2, audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots));
+        Assert.Equal(1, Suonato(audio, labirinto.suoniPuzzle[1]));
+    }
+
+    [Fact]
+    public void LavaLampPushesItsBlobsAndRedrawsItsEffectorEveryFewSeconds()
+    {
+        LavaLamp lampada = null;
+        Transform contenitore = null;
+        Host.Build(() =>
+        {
+            lampada = new GameObject("LavaLamp").AddComponent<LavaLamp>();
+            contenitore = new GameObject("Effettori").transform;
+            lampada.areaEffector = new GameObject("Effettore").AddComponent<AreaEffector2D>();
+            lampada.areaEffector.transform.SetParent(contenitore);
+            lampada.sfere = new Rigidbody2D[2];
+            for (int i = 0; i < 2; i++)
+            {
+                lampada.sfere[i] = new GameObject("Sfera" + i).AddComponent<Rigidbody2D>();
+                lampada.sfere[i].gameObject.AddComponent<CircleCollider2D>();
+                lampada.sfere[i].transform.SetParent(lampada.transform);
+            }
+        });
+        var primo = lampada.areaEffector;
+        Host.Step();
+        Assert.NotSame(primo, lampada.areaEffector);
+        Assert.Equal(1, contenitore.childCount);
+        Assert.Equal(Vector2.up * 0.5f, lampada.sfere[1].velocity);
+
+        Host.StepSeconds(2.1f);
+        // Two blobs of the lamp within reach: each push is 0.02 x 0.8 x 0.8 along the new effector's direction.
+        Vector2 spinta = lampada.sfere[1].velocity - Vector2.up * 0.5f;
+        Assert.Equal(0.0128f, spinta.magnitude, 4);
+        Assert.Equal(1, contenitore.childCount);
+        Assert.InRange(lampada.areaEffector.forceMagnitude, -1f, 1f);
+    }
+
+    [Fact]
+    public void TappingTheLanternPutsItOutOnlyInAWideSwingAndRelightsItAtRest()
+    {
+        Lanterna lanterna = null;
+        AudioManager audio = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            audio = new GameObject("Audio").AddComponent<AudioManager>();
+            lanterna = new GameObject("Lanterna").AddComponent<Lanterna>();
+            lanterna.halo = new GameObject("Halo");
+            lanterna.lucciole = new GameObject("Lucciole");
+            lanterna.suonoVetro = new[] { Clip("vetro0"), Clip("vetro1"), Clip("vetro2"), Clip("vetro3") };
+            lanterna.lanterna = lanterna.gameObject.AddComponent<Pendolo>();
+            lanterna.lanterna.angolo = 40f;
+            lanterna.lanterna.velocita = 1f;
+            lanterna.lanterna.curva = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
+            lanterna.lanterna.eventiAnimazione = new EventoAnimazione[0];
+            lanterna.gameObject.AddComponent<BoxCollider>();
+            lanterna.gameObject.AddComponent<Touchable>().eventi.onTap.AddListener(t => lanterna.Tocca());
+        });
+        Host.Step();
+        Assert.True(lanterna.halo.activeSelf);
+        Assert.False(lanterna.lucciole.activeSelf);
+
+        void Tap() { Host.TouchDown(0, new Vector2(500f, 500f)); Host.Step(); Host.TouchUp(0); Host.Step(); }
+        Tap();
+        Assert.True(lanterna.halo.activeSelf);
+
+        lanterna.lanterna.PlayOneShot();
+        Host.StepSeconds(0.4f);
+        Tap();
+        Assert.False(lanterna.halo.activeSelf);
+        Assert.True(lanterna.lucciole.activeSelf);
+        Host.StepSeconds(0.2f);
+        Assert.Equal(1, Suonato(audio, lanterna.suonoVetro[3]));
+
+        Host.StepSeconds(0.2f);
+        Tap();
+        Assert.False(lanterna.halo.activeSelf);
+        Host.StepSeconds(0.5f);
+        Tap();
+        Assert.True(lanterna.halo.activeSelf);
+    }
+
+    [Fact]
+    public void ShakingTheMagicBallFadesInAnAnswerInTheDevicesLanguage()
+    {
+        MagicBall palla = null;
+        AudioManager audio = null;
+        Host.SetLanguage(SystemLanguage.Italian);
+        Host.Build(() =>
+        {
+            audio = new GameObject("Audio").AddComponent<AudioManager>();
+            new GameObject("GameManager").AddComponent<GameManager>();
+            palla = new GameObject("MagicBall").AddComponent<MagicBall>();
+            var risposta = ScriptableObject.CreateInstance<StringaTradotta>();
+            risposta.listaTraduzioni = new Traduzione[(int)SystemLanguage.Unknown + 1];
+            for (int i = 0; i < risposta.listaTraduzioni.Length; i++) risposta.listaTraduzioni[i] = new Traduzione { testo = "Yes" };
+            risposta.listaTraduzioni[(int)SystemLanguage.Italian].testo = "Sì";
+            palla.stringheRisposte = new[] { risposta };
+            palla.scrittaRisposta = new GameObject("Risposta").AddComponent<TextMesh>();
+            palla.spriteRisposta = palla.scrittaRisposta.gameObject.AddComponent<SpriteRenderer>();
+            palla.suonoCassa = palla.gameObject.AddComponent<AudioSource>();
+            palla.suonoCassa.clip = Clip("cassa");
+            palla.suonoAppari = Clip("appari");
+            palla.scrittaTutorial = new GameObject("Tutorial");
+            palla.pernoDelPerno = new GameObject("Perno").transform;
+            palla.potenzaShake = 10f;
+            palla.velocitaFadeOut = 4f;
+            palla.accelerometerUpdateInterval = 1f / 60f;
+            palla.lowPassKernelWidthInSeconds = 1f;
+            palla.shakeDetectionThreshold = 2f;
+        });
+        Host.Step(5);
+        Assert.Equal("", palla.scrittaRisposta.text);
+        Assert.Equal(0f, palla.spriteRisposta.color.a);
+
+        Host.SetAcceleration(new Vector3(3f, 0f, 0f));
+        Host.Step();
+        Host.SetAcceleration(Vector3.zero);
+        Host.Step();
+        Assert.True(palla.isShaking);
+        Assert.True(palla.suonoCassa.isPlaying);
+        Assert.False(palla.scrittaTutorial.activeSelf);
+
+        Host.StepSeconds(1f);
+        Assert.False(palla.isShaking);
+        Assert.True(palla.rispostaRivelata);
+        Assert.Equal("Sì", palla.scrittaRisposta.text);
+        Assert.Equal(1f, palla.spriteRisposta.color.a);
+        Assert.Equal(1, Suonato(audio, palla.suonoAppari));
+    }
+
+    [Fact]
+    public void MandalaColoursTheTappedSegmentUndoesItZoomsAndPans()
+    {
+        Mandala mandala = null;
+        UnityEngine.UI.Image segmento = null, campione = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            mandala = new GameObject("Mandala").AddComponent<Mandala>();
+            mandala.content = new GameObject("Content").transform;
+            GameObject[] Girone(int n) => Enumerable.Range(0, n).Select(i => new GameObject("Disegno" + i)).ToArray();
+            mandala.primoGirone = Girone(3);
+            mandala.secondoGirone = Girone(2);
+            mandala.terzoGirone = Girone(1);
+            mandala.pulsanteUndo = new GameObject("Undo");
+            mandala.selettoreColore = new GameObject("Selettore").AddComponent<RectTransform>();
+            mandala.sliderScala = new GameObject("Slider").AddComponent<UnityEngine.UI.Slider>();
+            mandala.sliderScala.minValue = 1f;
+            mandala.sliderScala.maxValue = 4f;
+            mandala.sliderScala.onValueChanged.AddListener(mandala.Scala);
+            mandala.modificatoreSpostaVisuale = 0.01f;
+            segmento = new GameObject("Segmento").AddComponent<UnityEngine.UI.Image>();
+            segmento.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(() => mandala.Colora(segmento));
+            campione = new GameObject("Campione").AddComponent<UnityEngine.UI.Image>();
+            campione.color = Color.blue;
+            campione.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(() => mandala.SendColor(campione));
+            var sfondo = mandala.gameObject;
+            sfondo.AddComponent<BoxCollider>().size = new Vector3(10f, 10f, 1f);
+            sfondo.AddComponent<Touchable>().eventi.onKeep.AddListener(mandala.SpostaVisuale);
+        });
+        Host.Step();
+        foreach (var girone in new[] { mandala.primoGirone, mandala.secondoGirone, mandala.terzoGirone })
+            Assert.Equal(1, girone.Count(d => d.activeSelf));
+        Assert.False(mandala.pulsanteUndo.activeSelf);
+
+        Host.Click(campione.gameObject);
+        Host.Click(segmento.gameObject);
+        Assert.Equal(Color.blue, segmento.color);
+        Assert.True(mandala.pulsanteUndo.activeSelf);
+        mandala.Undo();
+        Assert.Equal(Color.white, segmento.color);
+
+        // Two fingers moving apart from 100 to 200 pixels double the zoom.
+        Host.TouchDown(0, new Vector2(450f, 500f));
+        Host.TouchDown(1, new Vector2(550f, 500f));
+        Host.Step();
+        Host.TouchMove(0, new Vector2(400f, 500f));
+        Host.TouchMove(1, new Vector2(600f, 500f));
+        Host.Step();
+        mandala.ScalaPinch(new Gesture());
+        Assert.Equal(2f, mandala.content.localScale.x, 3);
+        Host.TouchUp(0);
+        Host.TouchUp(1);
+        Host.Step();
+
+        Host.TouchDown(2, new Vector2(500f, 500f));
+        Host.Step();
+        Host.TouchMove(2, new Vector2(600f, 450f));
+        Host.Step();
+        Assert.Equal(new Vector3(1f, -0.5f, 0f), mandala.content.localPosition);
+    }
+
+    [Fact]
+    public void TurningThePencilInTheSharpenerSharpensItAndScores()
+    {
+        Matita matita = null;
+        GiocoManager gioco = null;
+        AudioManager audio = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            audio = new GameObject("Audio").AddComponent<AudioManager>();
+            gioco = new GameObject("GiocoManager").AddComponent<GiocoManager>();
+            gioco.schermoFinePartita = new GameObject("FinePartita");
+            matita = new GameObject("Matita").AddComponent<Matita>();
+            matita.containerMatita = new GameObject("Container").transform;
+            matita.containerMatita.localPosition = new Vector3(0f, 3f, 0f);
+            matita.containerMatita.gameObject.AddComponent<BoxCollider>().size = new Vector3(8f, 8f, 1f);
+            matita.manico = new GameObject("Manico").transform;
+            matita.ombraMatita = new GameObject("Ombra").transform;
+            matita.centroAngolo = new GameObject("Centro").transform;
+            matita.particelle = new GameObject("Trucioli").AddComponent<ParticleSystem>();
+            matita.suoniTempera = new[] { Clip("tempera") };
+            matita.scrittaPunti = new GameObject("Punti").AddComponent<UnityEngine.UI.Text>();
+            matita.istruzioni = new GameObject("Istruzioni");
+            matita.lunghezza = 1f;
+            matita.lunghezzaNormalizzata = 0.5f;
+            matita.sogliaTempera = 400f;
+            matita.velocitaInserimento = 0.2f;
+            matita.curvaInserimento = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+            var touchable = matita.containerMatita.gameObject.AddComponent<Touchable>();
+            touchable.eventi.onPress.AddListener(matita.Tocca);
+            touchable.eventi.onKeep.AddListener(matita.Gira);
+            touchable.eventi.onRelease.AddListener(matita.Gira);
+        });
+        matita.MettiMatita();
+        Host.StepSeconds(0.5f);
+        Assert.Equal(0.01f, matita.containerMatita.localPosition.y, 3);
+        Assert.False(gioco.schermoFinePartita.activeSelf);
+
+        // The finger goes round the sharpener's centre, 2 units out, 15 degrees a frame.
+        Host.TouchDown(0, new Vector2(700f, 500f));
+        Host.Step();
+        for (int i = 1; i < 1000 && matita.matiteAppuntite == 0; i++)
+        {
+            float a = i * 15f * Mathf.Deg2Rad;
+            Host.TouchMove(0, new Vector2(500f + 200f * Mathf.Cos(a), 500f + 200f * Mathf.Sin(a)));
+            Host.Step();
+            if (i == 10) Assert.True(matita.particelle.isPlaying);
+        }
+        Assert.Equal(1, matita.matiteAppuntite);
+        Assert.Equal("10/30", matita.scrittaPunti.text);
+        Assert.Equal(0.5f, matita.lunghezza, 3);
+        Assert.False(matita.particelle.isPlaying);
+        Assert.Equal(1, Suonato(audio, matita.suoniTempera[0]));
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.Equal(Quaternion.identity, matita.containerMatita.rotation);
+    }
+}

@@ -1,0 +1,965 @@
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+public class ToysPart5Tests : TestBase
+{
+    static AudioClip Clip(string name, float seconds = 0.1f) => AudioClip.Create(name, (int)(44100 * seconds), 1, 44100, false);
+
+    // An orthographic camera at z = -10 on a 1000 x 1000 screen: one world unit is 100 pixels, (500, 500) is the origin.
+    static Camera Telecamera()
+    {
+        Host.SetScreen(1000, 1000);
+        var go = new GameObject("Camera") { tag = "MainCamera" };
+        go.transform.position = new Vector3(0f, 0f, -10f);
+        var camera = go.AddComponent<Camera>();
+        camera.orthographic = true;
+        camera.orthographicSize = 5f;
+        return camera;
+    }
+
+    static AudioManager NuovoAudioManager() => new GameObject("AudioManager").AddComponent<AudioManager>();
+
+    /// The clips the sound manager played on its channels, in channel order.
+    static AudioClip[] Suonati(AudioManager audio) =>
+        audio.GetComponentsInChildren<AudioSource>().Where(s => Host.OneShots(s) > 0).Select(s => Host.LastOneShot(s)).ToArray();
+
+    static int NumeroSuoni(AudioManager audio) => audio.GetComponentsInChildren<AudioSource>().Sum(s => Host.OneShots(s));
+
+    /// A transition as a scene saves it: both animations there, with nothing to animate.
+    static Transizione NuovaTransizione(GameObject go)
+    {
+        var transizione = go.AddComponent<Transizione>();
+        transizione.animazioneEntrata = new Transizione.AnimazioneCompleta();
+        transizione.animazioneUscita = new Transizione.AnimazioneCompleta();
+        return transizione;
+    }
+
+    static Touchable NuovoTouchable(GameObject go, Vector3 dimensione)
+    {
+        go.AddComponent<BoxCollider>().size = dimensione;
+        return go.AddComponent<Touchable>();
+    }
+
+    [Fact]
+    public void BouncyBallTakesItsColourAndOnlyHardBouncesAreHeard()
+    {
+        AudioManager audio = null;
+        GameObject palla = null, pavimento = null;
+        var boing = Clip("boing");
+        Host.Build(() =>
+        {
+            audio = NuovoAudioManager();
+            palla = new GameObject("Palla");
+            palla.AddComponent<SphereCollider>();
+            palla.AddComponent<Rigidbody>();
+            palla.AddComponent<MeshRenderer>();
+            var gommosa = palla.AddComponent<PallaGommosa>();
+            gommosa.suoni = new[] { boing };
+            gommosa.sogliaRumore = 2f;
+            gommosa.modificatoreVolume = 0.1f;
+            gommosa.colori = new[] { Color.green };
+            pavimento = new GameObject("Pavimento");
+            pavimento.AddComponent<BoxCollider>();
+        });
+        Host.Step();
+        Assert.Equal(Color.green, palla.GetComponent<MeshRenderer>().material.color);
+
+        Host.Collide(palla, pavimento, "Enter", new Vector3(0f, 1f, 0f));
+        Assert.Equal(0, NumeroSuoni(audio));
+        Host.Collide(palla, pavimento, "Enter", new Vector3(0f, 5f, 0f));
+        Assert.Equal(new[] { boing }, Suonati(audio));
+    }
+
+    [Fact]
+    public void ChristmasTreeBaubleIsHeldWithItsLoopThenThrownAndBreaksOnTheFloor()
+    {
+        AudioManager audio = null;
+        Pino pino = null;
+        PallaNatale palla = null;
+        GameObject pavimento = null;
+        var attaccata = Clip("attaccata");
+        Host.Build(() =>
+        {
+            Telecamera();
+            audio = NuovoAudioManager();
+            pino = new GameObject("Pino").AddComponent<Pino>();
+            pino.transform.position = new Vector3(0f, 0f, 1f);
+            pino.dynamicBoneScript = pino.gameObject.AddComponent<DynamicBone>();
+            pino.suonoPallinaAttaccata = attaccata;
+            pino.suonoCambioPosizione = Clip("spostata");
+
+            var go = new GameObject("Palla");
+            var touchable = NuovoTouchable(go, Vector3.one);
+            palla = go.AddComponent<PallaNatale>();
+            palla.rigidbodyComp = go.AddComponent<Rigidbody>();
+            palla.sogliaRottura = 3f;
+            palla.velocitaEsplosionePezzi = 2f;
+            palla.suonoPallaRotta = Clip("rotta");
+            palla.pallaIntera = new GameObject("Intera");
+            palla.pallaSpezzata = new GameObject("Spezzata");
+            palla.pallaSpezzata.SetActive(false);
+            palla.pezziPallaRotta = new[] { new GameObject("Pezzo").AddComponent<Rigidbody>() };
+            pino.palleNatale = new[] { palla };
+            touchable.eventi.onPress.AddListener(t => pino.OnPress(go));
+            touchable.eventi.onKeep.AddListener(pino.OnKeep);
+            touchable.eventi.onRelease.AddListener(pino.OnRelease);
+
+            pavimento = new GameObject("Pavimento");
+            pavimento.transform.position = new Vector3(0f, -4f, 0f);
+            pavimento.AddComponent<BoxCollider>();
+        });
+        Host.Step();
+        AudioSource canaleLoop = audio.GetComponentsInChildren<AudioSource>().Last();
+
+        Host.TouchDown(0, new Vector2(500f, 500f));
+        Host.Step();
+        Host.TouchMove(0, new Vector2(600f, 450f));
+        Host.Step();
+        Assert.True(canaleLoop.isPlaying);
+        Assert.Same(attaccata, canaleLoop.clip);
+        Assert.True(palla.rigidbodyComp.isKinematic);
+
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.False(canaleLoop.isPlaying);
+        Assert.False(palla.rigidbodyComp.isKinematic);
+        Assert.True(palla.rigidbodyComp.useGravity);
+        Assert.True(palla.rigidbodyComp.velocity.x < 0f);
+
+        Host.Collide(palla.gameObject, pavimento, "Enter", new Vector3(0f, 6f, 0f));
+        Assert.True(palla.isRotta);
+        Assert.False(palla.pallaIntera.activeSelf);
+        Assert.True(palla.pallaSpezzata.activeSelf);
+        Assert.NotEqual(Vector3.zero, palla.pezziPallaRotta[0].velocity);
+    }
+
+    [Fact]
+    public void PoolTableBackKeyResetsTheTableAndPottingTheLastBallWins()
+    {
+        AudioManager audio = null;
+        PoolTable tavolo = null;
+        GameObject palla = null, buca = null;
+        var inBuca = Clip("buca");
+        var vittoria = Clip("vittoria");
+        Host.Build(() =>
+        {
+            audio = NuovoAudioManager();
+            tavolo = new GameObject("Tavolo").AddComponent<PoolTable>();
+            var bianca = new GameObject("Bianca");
+            bianca.AddComponent<SphereCollider>();
+            bianca.transform.position = new Vector3(-3f, 1f, 0f);
+            tavolo.pallaBianca = bianca.AddComponent<Rigidbody>();
+            palla = new GameObject("Palla1");
+            palla.AddComponent<SphereCollider>();
+            palla.transform.position = new Vector3(5f, 5f, 0f);
+            var pallaBiliardo = palla.AddComponent<PallaBiliardo>();
+            pallaBiliardo.controller = tavolo;
+            tavolo.listaPalle = new[] { tavolo.pallaBianca, palla.AddComponent<Rigidbody>() };
+            tavolo.posizioniInizialiPalle = new[] { new Vector3(2f, 0f, 0f) };
+            tavolo.numeroPalle = 1;
+            tavolo.potenzaMassima = 8f;
+            tavolo.traiettoria = new GameObject("Traiettoria").transform;
+            tavolo.cursore = new GameObject("Cursore").transform;
+            tavolo.scrittaTiri = new GameObject("Tiri").AddComponent<TextMesh>();
+            tavolo.suonoPallaInBuca = inBuca;
+            tavolo.suonoVittoria = vittoria;
+            // The table starts waiting for its balls to stop, as the scene saves it.
+            typeof(PoolTable).GetField("azioneFerma", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(tavolo, true);
+            buca = new GameObject("Buca");
+            buca.AddComponent<BoxCollider>().isTrigger = true;
+        });
+
+        // Android's back button is Escape.
+        Host.KeyDown(KeyCode.Escape);
+        Host.Step();
+        Host.KeyUp(KeyCode.Escape);
+        Host.Step();
+        Assert.Equal("1", tavolo.scrittaTiri.text);
+        Assert.Equal(new Vector3(2f, 0f, 0f), palla.transform.position);
+        Assert.Equal(0f, tavolo.pallaBianca.transform.position.x, 3);
+
+        Host.Trigger(palla, buca);
+        Assert.False(palla.activeSelf);
+        Assert.Equal(1, tavolo.palleInBuca);
+        // The pocket's sound, then the win's on the same channel.
+        Assert.Equal(2, NumeroSuoni(audio));
+        Assert.Equal(new[] { vittoria }, Suonati(audio));
+    }
+
+    [Fact]
+    public void BilliardBallsTrayFlingsTheBallsWhenTheDeviceIsShaken()
+    {
+        PalleBiliardo vassoio = null;
+        Host.Build(() =>
+        {
+            var prefab = new GameObject("Palla");
+            prefab.AddComponent<CircleCollider2D>();
+            prefab.AddComponent<Rigidbody2D>();
+            vassoio = new GameObject("Vassoio").AddComponent<PalleBiliardo>();
+            vassoio.pallaPrefab = prefab;
+            vassoio.numPalle = 2;
+            vassoio.piano = new GameObject("Piano").transform;
+            vassoio.piano.localScale = new Vector3(3f, 3f, 1f);
+            vassoio.potenzaShake = 5f;
+            vassoio.shakeDetectionThreshold = 2f;
+        });
+        Host.Step(3);
+        Assert.Equal(3, vassoio.palle.Length);
+        Assert.All(vassoio.palle, p => Assert.Equal(Vector2.zero, p.GetComponent<Rigidbody2D>().velocity));
+
+        Host.SetAcceleration(new Vector3(10f, 0f, 0f));
+        Host.Step();
+        Assert.All(vassoio.palle, p => Assert.NotEqual(Vector2.zero, p.GetComponent<Rigidbody2D>().velocity));
+    }
+
+    [Fact]
+    public void ClickPenCountsTheClickAndMovesThePenDownAndBackUp()
+    {
+        PenClick penna = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            var go = new GameObject("Penna");
+            var touchable = NuovoTouchable(go, new Vector3(2f, 2f, 2f));
+            penna = go.AddComponent<PenClick>();
+            penna.parteMovibile = new GameObject("Pulsante");
+            penna.posizioneRiposoSu = new GameObject("Su").transform;
+            penna.posizioneRiposoSu.position = new Vector3(0f, 1f, 0f);
+            penna.posizioneRiposoGiu = new GameObject("Giu").transform;
+            penna.posizioneTensione = new GameObject("Tensione").transform;
+            penna.posizioneTensione.position = new Vector3(0f, 0.5f, 0f);
+            penna.curvaAnimazionePressione = penna.curvaAnimazioneRitorno = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+            penna.tempoPressione = penna.tempoRitorno = 0.1f;
+            penna.scrittaClick = new GameObject("Click").AddComponent<UnityEngine.UI.Text>();
+            touchable.eventi.onPress.AddListener(t => penna.OnPress());
+            touchable.eventi.onRelease.AddListener(t => penna.OnRelease());
+        });
+
+        Host.TouchDown(0, new Vector2(500f, 500f));
+        Host.Step(15);
+        Assert.Equal("1", penna.scrittaClick.text);
+        Assert.Equal(PenClick.StatoPenna.Tensione, penna.statoPenna);
+        Assert.Equal(0.5f, penna.parteMovibile.transform.position.y, 3);
+
+        Host.TouchUp(0);
+        Host.Step(15);
+        Assert.Equal(PenClick.StatoPenna.RiposoSu, penna.statoPenna);
+        Assert.Equal(1f, penna.parteMovibile.transform.position.y, 3);
+    }
+
+    [Fact]
+    public void TeddyBearSqueaksWhenItRubsTheFurFastOnly()
+    {
+        AudioManager audio = null;
+        Peluche orso = null;
+        GameObject pelo = null;
+        var squittio = Clip("squittio");
+        Host.Build(() =>
+        {
+            audio = NuovoAudioManager();
+            var go = new GameObject("Orso") { tag = "Orso" };
+            go.AddComponent<CircleCollider2D>();
+            orso = go.AddComponent<Peluche>();
+            orso.myRigid = go.AddComponent<Rigidbody>();
+            orso.velocitaLancioSuono = 2f;
+            orso.sogliaOcchi = 100f;
+            orso.suoniPanda = new[] { squittio };
+            orso.occhi = new GameObject("Occhi").AddComponent<SkinnedMeshRenderer>();
+            orso.occhi.sharedMaterials = new Material[7];
+            orso.bocca = new GameObject("Bocca").AddComponent<SkinnedMeshRenderer>();
+            pelo = new GameObject("Pelo");
+            pelo.AddComponent<BoxCollider2D>().isTrigger = true;
+            pelo.AddComponent<Pelo>();
+        });
+        Host.Step();
+
+        Host.Trigger2D(pelo, orso.gameObject, "Stay");
+        Assert.Equal(0, NumeroSuoni(audio));
+
+        orso.myRigid.velocity = new Vector3(3f, 1f, 0f);
+        Host.Trigger2D(pelo, orso.gameObject, "Stay");
+        Assert.Equal(new[] { squittio }, Suonati(audio));
+    }
+
+    [Fact]
+    public void PianoKeySoundsWhileFingersAreOnItAndStopsWhenTheLastLeaves()
+    {
+        PianoforteTasto tasto = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            var go = new GameObject("Tasto");
+            var touchable = NuovoTouchable(go, new Vector3(4f, 4f, 1f));
+            tasto = go.AddComponent<PianoforteTasto>();
+            tasto.audioSource = go.AddComponent<AudioSource>();
+            tasto.audioSource.clip = Clip("do", 2f);
+            touchable.eventi.onPress.AddListener(t => tasto.Premi());
+            touchable.eventi.onRelease.AddListener(tasto.OnRelease);
+        });
+
+        Host.TouchDown(0, new Vector2(450f, 500f));
+        Host.Step();
+        Host.TouchDown(1, new Vector2(550f, 500f));
+        Host.Step();
+        Assert.True(tasto.audioSource.isPlaying);
+        Assert.Equal(1, Host.Plays(tasto.audioSource));
+
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.True(tasto.audioSource.isPlaying);
+        Host.TouchUp(1);
+        Host.Step();
+        Assert.False(tasto.audioSource.isPlaying);
+    }
+
+    [Fact]
+    public void SkimmingStoneReflectionFollowsItAndTheStoneTurnsSeeThroughWhenItSinks()
+    {
+        PietraSkimming pietra = null;
+        Transform riflesso = null;
+        Host.Build(() =>
+        {
+            var acqua = new GameObject("Acqua").transform;
+            pietra = new GameObject("Pietra").AddComponent<PietraSkimming>();
+            pietra.transform.SetParent(acqua);
+            pietra.meshRenderer = pietra.gameObject.AddComponent<MeshRenderer>();
+            pietra.materialeNormale = new Material((Shader)null) { name = "Normale" };
+            pietra.materialeInabissato = new Material((Shader)null) { name = "Inabissato" };
+            riflesso = new GameObject("Riflesso").transform;
+            riflesso.SetParent(acqua);
+            var specchio = new GameObject("Specchio").AddComponent<RiflessoPietra>();
+            specchio.pietra = pietra.transform;
+            specchio.riflesso = riflesso;
+        });
+
+        pietra.transform.localPosition = new Vector3(3f, 0.5f, 7f);
+        Host.Step();
+        Assert.Equal(new Vector3(3f, 0.5f, 7f), riflesso.localPosition);
+
+        // The throw's animation events: on the water, then under it.
+        pietra.MettiMaterialOpaque();
+        Assert.Same(pietra.materialeNormale, pietra.meshRenderer.sharedMaterial);
+        pietra.MettiMaterialTransparent();
+        Assert.Same(pietra.materialeInabissato, pietra.meshRenderer.sharedMaterial);
+    }
+
+    [Fact]
+    public void PinataDropsCandiesOnAHitAndBurstsOnTheLastOneShowingTheResetButton()
+    {
+        AudioManager audio = null;
+        UiManager ui = null;
+        Pinata pinata = null;
+        Host.Build(() =>
+        {
+            var camera = Telecamera();
+            camera.fieldOfView = 60f;
+            audio = NuovoAudioManager();
+            ui = new GameObject("UiManager").AddComponent<UiManager>();
+            var go = new GameObject("Pinata");
+            var touchable = go.AddComponent<Touchable>();
+            pinata = go.AddComponent<Pinata>();
+            pinata.myCollider = go.AddComponent<SphereCollider>();
+            pinata.myRigidbody = go.AddComponent<Rigidbody>();
+            pinata.telecamera = camera;
+            pinata.shakerTelecamera = camera.gameObject.AddComponent<Shaker>();
+            pinata.shakerTelecamera.curvaMovimento = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+            pinata.puntoInizialeCorda = new GameObject("Corda").transform;
+            pinata.puntoFinaleCorda = new GameObject("FineCorda").transform;
+            pinata.particella = new GameObject("Particella").AddComponent<ParticleSystem>();
+            pinata.materialePinata = new Material((Shader)null);
+            pinata.colori = Enumerable.Repeat(Color.red, 7).ToArray();
+            pinata.intervalloVita = new Vector2Int(0, 60);
+            pinata.vitaPinata = 2;
+            pinata.distanzaAttaccoCorda = 0f;
+            pinata.canTap = true;
+            pinata.suoniBastonate = new[] { Clip("bastonata") };
+            pinata.suonoBastonataFinale = Clip("finale");
+            pinata.caramelle = new CaramellaPinata[3];
+            for (int i = 0; i < 3; i++)
+            {
+                var c = new GameObject("Caramella" + i);
+                c.transform.SetParent(go.transform);
+                c.SetActive(false);
+                var caramella = pinata.caramelle[i] = c.AddComponent<CaramellaPinata>();
+                caramella.transizione = NuovaTransizione(c);
+                caramella.meshFilter = c.AddComponent<MeshFilter>();
+                caramella.meshRenderer = c.AddComponent<MeshRenderer>();
+                caramella.myRigid = c.AddComponent<Rigidbody>();
+                caramella.meshDisponibili = new[] { new Mesh() };
+                caramella.materialiDisponibili = new[] { new Material((Shader)null) };
+                caramella.potenzaEsplosione = 3f;
+            }
+            pinata.pulsanteResetta = NuovaTransizione(new GameObject("Resetta"));
+            pinata.pulsanteResetta.ENTRATA = true;
+            pinata.pulsanteResetta.gameObject.SetActive(false);
+            touchable.eventi.onPress.AddListener(pinata.OnPress);
+        });
+        Host.Step();
+
+        Host.TouchDown(0, new Vector2(500f, 500f));
+        Host.Step();
+        Host.TouchUp(0);
+        Host.StepSeconds(0.5f);
+        Assert.Equal(1, pinata.vitaPinata);
+        // The hit drops the candy it swaps out and the ones whose life thresholds are passed.
+        Assert.Equal(2, pinata.caramelle.Count(c => c.gameObject.activeSelf));
+        Assert.True(pinata.myCollider.enabled);
+
+        Host.TouchDown(1, new Vector2(500f, 500f));
+        Host.Step();
+        Host.TouchUp(1);
+        Host.Step();
+        Assert.Equal(0, pinata.vitaPinata);
+        Assert.False(pinata.myCollider.enabled);
+        Assert.All(pinata.caramelle, c => Assert.True(c.gameObject.activeSelf));
+        Assert.True(pinata.pulsanteResetta.gameObject.activeSelf);
+        // A knock on each hit, and the burst's sound on the last.
+        Assert.Equal(3, NumeroSuoni(audio));
+        Assert.True(ui.CantTouch);
+        Host.StepSeconds(3.1f);
+        Assert.False(ui.CantTouch);
+    }
+
+    [Fact]
+    public void PinballFlipsItsArmScoresOnABumperAndSendsANewBallAfterALostOne()
+    {
+        AudioManager audio = null;
+        Pinball pinball = null;
+        GameObject bumper = null;
+        var morte = Clip("morte");
+        Host.Build(() =>
+        {
+            Telecamera();
+            audio = NuovoAudioManager();
+            new GameObject("UiManager").AddComponent<UiManager>();
+            pinball = new GameObject("Pinball").AddComponent<Pinball>();
+            pinball.braccioSx = new GameObject("BraccioSx").AddComponent<HingeJoint2D>();
+            pinball.braccioDx = new GameObject("BraccioDx").AddComponent<HingeJoint2D>();
+            pinball.potenzaAlzata = 900f;
+            pinball.potenzaRitorno = 300f;
+            pinball.scrittaPunti = new GameObject("Punti").AddComponent<TextMesh>();
+            pinball.telecamera = Camera.main.transform;
+            pinball.spawner = new GameObject("Spawner").transform;
+            pinball.spawner.position = new Vector3(2f, 3f, 0f);
+            pinball.lineaMorte = new GameObject("LineaMorte").transform;
+            pinball.lineaMorte.position = new Vector3(0f, -5f, 0f);
+            pinball.obiettivo = new GameObject("Obiettivo").transform;
+            pinball.posizioniObiettivo = new[] { new GameObject("Posizione").transform };
+            pinball.suonoMorte = morte;
+            // The ball the table copies, parked above the table.
+            var pallina = new GameObject("Pallina");
+            pallina.transform.position = new Vector3(0f, 100f, 0f);
+            pallina.AddComponent<CircleCollider2D>();
+            var pallinaPinball = pallina.AddComponent<PallinaPinball>();
+            pallinaPinball.lineaMorte = pinball.lineaMorte;
+            pallinaPinball.pinball = pinball;
+            pinball.pallina = pallina.transform;
+            bumper = new GameObject("Bumper");
+            bumper.AddComponent<CircleCollider2D>().isTrigger = true;
+            var scriptBumper = bumper.AddComponent<Pinball_Bumper>();
+            scriptBumper.pinballScript = pinball;
+            scriptBumper.punteggio = 10;
+        });
+        Host.Step();
+        var palla = Object.FindObjectsOfType<PallinaPinball>().Single(p => p.transform.position == new Vector3(2f, 3f, 0f));
+
+        pinball.toccoSx = true;
+        Host.Step();
+        Assert.Equal(900f, pinball.braccioSx.motor.motorSpeed);
+        Assert.Equal(300f, pinball.braccioDx.motor.motorSpeed);
+
+        Host.Trigger2D(palla.gameObject, bumper);
+        Assert.Equal(10, pinball.punteggio);
+        Assert.Equal("10", pinball.scrittaPunti.text);
+
+        palla.transform.position = new Vector3(0f, -6f, 0f);
+        Host.Step();
+        Assert.True(palla == null);
+        Assert.Contains(morte, Suonati(audio));
+        Host.StepSeconds(1.1f);
+        // The ball the table copies and the new one.
+        Assert.Equal(2, Object.FindObjectsOfType<PallinaPinball>().Length);
+    }
+
+    [Fact]
+    public void PotteryClayExpandsWhileTheFingerGoesUpAndShrinksWhenItComesDown()
+    {
+        Pottery vaso = null;
+        GameObject anello = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            new GameObject("ControllerFase").AddComponent<ControllerFase>();
+            vaso = new GameObject("Pottery").AddComponent<Pottery>();
+            vaso.vaso = new GameObject("Vaso").transform;
+            vaso.vaso.position = new Vector3(0f, 1f, 0f);
+            vaso.containerCollider = new GameObject("Container").transform;
+            anello = new GameObject("Anello");
+            anello.SetActive(false);
+            anello.transform.SetParent(vaso.containerCollider);
+            var touchable = NuovoTouchable(anello, new Vector3(4f, 4f, 1f));
+            vaso.colliders = new[] { anello.transform };
+            var mesh = new Mesh();
+            mesh.AddBlendShapeFrame("Forma0", 100f, null, null, null);
+            mesh.AddBlendShapeFrame("Forma1", 100f, null, null, null);
+            vaso.mesh = new GameObject("Mesh").AddComponent<SkinnedMeshRenderer>();
+            vaso.mesh.sharedMesh = mesh;
+            vaso.velocitaRotazione = 10f;
+            vaso.modificatoreSuGiu = 1f;
+            vaso.maxDeformazione = 100f;
+            vaso.modificatoreShrink = 500f;
+            touchable.eventi.onPress.AddListener(vaso.Toccato);
+            touchable.eventi.onKeep.AddListener(vaso.Premuto);
+            touchable.eventi.onRelease.AddListener(vaso.Lasciato);
+        });
+        Host.Step();
+        // The phase controller says the game is at its start: the first ring is there to touch.
+        Assert.True(anello.activeSelf);
+
+        Host.TouchDown(0, new Vector2(500f, 500f));
+        Host.Step();
+        Host.TouchMove(0, new Vector2(500f, 560f));
+        Host.Step(6);
+        float espanso = vaso.mesh.GetBlendShapeWeight(0);
+        Assert.True(espanso > 0f);
+        Assert.True(vaso.colliderPremuto);
+
+        Host.TouchMove(0, new Vector2(500f, 440f));
+        Host.Step(4);
+        Assert.True(vaso.mesh.GetBlendShapeWeight(0) < espanso);
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.False(vaso.colliderPremuto);
+    }
+
+    [Fact]
+    public void KeyboardKeyTypesItsLetterAfterThePressAndTheDeleteKeyRubsLettersOut()
+    {
+        AudioManager audio = null;
+        Tastiera tastiera = null;
+        PulsanteTastiera tasto = null;
+        var clic = Clip("clic");
+        Host.Build(() =>
+        {
+            Telecamera();
+            audio = NuovoAudioManager();
+            tastiera = new GameObject("Tastiera").AddComponent<Tastiera>();
+            tastiera.scritta = new GameObject("Scritta").AddComponent<UnityEngine.UI.Text>();
+            tastiera.scritta.text = "ci";
+            tastiera.tempoRipetizione = 0.4f;
+            tastiera.suoniTasto = new[] { clic };
+            var go = new GameObject("TastoA");
+            var touchable = NuovoTouchable(go, new Vector3(2f, 2f, 1f));
+            tasto = go.AddComponent<PulsanteTastiera>();
+            tasto.lettera = "a";
+            tasto.tastiera = tastiera;
+            tasto.pulsante = new GameObject("Pulsante");
+            tasto.pulsante.AddComponent<MeshRenderer>();
+            tasto.curvaPressione = tasto.curvaLascia = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+            tasto.suonoPremuto = new[] { Clip("giu") };
+            tasto.suonoLasciato = new[] { Clip("su") };
+            touchable.eventi.onPress.AddListener(tasto.Premi);
+            touchable.eventi.onRelease.AddListener(tasto.Lascia);
+        });
+
+        Host.TouchDown(0, new Vector2(500f, 500f));
+        Host.StepSeconds(0.5f);
+        Assert.Equal("ci", tastiera.scritta.text);
+        Assert.True(tasto.pulsante.transform.localPosition.y < -1f);
+        Host.StepSeconds(0.6f);
+        Assert.Equal("cia", tastiera.scritta.text);
+        Assert.Contains(clic, audio.GetComponentsInChildren<AudioSource>().Select(Host.LastOneShot));
+        Host.TouchUp(0);
+        Host.StepSeconds(1.1f);
+        Assert.Equal(0f, tasto.pulsante.transform.localPosition.y, 3);
+
+        // The delete key held for a little over two repeats.
+        tastiera.StartCancella();
+        Host.StepSeconds(0.9f);
+        tastiera.StopCancella();
+        Host.StepSeconds(1f);
+        Assert.Equal("", tastiera.scritta.text);
+    }
+
+    [Fact]
+    public void PufferBallStringRunsFromTheBallToItsAnchorAsTheBallIsPulled()
+    {
+        PufferBall palla = null;
+        Host.Build(() =>
+        {
+            palla = new GameObject("PufferBall").AddComponent<PufferBall>();
+            palla.endPoint = new GameObject("Aggancio").transform;
+            palla.endPoint.position = new Vector3(0f, 4f, 0f);
+            palla.linea = palla.gameObject.AddComponent<LineRenderer>();
+        });
+
+        palla.transform.position = new Vector3(1f, -2f, 0f);
+        Host.Step();
+        Assert.Equal(new Vector3(1f, -2f, 0f), palla.linea.GetPosition(0));
+        Assert.Equal(new Vector3(0f, 4f, 0f), palla.linea.GetPosition(1));
+    }
+
+    [Fact]
+    public void PunchingBagTapPushesTheBagBackThenReturnsItWithAPunchSound()
+    {
+        AudioManager audio = null;
+        SaccoBoxe sacco = null;
+        var pugno = Clip("pugno");
+        Host.Build(() =>
+        {
+            Telecamera();
+            audio = NuovoAudioManager();
+            var go = new GameObject("Sacco");
+            var touchable = NuovoTouchable(go, new Vector3(2f, 4f, 2f));
+            sacco = go.AddComponent<SaccoBoxe>();
+            sacco.telecamera = Camera.main.gameObject;
+            sacco.potenzaPugno = 0.5f;
+            sacco.tempoHit = 0.2f;
+            sacco.asta = new GameObject("Asta").AddComponent<Rigidbody>();
+            sacco.astaX = new GameObject("AstaX").AddComponent<Rigidbody>();
+            sacco.astaNuova = new GameObject("AstaNuova").AddComponent<Rigidbody>();
+            sacco.centroSacco = new GameObject("Centro").transform;
+            sacco.particellaTransformSystem = new GameObject("Particelle").AddComponent<ParticleSystem>();
+            sacco.particellaTransform = sacco.particellaTransformSystem.transform;
+            sacco.suonoPugno = new[] { pugno };
+            sacco.volume = 1f;
+            touchable.eventi.onTap.AddListener(sacco.Colpito);
+            touchable.eventi.onTap.AddListener(sacco.ColpoSfx);
+        });
+        Host.Step();
+
+        Host.TouchDown(0, new Vector2(500f, 500f));
+        Host.Step();
+        Host.TouchUp(0);
+        Host.Step();
+        // Pushed along the camera's back direction by potenzaPugno.
+        Assert.Equal(-0.5f, sacco.transform.position.z, 3);
+        Assert.True(sacco.particellaTransformSystem.isPlaying);
+        Assert.Equal(new[] { pugno }, Suonati(audio));
+        Host.StepSeconds(0.3f);
+        Assert.Equal(0f, sacco.transform.position.z, 3);
+        Assert.Equal(new Vector3(0f, 0f, 50f), sacco.asta.angularVelocity);
+    }
+
+    [Fact]
+    public void TypewriterTypesACapitalAfterShiftAndMovesTheCarriage()
+    {
+        ControllerTypewriter macchina = null;
+        TypewriterTasto shift = null, tastoA = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            NuovoAudioManager();
+            macchina = new GameObject("Typewriter").AddComponent<ControllerTypewriter>();
+            macchina.foglio = new GameObject("Foglio").AddComponent<TextMesh>();
+            macchina.carrello = new GameObject("Carrello").transform;
+            macchina.passoCarrello = new Vector3(-0.1f, 0f, 0f);
+            macchina.suoniTasti = new[] { Clip("tac") };
+            TypewriterTasto Tasto(string nome, float x)
+            {
+                var go = new GameObject(nome);
+                go.transform.position = new Vector3(x, 0f, 0f);
+                var touchable = go.AddComponent<Touchable>();
+                var tasto = go.AddComponent<TypewriterTasto>();
+                tasto.controller = macchina;
+                tasto.colliderBox = go.AddComponent<BoxCollider>();
+                tasto.colliderSfera = go.AddComponent<SphereCollider>();
+                tasto.tastoTransform = go.transform;
+                tasto.scritta = go.AddComponent<TextMesh>();
+                touchable.eventi.onPress.AddListener(t => tasto.OnPress());
+                touchable.eventi.onRelease.AddListener(t => tasto.OnRelease());
+                return tasto;
+            }
+            shift = Tasto("Shift", -2f);
+            shift.isShift = true;
+            tastoA = Tasto("A", 2f);
+            tastoA.lettera = "a";
+        });
+
+        foreach (var (tasto, x) in new[] { (shift, 300f), (tastoA, 700f), (tastoA, 700f) })
+        {
+            Host.TouchDown(0, new Vector2(x, 500f));
+            Host.Step();
+            Assert.Equal(new Vector3(1f, 0.5f, 1f), tasto.tastoTransform.localScale);
+            Assert.False(tasto.colliderBox.enabled);
+            Host.TouchUp(0);
+            Host.Step(2);
+            Assert.True(tasto.colliderBox.enabled);
+        }
+        Assert.Equal("Aa", macchina.foglio.text);
+        Assert.Equal(-0.2f, macchina.carrello.localPosition.x, 3);
+    }
+
+    [Fact]
+    public void JigsawPieceDraggedOntoItsSlotSnapsInAndTheFinishedPuzzleGivesWayToTheNext()
+    {
+        AudioManager audio = null;
+        GameManager gestore = null;
+        Puzzle puzzle = null;
+        Transform pezzo = null;
+        var vittoria = Clip("vittoria");
+        Host.Build(() =>
+        {
+            Host.SetScreen(1000, 1000);
+            var camera = new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+            camera.transform.position = new Vector3(0f, 15f, 0f);
+            camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+            camera.orthographic = true;
+            camera.orthographicSize = 5f;
+            audio = NuovoAudioManager();
+            gestore = new GameObject("GameManager").AddComponent<GameManager>();
+            puzzle = new GameObject("Puzzle1").AddComponent<Puzzle>();
+            var prossimo = new GameObject("Puzzle2");
+            prossimo.SetActive(false);
+            gestore.puzzle = new[] { puzzle.gameObject, prossimo };
+            puzzle.numPuzzle = 1;
+            puzzle.sogliaIncastro = 0.5f;
+            puzzle.curvaIncastro = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+            var go = new GameObject("Pezzo");
+            pezzo = go.transform;
+            pezzo.SetParent(puzzle.transform);
+            var touchable = NuovoTouchable(go, new Vector3(1f, 0.2f, 1f));
+            go.AddComponent<MeshCollider>();
+            go.AddComponent<MeshRenderer>();
+            go.AddComponent<ShaderFlashController>();
+            puzzle.pezzi = new[] { pezzo };
+            puzzle.pezziMessi = new bool[1];
+            puzzle.incavi = new[] { new GameObject("Incavo").transform };
+            puzzle.incavi[0].position = new Vector3(2f, 5f, 1f);
+            puzzle.posizioniCasuali = new[] { new Vector3(-2f, 5f, -1f) };
+            puzzle.posizionePreso = new GameObject("Preso").transform;
+            puzzle.posizioneAppoggiato = new GameObject("Appoggiato").transform;
+            puzzle.triggerOverlay = new GameObject("Overlay");
+            puzzle.griglia = new GameObject("Griglia").transform;
+            puzzle.griglia.gameObject.AddComponent<MeshRenderer>();
+            puzzle.flash = new GameObject("Flash", typeof(RectTransform)).AddComponent<SpriteRenderer>();
+            puzzle.suonoOtturatore = Clip("otturatore");
+            puzzle.suonoPezzoMesso = Clip("messo");
+            puzzle.suonoVittoria = vittoria;
+            touchable.eventi.onPress.AddListener(t => puzzle.PezzoSelezionato(0));
+            touchable.eventi.onBeginDrag.AddListener(puzzle.OnBeginDrag);
+            touchable.eventi.onDrag.AddListener(puzzle.OnDrag);
+            touchable.eventi.onRelease.AddListener(puzzle.OnRelease);
+        });
+        // The pieces are shuffled to their random places first.
+        Host.StepSeconds(6f);
+        Assert.Equal(new Vector3(-2f, 5f, -1f), pezzo.position);
+
+        Host.TouchDown(0, new Vector2(300f, 400f));
+        Host.Step();
+        Host.TouchMove(0, new Vector2(500f, 500f));
+        Host.Step();
+        Host.TouchMove(0, new Vector2(700f, 600f));
+        Host.Step();
+        Host.TouchUp(0);
+        Host.Step();
+
+        Assert.Equal(new Vector3(2f, 5f, 1f), pezzo.position);
+        Assert.True(puzzle.pezziMessi[0]);
+        Assert.False(puzzle.triggerOverlay.activeSelf);
+        Assert.Equal(3, NumeroSuoni(audio));
+        Assert.Contains(vittoria, Suonati(audio));
+        Assert.Equal(1, gestore.puzzleAttuale);
+        Assert.False(puzzle.gameObject.activeSelf);
+        Assert.True(gestore.puzzle[1].activeSelf);
+    }
+
+    [Fact]
+    public void PaintRollerFollowsTheFingerSprayingTheColourWithItsSoundFadingInAndOut()
+    {
+        RulloPittura rullo = null;
+        AudioSource suono = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            NuovoAudioManager();
+            var muro = new GameObject("Muro");
+            muro.transform.position = new Vector3(0f, 0f, 1f);
+            var touchable = NuovoTouchable(muro, new Vector3(10f, 10f, 0.1f));
+            rullo = new GameObject("Rullo").AddComponent<RulloPittura>();
+            suono = rullo.gameObject.AddComponent<AudioSource>();
+            suono.clip = Clip("rullo", 5f);
+            rullo.colori = new[] { Color.red, Color.blue };
+            rullo.velocitaLerp = 1f;
+            rullo.particelleVernice = new GameObject("Vernice").AddComponent<ParticleSystem>();
+            rullo.rullo = new GameObject("Manico").transform;
+            rullo.rulloGirevole = new GameObject("Girevole").transform;
+            rullo.rulloGirevole.SetParent(rullo.rullo);
+            touchable.eventi.onPress.AddListener(rullo.OnPress);
+            touchable.eventi.onKeep.AddListener(rullo.OnKeep);
+            touchable.eventi.onRelease.AddListener(rullo.OnRelease);
+        });
+        Host.Step();
+        rullo.CambiaColore();
+
+        Host.TouchDown(0, new Vector2(500f, 500f));
+        Host.Step();
+        Host.TouchMove(0, new Vector2(500f, 700f));
+        Host.StepSeconds(0.5f);
+        Assert.True(suono.isPlaying);
+        Assert.Equal(1f, suono.volume, 3);
+        Assert.True(rullo.particelleVernice.gameObject.activeSelf);
+        Assert.Equal(Color.blue, rullo.particelleVernice.main.startColor.color);
+        Assert.Equal(2f, rullo.transform.position.y, 3);
+
+        Host.TouchUp(0);
+        Host.StepSeconds(0.5f);
+        Assert.False(rullo.particelleVernice.gameObject.activeSelf);
+        Assert.False(suono.isPlaying);
+        Assert.Equal(0f, suono.volume, 3);
+    }
+
+    [Fact]
+    public void ZenStoneIsPickedUpDraggedAndLetGoWithThePointer()
+    {
+        SassiZen sassiZen = null;
+        Pietra pietra = null;
+        var forma = new Mesh();
+        Host.Build(() =>
+        {
+            Telecamera();
+            sassiZen = new GameObject("SassiZen").AddComponent<SassiZen>();
+            sassiZen.containerSassi = new GameObject("Sassi").transform;
+            sassiZen.posizionePietraCielo = new GameObject("Cielo").transform;
+            sassiZen.scrittaTutorial = new GameObject("ScrittaTutorial");
+            sassiZen.sassiZenTutorial = new GameObject("Tutorial").AddComponent<SpriteRenderer>();
+            new GameObject("Figlio0").transform.SetParent(sassiZen.transform);
+            new GameObject("Figlio1").transform.SetParent(sassiZen.transform);
+            var go = new GameObject("Pietra");
+            go.transform.SetParent(sassiZen.containerSassi);
+            var touchable = NuovoTouchable(go, new Vector3(2f, 2f, 1f));
+            go.AddComponent<MeshFilter>();
+            go.AddComponent<MeshCollider>();
+            go.AddComponent<MeshRenderer>();
+            pietra = go.AddComponent<Pietra>();
+            pietra.myRigid = go.AddComponent<Rigidbody>();
+            pietra.raggiungitoreFigliCollider = go.AddComponent<SphereCollider>();
+            pietra.raggiungitoreFigliCollider.enabled = false;
+            sassiZen.sassi = new[] { go };
+            sassiZen.meshSassi = new[] { forma };
+            sassiZen.colliderSassi = new[] { forma };
+            touchable.eventi.onPress.AddListener(t => sassiZen.PrendiPietra(pietra));
+            touchable.eventi.onBeginDrag.AddListener(sassiZen.OnBeginDrag);
+            touchable.eventi.onKeep.AddListener(sassiZen.OnKeep);
+        });
+        Host.Step();
+        Assert.Same(forma, pietra.GetComponent<MeshFilter>().sharedMesh);
+        Assert.Equal(0, pietra.tipoPietra);
+
+        sassiZen.EntraPietra();
+        Assert.True(Tuvi.Utility.Tutorial.PietraPresa);
+        Assert.True(sassiZen.scrittaTutorial.activeSelf);
+
+        Host.MouseDown(new Vector2(500f, 500f));
+        Host.Step();
+        Assert.Same(sassiZen.posizionePietraCielo, pietra.transform.parent);
+        Assert.True(pietra.isPreso);
+        Assert.True(pietra.myRigid.isKinematic);
+
+        Host.MouseMove(new Vector2(700f, 500f));
+        Host.Step();
+        Assert.False(sassiZen.scrittaTutorial.activeSelf);
+        // Eased toward the pointer on the drag plane at depth 350.
+        Assert.Equal(245f, pietra.transform.position.z, 1);
+
+        Host.MouseUp(new Vector2(700f, 500f));
+        Host.Step(2);
+        Assert.Same(sassiZen.containerSassi, pietra.transform.parent);
+        Assert.False(pietra.isPreso);
+        Assert.False(pietra.myRigid.isKinematic);
+    }
+
+    [Fact]
+    public void RubikSwipeOnTheTopTurnsTheCubeAndSwipingBackSolvesIt()
+    {
+        AudioManager audio = null;
+        Rubik rubik = null;
+        var vittoria = Clip("vittoria");
+        Host.Build(() =>
+        {
+            Host.SetScreen(1000, 1000);
+            var camera = new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+            camera.transform.position = new Vector3(0f, 10f, 0f);
+            camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+            camera.orthographic = true;
+            camera.orthographicSize = 5f;
+            audio = NuovoAudioManager();
+            new GameObject("Rubik_Control").AddComponent<Rubik_Control>();
+            new GameObject("Cubo_Control").AddComponent<Cubo_Control>();
+            rubik = new GameObject("Rubik").AddComponent<Rubik>();
+            rubik.containerCubo = new GameObject("Cubo").transform;
+            rubik.containerCubo.SetParent(rubik.transform);
+            rubik.cubetti = new CubettoRubik[0];
+            rubik.sogliaDifferenzaSwipe = 10f;
+            rubik.suonoVittoria = vittoria;
+            rubik.perniRotazione = new Transform[6];
+            for (int i = 0; i < 6; i++)
+            {
+                rubik.perniRotazione[i] = new GameObject("Perno" + i).transform;
+                rubik.perniRotazione[i].SetParent(rubik.containerCubo);
+            }
+            // The walls in the colour order: yellow on top, orange at the back, red in front, white
+            // below, green on the left, blue on the right.
+            var colori = new[] { ColoreRubik.Giallo, ColoreRubik.Arancione, ColoreRubik.Rosso, ColoreRubik.Bianco, ColoreRubik.Verde, ColoreRubik.Blu };
+            var lati = new[] { Direzione.Up, Direzione.Back, Direzione.Front, Direzione.Down, Direzione.Left, Direzione.Right };
+            var normali = new[] { Vector3.up, Vector3.back, Vector3.forward, Vector3.down, Vector3.left, Vector3.right };
+            var minifacce = new MinifacciaRubik[6][];
+            rubik.facceCubo = new FacciaRubik[6];
+            for (int f = 0; f < 6; f++)
+            {
+                rubik.facceCubo[f] = new GameObject("Faccia" + f).AddComponent<FacciaRubik>();
+                rubik.facceCubo[f].direzione = lati[f];
+                Vector3 u = Vector3.Cross(normali[f], Mathf.Abs(normali[f].y) > 0.5f ? Vector3.right : Vector3.up);
+                Vector3 v = Vector3.Cross(normali[f], u);
+                minifacce[f] = new MinifacciaRubik[9];
+                for (int k = 0; k < 9; k++)
+                {
+                    var go = new GameObject("Minifaccia" + f + k);
+                    go.transform.SetParent(rubik.containerCubo);
+                    go.transform.position = normali[f] * 1.5f + u * (k % 3 - 1) + v * (k / 3 - 1);
+                    var minifaccia = minifacce[f][k] = go.AddComponent<MinifacciaRubik>();
+                    minifaccia.colore = colori[f];
+                    minifaccia.myCollider = go.AddComponent<BoxCollider>();
+                    minifaccia.myCollider.size = new Vector3(0.9f, 0.1f, 0.9f);
+                }
+            }
+            rubik.minifacceGialle = minifacce[0];
+            rubik.minifacceArancioni = minifacce[1];
+            rubik.minifacceRosse = minifacce[2];
+            rubik.minifacceBianche = minifacce[3];
+            rubik.minifacceVerdi = minifacce[4];
+            rubik.minifacceBlu = minifacce[5];
+            var centro = minifacce[0][4];
+            var touchable = centro.gameObject.AddComponent<Touchable>();
+            touchable.eventi.onPress.AddListener(t => rubik.OnPressMinifaccia(centro));
+            touchable.eventi.onRelease.AddListener(rubik.OnRelase);
+            touchable.eventi.onSwipe.AddListener(rubik.OnSwipeMinifaccia);
+        });
+        Host.Step();
+
+        void Swipe(float daX, float aX)
+        {
+            Host.TouchDown(0, new Vector2(daX, 500f));
+            Host.Step();
+            Host.TouchMove(0, new Vector2((daX + aX) / 2f, 500f));
+            Host.Step();
+            Host.TouchUp(0, new Vector2(aX, 500f));
+            Host.Step(3);
+        }
+
+        // One quarter turn a swipe: the red sticker in front goes to a side wall.
+        Swipe(500f, 700f);
+        Assert.Equal(90f, Quaternion.Angle(Quaternion.identity, rubik.perniRotazione[3].rotation), 1);
+        Assert.False(rubik.minifacceRosse[0].isCorrect);
+        Assert.True(rubik.minifacceGialle[0].isCorrect);
+        Assert.Equal(0, NumeroSuoni(audio));
+
+        Swipe(500f, 300f);
+        Assert.Equal(0f, Quaternion.Angle(Quaternion.identity, rubik.perniRotazione[3].rotation), 1);
+        Assert.True(rubik.minifacceRosse[0].isCorrect);
+        Assert.Equal(new[] { vittoria }, Suonati(audio));
+        Assert.Equal(1, Rubik_Control.current.contatoreRubik);
+    }
+}

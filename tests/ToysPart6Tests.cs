@@ -1,0 +1,816 @@
+using System.Collections.Generic;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+public class ToysPart6Tests : TestBase
+{
+    // An orthographic camera at z = -10 on a 1000 x 1000 screen: one world unit is 100 pixels, (500, 500) is the origin.
+    static Camera Telecamera()
+    {
+        Host.SetScreen(1000, 1000);
+        var go = new GameObject("Camera") { tag = "MainCamera" };
+        go.transform.position = new Vector3(0f, 0f, -10f);
+        var camera = go.AddComponent<Camera>();
+        camera.orthographic = true;
+        camera.orthographicSize = 5f;
+        return camera;
+    }
+
+    static Vector2 Schermo(float x, float y) => new Vector2(500f + x * 100f, 500f + y * 100f);
+
+    static Touchable NuovoTouchable(string nome, Vector3 posizione, Vector3 dimensioni)
+    {
+        var go = new GameObject(nome);
+        go.transform.position = posizione;
+        go.AddComponent<BoxCollider>().size = dimensioni;
+        return go.AddComponent<Touchable>();
+    }
+
+    static T Nuovo<T>(string nome, Vector3 posizione = default) where T : Component
+    {
+        var go = new GameObject(nome);
+        go.transform.position = posizione;
+        return typeof(T) == typeof(Transform) ? (T)(Component)go.transform : go.AddComponent<T>();
+    }
+
+    static void Vicino(Vector3 atteso, Vector3 reale) => Assert.True(Vector3.Distance(atteso, reale) < 1e-3f, $"{atteso} != {reale}");
+
+    static AudioSource[] Audio()
+    {
+        var audio = new GameObject("AudioManager").AddComponent<AudioManager>();
+        return audio.GetComponentsInChildren<AudioSource>();
+    }
+
+    static int Suoni(AudioSource[] canali)
+    {
+        int n = 0;
+        foreach (var canale in canali) n += Host.OneShots(canale);
+        return n;
+    }
+
+    [Fact]
+    public void SequinsAreLaidOutAndAStrokeDownFlipsTheSequinItLeaves()
+    {
+        Sequin sequin = null;
+        AudioSource[] canali;
+        Host.Build(() =>
+        {
+            Telecamera();
+            var prefab = new GameObject("PrefabSequin");
+            prefab.AddComponent<GestitoreSequin>();
+            var faccia = new GameObject("Faccia");
+            faccia.transform.SetParent(prefab.transform, false);
+            faccia.AddComponent<SphereCollider>().isTrigger = true;
+            faccia.AddComponent<MeshRenderer>();
+            prefab.transform.position = new Vector3(50f, 50f, 0f);
+
+            sequin = Nuovo<Sequin>("Sequin");
+            sequin.gameObject.AddComponent<SphereCollider>().isTrigger = true;
+            sequin.prefabSequin = prefab;
+            sequin.listaSequinToccati = new List<Transform>();
+            sequin.myTrans = sequin.transform;
+            sequin.direzioneOrientatoInBasso = Nuovo<Transform>("Basso");
+            sequin.direzioneOrientatoInBasso.rotation = Quaternion.Euler(0f, 0f, 180f);
+            sequin.direzioneOrientatoInAlto = Nuovo<Transform>("Alto");
+            sequin.angoloAltoSx = Nuovo<Transform>("AltoSx", new Vector3(-1f, 1f, 0f));
+            sequin.angoloBassoDx = Nuovo<Transform>("BassoDx", new Vector3(1f, -1f, 0f));
+            sequin.containerSequin = Nuovo<Transform>("Container");
+            sequin.coloriCausali = new[] { Color.red };
+            sequin.materialeSequin = new Material((Shader)null);
+            var riflessoPadre = Nuovo<GestitoreSequin>("RiflessoPadre");
+            sequin.riflessoSprite = new GameObject("Riflesso").AddComponent<SpriteRenderer>();
+            sequin.riflesso = sequin.riflessoSprite.transform;
+            sequin.riflesso.SetParent(riflessoPadre.transform, false);
+            sequin.suonoSequin = AudioClip.Create("sequin", 10, 1, 44100, false);
+
+            var touchable = NuovoTouchable("Tessuto", new Vector3(0f, 0f, 1f), new Vector3(4f, 4f, 0.1f));
+            touchable.eventi.onPress.AddListener(sequin.OnPress);
+            touchable.eventi.onKeep.AddListener(sequin.Tocca);
+            touchable.eventi.onRelease.AddListener(sequin.FinisciTratto);
+        });
+        Host.Step();
+        canali = Audio();
+
+        // Rows and columns one unit apart across the 2 x 2 rectangle: 3 x 3 sequins, in a colour of coloriCausali.
+        Assert.Equal(9, sequin.containerSequin.childCount);
+        var primo = sequin.containerSequin.GetChild(0);
+        Vicino(new Vector3(-1f, 1f, 0f), primo.position);
+        Assert.Equal(Color.red, primo.GetComponentInChildren<MeshRenderer>().material.color);
+
+        Host.TouchDown(0, Schermo(-1f, 0.5f));
+        Host.Step();
+        Vicino(new Vector3(-1f, 0.5f, 0f), sequin.transform.position);
+        Host.TouchMove(0, Schermo(-1f, -0.5f));
+        Host.Step(2);
+        Assert.Equal(-0.5f, sequin.transform.position.y, 3);
+
+        var faccia = primo.GetChild(0).gameObject;
+        Host.Trigger(sequin.gameObject, faccia);
+        Assert.Contains(primo, sequin.listaSequinToccati);
+        Host.Trigger(sequin.gameObject, faccia, "Exit");
+        Host.TouchUp(0);
+        Host.Step(90);
+        Assert.Equal(180f, primo.localEulerAngles.z, 1);
+        Assert.Equal(1, Suoni(canali));
+    }
+
+    // An orthographic camera 10 units above the origin looking down: screen x is world x, screen y is world z.
+    static Camera TelecameraDallAlto()
+    {
+        var camera = Telecamera();
+        camera.transform.position = new Vector3(0f, 10f, 0f);
+        camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+        return camera;
+    }
+
+    static GameObject Collisore(string nome, Vector3 posizione, Vector3 dimensioni, int layer = 0)
+    {
+        var go = new GameObject(nome) { layer = layer };
+        go.transform.position = posizione;
+        go.AddComponent<BoxCollider>().size = dimensioni;
+        return go;
+    }
+
+    static AudioClip Clip(string nome, int campioni = 10) => AudioClip.Create(nome, campioni, 1, 44100, false);
+
+    [Fact]
+    public void SingingBowlRingsOnTheRimAndTheMalletFollowsTheFingerRound()
+    {
+        SingingBowl ciotola = null;
+        Host.Build(() =>
+        {
+            var camera = TelecameraDallAlto();
+            new GameObject("HandTracker").AddComponent<HandTracker>();
+            new GameObject("GameManager").AddComponent<GameManager>();
+            Collisore("Ciotola", Vector3.zero, new Vector3(2f, 0.2f, 2f), 8);
+            Collisore("Pavimento", new Vector3(0f, -1f, 0f), new Vector3(20f, 0.1f, 20f), 9);
+            ciotola = Nuovo<SingingBowl>("SingingBowl");
+            ciotola.teleCamera = camera;
+            ciotola.layerMask = 1 << 8;
+            ciotola.layerMask2 = 1 << 9;
+            ciotola.puntatore = Nuovo<Transform>("Puntatore", new Vector3(0f, 0f, -0.5f));
+            ciotola.collisore = Nuovo<Transform>("Collisore", new Vector3(0f, 0f, -0.5f));
+            ciotola.mazza = Nuovo<Transform>("Mazza");
+            ciotola.pernoCamera = Nuovo<Transform>("Perno");
+            ciotola.lerpSpeed = 10f;
+            ciotola.suono = ciotola.gameObject.AddComponent<AudioSource>();
+            ciotola.suonoDong = new GameObject("Dong").AddComponent<AudioSource>();
+            ciotola.suonoDongClip = Clip("dong");
+        });
+
+        Host.TouchDown(0, Schermo(0f, -0.5f));
+        Host.Step();
+        Assert.True(ciotola.toccato);
+        Assert.True(ciotola.suonoDong.isPlaying);
+        Assert.True(GameManager.Instance.ripro);
+
+        Host.TouchMove(0, Schermo(1f, -0.5f));
+        Host.Step(60);
+        Assert.Equal(1f, ciotola.collisore.position.x, 2);
+        Assert.InRange(ciotola.angolo, -70f, -60f);
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.False(ciotola.toccato);
+    }
+
+    [Fact]
+    public void SketchPencilFollowsTheDragAndEndsWhereTheFingerLifts()
+    {
+        SketchController sketch = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            new GameObject("GameManager").AddComponent<GameManager>();
+            sketch = Nuovo<SketchController>("Sketch");
+            sketch.matita = Nuovo<Transform>("Matita");
+            sketch.scia = sketch.matita.gameObject.AddComponent<TrailRenderer>();
+            sketch.velocitaLerp = 10f;
+            sketch.suoniHit = new[] { Clip("hit") };
+            sketch.suoniTrascinamento = new AudioClip[0];
+            var foglio = NuovoTouchable("Foglio", Vector3.zero, new Vector3(8f, 8f, 0.1f));
+            foglio.eventi.onPress.AddListener(sketch.OnPress);
+            foglio.eventi.onBeginDrag.AddListener(sketch.OnBeginDrag);
+            foglio.eventi.onDrag.AddListener(sketch.OnDrag);
+            foglio.eventi.onRelease.AddListener(sketch.OnRelease);
+        });
+        var canali = Audio();
+
+        Host.TouchDown(0, Schermo(1f, 1f));
+        Host.Step();
+        Vicino(new Vector3(1f, 1f, 0f), sketch.matita.position);
+        Assert.True(GameManager.Instance.ripro);
+        Assert.Equal(1, Suoni(canali));
+
+        Host.TouchMove(0, Schermo(2f, 1f));
+        Host.Step();
+        Assert.InRange(sketch.matita.position.x, 1.01f, 1.99f);
+        Host.TouchUp(0);
+        Host.Step();
+        Vicino(new Vector3(2f, 1f, 0f), sketch.matita.position);
+    }
+
+    [Fact]
+    public void SlimeDentsUnderTheFingerAndSpringsBack()
+    {
+        Slime slime = null;
+        Mesh mesh = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            var corpo = NuovoTouchable("Slime", Vector3.zero, new Vector3(4f, 4f, 0.1f));
+            mesh = corpo.gameObject.AddComponent<MeshFilter>().mesh;
+            mesh.vertices = new[] { Vector3.zero, new Vector3(2f, 0f, 0f), new Vector3(0f, 2f, 0f) };
+            var deformer = corpo.gameObject.AddComponent<MeshDeformer>();
+            var input = corpo.gameObject.AddComponent<MeshDeformerInput>();
+            corpo.eventi.onKeep.AddListener(input.OnKeep);
+            slime = corpo.gameObject.AddComponent<Slime>();
+            slime.scriptMeshDeformer = deformer;
+            slime.scriptMeshDeformerInput = input;
+            slime.meshRenderer = corpo.gameObject.AddComponent<MeshRenderer>();
+            slime.numeroSlime = 1;
+            slime.materiali = new[] { new Slime.MaterialeSlime { materiale = new Material((Shader)null), force = 20f, forceOffset = 0.1f, springForce = 20f, damping = 5f } };
+        });
+        Host.Step();
+        Assert.Equal(20f, slime.scriptMeshDeformer.force);
+
+        Host.TouchDown(0, Schermo(0f, 0f));
+        Host.Step(10);
+        float affondato = mesh.vertices[0].z;
+        Assert.True(affondato > 0.01f, affondato.ToString());
+        Host.TouchUp(0);
+        Host.Step(180);
+        Assert.True(Mathf.Abs(mesh.vertices[0].z) < affondato / 10f);
+    }
+
+    [Fact]
+    public void SmoothInkStrokeCrumblesOnReleaseAndUndoBringsItBack()
+    {
+        SmoothInk inchiostro = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            Audio();
+            new GameObject("HandTracker").AddComponent<HandTracker>();
+            new GameObject("GameManager").AddComponent<GameManager>();
+            Collisore("SwipeArea", Vector3.zero, new Vector3(8f, 8f, 0.1f), 8);
+            var tratto = new GameObject("Tratto");
+            tratto.transform.position = new Vector3(50f, 50f, 0f);
+            var sgrana = tratto.AddComponent<SgranaScia>();
+            sgrana.animParticle = tratto.AddComponent<ParticleSystem>();
+            sgrana.animTratto = tratto.AddComponent<Animation>();
+            new GameObject("Punta").transform.SetParent(tratto.transform, false);
+            inchiostro = Nuovo<SmoothInk>("SmoothInk");
+            inchiostro.layerMask = 1 << 8;
+            inchiostro.tocchiMassimi = 20;
+            inchiostro.velocitaLerp = 10f;
+            inchiostro.prefabTocco = tratto;
+            inchiostro.prefabToccoMirror = new GameObject("Specchio");
+            inchiostro.pennello = Nuovo<Transform>("Pennello");
+            inchiostro.containerScie = Nuovo<Transform>("Scie");
+            inchiostro.suoni = new[] { Clip("inchiostro") };
+        });
+
+        Host.TouchDown(0, Schermo(0f, 0f));
+        Host.Step();
+        Host.TouchMove(0, Schermo(1f, 0f));
+        Host.Step(5);
+        Assert.Equal(1, inchiostro.containerScie.childCount);
+        var scia = inchiostro.containerScie.GetChild(0);
+        Assert.Equal(7, scia.childCount);
+        Assert.True(GameManager.Instance.ripro);
+
+        Host.TouchUp(0);
+        Host.Step(10);
+        Assert.All(scia.GetComponentsInChildren<Transform>(true), t => Assert.True(t == scia || !t.gameObject.activeSelf));
+        inchiostro.Undo();
+        Host.Step(10);
+        Assert.All(scia.GetComponentsInChildren<Transform>(true), t => Assert.True(t.gameObject.activeSelf));
+    }
+
+    [Fact]
+    public void SoundFirefliesFillTheScreenAndOneSlidOntoPlaysANoteAndChainsItsBurst()
+    {
+        SoundFirefliesController controller = null;
+        Host.Build(() =>
+        {
+            var camera = Telecamera();
+            var firefly = new GameObject("Firefly");
+            firefly.transform.position = new Vector3(50f, 50f, 0f);
+            firefly.AddComponent<BoxCollider>().size = new Vector3(0.8f, 0.8f, 0.1f);
+            firefly.AddComponent<Touchable>();
+            var script = firefly.AddComponent<SoundFirefly>();
+            script.particelle = firefly.AddComponent<ParticleSystem>();
+            script.particelle_1 = new GameObject("P1").AddComponent<ParticleSystem>();
+            script.particelle_2 = new GameObject("P2").AddComponent<ParticleSystem>();
+            script.particelle_1.transform.SetParent(firefly.transform, false);
+            script.particelle_2.transform.SetParent(firefly.transform, false);
+            script.cerchio = new GameObject("Cerchio");
+            script.cerchio.transform.SetParent(firefly.transform, false);
+            script.cerchio.SetActive(false);
+
+            controller = Nuovo<SoundFirefliesController>("Controller");
+            controller.telecamera = camera;
+            controller.telecameraTrans = camera.transform;
+            controller.container = Nuovo<Transform>("Container");
+            controller.prefabFirefly = firefly;
+            controller.ancoraSinistra = Nuovo<AncoraAiBordi>("Sinistra", new Vector3(-2f, 0f, 0f));
+            controller.ancoraDestra = Nuovo<AncoraAiBordi>("Destra", new Vector3(2f, 0f, 0f));
+            controller.spazioOrizzontale = 1f;
+            controller.spazioVerticale = 2f;
+            controller.tempoMinimoTraNote = 0.2f;
+            controller.tempoTraNote = 0.1f;
+            controller.volume = 1f;
+            controller.colori = new[] { Color.white, Color.cyan };
+            controller.melodia = new Melodia { spartito = new List<Melodia.Note> { Melodia.Note.Mi, Melodia.Note.Pausa } };
+            controller.note = new AudioClip[8];
+            for (int i = 0; i < 8; i++) controller.note[i] = Clip("nota" + i);
+            controller.listaAudioSources = new[] { controller.gameObject.AddComponent<AudioSource>() };
+        });
+        Host.Step();
+        // 5 columns from x -2 to 2, 5 rows 2 apart across the 10 units of the screen's height.
+        Assert.Equal(25, controller.container.childCount);
+        var centrale = controller.PrendiFireflyInPosizione(2, 2);
+        Vicino(Vector3.zero, centrale.transform.position);
+        foreach (var firefly in controller.fireflies) firefly.GetComponent<Touchable>().eventi.onEnter.AddListener(firefly.OnEnter);
+
+        Host.TouchDown(0, Schermo(0.5f, 1f));
+        Host.Step();
+        Host.TouchMove(0, Schermo(0f, 0f));
+        Host.Step();
+        Assert.Equal(1, Host.OneShots(controller.listaAudioSources[0]));
+        Assert.True(centrale.cerchio.activeSelf);
+        Host.StepSeconds(0.5f);
+        Assert.True(controller.PrendiFireflyInPosizione(0, 0).particelle_1.particleCount > 0);
+        Assert.False(centrale.cerchio.activeSelf);
+        Assert.Equal(1, controller.notaCorrente);
+    }
+
+    [Fact]
+    public void SynthPadUnderTheDraggedPointerTurnsItsSpeakerUpAndWidensItsBar()
+    {
+        Synth synth = null;
+        Host.Build(() =>
+        {
+            TelecameraDallAlto();
+            synth = Nuovo<Synth>("Synth");
+            synth.speaker = new AudioSource[4];
+            synth.rettangoli = new RectTransform[4];
+            string[] pad = { "Cassa", "Snare", "Hat", "Basso" };
+            for (int i = 0; i < 4; i++)
+            {
+                Collisore(pad[i], new Vector3(i * 2f - 3f, 0f, 0f), new Vector3(1.5f, 0.2f, 1.5f)).tag = "Synth";
+                synth.speaker[i] = new GameObject("Speaker" + i).AddComponent<AudioSource>();
+                synth.speaker[i].volume = 0f;
+                synth.rettangoli[i] = new GameObject("Barra" + i).AddComponent<RectTransform>();
+                synth.rettangoli[i].localScale = new Vector3(0f, 1f, 1f);
+            }
+            synth.pointer = Nuovo<Transform>("Pointer", new Vector3(-3f, 0.3f, -3f));
+            var trascina = synth.pointer.gameObject.AddComponent<Draggable>();
+            var tavolo = NuovoTouchable("Tavolo", new Vector3(0f, -1f, 0f), new Vector3(20f, 0.1f, 20f));
+            tavolo.eventi.onPress.AddListener(trascina.OnPress);
+            tavolo.eventi.onKeep.AddListener(trascina.OnKeep);
+            tavolo.eventi.onRelease.AddListener(trascina.OnRelease);
+        });
+
+        Host.TouchDown(0, Schermo(-3f, -3f));
+        Host.Step();
+        Host.TouchMove(0, Schermo(-1f, 0f));
+        Host.Step(20);
+        Assert.True(synth.speaker[1].volume > 0.9f);
+        Assert.Equal(0.5f, synth.rettangoli[1].localScale.x);
+        Assert.Equal(0f, synth.speaker[0].volume, 3);
+
+        Host.TouchMove(0, Schermo(-1f, -3f));
+        Host.Step(60);
+        Assert.True(synth.speaker[1].volume < 0.01f);
+        Assert.Equal(0f, synth.rettangoli[1].localScale.x);
+    }
+
+    [Fact]
+    public void GrassCutLaysTheLawnAndTheShearsCutTheRowTheyEnter()
+    {
+        TagliaErba erba = null;
+        GameObject cesoie = null;
+        Host.Build(() =>
+        {
+            new GameObject("Controller").AddComponent<ControllerPrato>();
+            var fila = new GameObject("Fila");
+            fila.transform.position = new Vector3(0f, 0f, 50f);
+            fila.AddComponent<Rigidbody>();
+            fila.AddComponent<ConfigurableJoint>();
+            erba = Nuovo<TagliaErba>("Prato");
+            erba.tag = "loto";
+            erba.gameObject.AddComponent<BoxCollider>().size = new Vector3(10f, 1f, 10f);
+            erba.prefab = fila;
+            erba.fili = new GameObject[3];
+            erba.mesh = Nuovo<MeshCollider>("Mesh").transform;
+            erba.mesh.GetComponent<MeshCollider>().enabled = false;
+            erba.containerFili = Nuovo<Transform>("Tagliati");
+            erba.angoloAltoSx = Nuovo<Transform>("AltoSx", new Vector3(-2f, 0f, 2f));
+            erba.angoloBassoDx = Nuovo<Transform>("BassoDx", new Vector3(2f, 0f, -1f));
+            erba.gapTraRighe = 1f;
+            erba.particelleErba = new GameObject("Particelle").AddComponent<ParticleSystem>();
+            erba.altoparlante = erba.gameObject.AddComponent<AudioSource>();
+            erba.scrittaPunti = new GameObject("Punti").AddComponent<TextMesh>();
+            erba.cesoie = Nuovo<Transform>("Lame", new Vector3(0f, 0f, 1f));
+            cesoie = new GameObject("Cesoie");
+            cesoie.transform.position = new Vector3(0f, 0f, 1f);
+            cesoie.AddComponent<BoxCollider>().isTrigger = true;
+            cesoie.AddComponent<Cesoie>();
+        });
+        Host.Step();
+        Assert.True(erba.inizializzato);
+        Assert.Equal(new[] { 0f, 1f, 2f }, System.Array.ConvertAll(erba.fili, f => f.transform.position.z));
+        Assert.True(erba.mesh.GetComponent<MeshCollider>().enabled);
+
+        Host.Trigger(cesoie, erba.gameObject);
+        Host.Step();
+        Assert.Equal(1, erba.filiTagliati);
+        Assert.Null(erba.fili[1].GetComponent<ConfigurableJoint>());
+        Assert.NotNull(erba.fili[0].GetComponent<ConfigurableJoint>());
+        Assert.True(erba.particelleErba.main.loop);
+        Host.StepSeconds(1.1f);
+        Assert.Equal("Punti totali: 1", erba.scrittaPunti.text);
+    }
+
+    [Fact]
+    public void ZenGardenRakeFollowsTheFingerAndTheEraseButtonSweepsTheWave()
+    {
+        ZenGarden giardino = null;
+        SpriteRenderer onda = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            Audio();
+            var bottone = new GameObject("Cancella") { layer = 8 };
+            bottone.transform.position = new Vector3(3f, -4f, 0f);
+            bottone.AddComponent<BoxCollider2D>().size = Vector2.one;
+            giardino = Nuovo<ZenGarden>("ZenGarden");
+            giardino.rastrello = Nuovo<Transform>("Rastrello");
+            giardino.struttura = Nuovo<Transform>("Struttura");
+            onda = Nuovo<SpriteRenderer>("Onda");
+            onda.gameObject.AddComponent<BoxCollider2D>().enabled = false;
+            giardino.ondaTrans = onda.transform;
+            giardino.ditaObj = new[] { Nuovo<Transform>("Dito1"), Nuovo<Transform>("Dito2") };
+            giardino.layerMaskBottoneCancellaOnda = 1 << 8;
+            giardino.ondaEntra = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+            giardino.ondaEsci = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+            giardino.tempoOndaEntra = 0.5f;
+            giardino.prefabScia = new GameObject("Scia");
+            giardino.suonoSabbia = Clip("sabbia");
+        });
+        var canali = Object.FindObjectOfType<AudioManager>().GetComponentsInChildren<AudioSource>();
+
+        Host.TouchDown(0, Schermo(0f, 0f));
+        Host.Step();
+        Host.TouchMove(0, Schermo(1f, 0.5f));
+        Host.Step();
+        Vicino(new Vector3(1f, 0.5f, 0f), giardino.rastrello.position);
+        Vicino(new Vector3(1f, 0.5f, 0f), giardino.ditaObj[0].position);
+        Assert.Equal(1, Suoni(canali));
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.False(giardino.ditaObj[0].gameObject.activeSelf);
+
+        Host.TouchDown(1, Schermo(3f, -4f));
+        Host.Step();
+        Host.TouchUp(1);
+        Host.StepSeconds(1.5f);
+        // The sand sounds twice under the wave, which ends at full size in front of the sand.
+        Assert.Equal(3, Suoni(canali));
+        Vicino(Vector3.one, onda.transform.localScale);
+        Vicino(new Vector3(0f, 0f, -3f), onda.transform.localPosition);
+        Vicino(new Vector3(1f, 0.5f, 0f), giardino.rastrello.position);
+    }
+
+    [Fact]
+    public void ToothpasteSqueezedSectorSwellsThePasteMovesAndTheResetRefillsTheTube()
+    {
+        Toothpaste tubo = null;
+        Host.Build(() =>
+        {
+            Audio();
+            tubo = Nuovo<Toothpaste>("Tubo");
+            tubo.mesh = tubo.gameObject.AddComponent<SkinnedMeshRenderer>();
+            tubo.settori = new float[3];
+            tubo.velocitaSgonfio = 1f;
+            tubo.gruppoDentifricio = Nuovo<Transform>("Pasta");
+            tubo.suoni = new[] { Clip("spremi") };
+        });
+        Host.Step();
+
+        tubo.PremiTubo(1);
+        tubo.PremiTubo(1);
+        Host.Step();
+        Assert.Equal(50f, tubo.mesh.GetBlendShapeWeight(1));
+        Assert.Equal(0.03243279f * -12f + 5.954208f, tubo.gruppoDentifricio.position.z, 4);
+
+        tubo.ResetTubo();
+        Assert.Equal(20f, tubo.mesh.GetBlendShapeWeight(1));
+        Assert.Equal(0.03243279f * 10f + 5.954208f, tubo.gruppoDentifricio.position.z, 4);
+        tubo.Suona();
+        Assert.Equal(1, Suoni(Object.FindObjectOfType<AudioManager>().GetComponentsInChildren<AudioSource>()));
+    }
+
+    [Fact]
+    public void BathtubDuckQuacksAndPopsBackAndTheSoapBubblesWhileHeld()
+    {
+        VascaDaBagno vasca = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            vasca = Nuovo<VascaDaBagno>("Vasca");
+            vasca.bolle = new GameObject("Bolle").AddComponent<ParticleSystem>();
+            var main = vasca.bolle.main;
+            main.playOnAwake = false;
+            vasca.audioPaperella = vasca.gameObject.AddComponent<AudioSource>();
+            vasca.audioPaperella.clip = Clip("qua", 44100);
+            vasca.audioSourceBolle = new GameObject("AudioBolle").AddComponent<AudioSource>();
+            vasca.audioSourceBolle.clip = Clip("bolle", 44100);
+            var paperella = NuovoTouchable("Paperella", new Vector3(-2f, 0f, 0f), Vector3.one);
+            var saponetta = NuovoTouchable("Saponetta", new Vector3(2f, 0f, 0f), Vector3.one);
+            vasca.paperella = paperella.transform;
+            vasca.saponetta = saponetta.transform;
+            paperella.eventi.onPress.AddListener(vasca.OnPressPaperella);
+            paperella.eventi.onRelease.AddListener(vasca.OnReleasePaperella);
+            saponetta.eventi.onPress.AddListener(vasca.OnPressSaponetta);
+            saponetta.eventi.onRelease.AddListener(vasca.OnReleaseSaponetta);
+        });
+
+        Host.TouchDown(0, Schermo(-2f, 0f));
+        Host.Step(2);
+        Assert.True(vasca.audioPaperella.isPlaying);
+        // A squeeze: the duck swells at once and eases back to its size.
+        Assert.True(vasca.paperella.localScale.x > 1.1f);
+        Host.StepSeconds(1.6f);
+        Vicino(Vector3.one, vasca.paperella.localScale);
+        Host.TouchUp(0);
+        Host.Step();
+
+        Host.TouchDown(1, Schermo(2f, 0f));
+        Host.Step();
+        Assert.True(vasca.bolle.isPlaying);
+        Assert.True(vasca.audioSourceBolle.isPlaying);
+        Host.TouchUp(1);
+        Host.Step();
+        Assert.False(vasca.bolle.isPlaying);
+        Assert.False(vasca.audioSourceBolle.isPlaying);
+    }
+
+    [Fact]
+    public void MetronomeTicksOnEachSwingAndTheButtonSpeedsThePendulumsUp()
+    {
+        PendoloController metronomo = null;
+        Host.Build(() =>
+        {
+            Audio();
+            metronomo = Nuovo<PendoloController>("Metronomo");
+            metronomo.velocitaAmmesse = new[] { 1f, 2f, 4f };
+            metronomo.suonoTick = Clip("tick");
+            var pendolo = Nuovo<Pendolo>("Pendolo");
+            pendolo.isPlaying = true;
+            pendolo.angolo = 30f;
+            pendolo.velocita = 1f;
+            pendolo.curva = AnimationCurve.Linear(0f, -1f, 1f, 1f);
+            var tick = new EventoAnimazione { percentualeProgresso = 0.5f, evento = new UnityEngine.Events.UnityEvent() };
+            tick.evento.AddListener(metronomo.Suono);
+            pendolo.eventiAnimazione = new[] { tick };
+            metronomo.pendoli = new[] { pendolo };
+        });
+        var canali = Object.FindObjectOfType<AudioManager>().GetComponentsInChildren<AudioSource>();
+        Host.StepSeconds(2.05f);
+        Assert.Equal(2, Suoni(canali));
+
+        metronomo.AumentaVelocita();
+        metronomo.AumentaVelocita();
+        Assert.Equal(4f, metronomo.pendoli[0].velocita);
+        Host.StepSeconds(1f);
+        Assert.Equal(6, Suoni(canali));
+        metronomo.AumentaVelocita();
+        Assert.Equal(1f, metronomo.pendoli[0].velocita);
+    }
+
+    [Fact]
+    public void XylophoneBarPlaysItsNoteAndGoesOutOfTuneInStoneModeWhenLeftAlone()
+    {
+        BottoneXilofono barra = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            Audio();
+            new GameObject("GameManager").AddComponent<GameManager>().isStoneMode = true;
+            var touchable = NuovoTouchable("Barra", Vector3.zero, new Vector3(1f, 3f, 0.1f));
+            barra = touchable.gameObject.AddComponent<BottoneXilofono>();
+            barra.myCollider = touchable.gameObject.AddComponent<BoxCollider2D>();
+            barra.pitch = 1.5f;
+            barra.suono = Clip("do");
+            touchable.eventi.onPress.AddListener(barra.Suona);
+        });
+        var canali = Object.FindObjectOfType<AudioManager>().GetComponentsInChildren<AudioSource>();
+
+        Host.TouchDown(0, Schermo(0f, 0f));
+        Host.Step(30);
+        Assert.Equal(1, Suoni(canali));
+        Assert.Equal(1.5f, canali[0].pitch);
+        Assert.Equal(1.5f, barra.pitch);
+        Host.TouchUp(0);
+        Host.Step();
+        Host.StepSeconds(10f);
+        Assert.Equal(1.5f - 0.3845f, barra.pitch, 2);
+    }
+
+    static Animation Animazione(GameObject go, params (string nome, float durata)[] clip)
+    {
+        var animazione = go.AddComponent<Animation>();
+        foreach (var (nome, durata) in clip)
+        {
+            var c = new AnimationClip { legacy = true };
+            c.SetCurve("", typeof(Transform), "localPosition.x", AnimationCurve.Linear(0f, 0f, durata, 0f));
+            animazione.AddClip(c, nome);
+        }
+        return animazione;
+    }
+
+    [Fact]
+    public void ZipperPulledToItsStopScoresThenChangesRangeAndColourAndHidesThePull()
+    {
+        Zipper zip = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            var feedback = new GameObject("Feedback").AddComponent<EmissionFeedback>();
+            feedback.particelle = feedback.gameObject.AddComponent<ParticleSystem>();
+            var main = feedback.particelle.main;
+            main.playOnAwake = false;
+            zip = Nuovo<Zipper>("Zipper");
+            zip.range = -2f;
+            zip.colori = new[] { Color.red, Color.green };
+            zip.materiale = new Material((Shader)null);
+            zip.container = Nuovo<Transform>("Container");
+            zip.myAnimation = Animazione(zip.gameObject, ("CerniereToLimitDown", 0.5f), ("CerniereCard", 0.3f));
+            zip.myAnimation2 = Animazione(new GameObject("Anim2"), ("RitornaSopra", 0.3f), ("RitornaSotto", 0.3f));
+            var pull = NuovoTouchable("Pull", Vector3.zero, Vector3.one);
+            zip.pirulino = pull.transform;
+            zip.pirulinoAperto = Nuovo<Transform>("PullAperto");
+            zip.catena = Nuovo<Transform>("Catena");
+            zip.catenaSu = Nuovo<Transform>("CatenaSu");
+            zip.catenaGiu = Nuovo<Transform>("CatenaGiu");
+            zip.fineCatena = Nuovo<Transform>("FineCatena");
+            zip.limiteGiu = Nuovo<Transform>("LimiteGiu");
+            zip.altoparlante = zip.gameObject.AddComponent<AudioSource>();
+            zip.altoparlante2 = new GameObject("Altoparlante2").AddComponent<AudioSource>();
+            zip.altoparlante2.clip = Clip("zip", 441000);
+            zip.scrittaPunti = new GameObject("Punti").AddComponent<TextMesh>();
+            zip.velocitaGravita = 5f;
+            zip.sogliaRumore = 1f;
+            pull.eventi.onKeep.AddListener(zip.MuoviPull);
+            pull.eventi.onRelease.AddListener(zip.LasciaPull);
+            pull.eventi.onTap.AddListener(zip.ToccaPull);
+        });
+        Host.Step();
+        Assert.Equal(1.4f, zip.limiteGiu.localPosition.x, 4);
+
+        zip.ResetCerniera();
+        Assert.True(zip.altoparlante2.isPlaying);
+        Assert.True(zip.myAnimation2.IsPlaying("RitornaSopra"));
+
+        Host.TouchDown(0, Schermo(0f, 0f));
+        Host.Step(3);
+        Assert.True(EmissionFeedback.Instance.particelle.isPlaying);
+        Assert.Equal("1", zip.scrittaPunti.text);
+        Assert.False(zip.altoparlante2.isPlaying);
+        Assert.True(zip.myAnimation.IsPlaying("CerniereToLimitDown"));
+        Host.Step(20);
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.False(EmissionFeedback.Instance.particelle.isPlaying);
+
+        Host.StepSeconds(2.6f);
+        Assert.False(zip.pirulino.gameObject.activeSelf);
+        Assert.Contains(zip.materiale.color, zip.colori);
+        Assert.Equal(-(float)Utils.Maths.Remap(zip.range, -1.2f, -2.8f, -1f, -1.8f), zip.limiteGiu.localPosition.x, 4);
+    }
+
+    [Fact]
+    public void BreathTitleLeavesTheBubbleBreathesInAndTheMusicButtonMutesIt()
+    {
+        Breath respiro = null;
+        Host.Build(() =>
+        {
+            respiro = Nuovo<Breath>("Breath");
+            respiro.bolla = Nuovo<Transform>("Bolla");
+            respiro.bollaSfondo = Nuovo<Transform>("BollaSfondo");
+            respiro.scrittaBreath = Nuovo<Transform>("Scritta");
+            respiro.scrittaTransizione = Nuovo<Transform>("Titolo");
+            respiro.curvaTransizione = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+            respiro.myAudioSource = respiro.gameObject.AddComponent<AudioSource>();
+            respiro.myAudioSource.mute = true;
+            respiro.tempoRespiro = 1f;
+            respiro.scalaFinaleBolla = 2f;
+            respiro.scalaFinaleScritta = 1f;
+            respiro.easingBreathIn = respiro.easingBreathInScritta = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+        });
+        Host.StepSeconds(1f);
+        Assert.False(respiro.scrittaTransizione.gameObject.activeSelf);
+        Vicino(Vector3.zero, respiro.scrittaTransizione.localScale);
+
+        // The breath's animation calls Ingrandisci: the bubble rises over tempoRespiro with the sound on.
+        Host.Send(respiro.gameObject, "Ingrandisci");
+        Host.StepSeconds(1.1f);
+        Vicino(new Vector3(0f, 2f, 0f), respiro.bolla.localPosition);
+        Assert.False(respiro.myAudioSource.mute);
+
+        respiro.ToggleMusica();
+        Assert.True(respiro.muto);
+        Assert.True(respiro.myAudioSource.mute);
+        Assert.True(respiro.outSprite);
+        Assert.False(VibrationManager.instance.vibrazioneAttiva);
+    }
+
+    [Fact]
+    public void VacuumSlidesInTheDraggedHeadSucksTheDustAndTheForwardButtonBringsNewDust()
+    {
+        Aspirapolvere aspirapolvere = null;
+        GameObject bocca = null;
+        Host.Build(() =>
+        {
+            var camera = Telecamera();
+            var parallax = new GameObject("Parallax").AddComponent<PipelineParallax>();
+            parallax.telecamera = camera;
+            var granello = new GameObject("Granello") { tag = "polvere", layer = 9 };
+            granello.transform.position = new Vector3(50f, 50f, 0f);
+            granello.AddComponent<BoxCollider>();
+            var pool = new GameObject("Pool").AddComponent<PoolSystem>();
+            pool.prefab = granello;
+            pool.numeroOggetti = 4;
+            pool.onStart = false;
+            aspirapolvere = Nuovo<Aspirapolvere>("Aspirapolvere");
+            var a = aspirapolvere;
+            a.pool = pool;
+            a.velocitaEntrataAspirapolvere = a.velocitaUscitaAspirapolvere = 20f;
+            a.velocitaInclinazione = 1f;
+            a.velocitaMovimentoTelecamera = 5f;
+            a.intervalloGrandezzaGranelli = new Vector2(0.1f, 0.2f);
+            a.bottoneAvanti = Nuovo<Transizione>("Avanti");
+            a.bottoneAvanti.ENTRATA = a.bottoneAvanti.USCITA = true;
+            a.bottoneAvanti.transform.localScale = Vector3.zero;
+            var durata = new ParametriAnimazione { durata = 0.1f, curva = AnimationCurve.Linear(0f, 0f, 1f, 1f) };
+            a.bottoneAvanti.animazioneEntrata = new Transizione.AnimazioneCompleta { SCALA = true, scala = new Transizione.AnimazioneScala { scala = Vector3.one, parametri = durata } };
+            a.bottoneAvanti.animazioneUscita = new Transizione.AnimazioneCompleta { SCALA = true, scala = new Transizione.AnimazioneScala { scala = Vector3.zero, parametri = durata } };
+            a.rulloAspirapolvere = Nuovo<Transform>("Rullo");
+            a.aspiratore = new GameObject("Aspiratore");
+            a.corpoAspirapolvere = Nuovo<Transform>("Corpo", new Vector3(10f, 0f, 0f));
+            a.testaAspirapolvere = Nuovo<Transform>("Testa", new Vector3(10f, 0f, 0f));
+            a.testaAspirapolvere.SetParent(a.corpoAspirapolvere);
+            bocca = new GameObject("Bocca");
+            bocca.transform.SetParent(a.testaAspirapolvere, false);
+            bocca.AddComponent<BoxCollider>().isTrigger = true;
+            bocca.AddComponent<BoccaAspirapolvere>();
+            a.inclinazioneSinistra = Nuovo<Transform>("InclinazioneSx");
+            a.inclinazioneSinistra.rotation = Quaternion.Euler(0f, 0f, -20f);
+            a.inclinazioneDestra = Nuovo<Transform>("InclinazioneDx");
+            a.inclinazioneDestra.rotation = Quaternion.Euler(0f, 0f, 20f);
+            a.limiteAltoSx = Nuovo<Transform>("AltoSx", new Vector3(-4f, 3f, 0f));
+            a.limiteBassoDx = Nuovo<Transform>("BassoDx", new Vector3(5f, -3f, 0f));
+            a.posizioneAspirapolvereDentro = Nuovo<Transform>("Dentro");
+            a.posizioneAspirapolvereFuori = Nuovo<Transform>("Fuori");
+            a.posizioneTelecameraSX = Nuovo<Transform>("CameraSx", new Vector3(-2f, 0f, 0f));
+            a.posizioneTelecameraDX = Nuovo<Transform>("CameraDx", new Vector3(2f, 0f, 0f));
+            a.posizioneTelecameraCentro = Nuovo<Transform>("CameraCentro");
+            a.telecamera = Nuovo<Transform>("Inquadratura");
+            var pavimento = NuovoTouchable("Pavimento", new Vector3(0f, 0f, 1f), new Vector3(20f, 20f, 0.1f));
+            pavimento.eventi.onDrag.AddListener(a.OnDrag);
+        });
+        Host.StepSeconds(1f);
+        Assert.True(aspirapolvere.canTap);
+        Vicino(new Vector3(5f, 0f, 0f), aspirapolvere.corpoAspirapolvere.position);
+        Vicino(new Vector3(10f, 0f, 0f), aspirapolvere.posizioneAspirapolvereFuori.position);
+        var polvere = aspirapolvere.pool.oggettiPool;
+        Assert.All(polvere, g => Assert.True(g.activeSelf && g.transform.position.x >= -4f && g.transform.position.x <= 5f));
+
+        Host.TouchDown(0, Schermo(0f, 0f));
+        Host.Step();
+        Host.TouchMove(0, Schermo(-0.5f, 0f));
+        Host.Step();
+        Host.TouchMove(0, Schermo(-7f, 1f));
+        Host.Step();
+        Vicino(new Vector3(-2f, 1f, 0f), aspirapolvere.testaAspirapolvere.position);
+        Assert.Equal(-1f, aspirapolvere.inclinazione);
+        Host.TouchUp(0);
+        Host.StepSeconds(1f);
+        Assert.InRange(aspirapolvere.telecamera.position.x, -2f, -1.9f);
+
+        foreach (var g in polvere) Host.Trigger(bocca, g);
+        Host.StepSeconds(1.1f);
+        Assert.All(polvere, g => Assert.True(g == null));
+        Vicino(Vector3.one, aspirapolvere.bottoneAvanti.transform.localScale);
+
+        aspirapolvere.PremiPulsanteAvanti();
+        Host.StepSeconds(1f);
+        Vicino(Vector3.zero, aspirapolvere.bottoneAvanti.transform.localScale);
+        Assert.True(aspirapolvere.canTap);
+        Assert.NotSame(polvere, aspirapolvere.pool.oggettiPool);
+        Assert.All(aspirapolvere.pool.oggettiPool, g => Assert.True(g.activeSelf));
+    }
+}
