@@ -467,4 +467,24 @@ public class AppTests : TestBase
         Assert.True(telefono.schermate[1].activeSelf);
         Assert.False(telefono.schermate[0].activeSelf);
     }
+
+    [Fact]
+    public void TappingTheTermsLinkNavigatesAndTappingBesideItDoesNot()
+    {
+        GameObject canvas = null;
+        Host.Build(() =>
+        {
+            canvas = new GameObject("Terms", typeof(RectTransform));
+            canvas.AddComponent<TermsHyperlinkHandler>();
+            var text = new GameObject("Text", typeof(RectTransform)).AddComponent<TMPro.TextMeshProUGUI>();
+            text.transform.SetParent(canvas.transform);
+            text.rectTransform.sizeDelta = new Vector2(1000f, 100f);
+            text.text = "Read the <link=\"this_file_path\">terms</link>";
+        });
+
+        Host.PointerClick(canvas, new Vector2(-400f, 0f));
+        Assert.DoesNotContain(Host.Log, l => l.Contains("Navigation to"));
+        Host.PointerClick(canvas, new Vector2(300f, 0f));
+        Assert.Contains("[Log] Navigation to None", Host.Log);
+    }
 }

@@ -942,4 +942,68 @@ public class ToysPart3Tests : TestBase
         Assert.Equal(0.5f, spazzaneve.containerNeve.GetChild(0).GetComponent<SpriteRenderer>().color.a);
         Assert.True(spazzaneve.scriptDisegno.scala < 2.3f);
     }
+
+    [Fact]
+    public void ScrewdriverDraggingTheScrewdriverOverAScrewShowsItsShadowThere()
+    {
+        Cacciavite cacciavite = null;
+        Vite vite = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            vite = new GameObject("Vite").AddComponent<Vite>();
+            vite.transform.position = new Vector3(-1.8f, 0f, 0f);
+            Transform Parte(string nome, float y) { var t = new GameObject(nome).transform; t.SetParent(vite.transform, false); t.localPosition = new Vector3(0f, y, 0f); return t; }
+            vite.mesh = Parte("Mesh", 0f);
+            vite.posizioneDentro = Parte("Dentro", 0f);
+            vite.posizioneFuori = Parte("Fuori", 0.5f);
+            vite.posizioneInnesto = Parte("Innesto", 0.2f);
+            cacciavite = new GameObject("Cacciavite").AddComponent<Cacciavite>();
+            cacciavite.viti = new[] { vite };
+            cacciavite.areaCacciavite = new Box();
+            cacciavite.bottoneProssimoSchema = new GameObject("ProssimoSchema").AddComponent<Transizione>();
+            Riempi(cacciavite);
+            cacciavite.posizionePuntaCacciavite.SetParent(cacciavite.puntaCacciavite, false);
+            cacciavite.ombra.position = new Vector3(0f, -3f, 0f);
+            var area = Tocchevole("Area", Vector3.zero, new Vector3(8f, 8f, 1f));
+            area.eventi.onPress.AddListener(cacciavite.OnKeepTouchable);
+            area.eventi.onKeep.AddListener(cacciavite.OnKeepTouchable);
+        });
+        Host.Step();
+        Assert.False(cacciavite.ombra.gameObject.activeSelf);
+
+        // The screwdriver moves 1.8 times as far as the finger, the other way, from its start.
+        Host.TouchDown(0, Schermo(0f, 0f));
+        Host.Step();
+        Host.TouchMove(0, Schermo(1f, 0f));
+        Host.Step(2);
+        Assert.Equal(-1.8f, cacciavite.puntaCacciavite.position.x, 3);
+        Assert.Equal(0.16f, cacciavite.puntaCacciaviteContainer.localPosition.z, 3);
+        Assert.True(cacciavite.ombra.gameObject.activeSelf);
+        Assert.Equal(new Vector3(-1.8f, -3f, 0f), cacciavite.ombra.position);
+        Host.TouchUp(0);
+    }
+
+    [Fact]
+    public void BambooTheFingerKnockingACaneSoundsIt()
+    {
+        CannaBamboo canna = null;
+        GameObject dito = null, altra = null;
+        Host.Build(() =>
+        {
+            var gestore = new GameObject("Bamboo").AddComponent<GestoreBamboo>();
+            canna = new GameObject("Canna").AddComponent<CannaBamboo>();
+            canna.gameObject.AddComponent<BoxCollider2D>();
+            gestore.canne = new[] { canna.gameObject.AddComponent<Rigidbody2D>() };
+            canna.suono = Clip("bamboo");
+            dito = new GameObject("Player");
+            dito.AddComponent<CircleCollider2D>();
+            altra = new GameObject("Canna2");
+            altra.AddComponent<BoxCollider2D>();
+        });
+        Host.Collide2D(canna.gameObject, altra);
+        Assert.Empty(Host.ClipsPlayedAtPoint);
+        Host.Collide2D(canna.gameObject, dito);
+        Assert.Equal(canna.suono, Assert.Single(Host.ClipsPlayedAtPoint).clip);
+    }
 }

@@ -843,4 +843,162 @@ public class ToysPart4Tests : TestBase
         Host.Step();
         Assert.Equal(Quaternion.identity, matita.containerMatita.rotation);
     }
+
+    [Fact]
+    public void DraggingABrickMovesItWithItsSoundAndCementingFixesItInTheWall()
+    {
+        Mattone mattone = null;
+        AudioReferences riferimenti = null;
+        AudioManager audio = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            audio = new GameObject("Audio").AddComponent<AudioManager>();
+            riferimenti = new GameObject("AudioReferences").AddComponent<AudioReferences>();
+            riferimenti.audioMattoni = new[] { Clip("mattone") };
+            mattone = new GameObject("Mattone").AddComponent<Mattone>();
+            mattone.gameObject.AddComponent<BoxCollider>();
+            mattone.gameObject.AddComponent<Rigidbody>();
+            mattone.controller = new GameObject("ControllerMattoni").AddComponent<ControllerMattoni>();
+            mattone.draggable = mattone.gameObject.AddComponent<Draggable>();
+            mattone.containerOmbra = new GameObject("ContainerOmbra").transform;
+            mattone.containerOmbra.SetParent(mattone.transform, false);
+            mattone.ombraMesh = new GameObject("Ombra").transform;
+            mattone.ombraMesh.SetParent(mattone.containerOmbra, false);
+            var touchable = mattone.gameObject.AddComponent<Touchable>();
+            touchable.eventi.onPress.AddListener(mattone.draggable.OnPress);
+            touchable.eventi.onPress.AddListener(mattone.OnPress);
+            touchable.eventi.onKeep.AddListener(mattone.OnKeep);
+            touchable.eventi.onRelease.AddListener(mattone.OnRelease);
+        });
+        Host.Step();
+
+        Host.TouchDown(0, new Vector2(500f, 500f));
+        Host.Step();
+        Host.TouchMove(0, new Vector2(700f, 400f));
+        Host.Step();
+        Assert.True(Vector3.Distance(new Vector3(2f, -1f, 0f), mattone.transform.position) < 1e-4f);
+        Assert.True(mattone.draggable.IsDragged());
+        Assert.Equal(1, Suonato(audio, riferimenti.audioMattoni[0]));
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.False(mattone.draggable.IsDragged());
+
+        var incavo = new GameObject("Incavo").transform;
+        incavo.position = new Vector3(2f, -1.2f, 0f);
+        mattone.Cementa(incavo);
+        Host.Step();
+        Assert.Equal(incavo.position, mattone.transform.position);
+        Assert.False(mattone.ombraMesh.gameObject.activeSelf);
+        Assert.Null(mattone.GetComponent<Rigidbody>());
+        Assert.Null(mattone.GetComponent<Draggable>());
+    }
+
+    [Fact]
+    public void MinigolfAimsWithTheFingerShootsOnReleaseAndAHoleInTheLastRoundWins()
+    {
+        Minigolf golf = null;
+        GiocoManager gioco = null;
+        AudioReferences riferimenti = null;
+        AudioManager audio = null;
+        Host.Build(() =>
+        {
+            // Seen from above: screen right is world x, screen up is world z.
+            var camera = Telecamera();
+            camera.transform.position = new Vector3(0f, 10f, 0f);
+            camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+            audio = new GameObject("Audio").AddComponent<AudioManager>();
+            riferimenti = new GameObject("AudioReferences").AddComponent<AudioReferences>();
+            riferimenti.audiocolpo = Clip("colpo");
+            gioco = new GameObject("GiocoManager").AddComponent<GiocoManager>();
+            gioco.schermoFinePartita = new GameObject("FinePartita");
+            golf = new GameObject("Minigolf").AddComponent<Minigolf>();
+            golf.gameObject.AddComponent<GiocoInterno>().roundAttuali = 2;
+            golf.gameObject.AddComponent<BoxCollider>().size = new Vector3(10f, 1f, 10f);
+            golf.pallina = new GameObject("Pallina").AddComponent<Rigidbody>();
+            golf.spawer = new GameObject("Spawner").transform;
+            golf.spawer.position = new Vector3(-1f, 0f, 0f);
+            golf.sciaPallina = golf.pallina.gameObject.AddComponent<TrailRenderer>();
+            golf.freccia = new GameObject("Freccia").transform;
+            golf.traiettoria = new GameObject("Traiettoria").transform;
+            golf.particelleVittoria = new GameObject("Vittoria").AddComponent<ParticleSystem>();
+            golf.potenza = 5f;
+            golf.applauso = Clip("applauso");
+            golf.buca = new GameObject("Buca").transform;
+            golf.trigger = new GameObject("Trigger").transform;
+            golf.posizioniBuche = new[] { new GameObject("Buca1").transform };
+            golf.posizioniBuche[0].position = new Vector3(3f, 0f, 4f);
+            var touchable = golf.gameObject.AddComponent<Touchable>();
+            touchable.eventi.onPress.AddListener(golf.Lancia);
+            touchable.eventi.onKeep.AddListener(golf.Lancia);
+            touchable.eventi.onRelease.AddListener(golf.Lancia);
+        });
+        Host.Step();
+        Assert.Equal(new Vector3(-1f, 0f, 0f), golf.pallina.position);
+
+        Host.TouchDown(0, new Vector2(400f, 500f));
+        Host.Step();
+        Host.TouchMove(0, new Vector2(400f, 700f));
+        Host.Step();
+        Assert.True(golf.freccia.gameObject.activeSelf);
+        Assert.True(Vector3.Distance(Vector3.forward, golf.freccia.forward) < 1e-4f);
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.False(golf.freccia.gameObject.activeSelf);
+        Assert.True(Vector3.Distance(new Vector3(0f, 0f, 5f), golf.pallina.velocity) < 1e-3f);
+        Assert.Equal(1, Suonato(audio, riferimenti.audiocolpo));
+
+        golf.TriggerBuca("Buca");
+        Assert.Equal(new Vector3(3f, 0f, 4f), golf.buca.position);
+        Assert.Equal(golf.buca.position, golf.trigger.position);
+        Assert.Equal(1, Suonato(audio, golf.applauso));
+        Assert.True(golf.particelleVittoria.isPlaying);
+        Host.StepSeconds(2.6f);
+        Assert.False(gioco.schermoFinePartita.activeSelf);
+    }
+
+    [Fact]
+    public void MirrorPaintDrawsAStrokeOnTheWallAndItsMirrorAndUndoesThem()
+    {
+        MirrorPaint pittura = null;
+        Camera specchio = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            var stanza = new GameObject("Stanza");
+            var muro = new GameObject("Muro") { layer = 13 };
+            muro.transform.SetParent(stanza.transform);
+            muro.AddComponent<BoxCollider>().size = new Vector3(10f, 10f, 0.1f);
+            specchio = new GameObject("CameraSpecchio").AddComponent<Camera>();
+            specchio.transform.SetParent(stanza.transform);
+            specchio.transform.position = new Vector3(0f, 0f, 5f);
+            pittura = new GameObject("MirrorPaint").AddComponent<MirrorPaint>();
+            pittura.containerScie = new GameObject("SCIE").transform;
+            pittura.prefabTocco = new GameObject("Tocco");
+            new GameObject("Segno").transform.SetParent(pittura.prefabTocco.transform);
+            pittura.prefabToccoMirror = new GameObject("ToccoMirror");
+            pittura.tocchiMassimi = 20;
+            pittura.pulsanteUndo = new GameObject("Undo");
+            pittura.pulsanteCancella = new GameObject("Cancella");
+        });
+        Host.Step();
+
+        Host.MouseDown(new Vector2(600f, 500f));
+        Host.Step(3);
+        Host.MouseUp(new Vector2(600f, 500f));
+        Host.Step();
+        Assert.Equal(1, pittura.containerScie.childCount);
+        var scia = pittura.containerScie.GetChild(0);
+        Assert.Equal("Scia Visibile: 1", scia.name);
+        Assert.True(Vector3.Distance(new Vector3(1f, 0f, -0.05f), scia.position) < 1e-4f);
+        Assert.Equal(21f, scia.GetChild(0).localScale.y);
+        Assert.Equal(1, specchio.transform.childCount);
+
+        pittura.Undo();
+        Host.Step();
+        Assert.Equal(0, pittura.containerScie.childCount);
+        Assert.Equal(0, specchio.transform.childCount);
+        pittura.Undo();
+        Assert.Contains("[Log] Avviso: STAI PREMENDO TROPPO", Host.Log);
+    }
 }

@@ -813,4 +813,88 @@ public class ToysPart6Tests : TestBase
         Assert.NotSame(polvere, aspirapolvere.pool.oggettiPool);
         Assert.All(aspirapolvere.pool.oggettiPool, g => Assert.True(g.activeSelf));
     }
+
+    static Transizione NuovoPulsante(string nome)
+    {
+        var pulsante = Nuovo<Transizione>(nome);
+        pulsante.ENTRATA = pulsante.USCITA = true;
+        pulsante.transform.localScale = Vector3.zero;
+        var durata = new ParametriAnimazione { durata = 0.1f, curva = AnimationCurve.Linear(0f, 0f, 1f, 1f) };
+        pulsante.animazioneEntrata = new Transizione.AnimazioneCompleta { SCALA = true, scala = new Transizione.AnimazioneScala { scala = Vector3.one, parametri = durata } };
+        pulsante.animazioneUscita = new Transizione.AnimazioneCompleta { SCALA = true, scala = new Transizione.AnimazioneScala { scala = Vector3.zero, parametri = durata } };
+        return pulsante;
+    }
+
+    [Fact]
+    public void BentoFoodTakenFromTheConveyorSnapsIntoTheBoxAndFoodLetGoElsewhereGoesBack()
+    {
+        ControllerBento bento = null;
+        Host.Build(() =>
+        {
+            TelecameraDallAlto();
+            Audio();
+            bento = Nuovo<ControllerBento>("Bento");
+            bento.larghezzaGriglia = 0.5f;
+            bento.velocitaSnap = 50f;
+            bento.layerMaskColliders = 1 << 10;
+            bento.suonoPezzoPreso = Clip("preso");
+            bento.nastroTrasportatore = Nuovo<Transform>("Nastro");
+            bento.containerPezzi = Nuovo<Transform>("Pezzi");
+            bento.boxBento = new Box { posizione = new Vector3(2f, 0f, 0f), dimensione = new Vector3(2f, 1f, 2f) };
+            bento.boxNastro = new Box { posizione = new Vector3(-3f, 0f, 0f), dimensione = new Vector3(1f, 1f, 6f) };
+            bento.pulsanteFinisciBento = NuovoPulsante("Finisci");
+            bento.listaOggettiPresi = new List<Transform>();
+            bento.oggettiDaEliminare = new List<GameObject>();
+
+            var cibo = NuovoTouchable("Sushi", Vector3.zero, new Vector3(0.6f, 0.2f, 0.6f));
+            cibo.gameObject.layer = 10;
+            var pezzo = cibo.gameObject.AddComponent<PezzoBento>();
+            pezzo.raggioPezzo = 0.25f;
+            pezzo.colliderOverlap = cibo.transform;
+            cibo.gameObject.SetActive(false);
+            bento.containerSpawner = Nuovo<Transform>("Spawner");
+            var spawner = bento.containerSpawner.gameObject.AddComponent<SpawnerOggetti>();
+            spawner.prefab = cibo.gameObject;
+            spawner.container = bento.containerSpawner;
+            spawner.listaOggettiSpawnati = new List<GameObject>();
+            bento.containerSchemi = Nuovo<Transform>("Schemi");
+            var schema = Nuovo<SchemaBento>("Schema");
+            schema.transform.SetParent(bento.containerSchemi);
+            Nuovo<Transform>("Posto1", new Vector3(-3f, 0f, 0f)).SetParent(schema.transform);
+            Nuovo<Transform>("Posto2", new Vector3(-3f, 0f, 1.5f)).SetParent(schema.transform);
+            schema.PrendiChildren();
+        });
+        Host.Step(2);
+        var pezzi = bento.oggettiDaEliminare.ConvertAll(o => o.GetComponent<PezzoBento>());
+        Assert.Equal(2, pezzi.Count);
+        Assert.All(pezzi, p => Assert.Same(bento.nastroTrasportatore, p.transform.parent));
+        foreach (var p in pezzi)
+        {
+            var t = p.GetComponent<Touchable>();
+            t.eventi.onPress.AddListener(p.OnPress);
+            t.eventi.onKeep.AddListener(bento.OnKeep);
+            t.eventi.onRelease.AddListener(p.OnRelease);
+        }
+
+        Host.TouchDown(0, Schermo(-3f, 0f));
+        Host.Step();
+        Assert.Same(pezzi[0], bento.pezzoInMano);
+        Host.TouchMove(0, Schermo(2.1f, 0.2f));
+        Host.Step(20);
+        Vicino(new Vector3(2f, 0f, 0f), pezzi[0].transform.position);
+        Host.TouchUp(0);
+        Host.StepSeconds(0.5f);
+        Assert.False(bento.haPezzoInMano);
+        Assert.Same(bento.containerPezzi, pezzi[0].transform.parent);
+        Vicino(Vector3.one, bento.pulsanteFinisciBento.transform.localScale);
+
+        Host.TouchDown(1, Schermo(-3f, 1.5f));
+        Host.Step();
+        Host.TouchMove(1, Schermo(0f, 3f));
+        Host.Step(20);
+        Host.TouchUp(1);
+        Host.Step();
+        Vicino(new Vector3(-3f, 0f, 1.5f), pezzi[1].transform.position);
+        Assert.Same(pezzi[0].transform, Assert.Single(bento.listaOggettiPresi));
+    }
 }

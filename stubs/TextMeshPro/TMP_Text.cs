@@ -58,6 +58,7 @@ namespace TMPro
             }
         }
 
+        public TMP_TextInfo textInfo => TMP_TextUtilities.Parse(text);
         public void SetText(string sourceText) => text = sourceText;
         public void SetText(string sourceText, bool syncTextInputBox) => text = sourceText;
         public void SetText(string sourceText, float arg0) => text = Format(sourceText, arg0);

@@ -11,6 +11,9 @@ namespace CalveNor.Shared.Views
     {
         public void OnPointerClick(PointerEventData eventData)
         {
+            var text = GetComponentInChildren<TMPro.TMP_Text>();
+            int link = TMPro.TMP_TextUtilities.FindIntersectingLink(text, eventData.position, GetComponent<Canvas>().worldCamera);
+            if (link != -1) OnLinkIDClick(text.textInfo.linkInfo[link].GetLinkID());
 		}
 
         /// <summary>
