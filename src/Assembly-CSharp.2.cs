@@ -22,17 +22,78 @@ public class Musicpad : MonoBehaviour
 	private bool isDrawing;
 	private bool isErasing;
 
-	private void Update() { }
+	/// <summary>
+	/// The selector steps to the next row every 1 / velocita seconds, over numeroSpartiti rows, and
+	/// plays it.
+	/// </summary>
+	private void Update()
+	{
+		timer += Time.deltaTime * velocita;
+		if (timer < 1f)
+			return;
+		timer -= 1f;
+		spartitoCorrente = (spartitoCorrente + 1) % numeroSpartiti;
+		selettoreRiga.position = posizioniRighe[spartitoCorrente].position;
+		SuonaCanzone();
+	}
 
-	public void OnPress(MusicPadBlocco blocco) { }
+	/// <summary>
+	/// A press on an off block starts drawing (the blocks the finger goes over turn on), on an on
+	/// block erasing (they turn off).
+	/// </summary>
+	public void OnPress(MusicPadBlocco blocco)
+	{
+		isDrawing = !blocco.attivo;
+		isErasing = blocco.attivo;
+		OnEnter(blocco);
+	}
 
-	public void OnRelease() { }
+	public void OnRelease()
+	{
+		isDrawing = isErasing = false;
+	}
 
-	public void OnEnter(MusicPadBlocco blocco) { }
+	public void OnEnter(MusicPadBlocco blocco)
+	{
+		if (isDrawing && !blocco.attivo)
+		{
+			ImpostaBlocco(blocco, true);
+			Suona(blocco);
+		}
+		else if (isErasing && blocco.attivo)
+			ImpostaBlocco(blocco, false);
+	}
 
-	public void Suona(MusicPadBlocco blocco) { }
+	/// <summary>
+	/// An on block plays the note of its column.
+	/// </summary>
+	public void Suona(MusicPadBlocco blocco)
+	{
+		if (blocco.attivo)
+			AudioManager.Instance.Play(note[blocco.colonna], 1f, 0f, 1f, -1);
+	}
 
-	public void CancellaTutto() { }
+	/// <summary>
+	/// Plays the song's current step: every on block of the selector's row.
+	/// </summary>
+	public void SuonaCanzone()
+	{
+		foreach (MusicPadBlocco blocco in righe[spartitoCorrente].blocchi)
+			Suona(blocco);
+	}
+
+	public void CancellaTutto()
+	{
+		foreach (RigaMusicPad riga in righe)
+			foreach (MusicPadBlocco blocco in riga.blocchi)
+				ImpostaBlocco(blocco, false);
+	}
+
+	private void ImpostaBlocco(MusicPadBlocco blocco, bool attivo)
+	{
+		blocco.SetAttivo(attivo);
+		blocco.sprite.sprite = attivo ? blocco.spriteAttivo : blocco.spriteNonAttivo;
+	}
 
 	/// <summary>
 	/// Unity does not serialize jagged arrays, so each row's blocks sit in this serializable

@@ -58,8 +58,25 @@ public class Cacciavite : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// After the touches: the screw under the pressed button turns, and the screwdriver's sound
+	/// plays while the tip turns.
+	/// </summary>
 	private void LateUpdate()
 	{
+		this.AggiornaViti();
+		if (this.isAvvitando != this.wasAvvitando)
+		{
+			if (this.isAvvitando)
+			{
+				this.suono.Play();
+			}
+			else
+			{
+				this.suono.Stop();
+			}
+			this.wasAvvitando = this.isAvvitando;
+		}
 	}
 
 	public void OnPressAvvita(Tocco tocco)

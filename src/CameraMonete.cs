@@ -12,6 +12,10 @@ public class CameraMonete : MonoBehaviour
     public AudioClip suonoVittoria;
     private Vector3 baricentro;
     public float distanza;
+    /// <summary>
+    /// One flag a TriggerMonete, set when a coin goes through it.
+    /// </summary>
+    public bool[] merdeArrivati;
     private void Start()
     {
         // Replaces any inspector value; an object named "Trigger" must exist.
@@ -54,6 +58,17 @@ public class CameraMonete : MonoBehaviour
         }
         // An empty array gives NaN components.
         return vector / monete.Length;
+    }
+    /// <summary>
+    /// Once a coin has gone through every trigger, the finish line is crossed and the flags start
+    /// again.
+    /// </summary>
+    public void Aggiorna()
+    {
+        foreach (bool arrivato in merdeArrivati)
+            if (!arrivato) return;
+        TagliaTraguardo(merdeArrivati.Length - 1);
+        merdeArrivati = new bool[merdeArrivati.Length];
     }
     public void TagliaTraguardo(int index)
     {

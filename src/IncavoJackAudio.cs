@@ -28,6 +28,7 @@ public class IncavoJackAudio : MonoBehaviour
     public void OnEnter(Tocco tocco)
     {
         cavettoInserito.Inserito(true);
+        cavettoInserito.incavo = this;
         controller.AggiuntaCavetto(colore);
     }
 
@@ -37,10 +38,30 @@ public class IncavoJackAudio : MonoBehaviour
     public void OnExit(Tocco tocco)
     {
         cavettoInserito.Inserito(false);
+        cavettoInserito.incavo = null;
         controller.RimozioneCavetto(colore);
     }
     
+    /// <summary>
+    /// Called by the controller every frame: the socket is taken while its plug is in it; while
+    /// free, its plug-to-be is the one in hand, which OnEnter plugs in.
+    /// </summary>
     public void CustomUpdate()
     {
+        occupato = cavettoInserito != null && cavettoInserito.incavo == this;
+        if (occupato)
+            return;
+        foreach (TestaJackAudio testa in controller.teste)
+            if (testa.isInMano) cavettoInserito = testa;
+    }
+
+    /// <summary>
+    /// Lets the plug out of this socket (inserito false) or keeps it marked in.
+    /// </summary>
+    public void RilasciaJack(TestaJackAudio testa, bool inserito)
+    {
+        testa.Inserito(inserito);
+        testa.incavo = null;
+        occupato = false;
     }
 }

@@ -140,6 +140,14 @@ public class TestaJackAudio : MonoBehaviour
 		this.isInMano = false;
 	}
 
+	/// <summary>
+	/// The plug goes into a socket or comes out of it.
+	/// </summary>
+	public void Inserito(bool valore)
+	{
+		this.isOnIncavo = valore;
+	}
+
 	[ReadOnly]
 	public ColoreCavetto coloreCavetto;
 

@@ -707,4 +707,194 @@ public class ToysPart2Tests : TestBase
         Assert.True(praline.toccoAppiattente.position == new Vector3(1f, 2f, 0f));
         Assert.True(praline.trailToccoAppiattente.emitting);
     }
+
+    [Fact]
+    public void PaperShredderEatsTheSheetPutInItAndTheNextComes()
+    {
+        ControllerPaperShred shredder = null;
+        Touchable bocca = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            Host.SetLayerName(5, "UI");
+            shredder = new GameObject("PaperShred").AddComponent<ControllerPaperShred>();
+            shredder.modalitaAttuale = ControllerPaperShred.Modalita.MettiFoglio;
+            shredder.numeroFogliNellaRisma = 3;
+            shredder.velocitaConsumoFoglio = 0.5f;
+            shredder.velocitaLerpFoglioInMano = 1000f;
+            shredder.tritatutti = new Transform[0];
+            shredder.particelle = new GameObject("Particelle").AddComponent<ParticleSystem>();
+            shredder.suonoShredder = shredder.gameObject.AddComponent<AudioSource>();
+            shredder.suonoFoglioInMano = shredder.suonoFoglioMesso = shredder.suonoFoglioPreso = new[] { Clip("carta") };
+            Transform T(string nome, float x, float y, float z = 0f) { var t = new GameObject(nome).transform; t.position = new Vector3(x, y, z); return t; }
+            shredder.socketShredder = T("Risma", -2f, 0f);
+            shredder.rotazioneFoglioAppoggiato = T("Appoggiato", -2f, 0f);
+            shredder.rotazioneFoglioPreso = T("Preso", 0f, 0f, 10f);
+            shredder.posizioneFoglioFinale = T("Finale", 2f, 0f);
+            shredder.socketShredderFinito = T("Finito", 2f, -2f);
+            var foglio = new GameObject("Foglio");
+            foglio.transform.position = new Vector3(50f, 50f, 0f);
+            foglio.AddComponent<BoxCollider>();
+            foglio.AddComponent<FoglioShredder>().meshRenderer = foglio.AddComponent<SkinnedMeshRenderer>();
+            var toccabile = foglio.AddComponent<Touchable>();
+            shredder.prefabFoglio = foglio;
+            bocca = NuovoTouchable("Bocca", new Vector3(2f, 2f, 0f), Vector3.one);
+            shredder.triggerCollider = bocca;
+            bocca.eventi.onPress.AddListener(shredder.OnPress);
+            bocca.eventi.onKeep.AddListener(shredder.OnKeep);
+            bocca.eventi.onRelease.AddListener(shredder.OnRelease);
+        });
+        Host.Step();
+        var primo = shredder.foglioInMano;
+        primo.GetComponent<Touchable>().eventi.onPress.AddListener(shredder.OnPressTriggerFoglio);
+
+        Host.MouseDown(Schermo(-2f, 0f));
+        Host.Step();
+        Host.MouseMove(Schermo(2f, 0f));
+        Host.Step(2);
+        Host.MouseUp(Schermo(2f, 0f));
+        Host.Step();
+        Assert.Null(shredder.foglioInMano);
+
+        Host.TouchDown(1, Schermo(2f, 2f));
+        Host.Step();
+        Host.TouchUp(1);
+        Host.Step();
+        Assert.Equal(ControllerPaperShred.Modalita.TritaFoglio, shredder.modalitaAttuale);
+
+        Host.TouchDown(2, Schermo(2f, 2f));
+        Host.StepSeconds(0.3f);
+        Assert.True(primo.transform.position.y < -0.5f);
+        Host.StepSeconds(0.4f);
+        Host.TouchUp(2);
+        Host.Step();
+
+        Assert.Equal(1, shredder.foglioCorrente);
+        Assert.Same(shredder.rismaFogli[1], shredder.foglioInMano);
+        Assert.Equal(1f / 3f, shredder.riempimentoSerbatoio, 3);
+        Assert.Equal(ControllerPaperShred.Modalita.MettiFoglio, shredder.modalitaAttuale);
+    }
+
+    [Fact]
+    public void ScrapbookStickerDraggedOffTheShelfLandsOnTopAndMovesWithTheFinger()
+    {
+        ControllerScrapbook scrapbook = null;
+        SpawnerOggettoScrapbook spawner = null;
+        AudioManager audio = null;
+        Host.Build(() =>
+        {
+            Host.SetScreen(1000, 1000);
+            var camera = new GameObject("Camera") { tag = "MainCamera" };
+            camera.transform.position = new Vector3(0f, 10f, 0f);
+            camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+            camera.AddComponent<Camera>().orthographic = true;
+            camera.GetComponent<Camera>().orthographicSize = 5f;
+            audio = new GameObject("AudioManager").AddComponent<AudioManager>();
+            scrapbook = new GameObject("Scrapbook").AddComponent<ControllerScrapbook>();
+            scrapbook.modalitaTrasformazione = ControllerScrapbook.ModalitaTrasformazione.Trascinamento;
+            scrapbook.limiteSXMask = new GameObject("LimiteSX").transform;
+            scrapbook.limiteDXMask = new GameObject("LimiteDX").transform;
+            scrapbook.suonoCreazione = Clip("creazione");
+            var mensola = NuovoTouchable("Mensola", new Vector3(0f, 0f, -4f), new Vector3(8f, 0.1f, 1f));
+            scrapbook.mensolaSpawner = mensola.transform;
+            spawner = new GameObject("Spawner").AddComponent<SpawnerOggettoScrapbook>();
+            spawner.controllerScrapbook = scrapbook;
+            spawner.contenitoreOggetti = new GameObject("Oggetti").transform;
+            var prefab = new GameObject("Adesivo");
+            prefab.AddComponent<BoxCollider>();
+            var oggetto = prefab.AddComponent<OggettoScrapbook>();
+            oggetto.spriteSuCuiApplicareOutline = prefab.AddComponent<SpriteRenderer>();
+            oggetto.materialeSelezionato = Materiale();
+            oggetto.materialeDefault = Materiale();
+            prefab.transform.position = new Vector3(100f, 100f, 100f);
+            spawner.prefabOggettoDaSpawnare = prefab;
+            mensola.eventi.onPress.AddListener(spawner.OnPress);
+            mensola.eventi.onBeginDrag.AddListener(spawner.OnBeginDrag);
+            mensola.eventi.onKeep.AddListener(spawner.OnKeep);
+            mensola.eventi.onRelease.AddListener(spawner.OnRelease);
+            var foglio = NuovoTouchable("Foglio", new Vector3(0f, -0.5f, 0f), new Vector3(10f, 0.1f, 6f));
+            foglio.eventi.onPress.AddListener(scrapbook.OnPressTrigger);
+            foglio.eventi.onDrag.AddListener(scrapbook.OnDragTrigger);
+        });
+        Host.Step();
+
+        Host.TouchDown(0, Schermo(0f, -4f));
+        Host.Step();
+        Host.TouchMove(0, Schermo(1f, -2f));
+        Host.Step();
+        Host.TouchMove(0, Schermo(1f, 1f));
+        Host.Step();
+        Host.TouchUp(0);
+        Host.Step();
+        var adesivo = scrapbook.oggettoSelezionato;
+        Assert.NotNull(adesivo);
+        Assert.Equal(1, scrapbook.numeroOggettiSpawnati);
+        Assert.Equal(adesivo.materialeSelezionato, adesivo.spriteSuCuiApplicareOutline.material);
+        Assert.True(Vector3.Distance(adesivo.transform.position, new Vector3(1f, 0f, 1f)) < 0.01f);
+        Assert.Equal(1, Suoni(audio));
+
+        Host.TouchDown(1, Schermo(1f, 1f));
+        Host.Step();
+        Host.TouchMove(1, Schermo(-2f, 1f));
+        Host.Step();
+        Host.TouchUp(1);
+        Host.Step();
+        Assert.True(Vector3.Distance(adesivo.transform.position, new Vector3(-2f, 0f, 1f)) < 0.01f);
+    }
+
+    [Fact]
+    public void ColouredPencilDroppedOnAnotherSlotSwapsAndTheSortedBoxWins()
+    {
+        ControllerMatiteColorate matite = null;
+        Host.Build(() =>
+        {
+            Host.SetScreen(1000, 1000);
+            var camera = new GameObject("Camera") { tag = "MainCamera" };
+            camera.transform.position = new Vector3(0f, 10f, 0f);
+            camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+            camera.AddComponent<Camera>().orthographic = true;
+            camera.GetComponent<Camera>().orthographicSize = 5f;
+            new GameObject("AudioManager").AddComponent<AudioManager>();
+            matite = new GameObject("Matite").AddComponent<ControllerMatiteColorate>();
+            matite.raggioMatita = 0.5f;
+            matite.coordinataMatitaSollevata = 1f;
+            matite.velocitaLerpMatite = 1000f;
+            matite.suoniMatitaLasciata = new[] { Clip("lasciata") };
+            matite.particelleVittoria = new GameObject("Vittoria").AddComponent<ParticleSystem>();
+            matite.listaIncavi = new IncavoMatitaColorata[2];
+            matite.listaMatiteColorate = new MatitaColorata[2];
+            for (int i = 0; i < 2; i++)
+            {
+                var incavo = new GameObject("Incavo" + i).AddComponent<IncavoMatitaColorata>();
+                incavo.transform.position = new Vector3(i * 2f - 1f, 0f, 0f);
+                incavo.posizioneIncavo = i;
+                var matita = new GameObject("Matita" + i).AddComponent<MatitaColorata>();
+                matita.numeroMatita = 1 - i;
+                matita.transform.position = incavo.transform.position;
+                incavo.matitaDiAppartenenza = matita;
+                matita.incavoDiAppartenenza = incavo;
+                matite.listaIncavi[i] = incavo;
+                matite.listaMatiteColorate[i] = matita;
+            }
+            var scatola = NuovoTouchable("Scatola", Vector3.zero, new Vector3(6f, 0.1f, 4f));
+            scatola.eventi.onPress.AddListener(matite.OnPress);
+            scatola.eventi.onKeep.AddListener(matite.OnKeep);
+            scatola.eventi.onRelease.AddListener(matite.OnRelease);
+        });
+        Host.Step();
+
+        Host.TouchDown(0, Schermo(-1f, 0f));
+        Host.Step();
+        Host.TouchMove(0, Schermo(0f, 1f));
+        Host.Step();
+        Assert.True(matite.listaMatiteColorate[0].transform.position == new Vector3(0f, 1f, 1f));
+        Host.TouchMove(0, Schermo(1f, 0f));
+        Host.Step();
+        Host.TouchUp(0);
+        Host.Step(3);
+
+        Assert.Same(matite.listaMatiteColorate[0], matite.listaIncavi[1].matitaDiAppartenenza);
+        Assert.True(matite.listaMatiteColorate[1].transform.position == new Vector3(-1f, 0f, 0f));
+        Assert.True(matite.particelleVittoria.isPlaying);
+    }
 }

@@ -1001,4 +1001,191 @@ public class ToysPart4Tests : TestBase
         pittura.Undo();
         Assert.Contains("[Log] Avviso: STAI PREMENDO TROPPO", Host.Log);
     }
+
+    [Fact]
+    public void MusicPadDrawsBlocksUnderTheFingerAndTheSelectorPlaysTheirRow()
+    {
+        Musicpad pad = null;
+        MusicPadBlocco[,] blocchi = new MusicPadBlocco[2, 2];
+        AudioManager audio = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            audio = new GameObject("Audio").AddComponent<AudioManager>();
+            pad = new GameObject("MusicPad").AddComponent<Musicpad>();
+            pad.velocita = 2f;
+            pad.numeroSpartiti = 2;
+            pad.note = new[] { Clip("do"), Clip("re") };
+            pad.selettoreRiga = new GameObject("Selettore").transform;
+            pad.posizioniRighe = new Transform[2];
+            pad.righe = new Musicpad.RigaMusicPad[2];
+            for (int r = 0; r < 2; r++)
+            {
+                pad.posizioniRighe[r] = new GameObject("Riga" + r).transform;
+                pad.posizioniRighe[r].position = new Vector3(-3f, r * 2f - 1f, 0f);
+                pad.righe[r] = new Musicpad.RigaMusicPad { blocchi = new MusicPadBlocco[2] };
+                for (int c = 0; c < 2; c++)
+                {
+                    var blocco = blocchi[r, c] = pad.righe[r].blocchi[c] = new GameObject($"Blocco{r}{c}").AddComponent<MusicPadBlocco>();
+                    blocco.transform.position = new Vector3(c * 2f - 1f, r * 2f - 1f, 0f);
+                    blocco.riga = r;
+                    blocco.colonna = c;
+                    blocco.sprite = blocco.gameObject.AddComponent<SpriteRenderer>();
+                    blocco.spriteAttivo = Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero);
+                    blocco.gameObject.AddComponent<BoxCollider>().size = new Vector3(1.5f, 1.5f, 1f);
+                    var touchable = blocco.gameObject.AddComponent<Touchable>();
+                    touchable.eventi.onPress.AddListener(t => pad.OnPress(blocco));
+                    touchable.eventi.onEnter.AddListener(t => pad.OnEnter(blocco));
+                    touchable.eventi.onRelease.AddListener(t => pad.OnRelease());
+                }
+            }
+        });
+        Host.Step();
+
+        // Draw along the bottom row, block (0, 0) then (0, 1).
+        Host.TouchDown(0, new Vector2(400f, 400f));
+        Host.Step();
+        Host.TouchMove(0, new Vector2(600f, 400f));
+        Host.Step();
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.True(blocchi[0, 0].attivo && blocchi[0, 1].attivo);
+        Assert.False(blocchi[1, 0].attivo || blocchi[1, 1].attivo);
+        Assert.Same(blocchi[0, 1].spriteAttivo, blocchi[0, 1].sprite.sprite);
+        int suonate = audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots);
+        Assert.Equal(2, suonate);
+
+        // The selector reaches the top row (nothing on), then the bottom row, which plays both notes.
+        Host.RunUntil(() => pad.spartitoCorrente == 1, 100);
+        Assert.Equal(pad.posizioniRighe[1].position, pad.selettoreRiga.position);
+        Assert.Equal(suonate, audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots));
+        Host.RunUntil(() => pad.spartitoCorrente == 0, 100);
+        Assert.Equal(suonate + 2, audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots));
+
+        // A press on an on block erases.
+        Host.TouchDown(1, new Vector2(400f, 400f));
+        Host.Step();
+        Host.TouchUp(1);
+        Host.Step();
+        Assert.False(blocchi[0, 0].attivo);
+        pad.CancellaTutto();
+        Assert.False(blocchi[0, 1].attivo);
+        Assert.Null(blocchi[0, 1].sprite.sprite);
+    }
+
+    [Fact]
+    public void FlickingTheDartThrowsItToTheBoardWhereTheFlickAimsAndItComesBack()
+    {
+        Freccette freccette = null;
+        AudioManager audio = null;
+        Host.Build(() =>
+        {
+            var camera = Telecamera();
+            audio = new GameObject("Audio").AddComponent<AudioManager>();
+            freccette = new GameObject("Freccette").AddComponent<Freccette>();
+            freccette.teleCamera = camera;
+            freccette.layerMask = ~0;
+            freccette.velocita = 10f;
+            freccette.curvaY = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
+            freccette.freccetta = new GameObject("Freccetta");
+            freccette.freccetta.transform.position = new Vector3(0f, -3f, 0f);
+            freccette.colliderFreccetta = freccette.freccetta.AddComponent<SphereCollider>();
+            freccette.scia = freccette.freccetta.AddComponent<TrailRenderer>();
+            freccette.ombra = new GameObject("Ombra");
+            freccette.lancio = Clip("lancio");
+            freccette.conficcato = Clip("conficcato");
+            freccette.applausi = Clip("applausi");
+            Transform Punto(string nome, float x, float y) { var t = new GameObject(nome).transform; t.position = new Vector3(x, y, 5f); return t; }
+            freccette.target = Punto("Bersaglio", 0f, 2f);
+            freccette.centro = Punto("Centro", 0f, 2f);
+            freccette.sinistra = Punto("Sinistra", -2f, 2f);
+            freccette.destra = Punto("Destra", 2f, 2f);
+            freccette.sotto = Punto("Sotto", 0f, 0f);
+            freccette.sopra = Punto("Sopra", 0f, 4f);
+        });
+        Host.Step();
+        Assert.False(freccette.ombra.activeSelf);
+
+        // A flick straight up, half the screen high: the board's centre.
+        Host.MouseDown(new Vector2(500f, 200f));
+        Host.Step();
+        Host.MouseMove(new Vector2(500f, 700f));
+        Host.Step();
+        Host.MouseUp(new Vector2(500f, 700f));
+        Host.Step();
+        Assert.Equal(1, Suonato(audio, freccette.lancio));
+        Host.Step(5);
+        Assert.True(freccette.freccetta.transform.position.y > -3f);
+        Host.StepSeconds(1f);
+        Assert.Equal(new Vector3(0f, 2f, 5f), freccette.freccetta.transform.position);
+        Assert.True(freccette.ombra.activeSelf);
+        Assert.Equal(1, Suonato(audio, freccette.applausi));
+
+        freccette.RiprendiFreccetta();
+        Assert.Equal(new Vector3(0f, -3f, 0f), freccette.freccetta.transform.position);
+        Assert.False(freccette.ombra.activeSelf);
+    }
+
+    [Fact]
+    public void JackPlugsTakeTheirColourAndGoIntoTheSocketTheFingerCarriesThemOnto()
+    {
+        ControllerJackAudio controller = null;
+        TestaJackAudio jack = null;
+        IncavoJackAudio incavo = null;
+        Host.Build(() =>
+        {
+            var camera = Telecamera();
+            controller = new GameObject("ControllerJackAudio").AddComponent<ControllerJackAudio>();
+            controller.mainCamera = camera;
+            controller.cameraRight = camera.transform;
+            controller.mazzoMateriali = new MazzoMateriali { materiali = new[] { new Material((Shader)null) { name = "Nero" }, new Material((Shader)null) { name = "Blu" } } };
+            controller.altezzaManiglia = new Vector2(0.1f, 0.2f);
+            jack = new GameObject("Jack").AddComponent<TestaJackAudio>();
+            jack.gameObject.AddComponent<BoxCollider>();
+            jack.meshCappuccio = new GameObject("Cappuccio").AddComponent<MeshRenderer>();
+            jack.meshCappuccio.materials = new[] { new Material((Shader)null), new Material((Shader)null) };
+            foreach (var nome in new[] { "manigliaTesta", "manigliaIndietro", "posizioneCheckSphere", "mesh" })
+                typeof(TestaJackAudio).GetField(nome).SetValue(jack, new GameObject(nome).transform);
+            jack.posizioneCheckSphere.SetParent(jack.transform, false);
+            jack.draggable = jack.gameObject.AddComponent<Draggable>();
+            var touchableJack = jack.gameObject.AddComponent<Touchable>();
+            touchableJack.eventi.onPress.AddListener(jack.draggable.OnPress);
+            touchableJack.eventi.onKeep.AddListener(jack.draggable.OnKeep);
+            touchableJack.eventi.onRelease.AddListener(jack.draggable.OnRelease);
+            incavo = new GameObject("Incavo").AddComponent<IncavoJackAudio>();
+            incavo.transform.position = new Vector3(3f, 0f, -1f);
+            incavo.gameObject.AddComponent<BoxCollider>();
+            incavo.touchable = incavo.gameObject.AddComponent<Touchable>();
+            incavo.touchable.eventi.onEnter.AddListener(incavo.OnEnter);
+            incavo.touchable.eventi.onExit.AddListener(incavo.OnExit);
+            controller.teste = new[] { jack };
+            controller.incavi = new[] { incavo };
+        });
+        Host.Step();
+        Assert.Equal(ColoreCavetto.Nero, jack.coloreCavetto);
+        Assert.Equal("Nero", jack.meshCappuccio.materials[0].name);
+        Assert.Same(controller, incavo.controller);
+
+        Host.TouchDown(0, new Vector2(500f, 500f));
+        Host.Step(2);
+        Assert.True(jack.isInMano);
+        Assert.Same(jack, incavo.cavettoInserito);
+
+        // Carried onto the socket, the plug goes in; carried off it, out.
+        Host.TouchMove(0, new Vector2(800f, 500f));
+        Host.Step();
+        Assert.True(jack.isOnIncavo);
+        Assert.Equal(1, controller.cavettiInseriti[(int)ColoreCavetto.Nero]);
+        Host.Step();
+        Assert.True(incavo.occupato);
+        Assert.Same(incavo, jack.incavo);
+
+        Host.TouchMove(0, new Vector2(500f, 200f));
+        Host.Step();
+        Assert.False(jack.isOnIncavo);
+        Assert.Equal(0, controller.cavettiInseriti[(int)ColoreCavetto.Nero]);
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.False(jack.isInMano);
+    }
 }

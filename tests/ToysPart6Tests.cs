@@ -107,7 +107,7 @@ public class ToysPart6Tests : TestBase
 
         var faccia = primo.GetChild(0).gameObject;
         Host.Trigger(sequin.gameObject, faccia);
-        Assert.Contains(primo, sequin.listaSequinToccati);
+        Assert.Same(primo, Assert.Single(sequin.listaSequinToccati));
         Host.Trigger(sequin.gameObject, faccia, "Exit");
         Host.TouchUp(0);
         Host.Step(90);
@@ -896,5 +896,161 @@ public class ToysPart6Tests : TestBase
         Host.Step();
         Vicino(new Vector3(-3f, 0f, 1.5f), pezzi[1].transform.position);
         Assert.Same(pezzi[0].transform, Assert.Single(bento.listaOggettiPresi));
+    }
+
+    [Fact]
+    public void ColoringBookFullCupSpreadsItsPaintWhileHeldAndWithNoToolHandsItsColour()
+    {
+        ControllerColoringBook libro = null;
+        CoppettaTempera coppetta = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            libro = Nuovo<ControllerColoringBook>("ColoringBook");
+            libro.materialeAppenaSpruzzo = Nuovo<SpriteRenderer>("Spruzzo", new Vector3(1f, 1f, 0f)).gameObject;
+            libro.strumento = new GameObject("Pennello");
+            var occhio = Nuovo<Transform>("Occhio", new Vector3(-3f, 1f, 0f));
+            var pupilla = Nuovo<Transform>("Pupilla");
+            pupilla.SetParent(occhio, false);
+            libro.pupille = new[] { pupilla };
+            var touchable = NuovoTouchable("Coppetta", new Vector3(2f, -2f, 0f), Vector3.one);
+            touchable.gameObject.AddComponent<RealTimeColorSensor>().temperatura = 0f;
+            coppetta = touchable.gameObject.AddComponent<CoppettaTempera>();
+            coppetta.controller = libro;
+            coppetta.colore = Color.blue;
+            touchable.eventi.onPress.AddListener(coppetta.OnTap);
+            touchable.eventi.onRelease.AddListener(coppetta.OnTap);
+        });
+
+        Host.TouchDown(0, Schermo(2f, -2f));
+        Host.Step(2);
+        Assert.Same(libro.materialeAppenaSpruzzo, libro.materialeStendere);
+        coppetta.ColoraContenuto(Color.red);
+        Assert.Equal(new Color(1f, 0f, 0f, 0.7f), libro.materialeAppenaSpruzzo.GetComponent<SpriteRenderer>().color);
+        Vicino(new Vector3(0.1f, 0f, 0f), libro.pupille[0].localPosition);
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.Null(libro.materialeStendere);
+        Assert.Null(libro.strumento);
+        Vicino(Vector3.zero, libro.pupille[0].localPosition);
+
+        Host.TouchDown(1, Schermo(2f, -2f));
+        Host.Step();
+        Assert.Equal(Color.red, libro.materialeAppenaSpruzzo.GetComponent<SpriteRenderer>().color);
+        Vicino(new Vector3(2f, -2f, 0f), libro.materialeAppenaSpruzzo.transform.position);
+        Assert.Null(libro.materialeStendere);
+    }
+
+    [Fact]
+    public void CoinFootballCoinThroughEveryTriggerChimesAndCollectsTheCoins()
+    {
+        CameraMonete campo = null;
+        GameObject[] porte = new GameObject[2];
+        GameObject moneta = null;
+        Host.Build(() =>
+        {
+            Audio();
+            var gm = new GameObject("GameManager").AddComponent<GameManager>();
+            gm.suoni = new AudioClip[18];
+            for (int i = 0; i < 18; i++) gm.suoni[i] = Clip("suoneria" + i);
+            campo = Nuovo<CameraMonete>("CameraMonete");
+            campo.cam = Nuovo<Transform>("Cam", new Vector3(0f, 10f, 0f));
+            campo.myCam = campo.cam.gameObject.AddComponent<Camera>();
+            campo.linea = new GameObject("Linea").AddComponent<LineRenderer>();
+            Nuovo<Transform>("Trigger").localScale = new Vector3(1f, 1f, 2f);
+            campo.suonoVittoria = Clip("vittoria");
+            campo.merdeArrivati = new bool[2];
+            campo.monete = new Transform[2];
+            for (int i = 0; i < 2; i++)
+            {
+                campo.monete[i] = Nuovo<Moneta>("Moneta" + i, new Vector3(i, 0f, 0f)).transform;
+                porte[i] = new GameObject("Porta" + i);
+                porte[i].AddComponent<BoxCollider2D>().isTrigger = true;
+                var trigger = porte[i].AddComponent<TriggerMonete>();
+                trigger.indice = i;
+                trigger.scriptMonete = campo;
+            }
+            moneta = campo.monete[0].gameObject;
+            moneta.AddComponent<CircleCollider2D>();
+        });
+        Host.Step();
+        Vicino(new Vector3(0f, 3.5f, -40.5f), campo.trigger.position);
+        Assert.Equal(30f, campo.myCam.fieldOfView);
+        var canali = Object.FindObjectOfType<AudioManager>().GetComponentsInChildren<AudioSource>();
+
+        Host.Trigger2D(porte[0], moneta);
+        Assert.Equal(new[] { true, false }, campo.merdeArrivati);
+        Assert.Equal(2, Suoni(canali));
+        Host.Step();
+        Host.Trigger2D(porte[1], moneta);
+        Assert.All(campo.monete, m => Assert.True(m.GetComponent<Moneta>().raccolta && !m.gameObject.activeSelf));
+        Assert.Equal(new[] { false, false }, campo.merdeArrivati);
+    }
+
+    static Texture2D Pennellino()
+    {
+        var texture = new Texture2D(3, 3);
+        var pixel = new Color[9];
+        for (int i = 0; i < 9; i++) pixel[i] = Color.white;
+        texture.SetPixels(pixel);
+        return texture;
+    }
+
+    [Fact]
+    public void PaintBrushStrokePaintsTheSheetTheEraserWipesItAndTheClearButtonCleansIt()
+    {
+        Pennello pennello = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            Audio();
+            var foglio = new GameObject("Foglio") { layer = 8 };
+            var quad = new Mesh { vertices = new[] { new Vector3(-2f, -2f, 0f), new Vector3(2f, -2f, 0f), new Vector3(-2f, 2f, 0f), new Vector3(2f, 2f, 0f) } };
+            pennello = foglio.AddComponent<Pennello>();
+            pennello.meshCollider = foglio.AddComponent<MeshCollider>();
+            pennello.meshCollider.sharedMesh = quad;
+            pennello.rend = foglio.AddComponent<MeshRenderer>();
+            pennello.materialeFoglio = new Material((Shader)null);
+            pennello.layerMask = 1 << 8;
+            pennello.dimensioneFoglioX = pennello.dimensioneFoglioY = 40;
+            pennello.pennelloGesso = Pennellino();
+            pennello.pennelloCancellino = Pennellino();
+            pennello.colori = new Color32[] { Color.red, Color.blue };
+            pennello.coloreFoglio = Color.white;
+            pennello.precisione = 1;
+            pennello.raggio = 1;
+            pennello.cursorePennello = new GameObject("CursorePennello");
+            pennello.cursoreCancellino = new GameObject("CursoreCancellino");
+            pennello.suonoTocco = new[] { Clip("tocco") };
+            pennello.suonoStriscia = new[] { Clip("striscia") };
+            pennello.suonoCancellino = new[] { Clip("cancellino") };
+        });
+        Host.Step();
+        var tela = pennello.foglioTemporaneo;
+        Assert.Same(tela, pennello.rend.material.mainTexture);
+        Assert.Equal(Color.white, tela.GetPixel(20, 20));
+
+        Host.TouchDown(0, Schermo(0f, 0f));
+        Host.Step();
+        Host.TouchMove(0, Schermo(1f, 0f));
+        Host.Step();
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.Equal(Color.red, tela.GetPixel(20, 20));
+        Assert.Equal(Color.red, tela.GetPixel(25, 20));
+        Assert.Equal(Color.red, tela.GetPixel(30, 20));
+        Assert.Equal(Color.white, tela.GetPixel(20, 25));
+        Vicino(new Vector3(1f, 0f, 0f), pennello.cursorePennello.transform.position);
+
+        pennello.Cancellino();
+        Host.TouchDown(1, Schermo(0f, 0f));
+        Host.Step();
+        Host.TouchUp(1);
+        Host.Step();
+        Assert.Equal(Color.white, tela.GetPixel(20, 20));
+        Assert.Equal(Color.red, tela.GetPixel(30, 20));
+
+        pennello.CancellaCanvas();
+        Assert.Equal(Color.white, tela.GetPixel(30, 20));
     }
 }
