@@ -962,4 +962,191 @@ public class ToysPart5Tests : TestBase
         Assert.Equal(new[] { vittoria }, Suonati(audio));
         Assert.Equal(1, Rubik_Control.current.contatoreRubik);
     }
+
+    [Fact]
+    public void NailHammerDrivesTheNailUnderTheBlowAndScoresItWhenItIsIn()
+    {
+        AudioManager audio = null;
+        NailHammer martello = null;
+        var legno = Clip("legno");
+        var chiodoColpito = Clip("chiodo");
+        Host.Build(() =>
+        {
+            var camera = Telecamera();
+            audio = NuovoAudioManager();
+            var tavola = new GameObject("Tavola");
+            tavola.transform.position = new Vector3(0f, 0f, 1f);
+            tavola.AddComponent<BoxCollider>().size = new Vector3(10f, 10f, 0.2f);
+            var touchable = tavola.AddComponent<Touchable>();
+            martello = new GameObject("NailHammer").AddComponent<NailHammer>();
+            martello.canTap = true;
+            martello.telecamera = camera.gameObject;
+            martello.pernoMartelloManico = new GameObject("Manico").transform;
+            martello.pernoMartelloTestaHitPoint = new GameObject("Testa").transform;
+            martello.pernoMartelloTestaHitPoint.SetParent(martello.pernoMartelloManico);
+            martello.pernoMartelloTestaHitPoint.localPosition = new Vector3(-1f, 0f, 0f);
+            martello.verticeInBasso = new GameObject("Basso").transform;
+            martello.verticeInAlto = new GameObject("Alto").transform;
+            martello.verticeInAlto.rotation = Quaternion.Euler(0f, 0f, 60f);
+            martello.particelleLegnoColpito = new GameObject("Legno").AddComponent<ParticleSystem>();
+            martello.particelleChiodoColpito = new GameObject("Scintille").AddComponent<ParticleSystem>();
+            martello.containerChiodi = new GameObject("Chiodi").transform;
+            martello.listaChiodiObj = new System.Collections.Generic.List<GameObject>();
+            martello.listaChiodi = new System.Collections.Generic.List<Chiodo>();
+            martello.layerMaskChiodi = ~0;
+            martello.scrittaPunteggio = new GameObject("Punteggio").AddComponent<TextMesh>();
+            martello.suoniLegno = new[] { legno };
+            martello.suoniChiodo = new[] { chiodoColpito };
+            // One place for a nail, so the pattern is always the nail at (2, 0, 0.5).
+            martello.posizioniCasuali = new[] { new Vector3(2f, 0f, 0.5f) };
+            var prefab = new GameObject("Chiodo");
+            prefab.transform.position = new Vector3(50f, 50f, 50f);
+            var chiodo = prefab.AddComponent<Chiodo>();
+            chiodo.colliderSfera = prefab.AddComponent<SphereCollider>();
+            chiodo.colliderSfera.radius = 0.3f;
+            chiodo.meshRenderer = prefab.AddComponent<MeshRenderer>();
+            chiodo.mesh = prefab.transform;
+            chiodo.posizioni = new[] { new GameObject("Su").transform, new GameObject("Giu").transform };
+            martello.prefabChiodo = prefab;
+            touchable.eventi.onPress.AddListener(martello.OnPress);
+        });
+        Host.Step();
+        Assert.Single(martello.listaChiodi);
+        var primo = martello.listaChiodiObj[0];
+
+        // A blow on the bare wood.
+        Host.TouchDown(0, new Vector2(300f, 500f));
+        Host.Step();
+        Host.TouchUp(0);
+        Assert.True(martello.isHammering);
+        // The hammer came down with its head on the touch.
+        Assert.Equal(-1f, martello.pernoMartelloManico.position.x, 3);
+        Assert.Equal(new[] { legno }, Suonati(audio));
+        Host.Step(10);
+        Assert.False(martello.isHammering);
+
+        // Two blows on the nail: one pose down, then home; a new pattern replaces it.
+        for (int i = 0; i < 2; i++)
+        {
+            Host.TouchDown(0, new Vector2(700f, 500f));
+            Host.Step();
+            Host.TouchUp(0);
+            Host.Step(10);
+        }
+        Assert.Equal(1, martello.numeroChiodiConficcati);
+        Assert.Equal("1", martello.scrittaPunteggio.text);
+        Assert.True(primo == null);
+        Assert.Single(martello.listaChiodi);
+        Assert.False(martello.listaChiodi[0].conficcato);
+    }
+
+    [Fact]
+    public void WaterLilyBumpSoundsAndBloomsItsFlower()
+    {
+        AudioManager audio = null;
+        Ninfea ninfea = null;
+        GameObject altra = null;
+        var tonfo = Clip("tonfo");
+        Host.Build(() =>
+        {
+            audio = NuovoAudioManager();
+            var go = new GameObject("Ninfea");
+            go.AddComponent<CircleCollider2D>();
+            go.AddComponent<Rigidbody2D>();
+            ninfea = go.AddComponent<Ninfea>();
+            ninfea.coloriNinfea = new[] { Color.green };
+            ninfea.coloriFiore = new[] { Color.magenta };
+            ninfea.spriteFoglia = go.AddComponent<SpriteRenderer>();
+            ninfea.fiore = new GameObject("Fiore");
+            ninfea.spriteFiore = ninfea.fiore.AddComponent<SpriteRenderer>();
+            ninfea.suonoCollisione = tonfo;
+            altra = new GameObject("Altra");
+            altra.transform.position = new Vector3(1f, 0f, 0f);
+            altra.AddComponent<CircleCollider2D>();
+        });
+        Host.Step();
+        Assert.Equal(Color.green, ninfea.spriteFoglia.color);
+        Assert.Equal(Color.magenta, ninfea.spriteFiore.color);
+        Assert.False(ninfea.fiore.activeSelf);
+
+        Host.Collide2D(ninfea.gameObject, altra, "Enter", new Vector2(1f, 0f));
+        Assert.True(ninfea.fiore.activeSelf);
+        Assert.Equal(new[] { tonfo }, Suonati(audio));
+    }
+
+    [Fact]
+    public void PressureWasherSpraysWhileHeldAimingTheLanceAndOffersTheNextTileOnceClean()
+    {
+        PressureWashing idropulitrice = null;
+        Transizione avanti = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            var go = new GameObject("Pathway");
+            go.AddComponent<BoxCollider>().size = new Vector3(10f, 10f, 0.2f);
+            var touchable = go.AddComponent<Touchable>();
+            idropulitrice = go.AddComponent<PressureWashing>();
+            ParticleSystem Particelle(string nome, float rate)
+            {
+                var p = new GameObject(nome).AddComponent<ParticleSystem>();
+                var emissione = p.emission;
+                emissione.rateOverTime = rate;
+                return p;
+            }
+            idropulitrice.particellaSpruzzo = Particelle("Spruzzo", 0f);
+            idropulitrice.particellaSchizzo = Particelle("Schizzo", 30f);
+            idropulitrice.gettoSpruzzo = Particelle("Getto", 40f);
+            idropulitrice.pennelloIdroRosso = Particelle("Rosso", 50f);
+            idropulitrice.pennelloIdroBlu = Particelle("Blu", 60f);
+            idropulitrice.pennelloTrail = new GameObject("Trail").AddComponent<TrailRenderer>();
+            idropulitrice.pernoAsta = new GameObject("Asta").transform;
+            idropulitrice.suonoIdropulitrice = go.AddComponent<AudioSource>();
+            idropulitrice.volumeMassimo = 0.8f;
+            idropulitrice.velocitaLerp = 50f;
+            idropulitrice.velocitaLerpSuono = 50f;
+            idropulitrice.offsetVettore = new Vector3(0f, 1f, 0f);
+            idropulitrice.sogliaCompletato = 0.5f;
+            foreach (var nome in new[] { "Alto", "Mezzo", "Basso" })
+            {
+                var tile = new GameObject(nome).AddComponent<TilePathway>();
+                if (nome == "Alto") idropulitrice.tileInAlto = tile;
+                else if (nome == "Mezzo") idropulitrice.tileInMezzo = tile;
+                else idropulitrice.tileInBasso = tile;
+            }
+            idropulitrice.scriptCameraDraw = new GameObject("CameraDraw").AddComponent<CameraDrawTexture>();
+            idropulitrice.scriptCameraDraw.textureControlloColore = new Texture2D(2, 2);
+            avanti = new GameObject("Avanti").AddComponent<Transizione>();
+            avanti.animazioneEntrata = new Transizione.AnimazioneCompleta { SCALA = true, scala = new Transizione.AnimazioneScala { scala = Vector3.one, parametri = new ParametriAnimazione { durata = 0.1f } } };
+            avanti.animazioneUscita = new Transizione.AnimazioneCompleta();
+            avanti.ENTRATA = true;
+            avanti.transform.localScale = Vector3.zero;
+            idropulitrice.bottoneAvanti = avanti;
+            touchable.eventi.onPress.AddListener(idropulitrice.OnPress);
+            touchable.eventi.onKeep.AddListener(idropulitrice.OnKeep);
+            touchable.eventi.onRelease.AddListener(idropulitrice.OnRelease);
+        });
+        Host.Step();
+        Assert.Equal(0f, idropulitrice.pennelloIdroRosso.emission.rateOverTime.constant);
+
+        Host.TouchDown(0, new Vector2(500f, 700f));
+        Host.Step(5);
+        Assert.Equal(50f, idropulitrice.pennelloIdroRosso.emission.rateOverTime.constant);
+        Assert.True(idropulitrice.particellaSpruzzo.isPlaying);
+        Assert.Equal(3f, idropulitrice.pernoAsta.position.y, 1);
+        Assert.Equal(0.8f, idropulitrice.suonoIdropulitrice.volume, 2);
+
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.Equal(0f, idropulitrice.pennelloIdroRosso.emission.rateOverTime.constant);
+        Assert.False(idropulitrice.particellaSpruzzo.isPlaying);
+        Assert.Equal(Vector3.zero, avanti.transform.localScale);
+
+        // Now the drawing camera sees the path cleaned.
+        idropulitrice.scriptCameraDraw.textureControlloColore.SetPixels(new[] { Color.white, Color.white, Color.white, Color.white });
+        Host.TouchDown(1, new Vector2(500f, 500f));
+        Host.Step();
+        Host.TouchUp(1);
+        Host.StepSeconds(0.3f);
+        Assert.Equal(Vector3.one, avanti.transform.localScale);
+    }
 }
