@@ -1,7 +1,13 @@
+using System.Collections;
 using UnityEngine;
 
 public partial class Accelerometro : MonoBehaviour
 {
+    /// <summary>
+    /// True once an Accelerometro has set up its balls in Start; toys wait for it before starting.
+    /// </summary>
+    public static bool accelerometroAbilitato;
+
     /// <summary>
     /// Force scale applied on a shake.
     /// </summary>
@@ -46,10 +52,31 @@ public partial class Accelerometro : MonoBehaviour
             palleRigid[i] = palle[i].GetComponent<Rigidbody2D>();
             palleTrans[i] = palle[i].transform;
         }
+        accelerometroAbilitato = true;
     }
 
+    void OnDestroy()
+    {
+        accelerometroAbilitato = false;
+    }
+
+    /// <summary>
+    /// Reads the sensor: a jolt from the low-passed reading beyond shakeDetectionThreshold shakes the
+    /// balls, and the tilt, remapped for the landscape screen as in Update, pushes them.
+    /// </summary>
     void FixedUpdate()
     {
+        acceleration = Input.acceleration;
+        lowPassValue = Vector3.Lerp(lowPassValue, acceleration, lowPassFilterFactor);
+        deltaAcceleration = acceleration - lowPassValue;
+        if (deltaAcceleration.sqrMagnitude >= shakeDetectionThreshold)
+        {
+            Scuoti();
+        }
+        oldAccelerazione = acceleration;
+
+        Vector3 v = new Vector3(-acceleration.y, xAxisOnly ? 0 : acceleration.x, -acceleration.z);
+        InputMio(v);
     }
 
     void Update()
@@ -85,6 +112,21 @@ public partial class Accelerometro : MonoBehaviour
             palleRigid[lp].angularVelocity = 0;
             lp++;
         }
+    }
+
+    /// <summary>
+    /// Throws every ball once in a random direction (along x only with xAxisOnly), with force
+    /// potenzaShake.
+    /// </summary>
+    IEnumerator ScuotiCoroutine()
+    {
+        for (int i = 0; i < palleRigid.Length; i++)
+        {
+            Vector2 direzione = Random.insideUnitCircle.normalized;
+            if (xAxisOnly) direzione = new Vector2(Mathf.Sign(direzione.x), 0);
+            palleRigid[i].AddForce(direzione * potenzaShake, ForceMode2D.Impulse);
+        }
+        yield break;
     }
 
     private void SvegliaPalle()

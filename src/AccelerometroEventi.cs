@@ -59,15 +59,66 @@ public class AccelerometroEventi : MonoBehaviour {
 	bool wasFermo;
 
 	// Use this for initialization
-	void Start () {}
+	void Start () {
+		isFermo = wasFermo = true;
+		timerInizializzazione = 0;
+	}
 
-	void Update () {}
+	/// <summary>
+	/// Waits delayInizializzazione, then polls once every frequenzaPolling seconds.
+	/// </summary>
+	void Update () {
+		if (timerInizializzazione < delayInizializzazione)
+		{
+			timerInizializzazione += Time.deltaTime;
+			return;
+		}
+		timerFrequenza += Time.deltaTime;
+		if (timerFrequenza < frequenzaPolling) return;
+		timerFrequenza = 0;
+		Aggiorna();
+	}
 
-	void Aggiorna() {}
+	/// <summary>
+	/// One poll: reads the acceleration (injected, WASD or the sensor), smooths it, tells moving
+	/// from still and raises onMuovi / onFerma on a change of state and onUpdate every poll.
+	/// </summary>
+	void Aggiorna() {
+		secondiFrequenza = frequenzaPolling;
+		oldAccelerazioneRaw = accelerazioneRaw;
+		if (iniettaAccelerazione) accelerazioneRaw = accelerazioneIniettata;
+		else if (muoviConWASD) accelerazioneRaw = new Vector3((Input.GetKey(KeyCode.D) ? 1 : 0) - (Input.GetKey(KeyCode.A) ? 1 : 0), (Input.GetKey(KeyCode.W) ? 1 : 0) - (Input.GetKey(KeyCode.S) ? 1 : 0), 0);
+		else accelerazioneRaw = Input.acceleration;
 
-	public Vector3 GetAccelerazioneRaw() { return Vector3.zero; }
+		accelerazioneSmooth = Vector3.Lerp(accelerazioneSmooth, accelerazioneRaw, velocitaLerp * secondiFrequenza);
+		// The events hand over the smoothed reading when accelerazioneSmoothOnEvento is set, else the raw one.
+		Vector3 accelerazione = accelerazioneSmoothOnEvento ? accelerazioneSmooth : accelerazioneRaw;
 
-	public Vector3 GetAccelerazioneSmooth() { return Vector3.zero; }
+		if (Mathf.Abs(accelerazioneRaw.x) > sogliaMagnitudineFermo || Mathf.Abs(accelerazioneRaw.y) > sogliaMagnitudineFermo)
+		{
+			timerFermo = 0;
+			isFermo = false;
+		}
+		else
+		{
+			timerFermo += secondiFrequenza;
+			if (timerFermo > sogliaTempoFermo) isFermo = true;
+		}
 
-	void OnDrawGizmos() {}	
+		if (wasFermo && !isFermo) onMuovi.Invoke(accelerazione);
+		if (!wasFermo && isFermo) onFerma.Invoke(accelerazione);
+		wasFermo = isFermo;
+		onUpdate.Invoke(accelerazione);
+
+		if (debugLog) Debug.Log("Accelerometro: raw " + accelerazioneRaw + " smooth " + accelerazioneSmooth + (isFermo ? " fermo" : " in movimento"));
+	}
+
+	public Vector3 GetAccelerazioneRaw() { return accelerazioneRaw; }
+
+	public Vector3 GetAccelerazioneSmooth() { return accelerazioneSmooth; }
+
+	void OnDrawGizmos() {
+		Gizmos.color = isFermo ? Color.green : Color.red;
+		Gizmos.DrawLine(transform.position, transform.position + accelerazioneSmooth);
+	}
 }

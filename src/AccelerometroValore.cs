@@ -122,6 +122,14 @@ public partial class AccelerometroValore : MonoBehaviour
         }
         FineTransizione();
     }
+    /// <summary>
+    /// Without a material of its own, the new image goes on this object's renderer.
+    /// </summary>
+    void FadingEffect(Texture nuovoSprite)
+    {
+        GetComponent<Renderer>().material.mainTexture = nuovoSprite;
+    }
+
     //from https://forum.unity3d.com/threads/change-image-picture-in-gameobject-with-time.221870/#post-1427413
     IEnumerator FadingTime(Texture nuovoSprite, float time)
     {

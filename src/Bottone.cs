@@ -185,6 +185,9 @@ public partial class Bottone : MonoBehaviour, IPointerDownHandler,
     public void OnBeginDrag(Tocco tocco) => OnBeginDrag();
 
     public void OnDrag() {
+        if (callback.onDrag != null) {
+            callback.onDrag.Invoke();
+        }
     }
 
     public void OnDrag(Tocco tocco) => OnDrag();
@@ -352,6 +355,17 @@ public partial class Bottone : MonoBehaviour, IPointerDownHandler,
         Audio(parametri);
     }
 
+    /// <summary>
+    /// Plays the sound's clip through the game's sound manager, its pitch varied by up to
+    /// randomPitch; a phase without a clip is silent.
+    /// </summary>
+    private void Audio(ParametriSuono parametri) {
+        if (parametri == null || parametri.suono == null || AudioManager.Instance == null)
+            return;
+
+        AudioManager.Instance.Play(parametri.suono, parametri.pitch, parametri.randomPitch, parametri.volume);
+    }
+
     public void DebugPrint(object mess) {
         if (debug == true) {
             Debug.Log(GetComponent<RectTransform>().name + " - " + mess);
@@ -389,13 +403,13 @@ public partial class Bottone : MonoBehaviour, IPointerDownHandler,
         Suona((Suono.TipoSuono)((int)tipoAnimazione + 0));
         foreach (Elemento elemento in elementi) {
             if (elemento.SCALA == true)
-                elemento.scala.PrendiParametriInBaseAlTipoAnimazione(tipoAnimazione).Anima(this, elemento.graphic);
+                elemento.scala.PrendiParametriInBaseAlTipoAnimazione(tipoAnimazione).AnimaScala(this, elemento.graphic);
             if (elemento.MOVIMENTO == true)
-                elemento.movimento.PrendiParametriInBaseAlTipoAnimazione(tipoAnimazione).Anima(this, elemento.graphic);
+                elemento.movimento.PrendiParametriInBaseAlTipoAnimazione(tipoAnimazione).AnimaMovimento(this, elemento.graphic);
             if (elemento.ROTAZIONE == true)
-                elemento.rotazione.PrendiParametriInBaseAlTipoAnimazione(tipoAnimazione).Anima(this, elemento.graphic);
+                elemento.rotazione.PrendiParametriInBaseAlTipoAnimazione(tipoAnimazione).AnimaRotazione(this, elemento.graphic);
             if (elemento.COLORE == true)
-                elemento.colore.PrendiParametriInBaseAlTipoAnimazione(tipoAnimazione).Anima(this, elemento.graphic);
+                elemento.colore.PrendiParametriInBaseAlTipoAnimazione(tipoAnimazione).AnimaColore(this, elemento.graphic);
         }
     }
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class BuildDependentVisibility : MonoBehaviour
 {
-	public Controller controller;
+	public GameObject controller;
 
 	public BuildDependentVisibility.TipoAttivazione attivazione;
 

@@ -5,6 +5,6 @@ using UnityEngine;
 [ExecuteInEditMode]
 public class FiltroAntiErrori : MonoBehaviour {
 
-    public Controller controller;
+    public CalveNor.TwoPlayers.Controller controller;
 
 }

@@ -3,12 +3,30 @@ using UnityEngine;
 
 public class FpsCounter : MonoBehaviour
 {
+    /// <summary>
+    /// Refreshes the text every sogliaTimer seconds of real time.
+    /// </summary>
     private void Update()
     {
+        timer += Time.unscaledDeltaTime;
+        if (timer < sogliaTimer) return;
+        timer = 0f;
+        Aggiorna();
     }
 
+    /// <summary>
+    /// Reads the frame rate of the last frame, normalised as a percentage of 60 fps (30 fps gives
+    /// 50), writes the texts and hands the shown text to eventoAggiornaScritta.
+    /// </summary>
     private void Aggiorna()
     {
+        float secondi = Time.unscaledDeltaTime;
+        fps = secondi > 0f ? Mathf.RoundToInt(1f / secondi) : 0;
+        fpsNormalizzati = Mathf.RoundToInt(fps * 100f / 60f);
+        stringaFps = "FPS: " + (normalizzaFPS ? fpsNormalizzati : fps);
+        stringaMillisecondi = (secondi * 1000f).ToString("0.0") + " ms";
+        string scritta = (mostraFPS ? stringaFps : "") + (mostraFPS && mostraMillisecondi ? " " : "") + (mostraMillisecondi ? stringaMillisecondi : "");
+        if (eventoAggiornaScritta != null) eventoAggiornaScritta.Invoke(scritta);
     }
 
     private void OnGUI()

@@ -33,8 +33,8 @@ public class EnableIf : PropertyAttribute
     public EnableIf(string conditionName, params object[] valori) { ConditionName = conditionName; this.valori = valori; }
 }
 
-/// <summary>Field editable only while the game runs.</summary>
-[AttributeUsage(AttributeTargets.Field)] public class EnableInPlayMode : PropertyAttribute { }
+/// <summary>Field, or inspector button of a method, usable only while the game runs.</summary>
+[AttributeUsage(AttributeTargets.Field | AttributeTargets.Method)] public class EnableInPlayMode : PropertyAttribute { }
 
 /// <summary>Header that can stand with other drawers on one field.</summary>
 [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]

@@ -88,8 +88,17 @@ public class LampeggiaSprite : MonoBehaviour
     
     //=========================================================================================================================
     // METODI
+    /// <summary>
+    /// Inspector button: appends an empty event to eventiAnimazione.
+    /// </summary>
     private void AggiungiEvento()
     {
+        EventoAnimazione[] eventi = new EventoAnimazione[eventiAnimazione.Length + 1];
+        for (int i = 0; i < eventiAnimazione.Length; i++)
+            eventi[i] = eventiAnimazione[i];
+        eventi[eventi.Length - 1] = new EventoAnimazione();
+        eventi[eventi.Length - 1].Init();
+        eventiAnimazione = eventi;
     }
 
 
@@ -378,4 +387,38 @@ public class LampeggiaSprite : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// LampeggiaSprite's own animation event, not the shared EventoAnimazione: unityEvent fires when
+	/// the progress enters (includeStart) or is within (includeEnd) the span percSuggestedStart to
+	/// percSuggestedEnd, or when the curve's keyframe compares with value, valoreInt or valoreFloat
+	/// as the comparison flags say, rounded to includeDecimals digits.
+	/// </summary>
+	[System.Serializable]
+	public class EventoAnimazione
+	{
+		public UnityEvent unityEvent;
+		[Range(0f, 1f)] public float percSuggestedStart;
+		[Range(0f, 1f)] public float percSuggestedEnd;
+		public bool includeStart;
+		public bool includeEnd;
+		public bool includeValue;
+		public float value;
+		public int includeDecimals;
+		public int valoreInt;
+		public float valoreFloat;
+		public bool uguale, diverso, minore, maggiore, minoreUguale, maggioreUguale;
+
+		public void Init()
+		{
+			unityEvent = new UnityEvent();
+		}
+
+		/// <summary>
+		/// Invokes the event one time.
+		/// </summary>
+		public void FireOnce()
+		{
+			unityEvent.Invoke();
+		}
+	}
 }

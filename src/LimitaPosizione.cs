@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Runs Update in the editor too; FixedUpdate and LateUpdate are not called in edit mode, so only
-/// TipoUpdate.update clamps there.
+/// TipoUpdate.Update clamps there.
 /// </summary>
 [ExecuteInEditMode]
 public class LimitaPosizione : MonoBehaviour
@@ -16,7 +16,7 @@ public class LimitaPosizione : MonoBehaviour
     public bool ancheEditMode = true;
 
     [Header("Tipi update")]
-    public TipoUpdate tipoUpdate = TipoUpdate.fixedUpdate;
+    public TipoUpdate tipoUpdate = TipoUpdate.FixedUpdate;
 
 
     [Tooltip("Se true, limitiamo la posizione massima della x")]
@@ -95,7 +95,7 @@ public class LimitaPosizione : MonoBehaviour
 
     private void Update()
     {
-	    if (tipoUpdate == TipoUpdate.update)
+	    if (tipoUpdate == TipoUpdate.Update)
 	    {
 		    Limita();
 	    }
@@ -103,7 +103,7 @@ public class LimitaPosizione : MonoBehaviour
 
     private void FixedUpdate()
     {
-	    if (tipoUpdate == TipoUpdate.fixedUpdate)
+	    if (tipoUpdate == TipoUpdate.FixedUpdate)
 	    {
 		    Limita();
 	    }
@@ -111,7 +111,7 @@ public class LimitaPosizione : MonoBehaviour
 
     private void LateUpdate()
     {
-	    if (tipoUpdate == TipoUpdate.lateUpdate)
+	    if (tipoUpdate == TipoUpdate.LateUpdate)
 	    {
 		    Limita();
         }

@@ -119,4 +119,18 @@ public partial class LookAt : MonoBehaviour
     {
 	    myTrans = GetComponent<Transform>();
     }
+
+    /// <summary>
+    /// The unit vector of the axis: X right, Y up, Z forward; nessuno gives zero.
+    /// </summary>
+    private Vector3 GetVectorByAsse(Asse asse)
+    {
+	    switch (asse)
+	    {
+		    case Asse.X: return Vector3.right;
+		    case Asse.Y: return Vector3.up;
+		    case Asse.Z: return Vector3.forward;
+		    default: return Vector3.zero;
+	    }
+    }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using Mirelix;
 using UnityEngine;
 using UnityEngine.UI;
 #if UNITY_EDITOR
@@ -90,8 +91,16 @@ public class Muovi : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// Inspector button: appends an empty event to eventiAnimazione.
+    /// </summary>
     void AggiungiEvento()
     {
+        EventoAnimazione[] eventi = new EventoAnimazione[eventiAnimazione.Length + 1];
+        for (int i = 0; i < eventiAnimazione.Length; i++)
+            eventi[i] = eventiAnimazione[i];
+        eventi[eventi.Length - 1] = new EventoAnimazione();
+        eventiAnimazione = eventi;
     }
 
     #region UPDATE
@@ -509,5 +518,44 @@ public class Muovi : MonoBehaviour
         {
             Gizmos.DrawWireSphere(pos + driving, 1);
         }
+    }
+    /// <summary>
+    /// Muovi's own animation event, not the shared EventoAnimazione: the point of the movement it
+    /// starts at (percentuale, or secondi when isTempoBased) and the effects it may drive, each
+    /// keeping the value it found at the start of the movement.
+    /// </summary>
+    [Serializable]
+    public class EventoAnimazione
+    {
+        public float percentuale;
+        public bool isTempoBased;
+        public float secondi;
+        public CambiaScala change_scale = new CambiaScala();
+        public Colore colore = new Colore();
+        public Jiggering jiuggering = new Jiggering();
+        public Parametro parameter = new Parametro();
+        public Audio audioSource = new Audio();
+        public AudioSource given_audioSource;
+        public CambiaMateriale change_material = new CambiaMateriale();
+
+        [Serializable] public class CambiaScala { public bool activated; public Vector3 originalScale; }
+        [Serializable] public class Colore { public bool activated; public Color colorOriginale; public bool changeAlphaOnly; public float alfaOriginale; }
+        [Serializable] public class Jiggering { public bool activated; public Vector3 originalPoint; public Quaternion originalrotation; }
+        [Serializable] public class Audio { public bool activated; public float originalVolume; }
+        [Serializable] public class CambiaMateriale { public bool activated; }
+
+        /// <summary>
+        /// The shader properties an event can animate; Parametro.Parametro names this enum.
+        /// </summary>
+        public class ParametriShader
+        {
+            public enum Parametro { DistortIntensity, EmissionGain, Transparency, Shininess, MagNoise, SpeedX, SpeedY, GlowPower, BottomOpacity, LowPart, SecondSpeedY, SecondSpeedX, SecondAlphaPow, Alpha, GlowColor, ReflectColor, InnerColor, Color, EmissionColor, SpecularColor }
+        }
+
+        /// <summary>
+        /// A shader property of the renderer's material and the value it had at the start.
+        /// </summary>
+        [Serializable]
+        public class Parametro : ParametriShader { public bool activated; public Parametro parametro; public float minValue; public Color originalColor; }
     }
 }

@@ -148,6 +148,16 @@ public class Rotazione : MonoBehaviour
         isPlaying = val;
     }
 
+    /// <summary>
+    /// Turns the object by a random angle about its rotation axis, so it starts again from a new
+    /// orientation.
+    /// </summary>
+    public void RotazioneRandom()
+    {
+        Vector3 asseRandom = asseRotazione == Asse.X ? Vector3.right : asseRotazione == Asse.Y ? Vector3.up : Vector3.forward;
+        transform.Rotate(asseRandom, Random.Range(0f, 360f));
+    }
+
     public void Aggiorna()
     {
         //-- Se non è in esecuzione, termina

@@ -43,8 +43,8 @@ public class SfalsaParametriTrasformazioneRandom : MonoBehaviour {
 		}
 		foreach(Rotazione rotazione in rotazioni)
 		{
-			rotazione.velocitaRotazione = RuleOfThumb.Random(rotazione.velocitaRotazione);
-			rotazione.posizioneCentro = RuleOfThumb.Random(rotazione.posizioneCentro);
+			rotazione.velocita = RuleOfThumb.Random(rotazione.velocita);
+			rotazione.offsetAnimazione = RuleOfThumb.Random(rotazione.offsetAnimazione);
 		}
 		foreach(Muovi muovi in muovi)
 		{
@@ -53,7 +53,7 @@ public class SfalsaParametriTrasformazioneRandom : MonoBehaviour {
 		}
 		foreach(SquashStretch ss in squashStretches)
         {
-			ss.mixSquashStretchDimension = RuleOfThumb.Random(ss.mixSquashStretchDimension);
+			ss.modificatore = RuleOfThumb.Random(ss.modificatore);
 			ss.stretch = RuleOfThumb.Random(ss.stretch);
 			ss.pausaTraAnimazioni = RuleOfThumb.Random(ss.pausaTraAnimazioni);
 			ss.velocita = RuleOfThumb.Random(ss.velocita);

@@ -2,6 +2,7 @@ using UnityEngine;
 
 using System;
 using System.Runtime.CompilerServices;
+using Unity.Collections.LowLevel.Unsafe;
 
 public class Slime : MonoBehaviour {
 	public MeshDeformer scriptMeshDeformer;

@@ -29,7 +29,7 @@ public class Suggestion : MonoBehaviour
     {
         // Appends one space each time the form is enabled, so repeated openings keep lengthening
         // the text.
-        if (DateTime.Linguaconnessa == "it" || DateTime.Linguaconnessa == "it-IT")
+        if (SetLanguage.Language() == "it" || SetLanguage.Language() == "it-IT")
             textField.text += " ";
     }
 }

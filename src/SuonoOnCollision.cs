@@ -43,7 +43,7 @@ public class SuonoOnCollision : MonoBehaviour
                         {
                             // Vibration only happens when an AudioSource exists; the fallback path
                             // never vibrates.
-                            Handheld.Vibrate(vibrazione);
+                            VibrationManager.instance.Vibra(vibrazione);
                         }
                     }
                     else
@@ -73,7 +73,7 @@ public class SuonoOnCollision : MonoBehaviour
                             GetComponent<AudioSource>().PlayOneShot(suoni[randomSound]);
                             if (vibrazione > 0)
                             {
-                                Handheld.Vibrate(vibrazione);
+                                VibrationManager.instance.Vibra(vibrazione);
                             }
                         }
                         else
@@ -105,7 +105,7 @@ public class SuonoOnCollision : MonoBehaviour
                         GetComponent<AudioSource>().PlayOneShot(suoni[randomSound]);
                         if (vibrazione > 0)
                         {
-                            Handheld.Vibrate(vibrazione);
+                            VibrationManager.instance.Vibra(vibrazione);
                         }
                     }
                     else
@@ -131,7 +131,7 @@ public class SuonoOnCollision : MonoBehaviour
                             GetComponent<AudioSource>().PlayOneShot(suoni[randomSound]);
                             if (vibrazione > 0)
                             {
-                                Handheld.Vibrate(vibrazione);
+                                VibrationManager.instance.Vibra(vibrazione);
                             }
                         }
                         else

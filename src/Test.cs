@@ -11,6 +11,10 @@ public partial class Test : MonoBehaviour, IPointerDownHandler, IEventSystemHand
 		this.isClicked = true;
 	}
 
+	public void OnPointerEnter(PointerEventData data)
+	{
+	}
+
 	public void OnPointerExit(PointerEventData data)
 	{
 		this.isClicked = false;

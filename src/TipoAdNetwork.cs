@@ -6,5 +6,6 @@ public enum TipoAdNetwork
 	Nessuno,
 	UnityAds,
 	BrireVioAds,
-	CalveNor
+	CalveNor,
+	AdMob
 }

@@ -7,5 +7,7 @@ public enum TipoBuild
 	Education,
 	BrireVio,
 	GovernoCinese,
-	Huawei
+	Huawei,
+	DebugStore,
+	ReleaseStore
 }

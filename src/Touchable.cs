@@ -64,6 +64,20 @@ public class Touchable : MonoBehaviour
 
     Touchable sottoPattern;
 
+    /// <summary>
+    /// Hands this Touchable's touches to a Bottone: press, release, drag and leaving reach its
+    /// pointer methods, and a cancelled touch leaves it.
+    /// </summary>
+    public void Set(Bottone bottone)
+    {
+        eventi.onPress.AddListener(bottone.OnPointerDown);
+        eventi.onRelease.AddListener(bottone.OnPointerUp);
+        eventi.onBeginDrag.AddListener(bottone.OnBeginDrag);
+        eventi.onDrag.AddListener(bottone.OnDrag);
+        eventi.onExit.AddListener(bottone.OnPointerExit);
+        eventi.onCancel.AddListener(bottone.OnPointerExit);
+    }
+
     public void CancelInvoke(Tocco tocco)
     {
         this.tocco = null;

@@ -25,4 +25,10 @@ public partial class TriggerCallback : MonoBehaviour
 	{
 		this.callbackExit.Invoke(other.name);
 	}
+
+	/// <summary>
+	/// An event that hands over a name, serializable so the Inspector can wire it.
+	/// </summary>
+	[System.Serializable]
+	public class EventoStringa : UnityEvent<string> { }
 }

@@ -14,6 +14,11 @@ public class UiManager : Singleton<UiManager>
     public UnityEngine.GameObject canvasWinRubik;
 
     /// <summary>
+    /// The camera that shows the interface.
+    /// </summary>
+    public UnityEngine.Camera Telecamera;
+
+    /// <summary>
     /// The interface comes in front (a toy's reset button appearing): touches are blocked, and
     /// given back to the toys three seconds later.
     /// </summary>

@@ -11,6 +11,11 @@ namespace CalveNor.Shared
         /// The web view's margins from the remote media config; null until one arrives.
         /// </summary>
         internal MediaConfigDTO mediaConfigDTO;
+
+        /// <summary>
+        /// The scene's popups, as its PopupsContainer collected them.
+        /// </summary>
+        internal CalveNor.Shared.Views.PopupView[] popups;
     }
 
     /// <summary>

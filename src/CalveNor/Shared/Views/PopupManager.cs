@@ -50,7 +50,7 @@ namespace CalveNor.Shared.Views
         [SerializeField] internal AudioClip closeAudioClip;
         [SerializeField] internal float closeVolume;
         private Queue<PopupView> queuedPopupViews;
-        private CoroutineQueueComponent coroutineQueueComponent;
+        [SerializeField] private CoroutineQueueComponent coroutineQueueComponent;
 
         private Dictionary<System.Type, PopupView> popupViewsByType;
         private List<PopupView> openPopupViews;

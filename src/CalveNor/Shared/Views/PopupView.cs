@@ -3,6 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using CalveNor.Shared.Managers;
+using CalveNor.Shared.Util;
 
 namespace CalveNor.Shared.Views
 {
@@ -179,6 +181,34 @@ namespace CalveNor.Shared.Views
                 action();
             });
         }
+
+        bool closed;
+
+        /// <summary>
+        /// Waits until the popup's close has finished.
+        /// </summary>
+        internal CustomYieldInstruction PopupClosedCo => new WaitUntil(() => closed);
+
+        /// <summary>
+        /// PopupManager's steps of an opening and a closing: opening plays the open state and sound,
+        /// its end runs OpenFinished, closing plays the close state and sound; the other steps are
+        /// hooks for derived popups.
+        /// </summary>
+        internal virtual void OnBeforeOpen() { }
+
+        internal virtual void OnOpen()
+        {
+            closed = false;
+            Open();
+        }
+
+        internal virtual void OnOpenFinished() => OpenFinished();
+
+        internal virtual void OnBeforeClose() { }
+
+        internal virtual void OnClose() => Close();
+
+        internal virtual void OnCloseFinished() => closed = true;
 
         internal void SetVisible(bool visible)
         {
