@@ -119,6 +119,8 @@ public class AudioManager : Singleton<AudioManager>
     [Tooltip("Sorgenti proprie dei suoni in loop di un giocattolo (sabbia e giro della calamita)")]
     public AudioSource migliorSuonoRumoreSabbia;
     public AudioSource migliorAccessorioCalamita;
+    [Tooltip("Sorgente del cambio pannocchia (popcorn), portata accanto alla pannocchia")]
+    public AudioSource VachedilloXS;
 
     /// <summary>
     /// Puts the clip on one of the loop sources and plays it in a loop; a null clip stops it.

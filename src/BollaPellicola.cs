@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class BollaPellicola : MonoBehaviour
 {
-	public Transizione transizione;
+	public TransizionePellicola transizione;
 
 	public bool apparsa;
 
@@ -30,7 +30,7 @@ public class BollaPellicola : MonoBehaviour
 		if (flag2)
 		{
 			this.transizione.AppariPellicola();
-			int num = this.transizione.bolle.IndexOf(this.transizione.bollaPellicola);
+			int num = this.transizione.bolle.IndexOf(this);
 			for (int i = 0; i < this.transizione.bolle.Count; i++)
 			{
 				// If this bubble is the last in the list, none of the later ones are shown.

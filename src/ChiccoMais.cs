@@ -26,35 +26,30 @@ public class ChiccoMais : MonoBehaviour
     public void Inizializza()
     {
 
-        // A coin flip picks the side (positive or negative local Z) and the easing (cubic or
-        // quartic).
+        // A coin flip picks the side (positive or negative local Z); both sides ease out.
         if (Random.Range(0, 2) == 0)
         {
-            tweenPopCorn = popCorn.transform.to(0.4f + Random.Range(-0.02f, 0.02f), 1, -1, 1)
-                .localPositionY(altezzaScoppioPopCorn)
-                .localPositionZ(distanzaScoppioPopCorn)
-                .easeOutCubic();
+            tweenPopCorn = LorrariaTween.Muovi(popCorn, new Vector3(popCorn.transform.localPosition.x, altezzaScoppioPopCorn, distanzaScoppioPopCorn), 0.4f + Random.Range(-0.02f, 0.02f))
+                .SetCurvaAnimazione(TipoCurvaAnimazione.Logaritmica);
 
             // (360 * 7) / 2 = 1260 degrees, three and a half turns around Y.
-            tweenRotazionePopCorn = popCorn.transform.to(0.3f + Random.Range(-0.02f, 0.02f), 1, +0, 1)
-            .eulerAnglesY((360 * 7) / 2)
-            .easeOutCubic();
+            tweenRotazionePopCorn = LorrariaTween.Valore(popCorn, 0, (360 * 7) / 2, 0.3f + Random.Range(-0.02f, 0.02f))
+            .SetOnUpdate((float y) => popCorn.transform.eulerAngles = Vector3.up * y)
+            .SetCurvaAnimazione(TipoCurvaAnimazione.Logaritmica);
         }
         else
         {
-            tweenPopCorn = popCorn.transform.to(0.4f + Random.Range(-0.02f, 0.02f), 1, -1, 1)
-                    .localPositionY(altezzaScoppioPopCorn)
-                    .localPositionZ(-distanzaScoppioPopCorn)
-                    .easeOutQuart();
+            tweenPopCorn = LorrariaTween.Muovi(popCorn, new Vector3(popCorn.transform.localPosition.x, altezzaScoppioPopCorn, -distanzaScoppioPopCorn), 0.4f + Random.Range(-0.02f, 0.02f))
+                    .SetCurvaAnimazione(TipoCurvaAnimazione.Logaritmica);
 
-            tweenRotazionePopCorn = popCorn.transform.to(0.3f + Random.Range(-0.02f, 0.02f), 1, +0, 1)
-            .eulerAnglesY((360 * 7) / 2)
-            .easeOutQuart();
+            tweenRotazionePopCorn = LorrariaTween.Valore(popCorn, 0, (360 * 7) / 2, 0.3f + Random.Range(-0.02f, 0.02f))
+            .SetOnUpdate((float y) => popCorn.transform.eulerAngles = Vector3.up * y)
+            .SetCurvaAnimazione(TipoCurvaAnimazione.Logaritmica);
         }
 
         // Fades to alpha 0 in about 0.2 s. The ±0.02 s jitter keeps kernels from fading in
         // lockstep.
-        tweenScomparsaPopCorn = popCornSpriteRenderer.to(0.2f + Random.Range(-0.02f,0.02f), 0, -1, 1).alpha(0).easeOutCubic();
+        tweenScomparsaPopCorn = LorrariaTween.Alpha(popCornSpriteRenderer, 0, 0.2f + Random.Range(-0.02f,0.02f)).SetCurvaAnimazione(TipoCurvaAnimazione.Logaritmica);
     }
 
     public void Esplodi()
@@ -65,7 +60,7 @@ public class ChiccoMais : MonoBehaviour
         // and the array needs at least three sprites.
         popCornSpriteRenderer.sprite = spritePopCorn[Random.Range(0, 3)];
         // A near-instant fade to full alpha makes the popcorn appear at the kernel's position.
-        tweenComparsaPopCorn = popCornSpriteRenderer.to(0.01f, 1, -1, 1).alpha(1);
+        tweenComparsaPopCorn = LorrariaTween.Alpha(popCornSpriteRenderer, 1, 0.01f);
 
     }
 

@@ -17,8 +17,17 @@ public class ControllerMortaio : MonoBehaviour
 	{
 	}
 
+	/// <summary>
+	/// The pestle follows its target, solid while held and fading to alfaPestelloAlzato once let go;
+	/// the vial's shake counts down.
+	/// </summary>
 	private void Update()
 	{
+		pestello.position = targetPestello.position;
+		Color colore = meshPestello.material.color;
+		colore.a = Mathf.MoveTowards(colore.a, touchablePestello.GetComponent<Touchable>().tocco != null ? 1f : alfaPestelloAlzato, velocitaAlfa * Time.deltaTime);
+		meshPestello.material.color = colore;
+		timerSuonoBoccetta -= Time.deltaTime;
 	}
 
 	/// <summary>
@@ -39,18 +48,30 @@ public class ControllerMortaio : MonoBehaviour
 
 	public void OnPress(Tocco tocco)
 	{
+		suonoPestello.OnPress(tocco);
+		OnKeep(tocco);
 	}
 
 	public void SuonoTapMortaio()
 	{
 	}
 
+	/// <summary>
+	/// The pestle's target goes down to the finger, kept inside the mortar's rim (raggioMortaio).
+	/// </summary>
 	public void OnKeep(Tocco tocco)
 	{
+		targetPestello.position = centroPestello.position + Vector3.ClampMagnitude(Vector3.ProjectOnPlane(tocco.posizioneMondo - centroPestello.position, Vector3.up), raggioMortaio);
+		suonoPestello.OnKeep(tocco);
 	}
 
+	/// <summary>
+	/// Let go, the pestle rises by altezzaPestello where it stands.
+	/// </summary>
 	public void OnRelease(Tocco tocco)
 	{
+		targetPestello.position += Vector3.up * altezzaPestello;
+		suonoPestello.OnRelease();
 	}
 
 	public void SetColliderPestelloAttivo(bool valore)
@@ -69,8 +90,17 @@ public class ControllerMortaio : MonoBehaviour
 		return null;
 	}
 
+	/// <summary>
+	/// In the vial's phase a finger moving on the vial shakes it, with its sound movement, once the
+	/// last shake (a quarter second, as long as Scuoti's) is over.
+	/// </summary>
 	public void OnKeepTriggerBoccetta(Tocco tocco)
 	{
+		if (!isFaseBoccetta || tocco.deltaPosizioneMondo == Vector3.zero || timerSuonoBoccetta > 0f)
+			return;
+		timerSuonoBoccetta = 0.25f;
+		scriptShakeAccelerometro.Scuoti();
+		movimentoSuonoBoccetta.PlayOneShot();
 	}
 
 	/// <summary>

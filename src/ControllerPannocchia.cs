@@ -72,8 +72,7 @@ public partial class ControllerPannocchia : MonoBehaviour
         pannocchiaOriginale.SetActive(false);
 
         // The first cob is cloned from the hidden original; the skin prefab set after
-        // CambiaPannocchia is not used for it, because the coroutine only instantiates after a one
-        // second wait.
+        // CambiaPannocchia is not used for it: the coroutine was handed the prefab chosen there.
         prefabPannocchia = pannocchiaOriginale;
 
         CambiaPannocchia();
@@ -182,7 +181,7 @@ public partial class ControllerPannocchia : MonoBehaviour
         // Falls back to the original cob when no skin prefab is returned.
         if(!prefabPannocchia)
             prefabPannocchia = pannocchiaOriginale;
-        StartCoroutine(CambiaPannocchiaCoroutine());
+        StartCoroutine(CambiaPannocchiaCoroutine(prefabPannocchia));
 
 
     }
@@ -190,7 +189,7 @@ public partial class ControllerPannocchia : MonoBehaviour
     /// Sequence: input off, 1 s pause, old cob destroyed, new cob spawned 12 units to the right,
     /// sound played, 1 s, input back on, 1 s, gameplay shown.
     /// </summary>
-    private IEnumerator CambiaPannocchiaCoroutine()
+    private IEnumerator CambiaPannocchiaCoroutine(GameObject prefabPannocchia)
     {
         // disabilita il trigger
         SetCanTap(false);
@@ -207,7 +206,7 @@ public partial class ControllerPannocchia : MonoBehaviour
 
         if (vecchiaPannocchia)
         {
-            Musica.VachedilloXS.transform.position = vecchiaPannocchia.transform.position + Vector3.left * 5;
+            AudioManager.Instance.VachedilloXS.transform.position = vecchiaPannocchia.transform.position + Vector3.left * 5;
             Transform.Destroy(vecchiaPannocchia);
         }
 
@@ -232,10 +231,10 @@ public partial class ControllerPannocchia : MonoBehaviour
         }
 
         if (vecchiaPannocchia)
-            Musica.VachedilloXS.transform.position = vecchiaPannocchia.transform.position + Vector3.left * 1;
-        Musica.VachedilloXS.Stop();
-        Musica.VachedilloXS.Play();
-        Musica.VachedilloXS.volume = 0.7f;
+            AudioManager.Instance.VachedilloXS.transform.position = vecchiaPannocchia.transform.position + Vector3.left * 1;
+        AudioManager.Instance.VachedilloXS.Stop();
+        AudioManager.Instance.VachedilloXS.Play();
+        AudioManager.Instance.VachedilloXS.volume = 0.7f;
 
         // in pausa 1 sec
         #region pausa secondo
@@ -246,7 +245,7 @@ public partial class ControllerPannocchia : MonoBehaviour
             yield return null;
         }
         #endregion
-        Musica.VachedilloXS.volume = 1;
+        AudioManager.Instance.VachedilloXS.volume = 1;
 
         // se ce n'è un'altra, abilita il trigger
         if (pannocchieScoppiate < chicchiIniziali)

@@ -176,28 +176,62 @@ public class ControllerPellicola : MonoBehaviour
 		return null;
 	}
 
+	/// <summary>
+	/// While the corner is held, the peeled part follows the finger at velocitaLerpSegueDito.
+	/// </summary>
 	private void Update()
 	{
+		if (preso)
+			parteStaccata.position = Vector3.Lerp(parteStaccata.position, posizioneVoluta, velocitaLerpSegueDito * Time.deltaTime);
 	}
 
 	private void ModificaAltezza()
 	{
 	}
 
+	/// <summary>
+	/// The finger pushes the bubbles under it away from it along the film, at velocitaMovimentoBolle.
+	/// </summary>
 	public void OnKeepTriggerBolle(Tocco tocco)
 	{
+		foreach (RaycastHit hit in tocco.hits)
+		{
+			BollaPellicola bolla = hit.collider.GetComponent<BollaPellicola>();
+			if (bolla != null)
+				bolla.transform.position += Vector3.ProjectOnPlane(bolla.transform.position - tocco.hit.point, tocco.hit.normal).normalized * velocitaMovimentoBolle * Time.deltaTime;
+		}
 	}
 
+	/// <summary>
+	/// The corner is taken: a return still running stops and the film follows the finger.
+	/// </summary>
 	public void OnPressTriggerAngolo(Tocco tocco)
 	{
+		preso = true;
+		tweenInerziaPellicola?.Cancella();
+		OnKeepTriggerAngolo(tocco);
 	}
 
+	/// <summary>
+	/// The film is wanted under the finger, between limiteBasso and limiteAlto.
+	/// </summary>
 	public void OnKeepTriggerAngolo(Tocco tocco)
 	{
+		posizioneVoluta = tocco.posizioneMondo;
+		posizioneVoluta.y = Mathf.Clamp(posizioneVoluta.y, limiteBasso.position.y, limiteAlto.position.y);
 	}
 
+	/// <summary>
+	/// Let go after a pull longer than sogliaSwipe (pixels), the film peels off to
+	/// posizioneArrivoPeelOff; otherwise it goes back to posizioneInizialeStaccata. Each move takes
+	/// one second over its speed, along its curve.
+	/// </summary>
 	public void OnReleaseTriggerAngolo(Tocco tocco)
 	{
+		preso = false;
+		bool peelOff = tocco.direzioneDaInizioTocco.magnitude > sogliaSwipe;
+		tweenInerziaPellicola = LorrariaTween.Muovi(parteStaccata.gameObject, (peelOff ? posizioneArrivoPeelOff : posizioneInizialeStaccata).localPosition, 1f / (peelOff ? velocitaPeelOff : velocitaRitorno))
+			.SetCurvaAnimazione(peelOff ? curvaAnimazionePeelOff : curvaAnimazioneRitorno);
 	}
 
 	private void ApriScatola(float tempo)

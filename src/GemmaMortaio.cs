@@ -43,8 +43,13 @@ public class GemmaMortaio : MonoBehaviour
     {
     }
 
+    /// <summary>
+    /// The pieces (figli) wait hidden until the gem breaks.
+    /// </summary>
     private void Start()
     {
+        foreach (GameObject figlio in figli)
+            figlio.SetActive(false);
     }
 
     private void SpargiPolverina()
@@ -55,16 +60,31 @@ public class GemmaMortaio : MonoBehaviour
     {
     }
 
+    /// <summary>
+    /// The gem breaks with suonoRotto: its pieces take its place in the mortar.
+    /// </summary>
     public void Rompi()
     {
+        AudioManager.Instance.Play(suonoRotto);
+        foreach (GameObject figlio in figli)
+        {
+            figlio.transform.SetParent(transform.parent);
+            figlio.SetActive(true);
+        }
+        gameObject.SetActive(false);
     }
 
     public void PrendiChildren()
     {
     }
 
+    /// <summary>
+    /// Each blow of the pestle counts; the gem breaks at vitaIniziale blows.
+    /// </summary>
     private void OnCollisionEnter(Collision collisione)
     {
+        if (collisione.gameObject.CompareTag(tagPestello) && ++colpi >= vitaIniziale)
+            Rompi();
     }
 
     /// <summary>

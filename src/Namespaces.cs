@@ -6,3 +6,12 @@ namespace LorrariaAnimation
 namespace Mirelix
 {
 }
+
+// Namespaces of the author's other games that the screen protector imports; nothing of them is used.
+namespace Book.UI
+{
+}
+
+namespace GiocaAncora
+{
+}

@@ -9,8 +9,26 @@ public class Pannocchia : MonoBehaviour
     [SerializeField][ButtonInspector]
     private bool inspector_bottone_12;
         
+    /// <summary>
+    /// Gathers the kernels of the cob.
+    /// </summary>
     public void PrendiChicchiIniziali()
     {
+        chicchi = GetComponentsInChildren<ChiccoMais>();
+    }
+
+    /// <summary>
+    /// With popping on (crea), the next kernel still on the cob pops: its popcorn shows there
+    /// (Esplodi) and flies off spinning and fading (Inizializza).
+    /// </summary>
+    public void CreaPopcorn(bool crea)
+    {
+        int indice = System.Array.FindIndex(chicchi, c => c != null);
+        if (!crea || indice < 0)
+            return;
+        chicchi[indice].Esplodi();
+        chicchi[indice].Inizializza();
+        chicchi[indice] = null;
     }
 
     public void Inizializza()

@@ -5,6 +5,10 @@ public class TriggerPannocchia : MonoBehaviour
 {
 	public ControllerPannocchia controllerPannocchia;
 	public AudioClip[] suonoPopCorn;
+	/// <summary> The cob's transform, brought under the finger when it comes onto the trigger. </summary>
+	public Transform transformPannocchia;
+	/// <summary> Where the finger came onto the cob. </summary>
+	public Vector3 posizioneOggetto0;
 
 	public void OnTriggerEnter(Collider collider)
 	{

@@ -52,6 +52,12 @@ public static class Utility
         return LorrariaTween.Valore(LorrariaTween.instance.gameObject, 0f, 1f, tempo).SetOnUpdate(azione);
     }
 
+    /// <summary> Runs azione once, secondi seconds from now. </summary>
+    public static Tween setTimeout(Action azione, float secondi)
+    {
+        return LorrariaTween.DelayedCall(LorrariaTween.instance.gameObject, azione, secondi);
+    }
+
     /// <summary>
     /// The paper shredder's sheet bends on a paraboloid around posizione, deeper with progresso; its
     /// shaders read these globals.

@@ -897,4 +897,145 @@ public class ToysPart2Tests : TestBase
         Assert.True(matite.listaMatiteColorate[1].transform.position == new Vector3(-1f, 0f, 0f));
         Assert.True(matite.particelleVittoria.isPlaying);
     }
+
+    [Fact]
+    public void MortarPestleFollowsTheFingerInsideTheRimLiftsOnReleaseAndBreaksTheGem()
+    {
+        ControllerMortaio mortaio = null;
+        GemmaMortaio gemma = null;
+        GameObject pezzo = null, pestello = null;
+        AudioManager audio = null;
+        Host.Build(() =>
+        {
+            Telecamera().transform.SetPositionAndRotation(new Vector3(0f, 10f, 0f), Quaternion.Euler(90f, 0f, 0f));
+            audio = new GameObject("AudioManager").AddComponent<AudioManager>();
+            mortaio = new GameObject("Mortaio").AddComponent<ControllerMortaio>();
+            (mortaio.raggioMortaio, mortaio.altezzaPestello, mortaio.velocitaAlfa, mortaio.alfaPestelloAlzato) = (1f, 2f, 10f, 0.3f);
+            pestello = new GameObject("Pestello") { tag = "Pestello" };
+            (mortaio.pestello, mortaio.meshPestello, mortaio.colliderPestello) = (pestello.transform, pestello.AddComponent<MeshRenderer>(), pestello.AddComponent<CapsuleCollider>());
+            mortaio.meshPestello.material = Materiale();
+            (mortaio.targetPestello, mortaio.centroPestello) = (new GameObject("Target").transform, new GameObject("Centro").transform);
+            mortaio.suonoPestello = mortaio.gameObject.AddComponent<SuonoVariaConVelocita>();
+            mortaio.suonoPestello.audioSource = mortaio.gameObject.AddComponent<AudioSource>();
+            var touchable = NuovoTouchable("TouchablePestello", Vector3.zero, new Vector3(8f, 1f, 8f));
+            mortaio.touchablePestello = touchable.transform;
+            touchable.eventi.onPress.AddListener(mortaio.OnPress);
+            touchable.eventi.onKeep.AddListener(mortaio.OnKeep);
+            touchable.eventi.onRelease.AddListener(mortaio.OnRelease);
+            gemma = new GameObject("Gemma").AddComponent<GemmaMortaio>();
+            (gemma.vitaIniziale, gemma.tagPestello, gemma.suonoRotto, gemma.myCollider) = (2, "Pestello", Clip("rotto"), gemma.gameObject.AddComponent<SphereCollider>());
+            (pezzo = new GameObject("Pezzo")).transform.SetParent(gemma.transform);
+            gemma.figli = new[] { pezzo };
+        });
+        Host.Step();
+        Assert.False(pezzo.activeSelf);
+
+        Host.TouchDown(0, Schermo(3f, 0f));
+        Host.Step(2);
+        Assert.True(pestello.transform.position == new Vector3(1f, 0f, 0f));
+        Host.TouchUp(0);
+        Host.Step(10);
+        Assert.True(pestello.transform.position == new Vector3(1f, 2f, 0f));
+        Assert.Equal(0.3f, mortaio.meshPestello.material.color.a, 3);
+
+        Host.Collide(gemma.gameObject, pestello);
+        Assert.True(gemma.gameObject.activeSelf);
+        Host.Collide(gemma.gameObject, pestello);
+        Assert.True(!gemma.gameObject.activeSelf && pezzo.activeSelf && Suoni(audio) == 1);
+    }
+
+    [Fact]
+    public void PopcornCobComesUnderTheFingerItsKernelsPopAndAFullPotEndsTheLevel()
+    {
+        ControllerPannocchia controller = null;
+        AudioManager audio = null;
+        Touchable trigger = null;
+        int vinto = -1;
+        Host.Build(() =>
+        {
+            Telecamera();
+            audio = new GameObject("AudioManager").AddComponent<AudioManager>();
+            audio.VachedilloXS = audio.gameObject.AddComponent<AudioSource>();
+            new GameObject("Accelerometro").AddComponent<Accelerometro>().palle = new GameObject[0];
+            new GameObject("CONTAINER GAMEPLAY");
+            Stato.infoLivello = new Stato.InfoLivello { total_details_left = new[] { 2 } };
+            GameplayEventListeners.instance.OnWinlose = modalita => vinto = modalita;
+            controller = new GameObject("Popcorn").AddComponent<ControllerPannocchia>();
+            controller.pannocchiaOriginale = new GameObject("Pannocchia");
+            for (int i = 0; i < 2; i++)
+            {
+                var chicco = new GameObject("Chicco").AddComponent<ChiccoMais>();
+                chicco.transform.SetParent(controller.pannocchiaOriginale.transform);
+                chicco.sphereCollider = chicco.gameObject.AddComponent<SphereCollider>();
+                chicco.popCornSpriteRenderer = (chicco.popCorn = new GameObject("PopCorn")).AddComponent<SpriteRenderer>();
+                chicco.spritePopCorn = Enumerable.Range(0, 3).Select(n => Sprite.Create(new Texture2D(4, 4), new Rect(0f, 0f, 4f, 4f), Vector2.zero)).ToArray();
+            }
+            controller.pannocchiaOriginale.AddComponent<Pannocchia>().PrendiChicchiIniziali();
+            controller.scrittaPunteggio = new GameObject("Punteggio").AddComponent<UnityEngine.UI.Text>();
+            controller.touchableSfondo = controller.gameObject.AddComponent<Touchable>();
+            trigger = NuovoTouchable("Trigger", Vector3.zero, new Vector3(4f, 4f, 1f));
+            var script = controller.scriptTriggerPannocchia = trigger.gameObject.AddComponent<TriggerPannocchia>();
+            (script.controllerPannocchia, script.suonoPopCorn, script.transformPannocchia) = (controller, new[] { Clip("pop") }, controller.containerPannocchie = new GameObject("Pannocchie").transform);
+            controller.posizioneIniziale = controller.posizioneFinale = controller.direzioneCreazione = controller.containerPopCorn = new GameObject("Fila").transform;
+            (controller.spessoreChicco, controller.prefabPopCorn, controller.fumo, controller.chiccoScoppiato) = (1f, new GameObject("PopCornFila"), new GameObject("Fumo"), new GameObject("Scoppiato"));
+            trigger.eventi.onPress.AddListener(controller.EntraTrigger);
+            trigger.eventi.onKeep.AddListener(controller.MuoviTrigger);
+        });
+        Host.StepSeconds(3.5f);
+        Assert.True(controller.canTap && controller.scrittaPunteggio.text == "0/2");
+
+        Host.TouchDown(0, Schermo(1f, 0f));
+        Host.Step(2);
+        Assert.True(controller.scriptPannocchiaAttiva.gameObject.activeSelf);
+        Assert.Equal(1f, controller.containerPannocchie.position.x, 3);
+        var chicchi = controller.scriptPannocchiaAttiva.GetComponentsInChildren<ChiccoMais>();
+        Assert.Contains(chicchi[0].popCornSpriteRenderer.sprite, chicchi[0].spritePopCorn);
+
+        foreach (var chicco in chicchi) Host.Trigger(chicco.gameObject, trigger.gameObject);
+        Assert.True(controller.scrittaPunteggio.text == "2/2" && Suoni(audio) == 2);
+        Assert.True(vinto == Stato.modalitaCorrente && controller.pannocchiaOriginale.activeSelf);
+    }
+
+    [Fact]
+    public void ScreenProtectorFingerPushesTheBubbleAndTheFilmPeelsOffOnlyAfterALongPull()
+    {
+        ControllerPellicola pellicola = null;
+        GameObject bolla = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            pellicola = new GameObject("Pellicola").AddComponent<ControllerPellicola>();
+            (pellicola.velocitaLerpSegueDito, pellicola.velocitaMovimentoBolle, pellicola.sogliaSwipe, pellicola.velocitaRitorno, pellicola.velocitaPeelOff) = (100f, 1f, 500f, 2f, 2f);
+            pellicola.curvaAnimazioneRitorno = pellicola.curvaAnimazionePeelOff = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+            Transform Punto(string nome, float x, float y) { var t = new GameObject(nome).transform; t.position = new Vector3(x, y, 0f); return t; }
+            (pellicola.parteStaccata, pellicola.posizioneInizialeStaccata, pellicola.posizioneArrivoPeelOff) = (Punto("Staccata", 0f, 0f), Punto("Iniziale", 0f, 0f), Punto("PeelOff", 10f, 0f));
+            (pellicola.limiteAlto, pellicola.limiteBasso) = (Punto("Alto", 0f, 3f), Punto("Basso", 0f, -3f));
+            bolla = new GameObject("Bolla");
+            bolla.transform.position = new Vector3(0.2f, 0f, -0.6f);
+            bolla.AddComponent<SphereCollider>();
+            pellicola.bollePellicola = new[] { bolla.AddComponent<BollaPellicola>() };
+            NuovoTouchable("Bolle", Vector3.zero, new Vector3(3f, 8f, 1f)).eventi.onKeep.AddListener(pellicola.OnKeepTriggerBolle);
+            var angolo = NuovoTouchable("Angolo", new Vector3(2f, 2f, 0f), Vector3.one);
+            angolo.eventi.onPress.AddListener(pellicola.OnPressTriggerAngolo);
+            angolo.eventi.onKeep.AddListener(pellicola.OnKeepTriggerAngolo);
+            angolo.eventi.onRelease.AddListener(pellicola.OnReleaseTriggerAngolo);
+        });
+        Host.TouchDown(0, Schermo(0f, 0f));
+        Host.Step(30);
+        Host.TouchUp(0);
+        Assert.InRange(bolla.transform.position.x, 0.5f, 1f);
+        Assert.Equal(-0.6f, bolla.transform.position.z, 3);
+
+        void Tira(float x, float y) { Host.TouchDown(1, Schermo(2f, 2f)); Host.Step(); Host.TouchMove(1, Schermo(x, y)); Host.Step(2); }
+        Tira(2f, 5f);
+        Assert.True(pellicola.parteStaccata.position == new Vector3(2f, 3f, 0f));
+        Host.TouchUp(1);
+        Host.StepSeconds(1f);
+        Assert.True(pellicola.parteStaccata.position == Vector3.zero);
+
+        Tira(-4f, 2f);
+        Host.TouchUp(1);
+        Host.StepSeconds(1f);
+        Assert.True(pellicola.parteStaccata.position == new Vector3(10f, 0f, 0f));
+    }
 }

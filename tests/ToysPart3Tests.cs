@@ -1006,4 +1006,47 @@ public class ToysPart3Tests : TestBase
         Host.Collide2D(canna.gameObject, dito);
         Assert.Equal(canna.suono, Assert.Single(Host.ClipsPlayedAtPoint).clip);
     }
+
+    [Fact]
+    public void CarouselTheSwitchStartsTheRideAndATapStopsIt()
+    {
+        CaroselloGiostra giostra = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            giostra = new GameObject("Giostra").AddComponent<CaroselloGiostra>();
+            giostra.scriptRotazioneTop = new GameObject("Top").AddComponent<Rotazione>();
+            giostra.scriptRotazioneTop.isPlaying = true;
+            giostra.scriptRotazioneTop.velocita = 90f;
+            var slitta = new GameObject("Slitta").AddComponent<Muovi>();
+            slitta.vettoreMovimento = Vector3.up;
+            slitta.velocita = 1f;
+            slitta.curva = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+            slitta.eventiAnimazione = new Muovi.EventoAnimazione[0];
+            giostra.scriptMovimentoSlitte = new[] { slitta };
+            giostra.audioSource = giostra.gameObject.AddComponent<AudioSource>();
+            giostra.audioSource.clip = Clip("musica");
+            giostra.audioSource.loop = true;
+            Tocchevole("Interruttore", Vector3.zero, Vector3.one).eventi.onTap.AddListener(giostra.OnTap);
+        });
+        Host.Step();
+        Assert.False(giostra.scriptRotazioneTop.enabled);
+
+        Host.TouchDown(0, Schermo(0f, 0f));
+        Host.Step();
+        Host.TouchUp(0);
+        Host.Step(10);
+        Assert.True(giostra.audioSource.isPlaying);
+        Assert.True(giostra.scriptMovimentoSlitte[0].enabled);
+        Assert.NotEqual(Quaternion.identity, giostra.scriptRotazioneTop.transform.rotation);
+
+        Host.TouchDown(0, Schermo(0f, 0f));
+        Host.Step();
+        Host.TouchUp(0);
+        Host.Step();
+        var fermo = giostra.scriptRotazioneTop.transform.rotation;
+        Host.Step(10);
+        Assert.False(giostra.audioSource.isPlaying);
+        Assert.Equal(fermo, giostra.scriptRotazioneTop.transform.rotation);
+    }
 }

@@ -1149,4 +1149,38 @@ public class ToysPart5Tests : TestBase
         Host.StepSeconds(0.3f);
         Assert.Equal(Vector3.one, avanti.transform.localScale);
     }
+
+    [Fact]
+    public void CuckooClockTapSendsTheBirdOutAndTakesNoNewTapUntilTheSongEnds()
+    {
+        AudioManager audio = null;
+        OrologioCucu orologio = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            audio = NuovoAudioManager();
+            var go = new GameObject("Orologio");
+            var touchable = NuovoTouchable(go, new Vector3(2f, 2f, 2f));
+            orologio = go.AddComponent<OrologioCucu>();
+            Muovi NuovoMuovi(string nome) { var m = new GameObject(nome).AddComponent<Muovi>(); m.eventiAnimazione = new Muovi.EventoAnimazione[0]; m.curva = AnimationCurve.Linear(0f, 0f, 1f, 1f); return m; }
+            orologio.uccellino = NuovoMuovi("Uccellino");
+            orologio.pendoloSinistra = NuovoMuovi("PendoloSinistra");
+            orologio.pendoloDestra = NuovoMuovi("PendoloDestra");
+            orologio.lancettaMinuti = new GameObject("Minuti").AddComponent<Rotazione>();
+            orologio.lancettaOre = new GameObject("Ore").AddComponent<Rotazione>();
+            orologio.suonoUccellino = Clip("cucu", 1f);
+            touchable.eventi.onTap.AddListener(orologio.OnTap);
+        });
+        void Tap() { Host.TouchDown(0, new Vector2(500f, 500f)); Host.Step(); Host.TouchUp(0); Host.Step(); }
+
+        Tap();
+        Assert.True(orologio.lancettaMinuti.isPlaying);
+        Assert.True(orologio.lancettaOre.isPlaying);
+        Assert.Equal(new[] { orologio.suonoUccellino }, Suonati(audio));
+        Tap();
+        Assert.Equal(1, NumeroSuoni(audio));
+        Host.StepSeconds(1f);
+        Tap();
+        Assert.Equal(2, NumeroSuoni(audio));
+    }
 }
