@@ -55,18 +55,6 @@ public class MiniGameTests : TestBase
         Assert.Equal(richieste + 1, RateApp.instance.triggersCount);
     }
 
-    // An orthographic camera at z = -10 on a 1000 x 1000 screen: one world unit is 100 pixels, (500, 500) is the origin.
-    static Camera Telecamera()
-    {
-        Host.SetScreen(1000, 1000);
-        var go = new GameObject("Camera") { tag = "MainCamera" };
-        go.transform.position = new Vector3(0f, 0f, -10f);
-        var camera = go.AddComponent<Camera>();
-        camera.orthographic = true;
-        camera.orthographicSize = 5f;
-        return camera;
-    }
-
     static Vector2 Schermo(Vector3 mondo) => new Vector2(500f + mondo.x * 100f, 500f + mondo.y * 100f);
 
     static void Imposta(object oggetto, string campo, object valore) =>

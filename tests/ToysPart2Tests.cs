@@ -6,18 +6,6 @@ using Xunit;
 /// Toys, part 2 of 6: one test a toy, driven as its scene and its user would.
 public class ToysPart2Tests : TestBase
 {
-    // An orthographic camera at z = -10 on a 1000 x 1000 screen: one world unit is 100 pixels, (500, 500) is the origin.
-    static Camera Telecamera()
-    {
-        Host.SetScreen(1000, 1000);
-        var go = new GameObject("Camera") { tag = "MainCamera" };
-        go.transform.position = new Vector3(0f, 0f, -10f);
-        var camera = go.AddComponent<Camera>();
-        camera.orthographic = true;
-        camera.orthographicSize = 5f;
-        return camera;
-    }
-
     static Touchable NuovoTouchable(string nome, Vector3 posizione, Vector3 dimensioni, Transform padre = null)
     {
         var go = new GameObject(nome);

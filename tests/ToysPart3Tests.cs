@@ -7,18 +7,6 @@ public class ToysPart3Tests : TestBase
 {
     static AudioClip Clip(string name) => AudioClip.Create(name, 4410, 1, 44100, false);
 
-    // An orthographic camera at z = -10 on a 1000 x 1000 screen: one world unit is 100 pixels, (500, 500) is the origin.
-    static Camera Telecamera()
-    {
-        Host.SetScreen(1000, 1000);
-        var go = new GameObject("Camera") { tag = "MainCamera" };
-        go.transform.position = new Vector3(0f, 0f, -10f);
-        var camera = go.AddComponent<Camera>();
-        camera.orthographic = true;
-        camera.orthographicSize = 5f;
-        return camera;
-    }
-
     /// A Touchable with a box of the given size at the given place.
     static Touchable Tocchevole(string name, Vector3 posizione, Vector3 dimensione)
     {

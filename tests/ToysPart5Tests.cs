@@ -7,18 +7,6 @@ public class ToysPart5Tests : TestBase
 {
     static AudioClip Clip(string name, float seconds = 0.1f) => AudioClip.Create(name, (int)(44100 * seconds), 1, 44100, false);
 
-    // An orthographic camera at z = -10 on a 1000 x 1000 screen: one world unit is 100 pixels, (500, 500) is the origin.
-    static Camera Telecamera()
-    {
-        Host.SetScreen(1000, 1000);
-        var go = new GameObject("Camera") { tag = "MainCamera" };
-        go.transform.position = new Vector3(0f, 0f, -10f);
-        var camera = go.AddComponent<Camera>();
-        camera.orthographic = true;
-        camera.orthographicSize = 5f;
-        return camera;
-    }
-
     static AudioManager NuovoAudioManager() => new GameObject("AudioManager").AddComponent<AudioManager>();
 
     /// The clips the sound manager played on its channels, in channel order.
