@@ -8,6 +8,7 @@ using CalveNor.Shared.Ads.AdMob;
 using CalveNor.Shared.Core;
 using CalveNor.Shared.Loader;
 using Firebase.RemoteConfig;
+using CalveNor.Shared.Views;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -20,17 +21,16 @@ public class StartTests : TestBase
     public void LoaderRunsRemoteConfigFirebaseAdsAndConsentThenHandsOverToTheMenu()
     {
         Host.LoadScene(GameScenes.Loader);
-        var consent = Object.FindObjectOfType<MenuConsent>().GetComponent<Animator>();
-        Assert.True(Host.RunUntil(() => consent.GetBool("Open"), 600));
+        Assert.True(Host.RunUntil(() => GameScenes.ConsentOpen, 600));
         Assert.True(RemoteConfigModel.instance.initialized);
         Assert.NotNull(FirebaseManager.instance.remoteConfig);
         Assert.True(AdMobWrapper.instance.ready);
         Assert.NotNull(LoaderView.instance);
 
-        Host.Click(consent.transform.Find("AcceptButton").gameObject);
+        Host.Click(PopupManager.instance.GetPopupView<MenuConsent>().transform.Find("Wrapper/AcceptButton").gameObject);
         Assert.True(Host.RunUntil(() => LoaderView.instance == null, 600));
 
-        Assert.False(consent.GetBool("Open"));
+        Assert.False(GameScenes.ConsentOpen);
         Assert.NotNull(MainMenuLoader.instance);
         Assert.Equal("Menu", MainMenuLoader.instance.UIScene);
         Assert.Equal(3, RemoteConfigModel.instance.adsInterstitialsInterval);
@@ -43,8 +43,8 @@ public class StartTests : TestBase
     public void ExpiredVersionOpensUpdateRequiredWhoseStoreButtonOpensTheStorePage()
     {
         Host.LoadScene(GameScenes.Loader);
-        var consent = Object.FindObjectOfType<MenuConsent>();
-        Host.RunUntil(() => consent.GetComponent<Animator>().GetBool("Open"), 600);
+        Host.RunUntil(() => GameScenes.ConsentOpen, 600);
+        var consent = PopupManager.instance.GetPopupView<MenuConsent>();
         // The server lists this version as expired.
         FirebaseRemoteConfig.DefaultInstance.SetDefaultsAsync(new Dictionary<string, object> { ["expiredVersions"] = "0.9,1.0" });
         RemoteConfigModel.instance.Load();

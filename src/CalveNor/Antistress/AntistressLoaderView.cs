@@ -4,6 +4,7 @@ using CalveNor.Antistress.Models;
 using CalveNor.Antistress.Trackings;
 using CalveNor.Shared.Ads.AdMob;
 using CalveNor.Shared.Loader;
+using CalveNor.Shared.Views;
 using CalveNor.Shared.Models;
 using CalveNor.Shared.ObvaLix;
 using UnityEngine;
@@ -30,8 +31,7 @@ namespace CalveNor.Antistress
         private protected override IEnumerator OpenAndWaitForConsentPopupCo()
         {
             if (AntistressUser.instance.startConsentGiven) yield break;
-            FindObjectOfType<MenuConsent>(true).Open();
-            yield return new WaitUntil(() => AntistressUser.instance.startConsentGiven);
+            yield return PopupManager.instance.OpenAndWaitForPopupCo<MenuConsent>();
         }
 
         private protected override IEnumerator WaitForMainViewCo()

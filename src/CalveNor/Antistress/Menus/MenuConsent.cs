@@ -1,25 +1,20 @@
 using System;
 using CalveNor.Antistress.Models;
-using UnityEngine;
+using CalveNor.Shared.Views;
 
 namespace CalveNor.Antistress.Menus
 {
     /// <summary>
-    /// Start consent, opened by the loader until the player accepts; the answer is saved with the
-    /// user.
+    /// Start consent popup, opened by the loader through the PopupManager until the player accepts;
+    /// the answer is saved with the user.
     /// </summary>
-    public class MenuConsent : MonoBehaviour
+    internal class MenuConsent : PopupView
     {
-        internal void Open()
-        {
-            GetComponent<Animator>().SetBool("Open", true);
-        }
-
         public void AcceptPressed()
         {
             AntistressUser.instance.startConsentGivenAt = DateTime.UtcNow;
             AntistressUser.instance.Save();
-            GetComponent<Animator>().SetBool("Open", false);
+            PopupManager.instance.ClosePopup(this);
         }
     }
 }
