@@ -110,11 +110,12 @@ public class MiniGameTests : TestBase
         Host.StepSeconds(1f);
     }
 
-    [Fact]
-    public void SolitaireDealsAndTakesOnlyLegalMovesScoringThemUntilTheWin()
+    /// The solitaire's scene: seven game piles, four target piles and the big pile, dealt.
+    static (SolitaireController, AudioManager, BigPile) NuovoSolitario()
     {
         SolitaireController solitario = null;
         AudioManager audio = null;
+        BigPile grande = null;
         Host.Build(() =>
         {
             var camera = Telecamera();
@@ -126,7 +127,7 @@ public class MiniGameTests : TestBase
             foreach (var pila in solitario.gamePiles) { pila.rule = PileRule.KING; pila.background = pila.gameObject.AddComponent<SpriteRenderer>(); }
             solitario.targetPiles = Enumerable.Range(0, 4).Select(i => NuovaPila<TargetPile>("TargetPile" + i, i, 4f)).ToArray();
             foreach (var pila in solitario.targetPiles) { pila.suit = (Suit)(System.Array.IndexOf(solitario.targetPiles, pila)); pila.spacing = Vector2.zero; pila.background = pila.gameObject.AddComponent<SpriteRenderer>(); }
-            var grande = NuovaPila<BigPile>("BigPile", -3f, 4f);
+            grande = NuovaPila<BigPile>("BigPile", -3f, 4f);
             grande.spacing = Vector2.zero;
             Imposta(grande, "cardPositions", new Transform[0]);
             Imposta(grande, "normalSprite", new GameObject("Normal"));
@@ -146,6 +147,13 @@ public class MiniGameTests : TestBase
             solitario.winParticle.SetActive(false);
         });
         Host.StepSeconds(2f);
+        return (solitario, audio, grande);
+    }
+
+    [Fact]
+    public void SolitaireDealsAndTakesOnlyLegalMovesScoringThemUntilTheWin()
+    {
+        var (solitario, audio, grande) = NuovoSolitario();
 
         // The deal: game pile i holds i + 1 cards, only the last face up; the big pile the other 24.
         for (int i = 0; i < 7; i++)
@@ -153,7 +161,6 @@ public class MiniGameTests : TestBase
             Assert.Equal(i + 1, solitario.gamePiles[i].cards.Count);
             Assert.Equal(Enumerable.Range(0, i + 1).Select(j => j == i), solitario.gamePiles[i].cards.Select(c => c.isRevealed));
         }
-        var grande = (BigPile)typeof(SolitaireController).GetField("bigPile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(solitario);
         Assert.Equal(24, grande.cards.Count);
         Assert.Equal(52, solitario.gamePiles.Concat<Pile>(new[] { grande }).SelectMany(p => p.cards).Select(c => c.info.ToString()).Distinct().Count());
         Assert.All(solitario.targetPiles, p => Assert.True(p.IsEmpty()));
@@ -197,6 +204,35 @@ public class MiniGameTests : TestBase
         Assert.True(solitario.isEnding);
         Host.StepSeconds(1f);
         Assert.Contains(Object.FindObjectsOfType<SpriteRenderer>(), r => r.name.StartsWith("Particle") && r.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void SolitaireStockTapTurnsTheTopCardUpAndItIsDraggedOntoALegalGamePile()
+    {
+        var (solitario, _, grande) = NuovoSolitario();
+        grande.Setup(Carte((5, Suit.CLUBS, false), (8, Suit.SPADES, false)));
+        foreach (var pila in solitario.gamePiles) pila.Setup(new List<CardInfo>());
+        solitario.gamePiles[2].Setup(Carte((9, Suit.HEARTS, true)));
+        Host.Step();
+
+        // A tap on the stock: its scene calls OnClick on the top card, which turns face up and stays on top.
+        var otto = grande.cards[1];
+        Host.MouseDown(Schermo(otto.transform.position));
+        Host.Step();
+        otto.OnClick();
+        Host.MouseUp(Schermo(otto.transform.position));
+        Host.Step();
+        Host.StepSeconds(1f);
+        Assert.True(otto.isRevealed);
+        Assert.Same(otto, grande.cards[1]);
+        Assert.Equal((Vector2)grande.transform.position, (Vector2)otto.transform.position);
+
+        // Dragged onto the nine of hearts, the eight of spades leaves the stock and lands on the game pile.
+        Trascina(otto, solitario.gamePiles[2]);
+        Assert.Same(solitario.gamePiles[2], otto.currentPile);
+        Assert.Equal(new Vector2(-1f, 0.7f), (Vector2)otto.transform.position);
+        Assert.Equal(new[] { "CLUBS5" }, grande.cards.Select(c => c.info.ToString()));
+        Assert.Equal(5, solitario.score);
     }
 
     [Fact]

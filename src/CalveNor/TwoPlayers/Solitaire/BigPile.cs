@@ -186,11 +186,11 @@ namespace CalveNor.TwoPlayers.Solitaire
         #region Grab / Return Cards
 
         /// <summary>
-        /// Currently unused.
+        /// Puts a card dropped nowhere back in its place on the pile.
         /// </summary>
         public override void Return(List<Card> cards)
         {
-            StartCoroutine(ReturnRoutine(cards));
+            base.Return(cards);
         }
 
         /// <summary>
@@ -229,11 +229,11 @@ namespace CalveNor.TwoPlayers.Solitaire
         {
             List<Card> list = new List<Card>();
 
-            // Walks from the top down; cards above the grabbable one are collected too and are
+            // Walks from the top down; cards above the grabbed one are collected too and are
             // never removed from the list.
             for (int i = cards.Count; i > 0; i--)
             {
-                if (cards[i - 1].info == grabbable)
+                if (cards[i - 1].info == info)
                 {
                     list.Add(cards[i - 1]);
                     cards.RemoveAt(i - 1);

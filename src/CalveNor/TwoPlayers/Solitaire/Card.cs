@@ -258,9 +258,9 @@ namespace CalveNor.TwoPlayers.Solitaire {
             clickTime = Time.time;
             clickPosition = Input.mousePosition;
 
-            // Dragging starts only for face-up cards on game piles. It runs as a coroutine
-            // alongside the click handling above.
-            if (isRevealed && currentPile.isGamepile)
+            // Dragging starts only for face-up cards on game piles or the big pile. It runs as a
+            // coroutine alongside the click handling above.
+            if (isRevealed && (currentPile.isGamepile || currentPile.IsBigPile()))
                 StartCoroutine(Drag());
         }
         IEnumerator Drag() { // pseudo drag and drop
