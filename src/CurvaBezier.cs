@@ -20,10 +20,11 @@ public class CurvaBezier {
     [EnableIf(ConditionName = "usaTransform")] public Transform puntoFinaleTransform;
 
     /// <summary>
-    /// Of a curve built from a direction: its length and its end, relative to its start.
+    /// Of a curve built from a direction: its length, and its end seen from above the table, relative
+    /// to its start: x across the table, y along it toward the north (world z).
     /// </summary>
     [HideInInspector] public float lunghezza;
-    [HideInInspector] public Vector3 destinazione;
+    [HideInInspector] public Vector2 destinazione;
 
     /// <summary>
     /// The four points, start to end.
@@ -33,15 +34,17 @@ public class CurvaBezier {
     public CurvaBezier() { }
 
     /// <summary>
-    /// A curve from the origin lunghezza along direzione, leaving along maniglia; both handles are
-    /// raised by altezzaArco.
+    /// A ball's flight from the origin, lunghezza along direzione across the table (world y is up),
+    /// leaving along maniglia: both handles are raised by altezzaArco and the end is lowered by as
+    /// much, so the ball arcs up and comes down below the height it was struck at.
     /// </summary>
     public CurvaBezier(Vector3 maniglia, Vector3 direzione, float lunghezza, float altezzaArco = 0f) {
         this.lunghezza = lunghezza;
-        destinazione = direzione.normalized * lunghezza;
-        puntoFinale = destinazione;
+        Vector3 fine = new Vector3(direzione.x, 0f, direzione.z).normalized * lunghezza;
+        destinazione = new Vector2(fine.x, fine.z);
+        puntoFinale = fine + Vector3.down * altezzaArco;
         manigliaIniziale = maniglia + Vector3.up * altezzaArco;
-        manigliaFinale = destinazione + Vector3.up * altezzaArco;
+        manigliaFinale = fine + Vector3.up * altezzaArco;
     }
 
     /// <summary>

@@ -192,6 +192,14 @@ public class PallinaPingPong : MonoBehaviour
                 }
                 break;
 
+            case TipoCollisore.Tavolo:
+                // A bounce on the table: the ball flies on along direzione, on a shorter arc.
+                tweenPallina.Pausa();
+                tweenPallina.Add(ref traiettoria);
+                traiettoria = new CurvaBezier(direzione, direzione, traiettoria.lunghezza * coefficienteRimbalzo, altezzaArco);
+                tweenPallina.PlayTween();
+                break;
+
             case TipoCollisore.Terra:
                 CadutaTerra();
                 break;

@@ -275,14 +275,14 @@ public class MiniGameTests : TestBase
     }
 
     [Fact]
-    public void PingPongTheSouthRacketSendsTheBallOnAnArcPastTheNorthPlayerAndScores()
+    public void PingPongRallyArcsOverTheTableBouncesAndGivesAPointToEachSide()
     {
         PallinaPingPong pallina = null;
         Racchetta sud = null;
         AudioManager audio = null;
         Host.Build(() =>
         {
-            // Seen from above: screen x is world x, screen y is world z, 100 pixels a unit.
+            // Seen from above: screen x is world x, screen y is world z (north), 100 pixels a unit; world y is up.
             Host.SetScreen(1000, 1000);
             var camera = new GameObject("Camera") { tag = "MainCamera" };
             camera.transform.position = new Vector3(0f, 10f, 0f);
@@ -298,7 +298,8 @@ public class MiniGameTests : TestBase
             pallina.bezierPuntoIniziale = pallina.posizioneServizioSUD = servizio;
             pallina.tempoAnimazioneIniziale = 0.04f;
             pallina.modificatoreDirezione = 1f;
-            pallina.modificatorePotenza = 4f;
+            pallina.modificatorePotenza = 1.75f;
+            pallina.coefficienteRimbalzo = 0.8f;
             pallina.altezzaArco = 1f;
             pallina.curvaAnimazione = AnimationCurve.Linear(0f, 0f, 1f, 1f);
             pallina.layerMaskCollisori = ~0;
@@ -306,13 +307,20 @@ public class MiniGameTests : TestBase
             pallina.suonoPunto = AudioClip.Create("punto", 100, 1, 44100, false);
             pallina.suonoPerso = AudioClip.Create("perso", 100, 1, 44100, false);
 
-            Racchetta NuovaRacchetta(string nome, Vector3 posizione, TipoCollisore tipo)
+            GameObject Blocco(string nome, Vector3 posizione, Vector3 misura, TipoCollisore tipo)
             {
                 var go = new GameObject(nome);
                 go.transform.position = posizione;
-                go.AddComponent<BoxCollider>().size = new Vector3(2f, 1f, 0.5f);
+                go.AddComponent<BoxCollider>().size = misura;
                 go.AddComponent<Collisore>().tipoCollisore = tipo;
-                var racchetta = go.AddComponent<Racchetta>();
+                return go;
+            }
+            // The table's top is at y 0, from z -4.5 to 4.5; the floor below it.
+            Blocco("Tavolo", new Vector3(0f, -0.25f, 0f), new Vector3(3f, 0.5f, 9f), TipoCollisore.Tavolo);
+            Blocco("Terra", new Vector3(0f, -0.8f, 0f), new Vector3(30f, 0.2f, 30f), TipoCollisore.Terra);
+            Racchetta NuovaRacchetta(string nome, Vector3 posizione, TipoCollisore tipo)
+            {
+                var racchetta = Blocco(nome, posizione, new Vector3(2f, 1f, 0.5f), tipo).AddComponent<Racchetta>();
                 racchetta.pallina = pallina;
                 racchetta.altezzaRacchetta = posizione.y;
                 racchetta.meshRacchetta = new GameObject("Mesh").transform;
@@ -322,6 +330,8 @@ public class MiniGameTests : TestBase
             sud = NuovaRacchetta("Sud", new Vector3(0f, 0.4f, -4f), TipoCollisore.RacchettaSud);
             pallina.racchettaSud = sud;
             pallina.racchettaNord = NuovaRacchetta("Nord", new Vector3(4f, 0.4f, 4f), TipoCollisore.RacchettaNord);
+            pallina.racchettaNord.CPU = true;
+            pallina.racchettaNord.difficoltaCPU = 0.3f;
             var trascina = sud.gameObject.AddComponent<Draggable>();
             var touchable = sud.gameObject.AddComponent<Touchable>();
             touchable.eventi.onPress.AddListener(trascina.OnPress);
@@ -329,32 +339,36 @@ public class MiniGameTests : TestBase
             touchable.eventi.onKeep.AddListener(sud.OnKeep);
             touchable.eventi.onRelease.AddListener(trascina.OnRelease);
             touchable.eventi.onRelease.AddListener(sud.OnRelease);
-
-            var terra = new GameObject("TerraNord");
-            terra.transform.position = new Vector3(0f, 5f, 10f);
-            terra.AddComponent<BoxCollider>().size = new Vector3(30f, 20f, 10f);
-            terra.AddComponent<Collisore>().tipoCollisore = TipoCollisore.Terra;
         });
         Host.Step(3);
         Assert.Equal(new Vector3(0f, 0.5f, -2.5f), pallina.transform.position);
 
-        // The south player swings the racket up into the ball.
-        Host.TouchDown(0, new Vector2(500f, 100f));
-        Host.Step();
-        for (int y = 130; y <= 230; y += 20) { Host.TouchMove(0, new Vector2(500f, y)); Host.Step(); }
-        Assert.NotEmpty(sud.listaSampleVettoriTiro);
-        Assert.Equal(-2.7f, sud.transform.position.z, 3);
-        Host.TouchUp(0);
-        Host.Step();
-        Assert.Empty(sud.listaSampleVettoriTiro);
+        // The south player swings the racket north into the ball and pulls it back to (x, -4); the ball flies until a point is scored.
+        float piuAlta = 0f, piuANord = 0f;
+        void Scambio(float x, string punti)
+        {
+            Host.TouchDown(0, new Vector2(500f, 100f));
+            Host.Step();
+            for (int y = 130; y <= 230; y += 20) { Host.TouchMove(0, new Vector2(500f, y)); Host.Step(); }
+            Host.TouchMove(0, new Vector2(500f + x * 100f, 100f));
+            Host.Step();
+            Host.TouchUp(0);
+            Assert.True(Host.RunUntil(() =>
+            {
+                piuAlta = Mathf.Max(piuAlta, pallina.transform.position.y);
+                piuANord = Mathf.Max(piuANord, pallina.transform.position.z);
+                return pallina.scrittaPunti.text == punti;
+            }, 100));
+            Host.StepSeconds(1f);
+            Assert.Equal(new Vector3(0f, 0.5f, -2.5f), pallina.transform.position);
+        }
 
-        // The ball flies north on its arc, well above the table, and past the north racket falls to the ground: a point for the south.
-        float piuAlta = 0f;
-        Assert.True(Host.RunUntil(() => { piuAlta = Mathf.Max(piuAlta, pallina.transform.position.y); return !string.IsNullOrEmpty(pallina.scrittaPunti.text); }, 100));
-        Assert.True(piuAlta > 2f);
-        Assert.Equal("1     0", pallina.scrittaPunti.text);
-        Assert.Equal(1, audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots));
-        Host.Step(3);
-        Assert.Equal(new Vector3(0f, 0.5f, -2.5f), pallina.transform.position);
+        // The ball arcs well above the table, bounces on the north half and, the north racket too slow to reach it, falls past it to the floor: the south's point.
+        Scambio(0f, "1     0");
+        Assert.True(piuAlta > 1f);
+        Assert.True(piuANord > 4.5f);
+        // The north racket, now across, sends it back; it bounces on the south half and, the south racket pulled aside, falls past it: the north's point.
+        Scambio(3f, "1     1");
+        Assert.Equal(2, audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots));
     }
 }
