@@ -99,7 +99,9 @@ namespace CalveNor.TwoPlayers
         }
 
         internal void ShowBannerAd()
-        {}
+        {
+            AntistressGameObject.instance.banner.Show(BannerPlacement.InGame.ToString(), (shown, height) => Debug.Log("Banner shown: " + shown));
+        }
         
         internal void ShowUIPunteggio(bool v)
         {
