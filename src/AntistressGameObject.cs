@@ -47,6 +47,14 @@ internal class AntistressGameObject : MonoBehaviour
         Tracking.OnLevelFinished -= ShowInterstitialAfterToy;
     }
 
+    /// <summary>
+    /// Back in the foreground, the app shows its app-open ad if one is loaded.
+    /// </summary>
+    private void OnApplicationPause(bool paused)
+    {
+        if (!paused && AppOpenAdManager.instance != null) AppOpenAdManager.instance.ShowAdIfAvailable();
+    }
+
     internal string GetAdMobAppOpenAdUnit() => adMobAppOpenAdUnit;
 
     private void CreateAds()

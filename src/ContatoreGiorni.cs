@@ -20,12 +20,11 @@ public class ContatoreGiorni : MonoBehaviour
             int num2 = int.Parse(this.dataProssimoAggiornamento.Split(new char[] { '/' })[1]);
             int num3 = int.Parse(this.dataProssimoAggiornamento.Split(new char[] { '/' })[2]);
             DateTime d = new DateTime(num3, num2, num);
-            // Shifting today back by the notice window inflates the count; with the date 20 days
-            // ahead and a 7-day window it gives 27.
-            DateTime t = DateTime.Now.Subtract(new TimeSpan(this.giorniInCuiTenereNotifica, 0, 0, 0));
+            // The days from now to the date; the notice window only picks the block below.
+            DateTime t = DateTime.Now;
             // TotalDays is truncated, so a partial day counts as zero.
             this.giorniMancanti = (int)(d - t).TotalDays;
-            // At zero or below, the date has passed even allowing for the notice window.
+            // At zero or below, less than a day is left.
             if (this.giorniMancanti <= 0)
             {
                 UnityEngine.Object.FindObjectOfType<ScriptDataNow>().SetDataNow();

@@ -234,12 +234,15 @@ static public class SaveManager
         //-- Prende il path del salvataggio
         string path = GetDataPath();
 
+        //-- Nome del file effettivamente presente su disco, criptato come in Esiste
+        string nomeFile = nomeFileCriptato == true ? UrlEncoding.Encode(Base64.Encode(chiave)) : chiave;
+
         //-- Se il file di salvataggio non esiste, ritorna false
-        if (File.Exists(path + chiave + estensione) == false)
+        if (File.Exists(path + nomeFile + estensione) == false)
             return false;
 
         //-- Cancello il file
-        File.Delete(path + chiave + estensione);
+        File.Delete(path + nomeFile + estensione);
         return true;
     }
 

@@ -13,6 +13,8 @@ static class Program
     static int Main(string[] args)
     {
         Host.Reset(Path.Combine(AppContext.BaseDirectory, "persistentData"));
+        // The device's free memory, which the ads' start reads when there is no connection.
+        Host.SetFreeMemory(2048);
         GameScenes.Register();
         bool handedOver = GameScenes.RunToMenu();
         int frames = Time.frameCount;
@@ -29,6 +31,9 @@ static class Program
         Console.WriteLine("Toys: " + string.Join(", ", items.Select(i => i.toyId + (i.star.gameObject.activeSelf ? " (favourite)" : ""))));
         Console.WriteLine("Quiet pack: " + (AntistressUser.instance.hasQuietPack ? "unlocked" : "locked")
             + (UnityEngine.Object.FindObjectOfType<OverlayQuietPack>() != null ? ", its overlay shown" : ""));
+        var promozione = UnityEngine.Object.FindObjectOfType<CrossPromotion>();
+        Console.WriteLine("App starts: " + AntistressUser.instance.appStarts + "; cross promotion: "
+            + (promozione.interfaccia.activeSelf ? "shown (" + promozione.scrittaNomeGioco.testo + ")" : "not shown (from start " + promozione.accensioniNecessarie + ")"));
         Console.WriteLine("Banner: " + (Host.AdsShown.Any(ad => ad.kind == "banner") ? "shown" : "not shown"));
         var update = UnityEngine.Object.FindObjectOfType<MenuUpdateRequired>();
         Console.WriteLine("Update required: " + (update != null && update.GetComponent<Animator>().GetBool("Open") ? "shown" : "not shown"));

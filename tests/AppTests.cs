@@ -24,6 +24,8 @@ public class AppTests : TestBase
         SaveManager.Salva("record", new Vector3(1f, 2f, 3f), true, true);
         Assert.True(SaveManager.Esiste("record", true));
         Assert.Equal(new Vector3(1f, 2f, 3f), SaveManager.Carica<Vector3>("record", true, true));
+        Assert.True(SaveManager.Cancella("record", true));
+        Assert.False(SaveManager.Esiste("record", true));
 
         var punteggi = TemporalHighscores.FindOrInitialize("popit");
         punteggi.TrackScore(40);
@@ -49,6 +51,10 @@ public class AppTests : TestBase
 
         Host.Click(Item("popit").gameObject);
         Assert.Contains(Host.Log, l => l.Contains("[Logstash] begin {\"meta_id\":\"popit\""));
+        // A long press on a toy quits it.
+        Host.PointerDown(Item("bubblewrap").gameObject);
+        Host.StepSeconds(0.6f);
+        Assert.Contains(Host.Log, l => l.Contains("[Logstash] quit {\"meta_id\":\"bubblewrap\""));
 
         ToyList.Instance.gamesTitle.anchoredPosition = new Vector2(0f, -800f);
         ToyList.Instance.ScrollToGames();
@@ -116,6 +122,39 @@ public class AppTests : TestBase
         }
         Assert.Single(Host.AdsShown, ad => ad.kind == "interstitial");
         Assert.Equal(1, AntistressUser.instance.interstitialAdsShown);
+    }
+
+    [Fact]
+    public void TheAppOpenAdShowsWhenTheAppComesBackToTheForeground()
+    {
+        Assert.True(GameScenes.RunToMenu());
+        var game = AntistressGameObject.instance.gameObject;
+        Host.Send(game, "OnApplicationPause", true);
+        Assert.DoesNotContain(Host.AdsShown, ad => ad.kind == "appopen");
+        Host.Send(game, "OnApplicationPause", false);
+        Assert.Single(Host.AdsShown, ad => ad.kind == "appopen" && ad.adUnitId == "ca-app-pub-3940256099942544/9257395921");
+    }
+
+    [Fact]
+    public void TheNewToyCountdownShowsItsNoticeWithinTheWindow()
+    {
+        ContatoreGiorni contatore = null;
+        Host.Build(() =>
+        {
+            contatore = new GameObject("ContatoreGiorni").AddComponent<ContatoreGiorni>();
+            var data = System.DateTime.Today.AddDays(3);
+            contatore.dataProssimoAggiornamento = data.Day + "/" + data.Month + "/" + data.Year;
+            contatore.giorniInCuiTenereNotifica = 7;
+            contatore.UI_BloccoGiorniMancanti = new GameObject("GiorniMancanti");
+            contatore.UI_BloccoNotificaNewToy = new GameObject("NotificaNewToy");
+            contatore.UI_BloccoNewToyIsComing = new GameObject("NewToyIsComing");
+            contatore.scrittaGiorniUnita = new GameObject("Unita").AddComponent<Text>();
+        });
+        Host.Step();
+        // Two whole days and part of a third are left.
+        Assert.Equal("2", contatore.scrittaGiorniUnita.text);
+        Assert.True(contatore.UI_BloccoNotificaNewToy.activeSelf);
+        Assert.False(contatore.UI_BloccoGiorniMancanti.activeSelf);
     }
 
     [Fact]
@@ -299,13 +338,7 @@ public class AppTests : TestBase
 
         menu.InitializeTerms();
         Assert.Equal("https://example.com/terms", menu.titleL10nUI.GetComponent<Text>().text);
-        // This build has no web view package: the menu says so.
         menu.ShowWebView();
-        Assert.Contains(Host.Log, l => l.Contains("Please import the webview package"));
-        // With the package, the menu's helper loads the address.
-        var webView = new CalveNor.Shared.Views.WebViewHelper(termini.Valore());
-        webView.SetupCommon("#FFFFFFFF");
-        webView.Show(indietro => { });
         Assert.Equal("https://example.com/terms", Host.WebViewUrls.Single());
         menu.Close();
         Assert.False(menu.GetComponent<Animator>().GetBool("open"));

@@ -33,10 +33,35 @@ public class StartTests : TestBase
         Assert.False(GameScenes.ConsentOpen);
         Assert.NotNull(MainMenuLoader.instance);
         Assert.Equal("Menu", MainMenuLoader.instance.UIScene);
+        // The loader keeps one camera, which the menu's canvas draws with, and one listener.
+        Assert.Same(Assert.Single(Object.FindObjectsOfType<Camera>()), MainMenuLoader.instance.GetComponent<Canvas>().worldCamera);
+        Assert.Single(Object.FindObjectsOfType<AudioListener>(), l => l.enabled);
         Assert.Equal(3, RemoteConfigModel.instance.adsInterstitialsInterval);
         Assert.Equal(new[] { "### InitializeAdsCo 1", "LoadCo 0", "LoadCo 1", "LoadCo 2" }, Host.Log.Where(l => l.Contains("LoadCo") || l.Contains("Co 1")).Select(l => l.Substring(l.IndexOf(']') + 2)));
         Assert.True(PlayerPrefs.HasKey("user.user-1.0.user.startConsentGivenAt.v1"));
         Assert.False(AntistressUser.instance.hasQuietPack);
+    }
+
+    [Fact]
+    public void OfflineTheAdsStartOnTheDevicesFreeMemoryAndTheLoaderReachesTheMenu()
+    {
+        Host.SetInternet(NetworkReachability.NotReachable);
+        Host.SetFreeMemory(2048);
+        Assert.True(GameScenes.RunToMenu(600));
+        Assert.True(AdMobWrapper.instance.ready);
+    }
+
+    [Fact]
+    public void TheMenuShowsTheCrossPromotionFromTheAppsThirdStart()
+    {
+        for (int start = 1; start <= 3; start++)
+        {
+            if (start > 1) { Host.Reset(dataPath); GameScenes.Register(); }
+            Assert.True(GameScenes.RunToMenu());
+            Assert.Equal(start == 3, Object.FindObjectOfType<CrossPromotion>().interfaccia.activeSelf);
+        }
+        Assert.Equal(3, CellarDoor.GetInt("appStarts:user"));
+        Assert.Equal("Zen Garden", Object.FindObjectOfType<CrossPromotion>().scrittaNomeGioco.testo);
     }
 
     [Fact]

@@ -20,8 +20,10 @@ namespace CalveNor.Antistress
         {
             // Creates the game's remote config, which the shared code reaches as RemoteConfigBase.
             _ = RemoteConfigModel.instance;
-            // Reads the player's saved data, the start consent among it.
+            // Reads the player's saved data, the start consent among it, and counts this start.
             AntistressUser.instance.Load();
+            AntistressUser.instance.appStarts++;
+            AntistressUser.instance.Save();
         }
 
         private protected override void InitializeTracking() => new AntistressLogstashTracking().Initialize();
@@ -37,6 +39,9 @@ namespace CalveNor.Antistress
         private protected override IEnumerator WaitForMainViewCo()
         {
             yield return new WaitUntil(() => !SceneLoader.instance.isLoading && MainMenuLoader.instance != null);
+            // The menu opens: its cross promotion shows once the app has been started often enough.
+            var crossPromotion = FindObjectOfType<CrossPromotion>(true);
+            if (crossPromotion != null) crossPromotion.MostraAppCrossPromotion(AntistressUser.instance.appStarts);
             if (RemoteConfigModel.instance.isAppVersionExpired)
                 FindObjectOfType<MenuUpdateRequired>(true).Open();
             yield return FadeOutCoverCo();

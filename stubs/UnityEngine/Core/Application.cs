@@ -92,6 +92,8 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static int systemMemorySize { get; internal set; } = 4096;
+        /// Free memory in megabytes, as the host sets it (the Android bridge hands it back as ActivityManager's availMem).
+        internal static int freeMemorySize;
         public static int graphicsMemorySize => 1024;
         public static bool supportsGyroscope { get; internal set; } = true;
         public static bool supportsAccelerometer => true;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Gizmos (colour and matrix kept, drawing does nothing) and the Android Java bridge (AndroidJavaClass/Object: calls answer default; "vibrate" counts as a vibration).
+// Stand-in for UnityEngine.Gizmos (colour and matrix kept, drawing does nothing) and the Android Java bridge (AndroidJavaClass/Object: calls answer default; "vibrate" counts as a vibration; a MemoryInfo's "availMem" is the free memory the host set).
 using System;
 
 namespace UnityEngine
@@ -38,7 +38,7 @@ namespace UnityEngine
         public T Call<T>(string methodName, params object[] args) => Answer<T>();
         public void CallStatic(string methodName, params object[] args) { }
         public T CallStatic<T>(string methodName, params object[] args) => Answer<T>();
-        public T Get<T>(string fieldName) => Answer<T>();
+        public T Get<T>(string fieldName) => fieldName == "availMem" && typeof(T) == typeof(long) ? (T)(object)(SystemInfo.freeMemorySize * 1024L * 1024L) : Answer<T>();
         public void Set<T>(string fieldName, T val) { }
         public T GetStatic<T>(string fieldName) => Answer<T>();
         public void SetStatic<T>(string fieldName, T val) { }

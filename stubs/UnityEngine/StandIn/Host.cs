@@ -36,6 +36,7 @@ namespace StandIn
             Debug.lines.Clear();
             SceneManager.Reset();
             Handheld.vibrations = 0;
+            SystemInfo.freeMemorySize = 0;
             UnityEngine.Random.InitState(12345);
         }
 
@@ -74,6 +75,8 @@ namespace StandIn
         public static void SetInternet(NetworkReachability reachability) => Application.internetReachability = reachability;
         public static void SetVersion(string version) => Application.version = version;
         public static void SetMemory(int megabytes) => SystemInfo.systemMemorySize = megabytes;
+        /// The device's free memory in megabytes (0 after Reset).
+        public static void SetFreeMemory(int megabytes) => SystemInfo.freeMemorySize = megabytes;
         public static int Vibrations => Handheld.vibrations;
 
         // Touches: pressed, moved and released between frames; the next frame reports them with their phases.

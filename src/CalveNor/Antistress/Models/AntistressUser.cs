@@ -4,13 +4,14 @@ using System;
 namespace CalveNor.Antistress.Models
 {
     /// <summary>
-    /// User record with quiet-pack ownership and the interstitial count, stored under "user-1.0".
+    /// User record with quiet-pack ownership, the interstitial count and the app's starts, stored under "user-1.0".
     /// </summary>
     internal class AntistressUser : CalveNor.Shared.Models.User
     {
         private static readonly string HAS_QUIET_PACK_PREF = "hasQuietPack:user";
         private static readonly string INTERSTITIAL_ADS_SHOWN_PREF = "interstitialAdsShown:user";
         private static readonly string LEVEL_PREF = "level:user";
+        private static readonly string APP_STARTS_PREF = "appStarts:user";
 
         private static readonly Version FIRST_VERSION_WITH_INTERSTITIALS = new Version(1, 4);
 
@@ -21,6 +22,9 @@ namespace CalveNor.Antistress.Models
 
         internal int level;
 
+        // How many times the app has been started.
+        internal int appStarts;
+
         internal static AntistressUser instance { get; private set; }
 
         internal override void Load()
@@ -30,6 +34,7 @@ namespace CalveNor.Antistress.Models
             hasQuietPack = CellarDoor.GetBool(HAS_QUIET_PACK_PREF);
             interstitialAdsShown = CellarDoor.GetInt(INTERSTITIAL_ADS_SHOWN_PREF);
             level = CellarDoor.GetInt(LEVEL_PREF);
+            appStarts = CellarDoor.GetInt(APP_STARTS_PREF);
         }
 
         internal override void Save()
@@ -38,6 +43,7 @@ namespace CalveNor.Antistress.Models
             CellarDoor.SetBool(HAS_QUIET_PACK_PREF, hasQuietPack);
             CellarDoor.SetInt(INTERSTITIAL_ADS_SHOWN_PREF, interstitialAdsShown);
             CellarDoor.SetInt(LEVEL_PREF, level);
+            CellarDoor.SetInt(APP_STARTS_PREF, appStarts);
         }
 
         public AntistressUser() : base("user-1.0")

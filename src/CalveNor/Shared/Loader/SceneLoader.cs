@@ -111,15 +111,14 @@ namespace CalveNor.Shared.Loader
 
             sceneNameCurrentlyLoading = sceneName;
 
-            // Progress stops at 0.9 until activation, so the wait ends then and PostProcessScene
-            // runs later from the completed event, possibly after the next load starts.
-            while (loadScene.progress < 0.9f)
+            // Progress stops at 0.9 until activation, so the wait lasts until the load is done.
+            while (!loadScene.isDone)
             {
                 yield return 0;
             }
 
-            // loadedScenes is filled only here, so FindComponents sees only scenes whose completed
-            // event has already fired.
+            // A handler added once the load is done runs at once, so the scene is post-processed
+            // before the next load starts and before AllScenesLoaded.
             loadScene.completed += delegate
             {
                 PostProcessScene(sceneName);
