@@ -103,11 +103,15 @@ public partial class LorrariaTween : SingletonIstanziabile<LorrariaTween>
             int i = 0;
 
             // The surviving tweens are gathered into a fresh list and swapped in at the end, so
-            // after this frame listaTween holds only tweens that were non-null and still
-            // registered after their own update.
+            // after this frame listaTween holds the tweens that were non-null and still
+            // registered after their own update, then those added during the loop.
             List<Tween> nuovaLista = new List<Tween>();
 
-            foreach (Tween tween in listaTween)
+            // The loop walks a copy: a tween that completes takes itself out of listaTween while
+            // it updates, and one whose callback starts another adds to it.
+            List<Tween> tweenDaAggiornare = new List<Tween>(listaTween);
+
+            foreach (Tween tween in tweenDaAggiornare)
             {
                 if (tween != null)
                 {
@@ -137,9 +141,19 @@ public partial class LorrariaTween : SingletonIstanziabile<LorrariaTween>
                 }
             }
 
-            // The swap happens only after every tween has updated. A tween added by AggiungiTween
-            // during this loop goes into the old list, so it must be added before this line is
-            // reached.
+            // A tween added by AggiungiTween during the loop is in listaTween but not in the copy:
+            // it is kept, numbered after the others, and updates from the next frame.
+            foreach (Tween tween in listaTween)
+            {
+                if (tweenDaAggiornare.Contains(tween) == false)
+                {
+                    nuovaLista.Add(tween);
+                    tween.indiceListaTween = i;
+                    i++;
+                }
+            }
+
+            // The swap happens only after every tween has updated.
             listaTween = nuovaLista;
         }
     }

@@ -61,6 +61,22 @@ public class SharedPartsTests : TestBase
     }
 
     [Fact]
+    public void LorrariaTweenEndingATweenLeavesTheOthersRunningAndKeepsTheOneItStarts()
+    {
+        GameObject breve = null, lunga = null;
+        Host.Build(() => { breve = new GameObject("Breve"); lunga = new GameObject("Lunga"); });
+        // The short move ends in the frame loop's list before the long one, and starts a move back.
+        LorrariaTween.Muovi(breve, Vector3.one, 0.1f).SetOnComplete(() => LorrariaTween.Muovi(breve, Vector3.zero, 0.1f));
+        LorrariaTween.Muovi(lunga, new Vector3(1f, 0f, 0f), 1f).SetCurvaAnimazione(TipoCurvaAnimazione.Lineare);
+
+        Host.Step(10);
+        Assert.Equal(0.2f, lunga.transform.localPosition.x, 3);
+        Host.Step(10);
+        Assert.Equal(Vector3.zero, breve.transform.localPosition);
+        Assert.DoesNotContain(Host.Log, riga => riga.Contains("Exception"));
+    }
+
+    [Fact]
     public void ShakerShakesTheCameraForTheOneShotAndSettlesBack()
     {
         Shaker shaker = null;
