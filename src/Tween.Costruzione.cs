@@ -136,6 +136,14 @@ public partial class Tween {
 	}
 
 	/// <summary>
+	/// The material property a colour tween writes colour indice to: the material's _Color when no
+	/// property was named (LorrariaTween.Colore), else the named property followed by the index.
+	/// </summary>
+	private string ProprietaColore(int indice) {
+		return string.IsNullOrEmpty(nomeProprietaColore) ? "_Color" : nomeProprietaColore + indice;
+	}
+
+	/// <summary>
 	/// The method of that name is called on the object (SendMessage) when the tween completes.
 	/// </summary>
 	public Tween ImpostaNomeMetodoCallBack(string nomeMetodo) {

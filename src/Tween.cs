@@ -702,7 +702,7 @@ public partial class Tween {
 																				percentualeProgresso);
 
 						for (int i = 0; i < listaValoriColoriTweening.Length; i++) 
-							materialeMultiplo.SetColor(nomeProprietaColore + i, listaValoriColoriTweening[i]);
+							materialeMultiplo.SetColor(ProprietaColore(i), listaValoriColoriTweening[i]);
 					}
 				}
 				
@@ -738,7 +738,7 @@ public partial class Tween {
 								continue;
 							
 							for (int k = 0; k < listaValoriColoriTweeningChildren[i].Length; k++)
-								materialeMultiplo.SetColor(nomeProprietaColore + k, listaValoriColoriTweeningChildren[i][k]);
+								materialeMultiplo.SetColor(ProprietaColore(k), listaValoriColoriTweeningChildren[i][k]);
 						}
 					}
 				}
@@ -852,7 +852,7 @@ public partial class Tween {
 							continue;
 
 						for (int j = 0; j < listaValoriColoriTweening.Length; j++)
-							materialeMultiplo.SetColor(nomeProprietaColore + j, listaValoriColoriTweening[j]);
+							materialeMultiplo.SetColor(ProprietaColore(j), listaValoriColoriTweening[j]);
 					}
 				} catch (Exception e) { }
 				
@@ -870,7 +870,7 @@ public partial class Tween {
 								continue;
 							
 							for (int k = 0; k < listaValoriColoriTweeningChildren[i].Length; k++)
-								materialeMultiplo.SetColor(nomeProprietaColore + k, listaValoriColoriTweeningChildren[i][k]);
+								materialeMultiplo.SetColor(ProprietaColore(k), listaValoriColoriTweeningChildren[i][k]);
 						}
 					}
 				}
@@ -921,7 +921,7 @@ public partial class Tween {
 							continue;
 						
 						for (int j = 0; j < listaValoriColoriTweening.Length; j++)
-							materialeMultiplo.SetColor(nomeProprietaColore + j, listaValoriColoriTweening[j]);
+							materialeMultiplo.SetColor(ProprietaColore(j), listaValoriColoriTweening[j]);
 					}
 				} catch (Exception e) { }
 				
@@ -939,7 +939,7 @@ public partial class Tween {
 								continue;
 							
 							for (int k = 0; k < listaValoriColoriTweeningChildren[i].Length; k++)
-								materialeMultiplo.SetColor(nomeProprietaColore + k, listaValoriColoriTweeningChildren[i][k]);
+								materialeMultiplo.SetColor(ProprietaColore(k), listaValoriColoriTweeningChildren[i][k]);
 						}
 					}
 				}

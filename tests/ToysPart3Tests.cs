@@ -604,7 +604,10 @@ public class ToysPart3Tests : TestBase
         {
             Telecamera();
             controller = new GameObject("Vesciche").AddComponent<ControllerVesciche>();
-            controller.vesciche = new VescicheAntistress[0];
+            var bolle = new GameObject("Bolle").AddComponent<VescicheAntistress>();
+            bolle.mesh = bolle.gameObject.AddComponent<SkinnedMeshRenderer>();
+            controller.vesciche = new[] { bolle };
+            controller.coppieColori = new[] { new CoppiaColore { color1 = Color.red, color2 = Color.red } };
             controller.touchable = Tocchevole("Tavola", Vector3.zero, new Vector3(8f, 8f, 0.2f));
             controller.touchable.eventi.onPress.AddListener(t => controller.OnPress());
             controller.touchable.eventi.onKeep.AddListener(controller.OnKeep);
@@ -631,6 +634,11 @@ public class ToysPart3Tests : TestBase
         Assert.False(vescica.isGonfiando);
         Host.StepSeconds(2f);
         Assert.Equal(1f, vescica.scala);
+
+        // The colour button: the blisters fade in a second to a colour of the chosen pair.
+        controller.CambiaColore();
+        Host.StepSeconds(1.1f);
+        Assert.Equal(Color.red, controller.vesciche[0].mesh.material.color);
     }
 
     [Fact]
