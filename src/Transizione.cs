@@ -403,6 +403,9 @@ public class Transizione : MonoBehaviour
 			return;
 
 		Inizializza();
+		// What Scompari deactivated comes back before its entry plays.
+		if( IsPlaying() && gameObject.activeSelf == false )
+			gameObject.SetActive( true );
 		isAppearing = true;
 		isDisappearing = false;
 

@@ -31,6 +31,10 @@ public class SharedPartsTests : TestBase
         Host.StepSeconds(0.8f);
         Assert.Equal(-5f, pulsante.transform.position.y, 3);
         Assert.False(pulsante.gameObject.activeSelf);
+
+        // Appari brings back what Scompari hid.
+        pulsante.Appari();
+        Assert.True(pulsante.gameObject.activeSelf);
     }
 
     [Fact]

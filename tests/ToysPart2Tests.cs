@@ -652,18 +652,33 @@ public class ToysPart2Tests : TestBase
             new GameObject("AudioManager").AddComponent<AudioManager>();
             praline = new GameObject("Praline").AddComponent<ControllerPraline>();
             Transform T(string nome, float x, float y) { var t = new GameObject(nome).transform; t.position = new Vector3(x, y, 0f); return t; }
-            var pralina = new GameObject("Pralina");
-            var cioccolatino = T("Cioccolatino", 0f, 0f);
-            cioccolatino.SetParent(pralina.transform);
-            praline.listaPraline = new System.Collections.Generic.List<ControllerPraline.Pralina> { new ControllerPraline.Pralina {
-                gameObjectPralina = pralina, meshInvolucro = pralina.AddComponent<SkinnedMeshRenderer>(), cioccolatino = cioccolatino } };
+            ControllerPraline.Pralina Pralina(string nome)
+            {
+                var pralina = new GameObject(nome);
+                var cioccolatino = T("Cioccolatino" + nome, 0f, 0f);
+                cioccolatino.SetParent(pralina.transform);
+                return new ControllerPraline.Pralina { gameObjectPralina = pralina, meshInvolucro = pralina.AddComponent<SkinnedMeshRenderer>(), cioccolatino = cioccolatino };
+            }
+            praline.listaPraline = new System.Collections.Generic.List<ControllerPraline.Pralina> { Pralina("Pralina0"), Pralina("Pralina1") };
             praline.posizionePralinaFuori = T("Fuori", -8f, 0f);
             praline.posizionePralinaCentrale = T("Centro", 0f, 0f);
             praline.posizioneIncartoDaAppiattire = T("DaAppiattire", 0f, 1f);
-            praline.posizioniPralineInVassoio = new[] { T("Vassoio0", 3f, -3f) };
+            praline.posizioneIncartoFuori = T("IncartoFuori", 8f, 1f);
+            praline.posizioniPralineInVassoio = new[] { T("Vassoio0", 3f, -3f), T("Vassoio1", 4f, -3f) };
             praline.modificatoreScartoccio = 0.5f;
-            praline.pulsanteAvanti = new GameObject("Avanti").AddComponent<Transizione>();
-            praline.pulsanteAvanti.animazioneEntrata = new Transizione.AnimazioneCompleta();
+            // The "next" and "close tray" buttons: Transizioni that come in and, pressed, go out.
+            Transizione Pulsante(string nome, UnityEngine.Events.UnityAction premuto)
+            {
+                var pulsante = new GameObject(nome).AddComponent<Transizione>();
+                pulsante.ENTRATA = pulsante.USCITA = true;
+                pulsante.animazioneEntrata = new Transizione.AnimazioneCompleta();
+                pulsante.animazioneUscita = new Transizione.AnimazioneCompleta();
+                pulsante.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(premuto);
+                return pulsante;
+            }
+            praline.pulsanteAvanti = Pulsante("Avanti", praline.PulsanteProssimaPralina);
+            praline.pulsanteChiudiVassoio = Pulsante("ChiudiVassoio", praline.PulsanteChiudiVassoioPremuto);
+            praline.pulsanteChiudiVassoio.gameObject.SetActive(false);
             praline.toccoAppiattente = T("ToccoAppiattente", 0f, 0f);
             praline.trailToccoAppiattente = praline.toccoAppiattente.gameObject.AddComponent<TrailRenderer>();
             praline.suoniScartoccio = new[] { Clip("scartoccio") };
@@ -694,6 +709,23 @@ public class ToysPart2Tests : TestBase
         Host.Step();
         Assert.True(praline.toccoAppiattente.position == new Vector3(1f, 2f, 0f));
         Assert.True(praline.trailToccoAppiattente.emitting);
+        Host.TouchUp(1);
+        Host.Step();
+
+        // "Next": the second praline comes in; unwrapped, "next" shows again and leads to "close tray".
+        Host.Click(praline.pulsanteAvanti.gameObject);
+        Host.StepSeconds(1.2f);
+        Assert.Equal(1, praline.pralinaCorrente);
+        Host.TouchDown(2, Schermo(0f, 0f));
+        Host.Step();
+        Host.TouchMove(2, Schermo(3f, 0f));
+        Host.Step();
+        Host.TouchUp(2);
+        Host.StepSeconds(1.2f);
+        Assert.True(praline.cioccolatinoCorrente.position == new Vector3(4f, -3f, 0f));
+        Host.Click(praline.pulsanteAvanti.gameObject);
+        Host.StepSeconds(0.6f);
+        Assert.True(praline.pulsanteChiudiVassoio.gameObject.activeSelf);
     }
 
     [Fact]
