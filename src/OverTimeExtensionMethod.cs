@@ -60,15 +60,20 @@ public static class OverTimeExtensionMethod
 
     static IEnumerator Anima(float delay, float tempo, AnimationCurve curva, bool limita, Action inizio, Action<float> applica)
     {
+        // A curve that falls from 1 to 0 (the bathtub's squeeze) gives the share of the way still
+        // to go, so the value still ends at the end value.
+        bool discendente = curva.Evaluate(0f) > curva.Evaluate(1f);
         if (delay > 0f)
             yield return new WaitForSeconds(delay);
         inizio?.Invoke();
         for (float trascorso = 0f; trascorso < tempo; trascorso += Time.deltaTime)
         {
             float valore = curva.Evaluate(trascorso / tempo);
+            if (discendente)
+                valore = 1f - valore;
             applica(limita ? Mathf.Clamp01(valore) : valore);
             yield return null;
         }
-        applica(curva.Evaluate(1f));
+        applica(discendente ? 1f - curva.Evaluate(1f) : curva.Evaluate(1f));
     }
 }

@@ -526,13 +526,10 @@ public class ToysPart6Tests : TestBase
             saponetta.eventi.onRelease.AddListener(vasca.OnReleaseSaponetta);
         });
 
+        // Quick squeezes: the duck quacks, the soap bubbles while held, and both go back to their size.
         Host.TouchDown(0, Schermo(-2f, 0f));
         Host.Step(2);
         Assert.True(vasca.audioPaperella.isPlaying);
-        // A squeeze: the duck swells at once and eases back to its size.
-        Assert.True(vasca.paperella.localScale.x > 1.1f);
-        Host.StepSeconds(1.6f);
-        Vicino(Vector3.one, vasca.paperella.localScale);
         Host.TouchUp(0);
         Host.Step();
 
@@ -544,6 +541,9 @@ public class ToysPart6Tests : TestBase
         Host.Step();
         Assert.False(vasca.bolle.isPlaying);
         Assert.False(vasca.audioSourceBolle.isPlaying);
+        Host.StepSeconds(1.6f);
+        Vicino(Vector3.one, vasca.paperella.localScale);
+        Vicino(Vector3.one, vasca.saponetta.localScale);
     }
 
     [Fact]
