@@ -143,6 +143,7 @@ namespace StandIn
                 Time.EndFixed();
             }
             RunStarts();
+            MouseMessages.Send();
             Broadcast("Update");
             MainThread.Drain();
             Invokes.Tick();

@@ -29,6 +29,7 @@ namespace StandIn
             MainThread.Clear();
             Time.Reset();
             Input.Reset();
+            MouseMessages.Clear();
             Screen.Reset();
             Application.Reset(dataPath);
             PlayerPrefs.Reset();
