@@ -31,6 +31,10 @@ public class SharedPartsTests : TestBase
         Host.StepSeconds(0.8f);
         Assert.Equal(-5f, pulsante.transform.position.y, 3);
         Assert.False(pulsante.gameObject.activeSelf);
+
+        // Appari brings back what Scompari hid.
+        pulsante.Appari();
+        Assert.True(pulsante.gameObject.activeSelf);
     }
 
     [Fact]
@@ -58,6 +62,22 @@ public class SharedPartsTests : TestBase
         Assert.Equal(3f, biglia.transform.localPosition.x, 4);
         Host.Step(5);
         Assert.Empty(LorrariaTween.instance.listaTween);
+    }
+
+    [Fact]
+    public void LorrariaTweenEndingATweenLeavesTheOthersRunningAndKeepsTheOneItStarts()
+    {
+        GameObject breve = null, lunga = null;
+        Host.Build(() => { breve = new GameObject("Breve"); lunga = new GameObject("Lunga"); });
+        // The short move ends in the frame loop's list before the long one, and starts a move back.
+        LorrariaTween.Muovi(breve, Vector3.one, 0.1f).SetOnComplete(() => LorrariaTween.Muovi(breve, Vector3.zero, 0.1f));
+        LorrariaTween.Muovi(lunga, new Vector3(1f, 0f, 0f), 1f).SetCurvaAnimazione(TipoCurvaAnimazione.Lineare);
+
+        Host.Step(10);
+        Assert.Equal(0.2f, lunga.transform.localPosition.x, 3);
+        Host.Step(10);
+        Assert.Equal(Vector3.zero, breve.transform.localPosition);
+        Assert.DoesNotContain(Host.Log, riga => riga.Contains("Exception"));
     }
 
     [Fact]
