@@ -203,6 +203,8 @@ public class ControllerPopIt : MonoBehaviour
 
         // Snaps to the exact final angle.
         container.transform.rotation = Quaternion.Euler(0, 0, gradiFinali);
+        // Turned over, the bubbles are pressed from the other side.
+        direzioneAttuale = direzioneAttuale == Direzione.Up ? Direzione.Down : Direzione.Up;
         isGirando = false;
     }
 

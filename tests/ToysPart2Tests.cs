@@ -601,10 +601,11 @@ public class ToysPart2Tests : TestBase
     }
 
     [Fact]
-    public void PopItBubblePopsWithASoundAndTheBoardFlips()
+    public void PopItBubblePopsWithASoundAndTheBoardFlippedPushesItBack()
     {
         ControllerPopIt popIt = null;
         AudioManager audio = null;
+        SkinnedMeshRenderer forma = null;
         Host.Build(() =>
         {
             Telecamera();
@@ -624,22 +625,23 @@ public class ToysPart2Tests : TestBase
             popIt.suonoGirata = Clip("girata");
             var bolla = new GameObject("Bolla");
             bolla.transform.SetParent(container.transform);
-            new GameObject("Mesh").AddComponent<SkinnedMeshRenderer>().transform.SetParent(bolla.transform, false);
+            (forma = new GameObject("Mesh").AddComponent<SkinnedMeshRenderer>()).transform.SetParent(bolla.transform, false);
             popIt.bolleObj = new[] { bolla };
             container.eventi.onPress.AddListener(popIt.OnPress);
         });
         Host.Step(2);
 
-        Host.TouchDown(0, Schermo(0f, 0f));
-        Host.Step();
-        Host.TouchUp(0);
-        Host.Step();
+        void Premi() { Host.TouchDown(0, Schermo(0f, 0f)); Host.Step(); Host.TouchUp(0); Host.StepSeconds(0.2f); }
+        Premi();
         Assert.Equal(1, Suoni(audio));
+        Assert.Equal(100f, forma.GetBlendShapeWeight(0), 3);
 
         popIt.Gira();
         Host.StepSeconds(2.2f);
         Assert.Equal(2, Suoni(audio));
         Assert.Equal(180f, popIt.container.transform.eulerAngles.z, 2);
+        Premi();
+        Assert.Equal(0f, forma.GetBlendShapeWeight(0), 3);
     }
 
     [Fact]
