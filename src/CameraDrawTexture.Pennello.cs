@@ -31,7 +31,8 @@ public partial class CameraDrawTexture
 
 	/// <summary>
 	/// Paints a round stroke at a world point given as its x and z; the drawing camera maps it onto
-	/// the texture. Nothing is painted while canDraw is off or outside the camera's view.
+	/// the texture, and the brush's place there is kept (puntoSuTexturaQuandoPremo, direzioneCursore).
+	/// Nothing is painted while canDraw is off or outside the camera's view.
 	/// </summary>
 	public void CallBrush(Vector2 punto)
 	{
@@ -40,6 +41,8 @@ public partial class CameraDrawTexture
 		PrendiTexture();
 		Vector3 viewport = telecameraCheDisegna.WorldToViewportPoint(new Vector3(punto.x, 0f, punto.y));
 		int cx = Mathf.RoundToInt(viewport.x * texture2D.width), cy = Mathf.RoundToInt(viewport.y * texture2D.height);
+		puntoSuTexturaQuandoPremo = new Vector2(cx, cy);
+		direzioneCursore = new Vector2(viewport.x * 2f - 1f, viewport.y * 2f - 1f);
 		int raggio = Mathf.Max(1, Mathf.RoundToInt(raggioSchermoDaMettere * scala * texture2D.width));
 		for (int y = cy - raggio; y <= cy + raggio; y++)
 			for (int x = cx - raggio; x <= cx + raggio; x++)

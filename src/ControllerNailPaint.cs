@@ -235,6 +235,8 @@ public class ControllerNailPaint : MonoBehaviour
 
 	public void OnPress( Tocco tocco )
 	{
+		boxSuono.isPremuto = new Bounds( boxSuono.posizione, boxSuono.dimensione ).Contains( tocco.posizioneMondo );
+
 		//Check bordi dello schermo
 		//Se sono nel box con le varie impostazioni, non faccio nulla
 		if ( boxSuono.isPremuto )
@@ -285,6 +287,8 @@ public class ControllerNailPaint : MonoBehaviour
 
 	public void OnKeep( Tocco tocco )
 	{
+		boxSuono.isPremuto = new Bounds( boxSuono.posizione, boxSuono.dimensione ).Contains( tocco.posizioneMondo );
+
 		//Check bordi dello schermo
 		//Se sono nel box con le varie impostazioni, non faccio nulla
 		if ( boxSuono.isPremuto )
@@ -327,6 +331,8 @@ public class ControllerNailPaint : MonoBehaviour
 
 	public void OnRelease( Tocco tocco )
 	{
+		boxSuono.isPremuto = false;
+
 		//Smetti di far partire il suono
 		suonoPennellone.OnRelease();
 		suonoPennellino.OnRelease();
@@ -346,6 +352,9 @@ public class ControllerNailPaint : MonoBehaviour
 	public void TogliUnghia()
 	{
 		isTogliendoUnghia = true;
+
+		// Lo smalto dipinto se ne va con l'unghia
+		scriptCheDisegna.EliminaTraccia();
 
 		StartCoroutine( TogliUnghiaCoroutine() );
 	}

@@ -240,19 +240,22 @@ public class ToysPart2Tests : TestBase
     }
 
     [Fact]
-    public void NailPaintBrushDrawsWhileHeldAndTheSliderTintsTheNail()
+    public void NailPaintBrushFollowsTheFingerSoundsInItsBoxAndTheNailComesOffClean()
     {
         ControllerNailPaint unghie = null;
+        CameraDrawTexture disegna = null;
         Host.Build(() =>
         {
-            Telecamera();
+            var camera = Telecamera();
+            camera.transform.SetPositionAndRotation(new Vector3(0f, 10f, 0f), Quaternion.Euler(90f, 0f, 0f));
             unghie = new GameObject("NailPaint").AddComponent<ControllerNailPaint>();
             Transform T(string nome) => new GameObject(nome).transform;
-            var disegna = new GameObject("Disegna").AddComponent<CameraDrawTexture>();
+            disegna = new GameObject("Disegna").AddComponent<CameraDrawTexture>();
             disegna.onStart = true;
-            disegna.width = disegna.height = 64;
+            disegna.width = disegna.height = 1000;
             disegna.risoluzioneControlliPercentuale = new Vector2Int(16, 16);
-            disegna.telecameraCheDisegna = new GameObject("TelecameraDisegno").AddComponent<Camera>();
+            disegna.telecameraCheDisegna = Object.Instantiate(camera);
+            disegna.telecameraCheDisegna.tag = "Untagged";
             unghie.scriptCheDisegna = disegna;
             unghie.pernoSmalto = T("PernoSmalto");
             unghie.pernoCamera = T("PernoCamera");
@@ -271,7 +274,7 @@ public class ToysPart2Tests : TestBase
             unghie.suonoPennellone = Suono("SuonoPennellone");
             unghie.suonoPennellino = Suono("SuonoPennellino");
             unghie.suonoGlitter = Suono("SuonoGlitter");
-            unghie.boxSuono = new Box();
+            unghie.boxSuono = new Box { posizione = new Vector3(-2f, 0f, 0f), dimensione = Vector3.one };
             unghie.sliderColori = new GameObject("Slider").AddComponent<UnityEngine.UI.Slider>();
             unghie.sliderColori.onValueChanged.AddListener(unghie.CambiaColore);
             unghie.immagineStrumento = new GameObject("Strumento").AddComponent<UnityEngine.UI.Image>();
@@ -284,15 +287,29 @@ public class ToysPart2Tests : TestBase
             mano.eventi.onPress.AddListener(unghie.OnPress);
             mano.eventi.onKeep.AddListener(unghie.OnKeep);
             mano.eventi.onRelease.AddListener(unghie.OnRelease);
+            foreach (var fase in new[] { mano.eventi.onPress, mano.eventi.onKeep, mano.eventi.onRelease })
+                fase.AddListener(disegna.AggiungiTocco);
         });
         Host.Step(3);
 
         Host.TouchDown(0, Schermo(1f, 0f));
-        Host.Step();
+        Host.Step(2);
         Assert.True(unghie.trailDisegnaPennellone.enabled);
+        Vector3 pennello = unghie.trailDisegnaPennellone.transform.position;
+        Assert.True(Mathf.Abs(pennello.x - 1f) < 0.01f && Mathf.Abs(pennello.z) < 0.01f);
+        Assert.False(unghie.suonoPennellone.attivo);
         Host.TouchUp(0);
         Host.Step();
         Assert.False(unghie.trailDisegnaPennellone.enabled);
+
+        Host.TouchDown(0, Schermo(-2f, 0f));
+        Host.Step();
+        Assert.True(unghie.suonoPennellone.attivo);
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.Equal(Color.white, disegna.texture2D.GetPixel(600, 500));
+        unghie.TogliUnghia();
+        Assert.Equal(0f, disegna.texture2D.GetPixel(600, 500).a);
 
         unghie.sliderColori.value = 1f;
         Assert.Equal(Color.Lerp(Color.red, Color.blue, 0.5f), unghie.materialeUnghia.color);
