@@ -81,9 +81,16 @@ public partial class ControllerPadella : MonoBehaviour
 		this.rotazionePernoIniziale = this.rotazionePernoAlzato.rotation;
     }
 
+    /// <summary>
+    /// The drawing's hook, raised each time it reads its texture back: once the butter covers
+    /// sogliaImburrato of the pan, the pan is buttered.
+    /// </summary>
     public void Inizializza(RenderTexture renderTexture)
     {
-        
+        if (this.scriptCheDisegna.PercentualeColore(Color.white) >= this.sogliaImburrato)
+        {
+            this.PadellaImburrata();
+        }
     }
 
     private void Update()
@@ -232,7 +239,7 @@ public partial class ControllerPadella : MonoBehaviour
 		yield break;
 	}
 
-    private void Resetta()
+    public void Resetta()
     {
         this.padellaImburrata = false;
 

@@ -317,27 +317,67 @@ public class ToysPart2Tests : TestBase
     }
 
     [Fact]
-    public void FryingPanCooksTheEggOnceButtered()
+    public void FryingPanButteredAllOverCooksTheEggAndTheRestartButtonClearsIt()
     {
         ControllerPadella padella = null;
         Host.Build(() =>
         {
+            var camera = Telecamera();
+            camera.transform.SetPositionAndRotation(new Vector3(0f, 10f, 0f), Quaternion.Euler(90f, 0f, 0f));
             padella = new GameObject("Padella").AddComponent<ControllerPadella>();
-            padella.rotazionePernoAlzato = new GameObject("PernoAlzato").transform;
+            GameObject G(string nome) => new GameObject(nome);
+            Transform T(string nome) => G(nome).transform;
+            (padella.sogliaImburrato, padella.velocitaCottura) = (0.9f, 1f);
+            padella.rotazionePernoAlzato = T("PernoAlzato");
+            (padella.perno, padella.panetto, padella.uovoGuscio, padella.uovoIntero, padella.uovoMolle) = (G("Perno"), G("Panetto"), G("Guscio"), G("UovoIntero"), G("UovoMolle"));
+            padella.panetto.transform.position = new Vector3(0f, 0f, 3f);
+            padella.panettoRigid = padella.panetto.AddComponent<Rigidbody>();
+            (padella.uovoGuscioSu = G("GuscioSu")).AddComponent<Rigidbody>();
+            (padella.uovoGuscioGiu = G("GuscioGiu")).AddComponent<Rigidbody>();
+            (padella.posizioneInizialeGuscioUovo, padella.posizioneFinaleGuscioUovo, padella.posizioneInizialePanetto) = (T("GuscioInizio"), T("GuscioFine"), T("PanettoInizio"));
+            padella.scriptOssa = G("Ossa").AddComponent<DynamicBone>();
+            padella.scriptOssa.man = G("Mano").AddComponent<AudioSource>();
+            padella.suonoSfrigolio = padella.gameObject.AddComponent<AudioSource>();
+            padella.suonoSfrigolio.enabled = false;
+            padella.particelleUovo = G("Particelle").AddComponent<ParticleSystem>();
             padella.materialePadellaCentro = Materiale();
             padella.materialeAlbume = Materiale();
             padella.materialeAlbume.SetColor("_ColoreCruda", Color.clear);
             padella.materialeAlbume.SetColor("_Colore", Color.white);
             padella.materialeTuorlo = Materiale();
-            padella.velocitaCottura = 1f;
-            padella.padellaImburrata = true;
+            var disegno = padella.scriptCheDisegna = G("Fondo").AddComponent<CameraDrawTexture>();
+            disegno.gameObject.AddComponent<MeshRenderer>();
+            disegno.telecameraCheDisegna = Object.Instantiate(camera);
+            disegno.telecameraCheDisegna.tag = "Untagged";
+            (disegno.width, disegno.height, disegno.risoluzioneControlliPercentuale) = (16, 16, new Vector2Int(16, 16));
+            (disegno.onStart, disegno.creaAtRuntime, disegno.raggioSchermoDaMettere) = (true, true, 0.5f);
+            disegno.eventoInizializzatoTextureSenzaModifiche = new CameraDrawTexture.EventoRenderTexture();
+            disegno.eventoInizializzatoTextureSenzaModifiche.AddListener(padella.Inizializza);
+            var fondo = NuovoTouchable("TouchFondo", Vector3.zero, new Vector3(10f, 1f, 10f));
+            fondo.eventi.onPress.AddListener(disegno.AggiungiTocco);
+            fondo.eventi.onKeep.AddListener(disegno.AggiungiTocco);
         });
+        Host.Step();
 
-        Host.StepSeconds(0.5f);
-        Assert.InRange(padella.cotturaUovo, 0.4f, 0.6f);
-        Host.StepSeconds(1f);
-        Assert.True(padella.cotturaUovo >= 1f);
+        Host.TouchDown(0, Schermo(-2.5f, -2.5f));
+        Host.Step(2);
+        Assert.False(padella.padellaImburrata);
+        foreach (var (x, y) in new[] { (2.5f, -2.5f), (2.5f, 2.5f), (-2.5f, 2.5f) })
+        {
+            Host.TouchMove(0, Schermo(x, y));
+            Host.Step();
+        }
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.True(padella.padellaImburrata && padella.suonoSfrigolio.enabled);
+
+        Host.StepSeconds(2f);
+        Assert.True(padella.uovoCotto && padella.cotturaUovo >= 1f && padella.uovoMolle.activeSelf);
         Assert.Equal(Color.white, padella.materialePadellaCentro.GetColor("_ColoreUovoAlbume"));
+
+        padella.Resetta();
+        Host.Step(2);
+        Assert.False(padella.padellaImburrata || padella.uovoMolle.activeSelf);
     }
 
     [Fact]
