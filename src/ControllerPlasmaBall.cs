@@ -32,10 +32,19 @@ public class ControllerPlasmaBall : MonoBehaviour
     public ToccoPlasmaBall[] tocchiPlasmaBall;
     public RaggioPlasma[] raggi;
 
+    /// <summary>
+    /// The pool's touches become the ball's fingers: each one is taken out of the pool and its ray
+    /// draws from this controller.
+    /// </summary>
     public void PoolTocchiInizializzato()
     {
-
-        
+        tocchiPlasmaBall = new ToccoPlasmaBall[poolTocchi.oggettiPool.Length];
+        for (int i = 0; i < tocchiPlasmaBall.Length; i++)
+        {
+            poolTocchi.oggettiPool[i].SetActive(true);
+            tocchiPlasmaBall[i] = poolTocchi.oggettiPool[i].GetComponent<ToccoPlasmaBall>();
+            tocchiPlasmaBall[i].raggio.Inizializza(this, tocchiPlasmaBall[i]);
+        }
     }    
 
 
@@ -145,6 +154,13 @@ public class ControllerPlasmaBall : MonoBehaviour
             luce.transform.localScale = Vector3.Lerp(luce.transform.localScale,
                                                     new Vector3(intensitaDefault, intensitaDefault, intensitaDefault),
                                                     velocitaLerpLuce);
+        }
+
+        // The arc of each finger on the glass is drawn toward it.
+        for(int i=0; i<tocchiPlasmaBall.Length; i++)
+        {
+            if(tocchiPlasmaBall[i].isAttivo)
+                tocchiPlasmaBall[i].Aggiorna(Time.deltaTime);
         }
     }
 

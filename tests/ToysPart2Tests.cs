@@ -527,7 +527,7 @@ public class ToysPart2Tests : TestBase
     }
 
     [Fact]
-    public void PlasmaBallRayLightsUpUnderTheFinger()
+    public void PlasmaBallRayLightsUpUnderTheFingerAndTheFingersArcIsDrawnToIt()
     {
         ControllerPlasmaBall plasma = null;
         RaggioPlasma raggio = null;
@@ -546,13 +546,23 @@ public class ToysPart2Tests : TestBase
             raggio.coloreNonEvidenziato = Color.blue;
             raggio.coloreEvidenziato = Color.magenta;
             plasma.raggi = new[] { raggio };
+            plasma.tocchiPlasmaBall = new ToccoPlasmaBall[0];
             var dito = NuovoTouchable("Dito", new Vector3(-3f, -3f, 0f), Vector3.one);
-            plasma.tocchiPlasmaBall = new[] { dito.gameObject.AddComponent<ToccoPlasmaBall>() };
+            dito.gameObject.SetActive(false);
+            var arco = dito.gameObject.AddComponent<ToccoPlasmaBall>().raggio = new GameObject("Arco").AddComponent<RaggioPlasma>();
+            arco.transform.SetParent(dito.transform, false);
+            arco.linea = arco.gameObject.AddComponent<LineRenderer>();
+            arco.curva = arco.curvaModificatoreDeformazione = new AnimationCurve();
+            arco.intervalloLunghezzaLinea = new Vector2(2f, 2f);
             dito.eventi.onPress.AddListener(plasma.OnPress);
             dito.eventi.onKeep.AddListener(plasma.OnKeep);
             dito.eventi.onRelease.AddListener(plasma.OnRelease);
+            plasma.poolTocchi = new GameObject("PoolTocchi").AddComponent<PoolSystem>();
+            (plasma.poolTocchi.prefab, plasma.poolTocchi.numeroOggetti) = (dito.gameObject, 1);
+            plasma.poolTocchi.callbackInizializzazione = new UnityEngine.Events.UnityEvent();
+            plasma.poolTocchi.callbackInizializzazione.AddListener(plasma.PoolTocchiInizializzato);
         });
-        Host.Step();
+        Host.Step(2);
         Assert.Equal(Color.blue, raggio.colore);
 
         Host.TouchDown(0, Schermo(-3f, -3f));
@@ -561,6 +571,8 @@ public class ToysPart2Tests : TestBase
         Host.Step(2);
         Assert.Equal(Color.magenta, raggio.colore);
         Assert.Equal(Color.white, plasma.luce.color);
+        LineRenderer linea = plasma.tocchiPlasmaBall[0].raggio.linea;
+        Assert.True(linea.positionCount == 35 && linea.GetPosition(0) == new Vector3(-1f, 0f, 0f));
 
         Host.TouchUp(0);
         Host.Step(2);
