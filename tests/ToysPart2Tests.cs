@@ -24,7 +24,7 @@ public class ToysPart2Tests : TestBase
     static Vector2 Schermo(float x, float y) => new Vector2(500f + x * 100f, 500f + y * 100f);
 
     [Fact]
-    public void KineticSandBuildsTheSlicesAndSoundsWhenTheLastIsCut()
+    public void KineticSandKnifeStrokesCutEachSliceOnceAndTheLastSounds()
     {
         ControllerKineticSand sabbia = null;
         AudioManager audio = null;
@@ -36,9 +36,12 @@ public class ToysPart2Tests : TestBase
             sabbia.materialeParticelle = Materiale();
             sabbia.colori = new[] { Color.red, Color.blue };
             sabbia.coltello = new GameObject("Coltello").AddComponent<ColtelloKineticSand>();
+            sabbia.coltello.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+            sabbia.coltello.controller = sabbia;
             sabbia.touchableColtello = new GameObject("TouchableColtello").AddComponent<Touchable>();
             sabbia.limitiFette = new Vector2Int(2, 1);
             sabbia.prefabFetta = new GameObject("Fetta");
+            sabbia.prefabFetta.AddComponent<BoxCollider>();
             sabbia.prefabFetta.AddComponent<Rigidbody>();
             sabbia.prefabFetta.AddComponent<IK.RigidbodySleep>();
             sabbia.containerFette = new GameObject("Fette").transform;
@@ -49,8 +52,17 @@ public class ToysPart2Tests : TestBase
         sabbia.CreaSabbia();
         Assert.Equal(4, sabbia.containerFette.childCount);
         Assert.Equal(2, Suoni(audio));
+        // The knife comes out when the sand is set again; nothing in the game starts that yet.
+        sabbia.StartCoroutine(sabbia.Resetta());
+        Host.StepSeconds(1.6f);
 
-        for (int i = 0; i < 4; i++) sabbia.FettaTagliata();
+        GameObject Fetta(int i) => sabbia.containerFette.GetChild(i).gameObject;
+        foreach (int i in new[] { 0, 1, 0 })
+            Host.Trigger(sabbia.coltello.gameObject, Fetta(i));
+        Assert.Equal(2, sabbia.fetteTagliate);
+        Assert.Equal(2, Suoni(audio));
+        foreach (int i in new[] { 2, 3 })
+            Host.Trigger(sabbia.coltello.gameObject, Fetta(i));
         Assert.Equal(3, Suoni(audio));
 
         sabbia.CambiaColore();
