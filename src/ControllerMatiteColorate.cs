@@ -140,51 +140,107 @@ public class ControllerMatiteColorate : MonoBehaviour
 
 	/// <summary>
 	/// Unity runs a Start that returns IEnumerator as a coroutine, so it can span several frames.
+	/// The box gets a scheme at random, opens and its pencils are shuffled.
 	/// </summary>
 	private System.Collections.IEnumerator Start()
 	{
-		yield break;
+		randomizzatoreSchemi = new RandomizerNonRipete(listaSchemi.Count);
+		ApplicaSchema(listaSchemi[randomizzatoreSchemi.Prossimo()]);
+		yield return ApriBoxCoroutine();
+		yield return MischiaMultiplo();
+		canTap = true;
 	}
 
+	/// <summary>
+	/// Shuffles again while the pencils come out in order, so there is always a box to sort.
+	/// </summary>
 	private System.Collections.IEnumerator MischiaMultiplo()
 	{
-		yield break;
+		do
+			yield return Mischia();
+		while (listaIncavi.Length > 1 && ControllaSeCompletato());
 	}
 
+	/// <summary>
+	/// Every slot swaps its pencil with one at random, with suonoMischia; done once all have glided in.
+	/// </summary>
 	private System.Collections.IEnumerator Mischia()
 	{
-		yield break;
+		AudioManager.Instance.Play(suonoMischia);
+		for (int i = listaIncavi.Length - 1; i > 0; i--)
+			SpostaMatita(i, UnityEngine.Random.Range(0, i + 1));
+		yield return new WaitUntil(() => Array.TrueForAll(listaIncavi, incavo => incavo.IsMatitaInIncavo()));
 	}
 
+	/// <summary>
+	/// The box closes, takes another scheme, opens and is shuffled.
+	/// </summary>
 	public void CambiaScatola()
 	{
+		if (!isCambiandoScatola)
+			StartCoroutine(CambiaScatolaCoroutine());
 	}
 
 	private System.Collections.IEnumerator CambiaScatolaCoroutine()
 	{
-		yield break;
+		isCambiandoScatola = true;
+		canTap = false;
+		yield return ChiudiBoxCoroutine();
+		ApplicaSchema(listaSchemi[randomizzatoreSchemi.Prossimo()]);
+		yield return ApriBoxCoroutine();
+		yield return MischiaMultiplo();
+		canTap = true;
+		isCambiandoScatola = false;
 	}
 
 	public void ApriBox()
 	{
+		StartCoroutine(ApriBoxCoroutine());
 	}
 
+	/// <summary>
+	/// The lid turns from closed to open in tempoAperturaBox, along its curve.
+	/// </summary>
 	private System.Collections.IEnumerator ApriBoxCoroutine()
 	{
-		yield break;
+		isAprendoBox = true;
+		for (float t = 0f; t < 1f; t += Time.deltaTime / tempoAperturaBox)
+		{
+			coperchioBox.transform.rotation = Quaternion.LerpUnclamped(rotazioneBoxChiuso.rotation, rotazioneBoxAperto.rotation, curvaAnimazioneAperturaBox.Evaluate(t));
+			yield return null;
+		}
+		coperchioBox.transform.rotation = rotazioneBoxAperto.rotation;
+		isAprendoBox = false;
 	}
 
 	public void ChiudiBox()
 	{
+		StartCoroutine(ChiudiBoxCoroutine());
 	}
 
+	/// <summary>
+	/// The lid turns from open to closed in tempoChiusuraBox, along its curve.
+	/// </summary>
 	private System.Collections.IEnumerator ChiudiBoxCoroutine()
 	{
-		yield break;
+		isChiudendoBox = true;
+		for (float t = 0f; t < 1f; t += Time.deltaTime / tempoChiusuraBox)
+		{
+			coperchioBox.transform.rotation = Quaternion.LerpUnclamped(rotazioneBoxAperto.rotation, rotazioneBoxChiuso.rotation, curvaAnimazioneChiusuraBox.Evaluate(t));
+			yield return null;
+		}
+		coperchioBox.transform.rotation = rotazioneBoxChiuso.rotation;
+		isChiudendoBox = false;
 	}
 
+	/// <summary>
+	/// The box takes the scheme's colour and each pencil the colour of its place in the sorted row.
+	/// </summary>
 	public void ApplicaSchema(Schema schema)
 	{
+		materialeScatola.color = schema.coloreScatola;
+		foreach (var matita in listaMatiteColorate)
+			matita.Colora(schema.listaColori[matita.numeroMatita]);
 	}
 
 	public bool IsManoLibera()

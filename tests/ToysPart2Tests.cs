@@ -914,24 +914,35 @@ public class ToysPart2Tests : TestBase
     }
 
     [Fact]
-    public void ColouredPencilDroppedOnAnotherSlotSwapsAndTheSortedBoxWins()
+    public void ColouredPencilsComeShuffledInAnOpenBoxSortedByDraggingWinAndTheNextBoxIsAnother()
     {
         ControllerMatiteColorate matite = null;
+        AudioManager audio = null;
+        Color[] colori = { Color.green, Color.yellow };
         Host.Build(() =>
         {
-            Host.SetScreen(1000, 1000);
-            var camera = new GameObject("Camera") { tag = "MainCamera" };
-            camera.transform.position = new Vector3(0f, 10f, 0f);
-            camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
-            camera.AddComponent<Camera>().orthographic = true;
-            camera.GetComponent<Camera>().orthographicSize = 5f;
-            new GameObject("AudioManager").AddComponent<AudioManager>();
+            Telecamera().transform.SetPositionAndRotation(new Vector3(0f, 10f, 0f), Quaternion.Euler(90f, 0f, 0f));
+            audio = new GameObject("AudioManager").AddComponent<AudioManager>();
             matite = new GameObject("Matite").AddComponent<ControllerMatiteColorate>();
             matite.raggioMatita = 0.5f;
             matite.coordinataMatitaSollevata = 1f;
             matite.velocitaLerpMatite = 1000f;
+            (matite.suonoMischia, matite.suonoVittoria) = (Clip("mischia"), Clip("vittoria"));
             matite.suoniMatitaLasciata = new[] { Clip("lasciata") };
             matite.particelleVittoria = new GameObject("Vittoria").AddComponent<ParticleSystem>();
+            var main = matite.particelleVittoria.main;
+            main.playOnAwake = false;
+            matite.listaSchemi = new System.Collections.Generic.List<ControllerMatiteColorate.Schema>
+            {
+                new ControllerMatiteColorate.Schema { coloreScatola = Color.red, listaColori = colori },
+                new ControllerMatiteColorate.Schema { coloreScatola = Color.blue, listaColori = colori },
+            };
+            matite.materialeScatola = Materiale();
+            matite.coperchioBox = new GameObject("Coperchio");
+            (matite.rotazioneBoxChiuso, matite.rotazioneBoxAperto) = (new GameObject("Chiuso").transform, new GameObject("Aperto").transform);
+            matite.rotazioneBoxAperto.rotation = Quaternion.Euler(-90f, 0f, 0f);
+            (matite.tempoAperturaBox, matite.tempoChiusuraBox) = (0.5f, 0.5f);
+            matite.curvaAnimazioneAperturaBox = matite.curvaAnimazioneChiusuraBox = AnimationCurve.Linear(0f, 0f, 1f, 1f);
             matite.listaIncavi = new IncavoMatitaColorata[2];
             matite.listaMatiteColorate = new MatitaColorata[2];
             for (int i = 0; i < 2; i++)
@@ -940,7 +951,8 @@ public class ToysPart2Tests : TestBase
                 incavo.transform.position = new Vector3(i * 2f - 1f, 0f, 0f);
                 incavo.posizioneIncavo = i;
                 var matita = new GameObject("Matita" + i).AddComponent<MatitaColorata>();
-                matita.numeroMatita = 1 - i;
+                matita.mesh = matita.gameObject.AddComponent<MeshRenderer>();
+                matita.numeroMatita = i;
                 matita.transform.position = incavo.transform.position;
                 incavo.matitaDiAppartenenza = matita;
                 matita.incavoDiAppartenenza = incavo;
@@ -952,21 +964,37 @@ public class ToysPart2Tests : TestBase
             scatola.eventi.onKeep.AddListener(matite.OnKeep);
             scatola.eventi.onRelease.AddListener(matite.OnRelease);
         });
-        Host.Step();
+        Host.StepSeconds(1f);
+        Assert.True(matite.canTap && Suoni(audio) >= 1);
+        Assert.True(Quaternion.Angle(matite.coperchioBox.transform.rotation, matite.rotazioneBoxAperto.rotation) < 0.1f);
+        Color scatola = matite.materialeScatola.color;
+        foreach (var matita in matite.listaMatiteColorate)
+            Assert.Equal(colori[matita.numeroMatita], matita.mesh.material.color);
+        var inCima = matite.listaIncavi[0].matitaDiAppartenenza;
+        Assert.Equal(1, inCima.numeroMatita);
 
+        int suoni = Suoni(audio);
         Host.TouchDown(0, Schermo(-1f, 0f));
         Host.Step();
         Host.TouchMove(0, Schermo(0f, 1f));
         Host.Step();
-        Assert.True(matite.listaMatiteColorate[0].transform.position == new Vector3(0f, 1f, 1f));
+        Assert.True(inCima.transform.position == new Vector3(0f, 1f, 1f));
         Host.TouchMove(0, Schermo(1f, 0f));
         Host.Step();
+        Assert.False(matite.particelleVittoria.isPlaying);
         Host.TouchUp(0);
         Host.Step(3);
 
-        Assert.Same(matite.listaMatiteColorate[0], matite.listaIncavi[1].matitaDiAppartenenza);
-        Assert.True(matite.listaMatiteColorate[1].transform.position == new Vector3(-1f, 0f, 0f));
-        Assert.True(matite.particelleVittoria.isPlaying);
+        Assert.Same(inCima, matite.listaIncavi[1].matitaDiAppartenenza);
+        Assert.True(matite.listaIncavi[0].matitaDiAppartenenza.transform.position == new Vector3(-1f, 0f, 0f));
+        Assert.True(matite.particelleVittoria.isPlaying && Suoni(audio) == suoni + 2);
+
+        matite.CambiaScatola();
+        Host.StepSeconds(0.3f);
+        Assert.True(Quaternion.Angle(matite.coperchioBox.transform.rotation, matite.rotazioneBoxAperto.rotation) > 10f);
+        Host.StepSeconds(1.5f);
+        Assert.NotEqual(scatola, matite.materialeScatola.color);
+        Assert.Equal(1, matite.listaIncavi[0].matitaDiAppartenenza.numeroMatita);
     }
 
     [Fact]
