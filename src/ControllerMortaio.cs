@@ -5,16 +5,31 @@ using UnityEngine;
 public class ControllerMortaio : MonoBehaviour
 {
 	/// <summary>
-	/// Because Start returns IEnumerator, Unity runs it as a coroutine, and a null return means
-	/// nothing runs.
+	/// Because Start returns IEnumerator, Unity runs it as a coroutine. The mortar's powder is made
+	/// at once, hidden until the gems turn to powder.
 	/// </summary>
 	private IEnumerator Start()
 	{
-		return null;
+		Spawna();
+		yield break;
 	}
 
+	/// <summary>
+	/// testSpawner makes testSpawnerNumeroPolvere powders, hidden; the gems give them out in order
+	/// (indicePolverinaCreata).
+	/// </summary>
 	private void Spawna()
 	{
+		listaPolverine = new GameObject[testSpawnerNumeroPolvere];
+		listaPolverineRigid = new Rigidbody[testSpawnerNumeroPolvere];
+		for (int i = 0; i < testSpawnerNumeroPolvere; i++)
+		{
+			listaPolverine[i] = testSpawner.Instantiate(testSpawner.transform.position, Quaternion.identity);
+			listaPolverine[i].SetActive(false);
+			listaPolverineRigid[i] = listaPolverine[i].GetComponent<Rigidbody>();
+		}
+		listaPolverineList = new List<GameObject>(listaPolverine);
+		listaPolverineRigidList = new List<Rigidbody>(listaPolverineRigid);
 	}
 
 	/// <summary>
@@ -31,11 +46,11 @@ public class ControllerMortaio : MonoBehaviour
 	}
 
 	/// <summary>
-	/// This always returns false as written, so callers never see powder in the mortar through it.
+	/// Whether the gems gave out powder that is not yet poured into the vial.
 	/// </summary>
 	private bool IsPolverinaInMortaio()
 	{
-		return false;
+		return listaPolverineList.Exists(polverina => polverina.activeSelf && polverina.transform.parent != containerPolverina);
 	}
 
 	public void SetPolverineToKinematic(int livello)
@@ -78,16 +93,34 @@ public class ControllerMortaio : MonoBehaviour
 	{
 	}
 
+	/// <summary>
+	/// The pour button: the powder in the mortar goes into the vial.
+	/// </summary>
 	public void PremiBottoneVersaPolverina()
 	{
+		if (!isVersandoPolverina && IsPolverinaInMortaio())
+			StartCoroutine(CoroutineVersaPolverina());
 	}
 
 	/// <summary>
-	/// This returns null, so passing it to StartCoroutine starts nothing.
+	/// The mortar's set gives way to the vial's, the powder falls into the vial from
+	/// posizioneVersaPolverine, and from then on strokes on the vial shake it.
 	/// </summary>
 	private IEnumerator CoroutineVersaPolverina()
 	{
-		return null;
+		isVersandoPolverina = true;
+		studioMortaio.SetActive(false);
+		studioBoccetta.SetActive(true);
+		foreach (GameObject polverina in listaPolverineList)
+		{
+			if (!polverina.activeSelf)
+				continue;
+			polverina.transform.SetParent(containerPolverina);
+			polverina.transform.position = posizioneVersaPolverine.position;
+		}
+		isFaseBoccetta = true;
+		isVersandoPolverina = false;
+		yield break;
 	}
 
 	/// <summary>
@@ -111,8 +144,20 @@ public class ControllerMortaio : MonoBehaviour
 		return null;
 	}
 
+	/// <summary>
+	/// The restart button: back to the mortar, the powder hidden and given out again from the first.
+	/// </summary>
 	public void PremiBottoneRicomincia()
 	{
+		isFaseBoccetta = false;
+		foreach (GameObject polverina in listaPolverineList)
+		{
+			polverina.SetActive(false);
+			polverina.transform.SetParent(testSpawner.container);
+		}
+		indicePolverinaCreata = 0;
+		studioBoccetta.SetActive(false);
+		studioMortaio.SetActive(true);
 	}
 
 	[Header("Generale")]

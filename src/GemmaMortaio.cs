@@ -52,8 +52,20 @@ public class GemmaMortaio : MonoBehaviour
             figlio.SetActive(false);
     }
 
+    /// <summary>
+    /// The gem turns to powder: the mortar's next powder comes out where it was, scattered within
+    /// raggioSpargimento, in materialeDaColorarePolverina.
+    /// </summary>
     private void SpargiPolverina()
     {
+        ControllerMortaio mortaio = FindObjectOfType<ControllerMortaio>();
+        if (mortaio.indicePolverinaCreata >= mortaio.listaPolverine.Length)
+            return;
+        GameObject polverina = mortaio.listaPolverine[mortaio.indicePolverinaCreata++];
+        Vector2 spargimento = Random.insideUnitCircle * raggioSpargimento;
+        polverina.transform.position = transform.position + new Vector3(spargimento.x, 0f, spargimento.y);
+        polverina.GetComponent<Renderer>().material = materialeDaColorarePolverina;
+        polverina.SetActive(true);
     }
 
     private void Imposta()
@@ -61,11 +73,14 @@ public class GemmaMortaio : MonoBehaviour
     }
 
     /// <summary>
-    /// The gem breaks with suonoRotto: its pieces take its place in the mortar.
+    /// The gem breaks with suonoRotto: its pieces take its place in the mortar, or its powder if it
+    /// turns to powder.
     /// </summary>
     public void Rompi()
     {
         AudioManager.Instance.Play(suonoRotto);
+        if (isRiducibileInPolvere)
+            SpargiPolverina();
         foreach (GameObject figlio in figli)
         {
             figlio.transform.SetParent(transform.parent);

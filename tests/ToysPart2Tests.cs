@@ -998,7 +998,7 @@ public class ToysPart2Tests : TestBase
     }
 
     [Fact]
-    public void MortarPestleFollowsTheFingerInsideTheRimLiftsOnReleaseAndBreaksTheGem()
+    public void MortarPestleBreaksTheGemToPowderPouredIntoTheVialThatStrokesShake()
     {
         ControllerMortaio mortaio = null;
         GemmaMortaio gemma = null;
@@ -1023,8 +1023,20 @@ public class ToysPart2Tests : TestBase
             touchable.eventi.onRelease.AddListener(mortaio.OnRelease);
             gemma = new GameObject("Gemma").AddComponent<GemmaMortaio>();
             (gemma.vitaIniziale, gemma.tagPestello, gemma.suonoRotto, gemma.myCollider) = (2, "Pestello", Clip("rotto"), gemma.gameObject.AddComponent<SphereCollider>());
+            (gemma.isRiducibileInPolvere, gemma.raggioSpargimento, gemma.materialeDaColorarePolverina) = (true, 0.5f, Materiale());
             (pezzo = new GameObject("Pezzo")).transform.SetParent(gemma.transform);
             gemma.figli = new[] { pezzo };
+            mortaio.testSpawner = new GameObject("Spawner").AddComponent<SpawnerOggetti>();
+            (mortaio.testSpawner.prefab = new GameObject("Polverina")).AddComponent<MeshRenderer>();
+            (mortaio.testSpawner.container, mortaio.testSpawner.listaOggettiSpawnati) = (mortaio.testSpawner.transform, new System.Collections.Generic.List<GameObject>());
+            mortaio.testSpawnerNumeroPolvere = 2;
+            (mortaio.studioMortaio, mortaio.studioBoccetta) = (new GameObject("StudioMortaio"), new GameObject("StudioBoccetta"));
+            mortaio.studioBoccetta.SetActive(false);
+            (mortaio.containerPolverina, mortaio.posizioneVersaPolverine) = (new GameObject("InBoccetta").transform, new GameObject("Versa").transform);
+            mortaio.scriptShakeAccelerometro = new GameObject("Boccetta").AddComponent<AccelerometroShake>();
+            mortaio.movimentoSuonoBoccetta = mortaio.scriptShakeAccelerometro.gameObject.AddComponent<Muovi>();
+            (mortaio.movimentoSuonoBoccetta.eventiAnimazione, mortaio.movimentoSuonoBoccetta.curva) = (new Muovi.EventoAnimazione[0], AnimationCurve.Linear(0f, 0f, 1f, 1f));
+            NuovoTouchable("TriggerBoccetta", new Vector3(0f, 2f, 0f), Vector3.one).eventi.onKeep.AddListener(mortaio.OnKeepTriggerBoccetta);
         });
         Host.Step();
         Assert.False(pezzo.activeSelf);
@@ -1041,6 +1053,23 @@ public class ToysPart2Tests : TestBase
         Assert.True(gemma.gameObject.activeSelf);
         Host.Collide(gemma.gameObject, pestello);
         Assert.True(!gemma.gameObject.activeSelf && pezzo.activeSelf && Suoni(audio) == 1);
+        GameObject polvere = mortaio.listaPolverine[0];
+        Assert.True(polvere.activeSelf && !mortaio.listaPolverine[1].activeSelf);
+        Assert.True(Vector3.Distance(polvere.transform.position, gemma.transform.position) <= 0.5f);
+        Assert.Same(gemma.materialeDaColorarePolverina, polvere.GetComponent<MeshRenderer>().material);
+
+        mortaio.PremiBottoneVersaPolverina();
+        Host.Step();
+        Assert.True(mortaio.isFaseBoccetta && mortaio.studioBoccetta.activeSelf && !mortaio.studioMortaio.activeSelf);
+        Assert.Same(mortaio.containerPolverina, polvere.transform.parent);
+        Host.TouchDown(0, Schermo(0f, 0f));
+        Host.Step();
+        Host.TouchMove(0, Schermo(0.2f, 0f));
+        Host.Step(2);
+        Assert.NotEqual(Vector3.zero, mortaio.scriptShakeAccelerometro.transform.position);
+
+        mortaio.PremiBottoneRicomincia();
+        Assert.True(!mortaio.isFaseBoccetta && mortaio.studioMortaio.activeSelf && !polvere.activeSelf);
     }
 
     [Fact]
