@@ -165,14 +165,20 @@ public class ControllerPizza : MonoBehaviour
         // inizializzazioni script esterni ad ora in in scena
         scriptPastaPizza.enabled = true; ;
 
+        // From now on the kneading trigger's held touches reach the dough.
+        triggerImpasto.GetComponent<Touchable>().eventi.onKeep.AddListener(scriptPastaPizza.OnKeep);
+
 
     }
 
     /*
-     * In forno: il blocco pizza scivola alla sua posizione finale e la fotocamera lo segue
+     * In forno: il blocco pizza scivola alla sua posizione finale e la fotocamera lo segue;
+     * cotta, scivola fuori per l'assaggio
      */
     public void Update()
     {
+        if (modalitaCorrente == Modalita.Gusta)
+            bloccoPizza.position = Vector3.MoveTowards(bloccoPizza.position, posizioneInizialeBloccoPizza, velocitaInfornata * Time.deltaTime);
         if (modalitaCorrente != Modalita.Inforna)
             return;
         bloccoPizza.position = Vector3.MoveTowards(bloccoPizza.position, posizioneFinaleBloccoPizza.position, velocitaInfornata * Time.deltaTime);
@@ -216,9 +222,16 @@ public class ControllerPizza : MonoBehaviour
         scriptCondimenti.onPlayerFinishCook = true;
         yield return new WaitForSeconds(1f);
 
+        // Cooked after tempoDiCottura, the pizza comes out to be tasted.
+        yield return new WaitForSeconds(tempoDiCottura);
+        modalitaCorrente = Modalita.Gusta;
     }
 
+    /*
+     * Condivide la pizza con lo screenshot del gioco
+     */
     public void PremiBottoneShare()
     {
+        FindObjectOfType<ShareMio>().Share();
     }
 }

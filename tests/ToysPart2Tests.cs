@@ -505,26 +505,44 @@ public class ToysPart2Tests : TestBase
     }
 
     [Fact]
-    public void PizzaMovesFromKneadingToToppingsToTheOven()
+    public void PizzaDoughTakesTheKneadingThenGoesThroughToppingsAndTheOvenOutToTasteAndShare()
     {
         ControllerPizza pizza = null;
+        ShareMio share = null;
         Host.Build(() =>
         {
+            Telecamera();
             pizza = new GameObject("Pizza").AddComponent<ControllerPizza>();
             pizza.pernoCamera = new GameObject("PernoCamera").transform;
             pizza.bloccoPizza = new GameObject("BloccoPizza").transform;
             pizza.posizioneFinaleBloccoPizza = new GameObject("Forno").transform;
             pizza.posizioneFinaleBloccoPizza.position = new Vector3(0f, 0f, 5f);
             pizza.posizioneCameraInforna = new GameObject("CameraInforna").transform;
-            pizza.velocitaInfornata = 10f;
-            pizza.velocitaMovimentoCamera = 1f;
+            (pizza.velocitaInfornata, pizza.velocitaMovimentoCamera, pizza.tempoDiCottura) = (10f, 1f, 1f);
             pizza.particelleFumo = new GameObject("Fumo").AddComponent<ParticleSystem>();
-            pizza.scriptPastaPizza = new GameObject("Pasta").AddComponent<PastaPizza>();
-            pizza.scriptPastaPizza.enabled = false;
+            var pasta = pizza.scriptPastaPizza = new GameObject("Pasta").AddComponent<PastaPizza>();
+            pasta.gameObject.AddComponent<MeshFilter>();
+            pasta.enabled = false;
+            pasta.listaOssaRadiali = Enumerable.Range(0, 11).Select(i => new GameObject("Osso" + i).transform).ToArray();
+            (pasta.ossoInMezzo, pasta.posizioneOssoInMezzoIniziale, pasta.posizioneOssoInMezzoFinale) = (new GameObject("OssoInMezzo").transform, pasta.transform, pasta.transform);
+            pasta.raggioMassimoOssa = 1f;
+            var impasto = NuovoTouchable("TriggerImpasto", Vector3.zero, new Vector3(4f, 4f, 1f));
+            var pelo = new GameObject("Pelo");
+            pelo.transform.SetParent(impasto.transform);
+            pelo.AddComponent<Rigidbody>();
+            pelo.AddComponent<Draggable>();
+            pizza.triggerImpasto = impasto.gameObject;
             pizza.scriptCondimenti = new GameObject("Condimenti").AddComponent<CondimentiPizza>();
             pizza.scriptCondimenti.enabled = false;
+            share = new GameObject("Share").AddComponent<ShareMio>();
+            share.barraOpzioni = new GameObject("BarraOpzioni");
         });
-        Host.Step();
+        Host.StepSeconds(2.1f);
+        Host.TouchDown(0, Schermo(1f, 0f));
+        Host.Step(2);
+        Host.TouchUp(0);
+        Assert.True(pizza.scriptPastaPizza.transform.childCount > 0);
+        Assert.True(pizza.scriptPastaPizza.transform.GetChild(0).position == new Vector3(1f, 0f, 0f));
 
         pizza.PremiBottoneFineImpasto();
         Host.StepSeconds(1.1f);
@@ -536,6 +554,12 @@ public class ToysPart2Tests : TestBase
         Assert.Equal(ControllerPizza.Modalita.Inforna, pizza.modalitaCorrente);
         Assert.True(pizza.scriptCondimenti.onPlayerFinishCook);
         Assert.True(pizza.bloccoPizza.position == pizza.posizioneFinaleBloccoPizza.position);
+        Host.StepSeconds(2f);
+        Assert.Equal(ControllerPizza.Modalita.Gusta, pizza.modalitaCorrente);
+        Assert.True(pizza.bloccoPizza.position == Vector3.zero);
+
+        pizza.PremiBottoneShare();
+        Assert.False(share.barraOpzioni.activeSelf);
     }
 
     [Fact]
