@@ -24,7 +24,7 @@ public class ToysPart2Tests : TestBase
     static Vector2 Schermo(float x, float y) => new Vector2(500f + x * 100f, 500f + y * 100f);
 
     [Fact]
-    public void KineticSandBuildsTheSlicesAndSoundsWhenTheLastIsCut()
+    public void KineticSandKnifeStrokesCutEachSliceOnceAndTheLastSounds()
     {
         ControllerKineticSand sabbia = null;
         AudioManager audio = null;
@@ -36,9 +36,12 @@ public class ToysPart2Tests : TestBase
             sabbia.materialeParticelle = Materiale();
             sabbia.colori = new[] { Color.red, Color.blue };
             sabbia.coltello = new GameObject("Coltello").AddComponent<ColtelloKineticSand>();
+            sabbia.coltello.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+            sabbia.coltello.controller = sabbia;
             sabbia.touchableColtello = new GameObject("TouchableColtello").AddComponent<Touchable>();
             sabbia.limitiFette = new Vector2Int(2, 1);
             sabbia.prefabFetta = new GameObject("Fetta");
+            sabbia.prefabFetta.AddComponent<BoxCollider>();
             sabbia.prefabFetta.AddComponent<Rigidbody>();
             sabbia.prefabFetta.AddComponent<IK.RigidbodySleep>();
             sabbia.containerFette = new GameObject("Fette").transform;
@@ -49,8 +52,17 @@ public class ToysPart2Tests : TestBase
         sabbia.CreaSabbia();
         Assert.Equal(4, sabbia.containerFette.childCount);
         Assert.Equal(2, Suoni(audio));
+        // The knife comes out when the sand is set again; nothing in the game starts that yet.
+        sabbia.StartCoroutine(sabbia.Resetta());
+        Host.StepSeconds(1.6f);
 
-        for (int i = 0; i < 4; i++) sabbia.FettaTagliata();
+        GameObject Fetta(int i) => sabbia.containerFette.GetChild(i).gameObject;
+        foreach (int i in new[] { 0, 1, 0 })
+            Host.Trigger(sabbia.coltello.gameObject, Fetta(i));
+        Assert.Equal(2, sabbia.fetteTagliate);
+        Assert.Equal(2, Suoni(audio));
+        foreach (int i in new[] { 2, 3 })
+            Host.Trigger(sabbia.coltello.gameObject, Fetta(i));
         Assert.Equal(3, Suoni(audio));
 
         sabbia.CambiaColore();
@@ -240,19 +252,22 @@ public class ToysPart2Tests : TestBase
     }
 
     [Fact]
-    public void NailPaintBrushDrawsWhileHeldAndTheSliderTintsTheNail()
+    public void NailPaintBrushFollowsTheFingerSoundsInItsBoxAndTheNailComesOffClean()
     {
         ControllerNailPaint unghie = null;
+        CameraDrawTexture disegna = null;
         Host.Build(() =>
         {
-            Telecamera();
+            var camera = Telecamera();
+            camera.transform.SetPositionAndRotation(new Vector3(0f, 10f, 0f), Quaternion.Euler(90f, 0f, 0f));
             unghie = new GameObject("NailPaint").AddComponent<ControllerNailPaint>();
             Transform T(string nome) => new GameObject(nome).transform;
-            var disegna = new GameObject("Disegna").AddComponent<CameraDrawTexture>();
+            disegna = new GameObject("Disegna").AddComponent<CameraDrawTexture>();
             disegna.onStart = true;
-            disegna.width = disegna.height = 64;
+            disegna.width = disegna.height = 1000;
             disegna.risoluzioneControlliPercentuale = new Vector2Int(16, 16);
-            disegna.telecameraCheDisegna = new GameObject("TelecameraDisegno").AddComponent<Camera>();
+            disegna.telecameraCheDisegna = Object.Instantiate(camera);
+            disegna.telecameraCheDisegna.tag = "Untagged";
             unghie.scriptCheDisegna = disegna;
             unghie.pernoSmalto = T("PernoSmalto");
             unghie.pernoCamera = T("PernoCamera");
@@ -271,7 +286,7 @@ public class ToysPart2Tests : TestBase
             unghie.suonoPennellone = Suono("SuonoPennellone");
             unghie.suonoPennellino = Suono("SuonoPennellino");
             unghie.suonoGlitter = Suono("SuonoGlitter");
-            unghie.boxSuono = new Box();
+            unghie.boxSuono = new Box { posizione = new Vector3(-2f, 0f, 0f), dimensione = Vector3.one };
             unghie.sliderColori = new GameObject("Slider").AddComponent<UnityEngine.UI.Slider>();
             unghie.sliderColori.onValueChanged.AddListener(unghie.CambiaColore);
             unghie.immagineStrumento = new GameObject("Strumento").AddComponent<UnityEngine.UI.Image>();
@@ -284,15 +299,29 @@ public class ToysPart2Tests : TestBase
             mano.eventi.onPress.AddListener(unghie.OnPress);
             mano.eventi.onKeep.AddListener(unghie.OnKeep);
             mano.eventi.onRelease.AddListener(unghie.OnRelease);
+            foreach (var fase in new[] { mano.eventi.onPress, mano.eventi.onKeep, mano.eventi.onRelease })
+                fase.AddListener(disegna.AggiungiTocco);
         });
         Host.Step(3);
 
         Host.TouchDown(0, Schermo(1f, 0f));
-        Host.Step();
+        Host.Step(2);
         Assert.True(unghie.trailDisegnaPennellone.enabled);
+        Vector3 pennello = unghie.trailDisegnaPennellone.transform.position;
+        Assert.True(Mathf.Abs(pennello.x - 1f) < 0.01f && Mathf.Abs(pennello.z) < 0.01f);
+        Assert.False(unghie.suonoPennellone.attivo);
         Host.TouchUp(0);
         Host.Step();
         Assert.False(unghie.trailDisegnaPennellone.enabled);
+
+        Host.TouchDown(0, Schermo(-2f, 0f));
+        Host.Step();
+        Assert.True(unghie.suonoPennellone.attivo);
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.Equal(Color.white, disegna.texture2D.GetPixel(600, 500));
+        unghie.TogliUnghia();
+        Assert.Equal(0f, disegna.texture2D.GetPixel(600, 500).a);
 
         unghie.sliderColori.value = 1f;
         Assert.Equal(Color.Lerp(Color.red, Color.blue, 0.5f), unghie.materialeUnghia.color);
@@ -300,27 +329,67 @@ public class ToysPart2Tests : TestBase
     }
 
     [Fact]
-    public void FryingPanCooksTheEggOnceButtered()
+    public void FryingPanButteredAllOverCooksTheEggAndTheRestartButtonClearsIt()
     {
         ControllerPadella padella = null;
         Host.Build(() =>
         {
+            var camera = Telecamera();
+            camera.transform.SetPositionAndRotation(new Vector3(0f, 10f, 0f), Quaternion.Euler(90f, 0f, 0f));
             padella = new GameObject("Padella").AddComponent<ControllerPadella>();
-            padella.rotazionePernoAlzato = new GameObject("PernoAlzato").transform;
+            GameObject G(string nome) => new GameObject(nome);
+            Transform T(string nome) => G(nome).transform;
+            (padella.sogliaImburrato, padella.velocitaCottura) = (0.9f, 1f);
+            padella.rotazionePernoAlzato = T("PernoAlzato");
+            (padella.perno, padella.panetto, padella.uovoGuscio, padella.uovoIntero, padella.uovoMolle) = (G("Perno"), G("Panetto"), G("Guscio"), G("UovoIntero"), G("UovoMolle"));
+            padella.panetto.transform.position = new Vector3(0f, 0f, 3f);
+            padella.panettoRigid = padella.panetto.AddComponent<Rigidbody>();
+            (padella.uovoGuscioSu = G("GuscioSu")).AddComponent<Rigidbody>();
+            (padella.uovoGuscioGiu = G("GuscioGiu")).AddComponent<Rigidbody>();
+            (padella.posizioneInizialeGuscioUovo, padella.posizioneFinaleGuscioUovo, padella.posizioneInizialePanetto) = (T("GuscioInizio"), T("GuscioFine"), T("PanettoInizio"));
+            padella.scriptOssa = G("Ossa").AddComponent<DynamicBone>();
+            padella.scriptOssa.man = G("Mano").AddComponent<AudioSource>();
+            padella.suonoSfrigolio = padella.gameObject.AddComponent<AudioSource>();
+            padella.suonoSfrigolio.enabled = false;
+            padella.particelleUovo = G("Particelle").AddComponent<ParticleSystem>();
             padella.materialePadellaCentro = Materiale();
             padella.materialeAlbume = Materiale();
             padella.materialeAlbume.SetColor("_ColoreCruda", Color.clear);
             padella.materialeAlbume.SetColor("_Colore", Color.white);
             padella.materialeTuorlo = Materiale();
-            padella.velocitaCottura = 1f;
-            padella.padellaImburrata = true;
+            var disegno = padella.scriptCheDisegna = G("Fondo").AddComponent<CameraDrawTexture>();
+            disegno.gameObject.AddComponent<MeshRenderer>();
+            disegno.telecameraCheDisegna = Object.Instantiate(camera);
+            disegno.telecameraCheDisegna.tag = "Untagged";
+            (disegno.width, disegno.height, disegno.risoluzioneControlliPercentuale) = (16, 16, new Vector2Int(16, 16));
+            (disegno.onStart, disegno.creaAtRuntime, disegno.raggioSchermoDaMettere) = (true, true, 0.5f);
+            disegno.eventoInizializzatoTextureSenzaModifiche = new CameraDrawTexture.EventoRenderTexture();
+            disegno.eventoInizializzatoTextureSenzaModifiche.AddListener(padella.Inizializza);
+            var fondo = NuovoTouchable("TouchFondo", Vector3.zero, new Vector3(10f, 1f, 10f));
+            fondo.eventi.onPress.AddListener(disegno.AggiungiTocco);
+            fondo.eventi.onKeep.AddListener(disegno.AggiungiTocco);
         });
+        Host.Step();
 
-        Host.StepSeconds(0.5f);
-        Assert.InRange(padella.cotturaUovo, 0.4f, 0.6f);
-        Host.StepSeconds(1f);
-        Assert.True(padella.cotturaUovo >= 1f);
+        Host.TouchDown(0, Schermo(-2.5f, -2.5f));
+        Host.Step(2);
+        Assert.False(padella.padellaImburrata);
+        foreach (var (x, y) in new[] { (2.5f, -2.5f), (2.5f, 2.5f), (-2.5f, 2.5f) })
+        {
+            Host.TouchMove(0, Schermo(x, y));
+            Host.Step();
+        }
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.True(padella.padellaImburrata && padella.suonoSfrigolio.enabled);
+
+        Host.StepSeconds(2f);
+        Assert.True(padella.uovoCotto && padella.cotturaUovo >= 1f && padella.uovoMolle.activeSelf);
         Assert.Equal(Color.white, padella.materialePadellaCentro.GetColor("_ColoreUovoAlbume"));
+
+        padella.Resetta();
+        Host.Step(2);
+        Assert.False(padella.padellaImburrata || padella.uovoMolle.activeSelf);
     }
 
     [Fact]
@@ -436,26 +505,44 @@ public class ToysPart2Tests : TestBase
     }
 
     [Fact]
-    public void PizzaMovesFromKneadingToToppingsToTheOven()
+    public void PizzaDoughTakesTheKneadingThenGoesThroughToppingsAndTheOvenOutToTasteAndShare()
     {
         ControllerPizza pizza = null;
+        ShareMio share = null;
         Host.Build(() =>
         {
+            Telecamera();
             pizza = new GameObject("Pizza").AddComponent<ControllerPizza>();
             pizza.pernoCamera = new GameObject("PernoCamera").transform;
             pizza.bloccoPizza = new GameObject("BloccoPizza").transform;
             pizza.posizioneFinaleBloccoPizza = new GameObject("Forno").transform;
             pizza.posizioneFinaleBloccoPizza.position = new Vector3(0f, 0f, 5f);
             pizza.posizioneCameraInforna = new GameObject("CameraInforna").transform;
-            pizza.velocitaInfornata = 10f;
-            pizza.velocitaMovimentoCamera = 1f;
+            (pizza.velocitaInfornata, pizza.velocitaMovimentoCamera, pizza.tempoDiCottura) = (10f, 1f, 1f);
             pizza.particelleFumo = new GameObject("Fumo").AddComponent<ParticleSystem>();
-            pizza.scriptPastaPizza = new GameObject("Pasta").AddComponent<PastaPizza>();
-            pizza.scriptPastaPizza.enabled = false;
+            var pasta = pizza.scriptPastaPizza = new GameObject("Pasta").AddComponent<PastaPizza>();
+            pasta.gameObject.AddComponent<MeshFilter>();
+            pasta.enabled = false;
+            pasta.listaOssaRadiali = Enumerable.Range(0, 11).Select(i => new GameObject("Osso" + i).transform).ToArray();
+            (pasta.ossoInMezzo, pasta.posizioneOssoInMezzoIniziale, pasta.posizioneOssoInMezzoFinale) = (new GameObject("OssoInMezzo").transform, pasta.transform, pasta.transform);
+            pasta.raggioMassimoOssa = 1f;
+            var impasto = NuovoTouchable("TriggerImpasto", Vector3.zero, new Vector3(4f, 4f, 1f));
+            var pelo = new GameObject("Pelo");
+            pelo.transform.SetParent(impasto.transform);
+            pelo.AddComponent<Rigidbody>();
+            pelo.AddComponent<Draggable>();
+            pizza.triggerImpasto = impasto.gameObject;
             pizza.scriptCondimenti = new GameObject("Condimenti").AddComponent<CondimentiPizza>();
             pizza.scriptCondimenti.enabled = false;
+            share = new GameObject("Share").AddComponent<ShareMio>();
+            share.barraOpzioni = new GameObject("BarraOpzioni");
         });
-        Host.Step();
+        Host.StepSeconds(2.1f);
+        Host.TouchDown(0, Schermo(1f, 0f));
+        Host.Step(2);
+        Host.TouchUp(0);
+        Assert.True(pizza.scriptPastaPizza.transform.childCount > 0);
+        Assert.True(pizza.scriptPastaPizza.transform.GetChild(0).position == new Vector3(1f, 0f, 0f));
 
         pizza.PremiBottoneFineImpasto();
         Host.StepSeconds(1.1f);
@@ -467,10 +554,16 @@ public class ToysPart2Tests : TestBase
         Assert.Equal(ControllerPizza.Modalita.Inforna, pizza.modalitaCorrente);
         Assert.True(pizza.scriptCondimenti.onPlayerFinishCook);
         Assert.True(pizza.bloccoPizza.position == pizza.posizioneFinaleBloccoPizza.position);
+        Host.StepSeconds(2f);
+        Assert.Equal(ControllerPizza.Modalita.Gusta, pizza.modalitaCorrente);
+        Assert.True(pizza.bloccoPizza.position == Vector3.zero);
+
+        pizza.PremiBottoneShare();
+        Assert.False(share.barraOpzioni.activeSelf);
     }
 
     [Fact]
-    public void PlasmaBallRayLightsUpUnderTheFinger()
+    public void PlasmaBallRayLightsUpUnderTheFingerAndTheFingersArcIsDrawnToIt()
     {
         ControllerPlasmaBall plasma = null;
         RaggioPlasma raggio = null;
@@ -489,13 +582,23 @@ public class ToysPart2Tests : TestBase
             raggio.coloreNonEvidenziato = Color.blue;
             raggio.coloreEvidenziato = Color.magenta;
             plasma.raggi = new[] { raggio };
+            plasma.tocchiPlasmaBall = new ToccoPlasmaBall[0];
             var dito = NuovoTouchable("Dito", new Vector3(-3f, -3f, 0f), Vector3.one);
-            plasma.tocchiPlasmaBall = new[] { dito.gameObject.AddComponent<ToccoPlasmaBall>() };
+            dito.gameObject.SetActive(false);
+            var arco = dito.gameObject.AddComponent<ToccoPlasmaBall>().raggio = new GameObject("Arco").AddComponent<RaggioPlasma>();
+            arco.transform.SetParent(dito.transform, false);
+            arco.linea = arco.gameObject.AddComponent<LineRenderer>();
+            arco.curva = arco.curvaModificatoreDeformazione = new AnimationCurve();
+            arco.intervalloLunghezzaLinea = new Vector2(2f, 2f);
             dito.eventi.onPress.AddListener(plasma.OnPress);
             dito.eventi.onKeep.AddListener(plasma.OnKeep);
             dito.eventi.onRelease.AddListener(plasma.OnRelease);
+            plasma.poolTocchi = new GameObject("PoolTocchi").AddComponent<PoolSystem>();
+            (plasma.poolTocchi.prefab, plasma.poolTocchi.numeroOggetti) = (dito.gameObject, 1);
+            plasma.poolTocchi.callbackInizializzazione = new UnityEngine.Events.UnityEvent();
+            plasma.poolTocchi.callbackInizializzazione.AddListener(plasma.PoolTocchiInizializzato);
         });
-        Host.Step();
+        Host.Step(2);
         Assert.Equal(Color.blue, raggio.colore);
 
         Host.TouchDown(0, Schermo(-3f, -3f));
@@ -504,6 +607,8 @@ public class ToysPart2Tests : TestBase
         Host.Step(2);
         Assert.Equal(Color.magenta, raggio.colore);
         Assert.Equal(Color.white, plasma.luce.color);
+        LineRenderer linea = plasma.tocchiPlasmaBall[0].raggio.linea;
+        Assert.True(linea.positionCount == 35 && linea.GetPosition(0) == new Vector3(-1f, 0f, 0f));
 
         Host.TouchUp(0);
         Host.Step(2);
@@ -601,10 +706,11 @@ public class ToysPart2Tests : TestBase
     }
 
     [Fact]
-    public void PopItBubblePopsWithASoundAndTheBoardFlips()
+    public void PopItBubblePopsWithASoundAndTheBoardFlippedPushesItBack()
     {
         ControllerPopIt popIt = null;
         AudioManager audio = null;
+        SkinnedMeshRenderer forma = null;
         Host.Build(() =>
         {
             Telecamera();
@@ -624,22 +730,23 @@ public class ToysPart2Tests : TestBase
             popIt.suonoGirata = Clip("girata");
             var bolla = new GameObject("Bolla");
             bolla.transform.SetParent(container.transform);
-            new GameObject("Mesh").AddComponent<SkinnedMeshRenderer>().transform.SetParent(bolla.transform, false);
+            (forma = new GameObject("Mesh").AddComponent<SkinnedMeshRenderer>()).transform.SetParent(bolla.transform, false);
             popIt.bolleObj = new[] { bolla };
             container.eventi.onPress.AddListener(popIt.OnPress);
         });
         Host.Step(2);
 
-        Host.TouchDown(0, Schermo(0f, 0f));
-        Host.Step();
-        Host.TouchUp(0);
-        Host.Step();
+        void Premi() { Host.TouchDown(0, Schermo(0f, 0f)); Host.Step(); Host.TouchUp(0); Host.StepSeconds(0.2f); }
+        Premi();
         Assert.Equal(1, Suoni(audio));
+        Assert.Equal(100f, forma.GetBlendShapeWeight(0), 3);
 
         popIt.Gira();
         Host.StepSeconds(2.2f);
         Assert.Equal(2, Suoni(audio));
         Assert.Equal(180f, popIt.container.transform.eulerAngles.z, 2);
+        Premi();
+        Assert.Equal(0f, forma.GetBlendShapeWeight(0), 3);
     }
 
     [Fact]
@@ -863,24 +970,35 @@ public class ToysPart2Tests : TestBase
     }
 
     [Fact]
-    public void ColouredPencilDroppedOnAnotherSlotSwapsAndTheSortedBoxWins()
+    public void ColouredPencilsComeShuffledInAnOpenBoxSortedByDraggingWinAndTheNextBoxIsAnother()
     {
         ControllerMatiteColorate matite = null;
+        AudioManager audio = null;
+        Color[] colori = { Color.green, Color.yellow };
         Host.Build(() =>
         {
-            Host.SetScreen(1000, 1000);
-            var camera = new GameObject("Camera") { tag = "MainCamera" };
-            camera.transform.position = new Vector3(0f, 10f, 0f);
-            camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
-            camera.AddComponent<Camera>().orthographic = true;
-            camera.GetComponent<Camera>().orthographicSize = 5f;
-            new GameObject("AudioManager").AddComponent<AudioManager>();
+            Telecamera().transform.SetPositionAndRotation(new Vector3(0f, 10f, 0f), Quaternion.Euler(90f, 0f, 0f));
+            audio = new GameObject("AudioManager").AddComponent<AudioManager>();
             matite = new GameObject("Matite").AddComponent<ControllerMatiteColorate>();
             matite.raggioMatita = 0.5f;
             matite.coordinataMatitaSollevata = 1f;
             matite.velocitaLerpMatite = 1000f;
+            (matite.suonoMischia, matite.suonoVittoria) = (Clip("mischia"), Clip("vittoria"));
             matite.suoniMatitaLasciata = new[] { Clip("lasciata") };
             matite.particelleVittoria = new GameObject("Vittoria").AddComponent<ParticleSystem>();
+            var main = matite.particelleVittoria.main;
+            main.playOnAwake = false;
+            matite.listaSchemi = new System.Collections.Generic.List<ControllerMatiteColorate.Schema>
+            {
+                new ControllerMatiteColorate.Schema { coloreScatola = Color.red, listaColori = colori },
+                new ControllerMatiteColorate.Schema { coloreScatola = Color.blue, listaColori = colori },
+            };
+            matite.materialeScatola = Materiale();
+            matite.coperchioBox = new GameObject("Coperchio");
+            (matite.rotazioneBoxChiuso, matite.rotazioneBoxAperto) = (new GameObject("Chiuso").transform, new GameObject("Aperto").transform);
+            matite.rotazioneBoxAperto.rotation = Quaternion.Euler(-90f, 0f, 0f);
+            (matite.tempoAperturaBox, matite.tempoChiusuraBox) = (0.5f, 0.5f);
+            matite.curvaAnimazioneAperturaBox = matite.curvaAnimazioneChiusuraBox = AnimationCurve.Linear(0f, 0f, 1f, 1f);
             matite.listaIncavi = new IncavoMatitaColorata[2];
             matite.listaMatiteColorate = new MatitaColorata[2];
             for (int i = 0; i < 2; i++)
@@ -889,7 +1007,8 @@ public class ToysPart2Tests : TestBase
                 incavo.transform.position = new Vector3(i * 2f - 1f, 0f, 0f);
                 incavo.posizioneIncavo = i;
                 var matita = new GameObject("Matita" + i).AddComponent<MatitaColorata>();
-                matita.numeroMatita = 1 - i;
+                matita.mesh = matita.gameObject.AddComponent<MeshRenderer>();
+                matita.numeroMatita = i;
                 matita.transform.position = incavo.transform.position;
                 incavo.matitaDiAppartenenza = matita;
                 matita.incavoDiAppartenenza = incavo;
@@ -901,25 +1020,41 @@ public class ToysPart2Tests : TestBase
             scatola.eventi.onKeep.AddListener(matite.OnKeep);
             scatola.eventi.onRelease.AddListener(matite.OnRelease);
         });
-        Host.Step();
+        Host.StepSeconds(1f);
+        Assert.True(matite.canTap && Suoni(audio) >= 1);
+        Assert.True(Quaternion.Angle(matite.coperchioBox.transform.rotation, matite.rotazioneBoxAperto.rotation) < 0.1f);
+        Color scatola = matite.materialeScatola.color;
+        foreach (var matita in matite.listaMatiteColorate)
+            Assert.Equal(colori[matita.numeroMatita], matita.mesh.material.color);
+        var inCima = matite.listaIncavi[0].matitaDiAppartenenza;
+        Assert.Equal(1, inCima.numeroMatita);
 
+        int suoni = Suoni(audio);
         Host.TouchDown(0, Schermo(-1f, 0f));
         Host.Step();
         Host.TouchMove(0, Schermo(0f, 1f));
         Host.Step();
-        Assert.True(matite.listaMatiteColorate[0].transform.position == new Vector3(0f, 1f, 1f));
+        Assert.True(inCima.transform.position == new Vector3(0f, 1f, 1f));
         Host.TouchMove(0, Schermo(1f, 0f));
         Host.Step();
+        Assert.False(matite.particelleVittoria.isPlaying);
         Host.TouchUp(0);
         Host.Step(3);
 
-        Assert.Same(matite.listaMatiteColorate[0], matite.listaIncavi[1].matitaDiAppartenenza);
-        Assert.True(matite.listaMatiteColorate[1].transform.position == new Vector3(-1f, 0f, 0f));
-        Assert.True(matite.particelleVittoria.isPlaying);
+        Assert.Same(inCima, matite.listaIncavi[1].matitaDiAppartenenza);
+        Assert.True(matite.listaIncavi[0].matitaDiAppartenenza.transform.position == new Vector3(-1f, 0f, 0f));
+        Assert.True(matite.particelleVittoria.isPlaying && Suoni(audio) == suoni + 2);
+
+        matite.CambiaScatola();
+        Host.StepSeconds(0.3f);
+        Assert.True(Quaternion.Angle(matite.coperchioBox.transform.rotation, matite.rotazioneBoxAperto.rotation) > 10f);
+        Host.StepSeconds(1.5f);
+        Assert.NotEqual(scatola, matite.materialeScatola.color);
+        Assert.Equal(1, matite.listaIncavi[0].matitaDiAppartenenza.numeroMatita);
     }
 
     [Fact]
-    public void MortarPestleFollowsTheFingerInsideTheRimLiftsOnReleaseAndBreaksTheGem()
+    public void MortarPestleBreaksTheGemToPowderPouredIntoTheVialThatStrokesShake()
     {
         ControllerMortaio mortaio = null;
         GemmaMortaio gemma = null;
@@ -944,8 +1079,20 @@ public class ToysPart2Tests : TestBase
             touchable.eventi.onRelease.AddListener(mortaio.OnRelease);
             gemma = new GameObject("Gemma").AddComponent<GemmaMortaio>();
             (gemma.vitaIniziale, gemma.tagPestello, gemma.suonoRotto, gemma.myCollider) = (2, "Pestello", Clip("rotto"), gemma.gameObject.AddComponent<SphereCollider>());
+            (gemma.isRiducibileInPolvere, gemma.raggioSpargimento, gemma.materialeDaColorarePolverina) = (true, 0.5f, Materiale());
             (pezzo = new GameObject("Pezzo")).transform.SetParent(gemma.transform);
             gemma.figli = new[] { pezzo };
+            mortaio.testSpawner = new GameObject("Spawner").AddComponent<SpawnerOggetti>();
+            (mortaio.testSpawner.prefab = new GameObject("Polverina")).AddComponent<MeshRenderer>();
+            (mortaio.testSpawner.container, mortaio.testSpawner.listaOggettiSpawnati) = (mortaio.testSpawner.transform, new System.Collections.Generic.List<GameObject>());
+            mortaio.testSpawnerNumeroPolvere = 2;
+            (mortaio.studioMortaio, mortaio.studioBoccetta) = (new GameObject("StudioMortaio"), new GameObject("StudioBoccetta"));
+            mortaio.studioBoccetta.SetActive(false);
+            (mortaio.containerPolverina, mortaio.posizioneVersaPolverine) = (new GameObject("InBoccetta").transform, new GameObject("Versa").transform);
+            mortaio.scriptShakeAccelerometro = new GameObject("Boccetta").AddComponent<AccelerometroShake>();
+            mortaio.movimentoSuonoBoccetta = mortaio.scriptShakeAccelerometro.gameObject.AddComponent<Muovi>();
+            (mortaio.movimentoSuonoBoccetta.eventiAnimazione, mortaio.movimentoSuonoBoccetta.curva) = (new Muovi.EventoAnimazione[0], AnimationCurve.Linear(0f, 0f, 1f, 1f));
+            NuovoTouchable("TriggerBoccetta", new Vector3(0f, 2f, 0f), Vector3.one).eventi.onKeep.AddListener(mortaio.OnKeepTriggerBoccetta);
         });
         Host.Step();
         Assert.False(pezzo.activeSelf);
@@ -962,6 +1109,23 @@ public class ToysPart2Tests : TestBase
         Assert.True(gemma.gameObject.activeSelf);
         Host.Collide(gemma.gameObject, pestello);
         Assert.True(!gemma.gameObject.activeSelf && pezzo.activeSelf && Suoni(audio) == 1);
+        GameObject polvere = mortaio.listaPolverine[0];
+        Assert.True(polvere.activeSelf && !mortaio.listaPolverine[1].activeSelf);
+        Assert.True(Vector3.Distance(polvere.transform.position, gemma.transform.position) <= 0.5f);
+        Assert.Same(gemma.materialeDaColorarePolverina, polvere.GetComponent<MeshRenderer>().material);
+
+        mortaio.PremiBottoneVersaPolverina();
+        Host.Step();
+        Assert.True(mortaio.isFaseBoccetta && mortaio.studioBoccetta.activeSelf && !mortaio.studioMortaio.activeSelf);
+        Assert.Same(mortaio.containerPolverina, polvere.transform.parent);
+        Host.TouchDown(0, Schermo(0f, 0f));
+        Host.Step();
+        Host.TouchMove(0, Schermo(0.2f, 0f));
+        Host.Step(2);
+        Assert.NotEqual(Vector3.zero, mortaio.scriptShakeAccelerometro.transform.position);
+
+        mortaio.PremiBottoneRicomincia();
+        Assert.True(!mortaio.isFaseBoccetta && mortaio.studioMortaio.activeSelf && !polvere.activeSelf);
     }
 
     [Fact]
