@@ -1,3 +1,4 @@
+using System.Collections;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -49,8 +50,8 @@ public class InterruttoreRompitratta : MonoBehaviour
             }
             scrittaPunti.text = punti.ToString();
 
-            // acceso is reset after AccendiLuce runs, so the switch always starts in the off
-            // state. The on colour's alpha is forced to 0.1 and the off colour's to 1.
+            // The switch starts off: the transition that AccendiLuce started sets acceso when it
+            // ends. The on colour's alpha is forced to 0.1 and the off colour's to 1.
             acceso=false;
             coloreSpento = new Color(coloreSpento.r, coloreSpento.g, coloreSpento.b, 1f);
             coloreAcceso.a = 0.1f;
@@ -127,8 +128,7 @@ public class InterruttoreRompitratta : MonoBehaviour
 
     public void SpegniLuce()
     {
-        // The isTurningOff and isTurningOn flags block repeat triggers. Nothing shown here clears
-        // them, so each action happens only once.
+        // The isTurningOff and isTurningOn flags block repeat triggers until the transition ends.
         if (acceso && !isTurningOff)
         {
             isTurningOff = true;
@@ -137,6 +137,7 @@ public class InterruttoreRompitratta : MonoBehaviour
             AudioManager.Instance.WaitAndDoAction(0.25f, () => AudioManager.Instance.Play(suoni[1]));
             AudioManager.Instance.WaitAndDoAction(0.3f, () => AudioManager.Instance.Play(suoni[2]));
             CancellaAzioni();
+            coroutineSpegni = StartCoroutine(Transizione(false));
         }
     }
 
@@ -149,6 +150,7 @@ public class InterruttoreRompitratta : MonoBehaviour
             AudioManager.Instance.WaitAndDoAction(0.25f, () => AudioManager.Instance.Play(suoni[1]));
             AudioManager.Instance.WaitAndDoAction(0.3f, () => AudioManager.Instance.Play(suoni[2]));
             CancellaAzioni();
+            coroutineAccendi = StartCoroutine(Transizione(true));
         }
     }
     #endregion
@@ -160,5 +162,20 @@ public class InterruttoreRompitratta : MonoBehaviour
     {
         if (coroutineSpegni != null) StopCoroutine(coroutineSpegni);
         if (coroutineAccendi != null) StopCoroutine(coroutineAccendi);
+    }
+
+    /// <summary>
+    /// Fades the material from one colour to the other over tempoTransizione, then sets acceso.
+    /// </summary>
+    IEnumerator Transizione(bool accendi)
+    {
+        for (float t = 0f; t < 1f; t += Time.deltaTime / tempoTransizione)
+        {
+            materiale.SetColor("_BaseColor", Color.Lerp(coloreSpento, coloreAcceso, accendi ? t : 1f - t));
+            yield return null;
+        }
+        materiale.SetColor("_BaseColor", accendi ? coloreAcceso : coloreSpento);
+        acceso = accendi;
+        isTurningOn = isTurningOff = false;
     }
 }

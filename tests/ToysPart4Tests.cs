@@ -506,7 +506,7 @@ public class ToysPart4Tests : TestBase
     }
 
     [Fact]
-    public void LightSwitchLightsFromTheSavedProgressAndFollowsTheFingerWhileHeld()
+    public void LightSwitchLightsFromTheSavedProgressAndSlidingTheFingerTurnsItOffAndOnAgain()
     {
         InterruttoreRompitratta interruttore = null;
         AudioManager audio = null;
@@ -520,33 +520,50 @@ public class ToysPart4Tests : TestBase
             interruttore.suoni = new[] { Clip("click0"), Clip("click1"), Clip("click2") };
             interruttore.materiale = new Material((Shader)null);
             interruttore.coloreSpento = new Color(0.2f, 0.2f, 0.2f, 0.5f);
+            interruttore.coloreAcceso = new Color(1f, 1f, 0.5f, 1f);
             interruttore.scrittaPunti = new GameObject("Punti").AddComponent<UnityEngine.UI.Text>();
             interruttore.grilli = interruttore.gameObject.AddComponent<AudioSource>();
-            interruttore.curvaPulsante = AnimationCurve.Constant(0f, 1f, 0f);
+            interruttore.curvaPulsante = AnimationCurve.Constant(0f, 1f, 1f);
             interruttore.velocitaPulsante = 0.5f;
             interruttore.pulsante = new GameObject("Pulsante").transform;
             interruttore.posizioneOff = new GameObject("Off").transform;
             interruttore.posizioneOn = new GameObject("On").transform;
             interruttore.posizioneOn.position = new Vector3(0f, 1f, 0f);
-            interruttore.posizioneOn.gameObject.AddComponent<BoxCollider>();
-            var touchable = interruttore.posizioneOn.gameObject.AddComponent<Touchable>();
-            touchable.eventi.onPress.AddListener(interruttore.OnPressOnPosition);
-            touchable.eventi.onEnter.AddListener(interruttore.OnEnterOnPosition);
-            touchable.eventi.onRelease.AddListener(interruttore.OnRelease);
+            foreach (var on in new[] { true, false })
+            {
+                var posizione = on ? interruttore.posizioneOn : interruttore.posizioneOff;
+                posizione.gameObject.AddComponent<BoxCollider>();
+                var touchable = posizione.gameObject.AddComponent<Touchable>();
+                touchable.eventi.onPress.AddListener(on ? interruttore.OnPressOnPosition : interruttore.OnPressOffPosition);
+                touchable.eventi.onEnter.AddListener(on ? interruttore.OnEnterOnPosition : interruttore.OnEnterOffPosition);
+                touchable.eventi.onRelease.AddListener(interruttore.OnRelease);
+            }
         });
-        Host.StepSeconds(0.4f);
+        int Click() => audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots);
+        Host.StepSeconds(1.6f);
         Assert.Equal("1", interruttore.scrittaPunti.text);
-        Assert.Equal(new Color(0.2f, 0.2f, 0.2f, 1f), interruttore.materiale.GetColor("_BaseColor"));
-        Assert.Equal(3, audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots));
+        Assert.True(interruttore.acceso);
+        Assert.Equal(new Color(1f, 1f, 0.5f, 0.1f), interruttore.materiale.GetColor("_BaseColor"));
+        Assert.Equal(3, Click());
         Assert.Equal(1, Suonato(audio, interruttore.suoni[2]));
-        Assert.False(interruttore.acceso);
 
+        // Held, the button is pulled toward the other position; the finger reaching Off turns the light off.
         Host.TouchDown(0, new Vector2(500f, 600f));
+        Host.Step();
+        Host.TouchMove(0, new Vector2(500f, 500f));
         Host.Step(10);
-        Assert.InRange(interruttore.pulsante.position.y, 0.99f, 1f);
-        Host.TouchUp(0);
-        Host.Step(2);
-        Assert.Equal(0f, interruttore.pulsante.localPosition.y);
+        Assert.InRange(interruttore.pulsante.position.y, 0f, 0.01f);
+        Host.StepSeconds(1.6f);
+        Assert.False(interruttore.acceso);
+        Assert.Equal(new Color(0.2f, 0.2f, 0.2f, 1f), interruttore.materiale.GetColor("_BaseColor"));
+        Assert.Equal(6, Click());
+
+        // Back onto On, it lights again.
+        Host.TouchMove(0, new Vector2(500f, 600f));
+        Host.StepSeconds(1.6f);
+        Assert.True(interruttore.acceso);
+        Assert.Equal(new Color(1f, 1f, 0.5f, 0.1f), interruttore.materiale.GetColor("_BaseColor"));
+        Assert.Equal(9, Click());
     }
 
     [Fact]
