@@ -36,6 +36,8 @@ public partial class Bolla : MonoBehaviour
 		this.coloreOmbraIniziale = this.ombra.color;
 		this._renderer = base.GetComponent<SpriteRenderer>();
 		this._propBlock = new MaterialPropertyBlock();
+		// The bubbles of a scene just opened start the chain again from the first index.
+		Bolla.indiceCorrente = 0;
 	}
 
 	private void Start()

@@ -470,39 +470,40 @@ public class ToysPart4Tests : TestBase
     }
 
     [Fact]
-    public void BubblesPopOneAFrameInIndexOrderAndDissolve()
+    public void BubblesPopOneAFrameInIndexOrderAndDissolveAndPopAgainWhenOpenedASecondTime()
     {
-        Bolla[] bolle = new Bolla[3];
-        AudioManager audio = null;
-        Host.Build(() =>
+        foreach (var volta in new[] { 1, 2 })
         {
-            audio = new GameObject("Audio").AddComponent<AudioManager>();
-            for (int i = 2; i >= 0; i--)
+            Host.Reset(dataPath);
+            Bolla[] bolle = new Bolla[3];
+            AudioManager audio = null;
+            Host.Build(() =>
             {
-                bolle[i] = new GameObject("Bolla" + i).AddComponent<Bolla>();
-                bolle[i].transform.position = new Vector3(i * 2f, 0f, 0f);
-                bolle[i].gameObject.AddComponent<SpriteRenderer>();
-                bolle[i].gameObject.AddComponent<CircleCollider2D>();
-                bolle[i].indice = i;
-                bolle[i].tempoAnimazione = 0.2f;
-                bolle[i].suoni = new[] { Clip("pop"), Clip("pop") };
-                bolle[i].riflessi = new GameObject[0];
-                bolle[i].ombra = new GameObject("Ombra" + i).AddComponent<SpriteRenderer>();
-            }
-        });
-        Bolla.indiceCorrente = 0;
-        Host.Step();
-        Assert.Equal(1, Bolla.indiceCorrente);
-        Assert.False(bolle[0].GetComponent<Collider2D>().enabled);
-        Assert.True(bolle[1].GetComponent<Collider2D>().enabled);
-        Host.Step();
-        Assert.Equal(2, Bolla.indiceCorrente);
-        Assert.True(bolle[2].GetComponent<Collider2D>().enabled);
+                audio = new GameObject("Audio").AddComponent<AudioManager>();
+                for (int i = 2; i >= 0; i--)
+                {
+                    bolle[i] = new GameObject("Bolla" + i).AddComponent<Bolla>();
+                    bolle[i].transform.position = new Vector3(i * 2f, 0f, 0f);
+                    bolle[i].gameObject.AddComponent<SpriteRenderer>();
+                    bolle[i].gameObject.AddComponent<CircleCollider2D>();
+                    bolle[i].indice = i;
+                    bolle[i].tempoAnimazione = 0.2f;
+                    bolle[i].suoni = new[] { Clip("pop"), Clip("pop") };
+                    bolle[i].riflessi = new GameObject[0];
+                    bolle[i].ombra = new GameObject("Ombra" + i).AddComponent<SpriteRenderer>();
+                }
+            });
+            Host.Step();
+            Assert.False(bolle[0].GetComponent<Collider2D>().enabled);
+            Assert.True(bolle[1].GetComponent<Collider2D>().enabled);
+            Host.Step();
+            Assert.False(bolle[1].GetComponent<Collider2D>().enabled);
+            Assert.True(bolle[2].GetComponent<Collider2D>().enabled);
 
-        Host.StepSeconds(1f);
-        Assert.Equal(3, Bolla.indiceCorrente);
-        Assert.All(bolle, b => Assert.True(b == null));
-        Assert.Equal(3, audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots));
+            Host.StepSeconds(1f);
+            Assert.All(bolle, b => Assert.True(b == null));
+            Assert.Equal(3, audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots));
+        }
     }
 
     [Fact]
