@@ -35,6 +35,9 @@ public class CuoreHeartbreaker : MonoBehaviour
     IEnumerator UnisciCuoreCoroutine()
     {
         isJoining = true;
+        // The halves leave the fingers: the heart stays whole.
+        pezzo1.Disabilita();
+        pezzo2.Disabilita();
         // The heart's x position is used as stereo pan, which AudioSource clamps to -1..1.
         AudioManager.Instance.Play(suono);
         particelle.gameObject.SetActive(true);

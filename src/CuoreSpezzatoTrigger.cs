@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Disables both halves' trigger colliders when any piece enters, so they fire only once.
+/// Disables both halves' trigger colliders when any piece enters, so they fire only once, and
+/// rejoins the heart.
 /// </summary>
 public class CuoreSpezzatoTrigger : MonoBehaviour
 {
@@ -18,6 +19,7 @@ public class CuoreSpezzatoTrigger : MonoBehaviour
             {
                 cuore.triggerPezzo1.GetComponent<BoxCollider>().enabled = false;
                 cuore.triggerPezzo2.GetComponent<BoxCollider>().enabled = false;
+                cuore.UnisciCuore();
             }
         }
     }

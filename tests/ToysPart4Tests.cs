@@ -11,23 +11,33 @@ public class ToysPart4Tests : TestBase
     static int Suonato(Component audio, AudioClip clip) => audio.GetComponentsInChildren<AudioSource>().Count(s => Host.LastOneShot(s) == clip);
 
     [Fact]
-    public void HeartbreakerTriggersOnceThenRejoinsTheHalvesAtTheOrigin()
+    public void HeartbreakerHalfDraggedIntoItsTriggerRejoinsTheHeartAtTheOriginOnce()
     {
         CuoreHeartbreaker cuore = null;
         AudioManager audio = null;
         Host.Build(() =>
         {
+            Telecamera();
             audio = new GameObject("Audio").AddComponent<AudioManager>();
             cuore = new GameObject("Cuore").AddComponent<CuoreHeartbreaker>();
             cuore.velocitaAnimazione = 2f;
             cuore.curvaAnimazione = AnimationCurve.Linear(0f, 0f, 1f, 1f);
             cuore.particelle = new GameObject("Particelle").AddComponent<ParticleSystem>();
             cuore.suono = Clip("unione");
-            cuore.pezzo1 = new GameObject("Pezzo1").AddComponent<PezzoCuoreSpezzato>();
-            cuore.pezzo1.gameObject.AddComponent<BoxCollider>();
-            cuore.pezzo1.transform.position = new Vector3(-3f, 1f, 0f);
-            cuore.pezzo2 = new GameObject("Pezzo2").AddComponent<PezzoCuoreSpezzato>();
-            cuore.pezzo2.transform.position = new Vector3(2f, -2f, 0f);
+            PezzoCuoreSpezzato Pezzo(string nome, Vector3 posizione)
+            {
+                var pezzo = new GameObject(nome).AddComponent<PezzoCuoreSpezzato>();
+                pezzo.gameObject.AddComponent<BoxCollider>();
+                pezzo.transform.position = posizione;
+                pezzo.draggable = pezzo.gameObject.AddComponent<Draggable>();
+                pezzo.touchable = pezzo.gameObject.AddComponent<Touchable>();
+                pezzo.touchable.eventi.onPress.AddListener(pezzo.draggable.OnPress);
+                pezzo.touchable.eventi.onKeep.AddListener(pezzo.draggable.OnKeep);
+                pezzo.touchable.eventi.onRelease.AddListener(pezzo.draggable.OnRelease);
+                return pezzo;
+            }
+            cuore.pezzo1 = Pezzo("Pezzo1", new Vector3(-3f, 1f, 0f));
+            cuore.pezzo2 = Pezzo("Pezzo2", new Vector3(2f, -2f, 0f));
             foreach (var i in new[] { 1, 2 })
             {
                 var trigger = new GameObject("Trigger" + i).AddComponent<CuoreSpezzatoTrigger>();
@@ -37,16 +47,30 @@ public class ToysPart4Tests : TestBase
             }
         });
 
+        // The finger drags half 1 into its trigger; held on, it no longer moves the half, which joins the other.
+        Host.TouchDown(0, new Vector2(200f, 600f));
+        Host.Step();
+        Host.TouchMove(0, new Vector2(300f, 600f));
+        Host.Step();
+        Assert.Equal(-2f, cuore.pezzo1.transform.position.x, 3);
         Host.Trigger(cuore.triggerPezzo1.gameObject, cuore.pezzo1.gameObject);
+        Host.Trigger(cuore.triggerPezzo2.gameObject, cuore.pezzo1.gameObject);
         Assert.False(cuore.triggerPezzo1.GetComponent<BoxCollider>().enabled);
         Assert.False(cuore.triggerPezzo2.GetComponent<BoxCollider>().enabled);
-
-        cuore.UnisciCuore();
-        Host.StepSeconds(1f);
+        for (int i = 0; i < 50; i++) { Host.TouchMove(0, new Vector2(300f + i, 600f)); Host.Step(); }
         Assert.Equal(Vector3.zero, cuore.pezzo1.transform.position);
         Assert.Equal(Vector3.zero, cuore.pezzo2.transform.position);
         Assert.Equal(50f, cuore.pezzo2.transform.localEulerAngles.z, 2);
         Assert.Equal(1, Suonato(audio, cuore.suono));
+
+        // Whole, the heart no longer comes apart under a finger.
+        Host.TouchUp(0);
+        Host.TouchDown(1, new Vector2(500f, 500f));
+        Host.Step();
+        Host.TouchMove(1, new Vector2(600f, 500f));
+        Host.Step();
+        Assert.Equal(Vector3.zero, cuore.pezzo1.transform.position);
+        Assert.Equal(Vector3.zero, cuore.pezzo2.transform.position);
     }
 
     [Fact]
