@@ -37,8 +37,10 @@ public class EnvelopeController : MonoBehaviour
             // Each envelope spawns at a random x and y inside the four limit transforms, at the
             // fixed depth z and a fixed rotation. bustaScelta must be a valid index into
             // listaBusteObj.
-            GameObject envelope = Instantiate(listaBusteObj[bustaScelta], new Vector3(x, y, z), new Quaternion(0.4736149f, -1.122285e-08f, 2.511768e-08f, 0.8808832f));
+            // The first is the heart one, from listaBusteCuorePrefab: a tap on it finds it.
+            GameObject envelope = Instantiate(i == 0 ? listaBusteCuorePrefab[bustaScelta] : listaBusteObj[bustaScelta], new Vector3(x, y, z), new Quaternion(0.4736149f, -1.122285e-08f, 2.511768e-08f, 0.8808832f));
             envelope.transform.parent = container;
+            if (i == 0) envelope.GetComponent<Touchable>().eventi.onTap.AddListener(tocco => Trovato());
         }
     }
 

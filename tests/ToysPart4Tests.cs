@@ -74,15 +74,23 @@ public class ToysPart4Tests : TestBase
     }
 
     [Fact]
-    public void EnvelopesAreScatteredInsideTheLimitsAndFindingTheHeartPlaysItsSound()
+    public void EnvelopesAreScatteredInsideTheLimitsAndTappingTheHeartOnePlaysItsSound()
     {
         EnvelopeController buste = null;
         AudioManager audio = null;
+        Camera camera = null;
         Host.Build(() =>
         {
+            camera = Telecamera();
+            camera.transform.position = new Vector3(0f, 0f, -130f);
             audio = new GameObject("Audio").AddComponent<AudioManager>();
             buste = new GameObject("Buste").AddComponent<EnvelopeController>();
             buste.listaBustePrefab = buste.listaBusteObj = new[] { new GameObject("Busta") };
+            var bustaCuore = new GameObject("BustaCuore");
+            bustaCuore.AddComponent<BoxCollider>();
+            bustaCuore.AddComponent<Touchable>();
+            bustaCuore.transform.position = new Vector3(0f, 0f, 50f);
+            buste.listaBusteCuorePrefab = new[] { bustaCuore };
             buste.busteDaCreare = 5;
             buste.container = new GameObject("Container").transform;
             buste.suonoTrovato = Clip("trovato");
@@ -99,8 +107,11 @@ public class ToysPart4Tests : TestBase
             Assert.InRange(p.x, -2f, 2f);
             Assert.InRange(p.y, -1f, 1f);
         }
-        buste.Trovato();
-        Assert.Equal(0, buste.bustaScelta);
+        var cuore = Enumerable.Range(0, 5).Select(buste.container.GetChild).Single(t => t.GetComponent<Touchable>() != null);
+        Host.TouchDown(0, camera.WorldToScreenPoint(cuore.position));
+        Host.Step();
+        Host.TouchUp(0);
+        Host.Step();
         Assert.Equal(1, Suonato(audio, buste.suonoTrovato));
     }
 
