@@ -66,11 +66,11 @@ public class Fiammifero : MonoBehaviour
         }
         if (bruciato >= 1)
         {
-            // The in-hand burn sound plays only while the match is lit, once per frame while it
-            // stays at the cap.
+            // A lit match reaching the cap plays the in-hand burn sound once and goes out.
             if (acceso)
             {
                 AudioManager.Instance.Play(suonoBruciatoInMano);
+                Spegni();
             }
             bruciato = 1;
             // A zero speed marks a match that has fully burned; Resetta checks for it.

@@ -185,10 +185,13 @@ public class ToysPart4Tests : TestBase
         Host.StepSeconds(1.1f);
         Assert.Equal(1f, fiammifero.bruciato);
         Assert.Equal(0f, fiammifero.velocitaBruciatura);
-        fiammifero.Spegni();
         Assert.Equal(0, controller.fiammiferiAccesi);
-        Host.Step();
+        Assert.False(fiammifero.suonoBruciando.isPlaying);
         Assert.Equal(0f, fiammifero.luce.materiale.GetFloat("_Intensita"));
+        Host.Step(5);
+        // The strike, then the burnt sound once.
+        Assert.Equal(1, Suonato(audio, fiammifero.suonoBruciatoInMano));
+        Assert.Equal(2, audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots));
     }
 
     [Fact]
