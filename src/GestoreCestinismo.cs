@@ -46,9 +46,8 @@ public class GestoreCestinismo : MonoBehaviour
 
     private void Buca()
     {
-        // The label shows the count before this hit is added, so the first hole reads "0 / 6".
-        scritta.text = "Centra le buche!\n" + buche + " / 6";
         buche++;
+        scritta.text = "Centra le buche!\n" + buche + " / 6";
         // Six holes win; every later hole also passes this check and starts another victory sound
         // and coroutine.
         if(buche >= 6)
@@ -70,11 +69,13 @@ public class GestoreCestinismo : MonoBehaviour
 
     void Update()
     {
+        // Runs once each time canScore is set; nothing in this class sets it.
+        if (canScore)
         {
             canScore = false;
             Debug.Log("FINE");
-            // A new target hole is drawn every frame, and its trigger collider is switched off
-            // before the distance check.
+            // A new target hole is drawn, and its trigger collider is switched off before the
+            // distance check.
             posCasuale = UnityEngine.Random.Range(0, 6);
 
             posizioni[posCasuale].GetComponent<BoxCollider>().enabled = false;

@@ -253,7 +253,6 @@ public class ToysPart4Tests : TestBase
             gestore.suonoVittoria = Clip("vittoria");
             gestore.scritta = new GameObject("Scritta").AddComponent<UnityEngine.UI.Text>();
             gestore.pallina = new GameObject("Pallina").transform;
-            gestore.pallina.position = new Vector3(0f, 10f, 0f);
             gestore.posizioni = new Transform[6];
             for (int i = 0; i < 6; i++)
             {
@@ -266,14 +265,18 @@ public class ToysPart4Tests : TestBase
         Host.Step();
         Assert.Equal("", gestore.scritta.text);
 
-        for (int i = 0; i < 5; i++) Host.Trigger(gestore.gameObject, buca);
-        Assert.Equal("Centra le buche!\n4 / 6", gestore.scritta.text);
+        // The ball rests on the holes: that alone neither wins nor turns a hole off.
+        Host.Trigger(gestore.gameObject, buca);
+        Assert.Equal("Centra le buche!\n1 / 6", gestore.scritta.text);
+        for (int i = 0; i < 4; i++) { Host.Step(); Host.Trigger(gestore.gameObject, buca); }
+        Assert.Equal("Centra le buche!\n5 / 6", gestore.scritta.text);
         Assert.Equal(0, Host.OneShots(gestore.GetComponent<AudioSource>()));
+        Assert.All(gestore.posizioni, p => Assert.True(p.GetComponent<BoxCollider>().enabled));
 
         Host.Trigger(gestore.gameObject, buca);
-        Assert.Equal(6, gestore.buche);
-        Assert.Equal(gestore.suonoVittoria, Host.LastOneShot(gestore.GetComponent<AudioSource>()));
+        Assert.Equal("Centra le buche!\n6 / 6", gestore.scritta.text);
         Host.StepSeconds(3.1f);
+        Assert.Equal(1, Host.OneShots(gestore.GetComponent<AudioSource>()));
         Assert.True(vittoria.schermataVittoria.activeSelf);
     }
 
