@@ -74,6 +74,10 @@ public class GestoreMargherita : MonoBehaviour
             petali[i].transform.localPosition = posizioniIniziali[i];
             petali[i].transform.localRotation = rotazioniIniziali[i];
             petali[i].GetComponent<BoxCollider>().enabled = true;
+            // The plucked petal's trigger comes back on and it stops falling.
+            petali[i].GetComponent<Collider2D>().enabled = true;
+            petali[i].GetComponent<Rigidbody2D>().gravityScale = 0;
+            petali[i].GetComponent<Rigidbody2D>().velocity = Vector2.zero;
             // Mesh 0 is the starting petal shape; Colora below then swaps every petal for a random
             // one of meshes 0 and 1.
             petali[i].GetComponent<MeshFilter>().mesh = petali[i].GetComponent<NetworkMeshGrafico>().scriptableMesh.meshes[0];
@@ -84,7 +88,7 @@ public class GestoreMargherita : MonoBehaviour
         containerPetali.SetActive(true);
     }
 
-    public void Strappa() //Strappo il petalo selezionato
+    public void Strappa(int indice) //Strappo il petalo selezionato
     {
         GetComponent<AudioSource>().PlayOneShot(suono);
         strappati++;
@@ -99,10 +103,10 @@ public class GestoreMargherita : MonoBehaviour
             GetComponent<VittoriaGiochi>().VittoriaGioco(); 
         }
 
-        // Hides the first petal still visible in array order, whichever petal was touched.
+        // Hides the touched petal, petali[indice].
         for (int i=0;i<petali.Length;i++)
         {
-            if(visibili[i] == true)
+            if(i == indice && visibili[i] == true)
             {
                 petali[i].GetComponent<MeshRenderer>().enabled = false;
                 petali[i].GetComponent<BoxCollider>().enabled = false;

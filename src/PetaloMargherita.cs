@@ -17,7 +17,7 @@ public class PetaloMargherita : MonoBehaviour
 	{
 		this.col.enabled = false;
 		this.rigid.gravityScale = this.gravita;
-		this.gestoreMargherita.Strappa();
+		this.gestoreMargherita.Strappa(this.indice);
 	}
 
 	private void Update()
@@ -25,7 +25,7 @@ public class PetaloMargherita : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Index set per petal; its meaning is decided by GestoreMargherita.
+	/// Index set per petal: its place in GestoreMargherita.petali, the petal hidden when it is plucked.
 	/// </summary>
 	public int indice;
 

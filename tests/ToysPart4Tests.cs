@@ -372,6 +372,7 @@ public class ToysPart4Tests : TestBase
                 var script = petalo.AddComponent<PetaloMargherita>();
                 script.gestoreMargherita = margherita;
                 script.gravita = 2f;
+                script.indice = i;
             }
             dito = new GameObject("Dito");
             dito.AddComponent<CircleCollider2D>().isTrigger = true;
@@ -379,15 +380,16 @@ public class ToysPart4Tests : TestBase
         Host.Step();
         int farfalle = DataManager.Instance.Inventario.farfalle;
 
-        for (int i = 0; i < 7; i++) Host.Trigger2D(margherita.petali[i], dito);
+        // The finger plucks the petal it touches, in any order.
+        foreach (var i in new[] { 5, 0, 7, 2, 6, 1, 3 }) Host.Trigger2D(margherita.petali[i], dito);
         Assert.Equal(7, margherita.strappati);
         Assert.Equal(7, Host.OneShots(margherita.GetComponent<AudioSource>()));
-        Assert.Equal(2f, margherita.petali[0].GetComponent<Rigidbody2D>().gravityScale);
-        Assert.False(margherita.petali[6].GetComponent<MeshRenderer>().enabled);
-        Assert.True(margherita.petali[7].GetComponent<MeshRenderer>().enabled);
+        Assert.Equal(2f, margherita.petali[5].GetComponent<Rigidbody2D>().gravityScale);
+        Assert.False(margherita.petali[7].GetComponent<MeshRenderer>().enabled);
+        Assert.True(margherita.petali[4].GetComponent<MeshRenderer>().enabled);
         Assert.False(vittoria.vinto);
 
-        Host.Trigger2D(margherita.petali[7], dito);
+        Host.Trigger2D(margherita.petali[4], dito);
         Assert.True(vittoria.schermataVittoria.activeSelf);
         Assert.False(margherita.containerPetali.activeSelf);
         Assert.Equal(farfalle + 8 * 24, DataManager.Instance.Inventario.farfalle);
@@ -397,6 +399,8 @@ public class ToysPart4Tests : TestBase
         Assert.Equal(0, margherita.strappati);
         Assert.True(margherita.containerPetali.activeSelf);
         Assert.All(margherita.petali, p => Assert.True(p.GetComponent<MeshRenderer>().enabled));
+        Assert.All(margherita.petali, p => Assert.True(p.GetComponent<Collider2D>().enabled));
+        Assert.Equal(0f, margherita.petali[5].GetComponent<Rigidbody2D>().gravityScale);
     }
 
     [Fact]
