@@ -26,6 +26,7 @@ public class GestorePisello : MonoBehaviour
         // again.
         if(premuti >= 5)
         {
+            baccelli++;
             GetComponent<AudioSource>().Play();
             StartCoroutine(ResettaCoroutine());
         }
@@ -41,6 +42,7 @@ public class GestorePisello : MonoBehaviour
         // The position is set straight to (0, -1.5, 0), not to the startPosition saved in Start.
         transform.localPosition = new Vector3(0, -1.5f, 0);
         premuti = 0;
+        foreach (Pisello pisello in piselli) pisello.Alza();
         // The counter text keeps the old value for 0.25 s, then shows 0.
         yield return new WaitForSeconds(0.25f);
         contatore.text = premuti.ToString();

@@ -70,6 +70,7 @@ public class Pisello : MonoBehaviour
 		}
 		this.premuto = true;
 		base.StartCoroutine(this.Premuto());
+		this.gestorePisello.PremiPisello();
 	}
 
 	public void Alza()

@@ -404,9 +404,9 @@ public class ToysPart4Tests : TestBase
     }
 
     [Fact]
-    public void SlidingOverAPeaShootsItOutAndCountsItOnThePod()
+    public void SlidingOverThePeasShootsThemOutCountsThemOnceAndTheFifthEmptiesThePod()
     {
-        Pisello pisello = null;
+        Pisello[] piselli = new Pisello[5];
         GestorePisello baccello = null;
         AudioManager audio = null;
         Host.Build(() =>
@@ -414,43 +414,61 @@ public class ToysPart4Tests : TestBase
             Telecamera();
             audio = new GameObject("Audio").AddComponent<AudioManager>();
             baccello = new GameObject("Baccello").AddComponent<GestorePisello>();
-            baccello.gameObject.AddComponent<AudioSource>();
+            baccello.gameObject.AddComponent<AudioSource>().clip = Clip("baccello");
             baccello.contatore = new GameObject("Contatore").AddComponent<TextMesh>();
-            pisello = new GameObject("Pisello").AddComponent<Pisello>();
-            pisello.transform.position = new Vector3(1f, 0f, 0f);
-            pisello.gameObject.AddComponent<SpriteRenderer>();
-            pisello.gameObject.AddComponent<BoxCollider2D>();
-            pisello.spriteAlzato = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero);
-            pisello.spritePremuto = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero);
-            pisello.suono = Clip("pisello");
-            pisello.gestorePisello = baccello;
-            pisello.velocitaBullet = 10f;
-            pisello.curvaAnimazione = AnimationCurve.Linear(0f, 0f, 1f, 1f);
-            pisello.piselloBullet = new GameObject("Proiettile").transform;
-            pisello.piselloBullet.gameObject.SetActive(false);
-            pisello.startPositionBullet = new GameObject("Partenza").transform;
-            pisello.traiettoriaBullet = new GameObject("Arrivo").transform;
-            pisello.traiettoriaBullet.position = new Vector3(0f, 5f, 0f);
-            baccello.piselli = new[] { pisello };
-            var touchable = pisello.gameObject.AddComponent<Touchable>();
-            touchable.eventi.onEnter.AddListener(t => pisello.OnEnter());
-            touchable.eventi.onEnter.AddListener(t => baccello.PremiPisello());
+            var suono = Clip("pisello");
+            for (int i = 0; i < 5; i++)
+            {
+                var pisello = piselli[i] = new GameObject("Pisello" + i).AddComponent<Pisello>();
+                pisello.transform.position = new Vector3(i - 2f, 0f, 0f);
+                pisello.gameObject.AddComponent<SpriteRenderer>();
+                pisello.gameObject.AddComponent<BoxCollider2D>();
+                pisello.spriteAlzato = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero);
+                pisello.spritePremuto = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero);
+                pisello.suono = suono;
+                pisello.gestorePisello = baccello;
+                pisello.velocitaBullet = 10f;
+                pisello.curvaAnimazione = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+                pisello.piselloBullet = new GameObject("Proiettile").transform;
+                pisello.piselloBullet.gameObject.SetActive(false);
+                pisello.startPositionBullet = new GameObject("Partenza").transform;
+                pisello.traiettoriaBullet = new GameObject("Arrivo").transform;
+                pisello.traiettoriaBullet.position = new Vector3(0f, 5f, 0f);
+                pisello.gameObject.AddComponent<Touchable>().eventi.onEnter.AddListener(t => pisello.OnEnter());
+            }
+            baccello.piselli = piselli;
         });
         Host.Step();
 
-        Host.TouchDown(0, new Vector2(300f, 500f));
+        void Dito(float x) { Host.TouchMove(0, new Vector2(x, 500f)); Host.Step(); }
+        Host.TouchDown(0, new Vector2(150f, 500f));
         Host.Step();
-        Host.TouchMove(0, new Vector2(600f, 500f));
-        Host.Step(2);
-        Assert.True(pisello.premuto);
-        Assert.Same(pisello.spritePremuto, pisello.GetComponent<SpriteRenderer>().sprite);
-        Assert.True(pisello.piselloBullet.gameObject.activeSelf);
+        Dito(300f);
+        Host.Step();
+        Assert.True(piselli[0].premuto);
+        Assert.Same(piselli[0].spritePremuto, piselli[0].GetComponent<SpriteRenderer>().sprite);
+        Assert.True(piselli[0].piselloBullet.gameObject.activeSelf);
         Assert.Equal("1", baccello.contatore.text);
-        Assert.Equal(1, Suonato(audio, pisello.suono));
+        Assert.Equal(1, Suonato(audio, piselli[0].suono));
 
         Host.StepSeconds(0.6f);
-        Assert.False(pisello.piselloBullet.gameObject.activeSelf);
-        Assert.Equal(new Vector3(0f, 5f, 0f), pisello.piselloBullet.position);
+        Assert.False(piselli[0].piselloBullet.gameObject.activeSelf);
+        Assert.Equal(new Vector3(0f, 5f, 0f), piselli[0].piselloBullet.position);
+
+        // Back onto a pressed pea: no count. The fifth pea empties the pod and every pea comes up.
+        Dito(150f);
+        Dito(300f);
+        Assert.Equal("1", baccello.contatore.text);
+        foreach (var x in new[] { 400f, 500f, 600f }) Dito(x);
+        Assert.Equal("4", baccello.contatore.text);
+        Dito(700f);
+        Assert.Equal(1, baccello.baccelli);
+        Assert.True(baccello.GetComponent<AudioSource>().isPlaying);
+        Assert.All(piselli, p => Assert.Same(p.spriteAlzato, p.GetComponent<SpriteRenderer>().sprite));
+        Host.StepSeconds(0.3f);
+        Assert.Equal("0", baccello.contatore.text);
+        Dito(600f);
+        Assert.Equal("1", baccello.contatore.text);
     }
 
     [Fact]
