@@ -11,23 +11,33 @@ public class ToysPart4Tests : TestBase
     static int Suonato(Component audio, AudioClip clip) => audio.GetComponentsInChildren<AudioSource>().Count(s => Host.LastOneShot(s) == clip);
 
     [Fact]
-    public void HeartbreakerTriggersOnceThenRejoinsTheHalvesAtTheOrigin()
+    public void HeartbreakerHalfDraggedIntoItsTriggerRejoinsTheHeartAtTheOriginOnce()
     {
         CuoreHeartbreaker cuore = null;
         AudioManager audio = null;
         Host.Build(() =>
         {
+            Telecamera();
             audio = new GameObject("Audio").AddComponent<AudioManager>();
             cuore = new GameObject("Cuore").AddComponent<CuoreHeartbreaker>();
             cuore.velocitaAnimazione = 2f;
             cuore.curvaAnimazione = AnimationCurve.Linear(0f, 0f, 1f, 1f);
             cuore.particelle = new GameObject("Particelle").AddComponent<ParticleSystem>();
             cuore.suono = Clip("unione");
-            cuore.pezzo1 = new GameObject("Pezzo1").AddComponent<PezzoCuoreSpezzato>();
-            cuore.pezzo1.gameObject.AddComponent<BoxCollider>();
-            cuore.pezzo1.transform.position = new Vector3(-3f, 1f, 0f);
-            cuore.pezzo2 = new GameObject("Pezzo2").AddComponent<PezzoCuoreSpezzato>();
-            cuore.pezzo2.transform.position = new Vector3(2f, -2f, 0f);
+            PezzoCuoreSpezzato Pezzo(string nome, Vector3 posizione)
+            {
+                var pezzo = new GameObject(nome).AddComponent<PezzoCuoreSpezzato>();
+                pezzo.gameObject.AddComponent<BoxCollider>();
+                pezzo.transform.position = posizione;
+                pezzo.draggable = pezzo.gameObject.AddComponent<Draggable>();
+                pezzo.touchable = pezzo.gameObject.AddComponent<Touchable>();
+                pezzo.touchable.eventi.onPress.AddListener(pezzo.draggable.OnPress);
+                pezzo.touchable.eventi.onKeep.AddListener(pezzo.draggable.OnKeep);
+                pezzo.touchable.eventi.onRelease.AddListener(pezzo.draggable.OnRelease);
+                return pezzo;
+            }
+            cuore.pezzo1 = Pezzo("Pezzo1", new Vector3(-3f, 1f, 0f));
+            cuore.pezzo2 = Pezzo("Pezzo2", new Vector3(2f, -2f, 0f));
             foreach (var i in new[] { 1, 2 })
             {
                 var trigger = new GameObject("Trigger" + i).AddComponent<CuoreSpezzatoTrigger>();
@@ -37,28 +47,50 @@ public class ToysPart4Tests : TestBase
             }
         });
 
+        // The finger drags half 1 into its trigger; held on, it no longer moves the half, which joins the other.
+        Host.TouchDown(0, new Vector2(200f, 600f));
+        Host.Step();
+        Host.TouchMove(0, new Vector2(300f, 600f));
+        Host.Step();
+        Assert.Equal(-2f, cuore.pezzo1.transform.position.x, 3);
         Host.Trigger(cuore.triggerPezzo1.gameObject, cuore.pezzo1.gameObject);
+        Host.Trigger(cuore.triggerPezzo2.gameObject, cuore.pezzo1.gameObject);
         Assert.False(cuore.triggerPezzo1.GetComponent<BoxCollider>().enabled);
         Assert.False(cuore.triggerPezzo2.GetComponent<BoxCollider>().enabled);
-
-        cuore.UnisciCuore();
-        Host.StepSeconds(1f);
+        for (int i = 0; i < 50; i++) { Host.TouchMove(0, new Vector2(300f + i, 600f)); Host.Step(); }
         Assert.Equal(Vector3.zero, cuore.pezzo1.transform.position);
         Assert.Equal(Vector3.zero, cuore.pezzo2.transform.position);
         Assert.Equal(50f, cuore.pezzo2.transform.localEulerAngles.z, 2);
         Assert.Equal(1, Suonato(audio, cuore.suono));
+
+        // Whole, the heart no longer comes apart under a finger.
+        Host.TouchUp(0);
+        Host.TouchDown(1, new Vector2(500f, 500f));
+        Host.Step();
+        Host.TouchMove(1, new Vector2(600f, 500f));
+        Host.Step();
+        Assert.Equal(Vector3.zero, cuore.pezzo1.transform.position);
+        Assert.Equal(Vector3.zero, cuore.pezzo2.transform.position);
     }
 
     [Fact]
-    public void EnvelopesAreScatteredInsideTheLimitsAndFindingTheHeartPlaysItsSound()
+    public void EnvelopesAreScatteredInsideTheLimitsAndTappingTheHeartOnePlaysItsSound()
     {
         EnvelopeController buste = null;
         AudioManager audio = null;
+        Camera camera = null;
         Host.Build(() =>
         {
+            camera = Telecamera();
+            camera.transform.position = new Vector3(0f, 0f, -130f);
             audio = new GameObject("Audio").AddComponent<AudioManager>();
             buste = new GameObject("Buste").AddComponent<EnvelopeController>();
             buste.listaBustePrefab = buste.listaBusteObj = new[] { new GameObject("Busta") };
+            var bustaCuore = new GameObject("BustaCuore");
+            bustaCuore.AddComponent<BoxCollider>();
+            bustaCuore.AddComponent<Touchable>();
+            bustaCuore.transform.position = new Vector3(0f, 0f, 50f);
+            buste.listaBusteCuorePrefab = new[] { bustaCuore };
             buste.busteDaCreare = 5;
             buste.container = new GameObject("Container").transform;
             buste.suonoTrovato = Clip("trovato");
@@ -75,8 +107,11 @@ public class ToysPart4Tests : TestBase
             Assert.InRange(p.x, -2f, 2f);
             Assert.InRange(p.y, -1f, 1f);
         }
-        buste.Trovato();
-        Assert.Equal(0, buste.bustaScelta);
+        var cuore = Enumerable.Range(0, 5).Select(buste.container.GetChild).Single(t => t.GetComponent<Touchable>() != null);
+        Host.TouchDown(0, camera.WorldToScreenPoint(cuore.position));
+        Host.Step();
+        Host.TouchUp(0);
+        Host.Step();
         Assert.Equal(1, Suonato(audio, buste.suonoTrovato));
     }
 
@@ -150,10 +185,13 @@ public class ToysPart4Tests : TestBase
         Host.StepSeconds(1.1f);
         Assert.Equal(1f, fiammifero.bruciato);
         Assert.Equal(0f, fiammifero.velocitaBruciatura);
-        fiammifero.Spegni();
         Assert.Equal(0, controller.fiammiferiAccesi);
-        Host.Step();
+        Assert.False(fiammifero.suonoBruciando.isPlaying);
         Assert.Equal(0f, fiammifero.luce.materiale.GetFloat("_Intensita"));
+        Host.Step(5);
+        // The strike, then the burnt sound once.
+        Assert.Equal(1, Suonato(audio, fiammifero.suonoBruciatoInMano));
+        Assert.Equal(2, audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots));
     }
 
     [Fact]
@@ -215,7 +253,6 @@ public class ToysPart4Tests : TestBase
             gestore.suonoVittoria = Clip("vittoria");
             gestore.scritta = new GameObject("Scritta").AddComponent<UnityEngine.UI.Text>();
             gestore.pallina = new GameObject("Pallina").transform;
-            gestore.pallina.position = new Vector3(0f, 10f, 0f);
             gestore.posizioni = new Transform[6];
             for (int i = 0; i < 6; i++)
             {
@@ -228,14 +265,18 @@ public class ToysPart4Tests : TestBase
         Host.Step();
         Assert.Equal("", gestore.scritta.text);
 
-        for (int i = 0; i < 5; i++) Host.Trigger(gestore.gameObject, buca);
-        Assert.Equal("Centra le buche!\n4 / 6", gestore.scritta.text);
+        // The ball rests on the holes: that alone neither wins nor turns a hole off.
+        Host.Trigger(gestore.gameObject, buca);
+        Assert.Equal("Centra le buche!\n1 / 6", gestore.scritta.text);
+        for (int i = 0; i < 4; i++) { Host.Step(); Host.Trigger(gestore.gameObject, buca); }
+        Assert.Equal("Centra le buche!\n5 / 6", gestore.scritta.text);
         Assert.Equal(0, Host.OneShots(gestore.GetComponent<AudioSource>()));
+        Assert.All(gestore.posizioni, p => Assert.True(p.GetComponent<BoxCollider>().enabled));
 
         Host.Trigger(gestore.gameObject, buca);
-        Assert.Equal(6, gestore.buche);
-        Assert.Equal(gestore.suonoVittoria, Host.LastOneShot(gestore.GetComponent<AudioSource>()));
+        Assert.Equal("Centra le buche!\n6 / 6", gestore.scritta.text);
         Host.StepSeconds(3.1f);
+        Assert.Equal(1, Host.OneShots(gestore.GetComponent<AudioSource>()));
         Assert.True(vittoria.schermataVittoria.activeSelf);
     }
 
@@ -331,6 +372,7 @@ public class ToysPart4Tests : TestBase
                 var script = petalo.AddComponent<PetaloMargherita>();
                 script.gestoreMargherita = margherita;
                 script.gravita = 2f;
+                script.indice = i;
             }
             dito = new GameObject("Dito");
             dito.AddComponent<CircleCollider2D>().isTrigger = true;
@@ -338,15 +380,16 @@ public class ToysPart4Tests : TestBase
         Host.Step();
         int farfalle = DataManager.Instance.Inventario.farfalle;
 
-        for (int i = 0; i < 7; i++) Host.Trigger2D(margherita.petali[i], dito);
+        // The finger plucks the petal it touches, in any order.
+        foreach (var i in new[] { 5, 0, 7, 2, 6, 1, 3 }) Host.Trigger2D(margherita.petali[i], dito);
         Assert.Equal(7, margherita.strappati);
         Assert.Equal(7, Host.OneShots(margherita.GetComponent<AudioSource>()));
-        Assert.Equal(2f, margherita.petali[0].GetComponent<Rigidbody2D>().gravityScale);
-        Assert.False(margherita.petali[6].GetComponent<MeshRenderer>().enabled);
-        Assert.True(margherita.petali[7].GetComponent<MeshRenderer>().enabled);
+        Assert.Equal(2f, margherita.petali[5].GetComponent<Rigidbody2D>().gravityScale);
+        Assert.False(margherita.petali[7].GetComponent<MeshRenderer>().enabled);
+        Assert.True(margherita.petali[4].GetComponent<MeshRenderer>().enabled);
         Assert.False(vittoria.vinto);
 
-        Host.Trigger2D(margherita.petali[7], dito);
+        Host.Trigger2D(margherita.petali[4], dito);
         Assert.True(vittoria.schermataVittoria.activeSelf);
         Assert.False(margherita.containerPetali.activeSelf);
         Assert.Equal(farfalle + 8 * 24, DataManager.Instance.Inventario.farfalle);
@@ -356,12 +399,14 @@ public class ToysPart4Tests : TestBase
         Assert.Equal(0, margherita.strappati);
         Assert.True(margherita.containerPetali.activeSelf);
         Assert.All(margherita.petali, p => Assert.True(p.GetComponent<MeshRenderer>().enabled));
+        Assert.All(margherita.petali, p => Assert.True(p.GetComponent<Collider2D>().enabled));
+        Assert.Equal(0f, margherita.petali[5].GetComponent<Rigidbody2D>().gravityScale);
     }
 
     [Fact]
-    public void SlidingOverAPeaShootsItOutAndCountsItOnThePod()
+    public void SlidingOverThePeasShootsThemOutCountsThemOnceAndTheFifthEmptiesThePod()
     {
-        Pisello pisello = null;
+        Pisello[] piselli = new Pisello[5];
         GestorePisello baccello = null;
         AudioManager audio = null;
         Host.Build(() =>
@@ -369,43 +414,61 @@ public class ToysPart4Tests : TestBase
             Telecamera();
             audio = new GameObject("Audio").AddComponent<AudioManager>();
             baccello = new GameObject("Baccello").AddComponent<GestorePisello>();
-            baccello.gameObject.AddComponent<AudioSource>();
+            baccello.gameObject.AddComponent<AudioSource>().clip = Clip("baccello");
             baccello.contatore = new GameObject("Contatore").AddComponent<TextMesh>();
-            pisello = new GameObject("Pisello").AddComponent<Pisello>();
-            pisello.transform.position = new Vector3(1f, 0f, 0f);
-            pisello.gameObject.AddComponent<SpriteRenderer>();
-            pisello.gameObject.AddComponent<BoxCollider2D>();
-            pisello.spriteAlzato = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero);
-            pisello.spritePremuto = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero);
-            pisello.suono = Clip("pisello");
-            pisello.gestorePisello = baccello;
-            pisello.velocitaBullet = 10f;
-            pisello.curvaAnimazione = AnimationCurve.Linear(0f, 0f, 1f, 1f);
-            pisello.piselloBullet = new GameObject("Proiettile").transform;
-            pisello.piselloBullet.gameObject.SetActive(false);
-            pisello.startPositionBullet = new GameObject("Partenza").transform;
-            pisello.traiettoriaBullet = new GameObject("Arrivo").transform;
-            pisello.traiettoriaBullet.position = new Vector3(0f, 5f, 0f);
-            baccello.piselli = new[] { pisello };
-            var touchable = pisello.gameObject.AddComponent<Touchable>();
-            touchable.eventi.onEnter.AddListener(t => pisello.OnEnter());
-            touchable.eventi.onEnter.AddListener(t => baccello.PremiPisello());
+            var suono = Clip("pisello");
+            for (int i = 0; i < 5; i++)
+            {
+                var pisello = piselli[i] = new GameObject("Pisello" + i).AddComponent<Pisello>();
+                pisello.transform.position = new Vector3(i - 2f, 0f, 0f);
+                pisello.gameObject.AddComponent<SpriteRenderer>();
+                pisello.gameObject.AddComponent<BoxCollider2D>();
+                pisello.spriteAlzato = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero);
+                pisello.spritePremuto = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero);
+                pisello.suono = suono;
+                pisello.gestorePisello = baccello;
+                pisello.velocitaBullet = 10f;
+                pisello.curvaAnimazione = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+                pisello.piselloBullet = new GameObject("Proiettile").transform;
+                pisello.piselloBullet.gameObject.SetActive(false);
+                pisello.startPositionBullet = new GameObject("Partenza").transform;
+                pisello.traiettoriaBullet = new GameObject("Arrivo").transform;
+                pisello.traiettoriaBullet.position = new Vector3(0f, 5f, 0f);
+                pisello.gameObject.AddComponent<Touchable>().eventi.onEnter.AddListener(t => pisello.OnEnter());
+            }
+            baccello.piselli = piselli;
         });
         Host.Step();
 
-        Host.TouchDown(0, new Vector2(300f, 500f));
+        void Dito(float x) { Host.TouchMove(0, new Vector2(x, 500f)); Host.Step(); }
+        Host.TouchDown(0, new Vector2(150f, 500f));
         Host.Step();
-        Host.TouchMove(0, new Vector2(600f, 500f));
-        Host.Step(2);
-        Assert.True(pisello.premuto);
-        Assert.Same(pisello.spritePremuto, pisello.GetComponent<SpriteRenderer>().sprite);
-        Assert.True(pisello.piselloBullet.gameObject.activeSelf);
+        Dito(300f);
+        Host.Step();
+        Assert.True(piselli[0].premuto);
+        Assert.Same(piselli[0].spritePremuto, piselli[0].GetComponent<SpriteRenderer>().sprite);
+        Assert.True(piselli[0].piselloBullet.gameObject.activeSelf);
         Assert.Equal("1", baccello.contatore.text);
-        Assert.Equal(1, Suonato(audio, pisello.suono));
+        Assert.Equal(1, Suonato(audio, piselli[0].suono));
 
         Host.StepSeconds(0.6f);
-        Assert.False(pisello.piselloBullet.gameObject.activeSelf);
-        Assert.Equal(new Vector3(0f, 5f, 0f), pisello.piselloBullet.position);
+        Assert.False(piselli[0].piselloBullet.gameObject.activeSelf);
+        Assert.Equal(new Vector3(0f, 5f, 0f), piselli[0].piselloBullet.position);
+
+        // Back onto a pressed pea: no count. The fifth pea empties the pod and every pea comes up.
+        Dito(150f);
+        Dito(300f);
+        Assert.Equal("1", baccello.contatore.text);
+        foreach (var x in new[] { 400f, 500f, 600f }) Dito(x);
+        Assert.Equal("4", baccello.contatore.text);
+        Dito(700f);
+        Assert.Equal(1, baccello.baccelli);
+        Assert.True(baccello.GetComponent<AudioSource>().isPlaying);
+        Assert.All(piselli, p => Assert.Same(p.spriteAlzato, p.GetComponent<SpriteRenderer>().sprite));
+        Host.StepSeconds(0.3f);
+        Assert.Equal("0", baccello.contatore.text);
+        Dito(600f);
+        Assert.Equal("1", baccello.contatore.text);
     }
 
     [Fact]
@@ -470,43 +533,44 @@ public class ToysPart4Tests : TestBase
     }
 
     [Fact]
-    public void BubblesPopOneAFrameInIndexOrderAndDissolve()
+    public void BubblesPopOneAFrameInIndexOrderAndDissolveAndPopAgainWhenOpenedASecondTime()
     {
-        Bolla[] bolle = new Bolla[3];
-        AudioManager audio = null;
-        Host.Build(() =>
+        foreach (var volta in new[] { 1, 2 })
         {
-            audio = new GameObject("Audio").AddComponent<AudioManager>();
-            for (int i = 2; i >= 0; i--)
+            Host.Reset(dataPath);
+            Bolla[] bolle = new Bolla[3];
+            AudioManager audio = null;
+            Host.Build(() =>
             {
-                bolle[i] = new GameObject("Bolla" + i).AddComponent<Bolla>();
-                bolle[i].transform.position = new Vector3(i * 2f, 0f, 0f);
-                bolle[i].gameObject.AddComponent<SpriteRenderer>();
-                bolle[i].gameObject.AddComponent<CircleCollider2D>();
-                bolle[i].indice = i;
-                bolle[i].tempoAnimazione = 0.2f;
-                bolle[i].suoni = new[] { Clip("pop"), Clip("pop") };
-                bolle[i].riflessi = new GameObject[0];
-                bolle[i].ombra = new GameObject("Ombra" + i).AddComponent<SpriteRenderer>();
-            }
-        });
-        Bolla.indiceCorrente = 0;
-        Host.Step();
-        Assert.Equal(1, Bolla.indiceCorrente);
-        Assert.False(bolle[0].GetComponent<Collider2D>().enabled);
-        Assert.True(bolle[1].GetComponent<Collider2D>().enabled);
-        Host.Step();
-        Assert.Equal(2, Bolla.indiceCorrente);
-        Assert.True(bolle[2].GetComponent<Collider2D>().enabled);
+                audio = new GameObject("Audio").AddComponent<AudioManager>();
+                for (int i = 2; i >= 0; i--)
+                {
+                    bolle[i] = new GameObject("Bolla" + i).AddComponent<Bolla>();
+                    bolle[i].transform.position = new Vector3(i * 2f, 0f, 0f);
+                    bolle[i].gameObject.AddComponent<SpriteRenderer>();
+                    bolle[i].gameObject.AddComponent<CircleCollider2D>();
+                    bolle[i].indice = i;
+                    bolle[i].tempoAnimazione = 0.2f;
+                    bolle[i].suoni = new[] { Clip("pop"), Clip("pop") };
+                    bolle[i].riflessi = new GameObject[0];
+                    bolle[i].ombra = new GameObject("Ombra" + i).AddComponent<SpriteRenderer>();
+                }
+            });
+            Host.Step();
+            Assert.False(bolle[0].GetComponent<Collider2D>().enabled);
+            Assert.True(bolle[1].GetComponent<Collider2D>().enabled);
+            Host.Step();
+            Assert.False(bolle[1].GetComponent<Collider2D>().enabled);
+            Assert.True(bolle[2].GetComponent<Collider2D>().enabled);
 
-        Host.StepSeconds(1f);
-        Assert.Equal(3, Bolla.indiceCorrente);
-        Assert.All(bolle, b => Assert.True(b == null));
-        Assert.Equal(3, audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots));
+            Host.StepSeconds(1f);
+            Assert.All(bolle, b => Assert.True(b == null));
+            Assert.Equal(3, audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots));
+        }
     }
 
     [Fact]
-    public void LightSwitchLightsFromTheSavedProgressAndFollowsTheFingerWhileHeld()
+    public void LightSwitchLightsFromTheSavedProgressAndSlidingTheFingerTurnsItOffAndOnAgain()
     {
         InterruttoreRompitratta interruttore = null;
         AudioManager audio = null;
@@ -520,33 +584,50 @@ public class ToysPart4Tests : TestBase
             interruttore.suoni = new[] { Clip("click0"), Clip("click1"), Clip("click2") };
             interruttore.materiale = new Material((Shader)null);
             interruttore.coloreSpento = new Color(0.2f, 0.2f, 0.2f, 0.5f);
+            interruttore.coloreAcceso = new Color(1f, 1f, 0.5f, 1f);
             interruttore.scrittaPunti = new GameObject("Punti").AddComponent<UnityEngine.UI.Text>();
             interruttore.grilli = interruttore.gameObject.AddComponent<AudioSource>();
-            interruttore.curvaPulsante = AnimationCurve.Constant(0f, 1f, 0f);
+            interruttore.curvaPulsante = AnimationCurve.Constant(0f, 1f, 1f);
             interruttore.velocitaPulsante = 0.5f;
             interruttore.pulsante = new GameObject("Pulsante").transform;
             interruttore.posizioneOff = new GameObject("Off").transform;
             interruttore.posizioneOn = new GameObject("On").transform;
             interruttore.posizioneOn.position = new Vector3(0f, 1f, 0f);
-            interruttore.posizioneOn.gameObject.AddComponent<BoxCollider>();
-            var touchable = interruttore.posizioneOn.gameObject.AddComponent<Touchable>();
-            touchable.eventi.onPress.AddListener(interruttore.OnPressOnPosition);
-            touchable.eventi.onEnter.AddListener(interruttore.OnEnterOnPosition);
-            touchable.eventi.onRelease.AddListener(interruttore.OnRelease);
+            foreach (var on in new[] { true, false })
+            {
+                var posizione = on ? interruttore.posizioneOn : interruttore.posizioneOff;
+                posizione.gameObject.AddComponent<BoxCollider>();
+                var touchable = posizione.gameObject.AddComponent<Touchable>();
+                touchable.eventi.onPress.AddListener(on ? interruttore.OnPressOnPosition : interruttore.OnPressOffPosition);
+                touchable.eventi.onEnter.AddListener(on ? interruttore.OnEnterOnPosition : interruttore.OnEnterOffPosition);
+                touchable.eventi.onRelease.AddListener(interruttore.OnRelease);
+            }
         });
-        Host.StepSeconds(0.4f);
+        int Click() => audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots);
+        Host.StepSeconds(1.6f);
         Assert.Equal("1", interruttore.scrittaPunti.text);
-        Assert.Equal(new Color(0.2f, 0.2f, 0.2f, 1f), interruttore.materiale.GetColor("_BaseColor"));
-        Assert.Equal(3, audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots));
+        Assert.True(interruttore.acceso);
+        Assert.Equal(new Color(1f, 1f, 0.5f, 0.1f), interruttore.materiale.GetColor("_BaseColor"));
+        Assert.Equal(3, Click());
         Assert.Equal(1, Suonato(audio, interruttore.suoni[2]));
-        Assert.False(interruttore.acceso);
 
+        // Held, the button is pulled toward the other position; the finger reaching Off turns the light off.
         Host.TouchDown(0, new Vector2(500f, 600f));
+        Host.Step();
+        Host.TouchMove(0, new Vector2(500f, 500f));
         Host.Step(10);
-        Assert.InRange(interruttore.pulsante.position.y, 0.99f, 1f);
-        Host.TouchUp(0);
-        Host.Step(2);
-        Assert.Equal(0f, interruttore.pulsante.localPosition.y);
+        Assert.InRange(interruttore.pulsante.position.y, 0f, 0.01f);
+        Host.StepSeconds(1.6f);
+        Assert.False(interruttore.acceso);
+        Assert.Equal(new Color(0.2f, 0.2f, 0.2f, 1f), interruttore.materiale.GetColor("_BaseColor"));
+        Assert.Equal(6, Click());
+
+        // Back onto On, it lights again.
+        Host.TouchMove(0, new Vector2(500f, 600f));
+        Host.StepSeconds(1.6f);
+        Assert.True(interruttore.acceso);
+        Assert.Equal(new Color(1f, 1f, 0.5f, 0.1f), interruttore.materiale.GetColor("_BaseColor"));
+        Assert.Equal(9, Click());
     }
 
     [Fact]
