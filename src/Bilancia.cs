@@ -26,6 +26,13 @@ public class Bilancia : MonoBehaviour
         }
     }
 
+    /// <summary>A touch on the scale (its Touchable's onPress): one more weight on the arm, with its sound.</summary>
+    public void Tocca(Tocco tocco)
+    {
+        this.tocchi++;
+        AudioManager.Instance.Play(this.suono);
+    }
+
     public Collider2D myCollider2D;
 
     public int tocchi;

@@ -316,18 +316,37 @@ public class ToysPart1Tests : TestBase
     public void ScaleArmTiltsWithTheTouchesAndStopsTakingThemWhenFull()
     {
         Bilancia bilancia = null;
+        AudioManager audio = null;
         Host.Build(() =>
         {
+            Telecamera();
+            audio = Nuovo<AudioManager>("Audio");
             bilancia = Nuovo<Bilancia>("Bilancia");
             bilancia.myCollider2D = bilancia.gameObject.AddComponent<BoxCollider2D>();
             bilancia.ruota = new GameObject("Braccio").transform;
             bilancia.velocita = 10f;
+            bilancia.suono = Clip("peso");
+            bilancia.gameObject.AddComponent<Touchable>().eventi.onPress.AddListener(bilancia.Tocca);
         });
+        Host.Step();
 
-        bilancia.tocchi = 19;
+        for (int i = 0; i < 20; i++)
+        {
+            Host.TouchDown(0, new Vector2(500f, 500f));
+            Host.Step();
+            Host.TouchUp(0);
+            Host.Step();
+            if (i == 2)
+            {
+                Host.StepSeconds(2f);
+                Assert.Equal(34.52f * 3f / 19f, bilancia.ruota.localEulerAngles.z, 1);
+            }
+        }
         Host.StepSeconds(2f);
+        Assert.Equal(19, bilancia.tocchi);
         Assert.Equal(34.52f, bilancia.ruota.localEulerAngles.z, 1);
         Assert.False(bilancia.myCollider2D.enabled);
+        Assert.Equal(19, Suoni(audio));
     }
 
     [Fact]
