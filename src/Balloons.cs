@@ -54,6 +54,11 @@ public class Balloons : MonoBehaviour
             this.valorePompa = 0f;
             this.StaccaPalloncino();
         }
+        // While the pump is worked the balloon fills toward 1; GonfiaPalloncino's increments take it there.
+        if (this.isPumping)
+        {
+            this.valorePalloncino = Mathf.Lerp(this.valorePalloncino, 1f, Time.deltaTime * this.velocitaGonfio);
+        }
         if (!this.pompaGiu && !this.isPumping && this.valorePalloncino > 0f)
         {
             this.valorePalloncino = Mathf.Lerp(this.valorePalloncino, 0f, Time.deltaTime * this.velocitaSgonfio);
@@ -61,6 +66,7 @@ public class Balloons : MonoBehaviour
         // The blend shape weight is valorePalloncino scaled by 50, so a value of 1 gives weight
         // 50.
         this.meshPalloncino.SetBlendShapeWeight(0, this.valorePalloncino * 50f);
+        this.Colora();
     }
 
     public void ToccaPompa()
@@ -71,6 +77,8 @@ public class Balloons : MonoBehaviour
             this.pompaGiu = true;
             base.StartCoroutine(this.PompaCoroutine());
         }
+        this.isPumping = true;
+        this.GonfiaPalloncino();
         // With durataPompaggio 2 each touch adds at most 0.5, scaled down by the frame time; zero
         // gives an infinite step.
         float num = 1f / this.durataPompaggio;
@@ -83,6 +91,7 @@ public class Balloons : MonoBehaviour
         // Backdates the press by more than the threshold so the elapsed time read later always
         // exceeds sogliaTempoPompa.
         this.timerPompaGiu = Time.time - (this.sogliaTempoPompa + 1f);
+        this.isPumping = false;
     }
 
     private IEnumerator PompaCoroutine()
@@ -141,8 +150,7 @@ public class Balloons : MonoBehaviour
 
     private void Colora()
     {
-        // Called once per detach, so the colour moves only a small frame-dependent step toward the
-        // target rather than fully.
+        // Called every frame, so the colour eases toward the target over a few frames.
         this.vecchioColore = Color.Lerp(this.vecchioColore, this.colore, Time.deltaTime * 7f);
         // Reading materials gives per-renderer instances, so other renderers sharing the material
         // keep their colour.

@@ -143,7 +143,7 @@ public class ToysPart1Tests : TestBase
     }
 
     [Fact]
-    public void BalloonPumpPlaysAPumpAndADetachedBalloonPops()
+    public void BalloonPumpInflatesTheBalloonAndADetachedBalloonPopsIntoTheNextColour()
     {
         Balloons balloons = null;
         AudioSource sorgente = null;
@@ -158,24 +158,31 @@ public class ToysPart1Tests : TestBase
             balloons.colori = new[] { Color.red, Color.green, Color.blue };
             balloons.numPalloncino = 1;
             balloons.durataPompaggio = 2f;
-            balloons.velocitaPressionePompa = balloons.velocitaSgonfio = 1f;
+            balloons.velocitaPressionePompa = balloons.velocitaSgonfio = balloons.velocitaGonfio = 1f;
             balloons.sogliaTempoPompa = 0.1f;
             balloons.suonoPompa = new[] { Clip("pompa") };
             balloons.suonoEsplosione = Clip("esplosione");
             balloons.scrittaPunti = Nuovo<UnityEngine.UI.Text>("Punti");
             sorgente = Nuovo<AudioSource>("Suono", balloons.transform);
+            var pompa = balloons.meshPompa.gameObject.AddComponent<Touchable>();
+            pompa.gameObject.AddComponent<BoxCollider>();
+            pompa.eventi.onKeep.AddListener(t => balloons.ToccaPompa());
+            pompa.eventi.onRelease.AddListener(t => balloons.LasciaPompa());
         });
         Host.Step();
 
-        balloons.ToccaPompa();
+        Host.TouchDown(0, new Vector2(500f, 500f));
         Host.StepSeconds(0.2f);
         Assert.Equal(1, Host.OneShots(sorgente));
         Assert.StartsWith("Pallocini Scoppiati: 1", balloons.scrittaPunti.text);
+        Assert.True(balloons.meshPalloncino.GetBlendShapeWeight(0) > 5f);
 
-        balloons.GonfiaPalloncino();
-        balloons.StaccaPalloncino();
-        Assert.Equal(2, balloons.numPalloncino);
+        Assert.True(Host.RunUntil(() => balloons.numPalloncino == 2, 200));
+        Host.TouchUp(0);
+        Host.StepSeconds(1f);
         Assert.Equal(balloons.suonoEsplosione, Host.ClipsPlayedAtPoint.Single().clip);
+        Color colore = balloons.meshPalloncino.material.GetColor("_Emission");
+        Assert.True(Vector4.Distance(Color.green, colore) < 0.01f);
     }
 
     [Fact]
