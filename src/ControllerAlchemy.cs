@@ -220,8 +220,19 @@ public class ControllerAlchemy : MonoBehaviour
 
             ingredienteInMano.RiabilitaRigidbody();
             ingredienteInMano.SmettiPosizioneInMano();
-            // The shake strength is the touch's drag distance from start to end.
-            ingredienteInMano.EssereShakerato(Vector3.Distance(tocco.posizioneMondoIniziale, tocco.posizioneMondo));
+            // Let go within distanzaCalderone of the cauldron, the ingredient goes in (shrinking)
+            // and is recorded; elsewhere it is shaken.
+            if (Vector3.Distance(ingredienteInMano.myTransform.position, posizioneCalderone.position) <= distanzaCalderone)
+            {
+                ingredienteInMano.SetIsOnCalderone(true);
+                System.Array.Resize(ref ingredientiInseriti, ingredienteCorrente + 1);
+                ingredientiInseriti[ingredienteCorrente++] = ingredienteInMano.tipo;
+            }
+            else
+            {
+                // The shake strength is the touch's drag distance from start to end.
+                ingredienteInMano.EssereShakerato(Vector3.Distance(tocco.posizioneMondoIniziale, tocco.posizioneMondo));
+            }
 
             var moduloEmissione = particellaIngredienteLasciato.emission;
             moduloEmissione.enabled = false;
@@ -281,6 +292,7 @@ public class ControllerAlchemy : MonoBehaviour
         ControllerAlchemy.TipoPozione nuovoTipo = default;
 
         nuovoTipo = ControllaPozioneCreata();
+        tipoPozioneCreata = nuovoTipo;
 
         // Spawns a potion only once. A potion that already exists is kept.
         if (pozioneCreata == null)
@@ -400,9 +412,16 @@ public class ControllerAlchemy : MonoBehaviour
         return TipoPozione.Arcobaleno;
     }
 
+    /// <summary>
+    /// Takes the ingredients put in back off the cauldron and clears the record of them.
+    /// </summary>
     public void PremiPulsanteResetta()
     {
-
+        foreach (IngredienteAlchemy ingrediente in FindObjectsOfType<IngredienteAlchemy>())
+            if (ingrediente.isOnCalderone)
+                ingrediente.SetIsOnCalderone(false);
+        ingredientiInseriti = new IngredienteAlchemy.TipoIngrediente[0];
+        ingredienteCorrente = 0;
     }
 
     private void OnDrawGizmos()

@@ -14,6 +14,14 @@ public class ToysPart1Tests : TestBase
         return go.AddComponent<T>();
     }
 
+    static Transizione NuovaTransizione(string nome)
+    {
+        var transizione = Nuovo<Transizione>(nome);
+        transizione.animazioneEntrata = new Transizione.AnimazioneCompleta();
+        transizione.animazioneUscita = new Transizione.AnimazioneCompleta();
+        return transizione;
+    }
+
     static int Suoni(AudioManager audio) => audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots);
 
     [Fact]
@@ -65,7 +73,7 @@ public class ToysPart1Tests : TestBase
     }
 
     [Fact]
-    public void AlchemyPlateHandsAnIngredientAndTheBellowsCoolTheCauldron()
+    public void AlchemyIngredientLetGoOverTheCauldronGoesInAndTheBellowsCoolIt()
     {
         ControllerAlchemy controller = null;
         ManticeAlchemy mantice = null;
@@ -84,10 +92,22 @@ public class ToysPart1Tests : TestBase
             controller.materialeFluido = new Material((Shader)null);
             controller.materialeCarbone = new Material((Shader)null);
             controller.materialeCalderone = new Material((Shader)null);
-            controller.strutturaCappa = Nuovo<Transizione>("Cappa");
-            controller.ombraCappa = Nuovo<Transizione>("OmbraCappa");
+            controller.strutturaCappa = NuovaTransizione("Cappa");
+            controller.ombraCappa = NuovaTransizione("OmbraCappa");
             controller.suonoIngredientePreso = Clip("preso");
             controller.suonoIngredienteLasciato = Clip("lasciato");
+            controller.suonoIngredienteInserito = Clip("inserito");
+            controller.posizioneCalderone = new GameObject("Calderone").transform;
+            controller.posizioneCalderone.position = new Vector3(0f, -1f, -8f);
+            controller.distanzaCalderone = 1.5f;
+            controller.calore = 50f;
+            controller.settingIngredienti = NuovaTransizione("Setting");
+            controller.particellaInserito = Nuovo<ParticleSystem>("Inserito");
+            var pozione = Nuovo<PozioneAlchemy>("Pozione");
+            pozione.materiale = new Material((Shader)null);
+            controller.listaPozioni = new System.Collections.Generic.List<PozioneAlchemy> { pozione };
+            controller.scriptCamera = camera.gameObject.AddComponent<CambiaTrasformazione>();
+            controller.scriptCamera.listaTrasformazioni = Enumerable.Range(0, 8).Select(i => new CambiaTrasformazione.Trasformazione()).ToList();
 
             var ingrediente = Nuovo<IngredienteAlchemy>("Rubino");
             ingrediente.myTransform = ingrediente.transform;
@@ -131,15 +151,24 @@ public class ToysPart1Tests : TestBase
         Host.TouchUp(0);
         Host.Step();
         Assert.False(inMano.GetComponent<Rigidbody>().isKinematic);
-        Assert.Equal(2, Suoni(audio));
+        Assert.Equal(new[] { IngredienteAlchemy.TipoIngrediente.Rubino }, controller.ingredientiInseriti);
+        Host.StepSeconds(0.3f);
+        Assert.Equal(0.2f, inMano.scaler.localScale.x, 3);
 
-        controller.faseAttuale = ControllerAlchemy.Fase.Mantice;
-        controller.calore = 50f;
+        controller.EntraFaseMantice();
+        Assert.True(Host.RunUntil(() => controller.faseAttuale == ControllerAlchemy.Fase.Mantice, 1000));
+        Assert.Same(controller.posizioneCalderone, controller.pozioneCreata.transform.parent);
+        Assert.Equal(3, Suoni(audio));
         mantice.PremiSoffietto();
         Host.StepSeconds(0.3f);
         Assert.Equal(40f, controller.calore, 3);
         Assert.True(mantice.sbuffo.isPlaying);
         Assert.Equal(0f, mantice.membrana.localScale.y, 3);
+
+        controller.PremiPulsanteResetta();
+        Host.StepSeconds(0.3f);
+        Assert.Equal(1f, inMano.scaler.localScale.x, 3);
+        Assert.Empty(controller.ingredientiInseriti);
     }
 
     [Fact]
