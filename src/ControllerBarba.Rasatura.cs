@@ -11,7 +11,11 @@ public partial class ControllerBarba
     public void RadiBarba(GameObject pelo)
     {
         pelo.SetActive(false);
+        peliRasati.Add(pelo);
     }
+
+    /// <summary>The hairs shaved since the last Resetta, which brings them back.</summary>
+    readonly System.Collections.Generic.List<GameObject> peliRasati = new System.Collections.Generic.List<GameObject>();
 
     /// <summary>
     /// With the face covered in foam (four blobs or more) the foam's bubbles show.

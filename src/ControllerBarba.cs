@@ -93,6 +93,18 @@ public partial class ControllerBarba : MonoBehaviour
         // Pitch stays on the AudioSource and so also changes later Play and PlayOneShot sounds.
         GetComponent<AudioSource>().pitch = 1.5f;
 
+        // The shaved hairs grow back, the foam leaves the face for its place and the can goes back.
+        foreach (GameObject pelo in peliRasati)
+            pelo.SetActive(true);
+        peliRasati.Clear();
+        for (int i = 0; i < schiumaDaBarbaObject.Length; i++)
+        {
+            schiumaDaBarbaTransform[i].localPosition = posizioniInizialiSchiumaDaBarba[i];
+            schiumaDaBarbaObject[i].SetActive(false);
+        }
+        numeroBolle = 0;
+        bomboletta.transform.localPosition = posizioneInizialBomboletta;
+
         StartCoroutine(ResettaCoroutine());
     }
 
@@ -171,7 +183,8 @@ public partial class ControllerBarba : MonoBehaviour
         }
 
         sopracciglia.gameObject.SetActive(true);
-        // numeroBolle must be from 1 to the array length, and 0 throws.
+        // Each call puts one more foam blob on the face, up to the last.
+        numeroBolle = Mathf.Min(numeroBolle + 1, schiumaDaBarbaObject.Length);
         schiumaDaBarbaObject[numeroBolle - 1].SetActive(true);
     }
 

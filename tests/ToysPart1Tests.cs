@@ -215,7 +215,7 @@ public class ToysPart1Tests : TestBase
     }
 
     [Fact]
-    public void BeardRazorShavesTheHairItTouchesAndTheEyesFollowIt()
+    public void BeardCanPutsFoamOnTheRazorShavesAndResetBringsAllBack()
     {
         ControllerBarba barba = null;
         GameObject rasoio = null, pelo = null;
@@ -229,7 +229,16 @@ public class ToysPart1Tests : TestBase
             schiuma.SetParent(barba.containerSchiumaDaBarba);
             new GameObject("Blob").transform.SetParent(schiuma);
             new GameObject("Mesh").transform.SetParent(schiuma.GetChild(0));
+            barba.sopracciglia = new GameObject("Sopracciglia").transform;
             barba.bomboletta = new GameObject("Bomboletta");
+            barba.bomboletta.transform.position = new Vector3(3f, 0f, 0f);
+            barba.bomboletta.AddComponent<BoxCollider>();
+            var trascina = barba.bomboletta.AddComponent<Draggable>();
+            var bomboletta = barba.bomboletta.AddComponent<Touchable>();
+            bomboletta.eventi.onPress.AddListener(trascina.OnPress);
+            bomboletta.eventi.onKeep.AddListener(trascina.OnKeep);
+            bomboletta.eventi.onRelease.AddListener(trascina.OnRelease);
+            bomboletta.eventi.onRelease.AddListener(t => barba.AlzaSopracciglia());
             barba.occhioSX = new GameObject("OcchioSX").transform;
             barba.occhioDX = new GameObject("OcchioDX").transform;
             barba.occhioDX.position = new Vector3(1f, 0f, 0f);
@@ -246,6 +255,17 @@ public class ToysPart1Tests : TestBase
             pelo.AddComponent<BoxCollider>();
         });
         Host.Step(2);
+        GameObject schiuma = barba.containerSchiumaDaBarba.GetChild(0).GetChild(0).gameObject;
+        Assert.False(schiuma.activeSelf);
+
+        Host.TouchDown(1, new Vector2(800f, 500f));
+        Host.Step();
+        Host.TouchMove(1, new Vector2(600f, 500f));
+        Host.Step();
+        Host.TouchUp(1);
+        Host.Step();
+        Assert.Equal(1f, barba.bomboletta.transform.position.x, 3);
+        Assert.True(schiuma.activeSelf);
 
         Host.TouchDown(0, new Vector2(500f, 300f));
         Host.Step(2);
@@ -255,6 +275,11 @@ public class ToysPart1Tests : TestBase
 
         Host.Trigger(rasoio, pelo);
         Assert.False(pelo.activeSelf);
+
+        barba.Resetta();
+        Assert.True(pelo.activeSelf);
+        Assert.False(schiuma.activeSelf);
+        Assert.Equal(new Vector3(3f, 0f, 0f), barba.bomboletta.transform.position);
     }
 
     [Fact]
