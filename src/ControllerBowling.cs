@@ -178,6 +178,10 @@ public class ControllerBowling : MonoBehaviour
         }
         yield return null;
 
+        // tutti i birilli di nuovo in piedi per il nuovo round
+        yield return StartCoroutine(RimettiTuttiBirilli());
+        round++;
+        tiro = 1;
     }
     // mette tutti i birilli in piedi
     public IEnumerator RimettiTuttiBirilli()
@@ -300,6 +304,13 @@ public class ControllerBowling : MonoBehaviour
 
         // comunico la fine del lancio
         UiManager.Instance.FinishBowling(birilliInPiedi.Count);
+
+        // senza birilli in piedi si cambia round, altrimenti si passa al tiro successivo
+        if (birilliInPiedi.Count == 0)
+            yield return StartCoroutine(CambiaRoundCoroutine());
+        else
+            tiro++;
+        StartCoroutine(NuovoTiroCoroutine());
     }
 
     private List<Transform> PrendiBirilliInPiedi()

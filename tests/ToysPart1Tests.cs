@@ -411,7 +411,7 @@ public class ToysPart1Tests : TestBase
     }
 
     [Fact]
-    public void BowlingThrowKnocksAPinAndTheUiHearsThePinsLeftStanding()
+    public void BowlingThrowsFollowOneAnotherAndTheLastPinDownStartsANewRound()
     {
         ControllerBowling bowling = null;
         Transform[] birilli = new Transform[2];
@@ -441,11 +441,15 @@ public class ToysPart1Tests : TestBase
         });
         Host.StepSeconds(0.2f);
 
-        Host.TouchDown(0, new Vector2(500f, 300f));
-        Host.Step();
-        Host.TouchMove(0, new Vector2(500f, 600f));
-        Host.Step();
-        Host.TouchUp(0);
+        void Lancia()
+        {
+            Host.TouchDown(0, new Vector2(500f, 300f));
+            Host.Step();
+            Host.TouchMove(0, new Vector2(500f, 600f));
+            Host.Step();
+            Host.TouchUp(0);
+        }
+        Lancia();
         Assert.True(bowling.pallaLanciata);
         Assert.True(bowling.pallaRigid.useGravity);
 
@@ -453,6 +457,15 @@ public class ToysPart1Tests : TestBase
         Assert.True(Host.RunUntil(() => !bowling.pallaRigid.transform.GetChild(0).gameObject.activeSelf, 100));
         Assert.True(Host.RunUntil(() => UiManager.Instance.birilliInPiedi == 1, 300));
         Assert.False(bowling.IsInPiedi(birilli[1]));
+        Assert.True(Host.RunUntil(() => bowling.canTap, 100));
+        Assert.Equal((1, 2), (bowling.round, bowling.tiro));
+
+        Lancia();
+        birilli[0].localEulerAngles = new Vector3(90f, 0f, 0f);
+        Assert.True(Host.RunUntil(() => bowling.round == 2 && bowling.canTap, 400));
+        Assert.Equal(1, bowling.tiro);
+        Assert.All(bowling.birilli, b => Assert.Same(bowling.containerBirilli, b.parent));
+        Assert.Equal(new Vector3(1f, 0f, 20f), bowling.birilli[1].localPosition);
     }
 
     [Fact]
