@@ -229,6 +229,9 @@ public class ControllerCarCleaner : MonoBehaviour
         {
             return;
         }
+        // The pane is clean once the wiped (white) share of the drawing reaches its sogliaPercentuale.
+        this.scriptCheDisegna.CopiaRenderTextureInTextureControllo();
+        this.muroFinestraCorrente.finestraPulita = this.scriptCheDisegna.PercentualeColore(Color.white) * 100f >= (float)this.scriptCheDisegna.sogliaPercentuale;
         if (!this.muroFinestraCorrente.finestraPulita)
         {
             return;

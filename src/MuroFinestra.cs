@@ -22,7 +22,7 @@ public class MuroFinestra : MonoBehaviour
 	/// </summary>
 	public Vector3 offsetSpostamento;
 	/// <summary>
-	/// Set once the window's glass is clean; the cleaning check the scene wires sets it.
+	/// Whether the window's glass is clean: the car cleaner's ControllaSeFinito sets it from the wiped share.
 	/// </summary>
 	public bool finestraPulita;
 	[SerializeField][ButtonInspector("ApriTende")][EnableInPlayMode] private bool inspector_bottone_20;

@@ -564,7 +564,7 @@ public class ToysPart1Tests : TestBase
     }
 
     [Fact]
-    public void CarWashSpongeCleansTheGlassAndTheNextWindowComesIn()
+    public void CarWashSpongeWipesThePaneCleanAndTheNextWindowComesIn()
     {
         ControllerCarCleaner pulitore = null;
         CameraDrawTexture disegno = null;
@@ -588,7 +588,8 @@ public class ToysPart1Tests : TestBase
             pulitore.casa = new GameObject("Casa").transform;
             pulitore.vetroFinestra = Nuovo<MeshRenderer>("Vetro");
             pulitore.vetroFinestraTransform = pulitore.vetroFinestra.transform;
-            pulitore.bottoneProssimaFinestra = Nuovo<Transizione>("Prossima");
+            pulitore.bottoneProssimaFinestra = NuovaTransizione("Prossima");
+            pulitore.bottoneProssimaFinestra.ENTRATA = pulitore.bottoneProssimaFinestra.USCITA = true;
             pulitore.pernoCameraPostProcessing = new GameObject("PostProcessing").transform;
             pulitore.listaInterni = new System.Collections.Generic.List<GameObject> { new GameObject("Interno1"), new GameObject("Interno2") };
             pulitore.listaFinestre = new System.Collections.Generic.List<MuroFinestra>();
@@ -605,7 +606,8 @@ public class ToysPart1Tests : TestBase
             disegno = Nuovo<CameraDrawTexture>("Disegno");
             disegno.telecameraCheDisegna = Object.Instantiate(camera);
             disegno.telecameraCheDisegna.tag = "Untagged";
-            disegno.width = disegno.height = 64;
+            disegno.width = disegno.height = 16;
+            disegno.raggioSchermoDaMettere = 0.625f;
             disegno.risoluzioneControlliPercentuale = new Vector2Int(16, 16);
             disegno.eventoInizializzato = new CameraDrawTexture.EventoRenderTexture();
             disegno.eventoInizializzato.AddListener(pulitore.Inizializza);
@@ -620,15 +622,21 @@ public class ToysPart1Tests : TestBase
         disegno.Inizializza();
         Assert.Equal(new Vector3(0f, 1f, 0f), pulitore.vetroFinestraTransform.position);
 
-        pulitore.PremiPulsanteSpugna();
-        Host.TouchDown(0, new Vector2(500f, 500f));
-        Host.Step();
-        Host.TouchUp(0);
-        Host.Step();
-        Assert.Equal(Color.white, disegno.texture2D.GetPixel(32, 32));
-
-        finestre[0].finestraPulita = true;
+        // A spray alone leaves the edges of the pane dirty; the sponge wipes them.
         pulitore.Spruzza();
+        Assert.False(finestre[0].finestraPulita);
+        Assert.False(pulitore.bottoneProssimaFinestra.isAppearing);
+        pulitore.PremiPulsanteSpugna();
+        foreach (float x in new[] { 350f, 650f })
+        {
+            Host.TouchDown(0, new Vector2(x, 500f));
+            Host.Step();
+            Host.TouchUp(0);
+            Host.Step();
+        }
+        pulitore.Spruzza();
+        Assert.True(finestre[0].finestraPulita);
+        Assert.True(pulitore.bottoneProssimaFinestra.isAppearing);
         Assert.Equal("spruzzo", pulitore.GetComponent<AudioSource>().clip.name);
         pulitore.PulsanteProssimoSchemaPremuto();
         Host.StepSeconds(0.2f);
