@@ -54,49 +54,6 @@ public class CoppiaColore{
     public Color color1, color2;
 }
 
-[System.Serializable]
-public class IncavoBiscotti{
-    public Vector3 posizione;
-    public Vector3 dimensione;
-    public Vector3 rotazione;
-    public Vector3 offset;
-    public Color color;
-
-    public Transform parent;
-
-    public bool puoContenereBiscotto;
-    public BiscottoNatalizio biscotto;
-    public GameObject guida;
-
-    /// <summary>
-    /// Setta l'altezza dell'incavoTaglio
-    /// </summary>
-    /// <param name="y"> nuova Y</param>
-    /// <returns>ritorna this</returns>
-    public IncavoBiscotti setAltezzaTaglio(float y)
-    {
-        posizione.y = y;
-        return this;
-    }
-
-    public IncavoBiscotti setOffset(float y)
-    {
-        // Stores the slot offset 0.45 below the given height. For example, y = 0.5 gives offset.y
-        // = 0.05.
-        offset.y = y - 0.45f;
-        return this;
-    }
-
-    public void alpha(bool valore)
-    {
-        // The guide mesh is toggled only inside the editor. In a build the call does nothing.
-        if (Application.isEditor)
-        {
-            guida.GetComponent<MeshRenderer>().enabled = valore;
-        }
-    }
-}
-
 public class ControllerBiscottiNatale : MonoBehaviour {
 
     [Header("Biscotti")]
@@ -328,7 +285,19 @@ public class ControllerBiscottiNatale : MonoBehaviour {
         for (int i = 0; i < areeBiscotti.Length; i++)
         {
             listaBiscotti[i].GetComponent<Collider>().enabled = valore;
+            listaBiscotti[i].SetAttivo(valore);
         }
+    }
+
+    /// <summary>
+    /// The mesh of the cookies of the given type, for the slots' icons; null when no cookie has it.
+    /// </summary>
+    public Mesh GetMesh(TipoBiscotto tipo)
+    {
+        for (int i = 0; i < listaBiscotti.Length; i++)
+            if (listaBiscotti[i] != null && listaBiscotti[i].tipo == tipo)
+                return listaBiscotti[i].meshFilter.sharedMesh;
+        return null;
     }
 
     public void AncoraBiscotti(Transform parent)

@@ -1,5 +1,9 @@
 using UnityEngine;
 
+/// <summary>
+/// A slot of the cookie box: its place in the box (posizione, offset, rotazione) and the cookie it
+/// holds once one is let go inside its trigger.
+/// </summary>
 public class IncavoBiscotti : MonoBehaviour
 {
     [Header("Aassegnazione")] 
@@ -16,6 +20,46 @@ public class IncavoBiscotti : MonoBehaviour
     public MeshFilter meshIcona;
     public Transform limitePosizioniDaAssumere_A;
     public Transform limitePosizioniDaAssumere_B;
+
+    public Vector3 posizione;
+    public Vector3 dimensione;
+    public Vector3 rotazione;
+    public Vector3 offset;
+    public Color color;
+
+    public Transform parent;
+
+    public bool puoContenereBiscotto;
+    public BiscottoNatalizio biscotto;
+    public GameObject guida;
+
+    /// <summary>
+    /// Setta l'altezza dell'incavoTaglio
+    /// </summary>
+    /// <param name="y"> nuova Y</param>
+    /// <returns>ritorna this</returns>
+    public IncavoBiscotti setAltezzaTaglio(float y)
+    {
+        posizione.y = y;
+        return this;
+    }
+
+    public IncavoBiscotti setOffset(float y)
+    {
+        // Stores the slot offset 0.45 below the given height. For example, y = 0.5 gives offset.y
+        // = 0.05.
+        offset.y = y - 0.45f;
+        return this;
+    }
+
+    public void alpha(bool valore)
+    {
+        // The guide mesh is toggled only inside the editor. In a build the call does nothing.
+        if (Application.isEditor)
+        {
+            guida.GetComponent<MeshRenderer>().enabled = valore;
+        }
+    }
 
     public void AggiornaTipo()
     {
@@ -34,8 +78,8 @@ public class IncavoBiscotti : MonoBehaviour
     }
     
     /// <summary>
-    /// Runs every physics step while a collider stays inside, so each cookie must be destroyed here
-    /// or it would be counted again next step.
+    /// Runs every physics step while a collider stays inside, so a cookie taken here is turned
+    /// inert, or it would be taken again next step.
     /// </summary>
     public void OnTriggerStay(Collider collider)
     {
@@ -43,9 +87,9 @@ public class IncavoBiscotti : MonoBehaviour
             return;
         if (collider.gameObject.tag != "biscotto")
             return;
-        Biscotto biscotto = collider.gameObject.GetComponent<Biscotto>();
-        // Only cookies flagged preSputo are taken; others can rest in the slot untouched.
-        if (biscotto == null || !biscotto.preSputo)
+        BiscottoNatalizio biscotto = collider.gameObject.GetComponent<BiscottoNatalizio>();
+        // Only active cookies the finger has let go are taken; others can rest in the slot untouched.
+        if (biscotto == null || !biscotto.IsAttivo() || biscotto.draggable.IsDragged())
             return;
         // A @null cookie empties the slot for good: later calls return at the first check.
         if(biscotto.tipo==TipoBiscotto.@null)
@@ -61,9 +105,13 @@ public class IncavoBiscotti : MonoBehaviour
             tipoBiscotto = biscotto.tipo;
             biscottiContenuti++;
         }
-        Destroy(biscotto.gameObject);
+        // The cookie stays in the slot, inert, and the box checks whether the round is over.
+        puoContenereBiscotto = true;
+        this.biscotto = biscotto;
+        biscotto.SetAttivo(false);
         GetComponent<AudioSource>().PlayOneShot(suonoSputo);
         // Refreshes the icon mesh for the new type.
         CambiaTipo(tipoBiscotto);
+        controller.ControllaScatolaConclusa();
     }
 }

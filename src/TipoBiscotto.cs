@@ -1,7 +1,7 @@
 public enum TipoBiscotto
 {
 	/// <summary>
-	/// Members keep implicit values 0 to 5; reordering changes serialized data.
+	/// Members keep implicit values 0 to 7; reordering changes serialized data.
 	/// </summary>
 	Albero,
 	Fiocco,
@@ -9,5 +9,7 @@ public enum TipoBiscotto
 	Stella,
 	Palla,
 	Bastoncino,
-	Male
+	Male,
+	/// <summary> No type: a slot of this type takes no cookie </summary>
+	@null
 }

@@ -25,10 +25,11 @@ public class ToysPart1Tests : TestBase
     static int Suoni(AudioManager audio) => audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots);
 
     [Fact]
-    public void ChristmasCookiesBakeIntoTheirAreasAndTheLidClosesTheBox()
+    public void ChristmasCookieLetGoInASlotFillsItAndEndsTheRoundThenTheLidCloses()
     {
         ControllerBiscottiNatale controller = null;
         AudioManager audio = null;
+        IncavoBiscotti incavo = null;
         Host.Build(() =>
         {
             Telecamera();
@@ -39,14 +40,35 @@ public class ToysPart1Tests : TestBase
             init.tima = new InitTexture.Tima();
             controller = Nuovo<ControllerBiscottiNatale>("Biscotti");
             var biscotto = Nuovo<BiscottoNatalizio>("Stampo");
+            biscotto.tag = "biscotto";
+            biscotto.controller = controller;
+            biscotto.layerAttivo = biscotto.layerDisattivo = "Default";
             biscotto.meshFilter = biscotto.gameObject.AddComponent<MeshFilter>();
             biscotto.gameObject.AddComponent<MeshRenderer>();
             biscotto.meshCollider = biscotto.gameObject.AddComponent<MeshCollider>();
             biscotto.gameObject.AddComponent<Rigidbody>();
+            biscotto.meshFilterOmbra = Nuovo<MeshFilter>("Ombra", biscotto.transform);
+            biscotto.draggable = biscotto.gameObject.AddComponent<Draggable>();
+            biscotto.touchable = biscotto.gameObject.AddComponent<Touchable>();
+            biscotto.touchable.eventi.onPress.AddListener(t => t.touchable.GetComponent<Draggable>().OnPress(t));
+            biscotto.touchable.eventi.onKeep.AddListener(t => t.touchable.GetComponent<Draggable>().OnKeep(t));
+            biscotto.touchable.eventi.onRelease.AddListener(t => t.touchable.GetComponent<Draggable>().OnRelease(t));
             controller.listaBiscotti = new[] { biscotto, biscotto };
             controller.listaMesh = new[] { new Mesh() };
-            controller.listaMeshCollider = new[] { new Mesh(), new Mesh() };
-            controller.listaIncavi = new[] { new IncavoBiscotti(), new IncavoBiscotti() };
+            var forma = new Mesh { vertices = new[] { Vector3.one * -0.3f, Vector3.one * 0.3f } };
+            controller.listaMeshCollider = new[] { forma, forma };
+            controller.listaIncavi = new IncavoBiscotti[2];
+            for (int i = 0; i < 2; i++)
+            {
+                incavo = controller.listaIncavi[i] = Nuovo<IncavoBiscotti>("Incavo" + i);
+                incavo.transform.position = new Vector3(2f * i, 2f, 0f);
+                incavo.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+                incavo.gameObject.AddComponent<AudioSource>();
+                incavo.meshIcona = incavo.gameObject.AddComponent<MeshFilter>();
+                incavo.controller = controller;
+                incavo.suonoSputo = Clip("sputo");
+            }
+            incavo = controller.listaIncavi[0];
             controller.areeBiscotti = new[] { new Box { posizione = new Vector3(-1f, 0f, 0f) }, new Box { posizione = new Vector3(1f, 0f, 0f) } };
             controller.containerBiscotti = new GameObject("Container").transform;
             controller.scatola = new GameObject("Scatola").transform;
@@ -66,6 +88,25 @@ public class ToysPart1Tests : TestBase
         Assert.All(controller.listaBiscotti, b => Assert.True(b.gameObject.activeSelf && b.GetComponent<Collider>().enabled));
         Assert.Equal(1f, controller.listaBiscotti[1].transform.localPosition.x, 3);
         Assert.Equal(1, Suoni(audio));
+
+        // A cookie dragged onto a slot is taken only once the finger lets it go there.
+        BiscottoNatalizio preso = controller.listaBiscotti[0];
+        Host.TouchDown(0, new Vector2(400f, 500f));
+        Host.Step();
+        Host.TouchMove(0, new Vector2(500f, 700f));
+        Host.Step();
+        Host.Trigger(preso.gameObject, incavo.gameObject, "Stay");
+        Assert.Null(incavo.biscotto);
+        Host.TouchUp(0);
+        Host.Step();
+        Host.Trigger(preso.gameObject, incavo.gameObject, "Stay");
+        Assert.Same(preso, incavo.biscotto);
+        Assert.True(incavo.puoContenereBiscotto);
+        Assert.False(preso.IsAttivo());
+        Assert.True(preso.GetComponent<Rigidbody>().isKinematic);
+        Assert.Equal(1, Host.OneShots(incavo.GetComponent<AudioSource>()));
+        // Half the slots filled ends the round.
+        Assert.True(GameManager.Instance.partitaConclusa);
 
         controller.ChiudiCoperchio();
         Assert.True(Host.RunUntil(() => GameManager.Instance.scatolaPronta, 200));
