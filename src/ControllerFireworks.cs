@@ -50,9 +50,18 @@ public class ControllerFireworks : MonoBehaviour
 
 	private void LateUpdate()
 	{
+		// The trails are taken once their pool has made them.
+		if (!this.scieInizializzate)
+		{
+			return;
+		}
 		if (this.scie == null)
 		{
 			this.scie = this.poolScie.GetArrayFromPool<SciaFirework>();
+		}
+		foreach (SciaFirework sciaFirework in this.scie)
+		{
+			sciaFirework.UpdateLoop();
 		}
 		// Iterates over a copy because entries can be removed from listaAssociazioni inside the
 		// loop.

@@ -33,10 +33,16 @@ public class SciaFirework : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Applies a pending command once and then clears it, so each command acts on a single call.
+	/// Run by the fireworks controller every frame: the trail moves to the newest point the finger
+	/// drew, and a pending command is applied once and then cleared, so each command acts on a
+	/// single call.
 	/// </summary>
 	public void UpdateLoop()
 	{
+		if (this.posizioni.Count > 0)
+		{
+			base.transform.position = this.posizioni[this.posizioni.Count - 1].posizione;
+		}
 		if (this.comandoNextFrame == SciaFirework.Comando.Attiva)
 		{
 			this.moduloEmissione.enabled = true;

@@ -888,7 +888,7 @@ public class ToysPart1Tests : TestBase
     }
 
     [Fact]
-    public void FireworksTapLaunchesFiveBurstsAroundTheFinger()
+    public void FireworksTapLaunchesFiveBurstsAndADrawnTrailFollowsTheFinger()
     {
         ControllerFireworks fuochi = null;
         PoolSystem pool = null;
@@ -908,12 +908,24 @@ public class ToysPart1Tests : TestBase
             pool.callbackInizializzazione = new UnityEngine.Events.UnityEvent();
             fuochi.poolScie = Nuovo<PoolSystem>("PoolScie");
             fuochi.poolScie.callbackInizializzazione = new UnityEngine.Events.UnityEvent();
+            var scia = Nuovo<SciaFirework>("Scia");
+            scia.particella = scia.gameObject.AddComponent<ParticleSystem>();
+            scia.particellaFiglio = Nuovo<ParticleSystem>("Figlio", scia.transform);
+            scia.trail = scia.gameObject.AddComponent<TrailRenderer>();
+            scia.trail.material = new Material((Shader)null);
+            fuochi.poolScie.prefab = scia.gameObject;
+            fuochi.poolScie.numeroOggetti = 1;
+            fuochi.gameObject.AddComponent<PoolSystemInitializers>();
             var cielo = Nuovo<Touchable>("Cielo");
             cielo.gameObject.AddComponent<BoxCollider>().size = new Vector3(10f, 10f, 1f);
             cielo.eventi.onTap.AddListener(fuochi.OnTap);
+            cielo.eventi.onBeginDrag.AddListener(fuochi.OnBeginDrag);
+            cielo.eventi.onDrag.AddListener(fuochi.OnDrag);
+            cielo.eventi.onRelease.AddListener(fuochi.OnRelease);
+            cielo.gameObject.AddComponent<ControllerTouch>();
             fuochi.touchable = cielo.gameObject;
         });
-        Assert.True(Host.RunUntil(() => pool.inizializzato, 50));
+        Assert.True(Host.RunUntil(() => pool.inizializzato && fuochi.poolScie.inizializzato, 50));
 
         Host.TouchDown(0, new Vector2(500f, 500f));
         Host.Step();
@@ -925,6 +937,16 @@ public class ToysPart1Tests : TestBase
         Assert.All(pool.oggettiPool, f => Assert.Equal(1, Host.OneShots(f.GetComponent<AudioSource>())));
         Assert.Contains(pool.oggettiPool, f => f.transform.position == new Vector3(0.5f, 0f, -4f));
         Assert.Equal(Color.red, (Color)pool.oggettiPool[0].GetComponent<ParticleSystem>().main.startColor.colorMin);
+
+        // A finger drawing across the sky takes a trail along with it.
+        Host.TouchDown(1, new Vector2(300f, 300f));
+        Host.Step();
+        foreach (var punto in new[] { new Vector2(400f, 400f), new Vector2(600f, 400f) })
+        {
+            Host.TouchMove(1, punto);
+            Host.Step();
+        }
+        Assert.True(Vector3.Distance(new Vector3(1f, -1f, 0f), fuochi.poolScie.oggettiPool[0].transform.position) < 1e-4f);
     }
 
     [Fact]
