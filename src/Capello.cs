@@ -52,6 +52,7 @@ public class Capello : MonoBehaviour
 			componentInChildren.Stop();
 		}
 		meshRenderer.material = materialeCapelloTagliato;
+		tagliato = true;
 	}
 	public void OnTriggerEnter(Collider collider)
 	{
@@ -60,6 +61,11 @@ public class Capello : MonoBehaviour
 			// A ball level with or right of the parent pushes the bone by +3.5, otherwise by -3.5.
 			bool flag = collider.transform.position.x >= base.transform.parent.position.x;
 			dynamicBone.SetForce(flag ? 3.5f : (-3.5f));
+		}
+		// The closing scissors' collider cuts the strand it reaches.
+		else if (collider.gameObject == controller.colliderForbice)
+		{
+			Taglia();
 		}
 	}
 }

@@ -203,6 +203,8 @@ public class ControllerForbici : MonoBehaviour
         // Ray goes left from the scissors; only the nearest hit decides, so a "blocco" in front of
         // a hair yields null and the scissors stay put.
         RaycastHit2D[] hit = Physics2D.RaycastAll(forbici.transform.position, Vector3.left);
+        // Strands already cut are passed over.
+        hit = System.Array.FindAll(hit, h => h.collider.GetComponent<Capello>() == null || !h.collider.GetComponent<Capello>().tagliato);
 
         for (int i = 0; i < hit.Length; i++)
         {

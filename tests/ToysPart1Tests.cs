@@ -950,7 +950,7 @@ public class ToysPart1Tests : TestBase
     }
 
     [Fact]
-    public void HaircutScissorsCloseOnTheFingerAndReopenTowardTheNextHair()
+    public void HaircutClosingScissorsCutTheHairAndReopenTowardTheNextUncutOne()
     {
         ControllerForbici forbici = null;
         AudioManager audio = null;
@@ -970,15 +970,21 @@ public class ToysPart1Tests : TestBase
             forbici.dito.transform.position = new Vector3(2f, 0f, 0f);
             forbici.ditoCollider = forbici.dito.AddComponent<DynamicBoneCollider>();
             forbici.colliderForbice = new GameObject("ColliderForbice");
+            forbici.colliderForbice.AddComponent<BoxCollider>();
             forbici.contenitoreCapelli = new GameObject("Chioma").transform;
-            capello = Nuovo<Capello>("Capello", forbici.contenitoreCapelli);
-            capello.tag = "Capello";
-            capello.transform.position = new Vector3(-3f, 0f, 0f);
-            capello.gameObject.AddComponent<BoxCollider2D>();
-            capello.dynamicBone = capello.gameObject.AddComponent<DynamicBone>();
-            capello.meshRenderer = capello.gameObject.AddComponent<SkinnedMeshRenderer>();
-            capello.materialeCapelloDaTagliare = new Material((Shader)null);
-            capello.controller = forbici;
+            foreach (float x in new[] { -5f, -3f })
+            {
+                capello = Nuovo<Capello>("Capello", forbici.contenitoreCapelli);
+                capello.tag = "Capello";
+                capello.transform.position = new Vector3(x, 0f, 0f);
+                capello.gameObject.AddComponent<BoxCollider2D>();
+                capello.gameObject.AddComponent<BoxCollider>();
+                capello.dynamicBone = capello.gameObject.AddComponent<DynamicBone>();
+                capello.meshRenderer = capello.gameObject.AddComponent<SkinnedMeshRenderer>();
+                capello.materialeCapelloDaTagliare = new Material((Shader)null);
+                capello.materialeCapelloTagliato = new Material((Shader)null);
+                capello.controller = forbici;
+            }
             var mano = Nuovo<Touchable>("Mano");
             mano.transform.position = new Vector3(0f, -3f, 0f);
             mano.gameObject.AddComponent<BoxCollider>().size = new Vector3(2f, 2f, 1f);
@@ -996,9 +1002,13 @@ public class ToysPart1Tests : TestBase
         Assert.Same(capello.materialeCapelloDaTagliare, capello.meshRenderer.sharedMaterial);
         Assert.Equal(2, Suoni(audio));
 
+        Host.Trigger(forbici.colliderForbice, capello.gameObject);
+        Assert.True(capello.tagliato);
+        Assert.Same(capello.materialeCapelloTagliato, capello.meshRenderer.sharedMaterial);
+
         Host.TouchUp(0);
         Host.StepSeconds(0.5f);
-        Assert.Equal(new Vector3(-3f, 0f, 0f), forbici.dito.transform.position);
+        Assert.Equal(new Vector3(-5f, 0f, 0f), forbici.dito.transform.position);
         Assert.Equal(1f, forbici.aperturaForbici, 3);
         Assert.Equal(3, Suoni(audio));
     }
