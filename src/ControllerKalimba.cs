@@ -18,6 +18,8 @@ using IK;
       {
         nascosto = true;
       }
+      // The finger hint shows while the tutorial is not hidden.
+      dito.enabled = !nascosto;
     }
     public void NascondiTutorial()
     {

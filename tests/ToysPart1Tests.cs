@@ -1277,9 +1277,10 @@ public class ToysPart1Tests : TestBase
     }
 
     [Fact]
-    public void KalimbaTinesRingAsTheFingerSlidesOffThem()
+    public void KalimbaTinesRingAsTheFingerSlidesOffThemAndTheHintHidesWhenIdle()
     {
         TastoKalimba[] tasti = new TastoKalimba[2];
+        ControllerKalimba kalimba = null;
         Host.Build(() =>
         {
             Telecamera();
@@ -1295,9 +1296,12 @@ public class ToysPart1Tests : TestBase
                 var tasto = tasti[i];
                 tasti[i].gameObject.AddComponent<Touchable>().eventi.onExit.AddListener(t => tasto.OnExit());
             }
-            Nuovo<ControllerKalimba>("Kalimba").dito = Nuovo<SpriteRenderer>("Dito");
+            kalimba = Nuovo<ControllerKalimba>("Kalimba");
+            kalimba.dito = Nuovo<SpriteRenderer>("Dito");
+            kalimba.dito.enabled = false;
         });
         Host.Step();
+        Assert.True(kalimba.dito.enabled);
 
         Host.TouchDown(0, new Vector2(500f, 500f));
         Host.Step();
@@ -1314,5 +1318,11 @@ public class ToysPart1Tests : TestBase
             Assert.Equal(new[] { "Click" }, Host.AnimatorTriggers(tasto.GetComponent<Animator>()));
             Assert.True(tasto.particella.isPlaying);
         }
+
+        Host.StepSeconds(6f);
+        Assert.False(kalimba.dito.enabled);
+        kalimba.MostraTutorial();
+        Host.Step();
+        Assert.True(kalimba.dito.enabled);
     }
 }
