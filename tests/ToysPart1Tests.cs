@@ -14,13 +14,22 @@ public class ToysPart1Tests : TestBase
         return go.AddComponent<T>();
     }
 
+    static Transizione NuovaTransizione(string nome)
+    {
+        var transizione = Nuovo<Transizione>(nome);
+        transizione.animazioneEntrata = new Transizione.AnimazioneCompleta();
+        transizione.animazioneUscita = new Transizione.AnimazioneCompleta();
+        return transizione;
+    }
+
     static int Suoni(AudioManager audio) => audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots);
 
     [Fact]
-    public void ChristmasCookiesBakeIntoTheirAreasAndTheLidClosesTheBox()
+    public void ChristmasCookieLetGoInASlotFillsItAndEndsTheRoundThenTheLidCloses()
     {
         ControllerBiscottiNatale controller = null;
         AudioManager audio = null;
+        IncavoBiscotti incavo = null;
         Host.Build(() =>
         {
             Telecamera();
@@ -31,14 +40,35 @@ public class ToysPart1Tests : TestBase
             init.tima = new InitTexture.Tima();
             controller = Nuovo<ControllerBiscottiNatale>("Biscotti");
             var biscotto = Nuovo<BiscottoNatalizio>("Stampo");
+            biscotto.tag = "biscotto";
+            biscotto.controller = controller;
+            biscotto.layerAttivo = biscotto.layerDisattivo = "Default";
             biscotto.meshFilter = biscotto.gameObject.AddComponent<MeshFilter>();
             biscotto.gameObject.AddComponent<MeshRenderer>();
             biscotto.meshCollider = biscotto.gameObject.AddComponent<MeshCollider>();
             biscotto.gameObject.AddComponent<Rigidbody>();
+            biscotto.meshFilterOmbra = Nuovo<MeshFilter>("Ombra", biscotto.transform);
+            biscotto.draggable = biscotto.gameObject.AddComponent<Draggable>();
+            biscotto.touchable = biscotto.gameObject.AddComponent<Touchable>();
+            biscotto.touchable.eventi.onPress.AddListener(t => t.touchable.GetComponent<Draggable>().OnPress(t));
+            biscotto.touchable.eventi.onKeep.AddListener(t => t.touchable.GetComponent<Draggable>().OnKeep(t));
+            biscotto.touchable.eventi.onRelease.AddListener(t => t.touchable.GetComponent<Draggable>().OnRelease(t));
             controller.listaBiscotti = new[] { biscotto, biscotto };
             controller.listaMesh = new[] { new Mesh() };
-            controller.listaMeshCollider = new[] { new Mesh(), new Mesh() };
-            controller.listaIncavi = new[] { new IncavoBiscotti(), new IncavoBiscotti() };
+            var forma = new Mesh { vertices = new[] { Vector3.one * -0.3f, Vector3.one * 0.3f } };
+            controller.listaMeshCollider = new[] { forma, forma };
+            controller.listaIncavi = new IncavoBiscotti[2];
+            for (int i = 0; i < 2; i++)
+            {
+                incavo = controller.listaIncavi[i] = Nuovo<IncavoBiscotti>("Incavo" + i);
+                incavo.transform.position = new Vector3(2f * i, 2f, 0f);
+                incavo.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+                incavo.gameObject.AddComponent<AudioSource>();
+                incavo.meshIcona = incavo.gameObject.AddComponent<MeshFilter>();
+                incavo.controller = controller;
+                incavo.suonoSputo = Clip("sputo");
+            }
+            incavo = controller.listaIncavi[0];
             controller.areeBiscotti = new[] { new Box { posizione = new Vector3(-1f, 0f, 0f) }, new Box { posizione = new Vector3(1f, 0f, 0f) } };
             controller.containerBiscotti = new GameObject("Container").transform;
             controller.scatola = new GameObject("Scatola").transform;
@@ -59,13 +89,32 @@ public class ToysPart1Tests : TestBase
         Assert.Equal(1f, controller.listaBiscotti[1].transform.localPosition.x, 3);
         Assert.Equal(1, Suoni(audio));
 
+        // A cookie dragged onto a slot is taken only once the finger lets it go there.
+        BiscottoNatalizio preso = controller.listaBiscotti[0];
+        Host.TouchDown(0, new Vector2(400f, 500f));
+        Host.Step();
+        Host.TouchMove(0, new Vector2(500f, 700f));
+        Host.Step();
+        Host.Trigger(preso.gameObject, incavo.gameObject, "Stay");
+        Assert.Null(incavo.biscotto);
+        Host.TouchUp(0);
+        Host.Step();
+        Host.Trigger(preso.gameObject, incavo.gameObject, "Stay");
+        Assert.Same(preso, incavo.biscotto);
+        Assert.True(incavo.puoContenereBiscotto);
+        Assert.False(preso.IsAttivo());
+        Assert.True(preso.GetComponent<Rigidbody>().isKinematic);
+        Assert.Equal(1, Host.OneShots(incavo.GetComponent<AudioSource>()));
+        // Half the slots filled ends the round.
+        Assert.True(GameManager.Instance.partitaConclusa);
+
         controller.ChiudiCoperchio();
         Assert.True(Host.RunUntil(() => GameManager.Instance.scatolaPronta, 200));
         Assert.Equal(2, Suoni(audio));
     }
 
     [Fact]
-    public void AlchemyPlateHandsAnIngredientAndTheBellowsCoolTheCauldron()
+    public void AlchemyIngredientLetGoOverTheCauldronGoesInAndTheBellowsCoolIt()
     {
         ControllerAlchemy controller = null;
         ManticeAlchemy mantice = null;
@@ -84,10 +133,22 @@ public class ToysPart1Tests : TestBase
             controller.materialeFluido = new Material((Shader)null);
             controller.materialeCarbone = new Material((Shader)null);
             controller.materialeCalderone = new Material((Shader)null);
-            controller.strutturaCappa = Nuovo<Transizione>("Cappa");
-            controller.ombraCappa = Nuovo<Transizione>("OmbraCappa");
+            controller.strutturaCappa = NuovaTransizione("Cappa");
+            controller.ombraCappa = NuovaTransizione("OmbraCappa");
             controller.suonoIngredientePreso = Clip("preso");
             controller.suonoIngredienteLasciato = Clip("lasciato");
+            controller.suonoIngredienteInserito = Clip("inserito");
+            controller.posizioneCalderone = new GameObject("Calderone").transform;
+            controller.posizioneCalderone.position = new Vector3(0f, -1f, -8f);
+            controller.distanzaCalderone = 1.5f;
+            controller.calore = 50f;
+            controller.settingIngredienti = NuovaTransizione("Setting");
+            controller.particellaInserito = Nuovo<ParticleSystem>("Inserito");
+            var pozione = Nuovo<PozioneAlchemy>("Pozione");
+            pozione.materiale = new Material((Shader)null);
+            controller.listaPozioni = new System.Collections.Generic.List<PozioneAlchemy> { pozione };
+            controller.scriptCamera = camera.gameObject.AddComponent<CambiaTrasformazione>();
+            controller.scriptCamera.listaTrasformazioni = Enumerable.Range(0, 8).Select(i => new CambiaTrasformazione.Trasformazione()).ToList();
 
             var ingrediente = Nuovo<IngredienteAlchemy>("Rubino");
             ingrediente.myTransform = ingrediente.transform;
@@ -131,19 +192,28 @@ public class ToysPart1Tests : TestBase
         Host.TouchUp(0);
         Host.Step();
         Assert.False(inMano.GetComponent<Rigidbody>().isKinematic);
-        Assert.Equal(2, Suoni(audio));
+        Assert.Equal(new[] { IngredienteAlchemy.TipoIngrediente.Rubino }, controller.ingredientiInseriti);
+        Host.StepSeconds(0.3f);
+        Assert.Equal(0.2f, inMano.scaler.localScale.x, 3);
 
-        controller.faseAttuale = ControllerAlchemy.Fase.Mantice;
-        controller.calore = 50f;
+        controller.EntraFaseMantice();
+        Assert.True(Host.RunUntil(() => controller.faseAttuale == ControllerAlchemy.Fase.Mantice, 1000));
+        Assert.Same(controller.posizioneCalderone, controller.pozioneCreata.transform.parent);
+        Assert.Equal(3, Suoni(audio));
         mantice.PremiSoffietto();
         Host.StepSeconds(0.3f);
         Assert.Equal(40f, controller.calore, 3);
         Assert.True(mantice.sbuffo.isPlaying);
         Assert.Equal(0f, mantice.membrana.localScale.y, 3);
+
+        controller.PremiPulsanteResetta();
+        Host.StepSeconds(0.3f);
+        Assert.Equal(1f, inMano.scaler.localScale.x, 3);
+        Assert.Empty(controller.ingredientiInseriti);
     }
 
     [Fact]
-    public void BalloonPumpPlaysAPumpAndADetachedBalloonPops()
+    public void BalloonPumpInflatesTheBalloonAndADetachedBalloonPopsIntoTheNextColour()
     {
         Balloons balloons = null;
         AudioSource sorgente = null;
@@ -158,28 +228,35 @@ public class ToysPart1Tests : TestBase
             balloons.colori = new[] { Color.red, Color.green, Color.blue };
             balloons.numPalloncino = 1;
             balloons.durataPompaggio = 2f;
-            balloons.velocitaPressionePompa = balloons.velocitaSgonfio = 1f;
+            balloons.velocitaPressionePompa = balloons.velocitaSgonfio = balloons.velocitaGonfio = 1f;
             balloons.sogliaTempoPompa = 0.1f;
             balloons.suonoPompa = new[] { Clip("pompa") };
             balloons.suonoEsplosione = Clip("esplosione");
             balloons.scrittaPunti = Nuovo<UnityEngine.UI.Text>("Punti");
             sorgente = Nuovo<AudioSource>("Suono", balloons.transform);
+            var pompa = balloons.meshPompa.gameObject.AddComponent<Touchable>();
+            pompa.gameObject.AddComponent<BoxCollider>();
+            pompa.eventi.onKeep.AddListener(t => balloons.ToccaPompa());
+            pompa.eventi.onRelease.AddListener(t => balloons.LasciaPompa());
         });
         Host.Step();
 
-        balloons.ToccaPompa();
+        Host.TouchDown(0, new Vector2(500f, 500f));
         Host.StepSeconds(0.2f);
         Assert.Equal(1, Host.OneShots(sorgente));
         Assert.StartsWith("Pallocini Scoppiati: 1", balloons.scrittaPunti.text);
+        Assert.True(balloons.meshPalloncino.GetBlendShapeWeight(0) > 5f);
 
-        balloons.GonfiaPalloncino();
-        balloons.StaccaPalloncino();
-        Assert.Equal(2, balloons.numPalloncino);
+        Assert.True(Host.RunUntil(() => balloons.numPalloncino == 2, 200));
+        Host.TouchUp(0);
+        Host.StepSeconds(1f);
         Assert.Equal(balloons.suonoEsplosione, Host.ClipsPlayedAtPoint.Single().clip);
+        Color colore = balloons.meshPalloncino.material.GetColor("_Emission");
+        Assert.True(Vector4.Distance(Color.green, colore) < 0.01f);
     }
 
     [Fact]
-    public void BeardRazorShavesTheHairItTouchesAndTheEyesFollowIt()
+    public void BeardCanPutsFoamOnTheRazorShavesAndResetBringsAllBack()
     {
         ControllerBarba barba = null;
         GameObject rasoio = null, pelo = null;
@@ -193,7 +270,16 @@ public class ToysPart1Tests : TestBase
             schiuma.SetParent(barba.containerSchiumaDaBarba);
             new GameObject("Blob").transform.SetParent(schiuma);
             new GameObject("Mesh").transform.SetParent(schiuma.GetChild(0));
+            barba.sopracciglia = new GameObject("Sopracciglia").transform;
             barba.bomboletta = new GameObject("Bomboletta");
+            barba.bomboletta.transform.position = new Vector3(3f, 0f, 0f);
+            barba.bomboletta.AddComponent<BoxCollider>();
+            var trascina = barba.bomboletta.AddComponent<Draggable>();
+            var bomboletta = barba.bomboletta.AddComponent<Touchable>();
+            bomboletta.eventi.onPress.AddListener(trascina.OnPress);
+            bomboletta.eventi.onKeep.AddListener(trascina.OnKeep);
+            bomboletta.eventi.onRelease.AddListener(trascina.OnRelease);
+            bomboletta.eventi.onRelease.AddListener(t => barba.AlzaSopracciglia());
             barba.occhioSX = new GameObject("OcchioSX").transform;
             barba.occhioDX = new GameObject("OcchioDX").transform;
             barba.occhioDX.position = new Vector3(1f, 0f, 0f);
@@ -210,6 +296,17 @@ public class ToysPart1Tests : TestBase
             pelo.AddComponent<BoxCollider>();
         });
         Host.Step(2);
+        GameObject schiuma = barba.containerSchiumaDaBarba.GetChild(0).GetChild(0).gameObject;
+        Assert.False(schiuma.activeSelf);
+
+        Host.TouchDown(1, new Vector2(800f, 500f));
+        Host.Step();
+        Host.TouchMove(1, new Vector2(600f, 500f));
+        Host.Step();
+        Host.TouchUp(1);
+        Host.Step();
+        Assert.Equal(1f, barba.bomboletta.transform.position.x, 3);
+        Assert.True(schiuma.activeSelf);
 
         Host.TouchDown(0, new Vector2(500f, 300f));
         Host.Step(2);
@@ -219,6 +316,11 @@ public class ToysPart1Tests : TestBase
 
         Host.Trigger(rasoio, pelo);
         Assert.False(pelo.activeSelf);
+
+        barba.Resetta();
+        Assert.True(pelo.activeSelf);
+        Assert.False(schiuma.activeSelf);
+        Assert.Equal(new Vector3(3f, 0f, 0f), barba.bomboletta.transform.position);
     }
 
     [Fact]
@@ -316,22 +418,41 @@ public class ToysPart1Tests : TestBase
     public void ScaleArmTiltsWithTheTouchesAndStopsTakingThemWhenFull()
     {
         Bilancia bilancia = null;
+        AudioManager audio = null;
         Host.Build(() =>
         {
+            Telecamera();
+            audio = Nuovo<AudioManager>("Audio");
             bilancia = Nuovo<Bilancia>("Bilancia");
             bilancia.myCollider2D = bilancia.gameObject.AddComponent<BoxCollider2D>();
             bilancia.ruota = new GameObject("Braccio").transform;
             bilancia.velocita = 10f;
+            bilancia.suono = Clip("peso");
+            bilancia.gameObject.AddComponent<Touchable>().eventi.onPress.AddListener(bilancia.Tocca);
         });
+        Host.Step();
 
-        bilancia.tocchi = 19;
+        for (int i = 0; i < 20; i++)
+        {
+            Host.TouchDown(0, new Vector2(500f, 500f));
+            Host.Step();
+            Host.TouchUp(0);
+            Host.Step();
+            if (i == 2)
+            {
+                Host.StepSeconds(2f);
+                Assert.Equal(34.52f * 3f / 19f, bilancia.ruota.localEulerAngles.z, 1);
+            }
+        }
         Host.StepSeconds(2f);
+        Assert.Equal(19, bilancia.tocchi);
         Assert.Equal(34.52f, bilancia.ruota.localEulerAngles.z, 1);
         Assert.False(bilancia.myCollider2D.enabled);
+        Assert.Equal(19, Suoni(audio));
     }
 
     [Fact]
-    public void BowlingThrowKnocksAPinAndTheUiHearsThePinsLeftStanding()
+    public void BowlingThrowsFollowOneAnotherAndTheLastPinDownStartsANewRound()
     {
         ControllerBowling bowling = null;
         Transform[] birilli = new Transform[2];
@@ -361,11 +482,15 @@ public class ToysPart1Tests : TestBase
         });
         Host.StepSeconds(0.2f);
 
-        Host.TouchDown(0, new Vector2(500f, 300f));
-        Host.Step();
-        Host.TouchMove(0, new Vector2(500f, 600f));
-        Host.Step();
-        Host.TouchUp(0);
+        void Lancia()
+        {
+            Host.TouchDown(0, new Vector2(500f, 300f));
+            Host.Step();
+            Host.TouchMove(0, new Vector2(500f, 600f));
+            Host.Step();
+            Host.TouchUp(0);
+        }
+        Lancia();
         Assert.True(bowling.pallaLanciata);
         Assert.True(bowling.pallaRigid.useGravity);
 
@@ -373,6 +498,15 @@ public class ToysPart1Tests : TestBase
         Assert.True(Host.RunUntil(() => !bowling.pallaRigid.transform.GetChild(0).gameObject.activeSelf, 100));
         Assert.True(Host.RunUntil(() => UiManager.Instance.birilliInPiedi == 1, 300));
         Assert.False(bowling.IsInPiedi(birilli[1]));
+        Assert.True(Host.RunUntil(() => bowling.canTap, 100));
+        Assert.Equal((1, 2), (bowling.round, bowling.tiro));
+
+        Lancia();
+        birilli[0].localEulerAngles = new Vector3(90f, 0f, 0f);
+        Assert.True(Host.RunUntil(() => bowling.round == 2 && bowling.canTap, 400));
+        Assert.Equal(1, bowling.tiro);
+        Assert.All(bowling.birilli, b => Assert.Same(bowling.containerBirilli, b.parent));
+        Assert.Equal(new Vector3(1f, 0f, 20f), bowling.birilli[1].localPosition);
     }
 
     [Fact]
@@ -471,7 +605,7 @@ public class ToysPart1Tests : TestBase
     }
 
     [Fact]
-    public void CarWashSpongeCleansTheGlassAndTheNextWindowComesIn()
+    public void CarWashSpongeWipesThePaneCleanAndTheNextWindowComesIn()
     {
         ControllerCarCleaner pulitore = null;
         CameraDrawTexture disegno = null;
@@ -495,7 +629,8 @@ public class ToysPart1Tests : TestBase
             pulitore.casa = new GameObject("Casa").transform;
             pulitore.vetroFinestra = Nuovo<MeshRenderer>("Vetro");
             pulitore.vetroFinestraTransform = pulitore.vetroFinestra.transform;
-            pulitore.bottoneProssimaFinestra = Nuovo<Transizione>("Prossima");
+            pulitore.bottoneProssimaFinestra = NuovaTransizione("Prossima");
+            pulitore.bottoneProssimaFinestra.ENTRATA = pulitore.bottoneProssimaFinestra.USCITA = true;
             pulitore.pernoCameraPostProcessing = new GameObject("PostProcessing").transform;
             pulitore.listaInterni = new System.Collections.Generic.List<GameObject> { new GameObject("Interno1"), new GameObject("Interno2") };
             pulitore.listaFinestre = new System.Collections.Generic.List<MuroFinestra>();
@@ -512,7 +647,8 @@ public class ToysPart1Tests : TestBase
             disegno = Nuovo<CameraDrawTexture>("Disegno");
             disegno.telecameraCheDisegna = Object.Instantiate(camera);
             disegno.telecameraCheDisegna.tag = "Untagged";
-            disegno.width = disegno.height = 64;
+            disegno.width = disegno.height = 16;
+            disegno.raggioSchermoDaMettere = 0.625f;
             disegno.risoluzioneControlliPercentuale = new Vector2Int(16, 16);
             disegno.eventoInizializzato = new CameraDrawTexture.EventoRenderTexture();
             disegno.eventoInizializzato.AddListener(pulitore.Inizializza);
@@ -527,15 +663,21 @@ public class ToysPart1Tests : TestBase
         disegno.Inizializza();
         Assert.Equal(new Vector3(0f, 1f, 0f), pulitore.vetroFinestraTransform.position);
 
-        pulitore.PremiPulsanteSpugna();
-        Host.TouchDown(0, new Vector2(500f, 500f));
-        Host.Step();
-        Host.TouchUp(0);
-        Host.Step();
-        Assert.Equal(Color.white, disegno.texture2D.GetPixel(32, 32));
-
-        finestre[0].finestraPulita = true;
+        // A spray alone leaves the edges of the pane dirty; the sponge wipes them.
         pulitore.Spruzza();
+        Assert.False(finestre[0].finestraPulita);
+        Assert.False(pulitore.bottoneProssimaFinestra.isAppearing);
+        pulitore.PremiPulsanteSpugna();
+        foreach (float x in new[] { 350f, 650f })
+        {
+            Host.TouchDown(0, new Vector2(x, 500f));
+            Host.Step();
+            Host.TouchUp(0);
+            Host.Step();
+        }
+        pulitore.Spruzza();
+        Assert.True(finestre[0].finestraPulita);
+        Assert.True(pulitore.bottoneProssimaFinestra.isAppearing);
         Assert.Equal("spruzzo", pulitore.GetComponent<AudioSource>().clip.name);
         pulitore.PulsanteProssimoSchemaPremuto();
         Host.StepSeconds(0.2f);
@@ -746,7 +888,7 @@ public class ToysPart1Tests : TestBase
     }
 
     [Fact]
-    public void FireworksTapLaunchesFiveBurstsAroundTheFinger()
+    public void FireworksTapLaunchesFiveBurstsAndADrawnTrailFollowsTheFinger()
     {
         ControllerFireworks fuochi = null;
         PoolSystem pool = null;
@@ -766,12 +908,24 @@ public class ToysPart1Tests : TestBase
             pool.callbackInizializzazione = new UnityEngine.Events.UnityEvent();
             fuochi.poolScie = Nuovo<PoolSystem>("PoolScie");
             fuochi.poolScie.callbackInizializzazione = new UnityEngine.Events.UnityEvent();
+            var scia = Nuovo<SciaFirework>("Scia");
+            scia.particella = scia.gameObject.AddComponent<ParticleSystem>();
+            scia.particellaFiglio = Nuovo<ParticleSystem>("Figlio", scia.transform);
+            scia.trail = scia.gameObject.AddComponent<TrailRenderer>();
+            scia.trail.material = new Material((Shader)null);
+            fuochi.poolScie.prefab = scia.gameObject;
+            fuochi.poolScie.numeroOggetti = 1;
+            fuochi.gameObject.AddComponent<PoolSystemInitializers>();
             var cielo = Nuovo<Touchable>("Cielo");
             cielo.gameObject.AddComponent<BoxCollider>().size = new Vector3(10f, 10f, 1f);
             cielo.eventi.onTap.AddListener(fuochi.OnTap);
+            cielo.eventi.onBeginDrag.AddListener(fuochi.OnBeginDrag);
+            cielo.eventi.onDrag.AddListener(fuochi.OnDrag);
+            cielo.eventi.onRelease.AddListener(fuochi.OnRelease);
+            cielo.gameObject.AddComponent<ControllerTouch>();
             fuochi.touchable = cielo.gameObject;
         });
-        Assert.True(Host.RunUntil(() => pool.inizializzato, 50));
+        Assert.True(Host.RunUntil(() => pool.inizializzato && fuochi.poolScie.inizializzato, 50));
 
         Host.TouchDown(0, new Vector2(500f, 500f));
         Host.Step();
@@ -783,10 +937,20 @@ public class ToysPart1Tests : TestBase
         Assert.All(pool.oggettiPool, f => Assert.Equal(1, Host.OneShots(f.GetComponent<AudioSource>())));
         Assert.Contains(pool.oggettiPool, f => f.transform.position == new Vector3(0.5f, 0f, -4f));
         Assert.Equal(Color.red, (Color)pool.oggettiPool[0].GetComponent<ParticleSystem>().main.startColor.colorMin);
+
+        // A finger drawing across the sky takes a trail along with it.
+        Host.TouchDown(1, new Vector2(300f, 300f));
+        Host.Step();
+        foreach (var punto in new[] { new Vector2(400f, 400f), new Vector2(600f, 400f) })
+        {
+            Host.TouchMove(1, punto);
+            Host.Step();
+        }
+        Assert.True(Vector3.Distance(new Vector3(1f, -1f, 0f), fuochi.poolScie.oggettiPool[0].transform.position) < 1e-4f);
     }
 
     [Fact]
-    public void HaircutScissorsCloseOnTheFingerAndReopenTowardTheNextHair()
+    public void HaircutClosingScissorsCutTheHairAndReopenTowardTheNextUncutOne()
     {
         ControllerForbici forbici = null;
         AudioManager audio = null;
@@ -806,15 +970,21 @@ public class ToysPart1Tests : TestBase
             forbici.dito.transform.position = new Vector3(2f, 0f, 0f);
             forbici.ditoCollider = forbici.dito.AddComponent<DynamicBoneCollider>();
             forbici.colliderForbice = new GameObject("ColliderForbice");
+            forbici.colliderForbice.AddComponent<BoxCollider>();
             forbici.contenitoreCapelli = new GameObject("Chioma").transform;
-            capello = Nuovo<Capello>("Capello", forbici.contenitoreCapelli);
-            capello.tag = "Capello";
-            capello.transform.position = new Vector3(-3f, 0f, 0f);
-            capello.gameObject.AddComponent<BoxCollider2D>();
-            capello.dynamicBone = capello.gameObject.AddComponent<DynamicBone>();
-            capello.meshRenderer = capello.gameObject.AddComponent<SkinnedMeshRenderer>();
-            capello.materialeCapelloDaTagliare = new Material((Shader)null);
-            capello.controller = forbici;
+            foreach (float x in new[] { -5f, -3f })
+            {
+                capello = Nuovo<Capello>("Capello", forbici.contenitoreCapelli);
+                capello.tag = "Capello";
+                capello.transform.position = new Vector3(x, 0f, 0f);
+                capello.gameObject.AddComponent<BoxCollider2D>();
+                capello.gameObject.AddComponent<BoxCollider>();
+                capello.dynamicBone = capello.gameObject.AddComponent<DynamicBone>();
+                capello.meshRenderer = capello.gameObject.AddComponent<SkinnedMeshRenderer>();
+                capello.materialeCapelloDaTagliare = new Material((Shader)null);
+                capello.materialeCapelloTagliato = new Material((Shader)null);
+                capello.controller = forbici;
+            }
             var mano = Nuovo<Touchable>("Mano");
             mano.transform.position = new Vector3(0f, -3f, 0f);
             mano.gameObject.AddComponent<BoxCollider>().size = new Vector3(2f, 2f, 1f);
@@ -832,9 +1002,13 @@ public class ToysPart1Tests : TestBase
         Assert.Same(capello.materialeCapelloDaTagliare, capello.meshRenderer.sharedMaterial);
         Assert.Equal(2, Suoni(audio));
 
+        Host.Trigger(forbici.colliderForbice, capello.gameObject);
+        Assert.True(capello.tagliato);
+        Assert.Same(capello.materialeCapelloTagliato, capello.meshRenderer.sharedMaterial);
+
         Host.TouchUp(0);
         Host.StepSeconds(0.5f);
-        Assert.Equal(new Vector3(-3f, 0f, 0f), forbici.dito.transform.position);
+        Assert.Equal(new Vector3(-5f, 0f, 0f), forbici.dito.transform.position);
         Assert.Equal(1f, forbici.aperturaForbici, 3);
         Assert.Equal(3, Suoni(audio));
     }
@@ -1103,9 +1277,10 @@ public class ToysPart1Tests : TestBase
     }
 
     [Fact]
-    public void KalimbaTinesRingAsTheFingerSlidesOffThem()
+    public void KalimbaTinesRingAsTheFingerSlidesOffThemAndTheHintHidesWhenIdle()
     {
         TastoKalimba[] tasti = new TastoKalimba[2];
+        ControllerKalimba kalimba = null;
         Host.Build(() =>
         {
             Telecamera();
@@ -1121,9 +1296,12 @@ public class ToysPart1Tests : TestBase
                 var tasto = tasti[i];
                 tasti[i].gameObject.AddComponent<Touchable>().eventi.onExit.AddListener(t => tasto.OnExit());
             }
-            Nuovo<ControllerKalimba>("Kalimba").dito = Nuovo<SpriteRenderer>("Dito");
+            kalimba = Nuovo<ControllerKalimba>("Kalimba");
+            kalimba.dito = Nuovo<SpriteRenderer>("Dito");
+            kalimba.dito.enabled = false;
         });
         Host.Step();
+        Assert.True(kalimba.dito.enabled);
 
         Host.TouchDown(0, new Vector2(500f, 500f));
         Host.Step();
@@ -1140,5 +1318,11 @@ public class ToysPart1Tests : TestBase
             Assert.Equal(new[] { "Click" }, Host.AnimatorTriggers(tasto.GetComponent<Animator>()));
             Assert.True(tasto.particella.isPlaying);
         }
+
+        Host.StepSeconds(6f);
+        Assert.False(kalimba.dito.enabled);
+        kalimba.MostraTutorial();
+        Host.Step();
+        Assert.True(kalimba.dito.enabled);
     }
 }
