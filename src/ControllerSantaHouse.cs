@@ -196,6 +196,10 @@ public class ControllerSantaHouse : MonoBehaviour
 
         canTouchGnomo = false;
 
+        // The head's one-shot calls cosaFare at the end of its cycle, which draws a letter.
+        AudioManager.Instance.Play(suonoGnomo);
+        scritpTestaGnomo.PlayOneShot();
+
         // Only the first gnome clip's length sets the lockout, whatever the array holds.
         StartCoroutine(RiabilitaGnomo());
     }

@@ -518,6 +518,7 @@ public class ToysPart2Tests : TestBase
         AudioManager audio = null;
         Host.Build(() =>
         {
+            Telecamera();
             audio = new GameObject("AudioManager").AddComponent<AudioManager>();
             casa = new GameObject("SantaHouse").AddComponent<ControllerSantaHouse>();
             casa.containerLettere = new GameObject("Lettere").transform;
@@ -533,22 +534,29 @@ public class ToysPart2Tests : TestBase
             casa.scritpTestaGnomo = new GameObject("TestaGnomo").AddComponent<Scala>();
             casa.scritpTestaGnomo.curva = AnimationCurve.Linear(0f, 0f, 1f, 1f);
             casa.scritpTestaGnomo.velocita = 2f;
-            casa.scritpTestaGnomo.isPlaying = true;
+            casa.scritpTestaGnomo.dontRunEveryFrame = true;
+            casa.scritpTestaGnomo.scalaFinale = new Vector3(2f, 2f, 2f);
             casa.scritpTestaGnomo.eventiAnimazione = new EventoAnimazione[0];
+            casa.suonoGnomo = new[] { Clip("gnomo") };
             casa.suonoLetteraPresa = Clip("lettera");
             casa.scrittaContatore = new GameObject("Contatore").AddComponent<TMPro.TextMeshPro>();
+            NuovoTouchable("Gnomo", Vector3.zero, Vector3.one).eventi.onPress.AddListener(_ => casa.PremiGnomo());
         });
         Host.StepSeconds(0.6f);
+        Assert.Equal(2, casa.listaLettereDaEstrarre.Count);
 
-        var apparse = casa.listaLettereDaEstrarre.Count;
-        Assert.Equal(1, apparse);
+        Host.TouchDown(0, Schermo(0f, 0f));
+        Host.StepSeconds(0.3f);
+        Assert.True(casa.scritpTestaGnomo.transform.localScale.x > 1f);
+        Host.StepSeconds(0.3f);
+        Assert.Single(casa.listaLettereDaEstrarre);
         var lettera = casa.containerLettere.Cast<Transform>().Single(t => t.gameObject.activeSelf).gameObject;
         Assert.True(lettera.GetComponent<Renderer>().enabled);
 
         casa.LetteraPresa(lettera);
         Assert.Equal("1", casa.scrittaContatore.text);
         Assert.False(lettera.activeSelf);
-        Assert.Equal(1, Suoni(audio));
+        Assert.Equal(2, Suoni(audio));
     }
 
     [Fact]
