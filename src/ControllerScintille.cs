@@ -35,6 +35,7 @@ public class ControllerScintille : MonoBehaviour
     {
         ordigno.OnSpento += OrdignoSpento;
         ordigno.OnGettatoViaCompletamente += OrdignoButtatoViaCompletamente;
+        ordigno.Inizializza((OrdignoPirotecnico.TipoOrdigno)ordignoDaSpawnare);
         // Speed lies in 0 to 0.1 per frame; spin lies in 1 to 11 degrees per second.
         velocitaMovimento = Random.value / 10f;
         velocitaRotazione = 1 + Random.value * 10f;

@@ -38,6 +38,7 @@ public class OrdignoPirotecnico : MonoBehaviour
 	/// </summary>
 	public void Inizializza(OrdignoPirotecnico.TipoOrdigno tipoOrdigno)
 	{
+		this.tipoOrdigno = tipoOrdigno;
 	}
 
 	/// <summary>
@@ -101,6 +102,18 @@ public class OrdignoPirotecnico : MonoBehaviour
 	/// </summary>
 	public void GettaVia(Vector3 direzioneMovimento)
 	{
+		this.isGettandoVia = true;
+		Vector3 metaArea = this.areaDiGioco.dimensione / 2f;
+		Vector3 arrivo = Vector3.Max(this.areaDiGioco.posizione - metaArea, Vector3.Min(this.areaDiGioco.posizione + metaArea, base.transform.localPosition + direzioneMovimento));
+		this.tweenGettatoVia = LorrariaTween.Muovi(base.gameObject, arrivo, this.curvaTraiettoriaGettato[this.curvaTraiettoriaGettato.length - 1].time).SetCurvaAnimazione(this.curvaTraiettoriaGettato).SetOnComplete(delegate
+		{
+			this.isGettandoVia = false;
+			Action onGettatoViaCompletamente = this.OnGettatoViaCompletamente;
+			if (onGettatoViaCompletamente != null)
+			{
+				onGettatoViaCompletamente();
+			}
+		});
 	}
 
 	/// <summary>
@@ -108,6 +121,12 @@ public class OrdignoPirotecnico : MonoBehaviour
 	/// </summary>
 	public void RiprendiAlVolo()
 	{
+		if (!this.isGettandoVia)
+		{
+			return;
+		}
+		LorrariaTween.Cancella(this.tweenGettatoVia);
+		this.isGettandoVia = false;
 	}
 
 	[Token(Token = "0x4001B07")]

@@ -585,12 +585,21 @@ public class ToysPart2Tests : TestBase
             scintille.ordigno = ordigno;
             scintille.suono = scintille.gameObject.AddComponent<AudioSource>();
             scintille.particelleFumo = new GameObject("Fumo").AddComponent<ParticleSystem>();
+            scintille.ordignoDaSpawnare = 1;
+            ordigno.areaDiGioco = new Box { dimensione = new Vector3(4f, 4f, 4f) };
+            ordigno.curvaTraiettoriaGettato = AnimationCurve.Linear(0f, 0f, 1f, 1f);
             var zona = NuovoTouchable("Zona", Vector3.zero, new Vector3(10f, 10f, 1f));
             zona.eventi.onPress.AddListener(scintille.OnPress);
+            zona.eventi.onPress.AddListener(_ => ordigno.RiprendiAlVolo());
             zona.eventi.onRelease.AddListener(scintille.OnRelease);
+            var accelerometro = new GameObject("Accelerometro").AddComponent<AccelerometroEventi>();
+            (accelerometro.sogliaMagnitudineFermo, accelerometro.sogliaTempoFermo, accelerometro.frequenzaPolling) = (0.5f, 0.05f, 0.01f);
+            (accelerometro.onMuovi, accelerometro.onUpdate, accelerometro.onFerma) = (new UnityEventVector3(), new UnityEventVector3(), new UnityEventVector3());
+            accelerometro.onMuovi.AddListener(ordigno.GettaVia);
         });
         Host.Step();
         Assert.True(ordigno.gruppiParticelle[0].particelle[0].isPlaying);
+        Assert.Equal(OrdignoPirotecnico.TipoOrdigno.BacchettaScintillante, ordigno.tipoOrdigno);
 
         Host.TouchDown(0, Schermo(0f, 0f));
         Host.Step();
@@ -606,6 +615,23 @@ public class ToysPart2Tests : TestBase
         var posizione = scintille.transform.position;
         Host.Step();
         Assert.True(scintille.transform.position == posizione);
+
+        Host.SetAcceleration(new Vector3(3f, 1f, 0f));
+        Host.StepSeconds(0.5f);
+        Assert.True(ordigno.isGettandoVia && ordigno.transform.localPosition.x > 0.5f);
+        Host.StepSeconds(0.6f);
+        Assert.True(ordigno.transform.localPosition == new Vector3(2f, 1f, 0f) && !ordigno.isGettandoVia);
+        Assert.True(scintille.transform.position != posizione);
+
+        Host.SetAcceleration(Vector3.zero);
+        Host.StepSeconds(0.2f);
+        Host.SetAcceleration(new Vector3(-1f, 0f, 0f));
+        Host.StepSeconds(0.5f);
+        Host.TouchDown(0, Schermo(0f, 0f));
+        Host.Step();
+        var presa = ordigno.transform.localPosition;
+        Host.StepSeconds(0.6f);
+        Assert.True(ordigno.transform.localPosition == presa && presa.x < 2f && presa.x > 1f);
     }
 
     [Fact]
