@@ -163,17 +163,27 @@ public class ControllerPellicola : MonoBehaviour
 	{
 	}
 
+	/// <summary>
+	/// The next model of modelli (after the last, the first) comes in a new round of the box.
+	/// </summary>
 	public void CambiaSmartphone()
 	{
+		if (isRicominciando)
+			return;
+		tipoSmartphone = modelli[(Array.FindIndex(modelli, m => m.tipoSmartphone == tipoSmartphone) + 1) % modelli.Length].tipoSmartphone;
+		Ricomincia();
 	}
 
 	/// <summary>
 	/// Because Start returns IEnumerator, Unity runs it as a coroutine rather than as a plain
-	/// method.
+	/// method. The box, closed in the scene, opens.
 	/// </summary>
 	private IEnumerator Start()
 	{
-		return null;
+		posizioneScatolaIniziale = containerScatola.localPosition;
+		rotazioneCoperchioAperto = posizioneCoperchioAperto.localRotation;
+		yield return new WaitForSeconds(0.5f);
+		ApriScatola(0.5f);
 	}
 
 	/// <summary>
@@ -236,19 +246,46 @@ public class ControllerPellicola : MonoBehaviour
 
 	private void ApriScatola(float tempo)
 	{
+		LorrariaTween.Muovi(coperchio.gameObject, posizioneCoperchioAperto.localPosition, tempo);
+		LorrariaTween.Ruota(coperchio.gameObject, rotazioneCoperchioAperto, tempo);
+		AudioManager.Instance.Play(suonoScatolaAperta);
 	}
 
 	private void ChiudiScatola(float tempo)
 	{
+		LorrariaTween.Muovi(coperchio.gameObject, posizioneCoperchioChiuso.localPosition, tempo);
+		LorrariaTween.Ruota(coperchio.gameObject, rotazioneCoperchioChiuso.localRotation, tempo);
+		AudioManager.Instance.Play(suonoScatolaChiusa);
 	}
 
 	private void Ricomincia()
 	{
+		if (!isRicominciando)
+			StartCoroutine(RicominciaCoroutine());
 	}
 
+	/// <summary>
+	/// The box closes and goes out; the phone of tipoSmartphone goes in with a new film; the box
+	/// comes back in and opens.
+	/// </summary>
 	private IEnumerator RicominciaCoroutine()
 	{
-		return null;
+		isRicominciando = true;
+		ChiudiScatola(0.5f);
+		yield return new WaitForSeconds(0.5f);
+		LorrariaTween.Muovi(containerScatola.gameObject, posizioneScatolaEsce.localPosition, 0.5f);
+		yield return new WaitForSeconds(0.5f);
+		ModelloSmartphone modello = Array.Find(modelli, m => m.tipoSmartphone == tipoSmartphone);
+		meshSmartphone.mesh = modello.mesh;
+		meshOmbra.mesh = modello.ombra;
+		bottoneIphone6.SetActive(tipoSmartphone == TipoSmartphone.iPhone6);
+		tweenInerziaPellicola?.Cancella();
+		parteStaccata.localPosition = posizioneInizialeStaccata.localPosition;
+		containerScatola.localPosition = posizioneScatolaEntra.localPosition;
+		LorrariaTween.Muovi(containerScatola.gameObject, posizioneScatolaIniziale, 0.5f);
+		yield return new WaitForSeconds(0.5f);
+		ApriScatola(0.5f);
+		isRicominciando = false;
 	}
 
 	/// <summary>

@@ -1022,16 +1022,26 @@ public class ToysPart2Tests : TestBase
     public void ScreenProtectorFingerPushesTheBubbleAndTheFilmPeelsOffOnlyAfterALongPull()
     {
         ControllerPellicola pellicola = null;
-        GameObject bolla = null;
+        GameObject bolla = null, bottone = null;
+        AudioManager audio = null;
         Host.Build(() =>
         {
             Telecamera();
+            audio = new GameObject("AudioManager").AddComponent<AudioManager>();
             pellicola = new GameObject("Pellicola").AddComponent<ControllerPellicola>();
             (pellicola.velocitaLerpSegueDito, pellicola.velocitaMovimentoBolle, pellicola.sogliaSwipe, pellicola.velocitaRitorno, pellicola.velocitaPeelOff) = (100f, 1f, 500f, 2f, 2f);
             pellicola.curvaAnimazioneRitorno = pellicola.curvaAnimazionePeelOff = AnimationCurve.Linear(0f, 0f, 1f, 1f);
             Transform Punto(string nome, float x, float y) { var t = new GameObject(nome).transform; t.position = new Vector3(x, y, 0f); return t; }
             (pellicola.parteStaccata, pellicola.posizioneInizialeStaccata, pellicola.posizioneArrivoPeelOff) = (Punto("Staccata", 0f, 0f), Punto("Iniziale", 0f, 0f), Punto("PeelOff", 10f, 0f));
             (pellicola.limiteAlto, pellicola.limiteBasso) = (Punto("Alto", 0f, 3f), Punto("Basso", 0f, -3f));
+            (pellicola.coperchio, pellicola.posizioneCoperchioChiuso, pellicola.rotazioneCoperchioChiuso) = (Punto("Coperchio", 0f, -6f), Punto("Chiuso", 0f, -6f), Punto("RotazioneChiuso", 0f, 0f));
+            (pellicola.posizioneCoperchioAperto = Punto("Aperto", 0f, -4f)).rotation = Quaternion.Euler(-90f, 0f, 0f);
+            (pellicola.containerScatola, pellicola.posizioneScatolaEsce, pellicola.posizioneScatolaEntra) = (Punto("Scatola", 0f, -6f), Punto("Esce", 10f, -6f), Punto("Entra", -10f, -6f));
+            pellicola.modelli = new[] { ControllerPellicola.TipoSmartphone.iPhone6, ControllerPellicola.TipoSmartphone.iPhoneX }.Select(t => new ControllerPellicola.ModelloSmartphone { tipoSmartphone = t, mesh = new Mesh(), ombra = new Mesh() }).ToArray();
+            (pellicola.meshSmartphone, pellicola.meshOmbra) = (new GameObject("Smartphone").AddComponent<MeshFilter>(), new GameObject("Ombra").AddComponent<MeshFilter>());
+            (pellicola.bottoneIphone6, pellicola.suonoScatolaAperta, pellicola.suonoScatolaChiusa) = (new GameObject("BottoneHome"), Clip("aperta"), Clip("chiusa"));
+            bottone = new GameObject("CambiaSmartphone");
+            bottone.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(pellicola.CambiaSmartphone);
             bolla = new GameObject("Bolla");
             bolla.transform.position = new Vector3(0.2f, 0f, -0.6f);
             bolla.AddComponent<SphereCollider>();
@@ -1059,5 +1069,15 @@ public class ToysPart2Tests : TestBase
         Host.TouchUp(1);
         Host.StepSeconds(1f);
         Assert.True(pellicola.parteStaccata.position == new Vector3(10f, 0f, 0f));
+        Assert.True(pellicola.coperchio.position == new Vector3(0f, -4f, 0f) && Suoni(audio) == 1);
+
+        Host.Click(bottone);
+        Host.StepSeconds(0.6f);
+        Assert.True(pellicola.coperchio.position == new Vector3(0f, -6f, 0f) && pellicola.coperchio.rotation == Quaternion.identity);
+        Host.StepSeconds(1.5f);
+        Assert.Same(pellicola.modelli[1].mesh, pellicola.meshSmartphone.sharedMesh);
+        Assert.False(pellicola.bottoneIphone6.activeSelf);
+        Assert.True(pellicola.parteStaccata.position == Vector3.zero && pellicola.containerScatola.position == new Vector3(0f, -6f, 0f));
+        Assert.True(pellicola.coperchio.position == new Vector3(0f, -4f, 0f) && Suoni(audio) == 3);
     }
 }
