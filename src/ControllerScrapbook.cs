@@ -260,6 +260,8 @@ public class ControllerScrapbook : MonoBehaviour
 
     public void ToggleRitaglia()
     {
+        if (!IsOggettoSelezionato()) return;
+        oggettoSelezionato.ToggleRitagliato();
     }
 
     /// <summary>
