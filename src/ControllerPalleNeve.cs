@@ -30,7 +30,7 @@ public partial class ControllerPalleNeve : MonoBehaviour
 	// Indica la potenza Iniziale della rotazione  del pupazzo
 	private float potenzaInclinazioneIniziale;
 
-	// Inizializza il lowPassFilterFactor
+	// Inizializza il lowPassFilterFactor e la potenza iniziale della rotazione del pupazzo
 	private void Start()
 	{
 		Vector3 vector = new Vector3(100f, 0f, 0f);
@@ -38,6 +38,8 @@ public partial class ControllerPalleNeve : MonoBehaviour
 		this.lowPassValue = vector;
 
 		this.lowPassFilterFactor = 1f;
+
+		this.potenzaInclinazioneIniziale = this.potenzaInclinazione;
 	}
 	
 	// Una scossa piu' forte della soglia sveglia le palline

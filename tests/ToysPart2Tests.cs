@@ -332,6 +332,7 @@ public class ToysPart2Tests : TestBase
         {
             neve = new GameObject("PalleNeve").AddComponent<ControllerPalleNeve>();
             neve.testaPupazzo = new GameObject("Testa").transform;
+            neve.potenzaInclinazione = 100f;
             palla = new GameObject("Palla").AddComponent<Rigidbody2D>();
             neve.palleRigid = new[] { palla };
         });
@@ -341,6 +342,7 @@ public class ToysPart2Tests : TestBase
         Host.SetAcceleration(new Vector3(0.5f, -1f, -0.5f));
         Host.Step();
         Assert.True(palla.velocity.x > 0f && palla.velocity.y < 0f);
+        Assert.InRange(neve.testaPupazzo.localEulerAngles.y, 351.5f, 352.5f);
 
         neve.PupazzoPremuto();
         Assert.False(palla.IsSleeping());
