@@ -313,14 +313,19 @@ public class ControllerPaperShred : MonoBehaviour
         }
     }
     /// <summary>
-    /// Moves to the next sheet and raises the bin level. When the new index is the last sheet, the
-    /// stack ends after 1.5 s; if there is no next sheet, it ends at once.
+    /// Raises the bin level and moves to the next sheet; once the last sheet is shredded, the
+    /// stack ends.
     /// </summary>
     private void FoglioFinito()
     {
         foglioInShredder = null;
         suonoShredder.Stop();
         modalitaAttuale = Modalita.MettiFoglio;
+
+        // verifica per il serbatoio: crescita in base al numero di fogli
+        riempimentoSerbatoio += incrementoCartacciaPerFoglio;
+        AggiornaRiempimento(riempimentoSerbatoio);
+
         if (foglioCorrente < (numeroFogliNellaRisma - 1))
         {
             progressoFoglio = 0;
@@ -332,18 +337,7 @@ public class ControllerPaperShred : MonoBehaviour
             }
             rismaFogli[foglioCorrente].gameObject.SetActive(true);
 
-
-            // verifica per il serbatoio: crescita in base al numero di fogli
-            riempimentoSerbatoio += incrementoCartacciaPerFoglio;
-            AggiornaRiempimento(riempimentoSerbatoio);
-
             foglioInMano = rismaFogli[foglioCorrente];
-
-            if (foglioCorrente >= (numeroFogliNellaRisma - 1))
-            {
-                StartCoroutine(WaterSortScene.ExecuteAfterSeconds(1.5f, RismaFinita));
-                return;
-            }
 
             return;
         }

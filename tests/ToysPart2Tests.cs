@@ -741,6 +741,7 @@ public class ToysPart2Tests : TestBase
         {
             Telecamera();
             Host.SetLayerName(5, "UI");
+            Host.RegisterResource("variables", ScriptableObject.CreateInstance<WSVariablesSettings>());
             shredder = new GameObject("PaperShred").AddComponent<ControllerPaperShred>();
             shredder.modalitaAttuale = ControllerPaperShred.Modalita.MettiFoglio;
             shredder.numeroFogliNellaRisma = 3;
@@ -772,18 +773,21 @@ public class ToysPart2Tests : TestBase
         var primo = shredder.foglioInMano;
         primo.GetComponent<Touchable>().eventi.onPress.AddListener(shredder.OnPressTriggerFoglio);
 
-        Host.MouseDown(Schermo(-2f, 0f));
-        Host.Step();
-        Host.MouseMove(Schermo(2f, 0f));
-        Host.Step(2);
-        Host.MouseUp(Schermo(2f, 0f));
-        Host.Step();
-        Assert.Null(shredder.foglioInMano);
-
-        Host.TouchDown(1, Schermo(2f, 2f));
-        Host.Step();
-        Host.TouchUp(1);
-        Host.Step();
+        void Metti()
+        {
+            Host.MouseDown(Schermo(-2f, 0f));
+            Host.Step();
+            Host.MouseMove(Schermo(2f, 0f));
+            Host.Step(2);
+            Host.MouseUp(Schermo(2f, 0f));
+            Host.Step();
+            Assert.Null(shredder.foglioInMano);
+            Host.TouchDown(1, Schermo(2f, 2f));
+            Host.Step();
+            Host.TouchUp(1);
+            Host.Step();
+        }
+        Metti();
         Assert.Equal(ControllerPaperShred.Modalita.TritaFoglio, shredder.modalitaAttuale);
 
         Host.TouchDown(2, Schermo(2f, 2f));
@@ -797,6 +801,17 @@ public class ToysPart2Tests : TestBase
         Assert.Same(shredder.rismaFogli[1], shredder.foglioInMano);
         Assert.Equal(1f / 3f, shredder.riempimentoSerbatoio, 3);
         Assert.Equal(ControllerPaperShred.Modalita.MettiFoglio, shredder.modalitaAttuale);
+
+        for (int i = 0; i < 2; i++)
+        {
+            Metti();
+            Host.TouchDown(2, Schermo(2f, 2f));
+            Host.StepSeconds(0.7f);
+            Host.TouchUp(2);
+            Host.Step();
+        }
+        Assert.Equal(1f, shredder.riempimentoSerbatoio, 3);
+        Assert.False(shredder.triggerCollider.enabled);
     }
 
     [Fact]
