@@ -207,6 +207,8 @@ public class ToysPart2Tests : TestBase
             controller.limiteSchermoBassoDx = new GameObject("BassoDx").transform;
             controller.scrittaPunti = new GameObject("Punti").AddComponent<TextMesh>();
             controller.particelleBottone = new GameObject("Particelle").AddComponent<ParticleSystem>();
+            var main = controller.particelleBottone.main;
+            main.playOnAwake = false;
             controller.source = controller.gameObject.AddComponent<AudioSource>();
             var bottone = new GameObject("Bottone");
             bottone.transform.position = new Vector3(3f, 3f, 0f);
@@ -227,16 +229,21 @@ public class ToysPart2Tests : TestBase
             sinistro.eventi.onRelease.AddListener(controller.OnReleaseLeftButton);
         });
         Host.Step(2);
-        Assert.True(controller.cursoreManina.activeSelf);
+        Assert.True(controller.cursoreManina.activeSelf && !controller.particelleBottone.isPlaying);
+        Assert.Equal(0.48f, controller.mouse.position.magnitude, 3);
 
         Host.TouchDown(0, Schermo(-1f, -3f));
-        Host.Step();
+        Host.Step(2);
+        var mesh = controller.GetComponentInChildren<ClickDelMouse>().pulsanteMesh;
+        Assert.True(mesh.localPosition.z < 0f);
+        Host.StepSeconds(0.3f);
         Host.TouchUp(0);
-        Host.Step();
+        Host.StepSeconds(0.5f);
 
         Assert.Equal("1", controller.scrittaPunti.text);
         Assert.True(controller.particelleBottone.isPlaying);
         Assert.Equal(2, Host.OneShots(controller.source));
+        Assert.Equal(0.0005f, mesh.localPosition.z, 5);
     }
 
     [Fact]
