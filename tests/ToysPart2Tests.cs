@@ -219,6 +219,8 @@ public class ToysPart2Tests : TestBase
             controller.limiteSchermoBassoDx = new GameObject("BassoDx").transform;
             controller.scrittaPunti = new GameObject("Punti").AddComponent<TextMesh>();
             controller.particelleBottone = new GameObject("Particelle").AddComponent<ParticleSystem>();
+            var main = controller.particelleBottone.main;
+            main.playOnAwake = false;
             controller.source = controller.gameObject.AddComponent<AudioSource>();
             var bottone = new GameObject("Bottone");
             bottone.transform.position = new Vector3(3f, 3f, 0f);
@@ -239,16 +241,21 @@ public class ToysPart2Tests : TestBase
             sinistro.eventi.onRelease.AddListener(controller.OnReleaseLeftButton);
         });
         Host.Step(2);
-        Assert.True(controller.cursoreManina.activeSelf);
+        Assert.True(controller.cursoreManina.activeSelf && !controller.particelleBottone.isPlaying);
+        Assert.Equal(0.48f, controller.mouse.position.magnitude, 3);
 
         Host.TouchDown(0, Schermo(-1f, -3f));
-        Host.Step();
+        Host.Step(2);
+        var mesh = controller.GetComponentInChildren<ClickDelMouse>().pulsanteMesh;
+        Assert.True(mesh.localPosition.z < 0f);
+        Host.StepSeconds(0.3f);
         Host.TouchUp(0);
-        Host.Step();
+        Host.StepSeconds(0.5f);
 
         Assert.Equal("1", controller.scrittaPunti.text);
         Assert.True(controller.particelleBottone.isPlaying);
         Assert.Equal(2, Host.OneShots(controller.source));
+        Assert.Equal(0.0005f, mesh.localPosition.z, 5);
     }
 
     [Fact]
@@ -401,6 +408,7 @@ public class ToysPart2Tests : TestBase
         {
             neve = new GameObject("PalleNeve").AddComponent<ControllerPalleNeve>();
             neve.testaPupazzo = new GameObject("Testa").transform;
+            neve.potenzaInclinazione = 100f;
             palla = new GameObject("Palla").AddComponent<Rigidbody2D>();
             neve.palleRigid = new[] { palla };
         });
@@ -410,6 +418,7 @@ public class ToysPart2Tests : TestBase
         Host.SetAcceleration(new Vector3(0.5f, -1f, -0.5f));
         Host.Step();
         Assert.True(palla.velocity.x > 0f && palla.velocity.y < 0f);
+        Assert.InRange(neve.testaPupazzo.localEulerAngles.y, 351.5f, 352.5f);
 
         neve.PupazzoPremuto();
         Assert.False(palla.IsSleeping());
@@ -623,6 +632,7 @@ public class ToysPart2Tests : TestBase
         AudioManager audio = null;
         Host.Build(() =>
         {
+            Telecamera();
             audio = new GameObject("AudioManager").AddComponent<AudioManager>();
             casa = new GameObject("SantaHouse").AddComponent<ControllerSantaHouse>();
             casa.containerLettere = new GameObject("Lettere").transform;
@@ -638,22 +648,29 @@ public class ToysPart2Tests : TestBase
             casa.scritpTestaGnomo = new GameObject("TestaGnomo").AddComponent<Scala>();
             casa.scritpTestaGnomo.curva = AnimationCurve.Linear(0f, 0f, 1f, 1f);
             casa.scritpTestaGnomo.velocita = 2f;
-            casa.scritpTestaGnomo.isPlaying = true;
+            casa.scritpTestaGnomo.dontRunEveryFrame = true;
+            casa.scritpTestaGnomo.scalaFinale = new Vector3(2f, 2f, 2f);
             casa.scritpTestaGnomo.eventiAnimazione = new EventoAnimazione[0];
+            casa.suonoGnomo = new[] { Clip("gnomo") };
             casa.suonoLetteraPresa = Clip("lettera");
             casa.scrittaContatore = new GameObject("Contatore").AddComponent<TMPro.TextMeshPro>();
+            NuovoTouchable("Gnomo", Vector3.zero, Vector3.one).eventi.onPress.AddListener(_ => casa.PremiGnomo());
         });
         Host.StepSeconds(0.6f);
+        Assert.Equal(2, casa.listaLettereDaEstrarre.Count);
 
-        var apparse = casa.listaLettereDaEstrarre.Count;
-        Assert.Equal(1, apparse);
+        Host.TouchDown(0, Schermo(0f, 0f));
+        Host.StepSeconds(0.3f);
+        Assert.True(casa.scritpTestaGnomo.transform.localScale.x > 1f);
+        Host.StepSeconds(0.3f);
+        Assert.Single(casa.listaLettereDaEstrarre);
         var lettera = casa.containerLettere.Cast<Transform>().Single(t => t.gameObject.activeSelf).gameObject;
         Assert.True(lettera.GetComponent<Renderer>().enabled);
 
         casa.LetteraPresa(lettera);
         Assert.Equal("1", casa.scrittaContatore.text);
         Assert.False(lettera.activeSelf);
-        Assert.Equal(1, Suoni(audio));
+        Assert.Equal(2, Suoni(audio));
     }
 
     [Fact]
@@ -682,12 +699,21 @@ public class ToysPart2Tests : TestBase
             scintille.ordigno = ordigno;
             scintille.suono = scintille.gameObject.AddComponent<AudioSource>();
             scintille.particelleFumo = new GameObject("Fumo").AddComponent<ParticleSystem>();
+            scintille.ordignoDaSpawnare = 1;
+            ordigno.areaDiGioco = new Box { dimensione = new Vector3(4f, 4f, 4f) };
+            ordigno.curvaTraiettoriaGettato = AnimationCurve.Linear(0f, 0f, 1f, 1f);
             var zona = NuovoTouchable("Zona", Vector3.zero, new Vector3(10f, 10f, 1f));
             zona.eventi.onPress.AddListener(scintille.OnPress);
+            zona.eventi.onPress.AddListener(_ => ordigno.RiprendiAlVolo());
             zona.eventi.onRelease.AddListener(scintille.OnRelease);
+            var accelerometro = new GameObject("Accelerometro").AddComponent<AccelerometroEventi>();
+            (accelerometro.sogliaMagnitudineFermo, accelerometro.sogliaTempoFermo, accelerometro.frequenzaPolling) = (0.5f, 0.05f, 0.01f);
+            (accelerometro.onMuovi, accelerometro.onUpdate, accelerometro.onFerma) = (new UnityEventVector3(), new UnityEventVector3(), new UnityEventVector3());
+            accelerometro.onMuovi.AddListener(ordigno.GettaVia);
         });
         Host.Step();
         Assert.True(ordigno.gruppiParticelle[0].particelle[0].isPlaying);
+        Assert.Equal(OrdignoPirotecnico.TipoOrdigno.BacchettaScintillante, ordigno.tipoOrdigno);
 
         Host.TouchDown(0, Schermo(0f, 0f));
         Host.Step();
@@ -703,6 +729,23 @@ public class ToysPart2Tests : TestBase
         var posizione = scintille.transform.position;
         Host.Step();
         Assert.True(scintille.transform.position == posizione);
+
+        Host.SetAcceleration(new Vector3(3f, 1f, 0f));
+        Host.StepSeconds(0.5f);
+        Assert.True(ordigno.isGettandoVia && ordigno.transform.localPosition.x > 0.5f);
+        Host.StepSeconds(0.6f);
+        Assert.True(ordigno.transform.localPosition == new Vector3(2f, 1f, 0f) && !ordigno.isGettandoVia);
+        Assert.True(scintille.transform.position != posizione);
+
+        Host.SetAcceleration(Vector3.zero);
+        Host.StepSeconds(0.2f);
+        Host.SetAcceleration(new Vector3(-1f, 0f, 0f));
+        Host.StepSeconds(0.5f);
+        Host.TouchDown(0, Schermo(0f, 0f));
+        Host.Step();
+        var presa = ordigno.transform.localPosition;
+        Host.StepSeconds(0.6f);
+        Assert.True(ordigno.transform.localPosition == presa && presa.x < 2f && presa.x > 1f);
     }
 
     [Fact]
@@ -844,6 +887,7 @@ public class ToysPart2Tests : TestBase
         {
             Telecamera();
             Host.SetLayerName(5, "UI");
+            Host.RegisterResource("variables", ScriptableObject.CreateInstance<WSVariablesSettings>());
             shredder = new GameObject("PaperShred").AddComponent<ControllerPaperShred>();
             shredder.modalitaAttuale = ControllerPaperShred.Modalita.MettiFoglio;
             shredder.numeroFogliNellaRisma = 3;
@@ -875,18 +919,21 @@ public class ToysPart2Tests : TestBase
         var primo = shredder.foglioInMano;
         primo.GetComponent<Touchable>().eventi.onPress.AddListener(shredder.OnPressTriggerFoglio);
 
-        Host.MouseDown(Schermo(-2f, 0f));
-        Host.Step();
-        Host.MouseMove(Schermo(2f, 0f));
-        Host.Step(2);
-        Host.MouseUp(Schermo(2f, 0f));
-        Host.Step();
-        Assert.Null(shredder.foglioInMano);
-
-        Host.TouchDown(1, Schermo(2f, 2f));
-        Host.Step();
-        Host.TouchUp(1);
-        Host.Step();
+        void Metti()
+        {
+            Host.MouseDown(Schermo(-2f, 0f));
+            Host.Step();
+            Host.MouseMove(Schermo(2f, 0f));
+            Host.Step(2);
+            Host.MouseUp(Schermo(2f, 0f));
+            Host.Step();
+            Assert.Null(shredder.foglioInMano);
+            Host.TouchDown(1, Schermo(2f, 2f));
+            Host.Step();
+            Host.TouchUp(1);
+            Host.Step();
+        }
+        Metti();
         Assert.Equal(ControllerPaperShred.Modalita.TritaFoglio, shredder.modalitaAttuale);
 
         Host.TouchDown(2, Schermo(2f, 2f));
@@ -900,6 +947,17 @@ public class ToysPart2Tests : TestBase
         Assert.Same(shredder.rismaFogli[1], shredder.foglioInMano);
         Assert.Equal(1f / 3f, shredder.riempimentoSerbatoio, 3);
         Assert.Equal(ControllerPaperShred.Modalita.MettiFoglio, shredder.modalitaAttuale);
+
+        for (int i = 0; i < 2; i++)
+        {
+            Metti();
+            Host.TouchDown(2, Schermo(2f, 2f));
+            Host.StepSeconds(0.7f);
+            Host.TouchUp(2);
+            Host.Step();
+        }
+        Assert.Equal(1f, shredder.riempimentoSerbatoio, 3);
+        Assert.False(shredder.triggerCollider.enabled);
     }
 
     [Fact]
@@ -1184,16 +1242,26 @@ public class ToysPart2Tests : TestBase
     public void ScreenProtectorFingerPushesTheBubbleAndTheFilmPeelsOffOnlyAfterALongPull()
     {
         ControllerPellicola pellicola = null;
-        GameObject bolla = null;
+        GameObject bolla = null, bottone = null;
+        AudioManager audio = null;
         Host.Build(() =>
         {
             Telecamera();
+            audio = new GameObject("AudioManager").AddComponent<AudioManager>();
             pellicola = new GameObject("Pellicola").AddComponent<ControllerPellicola>();
             (pellicola.velocitaLerpSegueDito, pellicola.velocitaMovimentoBolle, pellicola.sogliaSwipe, pellicola.velocitaRitorno, pellicola.velocitaPeelOff) = (100f, 1f, 500f, 2f, 2f);
             pellicola.curvaAnimazioneRitorno = pellicola.curvaAnimazionePeelOff = AnimationCurve.Linear(0f, 0f, 1f, 1f);
             Transform Punto(string nome, float x, float y) { var t = new GameObject(nome).transform; t.position = new Vector3(x, y, 0f); return t; }
             (pellicola.parteStaccata, pellicola.posizioneInizialeStaccata, pellicola.posizioneArrivoPeelOff) = (Punto("Staccata", 0f, 0f), Punto("Iniziale", 0f, 0f), Punto("PeelOff", 10f, 0f));
             (pellicola.limiteAlto, pellicola.limiteBasso) = (Punto("Alto", 0f, 3f), Punto("Basso", 0f, -3f));
+            (pellicola.coperchio, pellicola.posizioneCoperchioChiuso, pellicola.rotazioneCoperchioChiuso) = (Punto("Coperchio", 0f, -6f), Punto("Chiuso", 0f, -6f), Punto("RotazioneChiuso", 0f, 0f));
+            (pellicola.posizioneCoperchioAperto = Punto("Aperto", 0f, -4f)).rotation = Quaternion.Euler(-90f, 0f, 0f);
+            (pellicola.containerScatola, pellicola.posizioneScatolaEsce, pellicola.posizioneScatolaEntra) = (Punto("Scatola", 0f, -6f), Punto("Esce", 10f, -6f), Punto("Entra", -10f, -6f));
+            pellicola.modelli = new[] { ControllerPellicola.TipoSmartphone.iPhone6, ControllerPellicola.TipoSmartphone.iPhoneX }.Select(t => new ControllerPellicola.ModelloSmartphone { tipoSmartphone = t, mesh = new Mesh(), ombra = new Mesh() }).ToArray();
+            (pellicola.meshSmartphone, pellicola.meshOmbra) = (new GameObject("Smartphone").AddComponent<MeshFilter>(), new GameObject("Ombra").AddComponent<MeshFilter>());
+            (pellicola.bottoneIphone6, pellicola.suonoScatolaAperta, pellicola.suonoScatolaChiusa) = (new GameObject("BottoneHome"), Clip("aperta"), Clip("chiusa"));
+            bottone = new GameObject("CambiaSmartphone");
+            bottone.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(pellicola.CambiaSmartphone);
             bolla = new GameObject("Bolla");
             bolla.transform.position = new Vector3(0.2f, 0f, -0.6f);
             bolla.AddComponent<SphereCollider>();
@@ -1221,5 +1289,15 @@ public class ToysPart2Tests : TestBase
         Host.TouchUp(1);
         Host.StepSeconds(1f);
         Assert.True(pellicola.parteStaccata.position == new Vector3(10f, 0f, 0f));
+        Assert.True(pellicola.coperchio.position == new Vector3(0f, -4f, 0f) && Suoni(audio) == 1);
+
+        Host.Click(bottone);
+        Host.StepSeconds(0.6f);
+        Assert.True(pellicola.coperchio.position == new Vector3(0f, -6f, 0f) && pellicola.coperchio.rotation == Quaternion.identity);
+        Host.StepSeconds(1.5f);
+        Assert.Same(pellicola.modelli[1].mesh, pellicola.meshSmartphone.sharedMesh);
+        Assert.False(pellicola.bottoneIphone6.activeSelf);
+        Assert.True(pellicola.parteStaccata.position == Vector3.zero && pellicola.containerScatola.position == new Vector3(0f, -6f, 0f));
+        Assert.True(pellicola.coperchio.position == new Vector3(0f, -4f, 0f) && Suoni(audio) == 3);
     }
 }
