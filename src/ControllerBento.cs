@@ -242,6 +242,7 @@ public class ControllerBento : MonoBehaviour
 	{
 		PrendiSpawner();
 		PrendiSchemiBento();
+		posizioneCentraleNastro = nastroTrasportatore.position;
 		SpawnaOggetti(indiceSpawnerCorrente);
 		yield return null;
 		canTap = true;
@@ -262,7 +263,7 @@ public class ControllerBento : MonoBehaviour
 	[global::Il2CppDummyDll.AddressAttribute(RVA = "0xCB5430", Offset = "0xCB5430", VA = "0xCB5430")]
 	/// <summary>
 	/// A piece let go in the box stays there; anywhere else it goes back where it was taken. The
-	/// finish button shows while the box holds something.
+	/// finish button shows while the box holds something, the divider buttons while it is empty.
 	/// </summary>
 	public void LasciaPezzo(PezzoBento pezzo)
 	{
@@ -281,12 +282,26 @@ public class ControllerBento : MonoBehaviour
 		haPezzoInMano = false;
 		if (EsistonoPezziNelBento()) pulsanteFinisciBento.Appari();
 		else pulsanteFinisciBento.Scompari();
+		ControllaPezziPerDivisorio();
 	}
 
 	[global::Il2CppDummyDll.TokenAttribute(Token = "0x6000CB2")]
 	[global::Il2CppDummyDll.AddressAttribute(RVA = "0xCB543C", Offset = "0xCB543C", VA = "0xCB543C")]
+	/// <summary>
+	/// The divider can change only while the box is empty: its buttons hide once a piece is in.
+	/// </summary>
 	private void ControllaPezziPerDivisorio()
 	{
+		if (EsistonoPezziNelBento())
+		{
+			pulsanteAvanzaDivisorio.Scompari();
+			pulsanteIndietreggiaDivisorio.Scompari();
+		}
+		else
+		{
+			pulsanteAvanzaDivisorio.Appari();
+			pulsanteIndietreggiaDivisorio.Appari();
+		}
 	}
 
 	[global::Il2CppDummyDll.TokenAttribute(Token = "0x6000CB3")]
@@ -310,28 +325,73 @@ public class ControllerBento : MonoBehaviour
 
 	[global::Il2CppDummyDll.TokenAttribute(Token = "0x6000CB5")]
 	[global::Il2CppDummyDll.AddressAttribute(RVA = "0xCB575C", Offset = "0xCB575C", VA = "0xCB575C")]
+	/// <summary>
+	/// Shares a screenshot of the finished box.
+	/// </summary>
 	public void PremiBottoneShare()
 	{
+		FindObjectOfType<ShareMio>().Share();
 	}
 
 	[global::Il2CppDummyDll.TokenAttribute(Token = "0x6000CB6")]
 	[global::Il2CppDummyDll.AddressAttribute(RVA = "0xCB57B0", Offset = "0xCB57B0", VA = "0xCB57B0")]
 	public void AvanzaNastroTrasportatore()
 	{
+		if (!isMuovendoNastro) StartCoroutine(CoroutineNastroTrasportatore(true));
 	}
 
 	[global::Il2CppDummyDll.TokenAttribute(Token = "0x6000CB7")]
 	[global::Il2CppDummyDll.AddressAttribute(RVA = "0xCB586C", Offset = "0xCB586C", VA = "0xCB586C")]
 	public void IndietreggiaNastroTrasportatore()
 	{
+		if (!isMuovendoNastro) StartCoroutine(CoroutineNastroTrasportatore(false));
 	}
 
 	[global::Il2CppDummyDll.TokenAttribute(Token = "0x6000CB8")]
 	[global::Il2CppDummyDll.AddressAttribute(RVA = "0xCB57EC", Offset = "0xCB57EC", VA = "0xCB57EC")]
 	[global::Il2CppDummyDll.AttributeAttribute(Name = "IteratorStateMachineAttribute", RVA = "0x5CA4F4", Offset = "0x5CA4F4")]
+	/// <summary>
+	/// The conveyor carries its food out at velocitaAvanzamentoNastro, to its final position going
+	/// forward or to its initial one going back; the food left on it goes, and the food of the next
+	/// (or previous) spawner comes in from the other end to the centre. No piece can be taken
+	/// meanwhile.
+	/// </summary>
 	private IEnumerator CoroutineNastroTrasportatore(bool avanza = true)
 	{
-		return null;
+		isMuovendoNastro = true;
+		canTap = false;
+		suonoNastroTrasportatore.Play();
+		Vector3 uscita = (avanza ? posizioneFinaleNastro : posizioneInizialeNastro).position;
+		Vector3 entrata = (avanza ? posizioneInizialeNastro : posizioneFinaleNastro).position;
+		yield return Sposta(nastroTrasportatore, uscita, Vector3.Distance(posizioneCentraleNastro, uscita) / velocitaAvanzamentoNastro);
+		oggettiDaEliminare.RemoveAll(oggetto =>
+		{
+			bool sulNastro = oggetto.transform.parent == nastroTrasportatore;
+			if (sulNastro) Destroy(oggetto);
+			return sulNastro;
+		});
+		indiceSpawnerCorrente = (indiceSpawnerCorrente + (avanza ? 1 : listaSpawner.Count - 1)) % listaSpawner.Count;
+		nastroTrasportatore.position = posizioneCentraleNastro;
+		SpawnaOggetti(indiceSpawnerCorrente);
+		nastroTrasportatore.position = entrata;
+		yield return Sposta(nastroTrasportatore, posizioneCentraleNastro, Vector3.Distance(entrata, posizioneCentraleNastro) / velocitaAvanzamentoNastro);
+		suonoNastroTrasportatore.Stop();
+		canTap = true;
+		isMuovendoNastro = false;
+	}
+
+	/// <summary>
+	/// Moves oggetto to posizione in tempo seconds.
+	/// </summary>
+	private IEnumerator Sposta(Transform oggetto, Vector3 posizione, float tempo)
+	{
+		Vector3 partenza = oggetto.position;
+		for (float t = 0f; t < tempo; t += Time.deltaTime)
+		{
+			oggetto.position = Vector3.Lerp(partenza, posizione, t / tempo);
+			yield return null;
+		}
+		oggetto.position = posizione;
 	}
 
 	[global::Il2CppDummyDll.TokenAttribute(Token = "0x6000CB9")]
@@ -380,39 +440,81 @@ public class ControllerBento : MonoBehaviour
 	[global::Il2CppDummyDll.AddressAttribute(RVA = "0xCB5B50", Offset = "0xCB5B50", VA = "0xCB5B50")]
 	public void PremiPulsanteFinisciBento()
 	{
+		pulsanteFinisciBento.Scompari();
+		StartCoroutine(FinisciBentoCoroutine());
 	}
 
 	[global::Il2CppDummyDll.TokenAttribute(Token = "0x6000CBD")]
 	[global::Il2CppDummyDll.AddressAttribute(RVA = "0xCB5B88", Offset = "0xCB5B88", VA = "0xCB5B88")]
 	[global::Il2CppDummyDll.AttributeAttribute(Name = "IteratorStateMachineAttribute", RVA = "0x5CA554", Offset = "0x5CA554")]
+	/// <summary>
+	/// The box is done: the conveyor and divider buttons go, the lid closes over the box, and the
+	/// box can be shared or a new one started.
+	/// </summary>
 	private IEnumerator FinisciBentoCoroutine()
 	{
-		return null;
+		canTap = false;
+		pulsanteAvanzaNastro.Scompari();
+		pulsanteIndietreggiaNastro.Scompari();
+		pulsanteAvanzaDivisorio.Scompari();
+		pulsanteIndietreggiaDivisorio.Scompari();
+		AudioManager.Instance.Play(suonoChiudiCoperchio);
+		yield return Sposta(coperchio, posizioneCoperchioChiuso.position, 0.5f);
+		pulsanteShare.Appari();
+		pulsanteCambiaBento.Appari();
 	}
 
 	[global::Il2CppDummyDll.TokenAttribute(Token = "0x6000CBE")]
 	[global::Il2CppDummyDll.AddressAttribute(RVA = "0xCB5BF4", Offset = "0xCB5BF4", VA = "0xCB5BF4")]
+	/// <summary>
+	/// Shows the next divider, or the previous one, going round the list.
+	/// </summary>
 	public void PremiPulsanteCambiaDivisorio(bool successivo)
 	{
+		CambiaDivisorio((indiceDivisorioCorrente + (successivo ? 1 : listaDivisori.Length - 1)) % listaDivisori.Length);
 	}
 
 	[global::Il2CppDummyDll.TokenAttribute(Token = "0x6000CBF")]
 	[global::Il2CppDummyDll.AddressAttribute(RVA = "0xCB5D08", Offset = "0xCB5D08", VA = "0xCB5D08")]
 	private void CambiaDivisorio(int indice)
 	{
+		indiceDivisorioCorrente = indice;
+		for (int i = 0; i < listaDivisori.Length; i++)
+			listaDivisori[i].SetActive(i == indice);
 	}
 
 	[global::Il2CppDummyDll.TokenAttribute(Token = "0x6000CC0")]
 	[global::Il2CppDummyDll.AddressAttribute(RVA = "0xCB5DA8", Offset = "0xCB5DA8", VA = "0xCB5DA8")]
 	public void PremiPulsanteCambiaBento()
 	{
+		if (!isCambiandoBento) StartCoroutine(CambiaBentoCoroutine());
 	}
 
 	[global::Il2CppDummyDll.TokenAttribute(Token = "0x6000CC1")]
 	[global::Il2CppDummyDll.AddressAttribute(RVA = "0xCB5DE0", Offset = "0xCB5DE0", VA = "0xCB5DE0")]
 	[global::Il2CppDummyDll.AttributeAttribute(Name = "IteratorStateMachineAttribute", RVA = "0x5CA5B4", Offset = "0x5CA5B4")]
+	/// <summary>
+	/// A new box: the camera looks away to posizioneCameraFuori while the finished food goes and
+	/// the conveyor gets the current spawner's food again, then comes back and the lid opens.
+	/// </summary>
 	private IEnumerator CambiaBentoCoroutine()
 	{
-		return null;
+		isCambiandoBento = true;
+		pulsanteShare.Scompari();
+		pulsanteCambiaBento.Scompari();
+		Vector3 posizioneCamera = telecamera.position;
+		yield return Sposta(telecamera, posizioneCameraFuori.position, 0.5f);
+		foreach (GameObject oggetto in oggettiDaEliminare) Destroy(oggetto);
+		oggettiDaEliminare.Clear();
+		listaOggettiPresi.Clear();
+		SpawnaOggetti(indiceSpawnerCorrente);
+		yield return Sposta(telecamera, posizioneCamera, 0.5f);
+		AudioManager.Instance.Play(suonoApriCoperchio);
+		yield return Sposta(coperchio, posizioneCoperchioAperto.position, 0.5f);
+		pulsanteAvanzaNastro.Appari();
+		pulsanteIndietreggiaNastro.Appari();
+		ControllaPezziPerDivisorio();
+		canTap = true;
+		isCambiandoBento = false;
 	}
 }
