@@ -124,9 +124,8 @@ public class SingingBowl : MonoBehaviour {
 			
 			if (Physics.Raycast(teleCamera.ScreenPointToRay(inputPos), out hit, Mathf.Infinity, layerMask2)) {
 				Vector3 posCollisore = hit.point;
-				// Only x follows the ray hit. z is kept and y is zeroed, so the collider slides
-				// along one axis of the ground plane.
-				posCollisore.z = collisore.transform.position.z;
+				// The collider follows the ray hit over the ground plane, y zeroed, so it can go
+				// round the pivot.
 				posCollisore.y = 0;
 				// Moves a fraction of the gap each frame. With lerpSpeed 10 at 60 fps, the factor
 				// is about 0.17, so it covers roughly a sixth of the distance per frame.
@@ -144,7 +143,13 @@ public class SingingBowl : MonoBehaviour {
 			posizioneNormalizzataPuntatore = new Vector3(pernoCamera.position.x, 0, pernoCamera.position.z) - puntatore.position;
 			posizioneNormalizzataPuntatore = Vector3.Normalize(posizioneNormalizzataPuntatore);
 
-			angolo = Vector3.SignedAngle(posizioneNormalizzataPuntatore, posizioneNormalizzataCollisore, Vector3.up);
+			float angoloCorrente = Vector3.SignedAngle(posizioneNormalizzataPuntatore, posizioneNormalizzataCollisore, Vector3.up);
+			// The sweep since the last frame adds up to the half turn, and rubbing the rim rings
+			// the bowl: half a turn brings the volume to full.
+			float deltaAngolo = Mathf.DeltaAngle(oldAngolo, angoloCorrente);
+			oldAngolo = angoloCorrente;
+			angolo += deltaAngolo;
+			modificatoreVolume = Mathf.Clamp01(modificatoreVolume + Mathf.Abs(deltaAngolo) / 180f);
 
 
 			// After half a turn, the mallet flips 180 degrees and the angle restarts from zero, so
