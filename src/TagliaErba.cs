@@ -174,8 +174,11 @@ public class TagliaErba : MonoBehaviour
                 cesoie.GetChild(0).GetComponent<Animation>().Play();
             }
             // Removing a blade's joint marks it cut, so each blade counts once in filiTagliati.
+            // Only the row under the shears, within half a row's gap, is cut.
             foreach (var item in fili)
             {
+                if (Mathf.Abs(item.transform.position.z - cesoie.position.z) > gapTraRighe / 2)
+                    continue;
                 if (item.GetComponent<ConfigurableJoint>() != null)
                 {
                     Destroy(item.GetComponent<ConfigurableJoint>());
@@ -295,6 +298,10 @@ public class TagliaErba : MonoBehaviour
                     Destroy(item, 0.05f);
                 }
                 GetComponent<Prato>().nuova = true;
+                // The lawn grows back: a new set of blades, none of them cut.
+                filiTagliati = 0;
+                inizializzato = false;
+                GeneraPrato();
             }
         }
     }
