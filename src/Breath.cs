@@ -70,7 +70,7 @@ public partial class Breath : MonoBehaviour
 	{
 		LTDescr ltdescr = LeanTween.moveLocal(this.bolla.gameObject, new Vector3(0f, this.scalaFinaleBolla, 0f), this.tempoRespiro).setOnUpdate(delegate(float valore)
 		{
-			this.bollaSfondo.transform.localScale = new Vector3(1f, (float)global::UnityEngine.Time.frameCount, 1f);
+			this.ScalaSfondo();
 		});
 		ltdescr.setEase(this.easingBreathIn);
 		LTDescr ltdescr2 = LeanTween.moveLocal(this.scrittaBreath.gameObject, new Vector3(0f, this.scalaFinaleScritta, 0f), this.tempoRespiro);
@@ -91,7 +91,7 @@ public partial class Breath : MonoBehaviour
 	{
 		LTDescr ltdescr = LeanTween.moveLocal(this.bolla.gameObject, new Vector3(0f, this.scalaInizialeBolla, 0f), this.tempoRespiro).setOnUpdate(delegate(float valore)
 		{
-			this.bollaSfondo.transform.localScale = new Vector3(1f, (float)global::UnityEngine.Time.frameCount, 1f);
+			this.ScalaSfondo();
 		});
 		ltdescr.setEase(this.easingBreathOut);
 		LTDescr ltdescr2 = LeanTween.moveLocal(this.scrittaBreath.gameObject, new Vector3(0f, this.scalaInizialeScritta, 0f), this.tempoRespiro);
@@ -106,6 +106,16 @@ public partial class Breath : MonoBehaviour
 			});
 			ltdescr3.setEase(this.easingBreathOut);
 		}
+	}
+
+	/// <summary>
+	/// The background circle stretches with the bubble: from its start scale with the bubble at
+	/// scalaInizialeBolla to its end scale with the bubble at scalaFinaleBolla.
+	/// </summary>
+	private void ScalaSfondo()
+	{
+		float progresso = Mathf.InverseLerp(this.scalaInizialeBolla, this.scalaFinaleBolla, this.bolla.localPosition.y);
+		this.bollaSfondo.localScale = new Vector3(1f, Mathf.Lerp(this.scalaInizialeBollaSfondo, this.scalaFinaleBollaSfondo, progresso), 1f);
 	}
 
 	/// <summary>
