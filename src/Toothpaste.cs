@@ -89,7 +89,8 @@ public class Toothpaste : MonoBehaviour
 		}
 		this.pastaDentro -= this.velocitaSgonfio;
 		this.pastaUscita += this.velocitaSgonfio;
-		this.settori[settorePremuto] += 20f;
+		// A squeeze flattens the sector by 20: from its 10 at the start, two squeezes empty it.
+		this.settori[settorePremuto] -= 20f;
 		this.mesh.SetBlendShapeWeight(settorePremuto, this.settori[settorePremuto]);
 		int num = 0;
 		for (int i = 0; i < this.settori.Length; i++)
