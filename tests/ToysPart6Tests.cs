@@ -143,6 +143,10 @@ public class ToysPart6Tests : TestBase
             ciotola.pernoCamera = Nuovo<Transform>("Perno");
             ciotola.lerpSpeed = 10f;
             ciotola.suono = ciotola.gameObject.AddComponent<AudioSource>();
+            ciotola.suono.volume = 0f;
+            ciotola.volume = 1f;
+            ciotola.volumeLerpSpeed = 5f;
+            ciotola.velocitaFadeOutVolume = 1f;
             ciotola.suonoDong = new GameObject("Dong").AddComponent<AudioSource>();
             ciotola.suonoDongClip = Clip("dong");
         });
@@ -157,6 +161,15 @@ public class ToysPart6Tests : TestBase
         Host.Step(60);
         Assert.Equal(1f, ciotola.collisore.position.x, 2);
         Assert.InRange(ciotola.angolo, -70f, -60f);
+
+        // Round the rim past the far side: the sweep adds up, the mallet flips at half a turn and the tone swells.
+        Host.TouchMove(0, Schermo(1f, 0.5f));
+        Host.Step(30);
+        Host.TouchMove(0, Schermo(-1f, 0.5f));
+        Host.Step(30);
+        Assert.Equal(180f, ciotola.mazza.localEulerAngles.y, 1);
+        Assert.InRange(ciotola.angolo, -64f, -40f);
+        Assert.True(ciotola.suono.volume > 0.5f, ciotola.suono.volume.ToString());
         Host.TouchUp(0);
         Host.Step();
         Assert.False(ciotola.toccato);
@@ -376,13 +389,18 @@ public class ToysPart6Tests : TestBase
     }
 
     [Fact]
-    public void GrassCutLaysTheLawnAndTheShearsCutTheRowTheyEnter()
+    public void GrassCutLaysTheLawnTheShearsCutTheRowTheyAreOverAndTheMownLawnGrowsBack()
     {
         TagliaErba erba = null;
         GameObject cesoie = null;
         Host.Build(() =>
         {
-            new GameObject("Controller").AddComponent<ControllerPrato>();
+            TelecameraDallAlto();
+            var controller = new GameObject("Controller").AddComponent<ControllerPrato>();
+            controller.mappaCameraAppono = new GameObject("Mappa").AddComponent<Camera>();
+            controller.fineLivello = new GameObject("FineLivello");
+            new GameObject("Scritta").transform.SetParent(controller.fineLivello.transform);
+            new GameObject("Animazione").AddComponent<Animation>().transform.SetParent(controller.fineLivello.transform);
             var fila = new GameObject("Fila");
             fila.transform.position = new Vector3(0f, 0f, 50f);
             fila.AddComponent<Rigidbody>();
@@ -391,9 +409,20 @@ public class ToysPart6Tests : TestBase
             erba.tag = "loto";
             erba.gameObject.AddComponent<BoxCollider>().size = new Vector3(10f, 1f, 10f);
             erba.prefab = fila;
+            // A lawn of no map level: once mown it grows back in place.
+            erba.gameObject.AddComponent<Prato>().enabled = false;
             erba.fili = new GameObject[3];
-            erba.mesh = Nuovo<MeshCollider>("Mesh").transform;
-            erba.mesh.GetComponent<MeshCollider>().enabled = false;
+            // The lawn's surface, on the grass layer, a unit above the shears.
+            var prato = Nuovo<Touchable>("Mesh", new Vector3(0f, 1f, 0f));
+            prato.gameObject.layer = 17;
+            var superficie = prato.gameObject.AddComponent<MeshCollider>();
+            superficie.sharedMesh = new Mesh { vertices = new[] { new Vector3(-5f, 0f, -5f), new Vector3(5f, 0.1f, 5f) } };
+            superficie.enabled = false;
+            erba.mesh = prato.transform;
+            erba.volumeMassimo = 1f;
+            erba.posizioneCameraFinale = Nuovo<Transform>("CameraFinale");
+            erba.posizioneCameraIniziale = Nuovo<Transform>("CameraIniziale");
+            erba.telecamera = Camera.main.transform;
             erba.containerFili = Nuovo<Transform>("Tagliati");
             erba.angoloAltoSx = Nuovo<Transform>("AltoSx", new Vector3(-2f, 0f, 2f));
             erba.angoloBassoDx = Nuovo<Transform>("BassoDx", new Vector3(2f, 0f, -1f));
@@ -402,6 +431,12 @@ public class ToysPart6Tests : TestBase
             erba.altoparlante = erba.gameObject.AddComponent<AudioSource>();
             erba.scrittaPunti = new GameObject("Punti").AddComponent<TextMesh>();
             erba.cesoie = Nuovo<Transform>("Lame", new Vector3(0f, 0f, 1f));
+            new GameObject("Lama").AddComponent<Animation>().transform.SetParent(erba.cesoie, false);
+            var trascina = erba.cesoie.gameObject.AddComponent<Draggable>();
+            prato.eventi.onPress.AddListener(trascina.OnPress);
+            prato.eventi.onKeep.AddListener(trascina.OnKeep);
+            prato.eventi.onKeep.AddListener(erba.Muovi);
+            prato.eventi.onRelease.AddListener(trascina.OnRelease);
             cesoie = new GameObject("Cesoie");
             cesoie.transform.position = new Vector3(0f, 0f, 1f);
             cesoie.AddComponent<BoxCollider>().isTrigger = true;
@@ -420,6 +455,23 @@ public class ToysPart6Tests : TestBase
         Assert.True(erba.particelleErba.main.loop);
         Host.StepSeconds(1.1f);
         Assert.Equal("Punti totali: 1", erba.scrittaPunti.text);
+
+        // Shears dragged under the lawn cut only the row they are over; with the last row cut the lawn grows back.
+        Host.TouchDown(0, Schermo(0f, 1f));
+        Host.Step();
+        Host.TouchMove(0, Schermo(0f, 0f));
+        Host.Step(5);
+        Assert.Equal(2, erba.filiTagliati);
+        Assert.NotNull(erba.fili[2].GetComponent<ConfigurableJoint>());
+        var tagliati = (GameObject[])erba.fili.Clone();
+        Host.TouchMove(0, Schermo(0f, 2f));
+        Host.Step();
+        Host.TouchUp(0);
+        Host.StepSeconds(0.1f);
+        Assert.Equal(0, erba.filiTagliati);
+        Assert.All(tagliati, f => Assert.True(f == null));
+        Assert.All(erba.fili, f => Assert.NotNull(f.GetComponent<ConfigurableJoint>()));
+        Assert.Equal(new[] { 0f, 1f, 2f }, System.Array.ConvertAll(erba.fili, f => f.transform.position.z));
     }
 
     [Fact]
@@ -473,7 +525,7 @@ public class ToysPart6Tests : TestBase
     }
 
     [Fact]
-    public void ToothpasteSqueezedSectorSwellsThePasteMovesAndTheResetRefillsTheTube()
+    public void ToothpasteSqueezedSectorsFlattenThePasteMovesAndTheEmptyTubeRefills()
     {
         Toothpaste tubo = null;
         Host.Build(() =>
@@ -488,17 +540,23 @@ public class ToysPart6Tests : TestBase
         });
         Host.Step();
 
+        var canali = Object.FindObjectOfType<AudioManager>().GetComponentsInChildren<AudioSource>();
+
         tubo.PremiTubo(1);
         tubo.PremiTubo(1);
         Host.Step();
-        Assert.Equal(50f, tubo.mesh.GetBlendShapeWeight(1));
+        Assert.Equal(-30f, tubo.mesh.GetBlendShapeWeight(1));
         Assert.Equal(0.03243279f * -12f + 5.954208f, tubo.gruppoDentifricio.position.z, 4);
+        tubo.PremiTubo(1);
+        Assert.Equal(-30f, tubo.mesh.GetBlendShapeWeight(1));
 
-        tubo.ResetTubo();
+        // Two squeezes empty a sector; once every sector is empty the tube sounds and refills.
+        foreach (int settore in new[] { 0, 0, 2, 2 }) tubo.PremiTubo(settore);
+        Assert.Equal(1, Suoni(canali));
+        Host.StepSeconds(0.6f);
+        Assert.Equal(2, Suoni(canali));
         Assert.Equal(20f, tubo.mesh.GetBlendShapeWeight(1));
-        Assert.Equal(0.03243279f * 10f + 5.954208f, tubo.gruppoDentifricio.position.z, 4);
-        tubo.Suona();
-        Assert.Equal(1, Suoni(Object.FindObjectOfType<AudioManager>().GetComponentsInChildren<AudioSource>()));
+        Assert.Equal(0.03243279f * -10f + 5.954208f, tubo.gruppoDentifricio.position.z, 4);
     }
 
     [Fact]
@@ -696,6 +754,8 @@ public class ToysPart6Tests : TestBase
             respiro.myAudioSource.mute = true;
             respiro.tempoRespiro = 1f;
             respiro.scalaFinaleBolla = 2f;
+            respiro.scalaInizialeBollaSfondo = 1f;
+            respiro.scalaFinaleBollaSfondo = 3f;
             respiro.scalaFinaleScritta = 1f;
             respiro.easingBreathIn = respiro.easingBreathInScritta = AnimationCurve.Linear(0f, 0f, 1f, 1f);
         });
@@ -703,11 +763,18 @@ public class ToysPart6Tests : TestBase
         Assert.False(respiro.scrittaTransizione.gameObject.activeSelf);
         Vicino(Vector3.zero, respiro.scrittaTransizione.localScale);
 
-        // The breath's animation calls Ingrandisci: the bubble rises over tempoRespiro with the sound on.
+        // The breath's animation calls Ingrandisci, then Riduci: the bubble rises over tempoRespiro with the sound on and
+        // the background circle stretches from its start to its end scale with it, then both come back.
         Host.Send(respiro.gameObject, "Ingrandisci");
         Host.StepSeconds(1.1f);
         Vicino(new Vector3(0f, 2f, 0f), respiro.bolla.localPosition);
+        Vicino(new Vector3(1f, 3f, 1f), respiro.bollaSfondo.localScale);
         Assert.False(respiro.myAudioSource.mute);
+        Host.Send(respiro.gameObject, "Riduci");
+        Host.StepSeconds(0.5f);
+        Assert.InRange(respiro.bollaSfondo.localScale.y, 1.01f, 2.99f);
+        Host.StepSeconds(0.6f);
+        Vicino(Vector3.one, respiro.bollaSfondo.localScale);
 
         respiro.ToggleMusica();
         Assert.True(respiro.muto);
@@ -813,8 +880,8 @@ public class ToysPart6Tests : TestBase
         return pulsante;
     }
 
-    [Fact]
-    public void BentoFoodTakenFromTheConveyorSnapsIntoTheBoxAndFoodLetGoElsewhereGoesBack()
+    // The bento's scene: one food spawner laying two pieces on a conveyor running along z, the box to its right, its buttons.
+    static ControllerBento Bento(out List<PezzoBento> pezzi)
     {
         ControllerBento bento = null;
         Host.Build(() =>
@@ -824,13 +891,30 @@ public class ToysPart6Tests : TestBase
             bento = Nuovo<ControllerBento>("Bento");
             bento.larghezzaGriglia = 0.5f;
             bento.velocitaSnap = 50f;
+            bento.velocitaAvanzamentoNastro = 24f;
             bento.layerMaskColliders = 1 << 10;
             bento.suonoPezzoPreso = Clip("preso");
+            bento.suonoNastroTrasportatore = bento.gameObject.AddComponent<AudioSource>();
             bento.nastroTrasportatore = Nuovo<Transform>("Nastro");
+            bento.posizioneInizialeNastro = Nuovo<Transform>("NastroInizio", new Vector3(0f, 0f, -6f));
+            bento.posizioneFinaleNastro = Nuovo<Transform>("NastroFine", new Vector3(0f, 0f, 6f));
             bento.containerPezzi = Nuovo<Transform>("Pezzi");
             bento.boxBento = new Box { posizione = new Vector3(2f, 0f, 0f), dimensione = new Vector3(2f, 1f, 2f) };
             bento.boxNastro = new Box { posizione = new Vector3(-3f, 0f, 0f), dimensione = new Vector3(1f, 1f, 6f) };
+            bento.coperchio = Nuovo<Transform>("Coperchio", new Vector3(5f, 0f, 0f));
+            bento.posizioneCoperchioAperto = Nuovo<Transform>("CoperchioAperto", new Vector3(5f, 0f, 0f));
+            bento.posizioneCoperchioChiuso = Nuovo<Transform>("CoperchioChiuso", new Vector3(2f, 0.5f, 0f));
+            bento.telecamera = Camera.main.transform;
+            bento.posizioneCameraFuori = Nuovo<Transform>("CameraFuori", new Vector3(20f, 10f, 0f));
             bento.pulsanteFinisciBento = NuovoPulsante("Finisci");
+            bento.pulsanteShare = NuovoPulsante("Share");
+            bento.pulsanteCambiaBento = NuovoPulsante("NuovoBento");
+            bento.pulsanteAvanzaNastro = NuovoPulsante("AvanzaNastro");
+            bento.pulsanteIndietreggiaNastro = NuovoPulsante("IndietreggiaNastro");
+            bento.pulsanteAvanzaDivisorio = NuovoPulsante("AvanzaDivisorio");
+            bento.pulsanteIndietreggiaDivisorio = NuovoPulsante("IndietreggiaDivisorio");
+            bento.listaDivisori = new[] { new GameObject("Divisorio0"), new GameObject("Divisorio1") };
+            bento.listaDivisori[1].SetActive(false);
             bento.listaOggettiPresi = new List<Transform>();
             bento.oggettiDaEliminare = new List<GameObject>();
 
@@ -853,9 +937,14 @@ public class ToysPart6Tests : TestBase
             schema.PrendiChildren();
         });
         Host.Step(2);
-        var pezzi = bento.oggettiDaEliminare.ConvertAll(o => o.GetComponent<PezzoBento>());
-        Assert.Equal(2, pezzi.Count);
-        Assert.All(pezzi, p => Assert.Same(bento.nastroTrasportatore, p.transform.parent));
+        pezzi = PezziSulNastro(bento);
+        return bento;
+    }
+
+    // The pieces the conveyor holds, wired to the touch as the food prefab is.
+    static List<PezzoBento> PezziSulNastro(ControllerBento bento)
+    {
+        var pezzi = new List<PezzoBento>(bento.nastroTrasportatore.GetComponentsInChildren<PezzoBento>());
         foreach (var p in pezzi)
         {
             var t = p.GetComponent<Touchable>();
@@ -863,6 +952,30 @@ public class ToysPart6Tests : TestBase
             t.eventi.onKeep.AddListener(bento.OnKeep);
             t.eventi.onRelease.AddListener(p.OnRelease);
         }
+        return pezzi;
+    }
+
+    // Takes the piece at da with the chopsticks and lets it go at a.
+    static void Sposta(int dito, Vector2 da, Vector2 a)
+    {
+        Host.TouchDown(dito, da);
+        Host.Step();
+        Host.TouchMove(dito, a);
+        Host.Step(20);
+        Host.TouchUp(dito);
+        Host.StepSeconds(0.5f);
+    }
+
+    [Fact]
+    public void BentoFoodTakenFromTheConveyorSnapsIntoTheBoxAndFoodLetGoElsewhereGoesBack()
+    {
+        var bento = Bento(out var pezzi);
+        Assert.Equal(2, pezzi.Count);
+
+        // While the box is empty the divider goes round its list.
+        bento.PremiPulsanteCambiaDivisorio(false);
+        Assert.Equal(1, bento.indiceDivisorioCorrente);
+        Assert.True(bento.listaDivisori[1].activeSelf && !bento.listaDivisori[0].activeSelf);
 
         Host.TouchDown(0, Schermo(-3f, 0f));
         Host.Step();
@@ -875,15 +988,62 @@ public class ToysPart6Tests : TestBase
         Assert.False(bento.haPezzoInMano);
         Assert.Same(bento.containerPezzi, pezzi[0].transform.parent);
         Vicino(Vector3.one, bento.pulsanteFinisciBento.transform.localScale);
+        Assert.False(bento.pulsanteAvanzaDivisorio.gameObject.activeSelf);
 
-        Host.TouchDown(1, Schermo(-3f, 1.5f));
-        Host.Step();
-        Host.TouchMove(1, Schermo(0f, 3f));
-        Host.Step(20);
-        Host.TouchUp(1);
-        Host.Step();
+        Sposta(1, Schermo(-3f, 1.5f), Schermo(0f, 3f));
         Vicino(new Vector3(-3f, 0f, 1.5f), pezzi[1].transform.position);
         Assert.Same(pezzi[0].transform, Assert.Single(bento.listaOggettiPresi));
+
+        // The conveyor carries the food left on it out and brings new food in to the centre; the box keeps its piece.
+        bento.AvanzaNastroTrasportatore();
+        Host.Step(3);
+        Assert.False(bento.canTap);
+        Assert.True(bento.nastroTrasportatore.position.z > 1f);
+        Host.StepSeconds(0.6f);
+        Vicino(Vector3.zero, bento.nastroTrasportatore.position);
+        Assert.True(bento.canTap);
+        Assert.True(pezzi[1] == null);
+        Assert.Same(bento.containerPezzi, pezzi[0].transform.parent);
+        var nuovi = PezziSulNastro(bento);
+        Assert.Equal(2, nuovi.Count);
+        Assert.Equal(3, bento.oggettiDaEliminare.Count);
+        Vicino(new Vector3(-3f, 0f, 0f), nuovi[0].transform.position);
+    }
+
+    [Fact]
+    public void BentoFinishedBoxClosesItsLidCanBeSharedAndANewBoxStartsEmpty()
+    {
+        var bento = Bento(out var pezzi);
+        var share = new GameObject("Share").AddComponent<ShareMio>();
+        share.barraOpzioni = new GameObject("BarraOpzioni");
+        Sposta(0, Schermo(-3f, 0f), Schermo(2f, 0f));
+
+        bento.PremiPulsanteFinisciBento();
+        Host.StepSeconds(0.7f);
+        Vicino(new Vector3(2f, 0.5f, 0f), bento.coperchio.position);
+        Vicino(Vector3.one, bento.pulsanteShare.transform.localScale);
+        Assert.False(bento.pulsanteFinisciBento.gameObject.activeSelf);
+        Assert.False(bento.pulsanteAvanzaNastro.gameObject.activeSelf);
+        Assert.False(bento.canTap);
+        bento.PremiBottoneShare();
+        Assert.False(share.barraOpzioni.activeSelf);
+        Host.Step();
+        Assert.True(share.barraOpzioni.activeSelf);
+
+        // The camera looks away while the food goes and comes back to an open, empty box with fresh food on the conveyor.
+        var camera = bento.telecamera.position;
+        bento.PremiPulsanteCambiaBento();
+        Host.StepSeconds(0.5f);
+        Assert.True(bento.telecamera.position.x > 10f);
+        Host.StepSeconds(1.2f);
+        Vicino(camera, bento.telecamera.position);
+        Vicino(new Vector3(5f, 0f, 0f), bento.coperchio.position);
+        Assert.True(pezzi[0] == null && pezzi[1] == null);
+        Assert.Empty(bento.listaOggettiPresi);
+        Assert.Equal(2, PezziSulNastro(bento).Count);
+        Assert.False(bento.pulsanteShare.gameObject.activeSelf);
+        Vicino(Vector3.one, bento.pulsanteAvanzaDivisorio.transform.localScale);
+        Assert.True(bento.canTap);
     }
 
     [Fact]
