@@ -49,9 +49,13 @@ public class CalamitaController : MonoBehaviour
 		this.meshCalamita.eulerAngles = this.calamita.rotation.eulerAngles;
 		for (int i = 0; i < this.listaGranelli.Length; i++)
 		{
-			// Constant acceleration of 9.81 times potenzaCalamita along +z on every grain,
-			// ignoring distance and raggioCalamita.
-			this.listaGranelliRigidbody[i].AddForce(-new Vector3(0f, 0f, -9.81f) * this.potenzaCalamita, ForceMode.Acceleration);
+			// An acceleration of 9.81 times potenzaCalamita toward the magnet on every grain
+			// within raggioCalamita of it.
+			Vector3 distanza = this.calamita.position - this.listaGranelliTransform[i].position;
+			if (distanza.magnitude <= this.raggioCalamita)
+			{
+				this.listaGranelliRigidbody[i].AddForce(distanza.normalized * 9.81f * this.potenzaCalamita, ForceMode.Acceleration);
+			}
 			Granello component = this.listaGranelli[i].GetComponent<Granello>();
 			component.enabled = this.isGirando;
 		}
@@ -94,6 +98,8 @@ public class CalamitaController : MonoBehaviour
 				this.listaGranelliRigidbody[i].velocity = Vector3.zero;
 			}
 			LeaderboardScore.saveSpecialInputUsedSilent("CALAMITA");
+			// The spin ends after one full turn.
+			base.Invoke("FineGirata", 3f);
 		}
 	}
 

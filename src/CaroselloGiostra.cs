@@ -40,6 +40,11 @@ public class CaroselloGiostra : MonoBehaviour
 		{
 			array[i].enabled = true;
 		}
+		// The switch clicks unless the caller asks for silence.
+		if (suonoInterruttore)
+		{
+			audioSource.PlayOneShot(this.suonoInterruttore);
+		}
 		// Play starts the clip from its beginning on every switch-on.
 		audioSource.Play();
 		acceso = true;

@@ -853,12 +853,15 @@ public class ToysPart3Tests : TestBase
             calamita.attira = true;
             calamita.potenzaCalamita = 1f;
             calamita.velocitaLerp = 5f;
-            var granello = new GameObject("Granello");
-            granello.AddComponent<Rigidbody>();
-            granello.AddComponent<Granello>().enabled = false;
-            calamita.listaGranelli = new[] { granello };
-            calamita.listaGranelliRigidbody = new[] { granello.GetComponent<Rigidbody>() };
-            calamita.numeroGranelli = 1;
+            calamita.raggioCalamita = 2f;
+            // A grain out of the magnet's reach and one within it.
+            calamita.listaGranelli = new[] { new GameObject("Lontano"), new GameObject("Vicino") };
+            calamita.listaGranelli[0].transform.position = new Vector3(5f, 0f, 0f);
+            calamita.listaGranelli[1].transform.position = new Vector3(1f, 0f, 0f);
+            calamita.listaGranelliTransform = System.Array.ConvertAll(calamita.listaGranelli, g => g.transform);
+            calamita.listaGranelliRigidbody = System.Array.ConvertAll(calamita.listaGranelli, g => g.AddComponent<Rigidbody>());
+            foreach (var g in calamita.listaGranelli) g.AddComponent<Granello>().enabled = false;
+            calamita.numeroGranelli = 2;
             calamita.fader = new GameObject("Fader");
             calamita.fader.AddComponent<SpriteRenderer>();
             calamita.fader.AddComponent<ColorFade>();
@@ -880,9 +883,18 @@ public class ToysPart3Tests : TestBase
         Assert.True(AudioManager.Instance.migliorAccessorioCalamita.isPlaying);
         Assert.Equal(1, PlayerPrefs.GetInt("SpecialInputUsed_CALAMITA"));
         Host.StepSeconds(1.7f);
-        Assert.True(calamita.listaGranelli[0].GetComponent<Granello>().enabled);
-        Assert.True(calamita.listaGranelliRigidbody[0].velocity.z > 10f);
+        Assert.True(calamita.listaGranelli[1].GetComponent<Granello>().enabled);
+        Assert.True(calamita.listaGranelliRigidbody[1].velocity.x < -10f);
+        Assert.Equal(Vector3.zero, calamita.listaGranelliRigidbody[0].velocity);
         Assert.Equal(Color.black, calamita.fader.GetComponent<SpriteRenderer>().color);
+
+        // After one full turn the spin ends: its sound stops, half the grains go and the pull stops.
+        Host.StepSeconds(1.3f);
+        Assert.False(AudioManager.Instance.migliorAccessorioCalamita.isPlaying);
+        Assert.False(calamita.listaGranelli[0].activeSelf);
+        var velocita = calamita.listaGranelliRigidbody[1].velocity;
+        Host.Step();
+        Assert.Equal(velocita, calamita.listaGranelliRigidbody[1].velocity);
     }
 
     [Fact]
@@ -1015,6 +1027,7 @@ public class ToysPart3Tests : TestBase
             giostra.audioSource = giostra.gameObject.AddComponent<AudioSource>();
             giostra.audioSource.clip = Clip("musica");
             giostra.audioSource.loop = true;
+            giostra.suonoInterruttore = Clip("click");
             Tocchevole("Interruttore", Vector3.zero, Vector3.one).eventi.onTap.AddListener(giostra.OnTap);
         });
         Host.Step();
@@ -1024,6 +1037,7 @@ public class ToysPart3Tests : TestBase
         Host.Step();
         Host.TouchUp(0);
         Host.Step(10);
+        Assert.Equal(giostra.suonoInterruttore, Host.LastOneShot(giostra.audioSource));
         Assert.True(giostra.audioSource.isPlaying);
         Assert.True(giostra.scriptMovimentoSlitte[0].enabled);
         Assert.NotEqual(Quaternion.identity, giostra.scriptRotazioneTop.transform.rotation);
