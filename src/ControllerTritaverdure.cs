@@ -31,13 +31,14 @@ public class ControllerTritaverdure : MonoBehaviour
 
 	public void OnPress()
 	{
-		// Pressing while the held vegetable matches the current kind only pushes it forward; the
-		// swap below runs only when the motor is past the cut limit in that kind's direction.
-		if (this.verduraCorrente == ControllerTritaverdure.Verdura.Carota && this.verduraPresa == this.carota)
+		// Pressing while the held vegetable matches the current kind and still has some left (X
+		// scale above 0.1) only pushes it forward; the swap below runs only when the motor is past
+		// the cut limit in that kind's direction.
+		if (this.verduraCorrente == ControllerTritaverdure.Verdura.Carota && this.verduraPresa == this.carota && this.carota.localScale.x > 0.1f)
 		{
 			this.OnRelease();
 		}
-		else if (this.verduraCorrente == ControllerTritaverdure.Verdura.Zucchina && this.verduraPresa == this.zucchina)
+		else if (this.verduraCorrente == ControllerTritaverdure.Verdura.Zucchina && this.verduraPresa == this.zucchina && this.zucchina.localScale.x > 0.1f)
 		{
 			this.OnRelease();
 		}

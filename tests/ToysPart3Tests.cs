@@ -548,6 +548,12 @@ public class ToysPart3Tests : TestBase
         Assert.Equal(tritatutto.suonoSlice, Host.LastOneShot(AudioManager.Instance.GetComponentsInChildren<AudioSource>()[0]));
         Assert.True(tritatutto.carota.localScale.x < 0.1f);
         Assert.False(tritatutto.motoreAcceso);
+
+        // With the carrot sliced, the next press moves on to the courgette.
+        Host.TouchDown(0, Schermo(0f, 3f));
+        Host.Step();
+        Assert.Equal(ControllerTritaverdure.Verdura.Zucchina, tritatutto.verduraCorrente);
+        Assert.True(tritatutto.motoreAcceso);
     }
 
     [Fact]
