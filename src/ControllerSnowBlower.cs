@@ -116,6 +116,7 @@ public class ControllerSnowBlower : MonoBehaviour
 			this.bottoneInneva.ChangeValues(altezzaInnevamento, time);
 			this.bottoneInneva.Appari();
 		}
+		this.canTap = true;
 		yield break;
 	}
 
@@ -221,9 +222,7 @@ public class ControllerSnowBlower : MonoBehaviour
 			UnityEngine.SpriteRenderer component = gameObject.GetComponent<UnityEngine.SpriteRenderer>();
 			float num = UnityEngine.Random.Range((float)Dependencies.configSnowblowers.snowblower[this.stratiNeve].scalaMinima, (float)Dependencies.configSnowblowers.snowblower[this.stratiNeve].scalaMassima);
 			gameObject.transform.localScale = new Vector3(num, num, 1f) * 1.8f;
-			// The integer Random.Range(-1, 1) returns only -1 or 0, so the x and z offsets never
-			// go to the positive side.
-			gameObject.transform.localPosition = new Vector3(Dependencies.hat.x + UnityEngine.Random.Range(-1, 1) * Dependencies.configSnowblowers.snowblower[this.stratiNeve].carica.x * 0.3f, UnityEngine.Random.Range(-2f, 2f) - 3f, Dependencies.hat.z + UnityEngine.Random.Range(-1, 1) * Dependencies.configSnowblowers.snowblower[this.stratiNeve].carica.y * 0.3f);
+			gameObject.transform.localPosition = new Vector3(Dependencies.hat.x + UnityEngine.Random.Range(-1f, 1f) * Dependencies.configSnowblowers.snowblower[this.stratiNeve].carica.x * 0.3f, UnityEngine.Random.Range(-2f, 2f) - 3f, Dependencies.hat.z + UnityEngine.Random.Range(-1f, 1f) * Dependencies.configSnowblowers.snowblower[this.stratiNeve].carica.y * 0.3f);
 			gameObject.transform.eulerAngles += new Vector3(0f, UnityEngine.Random.Range(0f, 360f), 0f);
 			component.color = new Color(1f, 1f, 1f, 1f * Dependencies.configSnowblowers.snowblower[this.stratiNeve].alpha);
 			// num2 * fiocchi equals carica.y, so the first carica.y/2 flakes go to the shadow
@@ -283,7 +282,7 @@ public class ControllerSnowBlower : MonoBehaviour
 
 	public void OnPress(Tocco tocco)
 	{
-		// All input is ignored unless canTap is set. Nothing in this class assigns it.
+		// All input is ignored until Start has set canTap.
 		if (canTap)
         {
 			this.premuto = true;

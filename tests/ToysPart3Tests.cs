@@ -904,14 +904,17 @@ public class ToysPart3Tests : TestBase
     }
 
     [Fact]
-    public void SnowBlowerClearingTheAreaMakesItSnowAgain()
+    public void SnowBlowerClearingTheAreaMakesItSnowAgainAndItsButtonEndsTheLevel()
     {
         ControllerSnowBlower spazzaneve = null;
         var configurazione = new Dependencies.ConfigSnowblower { tempoImpiegato = 1f, percentualeArea = 4, altezza = 1f, sogliaZolla = 1, fiocchi = 3, scalaMinima = 1f, scalaMassima = 1f, carica = Vector2.one, alpha = 0.5f, sprite = new[] { new Texture2D(4, 4) } };
         Dependencies.configSnowblowers.snowblower = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Repeat(configurazione, 101));
+        foreach (var id in new[] { "neve_troppo_incompleta", "neve_troppo_incompleta_description", "neve_troppo_incompleta_confirm", "neve_troppo_incompleta_cancel", "neve_completata", "neve_completata_description" })
+            Dependencies.manager.lingue.databaseOggetti[id] = new System.Collections.Generic.Dictionary<string, string> { ["it"] = id };
         Host.Build(() =>
         {
             TelecameraDallAlto();
+            new GameObject("Audio").AddComponent<AudioManager>();
             spazzaneve = new GameObject("SnowBlower").AddComponent<ControllerSnowBlower>();
             spazzaneve.area = new Box { dimensione = new Vector3(4f, 0f, 4f) };
             spazzaneve.sogliaCalcoloPercentuale = 0.05f;
@@ -925,19 +928,45 @@ public class ToysPart3Tests : TestBase
             disegno.textureControlloColore = new Texture2D(16, 16);
             disegno.telecameraCheDisegna = TelecameraDallAlto("Disegna");
             disegno.telecameraCheDisegna.tag = "Untagged";
-            spazzaneve.bottoneInneva = new GameObject("Inneva").AddComponent<Transizione>();
+            var bottone = Tocchevole("Inneva", new Vector3(4f, 0f, 4f), Vector3.one);
+            bottone.eventi.onPress.AddListener(t => spazzaneve.OnPress(t));
+            bottone.eventi.onKeep.AddListener(t => spazzaneve.OnKeep(t));
+            spazzaneve.bottoneInneva = bottone.gameObject.AddComponent<Transizione>();
             spazzaneve.bottoneInneva.animazioneEntrata = new Transizione.AnimazioneCompleta { movimento = new Transizione.AnimazioneMovimento { parametri = new ParametriAnimazione() } };
+            // The path: the finger paints it clear and lifting it lets the blower go.
+            var strada = Tocchevole("Strada", Vector3.zero, new Vector3(4f, 1f, 4f));
+            strada.eventi.onPress.AddListener(disegno.AggiungiTocco);
+            strada.eventi.onKeep.AddListener(disegno.AggiungiTocco);
+            strada.eventi.onRelease.AddListener(t => spazzaneve.OnRelease(t));
             spazzaneve.stratoNeve = new GameObject("Fiocco", typeof(SpriteRenderer));
+            spazzaneve.suoniNeve = System.Array.ConvertAll(new int[13], i => Clip("neve"));
             Riempi(spazzaneve);
             spazzaneve.suonoMotore.clip = Clip("motore");
             spazzaneve.posizioneSnowBlower.position = new Vector3(1f, 0f, 0f);
+            var cappello = new GameObject("Cappello");
+            Dependencies.hat.rigidbody = cappello.AddComponent<Rigidbody>();
+            Dependencies.hat.anim = cappello.AddComponent<Animator>();
+            Dependencies.hat.camShow = new[] { cappello.transform };
+            Dependencies.manager.camerasManager.cameraNeve.telecamera = new GameObject("CameraNeve");
+            Dependencies.manager.camerasManager.sceneCamera = Camera.main;
         });
         Host.Step();
         Assert.Equal(100, spazzaneve.scriptDisegno.sogliaPercentuale);
         Assert.Equal(new Vector3(0f, 1f, 0f), spazzaneve.bottoneInneva.animazioneEntrata.movimento.vettoreMovimento);
 
-        // The blower, following its marker, has cleared the whole area: the drawing camera sees it white.
-        spazzaneve.scriptDisegno.CallBrush(Vector2.zero);
+        // The snow button pressed with the path still snowy warns first.
+        Host.TouchDown(0, Schermo(4f, 4f));
+        Host.Step(2);
+        Host.TouchUp(0);
+        Assert.Equal("neve_troppo_incompleta", Popups.titolo);
+        Assert.Equal(InputManager.StatiInput.WARNING_ENABLED, Dependencies.manager.inputManager.stato);
+
+        // A finger clears the whole area: the drawing camera sees it white; lifting it hides the first clump.
+        Host.TouchDown(1, Schermo(0f, 0f));
+        Host.Step();
+        Host.TouchUp(1);
+        Host.Step();
+        Assert.False(spazzaneve.zollaIniziale.activeSelf);
         Host.StepSeconds(0.4f);
         Assert.Equal(100f, spazzaneve.percentuale);
         Assert.Equal(1f, spazzaneve.snowBlower.position.x, 3);
@@ -947,6 +976,18 @@ public class ToysPart3Tests : TestBase
         Assert.Equal(3, spazzaneve.containerNeve.childCount);
         Assert.Equal(0.5f, spazzaneve.containerNeve.GetChild(0).GetComponent<SpriteRenderer>().color.a);
         Assert.True(spazzaneve.scriptDisegno.scala < 2.3f);
+        // The flakes fall on both sides of the hat.
+        Assert.Contains(spazzaneve.containerNeve.GetComponentsInChildren<SpriteRenderer>(), f => f.transform.localPosition.x > 0f);
+
+        // With the path clear the button shows the completion popup; confirming it ends the level.
+        Host.TouchDown(0, Schermo(4f, 4f));
+        Host.Step(2);
+        Host.TouchUp(0);
+        Assert.Equal("neve_completata", Popups.titolo);
+        Popups.Conferma();
+        Assert.True(Dependencies.fine);
+        Assert.False(spazzaneve.bottoneInneva.GetComponent<Collider>().enabled);
+        Assert.Equal("Balla", Assert.Single(Host.AnimatorTriggers(Dependencies.hat.anim)));
     }
 
     [Fact]
