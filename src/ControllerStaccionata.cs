@@ -75,13 +75,15 @@ public class ControllerStaccionata : MonoBehaviour
     triggerTouchable.eventi.onDrag.AddListener(OnDrag);
     triggerTouchable.eventi.onRelease.AddListener(OnRelease);
     triggerTouchable.eventi.onKeep.AddListener(OnKeep);
+    // The first fence is already standing: its brush paints from the start.
+    SetCanTap(true);
     while (true)
     {
       if(GameManager.Instance.giocatoreMorto)
       {
         yield break;
       }
-      else if (toccoGiu)
+      else if (toccoGiu && canTap)
       {
         scriptCheDisegna.CallBrush(new Vector2 (direzione.transform.position.x, direzione.transform.position.z));
       }

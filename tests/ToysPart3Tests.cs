@@ -265,9 +265,8 @@ public class ToysPart3Tests : TestBase
             Riempi(recinto);
         });
         Host.Step();
-        // The fence's entrance animation ends by letting the brush paint.
-        Host.Send(recinto.gameObject, "SetCanTap", true);
 
+        // On the first fence a drag from the brush paints at once.
         Host.TouchDown(0, Schermo(2f, 0f));
         Host.Step();
         Host.TouchMove(0, Schermo(0f, 0f));
