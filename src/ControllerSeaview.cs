@@ -209,9 +209,9 @@ public class ControllerSeaview : MonoBehaviour {
 
         // Orologio gestione
 
-        if(Input.GetMouseButton(1)) {
+        if(Input.GetMouseButton(1) || isSpostandoOra) {
             // While the right mouse button is held, the scroll wheel scrubs the time of day and
-            // the clock stops ticking.
+            // the clock stops ticking; while the clock is held, the drag scrubs it (OnKeepOrologio).
             oraDelGiorno -= (Input.GetAxis("Mouse ScrollWheel") / modificatoreTempoOrologio);
         } else {
             // This is a second decrement in the same frame, so the timer drains at double speed
@@ -307,6 +307,8 @@ public class ControllerSeaview : MonoBehaviour {
     public void OnKeepOrologio(Tocco tocco) {
         // Moves the pivot halfway toward the touch on every call, which smooths the dragging.
         pernoOrologio.position = Vector3.Lerp(pernoOrologio.position, tocco.posizioneMondo, 0.5f);
+        // The drag's upward movement scrubs the time of day back, as the scroll wheel does.
+        oraDelGiorno -= tocco.deltaPosizioneMondo.y / modificatoreTempoOrologio;
     }
 
     public void OnReleaseOrologio(Tocco tocco) {

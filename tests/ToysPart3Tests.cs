@@ -56,6 +56,10 @@ public class ToysPart3Tests : TestBase
             Riempi(seaview);
             var tazza = Tocchevole("Tazza", Vector3.zero, Vector3.one);
             tazza.eventi.onPress.AddListener(t => seaview.OnPressTazza());
+            var orologio = Tocchevole("Orologio", new Vector3(3f, 0f, 0f), Vector3.one);
+            orologio.eventi.onPress.AddListener(seaview.OnPressOrologio);
+            orologio.eventi.onKeep.AddListener(seaview.OnKeepOrologio);
+            orologio.eventi.onRelease.AddListener(seaview.OnReleaseOrologio);
         });
         Host.Step();
 
@@ -66,6 +70,15 @@ public class ToysPart3Tests : TestBase
         Assert.InRange(seaview.liquidoTazza.position.y, 0.1f, 0.5f);
         Host.StepSeconds(6f);
         Assert.Equal(1f, seaview.liquidoTazza.position.y, 2);
+
+        // The day runs on by a twentieth a second; dragging the clock 2 units up takes it back a tenth.
+        float ora = seaview.oraDelGiorno;
+        Host.TouchDown(1, Schermo(3f, 0f));
+        Host.Step();
+        Host.TouchMove(1, Schermo(3f, 2f));
+        Host.Step();
+        Host.TouchUp(1);
+        Assert.Equal(ora + 2f * Host.FrameTime / 20f - 0.1f, seaview.oraDelGiorno, 4);
     }
 
     [Fact]
