@@ -135,7 +135,8 @@ public class ControllerTeahouse : MonoBehaviour
         vettoreAngoloOrologio.x = angoloX;
         triggerCielo.eulerAngles = vettoreAngoloOrologio;
 
-        if(!isSpostandoOra)
+        // While the sky is held its angle moves the hour; otherwise the hour is the slider's.
+        if(isSpostandoOra)
         {
             if(vettoreAngoloOrologio.x != vettoreAngoloOrologioOld.x)   //Angolo cambiato
             {
@@ -236,6 +237,8 @@ public class ControllerTeahouse : MonoBehaviour
             braccioNeko.velocita = 0.25f;
             braccioNeko.isPlaying = true;
         }
+
+        Applica();
     }
 
     public float GetAltezzaLiquidoTazza()
@@ -269,6 +272,7 @@ public class ControllerTeahouse : MonoBehaviour
         // again to rotazioneMassimaAngolo.
         float a = Mathf.Clamp(tocco.posizioneSchermo.x * 2, 0, 360);
         vettoreAngoloOrologio = new Vector3(a, 0, 0);
+        triggerCielo.eulerAngles = vettoreAngoloOrologio;
 
         rotazioneAccumulata = 0;
     }
@@ -490,6 +494,13 @@ public class ControllerTeahouse : MonoBehaviour
 
                 if(!flussoFermato)
                     FermaFlussoTeiera();
+            }
+
+            // While the stream runs the cup fills.
+            if(flussoFermato)
+            {
+                riempimentoTazza = Mathf.Clamp01(riempimentoTazza + velocitaRiempimentoTazza * Time.deltaTime);
+                liquidoInTazza.localPosition = new Vector3(liquidoInTazza.localPosition.x, GetAltezzaLiquidoTazza(), liquidoInTazza.localPosition.z);
             }
 
             // The walls snap to ±10 every frame and then tween to the finger ± potenzaSorso.

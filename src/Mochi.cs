@@ -11,7 +11,9 @@ public class Mochi : MonoBehaviour
     //5 secondi
     public void Mangia()
     {
-        // Attiva runs 5 seconds later; each call queues another run.
+        // The eaten mochi is hidden; Attiva shows it again 5 seconds later, and each call queues
+        // another run.
+        myRenderer.enabled = false;
         Invoke("Attiva", 5);
     }
 
@@ -20,7 +22,6 @@ public class Mochi : MonoBehaviour
         GetComponent<MotionBlur>().enabled = true;
         squashStretch.enabled = true;
         myRenderer.enabled = true;
-        Invoke("Attiva2", 5);
 
     }
 }

@@ -331,12 +331,33 @@ public class ToysPart3Tests : TestBase
             foreach (var pendolo in new[] { casa.pendoloTazza, casa.braccioNeko }) { pendolo.curva = AnimationCurve.Linear(0f, 0f, 1f, 1f); pendolo.angolo = 10f; }
             casa.particelleSpruzzo = new GameObject("Spruzzo").AddComponent<ParticleSystem>();
             casa.particelleSpruzzo.gameObject.AddComponent<AudioSource>();
+            casa.rotazioneMassimaAngolo = 30f;
+            casa.oraDelGiorno = 12f;
+            casa.velocitaRiempimentoTazza = 0.5f;
+            casa.listaMochi = System.Array.ConvertAll(new int[4], i =>
+            {
+                var mochi = new GameObject("Mochi").AddComponent<Mochi>();
+                mochi.gameObject.AddComponent<Kino.MotionBlur>();
+                mochi.squashStretch = mochi.gameObject.AddComponent<SquashStretch>();
+                mochi.myRenderer = mochi.gameObject.AddComponent<MeshRenderer>();
+                return mochi;
+            });
             Riempi(casa);
+            casa.posizioneRiempimentoMassimo.localPosition = new Vector3(0f, 2f, 0f);
             casa.musicaNeko.clip = Clip("musica");
             var tazza = Tocchevole("Tazza", new Vector3(-2f, 0f, 0f), Vector3.one);
             tazza.eventi.onPress.AddListener(casa.OnPressTazza);
             var carillon = Tocchevole("Carillon", new Vector3(2f, 0f, 0f), Vector3.one);
             carillon.eventi.onPress.AddListener(casa.OnPressMusicbox);
+            var cielo = Tocchevole("Cielo", new Vector3(-4.5f, 3f, 0f), Vector3.one);
+            cielo.eventi.onPress.AddListener(casa.OnPressCielo);
+            cielo.eventi.onKeep.AddListener(casa.OnKeepCielo);
+            cielo.eventi.onRelease.AddListener(casa.OnReleaseCielo);
+            var teiera = Tocchevole("Teiera", Vector3.zero, Vector3.one);
+            teiera.eventi.onPress.AddListener(casa.OnPressTeiera);
+            teiera.eventi.onKeep.AddListener(casa.OnKeepTeiera);
+            teiera.eventi.onRelease.AddListener(casa.OnReleaseTeiera);
+            Tocchevole("Mochi", new Vector3(0f, 3f, 0f), Vector3.one).eventi.onPress.AddListener(casa.OnPressMochi);
         });
         Host.Step();
 
@@ -357,6 +378,33 @@ public class ToysPart3Tests : TestBase
         Assert.True(casa.isMusicPlaying);
         Assert.True(casa.musicaNeko.isPlaying);
         Assert.True(casa.particelleMusicali.isPlaying);
+
+        // The sky held tilted turns the hour back, which reaches the day-night cycle; let go, the hour stays.
+        Host.TouchDown(2, Schermo(-4.5f, 3f));
+        Host.Step(3);
+        Host.TouchUp(2);
+        Host.Step();
+        float ora = casa.oraDelGiorno;
+        Assert.True(ora < 12f);
+        Assert.Equal(ora, casa.scriptCicloGiornoNotte.dawnProperties.timeOfDay.y);
+        Host.Step(3);
+        Assert.Equal(ora, casa.oraDelGiorno);
+
+        // The teapot held low over the cup pours, and the cup fills.
+        Host.TouchDown(3, Schermo(0f, 0f));
+        Host.StepSeconds(1f);
+        Host.TouchUp(3);
+        Assert.InRange(casa.riempimentoTazza, 0.4f, 0.5f);
+        Assert.Equal(2f * casa.riempimentoTazza, casa.liquidoInTazza.localPosition.y, 3);
+
+        // An eaten mochi goes, and comes back five seconds later.
+        Host.TouchDown(4, Schermo(0f, 3f));
+        Host.Step();
+        Host.TouchUp(4);
+        Assert.False(casa.listaMochi[0].myRenderer.enabled);
+        Host.StepSeconds(10.1f);
+        Assert.True(casa.listaMochi[0].myRenderer.enabled);
+        Assert.DoesNotContain(Host.Log, l => l.Contains("couldn't be called"));
     }
 
     /// A pool of copies of an inactive prefab, made as its scene would, with the callback the scene wires.
