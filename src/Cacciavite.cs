@@ -81,7 +81,7 @@ public class Cacciavite : MonoBehaviour
 
 	public void OnPressAvvita(Tocco tocco)
 	{
-		if (tocco.idTocco < 0)
+		if (tocco.isCommandTocco())
 		{
 			if (!this.cacciaviteInMano)
 			{
@@ -89,11 +89,11 @@ public class Cacciavite : MonoBehaviour
 				// of the camera container.
 				if (Vector3.Distance(this.pulsanteAvvita.transform.position, this.containerCamera.position) < this.distanzaMassimaVitePerEsserePresa)
 				{
-					this.PrendiViteSottoCacciavite();
+					this.viteAttuale = this.PrendiViteSottoCacciavite();
 					this.AdattaPuntaAllaViteCorrente();
 				}
-				// The pressed flag is set only if a screw is already held, so pressing with no
-				// screw engaged just re-aims the tip.
+				// The pressed flag is set only if a screw is under the screwdriver, so pressing
+				// with none there just re-aims the tip.
 				if (this.viteAttuale)
 				{
 					this.isCambiandoSchema = false;
@@ -111,13 +111,13 @@ public class Cacciavite : MonoBehaviour
 
 	public void OnPressSvita(Tocco tocco)
 	{
-		if (tocco.idTocco < 0)
+		if (tocco.isCommandTocco())
 		{
 			if (!this.cacciaviteInMano)
 			{
 				if (Vector3.Distance(this.pulsanteSvita.transform.position, this.containerCamera.position) < this.distanzaMassimaVitePerEsserePresa)
 				{
-					this.PrendiViteSottoCacciavite();
+					this.viteAttuale = this.PrendiViteSottoCacciavite();
 					this.AdattaPuntaAllaViteCorrente();
 				}
 				if (this.viteAttuale)
@@ -209,7 +209,7 @@ public class Cacciavite : MonoBehaviour
 	public void OnReleaseCacciavite(Tocco tocco)
 	{
 		// Command touches are handled by the press callbacks, so release ignores them.
-		if (tocco.idTocco < 0)
+		if (tocco.isCommandTocco())
 		{
 			return;
 		}
@@ -260,8 +260,9 @@ public class Cacciavite : MonoBehaviour
 		Vector3 position = this.puntaCacciavite.transform.position;
 		Vector3 direction = -base.transform.up;
 		// The returned point comes from the screw under the tip, not from the raycast hit; with no
-		// screw there this dereferences null.
-		Vector3 result = this.PrendiViteSottoPosizione(position).ottieniPuntoGalleggiamento();
+		// screw there the tip stays where it is.
+		Vite viteSotto = this.PrendiViteSottoPosizione(position);
+		Vector3 result = viteSotto ? viteSotto.ottieniPuntoGalleggiamento() : position;
 		RaycastHit raycastHit;
 		Physics.Raycast(position, direction, out raycastHit, 999f, this.layerMaskRaycast);
 		foreach (Vite vite2 in this.viti)
@@ -284,8 +285,9 @@ public class Cacciavite : MonoBehaviour
 		{
 			Vite vite2 = array[i];
 			// Returns the first matching screw in array order, so overlapping screws resolve to
-			// the lower index.
-			if (!(vite2.gameObject == null) && vite2.eAvvitata() && vite2.HaIncavoPerCacciavite() && vite2.ContieneXeZ(posizione))
+			// the lower index. A screw is found however far in it is, so the one being turned
+			// stays the current one.
+			if (!(vite2.gameObject == null) && vite2.HaIncavoPerCacciavite() && vite2.ContieneXeZ(posizione))
 			{
 				vite = vite2;
 				break;
@@ -380,9 +382,7 @@ public class Cacciavite : MonoBehaviour
 
 	public void InnestaInVite(Vite vite)
 	{
-		// InnestaInVite leaves a screw that reports eAvvitata() alone, while
-		// PrendiViteSottoPosizione returns only such screws, so a screw found that way is never
-		// engaged here.
+		// A screw already all the way in (eAvvitata) is left alone.
 		if (vite.eAvvitata())
 		{
 			return;
@@ -414,6 +414,7 @@ public class Cacciavite : MonoBehaviour
 		if (SchemiButton.cambiaSchemaAttivo)
 		{
 			SchemiButton.showRequestCambioSchema();
+			base.StartCoroutine(this.CambiaSchemaCoroutine());
 		}
 	}
 

@@ -16,9 +16,14 @@ public class Tocco
     public TipoTocco tipoTocco;
     /// <summary>
     /// The finger's fingerId; the mouse is finger 0, as in InputUtil. A touch made by code
-    /// (ToccoVirtuale's commands) keeps -1.
+    /// (ToccoVirtuale's) keeps -1.
     /// </summary>
     public int idTocco = -1;
+    /// <summary>
+    /// A touch the player gives (a finger or the mouse, read by GestoreTocchi), not one made by
+    /// code, which ToccoVirtuale sends to every Touchable of its list at once.
+    /// </summary>
+    public bool isCommandTocco() => idTocco >= 0;
     /// <summary>
     /// The Touchable that got onPress: it gets this touch's keep, drag and release wherever the
     /// finger goes. Null for a touch that went down over no Touchable.

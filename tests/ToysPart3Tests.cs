@@ -1051,44 +1051,100 @@ public class ToysPart3Tests : TestBase
     }
 
     [Fact]
-    public void ScrewdriverDraggingTheScrewdriverOverAScrewShowsItsShadowThere()
+    public void ScrewdriverOverAScrewShowsItsShadowAndTheButtonsTurnItInAndChangeTheLayout()
     {
         Cacciavite cacciavite = null;
         Vite vite = null;
         Host.Build(() =>
         {
             Telecamera();
+            // A screw standing out of its hole.
             vite = new GameObject("Vite").AddComponent<Vite>();
-            vite.transform.position = new Vector3(-1.8f, 0f, 0f);
             Transform Parte(string nome, float y) { var t = new GameObject(nome).transform; t.SetParent(vite.transform, false); t.localPosition = new Vector3(0f, y, 0f); return t; }
-            vite.mesh = Parte("Mesh", 0f);
+            vite.mesh = Parte("Mesh", 0.5f);
             vite.posizioneDentro = Parte("Dentro", 0f);
             vite.posizioneFuori = Parte("Fuori", 0.5f);
             vite.posizioneInnesto = Parte("Innesto", 0.2f);
             cacciavite = new GameObject("Cacciavite").AddComponent<Cacciavite>();
             cacciavite.viti = new[] { vite };
             cacciavite.areaCacciavite = new Box();
-            cacciavite.bottoneProssimoSchema = new GameObject("ProssimoSchema").AddComponent<Transizione>();
+            cacciavite.distanzaMassimaVitePerEsserePresa = 10f;
+            cacciavite.velocitaAvvitamento = 0.01f;
+            cacciavite.schemi = new[] { new GameObject("Schema").AddComponent<SchemaViti>(), new GameObject("Schema2").AddComponent<SchemaViti>() };
+            foreach (var schema in cacciavite.schemi) schema.listaViti = new[] { vite };
+            // The next-layout button: a finger coming onto it asks for the change.
+            var prossimo = Tocchevole("ProssimoSchema", new Vector3(-3f, -3f, -1f), Vector3.one);
+            cacciavite.bottoneProssimoSchema = prossimo.gameObject.AddComponent<Transizione>();
+            prossimo.gameObject.AddComponent<MeshRenderer>();
+            prossimo.eventi.onEnter.AddListener(cacciavite.bottoneProssimoSchema.PassaInContattoConTocco);
             Riempi(cacciavite);
+            // The tip rests in its container over the screw; the point under it looks for screws.
+            cacciavite.puntaCacciavite.SetParent(cacciavite.puntaCacciaviteContainer, false);
             cacciavite.posizionePuntaCacciavite.SetParent(cacciavite.puntaCacciavite, false);
             cacciavite.ombra.position = new Vector3(0f, -3f, 0f);
+            cacciavite.suono.clip = Clip("cacciavite");
+            cacciavite.suono.loop = true;
             var area = Tocchevole("Area", Vector3.zero, new Vector3(8f, 8f, 1f));
             area.eventi.onPress.AddListener(cacciavite.OnKeepTouchable);
             area.eventi.onKeep.AddListener(cacciavite.OnKeepTouchable);
+            var avvita = Tocchevole("Avvita", new Vector3(3f, -3f, -1f), Vector3.one);
+            avvita.eventi.onPress.AddListener(cacciavite.OnPressAvvita);
+            avvita.eventi.onKeep.AddListener(cacciavite.OnKeepAvvita);
+            avvita.eventi.onRelease.AddListener(cacciavite.OnReleasePulsanti);
+            cacciavite.pulsanteAvvita = avvita.gameObject;
         });
         Host.Step();
-        Assert.False(cacciavite.ombra.gameObject.activeSelf);
+        Assert.True(cacciavite.ombra.gameObject.activeSelf);
 
-        // The screwdriver moves 1.8 times as far as the finger, the other way, from its start.
+        // The screwdriver moves 1.8 times as far as the finger, the other way, from its start; its shadow shows only over a screw.
         Host.TouchDown(0, Schermo(0f, 0f));
         Host.Step();
         Host.TouchMove(0, Schermo(1f, 0f));
         Host.Step(2);
         Assert.Equal(-1.8f, cacciavite.puntaCacciavite.position.x, 3);
         Assert.Equal(0.16f, cacciavite.puntaCacciaviteContainer.localPosition.z, 3);
-        Assert.True(cacciavite.ombra.gameObject.activeSelf);
-        Assert.Equal(new Vector3(-1.8f, -3f, 0f), cacciavite.ombra.position);
+        Assert.False(cacciavite.ombra.gameObject.activeSelf);
         Host.TouchUp(0);
+        Host.Step();
+
+        // "Screw in" pressed with no screw under the screwdriver leaves it where it is.
+        int righe = Host.Log.Count;
+        Host.TouchDown(1, Schermo(3f, -3f));
+        Host.Step();
+        Host.TouchUp(1);
+        Host.Step();
+        Assert.Equal(-1.8f, cacciavite.puntaCacciavite.position.x, 3);
+        Assert.DoesNotContain(System.Linq.Enumerable.Skip(Host.Log, righe), l => l.StartsWith("[Exception]"));
+
+        // A new touch starts the screwdriver from its start again, over the screw.
+        Host.TouchDown(0, Schermo(1f, 0f));
+        Host.Step();
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.True(cacciavite.ombra.gameObject.activeSelf);
+        Assert.Equal(new Vector3(0f, -3f, 0f), cacciavite.ombra.position);
+
+        // A finger holding "screw in" turns the screw under the screwdriver in, with the screwdriver's sound, until it is all the way in.
+        var rotazione = cacciavite.puntaCacciavite.rotation;
+        Host.TouchDown(1, Schermo(3f, -3f));
+        Host.StepSeconds(0.3f);
+        Assert.InRange(vite.mesh.localPosition.y, 0.1f, 0.4f);
+        Assert.True(cacciavite.suono.isPlaying);
+        Assert.NotEqual(rotazione, cacciavite.puntaCacciavite.rotation);
+        Host.StepSeconds(0.7f);
+        Host.TouchUp(1);
+        Assert.Equal(vite.posizioneDentro.localPosition, vite.mesh.localPosition);
+        Assert.False(cacciavite.suono.isPlaying);
+
+        // A finger coming onto the next-layout button: 0.8 s later every screw is taken out and the layout set again.
+        Host.TouchDown(2, Schermo(0f, 0f));
+        Host.Step();
+        Host.TouchMove(2, Schermo(-3f, -3f));
+        Host.Step();
+        Host.TouchUp(2);
+        Assert.False(SchemiButton.richiestaCambioSchema);
+        Host.StepSeconds(0.9f);
+        Assert.Equal(vite.posizioneFuori.localPosition, vite.mesh.localPosition);
     }
 
     [Fact]
