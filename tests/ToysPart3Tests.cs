@@ -56,6 +56,10 @@ public class ToysPart3Tests : TestBase
             Riempi(seaview);
             var tazza = Tocchevole("Tazza", Vector3.zero, Vector3.one);
             tazza.eventi.onPress.AddListener(t => seaview.OnPressTazza());
+            var orologio = Tocchevole("Orologio", new Vector3(3f, 0f, 0f), Vector3.one);
+            orologio.eventi.onPress.AddListener(seaview.OnPressOrologio);
+            orologio.eventi.onKeep.AddListener(seaview.OnKeepOrologio);
+            orologio.eventi.onRelease.AddListener(seaview.OnReleaseOrologio);
         });
         Host.Step();
 
@@ -66,6 +70,15 @@ public class ToysPart3Tests : TestBase
         Assert.InRange(seaview.liquidoTazza.position.y, 0.1f, 0.5f);
         Host.StepSeconds(6f);
         Assert.Equal(1f, seaview.liquidoTazza.position.y, 2);
+
+        // The day runs on by a twentieth a second; dragging the clock 2 units up takes it back a tenth.
+        float ora = seaview.oraDelGiorno;
+        Host.TouchDown(1, Schermo(3f, 0f));
+        Host.Step();
+        Host.TouchMove(1, Schermo(3f, 2f));
+        Host.Step();
+        Host.TouchUp(1);
+        Assert.Equal(ora + 2f * Host.FrameTime / 20f - 0.1f, seaview.oraDelGiorno, 4);
     }
 
     [Fact]
@@ -265,9 +278,8 @@ public class ToysPart3Tests : TestBase
             Riempi(recinto);
         });
         Host.Step();
-        // The fence's entrance animation ends by letting the brush paint.
-        Host.Send(recinto.gameObject, "SetCanTap", true);
 
+        // On the first fence a drag from the brush paints at once.
         Host.TouchDown(0, Schermo(2f, 0f));
         Host.Step();
         Host.TouchMove(0, Schermo(0f, 0f));
@@ -319,12 +331,33 @@ public class ToysPart3Tests : TestBase
             foreach (var pendolo in new[] { casa.pendoloTazza, casa.braccioNeko }) { pendolo.curva = AnimationCurve.Linear(0f, 0f, 1f, 1f); pendolo.angolo = 10f; }
             casa.particelleSpruzzo = new GameObject("Spruzzo").AddComponent<ParticleSystem>();
             casa.particelleSpruzzo.gameObject.AddComponent<AudioSource>();
+            casa.rotazioneMassimaAngolo = 30f;
+            casa.oraDelGiorno = 12f;
+            casa.velocitaRiempimentoTazza = 0.5f;
+            casa.listaMochi = System.Array.ConvertAll(new int[4], i =>
+            {
+                var mochi = new GameObject("Mochi").AddComponent<Mochi>();
+                mochi.gameObject.AddComponent<Kino.MotionBlur>();
+                mochi.squashStretch = mochi.gameObject.AddComponent<SquashStretch>();
+                mochi.myRenderer = mochi.gameObject.AddComponent<MeshRenderer>();
+                return mochi;
+            });
             Riempi(casa);
+            casa.posizioneRiempimentoMassimo.localPosition = new Vector3(0f, 2f, 0f);
             casa.musicaNeko.clip = Clip("musica");
             var tazza = Tocchevole("Tazza", new Vector3(-2f, 0f, 0f), Vector3.one);
             tazza.eventi.onPress.AddListener(casa.OnPressTazza);
             var carillon = Tocchevole("Carillon", new Vector3(2f, 0f, 0f), Vector3.one);
             carillon.eventi.onPress.AddListener(casa.OnPressMusicbox);
+            var cielo = Tocchevole("Cielo", new Vector3(-4.5f, 3f, 0f), Vector3.one);
+            cielo.eventi.onPress.AddListener(casa.OnPressCielo);
+            cielo.eventi.onKeep.AddListener(casa.OnKeepCielo);
+            cielo.eventi.onRelease.AddListener(casa.OnReleaseCielo);
+            var teiera = Tocchevole("Teiera", Vector3.zero, Vector3.one);
+            teiera.eventi.onPress.AddListener(casa.OnPressTeiera);
+            teiera.eventi.onKeep.AddListener(casa.OnKeepTeiera);
+            teiera.eventi.onRelease.AddListener(casa.OnReleaseTeiera);
+            Tocchevole("Mochi", new Vector3(0f, 3f, 0f), Vector3.one).eventi.onPress.AddListener(casa.OnPressMochi);
         });
         Host.Step();
 
@@ -345,6 +378,33 @@ public class ToysPart3Tests : TestBase
         Assert.True(casa.isMusicPlaying);
         Assert.True(casa.musicaNeko.isPlaying);
         Assert.True(casa.particelleMusicali.isPlaying);
+
+        // The sky held tilted turns the hour back, which reaches the day-night cycle; let go, the hour stays.
+        Host.TouchDown(2, Schermo(-4.5f, 3f));
+        Host.Step(3);
+        Host.TouchUp(2);
+        Host.Step();
+        float ora = casa.oraDelGiorno;
+        Assert.True(ora < 12f);
+        Assert.Equal(ora, casa.scriptCicloGiornoNotte.dawnProperties.timeOfDay.y);
+        Host.Step(3);
+        Assert.Equal(ora, casa.oraDelGiorno);
+
+        // The teapot held low over the cup pours, and the cup fills.
+        Host.TouchDown(3, Schermo(0f, 0f));
+        Host.StepSeconds(1f);
+        Host.TouchUp(3);
+        Assert.InRange(casa.riempimentoTazza, 0.4f, 0.5f);
+        Assert.Equal(2f * casa.riempimentoTazza, casa.liquidoInTazza.localPosition.y, 3);
+
+        // An eaten mochi goes, and comes back five seconds later.
+        Host.TouchDown(4, Schermo(0f, 3f));
+        Host.Step();
+        Host.TouchUp(4);
+        Assert.False(casa.listaMochi[0].myRenderer.enabled);
+        Host.StepSeconds(10.1f);
+        Assert.True(casa.listaMochi[0].myRenderer.enabled);
+        Assert.DoesNotContain(Host.Log, l => l.Contains("couldn't be called"));
     }
 
     /// A pool of copies of an inactive prefab, made as its scene would, with the callback the scene wires.
@@ -548,6 +608,12 @@ public class ToysPart3Tests : TestBase
         Assert.Equal(tritatutto.suonoSlice, Host.LastOneShot(AudioManager.Instance.GetComponentsInChildren<AudioSource>()[0]));
         Assert.True(tritatutto.carota.localScale.x < 0.1f);
         Assert.False(tritatutto.motoreAcceso);
+
+        // With the carrot sliced, the next press moves on to the courgette.
+        Host.TouchDown(0, Schermo(0f, 3f));
+        Host.Step();
+        Assert.Equal(ControllerTritaverdure.Verdura.Zucchina, tritatutto.verduraCorrente);
+        Assert.True(tritatutto.motoreAcceso);
     }
 
     [Fact]
@@ -861,12 +927,15 @@ public class ToysPart3Tests : TestBase
             calamita.attira = true;
             calamita.potenzaCalamita = 1f;
             calamita.velocitaLerp = 5f;
-            var granello = new GameObject("Granello");
-            granello.AddComponent<Rigidbody>();
-            granello.AddComponent<Granello>().enabled = false;
-            calamita.listaGranelli = new[] { granello };
-            calamita.listaGranelliRigidbody = new[] { granello.GetComponent<Rigidbody>() };
-            calamita.numeroGranelli = 1;
+            calamita.raggioCalamita = 2f;
+            // A grain out of the magnet's reach and one within it.
+            calamita.listaGranelli = new[] { new GameObject("Lontano"), new GameObject("Vicino") };
+            calamita.listaGranelli[0].transform.position = new Vector3(5f, 0f, 0f);
+            calamita.listaGranelli[1].transform.position = new Vector3(1f, 0f, 0f);
+            calamita.listaGranelliTransform = System.Array.ConvertAll(calamita.listaGranelli, g => g.transform);
+            calamita.listaGranelliRigidbody = System.Array.ConvertAll(calamita.listaGranelli, g => g.AddComponent<Rigidbody>());
+            foreach (var g in calamita.listaGranelli) g.AddComponent<Granello>().enabled = false;
+            calamita.numeroGranelli = 2;
             calamita.fader = new GameObject("Fader");
             calamita.fader.AddComponent<SpriteRenderer>();
             calamita.fader.AddComponent<ColorFade>();
@@ -888,20 +957,32 @@ public class ToysPart3Tests : TestBase
         Assert.True(AudioManager.Instance.migliorAccessorioCalamita.isPlaying);
         Assert.Equal(1, PlayerPrefs.GetInt("SpecialInputUsed_CALAMITA"));
         Host.StepSeconds(1.7f);
-        Assert.True(calamita.listaGranelli[0].GetComponent<Granello>().enabled);
-        Assert.True(calamita.listaGranelliRigidbody[0].velocity.z > 10f);
+        Assert.True(calamita.listaGranelli[1].GetComponent<Granello>().enabled);
+        Assert.True(calamita.listaGranelliRigidbody[1].velocity.x < -10f);
+        Assert.Equal(Vector3.zero, calamita.listaGranelliRigidbody[0].velocity);
         Assert.Equal(Color.black, calamita.fader.GetComponent<SpriteRenderer>().color);
+
+        // After one full turn the spin ends: its sound stops, half the grains go and the pull stops.
+        Host.StepSeconds(1.3f);
+        Assert.False(AudioManager.Instance.migliorAccessorioCalamita.isPlaying);
+        Assert.False(calamita.listaGranelli[0].activeSelf);
+        var velocita = calamita.listaGranelliRigidbody[1].velocity;
+        Host.Step();
+        Assert.Equal(velocita, calamita.listaGranelliRigidbody[1].velocity);
     }
 
     [Fact]
-    public void SnowBlowerClearingTheAreaMakesItSnowAgain()
+    public void SnowBlowerClearingTheAreaMakesItSnowAgainAndItsButtonEndsTheLevel()
     {
         ControllerSnowBlower spazzaneve = null;
         var configurazione = new Dependencies.ConfigSnowblower { tempoImpiegato = 1f, percentualeArea = 4, altezza = 1f, sogliaZolla = 1, fiocchi = 3, scalaMinima = 1f, scalaMassima = 1f, carica = Vector2.one, alpha = 0.5f, sprite = new[] { new Texture2D(4, 4) } };
         Dependencies.configSnowblowers.snowblower = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Repeat(configurazione, 101));
+        foreach (var id in new[] { "neve_troppo_incompleta", "neve_troppo_incompleta_description", "neve_troppo_incompleta_confirm", "neve_troppo_incompleta_cancel", "neve_completata", "neve_completata_description" })
+            Dependencies.manager.lingue.databaseOggetti[id] = new System.Collections.Generic.Dictionary<string, string> { ["it"] = id };
         Host.Build(() =>
         {
             TelecameraDallAlto();
+            new GameObject("Audio").AddComponent<AudioManager>();
             spazzaneve = new GameObject("SnowBlower").AddComponent<ControllerSnowBlower>();
             spazzaneve.area = new Box { dimensione = new Vector3(4f, 0f, 4f) };
             spazzaneve.sogliaCalcoloPercentuale = 0.05f;
@@ -915,19 +996,45 @@ public class ToysPart3Tests : TestBase
             disegno.textureControlloColore = new Texture2D(16, 16);
             disegno.telecameraCheDisegna = TelecameraDallAlto("Disegna");
             disegno.telecameraCheDisegna.tag = "Untagged";
-            spazzaneve.bottoneInneva = new GameObject("Inneva").AddComponent<Transizione>();
+            var bottone = Tocchevole("Inneva", new Vector3(4f, 0f, 4f), Vector3.one);
+            bottone.eventi.onPress.AddListener(t => spazzaneve.OnPress(t));
+            bottone.eventi.onKeep.AddListener(t => spazzaneve.OnKeep(t));
+            spazzaneve.bottoneInneva = bottone.gameObject.AddComponent<Transizione>();
             spazzaneve.bottoneInneva.animazioneEntrata = new Transizione.AnimazioneCompleta { movimento = new Transizione.AnimazioneMovimento { parametri = new ParametriAnimazione() } };
+            // The path: the finger paints it clear and lifting it lets the blower go.
+            var strada = Tocchevole("Strada", Vector3.zero, new Vector3(4f, 1f, 4f));
+            strada.eventi.onPress.AddListener(disegno.AggiungiTocco);
+            strada.eventi.onKeep.AddListener(disegno.AggiungiTocco);
+            strada.eventi.onRelease.AddListener(t => spazzaneve.OnRelease(t));
             spazzaneve.stratoNeve = new GameObject("Fiocco", typeof(SpriteRenderer));
+            spazzaneve.suoniNeve = System.Array.ConvertAll(new int[13], i => Clip("neve"));
             Riempi(spazzaneve);
             spazzaneve.suonoMotore.clip = Clip("motore");
             spazzaneve.posizioneSnowBlower.position = new Vector3(1f, 0f, 0f);
+            var cappello = new GameObject("Cappello");
+            Dependencies.hat.rigidbody = cappello.AddComponent<Rigidbody>();
+            Dependencies.hat.anim = cappello.AddComponent<Animator>();
+            Dependencies.hat.camShow = new[] { cappello.transform };
+            Dependencies.manager.camerasManager.cameraNeve.telecamera = new GameObject("CameraNeve");
+            Dependencies.manager.camerasManager.sceneCamera = Camera.main;
         });
         Host.Step();
         Assert.Equal(100, spazzaneve.scriptDisegno.sogliaPercentuale);
         Assert.Equal(new Vector3(0f, 1f, 0f), spazzaneve.bottoneInneva.animazioneEntrata.movimento.vettoreMovimento);
 
-        // The blower, following its marker, has cleared the whole area: the drawing camera sees it white.
-        spazzaneve.scriptDisegno.CallBrush(Vector2.zero);
+        // The snow button pressed with the path still snowy warns first.
+        Host.TouchDown(0, Schermo(4f, 4f));
+        Host.Step(2);
+        Host.TouchUp(0);
+        Assert.Equal("neve_troppo_incompleta", Popups.titolo);
+        Assert.Equal(InputManager.StatiInput.WARNING_ENABLED, Dependencies.manager.inputManager.stato);
+
+        // A finger clears the whole area: the drawing camera sees it white; lifting it hides the first clump.
+        Host.TouchDown(1, Schermo(0f, 0f));
+        Host.Step();
+        Host.TouchUp(1);
+        Host.Step();
+        Assert.False(spazzaneve.zollaIniziale.activeSelf);
         Host.StepSeconds(0.4f);
         Assert.Equal(100f, spazzaneve.percentuale);
         Assert.Equal(1f, spazzaneve.snowBlower.position.x, 3);
@@ -937,47 +1044,115 @@ public class ToysPart3Tests : TestBase
         Assert.Equal(3, spazzaneve.containerNeve.childCount);
         Assert.Equal(0.5f, spazzaneve.containerNeve.GetChild(0).GetComponent<SpriteRenderer>().color.a);
         Assert.True(spazzaneve.scriptDisegno.scala < 2.3f);
+        // The flakes fall on both sides of the hat.
+        Assert.Contains(spazzaneve.containerNeve.GetComponentsInChildren<SpriteRenderer>(), f => f.transform.localPosition.x > 0f);
+
+        // With the path clear the button shows the completion popup; confirming it ends the level.
+        Host.TouchDown(0, Schermo(4f, 4f));
+        Host.Step(2);
+        Host.TouchUp(0);
+        Assert.Equal("neve_completata", Popups.titolo);
+        Popups.Conferma();
+        Assert.True(Dependencies.fine);
+        Assert.False(spazzaneve.bottoneInneva.GetComponent<Collider>().enabled);
+        Assert.Equal("Balla", Assert.Single(Host.AnimatorTriggers(Dependencies.hat.anim)));
     }
 
     [Fact]
-    public void ScrewdriverDraggingTheScrewdriverOverAScrewShowsItsShadowThere()
+    public void ScrewdriverOverAScrewShowsItsShadowAndTheButtonsTurnItInAndChangeTheLayout()
     {
         Cacciavite cacciavite = null;
         Vite vite = null;
         Host.Build(() =>
         {
             Telecamera();
+            // A screw standing out of its hole.
             vite = new GameObject("Vite").AddComponent<Vite>();
-            vite.transform.position = new Vector3(-1.8f, 0f, 0f);
             Transform Parte(string nome, float y) { var t = new GameObject(nome).transform; t.SetParent(vite.transform, false); t.localPosition = new Vector3(0f, y, 0f); return t; }
-            vite.mesh = Parte("Mesh", 0f);
+            vite.mesh = Parte("Mesh", 0.5f);
             vite.posizioneDentro = Parte("Dentro", 0f);
             vite.posizioneFuori = Parte("Fuori", 0.5f);
             vite.posizioneInnesto = Parte("Innesto", 0.2f);
             cacciavite = new GameObject("Cacciavite").AddComponent<Cacciavite>();
             cacciavite.viti = new[] { vite };
             cacciavite.areaCacciavite = new Box();
-            cacciavite.bottoneProssimoSchema = new GameObject("ProssimoSchema").AddComponent<Transizione>();
+            cacciavite.distanzaMassimaVitePerEsserePresa = 10f;
+            cacciavite.velocitaAvvitamento = 0.01f;
+            cacciavite.schemi = new[] { new GameObject("Schema").AddComponent<SchemaViti>(), new GameObject("Schema2").AddComponent<SchemaViti>() };
+            foreach (var schema in cacciavite.schemi) schema.listaViti = new[] { vite };
+            // The next-layout button: a finger coming onto it asks for the change.
+            var prossimo = Tocchevole("ProssimoSchema", new Vector3(-3f, -3f, -1f), Vector3.one);
+            cacciavite.bottoneProssimoSchema = prossimo.gameObject.AddComponent<Transizione>();
+            prossimo.gameObject.AddComponent<MeshRenderer>();
+            prossimo.eventi.onEnter.AddListener(cacciavite.bottoneProssimoSchema.PassaInContattoConTocco);
             Riempi(cacciavite);
+            // The tip rests in its container over the screw; the point under it looks for screws.
+            cacciavite.puntaCacciavite.SetParent(cacciavite.puntaCacciaviteContainer, false);
             cacciavite.posizionePuntaCacciavite.SetParent(cacciavite.puntaCacciavite, false);
             cacciavite.ombra.position = new Vector3(0f, -3f, 0f);
+            cacciavite.suono.clip = Clip("cacciavite");
+            cacciavite.suono.loop = true;
             var area = Tocchevole("Area", Vector3.zero, new Vector3(8f, 8f, 1f));
             area.eventi.onPress.AddListener(cacciavite.OnKeepTouchable);
             area.eventi.onKeep.AddListener(cacciavite.OnKeepTouchable);
+            var avvita = Tocchevole("Avvita", new Vector3(3f, -3f, -1f), Vector3.one);
+            avvita.eventi.onPress.AddListener(cacciavite.OnPressAvvita);
+            avvita.eventi.onKeep.AddListener(cacciavite.OnKeepAvvita);
+            avvita.eventi.onRelease.AddListener(cacciavite.OnReleasePulsanti);
+            cacciavite.pulsanteAvvita = avvita.gameObject;
         });
         Host.Step();
-        Assert.False(cacciavite.ombra.gameObject.activeSelf);
+        Assert.True(cacciavite.ombra.gameObject.activeSelf);
 
-        // The screwdriver moves 1.8 times as far as the finger, the other way, from its start.
+        // The screwdriver moves 1.8 times as far as the finger, the other way, from its start; its shadow shows only over a screw.
         Host.TouchDown(0, Schermo(0f, 0f));
         Host.Step();
         Host.TouchMove(0, Schermo(1f, 0f));
         Host.Step(2);
         Assert.Equal(-1.8f, cacciavite.puntaCacciavite.position.x, 3);
         Assert.Equal(0.16f, cacciavite.puntaCacciaviteContainer.localPosition.z, 3);
-        Assert.True(cacciavite.ombra.gameObject.activeSelf);
-        Assert.Equal(new Vector3(-1.8f, -3f, 0f), cacciavite.ombra.position);
+        Assert.False(cacciavite.ombra.gameObject.activeSelf);
         Host.TouchUp(0);
+        Host.Step();
+
+        // "Screw in" pressed with no screw under the screwdriver leaves it where it is.
+        int righe = Host.Log.Count;
+        Host.TouchDown(1, Schermo(3f, -3f));
+        Host.Step();
+        Host.TouchUp(1);
+        Host.Step();
+        Assert.Equal(-1.8f, cacciavite.puntaCacciavite.position.x, 3);
+        Assert.DoesNotContain(System.Linq.Enumerable.Skip(Host.Log, righe), l => l.StartsWith("[Exception]"));
+
+        // A new touch starts the screwdriver from its start again, over the screw.
+        Host.TouchDown(0, Schermo(1f, 0f));
+        Host.Step();
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.True(cacciavite.ombra.gameObject.activeSelf);
+        Assert.Equal(new Vector3(0f, -3f, 0f), cacciavite.ombra.position);
+
+        // A finger holding "screw in" turns the screw under the screwdriver in, with the screwdriver's sound, until it is all the way in.
+        var rotazione = cacciavite.puntaCacciavite.rotation;
+        Host.TouchDown(1, Schermo(3f, -3f));
+        Host.StepSeconds(0.3f);
+        Assert.InRange(vite.mesh.localPosition.y, 0.1f, 0.4f);
+        Assert.True(cacciavite.suono.isPlaying);
+        Assert.NotEqual(rotazione, cacciavite.puntaCacciavite.rotation);
+        Host.StepSeconds(0.7f);
+        Host.TouchUp(1);
+        Assert.Equal(vite.posizioneDentro.localPosition, vite.mesh.localPosition);
+        Assert.False(cacciavite.suono.isPlaying);
+
+        // A finger coming onto the next-layout button: 0.8 s later every screw is taken out and the layout set again.
+        Host.TouchDown(2, Schermo(0f, 0f));
+        Host.Step();
+        Host.TouchMove(2, Schermo(-3f, -3f));
+        Host.Step();
+        Host.TouchUp(2);
+        Assert.False(SchemiButton.richiestaCambioSchema);
+        Host.StepSeconds(0.9f);
+        Assert.Equal(vite.posizioneFuori.localPosition, vite.mesh.localPosition);
     }
 
     [Fact]
@@ -1023,6 +1198,7 @@ public class ToysPart3Tests : TestBase
             giostra.audioSource = giostra.gameObject.AddComponent<AudioSource>();
             giostra.audioSource.clip = Clip("musica");
             giostra.audioSource.loop = true;
+            giostra.suonoInterruttore = Clip("click");
             Tocchevole("Interruttore", Vector3.zero, Vector3.one).eventi.onTap.AddListener(giostra.OnTap);
         });
         Host.Step();
@@ -1032,6 +1208,7 @@ public class ToysPart3Tests : TestBase
         Host.Step();
         Host.TouchUp(0);
         Host.Step(10);
+        Assert.Equal(giostra.suonoInterruttore, Host.LastOneShot(giostra.audioSource));
         Assert.True(giostra.audioSource.isPlaying);
         Assert.True(giostra.scriptMovimentoSlitte[0].enabled);
         Assert.NotEqual(Quaternion.identity, giostra.scriptRotazioneTop.transform.rotation);
