@@ -27,11 +27,15 @@ public partial class PoolTable : MonoBehaviour
 		}
 		if (!this.azioneFerma)
 		{
-			// Below 0.08 the power resets. The trajectory reappears only after a press without a
+			// Below 0.08 the power resets while no finger is on the table, so that a pull keeps
+			// its power until the release. The trajectory reappears only after a press without a
 			// drag.
 			if (this.pallaBianca.velocity.magnitude < 0.08f)
 			{
-				this.potenza = 0f;
+				if (!this.hasPressed)
+				{
+					this.potenza = 0f;
+				}
 				if (!this.hasDragged && this.hasPressed)
 				{
 					this.traiettoria.gameObject.SetActive(true);
@@ -89,9 +93,9 @@ public partial class PoolTable : MonoBehaviour
 		{
 			this.hasDragged = true;
 		}
-		// With the cue ball stopped and shots left, only the trajectory shows and power is not
-		// recomputed.
-		if (this.IsPallaFerma(this.pallaBianca) && this.tiri > 0)
+		// With the cue ball still rolling and shots left, only the trajectory shows and power is
+		// not computed: the pull aims only a still ball.
+		if (!this.IsPallaFerma(this.pallaBianca) && this.tiri > 0)
 		{
 			this.traiettoria.gameObject.SetActive(true);
 			return;

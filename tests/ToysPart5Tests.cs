@@ -124,7 +124,7 @@ public class ToysPart5Tests : TestBase
     }
 
     [Fact]
-    public void PoolTableBackKeyResetsTheTableAndPottingTheLastBallWins()
+    public void PoolTableBackKeyResetsTheTablePullingTheCueShootsAndPottingTheLastBallWins()
     {
         AudioManager audio = null;
         PoolTable tavolo = null;
@@ -133,8 +133,16 @@ public class ToysPart5Tests : TestBase
         var vittoria = Clip("vittoria");
         Host.Build(() =>
         {
+            Telecamera();
             audio = NuovoAudioManager();
             tavolo = new GameObject("Tavolo").AddComponent<PoolTable>();
+            tavolo.transform.position = new Vector3(8f, 0f, 0f);
+            var panno = NuovoTouchable(new GameObject("Panno"), new Vector3(20f, 20f, 0.1f));
+            panno.eventi.onPress.AddListener(tavolo.OnPress);
+            panno.eventi.onBeginDrag.AddListener(tavolo.OnBeginDrag);
+            panno.eventi.onDrag.AddListener(tavolo.OnDrag);
+            panno.eventi.onKeep.AddListener(tavolo.OnKeep);
+            panno.eventi.onRelease.AddListener(tavolo.OnRelease);
             var bianca = new GameObject("Bianca");
             bianca.AddComponent<SphereCollider>();
             bianca.transform.position = new Vector3(-3f, 1f, 0f);
@@ -148,6 +156,7 @@ public class ToysPart5Tests : TestBase
             tavolo.posizioniInizialiPalle = new[] { new Vector3(2f, 0f, 0f) };
             tavolo.numeroPalle = 1;
             tavolo.potenzaMassima = 8f;
+            tavolo.modificatorePotenza = 5f;
             tavolo.traiettoria = new GameObject("Traiettoria").transform;
             tavolo.cursore = new GameObject("Cursore").transform;
             tavolo.scrittaTiri = new GameObject("Tiri").AddComponent<TextMesh>();
@@ -167,6 +176,19 @@ public class ToysPart5Tests : TestBase
         Assert.Equal("1", tavolo.scrittaTiri.text);
         Assert.Equal(new Vector3(2f, 0f, 0f), palla.transform.position);
         Assert.Equal(0f, tavolo.pallaBianca.transform.position.x, 3);
+
+        // The cue pulled 200 px back from the still white ball and let go: it is shot the other
+        // way at full power, and the shot is counted.
+        var bianca = new Vector2(500f, 500f + tavolo.pallaBianca.position.y * 100f);
+        Host.TouchDown(0, bianca);
+        Host.Step();
+        Host.TouchMove(0, bianca + new Vector2(200f, 0f));
+        Host.Step(2);
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.Equal(-8f, tavolo.pallaBianca.velocity.x, 3);
+        Assert.Equal(0f, tavolo.pallaBianca.velocity.y, 3);
+        Assert.Equal("0", tavolo.scrittaTiri.text);
 
         Host.Trigger(palla, buca);
         Assert.False(palla.activeSelf);
