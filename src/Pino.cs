@@ -18,15 +18,6 @@ public class Pino : MonoBehaviour
 	private GameObject pallaPresa;
 	private Rigidbody pallaRigid;
 
-	private void Update()
-	{
-		Vector3 position = base.transform.position;
-		// With Physics.gravity.y negative, as by default, this moves the object up, about 9.81
-		// units per second at -9.81.
-		position.y -= Time.deltaTime * Physics.gravity.y * 1f;
-		base.transform.position = position;
-	}
-
 	public void Shake()
 	{
 		foreach (PallaNatale pallaNatale in this.palleNatale)
@@ -82,15 +73,15 @@ public class Pino : MonoBehaviour
 		this.pallaRigid.isKinematic = false;
 		this.pallaRigid.useGravity = true;
 		Vector3 acceleration = Input.acceleration;
-		// Both branches store a positive value, so the sign is lost: -5 becomes 3 and -0.2 becomes
-		// 0.5.
+		// The flick's x is kept between 0.5 and 3 in size, with its sign: -5 becomes -3 and -0.2
+		// becomes -0.5.
 		if (Mathf.Abs(tocco.deltaPosizioneSchermo.x) > 3f)
 		{
-			tocco.deltaPosizioneSchermo.x = 3f;
+			tocco.deltaPosizioneSchermo.x = 3f * Mathf.Sign(tocco.deltaPosizioneSchermo.x);
 		}
 		else if (Mathf.Abs(tocco.deltaPosizioneSchermo.x) < 0.5f)
 		{
-			tocco.deltaPosizioneSchermo.x = 0.5f;
+			tocco.deltaPosizioneSchermo.x = 0.5f * Mathf.Sign(tocco.deltaPosizioneSchermo.x);
 		}
 		// The impulse opposes the finger movement, and device tilt adds acceleration times 100.
 		this.pallaRigid.AddForceAtPosition((Vector3)(-tocco.deltaPosizioneSchermo * 50f) + acceleration * 100f, this.pallaRigid.position, ForceMode.Impulse);

@@ -61,7 +61,7 @@ public class ToysPart5Tests : TestBase
     }
 
     [Fact]
-    public void ChristmasTreeBaubleIsHeldWithItsLoopThenThrownAndBreaksOnTheFloor()
+    public void ChristmasTreeBaubleIsHeldAtTheTreeWithItsLoopThenFlickedAwayAndBreaksOnTheFloor()
     {
         AudioManager audio = null;
         Pino pino = null;
@@ -104,17 +104,21 @@ public class ToysPart5Tests : TestBase
         Host.TouchDown(0, new Vector2(500f, 500f));
         Host.Step();
         Host.TouchMove(0, new Vector2(600f, 450f));
-        Host.Step();
+        Host.StepSeconds(1f);
         Assert.True(canaleLoop.isPlaying);
         Assert.Same(attaccata, canaleLoop.clip);
         Assert.True(palla.rigidbodyComp.isKinematic);
+        // Still held after a second: driven toward the finger at the tree's height, which stays.
+        Assert.Equal(0f, pino.transform.position.y);
+        Assert.True(palla.rigidbodyComp.velocity == new Vector3(10f, 0f, 2f).normalized * 10f);
 
-        Host.TouchUp(0);
+        // A flick to the left: the impulse opposes the finger, so the bauble flies right.
+        Host.TouchUp(0, new Vector2(500f, 450f));
         Host.Step();
         Assert.False(canaleLoop.isPlaying);
         Assert.False(palla.rigidbodyComp.isKinematic);
         Assert.True(palla.rigidbodyComp.useGravity);
-        Assert.True(palla.rigidbodyComp.velocity.x < 0f);
+        Assert.True(palla.rigidbodyComp.velocity.x > 0f);
 
         Host.Collide(palla.gameObject, pavimento, "Enter", new Vector3(0f, 6f, 0f));
         Assert.True(palla.isRotta);
