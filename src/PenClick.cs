@@ -22,6 +22,8 @@ public class PenClick : MonoBehaviour
     public TrailRenderer inchiostro;
 
     private int click;
+    /// <summary>The rest the pen was in when pressed: the release clicks it to the other one.</summary>
+    private StatoPenna statoPrimaDellaPressione;
 
     public void OnPress()
     {
@@ -56,7 +58,7 @@ public class PenClick : MonoBehaviour
         if (!isPressing)
             return;
 
-        CambiaStatoPenna(StatoPenna.RiposoSu);
+        CambiaStatoPenna(statoPrimaDellaPressione == StatoPenna.RiposoGiu ? StatoPenna.RiposoSu : StatoPenna.RiposoGiu);
         isPressing = false;
     }
 
@@ -66,6 +68,7 @@ public class PenClick : MonoBehaviour
         if (isPressing)
             return;
 
+        statoPrimaDellaPressione = statoPenna;
         CambiaStatoPenna(StatoPenna.Tensione);
         isPressing = true;
     }

@@ -229,7 +229,7 @@ public class ToysPart5Tests : TestBase
     }
 
     [Fact]
-    public void ClickPenCountsTheClickAndMovesThePenDownAndBackUp()
+    public void ClickPenCountsTheClicksAndStaysOutAfterOneAndGoesBackInAfterTheNext()
     {
         PenClick penna = null;
         Host.Build(() =>
@@ -242,6 +242,8 @@ public class ToysPart5Tests : TestBase
             penna.posizioneRiposoSu = new GameObject("Su").transform;
             penna.posizioneRiposoSu.position = new Vector3(0f, 1f, 0f);
             penna.posizioneRiposoGiu = new GameObject("Giu").transform;
+            penna.posizioneRiposoGiu.position = new Vector3(0f, 0.7f, 0f);
+            penna.particelle = new GameObject("Particelle").AddComponent<ParticleSystem>();
             penna.posizioneTensione = new GameObject("Tensione").transform;
             penna.posizioneTensione.position = new Vector3(0f, 0.5f, 0f);
             penna.curvaAnimazionePressione = penna.curvaAnimazioneRitorno = AnimationCurve.Linear(0f, 0f, 1f, 1f);
@@ -257,8 +259,17 @@ public class ToysPart5Tests : TestBase
         Assert.Equal(PenClick.StatoPenna.Tensione, penna.statoPenna);
         Assert.Equal(0.5f, penna.parteMovibile.transform.position.y, 3);
 
+        // The first click leaves the pen out, the second lets it back in.
         Host.TouchUp(0);
         Host.Step(15);
+        Assert.Equal(PenClick.StatoPenna.RiposoGiu, penna.statoPenna);
+        Assert.Equal(0.7f, penna.parteMovibile.transform.position.y, 3);
+
+        Host.TouchDown(0, new Vector2(500f, 500f));
+        Host.Step(15);
+        Host.TouchUp(0);
+        Host.Step(15);
+        Assert.Equal("2", penna.scrittaClick.text);
         Assert.Equal(PenClick.StatoPenna.RiposoSu, penna.statoPenna);
         Assert.Equal(1f, penna.parteMovibile.transform.position.y, 3);
     }
