@@ -262,15 +262,13 @@ public class Pinata : MonoBehaviour
             }
 
             // Candies 1 and 2 start dropping on every hit once life falls below five sixths and
-            // four sixths of the span; numZero records the highest one reached so the colour steps
-            // below pick the next candy.
+            // four sixths of the span. The colour steps below keep numZero at 0, so that each one
+            // takes the next of the three candies and palette slots 0 to 2.
             if (vitaPinata <= (((float) intervalloVita.y - intervalloVita.x) / 6f) * 5f)
             {
                 caramelle[1].transform.parent = null;
                 caramelle[1].transform.position = posizione;
                 caramelle[1].Spawna();
-
-                numZero = 1;
             }
 
             if (vitaPinata <= (((float) intervalloVita.y - intervalloVita.x) / 6f) * 4f)
@@ -278,14 +276,10 @@ public class Pinata : MonoBehaviour
                 caramelle[2].transform.parent = null;
                 caramelle[2].transform.position = posizione;
                 caramelle[2].Spawna();
-
-                numZero = 2;
             }
 
             if (vitaPinata + 1 == (((float) intervalloVita.y - intervalloVita.x) / 6f) * 3f)
             {
-                // caramelle[numZero + 1] needs numZero to be at most 1 here, or the index goes
-                // past the three candies.
                 ParticleSystem myParticella = Instantiate(particellaEsplosione, caramelle[numZero + 1].transform);
 
                 ParticleSystem.MainModule main = myParticella.main;

@@ -371,7 +371,7 @@ public class ToysPart5Tests : TestBase
     }
 
     [Fact]
-    public void PinataDropsCandiesOnAHitAndBurstsOnTheLastOneShowingTheResetButton()
+    public void PinataDropsCandiesOnAHitChangesColourOnTheWayAndBurstsOnTheLastOneShowingTheResetButton()
     {
         AudioManager audio = null;
         UiManager ui = null;
@@ -394,9 +394,10 @@ public class ToysPart5Tests : TestBase
             pinata.puntoFinaleCorda = new GameObject("FineCorda").transform;
             pinata.particella = new GameObject("Particella").AddComponent<ParticleSystem>();
             pinata.materialePinata = new Material((Shader)null);
-            pinata.colori = Enumerable.Repeat(Color.red, 7).ToArray();
+            pinata.particellaEsplosione = new GameObject("Esplosione").AddComponent<ParticleSystem>();
+            pinata.colori = new[] { Color.red, Color.green, Color.blue, Color.yellow, Color.red, Color.green, Color.blue };
             pinata.intervalloVita = new Vector2Int(0, 60);
-            pinata.vitaPinata = 2;
+            pinata.vitaPinata = 31;
             pinata.distanzaAttaccoCorda = 0f;
             pinata.canTap = true;
             pinata.suoniBastonate = new[] { Clip("bastonata") };
@@ -423,25 +424,27 @@ public class ToysPart5Tests : TestBase
         });
         Host.Step();
 
-        Host.TouchDown(0, new Vector2(500f, 500f));
-        Host.Step();
-        Host.TouchUp(0);
-        Host.StepSeconds(0.5f);
-        Assert.Equal(1, pinata.vitaPinata);
+        void Colpo() { Host.TouchDown(0, new Vector2(500f, 500f)); Host.Step(); Host.TouchUp(0); Host.StepSeconds(0.3f); }
+
+        Colpo();
+        Assert.Equal(30, pinata.vitaPinata);
         // The hit drops the candy it swaps out and the ones whose life thresholds are passed.
         Assert.Equal(2, pinata.caramelle.Count(c => c.gameObject.activeSelf));
         Assert.True(pinata.myCollider.enabled);
 
-        Host.TouchDown(1, new Vector2(500f, 500f));
-        Host.Step();
-        Host.TouchUp(1);
-        Host.Step();
+        // Half the span: a burst of the pinata's colour from a candy; at a third the next colour.
+        Colpo();
+        Assert.Equal(29, pinata.vitaPinata);
+        Assert.Single(pinata.caramelle.SelectMany(c => c.GetComponentsInChildren<ParticleSystem>()));
+        for (int i = 0; i < 29; i++) Colpo();
+        Assert.Equal(Color.green, pinata.materialePinata.color);
+
         Assert.Equal(0, pinata.vitaPinata);
         Assert.False(pinata.myCollider.enabled);
         Assert.All(pinata.caramelle, c => Assert.True(c.gameObject.activeSelf));
         Assert.True(pinata.pulsanteResetta.gameObject.activeSelf);
         // A knock on each hit, and the burst's sound on the last.
-        Assert.Equal(3, NumeroSuoni(audio));
+        Assert.Equal(32, NumeroSuoni(audio));
         Assert.True(ui.CantTouch);
         Host.StepSeconds(3.1f);
         Assert.False(ui.CantTouch);
