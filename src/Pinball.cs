@@ -1,3 +1,4 @@
+using CalveNor.Shared.Utils;
 using UnityEngine;
 
 /// <summary>
@@ -48,6 +49,19 @@ public class Pinball : MonoBehaviour
 
     private void Update()
     {
+        // A finger held on the left half of the screen raises the left flipper, on the right half
+        // the right one.
+        toccoSx = toccoDx = false;
+        foreach (Touch touch in InputUtil.touches)
+        {
+            if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
+                continue;
+            if (touch.position.x < Screen.width / 2f)
+                toccoSx = true;
+            else
+                toccoDx = true;
+        }
+
         // Braccio Sx
         if (toccoSx)
         {

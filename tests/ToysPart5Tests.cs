@@ -451,7 +451,7 @@ public class ToysPart5Tests : TestBase
     }
 
     [Fact]
-    public void PinballFlipsItsArmScoresOnABumperAndSendsANewBallAfterALostOne()
+    public void PinballFlipsTheArmOfTheHalfHeldScoresOnABumperAndSendsANewBallAfterALostOne()
     {
         AudioManager audio = null;
         Pinball pinball = null;
@@ -493,9 +493,19 @@ public class ToysPart5Tests : TestBase
         Host.Step();
         var palla = Object.FindObjectsOfType<PallinaPinball>().Single(p => p.transform.position == new Vector3(2f, 3f, 0f));
 
-        pinball.toccoSx = true;
+        // A finger held on the left half raises the left flipper only, one on the right half the
+        // right one; let go, they fall back.
+        Host.TouchDown(0, new Vector2(200f, 300f));
         Host.Step();
         Assert.Equal(900f, pinball.braccioSx.motor.motorSpeed);
+        Assert.Equal(300f, pinball.braccioDx.motor.motorSpeed);
+        Host.TouchDown(1, new Vector2(800f, 300f));
+        Host.Step();
+        Assert.Equal(-900f, pinball.braccioDx.motor.motorSpeed);
+        Host.TouchUp(0);
+        Host.TouchUp(1);
+        Host.Step();
+        Assert.Equal(-300f, pinball.braccioSx.motor.motorSpeed);
         Assert.Equal(300f, pinball.braccioDx.motor.motorSpeed);
 
         Host.Trigger2D(palla.gameObject, bumper);
