@@ -79,6 +79,9 @@ public class PressureWashing : MonoBehaviour
         posizioneTileAlto  = tileInAlto.transform.position;
         posizioneTileMezzo = tileInMezzo.transform.position;
         posizioneTileBasso = tileInBasso.transform.position;
+
+        // The tile that "next" swaps out is the middle one, the tile the washer cleans.
+        tileSwap = tileInMezzo;
     }
 
     public void Inizializza(RenderTexture texture)

@@ -1113,7 +1113,7 @@ public class ToysPart5Tests : TestBase
     }
 
     [Fact]
-    public void PressureWasherSpraysWhileHeldAimingTheLanceAndOffersTheNextTileOnceClean()
+    public void PressureWasherSpraysWhileHeldAimingTheLanceAndOnceCleanNextSwapsTheTile()
     {
         PressureWashing idropulitrice = null;
         Transizione avanti = null;
@@ -1144,9 +1144,12 @@ public class ToysPart5Tests : TestBase
             idropulitrice.velocitaLerpSuono = 50f;
             idropulitrice.offsetVettore = new Vector3(0f, 1f, 0f);
             idropulitrice.sogliaCompletato = 0.5f;
+            idropulitrice.velocitaSwapTile = 0.2f;
+            // The path's tiles one above the other, a tile's height (150) apart.
             foreach (var nome in new[] { "Alto", "Mezzo", "Basso" })
             {
                 var tile = new GameObject(nome).AddComponent<TilePathway>();
+                tile.transform.position = new Vector3(0f, nome == "Alto" ? 150f : nome == "Mezzo" ? 0f : -150f, 0f);
                 if (nome == "Alto") idropulitrice.tileInAlto = tile;
                 else if (nome == "Mezzo") idropulitrice.tileInMezzo = tile;
                 else idropulitrice.tileInBasso = tile;
@@ -1159,6 +1162,7 @@ public class ToysPart5Tests : TestBase
             avanti.ENTRATA = true;
             avanti.transform.localScale = Vector3.zero;
             idropulitrice.bottoneAvanti = avanti;
+            avanti.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(idropulitrice.SwapTile);
             touchable.eventi.onPress.AddListener(idropulitrice.OnPress);
             touchable.eventi.onKeep.AddListener(idropulitrice.OnKeep);
             touchable.eventi.onRelease.AddListener(idropulitrice.OnRelease);
@@ -1186,6 +1190,11 @@ public class ToysPart5Tests : TestBase
         Host.TouchUp(1);
         Host.StepSeconds(0.3f);
         Assert.Equal(Vector3.one, avanti.transform.localScale);
+
+        // "Next": the washed middle tile is lifted out a tile's height and set down at the top.
+        Host.Click(avanti.gameObject);
+        Host.StepSeconds(0.8f);
+        Assert.Equal(new Vector3(0f, 150f, 0f), idropulitrice.tileInMezzo.transform.position);
     }
 
     [Fact]
