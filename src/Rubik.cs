@@ -61,6 +61,13 @@ public class Rubik : MonoBehaviour
         perniRotazioneX = new[] { perniRotazione[0], perniRotazione[1] };
         perniRotazioneY = new[] { perniRotazione[2], perniRotazione[3] };
         perniRotazioneZ = new[] { perniRotazione[4], perniRotazione[5] };
+
+        // The cube starts shuffled by mosseMescola turns.
+        if (mosseMescola > 0)
+        {
+            isMixing = true;
+            StartCoroutine(Mescola());
+        }
     }
 
     public void PrendiFacceInspector()
@@ -248,9 +255,14 @@ public class Rubik : MonoBehaviour
         // The cube is detached from its parent before the stickers are moved under the pivot.
         transform.SetParent(null);
 
+        // Only the pivot's layer turns: the stickers within three quarters of a cubie of it along
+        // the axis, with one unit between cubies in the container, as SnappaCubetti snaps them.
+        Vector3 asse = containerCubo.InverseTransformDirection(asseRotazione);
+        float livello = Vector3.Dot(containerCubo.InverseTransformPoint(perno.position), asse);
         foreach (MinifacciaRubik minifaccia in GetComponentsInChildren<MinifacciaRubik>())
         {
-            minifaccia.transform.parent = perno;
+            if (Mathf.Abs(Vector3.Dot(containerCubo.InverseTransformPoint(minifaccia.transform.position), asse) - livello) < 0.75f)
+                minifaccia.transform.parent = perno;
         }
 
         // A quarter turn, clockwise or back.

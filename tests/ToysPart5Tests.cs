@@ -909,71 +909,88 @@ public class ToysPart5Tests : TestBase
         Assert.False(pietra.myRigid.isKinematic);
     }
 
+    /// <summary>A solved cube seen from above, swiped on its top centre; mosseMescola turns shuffle it at its start.</summary>
+    static System.Collections.Generic.Dictionary<MinifacciaRubik, Vector3> Posti(Rubik rubik) =>
+        rubik.GetComponentsInChildren<MinifacciaRubik>().ToDictionary(m => m, m => m.transform.position);
+
+    static int Spostate(Rubik rubik, System.Collections.Generic.Dictionary<MinifacciaRubik, Vector3> posti) =>
+        posti.Count(p => p.Key.transform.position != p.Value);
+
+    static Rubik NuovoRubik(int mosseMescola)
+    {
+        Host.SetScreen(1000, 1000);
+        var camera = new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+        camera.transform.position = new Vector3(0f, 10f, 0f);
+        camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+        camera.orthographic = true;
+        camera.orthographicSize = 5f;
+        new GameObject("Rubik_Control").AddComponent<Rubik_Control>();
+        new GameObject("Cubo_Control").AddComponent<Cubo_Control>();
+        var rubik = new GameObject("Rubik").AddComponent<Rubik>();
+        rubik.containerCubo = new GameObject("Cubo").transform;
+        rubik.containerCubo.SetParent(rubik.transform);
+        rubik.cubetti = new CubettoRubik[0];
+        rubik.sogliaDifferenzaSwipe = 10f;
+        rubik.mosseMescola = mosseMescola;
+        // Each outer layer's pivot at its middle: right, left, bottom, top, back, front.
+        var perni = new[] { Vector3.right, Vector3.left, Vector3.down, Vector3.up, Vector3.back, Vector3.forward };
+        rubik.perniRotazione = new Transform[6];
+        for (int i = 0; i < 6; i++)
+        {
+            rubik.perniRotazione[i] = new GameObject("Perno" + i).transform;
+            rubik.perniRotazione[i].SetParent(rubik.containerCubo);
+            rubik.perniRotazione[i].position = perni[i];
+        }
+        // The walls in the colour order: yellow on top, orange at the back, red in front, white
+        // below, green on the left, blue on the right.
+        var colori = new[] { ColoreRubik.Giallo, ColoreRubik.Arancione, ColoreRubik.Rosso, ColoreRubik.Bianco, ColoreRubik.Verde, ColoreRubik.Blu };
+        var lati = new[] { Direzione.Up, Direzione.Back, Direzione.Front, Direzione.Down, Direzione.Left, Direzione.Right };
+        var normali = new[] { Vector3.up, Vector3.back, Vector3.forward, Vector3.down, Vector3.left, Vector3.right };
+        var minifacce = new MinifacciaRubik[6][];
+        rubik.facceCubo = new FacciaRubik[6];
+        for (int f = 0; f < 6; f++)
+        {
+            rubik.facceCubo[f] = new GameObject("Faccia" + f).AddComponent<FacciaRubik>();
+            rubik.facceCubo[f].direzione = lati[f];
+            Vector3 u = Vector3.Cross(normali[f], Mathf.Abs(normali[f].y) > 0.5f ? Vector3.right : Vector3.up);
+            Vector3 v = Vector3.Cross(normali[f], u);
+            minifacce[f] = new MinifacciaRubik[9];
+            for (int k = 0; k < 9; k++)
+            {
+                var go = new GameObject("Minifaccia" + f + k);
+                go.transform.SetParent(rubik.containerCubo);
+                go.transform.position = normali[f] * 1.5f + u * (k % 3 - 1) + v * (k / 3 - 1);
+                var minifaccia = minifacce[f][k] = go.AddComponent<MinifacciaRubik>();
+                minifaccia.colore = colori[f];
+                minifaccia.myCollider = go.AddComponent<BoxCollider>();
+                minifaccia.myCollider.size = new Vector3(0.9f, 0.1f, 0.9f);
+            }
+        }
+        rubik.minifacceGialle = minifacce[0];
+        rubik.minifacceArancioni = minifacce[1];
+        rubik.minifacceRosse = minifacce[2];
+        rubik.minifacceBianche = minifacce[3];
+        rubik.minifacceVerdi = minifacce[4];
+        rubik.minifacceBlu = minifacce[5];
+        var centro = minifacce[0][4];
+        var touchable = centro.gameObject.AddComponent<Touchable>();
+        touchable.eventi.onPress.AddListener(t => rubik.OnPressMinifaccia(centro));
+        touchable.eventi.onRelease.AddListener(rubik.OnRelase);
+        touchable.eventi.onSwipe.AddListener(rubik.OnSwipeMinifaccia);
+        return rubik;
+    }
+
     [Fact]
-    public void RubikSwipeOnTheTopTurnsTheCubeAndSwipingBackSolvesIt()
+    public void RubikSwipeOnTheTopTurnsTheTopLayerAndSwipingBackSolvesIt()
     {
         AudioManager audio = null;
         Rubik rubik = null;
         var vittoria = Clip("vittoria");
         Host.Build(() =>
         {
-            Host.SetScreen(1000, 1000);
-            var camera = new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-            camera.transform.position = new Vector3(0f, 10f, 0f);
-            camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
-            camera.orthographic = true;
-            camera.orthographicSize = 5f;
             audio = NuovoAudioManager();
-            new GameObject("Rubik_Control").AddComponent<Rubik_Control>();
-            new GameObject("Cubo_Control").AddComponent<Cubo_Control>();
-            rubik = new GameObject("Rubik").AddComponent<Rubik>();
-            rubik.containerCubo = new GameObject("Cubo").transform;
-            rubik.containerCubo.SetParent(rubik.transform);
-            rubik.cubetti = new CubettoRubik[0];
-            rubik.sogliaDifferenzaSwipe = 10f;
+            rubik = NuovoRubik(0);
             rubik.suonoVittoria = vittoria;
-            rubik.perniRotazione = new Transform[6];
-            for (int i = 0; i < 6; i++)
-            {
-                rubik.perniRotazione[i] = new GameObject("Perno" + i).transform;
-                rubik.perniRotazione[i].SetParent(rubik.containerCubo);
-            }
-            // The walls in the colour order: yellow on top, orange at the back, red in front, white
-            // below, green on the left, blue on the right.
-            var colori = new[] { ColoreRubik.Giallo, ColoreRubik.Arancione, ColoreRubik.Rosso, ColoreRubik.Bianco, ColoreRubik.Verde, ColoreRubik.Blu };
-            var lati = new[] { Direzione.Up, Direzione.Back, Direzione.Front, Direzione.Down, Direzione.Left, Direzione.Right };
-            var normali = new[] { Vector3.up, Vector3.back, Vector3.forward, Vector3.down, Vector3.left, Vector3.right };
-            var minifacce = new MinifacciaRubik[6][];
-            rubik.facceCubo = new FacciaRubik[6];
-            for (int f = 0; f < 6; f++)
-            {
-                rubik.facceCubo[f] = new GameObject("Faccia" + f).AddComponent<FacciaRubik>();
-                rubik.facceCubo[f].direzione = lati[f];
-                Vector3 u = Vector3.Cross(normali[f], Mathf.Abs(normali[f].y) > 0.5f ? Vector3.right : Vector3.up);
-                Vector3 v = Vector3.Cross(normali[f], u);
-                minifacce[f] = new MinifacciaRubik[9];
-                for (int k = 0; k < 9; k++)
-                {
-                    var go = new GameObject("Minifaccia" + f + k);
-                    go.transform.SetParent(rubik.containerCubo);
-                    go.transform.position = normali[f] * 1.5f + u * (k % 3 - 1) + v * (k / 3 - 1);
-                    var minifaccia = minifacce[f][k] = go.AddComponent<MinifacciaRubik>();
-                    minifaccia.colore = colori[f];
-                    minifaccia.myCollider = go.AddComponent<BoxCollider>();
-                    minifaccia.myCollider.size = new Vector3(0.9f, 0.1f, 0.9f);
-                }
-            }
-            rubik.minifacceGialle = minifacce[0];
-            rubik.minifacceArancioni = minifacce[1];
-            rubik.minifacceRosse = minifacce[2];
-            rubik.minifacceBianche = minifacce[3];
-            rubik.minifacceVerdi = minifacce[4];
-            rubik.minifacceBlu = minifacce[5];
-            var centro = minifacce[0][4];
-            var touchable = centro.gameObject.AddComponent<Touchable>();
-            touchable.eventi.onPress.AddListener(t => rubik.OnPressMinifaccia(centro));
-            touchable.eventi.onRelease.AddListener(rubik.OnRelase);
-            touchable.eventi.onSwipe.AddListener(rubik.OnSwipeMinifaccia);
         });
         Host.Step();
 
@@ -987,9 +1004,12 @@ public class ToysPart5Tests : TestBase
             Host.Step(3);
         }
 
-        // One quarter turn a swipe: the red sticker in front goes to a side wall.
+        // One quarter turn of the top layer a swipe: its stickers but the centre move, its red one
+        // in front to a side wall; the rest of the cube stays.
+        var posti = Posti(rubik);
         Swipe(500f, 700f);
         Assert.Equal(90f, Quaternion.Angle(Quaternion.identity, rubik.perniRotazione[3].rotation), 1);
+        Assert.Equal(20, Spostate(rubik, posti));
         Assert.False(rubik.minifacceRosse[0].isCorrect);
         Assert.True(rubik.minifacceGialle[0].isCorrect);
         Assert.Equal(0, NumeroSuoni(audio));
@@ -999,6 +1019,22 @@ public class ToysPart5Tests : TestBase
         Assert.True(rubik.minifacceRosse[0].isCorrect);
         Assert.Equal(new[] { vittoria }, Suonati(audio));
         Assert.Equal(1, Rubik_Control.current.contatoreRubik);
+    }
+
+    [Fact]
+    public void RubikCubeStartsShuffledByItsMoves()
+    {
+        Rubik rubik = null;
+        Host.Build(() =>
+        {
+            NuovoAudioManager();
+            rubik = NuovoRubik(3);
+        });
+        var posti = Posti(rubik);
+        Host.StepSeconds(1f);
+        Assert.Equal(0, rubik.mosseMescola);
+        Assert.False(rubik.isMixing);
+        Assert.True(Spostate(rubik, posti) > 0);
     }
 
     [Fact]
