@@ -127,15 +127,30 @@ public class RulloPittura : MonoBehaviour
     {
         AudioManager.Instance.FadeOut(GetComponent<AudioSource>(), 0.25f, 0.05f);
         particelleVernice.gameObject.SetActive(false);
+
+        // What the roller painted is in its colour in the drawing camera's texture: past
+        // sogliaCompletato the button to the next wall comes up.
+        if (scriptCheDisegna.PercentualeColore(colori[indiceColoreAttuale]) >= sogliaCompletato)
+            bottoneMuroSuccessivo.SetActive(true);
     }
 
     public void CambiaMuro()
     {
-        StartCoroutine(CambiaMuroCoroutine());
+        if (!isCambiandoMuro)
+            StartCoroutine(CambiaMuroCoroutine());
     }
 
+    /// <summary>
+    /// The wall just painted keeps its paint and counts; the next wall comes up to be painted.
+    /// </summary>
     IEnumerator CambiaMuroCoroutine()
     {
+        isCambiandoMuro = true;
+        pareti[pareteAttuale].sharedMaterial = materialeDipinto;
+        numParetiDipinte++;
+        pareteAttuale = (pareteAttuale + 1) % pareti.Length;
+        pareti[pareteAttuale].sharedMaterial = materialeMuroDaDipingere;
+
         rullo.transform.position = rulloGirevole.parent.position;
         rullo.transform.rotation = Quaternion.Euler(0, 0, 0);
 

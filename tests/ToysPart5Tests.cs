@@ -805,7 +805,7 @@ public class ToysPart5Tests : TestBase
     }
 
     [Fact]
-    public void PaintRollerFollowsTheFingerSprayingTheColourWithItsSoundFadingInAndOut()
+    public void PaintRollerFollowsTheFingerSprayingTheColourAndOncePaintedNextWallTakesTheNext()
     {
         RulloPittura rullo = null;
         AudioSource suono = null;
@@ -825,6 +825,15 @@ public class ToysPart5Tests : TestBase
             rullo.rullo = new GameObject("Manico").transform;
             rullo.rulloGirevole = new GameObject("Girevole").transform;
             rullo.rulloGirevole.SetParent(rullo.rullo);
+            rullo.scriptCheDisegna = new GameObject("CameraDraw").AddComponent<CameraDrawTexture>();
+            rullo.scriptCheDisegna.textureControlloColore = new Texture2D(2, 2);
+            rullo.sogliaCompletato = 0.5f;
+            rullo.pareti = new[] { new GameObject("Parete0").AddComponent<MeshRenderer>(), new GameObject("Parete1").AddComponent<MeshRenderer>() };
+            rullo.materialeDipinto = new Material((Shader)null) { name = "Dipinto" };
+            rullo.materialeMuroDaDipingere = new Material((Shader)null) { name = "DaDipingere" };
+            rullo.bottoneMuroSuccessivo = new GameObject("MuroSuccessivo");
+            rullo.bottoneMuroSuccessivo.SetActive(false);
+            rullo.bottoneMuroSuccessivo.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(rullo.CambiaMuro);
             touchable.eventi.onPress.AddListener(rullo.OnPress);
             touchable.eventi.onKeep.AddListener(rullo.OnKeep);
             touchable.eventi.onRelease.AddListener(rullo.OnRelease);
@@ -842,11 +851,22 @@ public class ToysPart5Tests : TestBase
         Assert.Equal(Color.blue, rullo.particelleVernice.main.startColor.color);
         Assert.Equal(2f, rullo.transform.position.y, 3);
 
+        // The drawing camera now sees the wall painted blue: the release offers the next wall.
+        rullo.scriptCheDisegna.textureControlloColore.SetPixels(Enumerable.Repeat(Color.blue, 4).ToArray());
         Host.TouchUp(0);
         Host.StepSeconds(0.5f);
         Assert.False(rullo.particelleVernice.gameObject.activeSelf);
         Assert.False(suono.isPlaying);
         Assert.Equal(0f, suono.volume, 3);
+        Assert.True(rullo.bottoneMuroSuccessivo.activeSelf);
+
+        // Next wall: the painted one keeps its paint and counts, the next comes up to paint.
+        Host.Click(rullo.bottoneMuroSuccessivo);
+        Host.StepSeconds(0.6f);
+        Assert.Same(rullo.materialeDipinto, rullo.pareti[0].sharedMaterial);
+        Assert.Same(rullo.materialeMuroDaDipingere, rullo.pareti[1].sharedMaterial);
+        Assert.Equal(1, rullo.numParetiDipinte);
+        Assert.False(rullo.bottoneMuroSuccessivo.activeSelf);
     }
 
     [Fact]
