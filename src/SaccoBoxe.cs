@@ -10,7 +10,7 @@ public class SaccoBoxe : MonoBehaviour
 	private void Update()
 	{
 		this.timerColpi += Time.deltaTime;
-		// canHit only ever becomes true here; nothing shown sets it back to false.
+		// A hit blocks the next one near the same spot until tempoHit has passed.
 		if (this.timerColpi >= this.tempoHit)
 		{
 			this.canHit = true;
@@ -34,6 +34,7 @@ public class SaccoBoxe : MonoBehaviour
 		}
 		// Resetting the timer restarts the wait before canHit is set again.
 		this.timerColpi = 0f;
+		this.previousToccoPosition = tocco.posizioneSchermo;
 		base.StartCoroutine(this.Hit());
 	}
 
@@ -44,6 +45,7 @@ public class SaccoBoxe : MonoBehaviour
 			return;
 		}
 		this.timerColpi = 0f;
+		this.previousToccoPosition = tocco.posizioneSchermo;
 		base.StartCoroutine(this.Hit());
 	}
 
@@ -54,6 +56,7 @@ public class SaccoBoxe : MonoBehaviour
 			return;
 		}
 		this.timerColpi = 0f;
+		this.previousToccoPosition = tocco.posizioneSchermo;
 		base.StartCoroutine(this.Hit());
 	}
 
@@ -64,6 +67,7 @@ public class SaccoBoxe : MonoBehaviour
 			return;
 		}
 		this.timerColpi = 0f;
+		this.previousToccoPosition = tocco.posizioneSchermo;
 		base.StartCoroutine(this.Hit());
 	}
 
@@ -74,6 +78,7 @@ public class SaccoBoxe : MonoBehaviour
 			return;
 		}
 		this.timerColpi = 0f;
+		this.previousToccoPosition = tocco.posizioneSchermo;
 		base.StartCoroutine(this.Hit());
 	}
 
@@ -84,6 +89,7 @@ public class SaccoBoxe : MonoBehaviour
 			return;
 		}
 		this.timerColpi = 0f;
+		this.previousToccoPosition = tocco.posizioneSchermo;
 		base.StartCoroutine(this.Hit());
 	}
 
@@ -94,6 +100,7 @@ public class SaccoBoxe : MonoBehaviour
 			return;
 		}
 		this.timerColpi = 0f;
+		this.previousToccoPosition = tocco.posizioneSchermo;
 		base.StartCoroutine(this.Hit());
 	}
 
@@ -106,11 +113,14 @@ public class SaccoBoxe : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Pushes the bag away from the camera, waits 0.2 seconds, then pushes it back by the same
-	/// amount, so its position ends where it began.
+	/// Counts the punch, pushes the bag away from the camera, waits 0.2 seconds, then pushes it
+	/// back by the same amount, so its position ends where it began.
 	/// </summary>
 	private System.Collections.IEnumerator Hit()
 	{
+		this.canHit = false;
+		this.numPugni++;
+		this.scrittaPugni.text = this.numPugni.ToString();
 		base.transform.position += -this.telecamera.transform.forward * this.potenzaPugno;
 		this.astaNuova.AddForce(-this.telecamera.transform.forward * this.potenzaPugno, ForceMode.VelocityChange);
 		this.astaNuova.AddTorque(new Vector3(0f, 0f, 10f), ForceMode.VelocityChange);

@@ -640,7 +640,7 @@ public class ToysPart5Tests : TestBase
     }
 
     [Fact]
-    public void PunchingBagTapPushesTheBagBackThenReturnsItWithAPunchSound()
+    public void PunchingBagTapPushesTheBagBackAndCountsThePunchTakingNoRepeatUntilTempoHit()
     {
         AudioManager audio = null;
         SaccoBoxe sacco = null;
@@ -663,22 +663,28 @@ public class ToysPart5Tests : TestBase
             sacco.particellaTransform = sacco.particellaTransformSystem.transform;
             sacco.suonoPugno = new[] { pugno };
             sacco.volume = 1f;
+            sacco.scrittaPugni = new GameObject("Pugni").AddComponent<TextMesh>();
             touchable.eventi.onTap.AddListener(sacco.Colpito);
             touchable.eventi.onTap.AddListener(sacco.ColpoSfx);
         });
-        Host.Step();
+        // Past tempoHit the bag takes a hit.
+        Host.StepSeconds(0.3f);
+        void Tap() { Host.TouchDown(0, new Vector2(500f, 500f)); Host.Step(); Host.TouchUp(0); Host.Step(); }
 
-        Host.TouchDown(0, new Vector2(500f, 500f));
-        Host.Step();
-        Host.TouchUp(0);
-        Host.Step();
+        Tap();
         // Pushed along the camera's back direction by potenzaPugno.
         Assert.Equal(-0.5f, sacco.transform.position.z, 3);
         Assert.True(sacco.particellaTransformSystem.isPlaying);
         Assert.Equal(new[] { pugno }, Suonati(audio));
+        Assert.Equal("1", sacco.scrittaPugni.text);
+        // Another tap on the same spot within tempoHit does not count.
+        Tap();
+        Assert.Equal("1", sacco.scrittaPugni.text);
         Host.StepSeconds(0.3f);
         Assert.Equal(0f, sacco.transform.position.z, 3);
         Assert.Equal(new Vector3(0f, 0f, 50f), sacco.asta.angularVelocity);
+        Tap();
+        Assert.Equal("2", sacco.scrittaPugni.text);
     }
 
     [Fact]
