@@ -243,9 +243,8 @@ public class Puzzle : MonoBehaviour
                 {
                     PowerPuzzle.GetComponent<UnityEngine.UI.Image>().color = new Color(1f, 1f, 1f, val);
                 }).setEase(LeanTweenType.easeInOutCubic);
-                // The start value is read from the world X, but the update writes local X, so the
-                // first frame can jump.
-                LeanTween.value(Timer.transform.position.x, -1285f, 1f).setOnUpdate((float val) =>
+                // The timer bar slides from its local X, the one the update writes.
+                LeanTween.value(Timer.transform.localPosition.x, -1285f, 1f).setOnUpdate((float val) =>
                 {
                     Vector3 newPos = Timer.transform.localPosition;
                     newPos.x = val; // Imposta la nuova coordinata X

@@ -737,38 +737,27 @@ public class ToysPart5Tests : TestBase
     }
 
     [Fact]
-    public void JigsawPieceDraggedOntoItsSlotSnapsInAndTheFinishedPuzzleGivesWayToTheNext()
+    public void JigsawPieceDraggedOntoItsSlotSnapsInAndTheFinishedPuzzleGivesWayToTheNextUntilTheLast()
     {
         AudioManager audio = null;
         GameManager gestore = null;
-        Puzzle puzzle = null;
-        Transform pezzo = null;
+        Puzzle primo = null, ultimo = null;
+        Transform timer = null;
         var vittoria = Clip("vittoria");
-        Host.Build(() =>
+        // A puzzle of one piece, to drag from (-2, 5, -1) where it is shuffled to its slot at (2, 5, 1).
+        Puzzle NuovoPuzzle(int numero)
         {
-            Host.SetScreen(1000, 1000);
-            var camera = new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-            camera.transform.position = new Vector3(0f, 15f, 0f);
-            camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
-            camera.orthographic = true;
-            camera.orthographicSize = 5f;
-            audio = NuovoAudioManager();
-            gestore = new GameObject("GameManager").AddComponent<GameManager>();
-            puzzle = new GameObject("Puzzle1").AddComponent<Puzzle>();
-            var prossimo = new GameObject("Puzzle2");
-            prossimo.SetActive(false);
-            gestore.puzzle = new[] { puzzle.gameObject, prossimo };
-            puzzle.numPuzzle = 1;
+            var puzzle = new GameObject("Puzzle" + numero).AddComponent<Puzzle>();
+            puzzle.numPuzzle = numero;
             puzzle.sogliaIncastro = 0.5f;
             puzzle.curvaIncastro = AnimationCurve.Linear(0f, 0f, 1f, 1f);
             var go = new GameObject("Pezzo");
-            pezzo = go.transform;
-            pezzo.SetParent(puzzle.transform);
+            go.transform.SetParent(puzzle.transform);
             var touchable = NuovoTouchable(go, new Vector3(1f, 0.2f, 1f));
             go.AddComponent<MeshCollider>();
             go.AddComponent<MeshRenderer>();
             go.AddComponent<ShaderFlashController>();
-            puzzle.pezzi = new[] { pezzo };
+            puzzle.pezzi = new[] { go.transform };
             puzzle.pezziMessi = new bool[1];
             puzzle.incavi = new[] { new GameObject("Incavo").transform };
             puzzle.incavi[0].position = new Vector3(2f, 5f, 1f);
@@ -786,28 +775,63 @@ public class ToysPart5Tests : TestBase
             touchable.eventi.onBeginDrag.AddListener(puzzle.OnBeginDrag);
             touchable.eventi.onDrag.AddListener(puzzle.OnDrag);
             touchable.eventi.onRelease.AddListener(puzzle.OnRelease);
+            return puzzle;
+        }
+        Host.Build(() =>
+        {
+            Host.SetScreen(1000, 1000);
+            var camera = new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+            camera.transform.position = new Vector3(0f, 15f, 0f);
+            camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+            camera.orthographic = true;
+            camera.orthographicSize = 5f;
+            audio = NuovoAudioManager();
+            gestore = new GameObject("GameManager").AddComponent<GameManager>();
+            primo = NuovoPuzzle(1);
+            ultimo = NuovoPuzzle(11);
+            ultimo.gameObject.SetActive(false);
+            gestore.puzzle = new[] { primo.gameObject, ultimo.gameObject };
+            // The game screen's bars: the timer at local x -100 in a screen at x 500.
+            var schermo = new GameObject("Schermo").transform;
+            schermo.position = new Vector3(500f, 0f, 0f);
+            timer = new GameObject("Timer").AddComponent<ProgressBar>().transform;
+            timer.SetParent(schermo);
+            timer.localPosition = new Vector3(-100f, 0f, 0f);
+            var potenza = new GameObject("PowerBar").AddComponent<PowerBar>().transform;
+            new GameObject("Potenza").AddComponent<UnityEngine.UI.Image>().transform.SetParent(potenza);
+            new GameObject("Attacco").AddComponent<UnityEngine.UI.Image>().transform.SetParent(potenza);
         });
-        // The pieces are shuffled to their random places first.
-        Host.StepSeconds(6f);
-        Assert.Equal(new Vector3(-2f, 5f, -1f), pezzo.position);
+        void Incastra(Puzzle puzzle)
+        {
+            // The pieces are shuffled to their random places first.
+            Host.StepSeconds(6f);
+            Assert.Equal(new Vector3(-2f, 5f, -1f), puzzle.pezzi[0].position);
+            Host.TouchDown(0, new Vector2(300f, 400f));
+            Host.Step();
+            Host.TouchMove(0, new Vector2(500f, 500f));
+            Host.Step();
+            Host.TouchMove(0, new Vector2(700f, 600f));
+            Host.Step();
+            Host.TouchUp(0);
+            Host.Step();
+            Assert.Equal(new Vector3(2f, 5f, 1f), puzzle.pezzi[0].position);
+            Assert.True(puzzle.pezziMessi[0]);
+            Assert.False(puzzle.triggerOverlay.activeSelf);
+            Assert.False(puzzle.gameObject.activeSelf);
+        }
 
-        Host.TouchDown(0, new Vector2(300f, 400f));
-        Host.Step();
-        Host.TouchMove(0, new Vector2(500f, 500f));
-        Host.Step();
-        Host.TouchMove(0, new Vector2(700f, 600f));
-        Host.Step();
-        Host.TouchUp(0);
-        Host.Step();
-
-        Assert.Equal(new Vector3(2f, 5f, 1f), pezzo.position);
-        Assert.True(puzzle.pezziMessi[0]);
-        Assert.False(puzzle.triggerOverlay.activeSelf);
+        Incastra(primo);
         Assert.Equal(3, NumeroSuoni(audio));
         Assert.Contains(vittoria, Suonati(audio));
         Assert.Equal(1, gestore.puzzleAttuale);
-        Assert.False(puzzle.gameObject.activeSelf);
-        Assert.True(gestore.puzzle[1].activeSelf);
+        Assert.True(ultimo.gameObject.activeSelf);
+
+        // The last puzzle closes its screen and slides the timer bar away from where it stands.
+        Incastra(ultimo);
+        Host.Step();
+        Assert.InRange(timer.localPosition.x, -110f, -100f);
+        Host.StepSeconds(1.1f);
+        Assert.Equal(-1285f, timer.localPosition.x, 1);
     }
 
     [Fact]
