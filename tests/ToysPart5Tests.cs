@@ -61,7 +61,7 @@ public class ToysPart5Tests : TestBase
     }
 
     [Fact]
-    public void ChristmasTreeBaubleIsHeldWithItsLoopThenThrownAndBreaksOnTheFloor()
+    public void ChristmasTreeBaubleIsHeldAtTheTreeWithItsLoopThenFlickedAwayAndBreaksOnTheFloor()
     {
         AudioManager audio = null;
         Pino pino = null;
@@ -104,17 +104,21 @@ public class ToysPart5Tests : TestBase
         Host.TouchDown(0, new Vector2(500f, 500f));
         Host.Step();
         Host.TouchMove(0, new Vector2(600f, 450f));
-        Host.Step();
+        Host.StepSeconds(1f);
         Assert.True(canaleLoop.isPlaying);
         Assert.Same(attaccata, canaleLoop.clip);
         Assert.True(palla.rigidbodyComp.isKinematic);
+        // Still held after a second: driven toward the finger at the tree's height, which stays.
+        Assert.Equal(0f, pino.transform.position.y);
+        Assert.True(palla.rigidbodyComp.velocity == new Vector3(10f, 0f, 2f).normalized * 10f);
 
-        Host.TouchUp(0);
+        // A flick to the left: the impulse opposes the finger, so the bauble flies right.
+        Host.TouchUp(0, new Vector2(500f, 450f));
         Host.Step();
         Assert.False(canaleLoop.isPlaying);
         Assert.False(palla.rigidbodyComp.isKinematic);
         Assert.True(palla.rigidbodyComp.useGravity);
-        Assert.True(palla.rigidbodyComp.velocity.x < 0f);
+        Assert.True(palla.rigidbodyComp.velocity.x > 0f);
 
         Host.Collide(palla.gameObject, pavimento, "Enter", new Vector3(0f, 6f, 0f));
         Assert.True(palla.isRotta);
@@ -124,7 +128,7 @@ public class ToysPart5Tests : TestBase
     }
 
     [Fact]
-    public void PoolTableBackKeyResetsTheTableAndPottingTheLastBallWins()
+    public void PoolTableBackKeyResetsTheTablePullingTheCueShootsAndPottingTheLastBallWins()
     {
         AudioManager audio = null;
         PoolTable tavolo = null;
@@ -133,8 +137,16 @@ public class ToysPart5Tests : TestBase
         var vittoria = Clip("vittoria");
         Host.Build(() =>
         {
+            Telecamera();
             audio = NuovoAudioManager();
             tavolo = new GameObject("Tavolo").AddComponent<PoolTable>();
+            tavolo.transform.position = new Vector3(8f, 0f, 0f);
+            var panno = NuovoTouchable(new GameObject("Panno"), new Vector3(20f, 20f, 0.1f));
+            panno.eventi.onPress.AddListener(tavolo.OnPress);
+            panno.eventi.onBeginDrag.AddListener(tavolo.OnBeginDrag);
+            panno.eventi.onDrag.AddListener(tavolo.OnDrag);
+            panno.eventi.onKeep.AddListener(tavolo.OnKeep);
+            panno.eventi.onRelease.AddListener(tavolo.OnRelease);
             var bianca = new GameObject("Bianca");
             bianca.AddComponent<SphereCollider>();
             bianca.transform.position = new Vector3(-3f, 1f, 0f);
@@ -148,6 +160,7 @@ public class ToysPart5Tests : TestBase
             tavolo.posizioniInizialiPalle = new[] { new Vector3(2f, 0f, 0f) };
             tavolo.numeroPalle = 1;
             tavolo.potenzaMassima = 8f;
+            tavolo.modificatorePotenza = 5f;
             tavolo.traiettoria = new GameObject("Traiettoria").transform;
             tavolo.cursore = new GameObject("Cursore").transform;
             tavolo.scrittaTiri = new GameObject("Tiri").AddComponent<TextMesh>();
@@ -167,6 +180,19 @@ public class ToysPart5Tests : TestBase
         Assert.Equal("1", tavolo.scrittaTiri.text);
         Assert.Equal(new Vector3(2f, 0f, 0f), palla.transform.position);
         Assert.Equal(0f, tavolo.pallaBianca.transform.position.x, 3);
+
+        // The cue pulled 200 px back from the still white ball and let go: it is shot the other
+        // way at full power, and the shot is counted.
+        var bianca = new Vector2(500f, 500f + tavolo.pallaBianca.position.y * 100f);
+        Host.TouchDown(0, bianca);
+        Host.Step();
+        Host.TouchMove(0, bianca + new Vector2(200f, 0f));
+        Host.Step(2);
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.Equal(-8f, tavolo.pallaBianca.velocity.x, 3);
+        Assert.Equal(0f, tavolo.pallaBianca.velocity.y, 3);
+        Assert.Equal("0", tavolo.scrittaTiri.text);
 
         Host.Trigger(palla, buca);
         Assert.False(palla.activeSelf);
@@ -203,7 +229,7 @@ public class ToysPart5Tests : TestBase
     }
 
     [Fact]
-    public void ClickPenCountsTheClickAndMovesThePenDownAndBackUp()
+    public void ClickPenCountsTheClicksAndStaysOutAfterOneAndGoesBackInAfterTheNext()
     {
         PenClick penna = null;
         Host.Build(() =>
@@ -216,6 +242,8 @@ public class ToysPart5Tests : TestBase
             penna.posizioneRiposoSu = new GameObject("Su").transform;
             penna.posizioneRiposoSu.position = new Vector3(0f, 1f, 0f);
             penna.posizioneRiposoGiu = new GameObject("Giu").transform;
+            penna.posizioneRiposoGiu.position = new Vector3(0f, 0.7f, 0f);
+            penna.particelle = new GameObject("Particelle").AddComponent<ParticleSystem>();
             penna.posizioneTensione = new GameObject("Tensione").transform;
             penna.posizioneTensione.position = new Vector3(0f, 0.5f, 0f);
             penna.curvaAnimazionePressione = penna.curvaAnimazioneRitorno = AnimationCurve.Linear(0f, 0f, 1f, 1f);
@@ -231,8 +259,17 @@ public class ToysPart5Tests : TestBase
         Assert.Equal(PenClick.StatoPenna.Tensione, penna.statoPenna);
         Assert.Equal(0.5f, penna.parteMovibile.transform.position.y, 3);
 
+        // The first click leaves the pen out, the second lets it back in.
         Host.TouchUp(0);
         Host.Step(15);
+        Assert.Equal(PenClick.StatoPenna.RiposoGiu, penna.statoPenna);
+        Assert.Equal(0.7f, penna.parteMovibile.transform.position.y, 3);
+
+        Host.TouchDown(0, new Vector2(500f, 500f));
+        Host.Step(15);
+        Host.TouchUp(0);
+        Host.Step(15);
+        Assert.Equal("2", penna.scrittaClick.text);
         Assert.Equal(PenClick.StatoPenna.RiposoSu, penna.statoPenna);
         Assert.Equal(1f, penna.parteMovibile.transform.position.y, 3);
     }
@@ -334,7 +371,7 @@ public class ToysPart5Tests : TestBase
     }
 
     [Fact]
-    public void PinataDropsCandiesOnAHitAndBurstsOnTheLastOneShowingTheResetButton()
+    public void PinataDropsCandiesOnAHitChangesColourOnTheWayAndBurstsOnTheLastOneShowingTheResetButton()
     {
         AudioManager audio = null;
         UiManager ui = null;
@@ -357,9 +394,10 @@ public class ToysPart5Tests : TestBase
             pinata.puntoFinaleCorda = new GameObject("FineCorda").transform;
             pinata.particella = new GameObject("Particella").AddComponent<ParticleSystem>();
             pinata.materialePinata = new Material((Shader)null);
-            pinata.colori = Enumerable.Repeat(Color.red, 7).ToArray();
+            pinata.particellaEsplosione = new GameObject("Esplosione").AddComponent<ParticleSystem>();
+            pinata.colori = new[] { Color.red, Color.green, Color.blue, Color.yellow, Color.red, Color.green, Color.blue };
             pinata.intervalloVita = new Vector2Int(0, 60);
-            pinata.vitaPinata = 2;
+            pinata.vitaPinata = 31;
             pinata.distanzaAttaccoCorda = 0f;
             pinata.canTap = true;
             pinata.suoniBastonate = new[] { Clip("bastonata") };
@@ -386,32 +424,34 @@ public class ToysPart5Tests : TestBase
         });
         Host.Step();
 
-        Host.TouchDown(0, new Vector2(500f, 500f));
-        Host.Step();
-        Host.TouchUp(0);
-        Host.StepSeconds(0.5f);
-        Assert.Equal(1, pinata.vitaPinata);
+        void Colpo() { Host.TouchDown(0, new Vector2(500f, 500f)); Host.Step(); Host.TouchUp(0); Host.StepSeconds(0.3f); }
+
+        Colpo();
+        Assert.Equal(30, pinata.vitaPinata);
         // The hit drops the candy it swaps out and the ones whose life thresholds are passed.
         Assert.Equal(2, pinata.caramelle.Count(c => c.gameObject.activeSelf));
         Assert.True(pinata.myCollider.enabled);
 
-        Host.TouchDown(1, new Vector2(500f, 500f));
-        Host.Step();
-        Host.TouchUp(1);
-        Host.Step();
+        // Half the span: a burst of the pinata's colour from a candy; at a third the next colour.
+        Colpo();
+        Assert.Equal(29, pinata.vitaPinata);
+        Assert.Single(pinata.caramelle.SelectMany(c => c.GetComponentsInChildren<ParticleSystem>()));
+        for (int i = 0; i < 29; i++) Colpo();
+        Assert.Equal(Color.green, pinata.materialePinata.color);
+
         Assert.Equal(0, pinata.vitaPinata);
         Assert.False(pinata.myCollider.enabled);
         Assert.All(pinata.caramelle, c => Assert.True(c.gameObject.activeSelf));
         Assert.True(pinata.pulsanteResetta.gameObject.activeSelf);
         // A knock on each hit, and the burst's sound on the last.
-        Assert.Equal(3, NumeroSuoni(audio));
+        Assert.Equal(32, NumeroSuoni(audio));
         Assert.True(ui.CantTouch);
         Host.StepSeconds(3.1f);
         Assert.False(ui.CantTouch);
     }
 
     [Fact]
-    public void PinballFlipsItsArmScoresOnABumperAndSendsANewBallAfterALostOne()
+    public void PinballFlipsTheArmOfTheHalfHeldScoresOnABumperAndSendsANewBallAfterALostOne()
     {
         AudioManager audio = null;
         Pinball pinball = null;
@@ -453,9 +493,19 @@ public class ToysPart5Tests : TestBase
         Host.Step();
         var palla = Object.FindObjectsOfType<PallinaPinball>().Single(p => p.transform.position == new Vector3(2f, 3f, 0f));
 
-        pinball.toccoSx = true;
+        // A finger held on the left half raises the left flipper only, one on the right half the
+        // right one; let go, they fall back.
+        Host.TouchDown(0, new Vector2(200f, 300f));
         Host.Step();
         Assert.Equal(900f, pinball.braccioSx.motor.motorSpeed);
+        Assert.Equal(300f, pinball.braccioDx.motor.motorSpeed);
+        Host.TouchDown(1, new Vector2(800f, 300f));
+        Host.Step();
+        Assert.Equal(-900f, pinball.braccioDx.motor.motorSpeed);
+        Host.TouchUp(0);
+        Host.TouchUp(1);
+        Host.Step();
+        Assert.Equal(-300f, pinball.braccioSx.motor.motorSpeed);
         Assert.Equal(300f, pinball.braccioDx.motor.motorSpeed);
 
         Host.Trigger2D(palla.gameObject, bumper);
@@ -590,7 +640,7 @@ public class ToysPart5Tests : TestBase
     }
 
     [Fact]
-    public void PunchingBagTapPushesTheBagBackThenReturnsItWithAPunchSound()
+    public void PunchingBagTapPushesTheBagBackAndCountsThePunchTakingNoRepeatUntilTempoHit()
     {
         AudioManager audio = null;
         SaccoBoxe sacco = null;
@@ -613,22 +663,28 @@ public class ToysPart5Tests : TestBase
             sacco.particellaTransform = sacco.particellaTransformSystem.transform;
             sacco.suonoPugno = new[] { pugno };
             sacco.volume = 1f;
+            sacco.scrittaPugni = new GameObject("Pugni").AddComponent<TextMesh>();
             touchable.eventi.onTap.AddListener(sacco.Colpito);
             touchable.eventi.onTap.AddListener(sacco.ColpoSfx);
         });
-        Host.Step();
+        // Past tempoHit the bag takes a hit.
+        Host.StepSeconds(0.3f);
+        void Tap() { Host.TouchDown(0, new Vector2(500f, 500f)); Host.Step(); Host.TouchUp(0); Host.Step(); }
 
-        Host.TouchDown(0, new Vector2(500f, 500f));
-        Host.Step();
-        Host.TouchUp(0);
-        Host.Step();
+        Tap();
         // Pushed along the camera's back direction by potenzaPugno.
         Assert.Equal(-0.5f, sacco.transform.position.z, 3);
         Assert.True(sacco.particellaTransformSystem.isPlaying);
         Assert.Equal(new[] { pugno }, Suonati(audio));
+        Assert.Equal("1", sacco.scrittaPugni.text);
+        // Another tap on the same spot within tempoHit does not count.
+        Tap();
+        Assert.Equal("1", sacco.scrittaPugni.text);
         Host.StepSeconds(0.3f);
         Assert.Equal(0f, sacco.transform.position.z, 3);
         Assert.Equal(new Vector3(0f, 0f, 50f), sacco.asta.angularVelocity);
+        Tap();
+        Assert.Equal("2", sacco.scrittaPugni.text);
     }
 
     [Fact]
@@ -681,38 +737,27 @@ public class ToysPart5Tests : TestBase
     }
 
     [Fact]
-    public void JigsawPieceDraggedOntoItsSlotSnapsInAndTheFinishedPuzzleGivesWayToTheNext()
+    public void JigsawPieceDraggedOntoItsSlotSnapsInAndTheFinishedPuzzleGivesWayToTheNextUntilTheLast()
     {
         AudioManager audio = null;
         GameManager gestore = null;
-        Puzzle puzzle = null;
-        Transform pezzo = null;
+        Puzzle primo = null, ultimo = null;
+        Transform timer = null;
         var vittoria = Clip("vittoria");
-        Host.Build(() =>
+        // A puzzle of one piece, to drag from (-2, 5, -1) where it is shuffled to its slot at (2, 5, 1).
+        Puzzle NuovoPuzzle(int numero)
         {
-            Host.SetScreen(1000, 1000);
-            var camera = new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-            camera.transform.position = new Vector3(0f, 15f, 0f);
-            camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
-            camera.orthographic = true;
-            camera.orthographicSize = 5f;
-            audio = NuovoAudioManager();
-            gestore = new GameObject("GameManager").AddComponent<GameManager>();
-            puzzle = new GameObject("Puzzle1").AddComponent<Puzzle>();
-            var prossimo = new GameObject("Puzzle2");
-            prossimo.SetActive(false);
-            gestore.puzzle = new[] { puzzle.gameObject, prossimo };
-            puzzle.numPuzzle = 1;
+            var puzzle = new GameObject("Puzzle" + numero).AddComponent<Puzzle>();
+            puzzle.numPuzzle = numero;
             puzzle.sogliaIncastro = 0.5f;
             puzzle.curvaIncastro = AnimationCurve.Linear(0f, 0f, 1f, 1f);
             var go = new GameObject("Pezzo");
-            pezzo = go.transform;
-            pezzo.SetParent(puzzle.transform);
+            go.transform.SetParent(puzzle.transform);
             var touchable = NuovoTouchable(go, new Vector3(1f, 0.2f, 1f));
             go.AddComponent<MeshCollider>();
             go.AddComponent<MeshRenderer>();
             go.AddComponent<ShaderFlashController>();
-            puzzle.pezzi = new[] { pezzo };
+            puzzle.pezzi = new[] { go.transform };
             puzzle.pezziMessi = new bool[1];
             puzzle.incavi = new[] { new GameObject("Incavo").transform };
             puzzle.incavi[0].position = new Vector3(2f, 5f, 1f);
@@ -730,32 +775,67 @@ public class ToysPart5Tests : TestBase
             touchable.eventi.onBeginDrag.AddListener(puzzle.OnBeginDrag);
             touchable.eventi.onDrag.AddListener(puzzle.OnDrag);
             touchable.eventi.onRelease.AddListener(puzzle.OnRelease);
+            return puzzle;
+        }
+        Host.Build(() =>
+        {
+            Host.SetScreen(1000, 1000);
+            var camera = new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+            camera.transform.position = new Vector3(0f, 15f, 0f);
+            camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+            camera.orthographic = true;
+            camera.orthographicSize = 5f;
+            audio = NuovoAudioManager();
+            gestore = new GameObject("GameManager").AddComponent<GameManager>();
+            primo = NuovoPuzzle(1);
+            ultimo = NuovoPuzzle(11);
+            ultimo.gameObject.SetActive(false);
+            gestore.puzzle = new[] { primo.gameObject, ultimo.gameObject };
+            // The game screen's bars: the timer at local x -100 in a screen at x 500.
+            var schermo = new GameObject("Schermo").transform;
+            schermo.position = new Vector3(500f, 0f, 0f);
+            timer = new GameObject("Timer").AddComponent<ProgressBar>().transform;
+            timer.SetParent(schermo);
+            timer.localPosition = new Vector3(-100f, 0f, 0f);
+            var potenza = new GameObject("PowerBar").AddComponent<PowerBar>().transform;
+            new GameObject("Potenza").AddComponent<UnityEngine.UI.Image>().transform.SetParent(potenza);
+            new GameObject("Attacco").AddComponent<UnityEngine.UI.Image>().transform.SetParent(potenza);
         });
-        // The pieces are shuffled to their random places first.
-        Host.StepSeconds(6f);
-        Assert.Equal(new Vector3(-2f, 5f, -1f), pezzo.position);
+        void Incastra(Puzzle puzzle)
+        {
+            // The pieces are shuffled to their random places first.
+            Host.StepSeconds(6f);
+            Assert.Equal(new Vector3(-2f, 5f, -1f), puzzle.pezzi[0].position);
+            Host.TouchDown(0, new Vector2(300f, 400f));
+            Host.Step();
+            Host.TouchMove(0, new Vector2(500f, 500f));
+            Host.Step();
+            Host.TouchMove(0, new Vector2(700f, 600f));
+            Host.Step();
+            Host.TouchUp(0);
+            Host.Step();
+            Assert.Equal(new Vector3(2f, 5f, 1f), puzzle.pezzi[0].position);
+            Assert.True(puzzle.pezziMessi[0]);
+            Assert.False(puzzle.triggerOverlay.activeSelf);
+            Assert.False(puzzle.gameObject.activeSelf);
+        }
 
-        Host.TouchDown(0, new Vector2(300f, 400f));
-        Host.Step();
-        Host.TouchMove(0, new Vector2(500f, 500f));
-        Host.Step();
-        Host.TouchMove(0, new Vector2(700f, 600f));
-        Host.Step();
-        Host.TouchUp(0);
-        Host.Step();
-
-        Assert.Equal(new Vector3(2f, 5f, 1f), pezzo.position);
-        Assert.True(puzzle.pezziMessi[0]);
-        Assert.False(puzzle.triggerOverlay.activeSelf);
+        Incastra(primo);
         Assert.Equal(3, NumeroSuoni(audio));
         Assert.Contains(vittoria, Suonati(audio));
         Assert.Equal(1, gestore.puzzleAttuale);
-        Assert.False(puzzle.gameObject.activeSelf);
-        Assert.True(gestore.puzzle[1].activeSelf);
+        Assert.True(ultimo.gameObject.activeSelf);
+
+        // The last puzzle closes its screen and slides the timer bar away from where it stands.
+        Incastra(ultimo);
+        Host.Step();
+        Assert.InRange(timer.localPosition.x, -110f, -100f);
+        Host.StepSeconds(1.1f);
+        Assert.Equal(-1285f, timer.localPosition.x, 1);
     }
 
     [Fact]
-    public void PaintRollerFollowsTheFingerSprayingTheColourWithItsSoundFadingInAndOut()
+    public void PaintRollerFollowsTheFingerSprayingTheColourAndOncePaintedNextWallTakesTheNext()
     {
         RulloPittura rullo = null;
         AudioSource suono = null;
@@ -775,6 +855,15 @@ public class ToysPart5Tests : TestBase
             rullo.rullo = new GameObject("Manico").transform;
             rullo.rulloGirevole = new GameObject("Girevole").transform;
             rullo.rulloGirevole.SetParent(rullo.rullo);
+            rullo.scriptCheDisegna = new GameObject("CameraDraw").AddComponent<CameraDrawTexture>();
+            rullo.scriptCheDisegna.textureControlloColore = new Texture2D(2, 2);
+            rullo.sogliaCompletato = 0.5f;
+            rullo.pareti = new[] { new GameObject("Parete0").AddComponent<MeshRenderer>(), new GameObject("Parete1").AddComponent<MeshRenderer>() };
+            rullo.materialeDipinto = new Material((Shader)null) { name = "Dipinto" };
+            rullo.materialeMuroDaDipingere = new Material((Shader)null) { name = "DaDipingere" };
+            rullo.bottoneMuroSuccessivo = new GameObject("MuroSuccessivo");
+            rullo.bottoneMuroSuccessivo.SetActive(false);
+            rullo.bottoneMuroSuccessivo.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(rullo.CambiaMuro);
             touchable.eventi.onPress.AddListener(rullo.OnPress);
             touchable.eventi.onKeep.AddListener(rullo.OnKeep);
             touchable.eventi.onRelease.AddListener(rullo.OnRelease);
@@ -792,11 +881,22 @@ public class ToysPart5Tests : TestBase
         Assert.Equal(Color.blue, rullo.particelleVernice.main.startColor.color);
         Assert.Equal(2f, rullo.transform.position.y, 3);
 
+        // The drawing camera now sees the wall painted blue: the release offers the next wall.
+        rullo.scriptCheDisegna.textureControlloColore.SetPixels(Enumerable.Repeat(Color.blue, 4).ToArray());
         Host.TouchUp(0);
         Host.StepSeconds(0.5f);
         Assert.False(rullo.particelleVernice.gameObject.activeSelf);
         Assert.False(suono.isPlaying);
         Assert.Equal(0f, suono.volume, 3);
+        Assert.True(rullo.bottoneMuroSuccessivo.activeSelf);
+
+        // Next wall: the painted one keeps its paint and counts, the next comes up to paint.
+        Host.Click(rullo.bottoneMuroSuccessivo);
+        Host.StepSeconds(0.6f);
+        Assert.Same(rullo.materialeDipinto, rullo.pareti[0].sharedMaterial);
+        Assert.Same(rullo.materialeMuroDaDipingere, rullo.pareti[1].sharedMaterial);
+        Assert.Equal(1, rullo.numParetiDipinte);
+        Assert.False(rullo.bottoneMuroSuccessivo.activeSelf);
     }
 
     [Fact]
@@ -859,71 +959,88 @@ public class ToysPart5Tests : TestBase
         Assert.False(pietra.myRigid.isKinematic);
     }
 
+    /// <summary>A solved cube seen from above, swiped on its top centre; mosseMescola turns shuffle it at its start.</summary>
+    static System.Collections.Generic.Dictionary<MinifacciaRubik, Vector3> Posti(Rubik rubik) =>
+        rubik.GetComponentsInChildren<MinifacciaRubik>().ToDictionary(m => m, m => m.transform.position);
+
+    static int Spostate(Rubik rubik, System.Collections.Generic.Dictionary<MinifacciaRubik, Vector3> posti) =>
+        posti.Count(p => p.Key.transform.position != p.Value);
+
+    static Rubik NuovoRubik(int mosseMescola)
+    {
+        Host.SetScreen(1000, 1000);
+        var camera = new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+        camera.transform.position = new Vector3(0f, 10f, 0f);
+        camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+        camera.orthographic = true;
+        camera.orthographicSize = 5f;
+        new GameObject("Rubik_Control").AddComponent<Rubik_Control>();
+        new GameObject("Cubo_Control").AddComponent<Cubo_Control>();
+        var rubik = new GameObject("Rubik").AddComponent<Rubik>();
+        rubik.containerCubo = new GameObject("Cubo").transform;
+        rubik.containerCubo.SetParent(rubik.transform);
+        rubik.cubetti = new CubettoRubik[0];
+        rubik.sogliaDifferenzaSwipe = 10f;
+        rubik.mosseMescola = mosseMescola;
+        // Each outer layer's pivot at its middle: right, left, bottom, top, back, front.
+        var perni = new[] { Vector3.right, Vector3.left, Vector3.down, Vector3.up, Vector3.back, Vector3.forward };
+        rubik.perniRotazione = new Transform[6];
+        for (int i = 0; i < 6; i++)
+        {
+            rubik.perniRotazione[i] = new GameObject("Perno" + i).transform;
+            rubik.perniRotazione[i].SetParent(rubik.containerCubo);
+            rubik.perniRotazione[i].position = perni[i];
+        }
+        // The walls in the colour order: yellow on top, orange at the back, red in front, white
+        // below, green on the left, blue on the right.
+        var colori = new[] { ColoreRubik.Giallo, ColoreRubik.Arancione, ColoreRubik.Rosso, ColoreRubik.Bianco, ColoreRubik.Verde, ColoreRubik.Blu };
+        var lati = new[] { Direzione.Up, Direzione.Back, Direzione.Front, Direzione.Down, Direzione.Left, Direzione.Right };
+        var normali = new[] { Vector3.up, Vector3.back, Vector3.forward, Vector3.down, Vector3.left, Vector3.right };
+        var minifacce = new MinifacciaRubik[6][];
+        rubik.facceCubo = new FacciaRubik[6];
+        for (int f = 0; f < 6; f++)
+        {
+            rubik.facceCubo[f] = new GameObject("Faccia" + f).AddComponent<FacciaRubik>();
+            rubik.facceCubo[f].direzione = lati[f];
+            Vector3 u = Vector3.Cross(normali[f], Mathf.Abs(normali[f].y) > 0.5f ? Vector3.right : Vector3.up);
+            Vector3 v = Vector3.Cross(normali[f], u);
+            minifacce[f] = new MinifacciaRubik[9];
+            for (int k = 0; k < 9; k++)
+            {
+                var go = new GameObject("Minifaccia" + f + k);
+                go.transform.SetParent(rubik.containerCubo);
+                go.transform.position = normali[f] * 1.5f + u * (k % 3 - 1) + v * (k / 3 - 1);
+                var minifaccia = minifacce[f][k] = go.AddComponent<MinifacciaRubik>();
+                minifaccia.colore = colori[f];
+                minifaccia.myCollider = go.AddComponent<BoxCollider>();
+                minifaccia.myCollider.size = new Vector3(0.9f, 0.1f, 0.9f);
+            }
+        }
+        rubik.minifacceGialle = minifacce[0];
+        rubik.minifacceArancioni = minifacce[1];
+        rubik.minifacceRosse = minifacce[2];
+        rubik.minifacceBianche = minifacce[3];
+        rubik.minifacceVerdi = minifacce[4];
+        rubik.minifacceBlu = minifacce[5];
+        var centro = minifacce[0][4];
+        var touchable = centro.gameObject.AddComponent<Touchable>();
+        touchable.eventi.onPress.AddListener(t => rubik.OnPressMinifaccia(centro));
+        touchable.eventi.onRelease.AddListener(rubik.OnRelase);
+        touchable.eventi.onSwipe.AddListener(rubik.OnSwipeMinifaccia);
+        return rubik;
+    }
+
     [Fact]
-    public void RubikSwipeOnTheTopTurnsTheCubeAndSwipingBackSolvesIt()
+    public void RubikSwipeOnTheTopTurnsTheTopLayerAndSwipingBackSolvesIt()
     {
         AudioManager audio = null;
         Rubik rubik = null;
         var vittoria = Clip("vittoria");
         Host.Build(() =>
         {
-            Host.SetScreen(1000, 1000);
-            var camera = new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-            camera.transform.position = new Vector3(0f, 10f, 0f);
-            camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
-            camera.orthographic = true;
-            camera.orthographicSize = 5f;
             audio = NuovoAudioManager();
-            new GameObject("Rubik_Control").AddComponent<Rubik_Control>();
-            new GameObject("Cubo_Control").AddComponent<Cubo_Control>();
-            rubik = new GameObject("Rubik").AddComponent<Rubik>();
-            rubik.containerCubo = new GameObject("Cubo").transform;
-            rubik.containerCubo.SetParent(rubik.transform);
-            rubik.cubetti = new CubettoRubik[0];
-            rubik.sogliaDifferenzaSwipe = 10f;
+            rubik = NuovoRubik(0);
             rubik.suonoVittoria = vittoria;
-            rubik.perniRotazione = new Transform[6];
-            for (int i = 0; i < 6; i++)
-            {
-                rubik.perniRotazione[i] = new GameObject("Perno" + i).transform;
-                rubik.perniRotazione[i].SetParent(rubik.containerCubo);
-            }
-            // The walls in the colour order: yellow on top, orange at the back, red in front, white
-            // below, green on the left, blue on the right.
-            var colori = new[] { ColoreRubik.Giallo, ColoreRubik.Arancione, ColoreRubik.Rosso, ColoreRubik.Bianco, ColoreRubik.Verde, ColoreRubik.Blu };
-            var lati = new[] { Direzione.Up, Direzione.Back, Direzione.Front, Direzione.Down, Direzione.Left, Direzione.Right };
-            var normali = new[] { Vector3.up, Vector3.back, Vector3.forward, Vector3.down, Vector3.left, Vector3.right };
-            var minifacce = new MinifacciaRubik[6][];
-            rubik.facceCubo = new FacciaRubik[6];
-            for (int f = 0; f < 6; f++)
-            {
-                rubik.facceCubo[f] = new GameObject("Faccia" + f).AddComponent<FacciaRubik>();
-                rubik.facceCubo[f].direzione = lati[f];
-                Vector3 u = Vector3.Cross(normali[f], Mathf.Abs(normali[f].y) > 0.5f ? Vector3.right : Vector3.up);
-                Vector3 v = Vector3.Cross(normali[f], u);
-                minifacce[f] = new MinifacciaRubik[9];
-                for (int k = 0; k < 9; k++)
-                {
-                    var go = new GameObject("Minifaccia" + f + k);
-                    go.transform.SetParent(rubik.containerCubo);
-                    go.transform.position = normali[f] * 1.5f + u * (k % 3 - 1) + v * (k / 3 - 1);
-                    var minifaccia = minifacce[f][k] = go.AddComponent<MinifacciaRubik>();
-                    minifaccia.colore = colori[f];
-                    minifaccia.myCollider = go.AddComponent<BoxCollider>();
-                    minifaccia.myCollider.size = new Vector3(0.9f, 0.1f, 0.9f);
-                }
-            }
-            rubik.minifacceGialle = minifacce[0];
-            rubik.minifacceArancioni = minifacce[1];
-            rubik.minifacceRosse = minifacce[2];
-            rubik.minifacceBianche = minifacce[3];
-            rubik.minifacceVerdi = minifacce[4];
-            rubik.minifacceBlu = minifacce[5];
-            var centro = minifacce[0][4];
-            var touchable = centro.gameObject.AddComponent<Touchable>();
-            touchable.eventi.onPress.AddListener(t => rubik.OnPressMinifaccia(centro));
-            touchable.eventi.onRelease.AddListener(rubik.OnRelase);
-            touchable.eventi.onSwipe.AddListener(rubik.OnSwipeMinifaccia);
         });
         Host.Step();
 
@@ -937,9 +1054,12 @@ public class ToysPart5Tests : TestBase
             Host.Step(3);
         }
 
-        // One quarter turn a swipe: the red sticker in front goes to a side wall.
+        // One quarter turn of the top layer a swipe: its stickers but the centre move, its red one
+        // in front to a side wall; the rest of the cube stays.
+        var posti = Posti(rubik);
         Swipe(500f, 700f);
         Assert.Equal(90f, Quaternion.Angle(Quaternion.identity, rubik.perniRotazione[3].rotation), 1);
+        Assert.Equal(20, Spostate(rubik, posti));
         Assert.False(rubik.minifacceRosse[0].isCorrect);
         Assert.True(rubik.minifacceGialle[0].isCorrect);
         Assert.Equal(0, NumeroSuoni(audio));
@@ -949,6 +1069,22 @@ public class ToysPart5Tests : TestBase
         Assert.True(rubik.minifacceRosse[0].isCorrect);
         Assert.Equal(new[] { vittoria }, Suonati(audio));
         Assert.Equal(1, Rubik_Control.current.contatoreRubik);
+    }
+
+    [Fact]
+    public void RubikCubeStartsShuffledByItsMoves()
+    {
+        Rubik rubik = null;
+        Host.Build(() =>
+        {
+            NuovoAudioManager();
+            rubik = NuovoRubik(3);
+        });
+        var posti = Posti(rubik);
+        Host.StepSeconds(1f);
+        Assert.Equal(0, rubik.mosseMescola);
+        Assert.False(rubik.isMixing);
+        Assert.True(Spostate(rubik, posti) > 0);
     }
 
     [Fact]
@@ -1063,7 +1199,7 @@ public class ToysPart5Tests : TestBase
     }
 
     [Fact]
-    public void PressureWasherSpraysWhileHeldAimingTheLanceAndOffersTheNextTileOnceClean()
+    public void PressureWasherSpraysWhileHeldAimingTheLanceAndOnceCleanNextSwapsTheTile()
     {
         PressureWashing idropulitrice = null;
         Transizione avanti = null;
@@ -1094,9 +1230,12 @@ public class ToysPart5Tests : TestBase
             idropulitrice.velocitaLerpSuono = 50f;
             idropulitrice.offsetVettore = new Vector3(0f, 1f, 0f);
             idropulitrice.sogliaCompletato = 0.5f;
+            idropulitrice.velocitaSwapTile = 0.2f;
+            // The path's tiles one above the other, a tile's height (150) apart.
             foreach (var nome in new[] { "Alto", "Mezzo", "Basso" })
             {
                 var tile = new GameObject(nome).AddComponent<TilePathway>();
+                tile.transform.position = new Vector3(0f, nome == "Alto" ? 150f : nome == "Mezzo" ? 0f : -150f, 0f);
                 if (nome == "Alto") idropulitrice.tileInAlto = tile;
                 else if (nome == "Mezzo") idropulitrice.tileInMezzo = tile;
                 else idropulitrice.tileInBasso = tile;
@@ -1109,6 +1248,7 @@ public class ToysPart5Tests : TestBase
             avanti.ENTRATA = true;
             avanti.transform.localScale = Vector3.zero;
             idropulitrice.bottoneAvanti = avanti;
+            avanti.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(idropulitrice.SwapTile);
             touchable.eventi.onPress.AddListener(idropulitrice.OnPress);
             touchable.eventi.onKeep.AddListener(idropulitrice.OnKeep);
             touchable.eventi.onRelease.AddListener(idropulitrice.OnRelease);
@@ -1136,6 +1276,11 @@ public class ToysPart5Tests : TestBase
         Host.TouchUp(1);
         Host.StepSeconds(0.3f);
         Assert.Equal(Vector3.one, avanti.transform.localScale);
+
+        // "Next": the washed middle tile is lifted out a tile's height and set down at the top.
+        Host.Click(avanti.gameObject);
+        Host.StepSeconds(0.8f);
+        Assert.Equal(new Vector3(0f, 150f, 0f), idropulitrice.tileInMezzo.transform.position);
     }
 
     [Fact]
