@@ -93,16 +93,16 @@ public class BollaImballaggio : MonoBehaviour
 			{
 				position = this.gestoreBolle.deditoIndice.position;
 			}
-			// Within 0.45 units of the index finger counts as a touch; the sound and event fire
-			// only if the bubble is not yet popped.
+			// Within 0.45 units of the index finger counts as a touch; the event fires and the
+			// bubble pops only if it is not yet popped.
 			bool flag7 = Vector2.Distance(base.transform.position, position) < 0.45f;
 			if (flag7)
 			{
 				bool flag8 = !this.scoppiata;
 				if (flag8)
 				{
-					AudioManager.Instance.Play(GameManager.Instance.suoni[2], UnityEngine.Random.Range(0.15f, 0.3f));
 					TrackingsManager.instance.Track(new FirebaseTracking("BollaBubbleWrapScoppiata_" + (this.gestoreBolle.sfondo + 1)));
+					this.Scoppia();
 				}
 				this.coll.enabled = false;
 				this.gestoreBolle.controllaTutteScoppiate();
@@ -141,7 +141,8 @@ public class BollaImballaggio : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Guarded by scoppiata so repeated calls from neighbours do nothing after the first.
+	/// Pops the bubble with its sound. Guarded by scoppiata so repeated calls from neighbours do
+	/// nothing after the first.
 	/// </summary>
 	public void Scoppia()
 	{
@@ -150,6 +151,7 @@ public class BollaImballaggio : MonoBehaviour
 		{
 			this.scoppiata = true;
 			this.coll.enabled = false;
+			AudioManager.Instance.Play(GameManager.Instance.suoni[2], UnityEngine.Random.Range(0.15f, 0.3f));
 			foreach (SpriteRenderer spriteRenderer in base.GetComponentsInChildren<SpriteRenderer>(true))
 			{
 				SpriteRenderer component = spriteRenderer.GetComponent<Transform>().GetComponent<SpriteRenderer>();

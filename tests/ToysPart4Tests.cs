@@ -418,6 +418,7 @@ public class ToysPart4Tests : TestBase
             Telecamera();
             Host.SetLayerName(18, "Bolle");
             audio = new GameObject("Audio").AddComponent<AudioManager>();
+            new GameObject("GameManager").AddComponent<GameManager>().suoni = new[] { Clip("0"), Clip("1"), Clip("pop") };
             wrap = new GameObject("BubbleWrap").AddComponent<GestoreBubbleWrap>();
             wrap.xRighe = 2;
             wrap.yColonne = 1;
@@ -454,14 +455,17 @@ public class ToysPart4Tests : TestBase
         Assert.True(wrap.bolleImballaggio[0].scoppiata);
         Assert.False(wrap.bolleImballaggio[0].transform.GetChild(1).GetChild(0).gameObject.activeSelf);
         Assert.Equal("1", wrap.scrittaBolle.text);
+        Assert.Equal(1, audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots));
 
-        Host.TouchDown(1, new Vector2(700f, 500f));
-        Host.Step();
-        Host.TouchUp(1);
-        Host.Step();
+        // The fingertip (moved by the scene) rests over bubble 1: it pops once, with one sound.
+        wrap.deditoIndice.position = new Vector3(2f, 0f, 0f);
+        Host.Step(5);
+        Assert.True(wrap.bolleImballaggio[1].scoppiata);
         Assert.Equal("2", wrap.scrittaBolle.text);
         Assert.True(wrap.scoperta);
         Assert.Equal(1, Suonato(audio, wrap.suonoApplauso));
+        Assert.Equal(3, audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots));
+        wrap.deditoIndice.position = new Vector3(100f, 100f, 0f);
 
         Host.StepSeconds(1.1f);
         Assert.False(wrap.scoperta);
