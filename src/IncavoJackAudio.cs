@@ -23,10 +23,12 @@ public class IncavoJackAudio : MonoBehaviour
 
     /// <summary>
     /// Assumes cavettoInserito was set before the touch enters; the controller is told the colour,
-    /// not the plug.
+    /// not the plug. Only the plug in hand goes in, and only into a socket of its colour.
     /// </summary>
     public void OnEnter(Tocco tocco)
     {
+        if (!cavettoInserito.isInMano || cavettoInserito.coloreCavetto != colore)
+            return;
         cavettoInserito.Inserito(true);
         cavettoInserito.incavo = this;
         controller.AggiuntaCavetto(colore);
@@ -37,6 +39,8 @@ public class IncavoJackAudio : MonoBehaviour
     /// </summary>
     public void OnExit(Tocco tocco)
     {
+        if (!cavettoInserito.isInMano || cavettoInserito.coloreCavetto != colore)
+            return;
         cavettoInserito.Inserito(false);
         cavettoInserito.incavo = null;
         controller.RimozioneCavetto(colore);

@@ -1122,7 +1122,7 @@ public class ToysPart4Tests : TestBase
     public void JackPlugsTakeTheirColourAndGoIntoTheSocketTheFingerCarriesThemOnto()
     {
         ControllerJackAudio controller = null;
-        TestaJackAudio jack = null;
+        TestaJackAudio jack = null, blu = null;
         IncavoJackAudio incavo = null;
         Host.Build(() =>
         {
@@ -1132,34 +1132,56 @@ public class ToysPart4Tests : TestBase
             controller.cameraRight = camera.transform;
             controller.mazzoMateriali = new MazzoMateriali { materiali = new[] { new Material((Shader)null) { name = "Nero" }, new Material((Shader)null) { name = "Blu" } } };
             controller.altezzaManiglia = new Vector2(0.1f, 0.2f);
-            jack = new GameObject("Jack").AddComponent<TestaJackAudio>();
-            jack.gameObject.AddComponent<BoxCollider>();
-            jack.meshCappuccio = new GameObject("Cappuccio").AddComponent<MeshRenderer>();
-            jack.meshCappuccio.materials = new[] { new Material((Shader)null), new Material((Shader)null) };
-            foreach (var nome in new[] { "manigliaTesta", "manigliaIndietro", "posizioneCheckSphere", "mesh" })
-                typeof(TestaJackAudio).GetField(nome).SetValue(jack, new GameObject(nome).transform);
-            jack.posizioneCheckSphere.SetParent(jack.transform, false);
-            jack.draggable = jack.gameObject.AddComponent<Draggable>();
-            var touchableJack = jack.gameObject.AddComponent<Touchable>();
-            touchableJack.eventi.onPress.AddListener(jack.draggable.OnPress);
-            touchableJack.eventi.onKeep.AddListener(jack.draggable.OnKeep);
-            touchableJack.eventi.onRelease.AddListener(jack.draggable.OnRelease);
+            TestaJackAudio Jack(float y)
+            {
+                var testa = new GameObject("Jack").AddComponent<TestaJackAudio>();
+                testa.transform.position = new Vector3(0f, y, 0f);
+                testa.gameObject.AddComponent<BoxCollider>();
+                testa.meshCappuccio = new GameObject("Cappuccio").AddComponent<MeshRenderer>();
+                testa.meshCappuccio.materials = new[] { new Material((Shader)null), new Material((Shader)null) };
+                foreach (var nome in new[] { "manigliaTesta", "manigliaIndietro", "posizioneCheckSphere", "mesh" })
+                    typeof(TestaJackAudio).GetField(nome).SetValue(testa, new GameObject(nome).transform);
+                testa.posizioneCheckSphere.SetParent(testa.transform, false);
+                testa.draggable = testa.gameObject.AddComponent<Draggable>();
+                var touchableJack = testa.gameObject.AddComponent<Touchable>();
+                touchableJack.eventi.onPress.AddListener(testa.draggable.OnPress);
+                touchableJack.eventi.onKeep.AddListener(testa.draggable.OnKeep);
+                touchableJack.eventi.onRelease.AddListener(testa.draggable.OnRelease);
+                return testa;
+            }
+            jack = Jack(0f);
+            blu = Jack(-2f);
             incavo = new GameObject("Incavo").AddComponent<IncavoJackAudio>();
             incavo.transform.position = new Vector3(3f, 0f, -1f);
             incavo.gameObject.AddComponent<BoxCollider>();
             incavo.touchable = incavo.gameObject.AddComponent<Touchable>();
             incavo.touchable.eventi.onEnter.AddListener(incavo.OnEnter);
             incavo.touchable.eventi.onExit.AddListener(incavo.OnExit);
-            controller.teste = new[] { jack };
+            controller.teste = new[] { jack, blu };
             controller.incavi = new[] { incavo };
         });
         Host.Step();
         Assert.Equal(ColoreCavetto.Nero, jack.coloreCavetto);
         Assert.Equal("Nero", jack.meshCappuccio.materials[0].name);
+        Assert.Equal(ColoreCavetto.Blu, blu.coloreCavetto);
         Assert.Same(controller, incavo.controller);
 
-        Host.TouchDown(0, new Vector2(500f, 500f));
-        Host.Step(2);
+        void Porta(int dito, Vector2 da, params Vector2[] verso)
+        {
+            Host.TouchDown(dito, da);
+            Host.Step(2);
+            foreach (var punto in verso) { Host.TouchMove(dito, punto); Host.Step(); }
+        }
+        // The blue plug carried over the black socket does not go in.
+        Porta(1, new Vector2(500f, 300f), new Vector2(800f, 500f));
+        Assert.False(blu.isOnIncavo);
+        Assert.Equal(0, controller.cavettiInseriti[(int)ColoreCavetto.Nero]);
+        Host.TouchMove(1, new Vector2(200f, 300f));
+        Host.Step();
+        Host.TouchUp(1);
+        Host.Step();
+
+        Porta(0, new Vector2(500f, 500f));
         Assert.True(jack.isInMano);
         Assert.Same(jack, incavo.cavettoInserito);
 
@@ -1176,8 +1198,16 @@ public class ToysPart4Tests : TestBase
         Host.Step();
         Assert.False(jack.isOnIncavo);
         Assert.Equal(0, controller.cavettiInseriti[(int)ColoreCavetto.Nero]);
+
+        // Let go on the socket, it stays in while the blue plug is carried across.
+        Host.TouchMove(0, new Vector2(800f, 500f));
+        Host.Step();
         Host.TouchUp(0);
         Host.Step();
         Assert.False(jack.isInMano);
+        Porta(1, new Vector2(200f, 300f), new Vector2(800f, 500f), new Vector2(800f, 200f));
+        Assert.Equal(1, controller.cavettiInseriti[(int)ColoreCavetto.Nero]);
+        Assert.True(jack.isOnIncavo);
+        Assert.Same(incavo, jack.incavo);
     }
 }
