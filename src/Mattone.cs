@@ -53,9 +53,15 @@ public class Mattone : MonoBehaviour
         draggable.OnKeep(tocco);
     }
 
+    /// <summary>
+    /// Let go on a free slot of the wall, the brick is cemented into it.
+    /// </summary>
     public void OnRelease(Tocco tocco)
     {                                               
         draggable.OnRelease(tocco);
+        Transform incavo = controller.PrendiIncavo(transform.position);
+        if (incavo != null)
+            Cementa(incavo);
     }
 
     public void Cementa(Transform incavo)

@@ -837,9 +837,10 @@ public class ToysPart4Tests : TestBase
     }
 
     [Fact]
-    public void DraggingABrickMovesItWithItsSoundAndCementingFixesItInTheWall()
+    public void DraggingABrickMovesItWithItsSoundAndLettingItGoOnASlotCementsIt()
     {
         Mattone mattone = null;
+        Transform incavo = null;
         AudioReferences riferimenti = null;
         AudioManager audio = null;
         Host.Build(() =>
@@ -852,6 +853,10 @@ public class ToysPart4Tests : TestBase
             mattone.gameObject.AddComponent<BoxCollider>();
             mattone.gameObject.AddComponent<Rigidbody>();
             mattone.controller = new GameObject("ControllerMattoni").AddComponent<ControllerMattoni>();
+            incavo = new GameObject("Incavo").transform;
+            incavo.position = new Vector3(2f, -1.2f, 0f);
+            mattone.controller.incavi.Add(incavo);
+            mattone.controller.distanzaIncavo = 0.5f;
             mattone.draggable = mattone.gameObject.AddComponent<Draggable>();
             mattone.containerOmbra = new GameObject("ContainerOmbra").transform;
             mattone.containerOmbra.SetParent(mattone.transform, false);
@@ -865,20 +870,25 @@ public class ToysPart4Tests : TestBase
         });
         Host.Step();
 
+        // Let go away from the slot, the brick stays loose.
         Host.TouchDown(0, new Vector2(500f, 500f));
         Host.Step();
-        Host.TouchMove(0, new Vector2(700f, 400f));
+        Host.TouchMove(0, new Vector2(300f, 500f));
         Host.Step();
-        Assert.True(Vector3.Distance(new Vector3(2f, -1f, 0f), mattone.transform.position) < 1e-4f);
+        Assert.True(Vector3.Distance(new Vector3(-2f, 0f, 0f), mattone.transform.position) < 1e-4f);
         Assert.True(mattone.draggable.IsDragged());
         Assert.Equal(1, Suonato(audio, riferimenti.audioMattoni[0]));
         Host.TouchUp(0);
         Host.Step();
         Assert.False(mattone.draggable.IsDragged());
+        Assert.NotNull(mattone.GetComponent<Rigidbody>());
 
-        var incavo = new GameObject("Incavo").transform;
-        incavo.position = new Vector3(2f, -1.2f, 0f);
-        mattone.Cementa(incavo);
+        // Let go near the slot, it is cemented into it.
+        Host.TouchDown(0, new Vector2(300f, 500f));
+        Host.Step();
+        Host.TouchMove(0, new Vector2(700f, 400f));
+        Host.Step();
+        Host.TouchUp(0);
         Host.Step();
         Assert.Equal(incavo.position, mattone.transform.position);
         Assert.False(mattone.ombraMesh.gameObject.activeSelf);
