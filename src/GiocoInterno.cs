@@ -5,6 +5,6 @@ using UnityEngine;
 /// </summary>
 public class GiocoInterno : MonoBehaviour
 {
-    /// <summary>The round being played.</summary>
+    /// <summary>The rounds played so far.</summary>
     public int roundAttuali;
 }

@@ -174,6 +174,9 @@ public class Minigolf : MonoBehaviour
     public void Buca()
     {
         punti += 10;
+        scrittaPunti.text = punti.ToString();
+        // Each hole ends a round.
+        GetComponent<GiocoInterno>().roundAttuali++;
 
         // The win plays only when the round counter is exactly 2; the scene changes 2.5 s later so
         // the applause can be heard.

@@ -915,7 +915,7 @@ public class ToysPart4Tests : TestBase
             gioco = new GameObject("GiocoManager").AddComponent<GiocoManager>();
             gioco.schermoFinePartita = new GameObject("FinePartita");
             golf = new GameObject("Minigolf").AddComponent<Minigolf>();
-            golf.gameObject.AddComponent<GiocoInterno>().roundAttuali = 2;
+            golf.gameObject.AddComponent<GiocoInterno>();
             golf.gameObject.AddComponent<BoxCollider>().size = new Vector3(10f, 1f, 10f);
             golf.pallina = new GameObject("Pallina").AddComponent<Rigidbody>();
             golf.spawer = new GameObject("Spawner").transform;
@@ -926,8 +926,14 @@ public class ToysPart4Tests : TestBase
             golf.particelleVittoria = new GameObject("Vittoria").AddComponent<ParticleSystem>();
             golf.potenza = 5f;
             golf.applauso = Clip("applauso");
-            golf.buca = new GameObject("Buca").transform;
-            golf.trigger = new GameObject("Trigger").transform;
+            golf.scrittaPunti = new GameObject("Punti").AddComponent<TextMesh>();
+            golf.buca = new GameObject("Foro").transform;
+            golf.trigger = new GameObject("Buca").transform;
+            golf.trigger.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+            golf.pallina.gameObject.AddComponent<SphereCollider>();
+            var callback = golf.pallina.gameObject.AddComponent<TriggerCallback>();
+            callback.callbackEnter = new TriggerCallback.EventoStringa();
+            callback.callbackEnter.AddListener(golf.TriggerBuca);
             golf.posizioniBuche = new[] { new GameObject("Buca1").transform };
             golf.posizioniBuche[0].position = new Vector3(3f, 0f, 4f);
             var touchable = golf.gameObject.AddComponent<Touchable>();
@@ -950,9 +956,14 @@ public class ToysPart4Tests : TestBase
         Assert.True(Vector3.Distance(new Vector3(0f, 0f, 5f), golf.pallina.velocity) < 1e-3f);
         Assert.Equal(1, Suonato(audio, riferimenti.audiocolpo));
 
-        golf.TriggerBuca("Buca");
+        // The ball into the hole: the score goes up and the round advances; the second hole wins.
+        Host.Trigger(golf.pallina.gameObject, golf.trigger.gameObject);
         Assert.Equal(new Vector3(3f, 0f, 4f), golf.buca.position);
         Assert.Equal(golf.buca.position, golf.trigger.position);
+        Assert.Equal("10", golf.scrittaPunti.text);
+        Assert.Equal(0, Suonato(audio, golf.applauso));
+        Host.Trigger(golf.pallina.gameObject, golf.trigger.gameObject);
+        Assert.Equal("20", golf.scrittaPunti.text);
         Assert.Equal(1, Suonato(audio, golf.applauso));
         Assert.True(golf.particelleVittoria.isPlaying);
         Host.StepSeconds(2.6f);
