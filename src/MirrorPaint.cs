@@ -84,10 +84,12 @@ public class MirrorPaint : MonoBehaviour
             }
         }
         // Release resets toccato, so the next press fetches the camera again and skips the
-        // distance check.
+        // distance check, and ends the strokes, so the next press starts new ones.
         if (Input.GetMouseButtonUp(0))
         {
             toccato = false;
+            sciaAttuale = null;
+            sciaAttualeMirror = null;
         }
     }
 
@@ -97,10 +99,6 @@ public class MirrorPaint : MonoBehaviour
     /// </summary>
     public void Cancella()
     {
-        if(pulsanteCancella)
-            Destroy(pulsanteCancella.gameObject);
-        if (pulsanteUndo)
-            Destroy(pulsanteUndo.gameObject);
         sciaAttualeMirror = null;
         sciaAttuale = null;
         foreach (Transform child in teleCamera.transform)

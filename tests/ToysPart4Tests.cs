@@ -992,14 +992,20 @@ public class ToysPart4Tests : TestBase
             pittura.prefabToccoMirror = new GameObject("ToccoMirror");
             pittura.tocchiMassimi = 20;
             pittura.pulsanteUndo = new GameObject("Undo");
+            pittura.pulsanteUndo.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(pittura.Undo);
             pittura.pulsanteCancella = new GameObject("Cancella");
+            pittura.pulsanteCancella.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(pittura.Cancella);
         });
         Host.Step();
 
-        Host.MouseDown(new Vector2(600f, 500f));
-        Host.Step(3);
-        Host.MouseUp(new Vector2(600f, 500f));
-        Host.Step();
+        void Tratto(float x)
+        {
+            Host.MouseDown(new Vector2(x, 500f));
+            Host.Step(3);
+            Host.MouseUp(new Vector2(x, 500f));
+            Host.Step();
+        }
+        Tratto(600f);
         Assert.Equal(1, pittura.containerScie.childCount);
         var scia = pittura.containerScie.GetChild(0);
         Assert.Equal("Scia Visibile: 1", scia.name);
@@ -1007,12 +1013,26 @@ public class ToysPart4Tests : TestBase
         Assert.Equal(21f, scia.GetChild(0).localScale.y);
         Assert.Equal(1, specchio.transform.childCount);
 
-        pittura.Undo();
+        // Each press draws its own stroke.
+        Tratto(400f);
+        Assert.Equal(2, pittura.containerScie.childCount);
+        Assert.Equal(2, specchio.transform.childCount);
+
+        Host.Click(pittura.pulsanteUndo);
+        Host.Step();
+        Assert.Equal(1, pittura.containerScie.childCount);
+        Assert.Equal(1, specchio.transform.childCount);
+
+        // Erase clears the strokes and leaves its buttons; a new stroke draws again.
+        Host.Click(pittura.pulsanteCancella);
         Host.Step();
         Assert.Equal(0, pittura.containerScie.childCount);
         Assert.Equal(0, specchio.transform.childCount);
-        pittura.Undo();
+        Assert.True(pittura.pulsanteUndo != null && pittura.pulsanteCancella != null);
+        Host.Click(pittura.pulsanteUndo);
         Assert.Contains("[Log] Avviso: STAI PREMENDO TROPPO", Host.Log);
+        Tratto(600f);
+        Assert.Equal(1, pittura.containerScie.childCount);
     }
 
     [Fact]
