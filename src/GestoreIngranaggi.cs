@@ -26,11 +26,12 @@ public class GestoreIngranaggi : MonoBehaviour
         // cap.
         if(manovellaRigid.angularVelocity < -250) manovellaRigid.angularVelocity = -250;
             float angle = manovellaRigid.transform.localEulerAngles.z;
-            // The crank angle is compared with the fixed "angolo" field, not with the previous
-            // frame, so the gears turn in proportion to the crank's offset from that angle.
+            // The crank angle is compared with the last frame's (angolo), so the gears turn by
+            // how far the crank turned since then.
             float diff = Mathf.Abs(angle - angolo);
             diff = Mathf.Abs(diff);
             velocitaManovella = diff;
+            angolo = angle;
 
             angoliSomma += Mathf.Abs(oldAngolo - angolo);
             

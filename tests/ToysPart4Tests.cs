@@ -244,6 +244,7 @@ public class ToysPart4Tests : TestBase
     {
         IngranaggiNuovi ingranaggi = null;
         Ingranaggio ingranaggio = null;
+        GestoreIngranaggi gestore = null;
         AudioManager audio = null;
         Host.Build(() =>
         {
@@ -276,6 +277,13 @@ public class ToysPart4Tests : TestBase
             touchable.eventi.onPress.AddListener(ingranaggi.OnPress);
             touchable.eventi.onKeep.AddListener(ingranaggi.OnKeep);
             touchable.eventi.onRelease.AddListener(ingranaggi.OnRelease);
+            gestore = new GameObject("GestoreIngranaggi").AddComponent<GestoreIngranaggi>();
+            gestore.gameObject.AddComponent<AudioSource>();
+            gestore.suono = Clip("clic");
+            gestore.sogliaSuono = 1f;
+            gestore.manovellaRigid = new GameObject("Manovella").AddComponent<Rigidbody2D>();
+            gestore.ingranaggi = new[] { new GameObject("Ingranaggio0").transform };
+            gestore.damping = new[] { 0.5f };
         });
         Host.Step();
         Assert.True(ingranaggio.isBlocked);
@@ -299,6 +307,13 @@ public class ToysPart4Tests : TestBase
         Assert.True(ingranaggio.isBlocked);
         Assert.Equal(0f, ingranaggi.roll.localEulerAngles.z);
         Assert.Equal(1f, ingranaggi.colliderManopola.radius, 3);
+
+        // The crank turned to 20 degrees (by the drag's physics) turns gear 0 once by 20 x 0.5,
+        // with a click; held still, it turns it no more.
+        gestore.manovellaRigid.transform.localEulerAngles = new Vector3(0f, 0f, 20f);
+        Host.Step(10);
+        Assert.Equal(10f, gestore.ingranaggi[0].eulerAngles.z, 3);
+        Assert.Equal(1, Host.OneShots(gestore.GetComponent<AudioSource>()));
     }
 
     [Fact]
