@@ -22,10 +22,10 @@ public class AccelerometroGravita : MonoBehaviour
         if (isAttivo == true)
         {
             gravitaSimulata = new Vector3(simulaX, simulaY, simulaZ);
+            accelerazioneTelefono = Input.acceleration;
             Vector3 g;
-            // accelerazioneTelefono is only sampled while inactive, so this choice keeps the value
-            // from the last inactive frame. 0.733 squared magnitude is about 0.86 in length; below
-            // it the simulated values are used.
+            // 0.733 squared magnitude is about 0.86 in length; below it (no accelerometer) the
+            // simulated values are used.
             if (accelerazioneTelefono.sqrMagnitude > 0.733f)
             {
                 g = Input.acceleration;

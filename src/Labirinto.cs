@@ -12,9 +12,21 @@ public class Labirinto : MonoBehaviour
     {
         GeneraPuzzle();
     }
+    /// <summary>
+    /// A new puzzle: the dropped pieces come back (upper shown, lower hidden) and the ball goes to
+    /// its start.
+    /// </summary>
     [ContextMenu("Genera Puzzle")]
     public void GeneraPuzzle()
     {
+        foreach (GameObject pezzo in pezziSopra)
+        {
+            pezzo.SetActive(true);
+        }
+        foreach (GameObject pezzo in pezziSotto)
+        {
+            pezzo.SetActive(false);
+        }
         if (partenzaPallina != null)
         {
             pallina.SetActive(true);

@@ -592,16 +592,29 @@ public class ToysPart4Tests : TestBase
             traguardo.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
             traguardo.labirinto = labirinto;
             traguardo.suonoVittoria = Clip("vittoria");
+            var inclinazione = labirinto.gameObject.AddComponent<AccelerometroGravita>();
+            inclinazione.isAttivo = true;
+            new GameObject("NuovoPuzzle").AddComponent<UnityEngine.UI.Button>().onClick.AddListener(labirinto.GeneraPuzzle);
         });
+        Host.SetAcceleration(new Vector3(0.6f, -0.8f, 0f));
         Host.Step();
         Assert.True(labirinto.pallina.activeSelf);
         Assert.Equal(new Vector3(-3f, 2f, 0f), labirinto.pallina.transform.position);
+        // The tilt of the device is the maze's gravity from the first frame.
+        Assert.True(Vector2.Distance(new Vector2(1.8f, -2.4f), Physics2D.gravity) < 1e-4f);
 
         Host.Trigger2D(traguardo.gameObject, labirinto.pallina);
         Assert.False(labirinto.pezziSopra[0].activeSelf);
         Assert.True(labirinto.pezziSotto[0].activeSelf);
         Assert.Equal(2, audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots));
         Assert.Equal(1, Suonato(audio, labirinto.suoniPuzzle[1]));
+
+        // A new puzzle brings the pieces back and the ball to its start.
+        labirinto.pallina.transform.position = Vector3.zero;
+        Host.Click(GameObject.Find("NuovoPuzzle"));
+        Assert.True(labirinto.pezziSopra[0].activeSelf);
+        Assert.False(labirinto.pezziSotto[0].activeSelf);
+        Assert.Equal(new Vector3(-3f, 2f, 0f), labirinto.pallina.transform.position);
     }
 
     [Fact]
