@@ -285,6 +285,7 @@ public class ToysPart4Tests : TestBase
     {
         IngranaggiNuovi ingranaggi = null;
         Ingranaggio ingranaggio = null;
+        GestoreIngranaggi gestore = null;
         AudioManager audio = null;
         Host.Build(() =>
         {
@@ -317,6 +318,13 @@ public class ToysPart4Tests : TestBase
             touchable.eventi.onPress.AddListener(ingranaggi.OnPress);
             touchable.eventi.onKeep.AddListener(ingranaggi.OnKeep);
             touchable.eventi.onRelease.AddListener(ingranaggi.OnRelease);
+            gestore = new GameObject("GestoreIngranaggi").AddComponent<GestoreIngranaggi>();
+            gestore.gameObject.AddComponent<AudioSource>();
+            gestore.suono = Clip("clic");
+            gestore.sogliaSuono = 1f;
+            gestore.manovellaRigid = new GameObject("Manovella").AddComponent<Rigidbody2D>();
+            gestore.ingranaggi = new[] { new GameObject("Ingranaggio0").transform };
+            gestore.damping = new[] { 0.5f };
         });
         Host.Step();
         Assert.True(ingranaggio.isBlocked);
@@ -340,6 +348,13 @@ public class ToysPart4Tests : TestBase
         Assert.True(ingranaggio.isBlocked);
         Assert.Equal(0f, ingranaggi.roll.localEulerAngles.z);
         Assert.Equal(1f, ingranaggi.colliderManopola.radius, 3);
+
+        // The crank turned to 20 degrees (by the drag's physics) turns gear 0 once by 20 x 0.5,
+        // with a click; held still, it turns it no more.
+        gestore.manovellaRigid.transform.localEulerAngles = new Vector3(0f, 0f, 20f);
+        Host.Step(10);
+        Assert.Equal(10f, gestore.ingranaggi[0].eulerAngles.z, 3);
+        Assert.Equal(1, Host.OneShots(gestore.GetComponent<AudioSource>()));
     }
 
     [Fact]
@@ -481,6 +496,7 @@ public class ToysPart4Tests : TestBase
             Telecamera();
             Host.SetLayerName(18, "Bolle");
             audio = new GameObject("Audio").AddComponent<AudioManager>();
+            new GameObject("GameManager").AddComponent<GameManager>().suoni = new[] { Clip("0"), Clip("1"), Clip("pop") };
             wrap = new GameObject("BubbleWrap").AddComponent<GestoreBubbleWrap>();
             wrap.xRighe = 2;
             wrap.yColonne = 1;
@@ -517,14 +533,17 @@ public class ToysPart4Tests : TestBase
         Assert.True(wrap.bolleImballaggio[0].scoppiata);
         Assert.False(wrap.bolleImballaggio[0].transform.GetChild(1).GetChild(0).gameObject.activeSelf);
         Assert.Equal("1", wrap.scrittaBolle.text);
+        Assert.Equal(1, audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots));
 
-        Host.TouchDown(1, new Vector2(700f, 500f));
-        Host.Step();
-        Host.TouchUp(1);
-        Host.Step();
+        // The fingertip (moved by the scene) rests over bubble 1: it pops once, with one sound.
+        wrap.deditoIndice.position = new Vector3(2f, 0f, 0f);
+        Host.Step(5);
+        Assert.True(wrap.bolleImballaggio[1].scoppiata);
         Assert.Equal("2", wrap.scrittaBolle.text);
         Assert.True(wrap.scoperta);
         Assert.Equal(1, Suonato(audio, wrap.suonoApplauso));
+        Assert.Equal(3, audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots));
+        wrap.deditoIndice.position = new Vector3(100f, 100f, 0f);
 
         Host.StepSeconds(1.1f);
         Assert.False(wrap.scoperta);
@@ -654,16 +673,29 @@ public class ToysPart4Tests : TestBase
             traguardo.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
             traguardo.labirinto = labirinto;
             traguardo.suonoVittoria = Clip("vittoria");
+            var inclinazione = labirinto.gameObject.AddComponent<AccelerometroGravita>();
+            inclinazione.isAttivo = true;
+            new GameObject("NuovoPuzzle").AddComponent<UnityEngine.UI.Button>().onClick.AddListener(labirinto.GeneraPuzzle);
         });
+        Host.SetAcceleration(new Vector3(0.6f, -0.8f, 0f));
         Host.Step();
         Assert.True(labirinto.pallina.activeSelf);
         Assert.Equal(new Vector3(-3f, 2f, 0f), labirinto.pallina.transform.position);
+        // The tilt of the device is the maze's gravity from the first frame.
+        Assert.True(Vector2.Distance(new Vector2(1.8f, -2.4f), Physics2D.gravity) < 1e-4f);
 
         Host.Trigger2D(traguardo.gameObject, labirinto.pallina);
         Assert.False(labirinto.pezziSopra[0].activeSelf);
         Assert.True(labirinto.pezziSotto[0].activeSelf);
         Assert.Equal(2, audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots));
         Assert.Equal(1, Suonato(audio, labirinto.suoniPuzzle[1]));
+
+        // A new puzzle brings the pieces back and the ball to its start.
+        labirinto.pallina.transform.position = Vector3.zero;
+        Host.Click(GameObject.Find("NuovoPuzzle"));
+        Assert.True(labirinto.pezziSopra[0].activeSelf);
+        Assert.False(labirinto.pezziSotto[0].activeSelf);
+        Assert.Equal(new Vector3(-3f, 2f, 0f), labirinto.pallina.transform.position);
     }
 
     [Fact]
@@ -914,9 +946,10 @@ public class ToysPart4Tests : TestBase
     }
 
     [Fact]
-    public void DraggingABrickMovesItWithItsSoundAndCementingFixesItInTheWall()
+    public void DraggingABrickMovesItWithItsSoundAndLettingItGoOnASlotCementsIt()
     {
         Mattone mattone = null;
+        Transform incavo = null;
         AudioReferences riferimenti = null;
         AudioManager audio = null;
         Host.Build(() =>
@@ -929,6 +962,10 @@ public class ToysPart4Tests : TestBase
             mattone.gameObject.AddComponent<BoxCollider>();
             mattone.gameObject.AddComponent<Rigidbody>();
             mattone.controller = new GameObject("ControllerMattoni").AddComponent<ControllerMattoni>();
+            incavo = new GameObject("Incavo").transform;
+            incavo.position = new Vector3(2f, -1.2f, 0f);
+            mattone.controller.incavi.Add(incavo);
+            mattone.controller.distanzaIncavo = 0.5f;
             mattone.draggable = mattone.gameObject.AddComponent<Draggable>();
             mattone.containerOmbra = new GameObject("ContainerOmbra").transform;
             mattone.containerOmbra.SetParent(mattone.transform, false);
@@ -942,20 +979,25 @@ public class ToysPart4Tests : TestBase
         });
         Host.Step();
 
+        // Let go away from the slot, the brick stays loose.
         Host.TouchDown(0, new Vector2(500f, 500f));
         Host.Step();
-        Host.TouchMove(0, new Vector2(700f, 400f));
+        Host.TouchMove(0, new Vector2(300f, 500f));
         Host.Step();
-        Assert.True(Vector3.Distance(new Vector3(2f, -1f, 0f), mattone.transform.position) < 1e-4f);
+        Assert.True(Vector3.Distance(new Vector3(-2f, 0f, 0f), mattone.transform.position) < 1e-4f);
         Assert.True(mattone.draggable.IsDragged());
         Assert.Equal(1, Suonato(audio, riferimenti.audioMattoni[0]));
         Host.TouchUp(0);
         Host.Step();
         Assert.False(mattone.draggable.IsDragged());
+        Assert.NotNull(mattone.GetComponent<Rigidbody>());
 
-        var incavo = new GameObject("Incavo").transform;
-        incavo.position = new Vector3(2f, -1.2f, 0f);
-        mattone.Cementa(incavo);
+        // Let go near the slot, it is cemented into it.
+        Host.TouchDown(0, new Vector2(300f, 500f));
+        Host.Step();
+        Host.TouchMove(0, new Vector2(700f, 400f));
+        Host.Step();
+        Host.TouchUp(0);
         Host.Step();
         Assert.Equal(incavo.position, mattone.transform.position);
         Assert.False(mattone.ombraMesh.gameObject.activeSelf);
@@ -982,7 +1024,7 @@ public class ToysPart4Tests : TestBase
             gioco = new GameObject("GiocoManager").AddComponent<GiocoManager>();
             gioco.schermoFinePartita = new GameObject("FinePartita");
             golf = new GameObject("Minigolf").AddComponent<Minigolf>();
-            golf.gameObject.AddComponent<GiocoInterno>().roundAttuali = 2;
+            golf.gameObject.AddComponent<GiocoInterno>();
             golf.gameObject.AddComponent<BoxCollider>().size = new Vector3(10f, 1f, 10f);
             golf.pallina = new GameObject("Pallina").AddComponent<Rigidbody>();
             golf.spawer = new GameObject("Spawner").transform;
@@ -993,8 +1035,14 @@ public class ToysPart4Tests : TestBase
             golf.particelleVittoria = new GameObject("Vittoria").AddComponent<ParticleSystem>();
             golf.potenza = 5f;
             golf.applauso = Clip("applauso");
-            golf.buca = new GameObject("Buca").transform;
-            golf.trigger = new GameObject("Trigger").transform;
+            golf.scrittaPunti = new GameObject("Punti").AddComponent<TextMesh>();
+            golf.buca = new GameObject("Foro").transform;
+            golf.trigger = new GameObject("Buca").transform;
+            golf.trigger.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+            golf.pallina.gameObject.AddComponent<SphereCollider>();
+            var callback = golf.pallina.gameObject.AddComponent<TriggerCallback>();
+            callback.callbackEnter = new TriggerCallback.EventoStringa();
+            callback.callbackEnter.AddListener(golf.TriggerBuca);
             golf.posizioniBuche = new[] { new GameObject("Buca1").transform };
             golf.posizioniBuche[0].position = new Vector3(3f, 0f, 4f);
             var touchable = golf.gameObject.AddComponent<Touchable>();
@@ -1017,9 +1065,14 @@ public class ToysPart4Tests : TestBase
         Assert.True(Vector3.Distance(new Vector3(0f, 0f, 5f), golf.pallina.velocity) < 1e-3f);
         Assert.Equal(1, Suonato(audio, riferimenti.audiocolpo));
 
-        golf.TriggerBuca("Buca");
+        // The ball into the hole: the score goes up and the round advances; the second hole wins.
+        Host.Trigger(golf.pallina.gameObject, golf.trigger.gameObject);
         Assert.Equal(new Vector3(3f, 0f, 4f), golf.buca.position);
         Assert.Equal(golf.buca.position, golf.trigger.position);
+        Assert.Equal("10", golf.scrittaPunti.text);
+        Assert.Equal(0, Suonato(audio, golf.applauso));
+        Host.Trigger(golf.pallina.gameObject, golf.trigger.gameObject);
+        Assert.Equal("20", golf.scrittaPunti.text);
         Assert.Equal(1, Suonato(audio, golf.applauso));
         Assert.True(golf.particelleVittoria.isPlaying);
         Host.StepSeconds(2.6f);
@@ -1048,14 +1101,20 @@ public class ToysPart4Tests : TestBase
             pittura.prefabToccoMirror = new GameObject("ToccoMirror");
             pittura.tocchiMassimi = 20;
             pittura.pulsanteUndo = new GameObject("Undo");
+            pittura.pulsanteUndo.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(pittura.Undo);
             pittura.pulsanteCancella = new GameObject("Cancella");
+            pittura.pulsanteCancella.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(pittura.Cancella);
         });
         Host.Step();
 
-        Host.MouseDown(new Vector2(600f, 500f));
-        Host.Step(3);
-        Host.MouseUp(new Vector2(600f, 500f));
-        Host.Step();
+        void Tratto(float x)
+        {
+            Host.MouseDown(new Vector2(x, 500f));
+            Host.Step(3);
+            Host.MouseUp(new Vector2(x, 500f));
+            Host.Step();
+        }
+        Tratto(600f);
         Assert.Equal(1, pittura.containerScie.childCount);
         var scia = pittura.containerScie.GetChild(0);
         Assert.Equal("Scia Visibile: 1", scia.name);
@@ -1063,12 +1122,26 @@ public class ToysPart4Tests : TestBase
         Assert.Equal(21f, scia.GetChild(0).localScale.y);
         Assert.Equal(1, specchio.transform.childCount);
 
-        pittura.Undo();
+        // Each press draws its own stroke.
+        Tratto(400f);
+        Assert.Equal(2, pittura.containerScie.childCount);
+        Assert.Equal(2, specchio.transform.childCount);
+
+        Host.Click(pittura.pulsanteUndo);
+        Host.Step();
+        Assert.Equal(1, pittura.containerScie.childCount);
+        Assert.Equal(1, specchio.transform.childCount);
+
+        // Erase clears the strokes and leaves its buttons; a new stroke draws again.
+        Host.Click(pittura.pulsanteCancella);
         Host.Step();
         Assert.Equal(0, pittura.containerScie.childCount);
         Assert.Equal(0, specchio.transform.childCount);
-        pittura.Undo();
+        Assert.True(pittura.pulsanteUndo != null && pittura.pulsanteCancella != null);
+        Host.Click(pittura.pulsanteUndo);
         Assert.Contains("[Log] Avviso: STAI PREMENDO TROPPO", Host.Log);
+        Tratto(600f);
+        Assert.Equal(1, pittura.containerScie.childCount);
     }
 
     [Fact]
@@ -1199,7 +1272,7 @@ public class ToysPart4Tests : TestBase
     public void JackPlugsTakeTheirColourAndGoIntoTheSocketTheFingerCarriesThemOnto()
     {
         ControllerJackAudio controller = null;
-        TestaJackAudio jack = null;
+        TestaJackAudio jack = null, blu = null;
         IncavoJackAudio incavo = null;
         Host.Build(() =>
         {
@@ -1209,34 +1282,56 @@ public class ToysPart4Tests : TestBase
             controller.cameraRight = camera.transform;
             controller.mazzoMateriali = new MazzoMateriali { materiali = new[] { new Material((Shader)null) { name = "Nero" }, new Material((Shader)null) { name = "Blu" } } };
             controller.altezzaManiglia = new Vector2(0.1f, 0.2f);
-            jack = new GameObject("Jack").AddComponent<TestaJackAudio>();
-            jack.gameObject.AddComponent<BoxCollider>();
-            jack.meshCappuccio = new GameObject("Cappuccio").AddComponent<MeshRenderer>();
-            jack.meshCappuccio.materials = new[] { new Material((Shader)null), new Material((Shader)null) };
-            foreach (var nome in new[] { "manigliaTesta", "manigliaIndietro", "posizioneCheckSphere", "mesh" })
-                typeof(TestaJackAudio).GetField(nome).SetValue(jack, new GameObject(nome).transform);
-            jack.posizioneCheckSphere.SetParent(jack.transform, false);
-            jack.draggable = jack.gameObject.AddComponent<Draggable>();
-            var touchableJack = jack.gameObject.AddComponent<Touchable>();
-            touchableJack.eventi.onPress.AddListener(jack.draggable.OnPress);
-            touchableJack.eventi.onKeep.AddListener(jack.draggable.OnKeep);
-            touchableJack.eventi.onRelease.AddListener(jack.draggable.OnRelease);
+            TestaJackAudio Jack(float y)
+            {
+                var testa = new GameObject("Jack").AddComponent<TestaJackAudio>();
+                testa.transform.position = new Vector3(0f, y, 0f);
+                testa.gameObject.AddComponent<BoxCollider>();
+                testa.meshCappuccio = new GameObject("Cappuccio").AddComponent<MeshRenderer>();
+                testa.meshCappuccio.materials = new[] { new Material((Shader)null), new Material((Shader)null) };
+                foreach (var nome in new[] { "manigliaTesta", "manigliaIndietro", "posizioneCheckSphere", "mesh" })
+                    typeof(TestaJackAudio).GetField(nome).SetValue(testa, new GameObject(nome).transform);
+                testa.posizioneCheckSphere.SetParent(testa.transform, false);
+                testa.draggable = testa.gameObject.AddComponent<Draggable>();
+                var touchableJack = testa.gameObject.AddComponent<Touchable>();
+                touchableJack.eventi.onPress.AddListener(testa.draggable.OnPress);
+                touchableJack.eventi.onKeep.AddListener(testa.draggable.OnKeep);
+                touchableJack.eventi.onRelease.AddListener(testa.draggable.OnRelease);
+                return testa;
+            }
+            jack = Jack(0f);
+            blu = Jack(-2f);
             incavo = new GameObject("Incavo").AddComponent<IncavoJackAudio>();
             incavo.transform.position = new Vector3(3f, 0f, -1f);
             incavo.gameObject.AddComponent<BoxCollider>();
             incavo.touchable = incavo.gameObject.AddComponent<Touchable>();
             incavo.touchable.eventi.onEnter.AddListener(incavo.OnEnter);
             incavo.touchable.eventi.onExit.AddListener(incavo.OnExit);
-            controller.teste = new[] { jack };
+            controller.teste = new[] { jack, blu };
             controller.incavi = new[] { incavo };
         });
         Host.Step();
         Assert.Equal(ColoreCavetto.Nero, jack.coloreCavetto);
         Assert.Equal("Nero", jack.meshCappuccio.materials[0].name);
+        Assert.Equal(ColoreCavetto.Blu, blu.coloreCavetto);
         Assert.Same(controller, incavo.controller);
 
-        Host.TouchDown(0, new Vector2(500f, 500f));
-        Host.Step(2);
+        void Porta(int dito, Vector2 da, params Vector2[] verso)
+        {
+            Host.TouchDown(dito, da);
+            Host.Step(2);
+            foreach (var punto in verso) { Host.TouchMove(dito, punto); Host.Step(); }
+        }
+        // The blue plug carried over the black socket does not go in.
+        Porta(1, new Vector2(500f, 300f), new Vector2(800f, 500f));
+        Assert.False(blu.isOnIncavo);
+        Assert.Equal(0, controller.cavettiInseriti[(int)ColoreCavetto.Nero]);
+        Host.TouchMove(1, new Vector2(200f, 300f));
+        Host.Step();
+        Host.TouchUp(1);
+        Host.Step();
+
+        Porta(0, new Vector2(500f, 500f));
         Assert.True(jack.isInMano);
         Assert.Same(jack, incavo.cavettoInserito);
 
@@ -1253,8 +1348,16 @@ public class ToysPart4Tests : TestBase
         Host.Step();
         Assert.False(jack.isOnIncavo);
         Assert.Equal(0, controller.cavettiInseriti[(int)ColoreCavetto.Nero]);
+
+        // Let go on the socket, it stays in while the blue plug is carried across.
+        Host.TouchMove(0, new Vector2(800f, 500f));
+        Host.Step();
         Host.TouchUp(0);
         Host.Step();
         Assert.False(jack.isInMano);
+        Porta(1, new Vector2(200f, 300f), new Vector2(800f, 500f), new Vector2(800f, 200f));
+        Assert.Equal(1, controller.cavettiInseriti[(int)ColoreCavetto.Nero]);
+        Assert.True(jack.isOnIncavo);
+        Assert.Same(incavo, jack.incavo);
     }
 }
