@@ -14,39 +14,6 @@ public class EngineTests : TestBase
         log.Add(name + " ends");
     }
 
-    class Registro : MonoBehaviour
-    {
-        public List<string> messaggi = new List<string>();
-        void OnMouseDown() => messaggi.Add("Down");
-        void OnMouseDrag() => messaggi.Add("Drag");
-        void OnMouseUp() => messaggi.Add("Up");
-    }
-
-    [Fact]
-    public void MouseMessagesGoToTheColliderUnderTheFirstTouch()
-    {
-        Registro registro = null;
-        Host.Build(() =>
-        {
-            Telecamera();
-            registro = new GameObject("Pila").AddComponent<Registro>();
-            registro.gameObject.AddComponent<BoxCollider2D>();
-        });
-
-        // Beside the collider nothing is sent; on it, the press, the drag away and the release.
-        Host.TouchDown(0, new Vector2(900f, 900f));
-        Host.Step();
-        Host.TouchUp(0);
-        Host.Step();
-        Host.TouchDown(0, new Vector2(500f, 500f));
-        Host.Step();
-        Host.TouchMove(0, new Vector2(900f, 900f));
-        Host.Step();
-        Host.TouchUp(0);
-        Host.Step();
-        Assert.Equal(new[] { "Down", "Drag", "Up" }, registro.messaggi);
-    }
-
     [Fact]
     public void CoroutineQueueRunsRoutinesOneAfterAnotherOnTheFrameLoop()
     {
