@@ -148,6 +148,8 @@ public class PastaPizza : MonoBehaviour
 
 	public void OnKeep(Tocco tocco)
     {
+		if (onPlayerFinishCook)
+			return;
 		GameObject _pelo = Instantiate(tocco.touchable.gameObject).transform.GetChild(0).gameObject;
 		_pelo.transform.parent = transform;
 		_pelo.transform.position = tocco.posizioneMondo;

@@ -557,6 +557,11 @@ public class ToysPart2Tests : TestBase
         Host.StepSeconds(1.1f);
         Assert.True(pizza.scriptPastaPizza.onPlayerFinishCook);
         Assert.True(pizza.scriptCondimenti.enabled);
+        int segni = pizza.scriptPastaPizza.transform.childCount;
+        Host.TouchDown(0, Schermo(1f, 0f));
+        Host.Step(2);
+        Host.TouchUp(0);
+        Assert.Equal(segni, pizza.scriptPastaPizza.transform.childCount);
 
         pizza.PremiBottoneFineCondimenti();
         Host.StepSeconds(0.6f);
