@@ -115,9 +115,11 @@ public class ControllerScintille : MonoBehaviour
 
     void OrdignoButtatoViaCompletamente()
     {
-        // A new flat direction with no y component, then Start again, so the handlers are
-        // subscribed once more on each call.
+        // A new flat direction with no y component, then Start again; the handlers come off
+        // first, as Start subscribes them anew.
         direzione = new Vector3(Random.value * 2f - 1f, 0f, Random.value * 2f - 1f);
+        ordigno.OnSpento -= OrdignoSpento;
+        ordigno.OnGettatoViaCompletamente -= OrdignoButtatoViaCompletamente;
         Start();
     }
 }

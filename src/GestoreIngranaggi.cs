@@ -27,13 +27,13 @@ public class GestoreIngranaggi : MonoBehaviour
         if(manovellaRigid.angularVelocity < -250) manovellaRigid.angularVelocity = -250;
             float angle = manovellaRigid.transform.localEulerAngles.z;
             // The crank angle is compared with the last frame's (angolo), so the gears turn by
-            // how far the crank turned since then.
-            float diff = Mathf.Abs(angle - angolo);
+            // how far the crank turned since then, the short way round across 0.
+            float diff = Mathf.Abs(Mathf.DeltaAngle(angolo, angle));
             diff = Mathf.Abs(diff);
             velocitaManovella = diff;
             angolo = angle;
 
-            angoliSomma += Mathf.Abs(oldAngolo - angolo);
+            angoliSomma += Mathf.Abs(Mathf.DeltaAngle(oldAngolo, angolo));
             
             oldAngolo = angolo;
 

@@ -736,6 +736,7 @@ public class ToysPart2Tests : TestBase
         Host.StepSeconds(0.6f);
         Assert.True(ordigno.transform.localPosition == new Vector3(2f, 1f, 0f) && !ordigno.isGettandoVia);
         Assert.True(scintille.transform.position != posizione);
+        Assert.Equal(2, Host.Plays(scintille.suono));
 
         Host.SetAcceleration(Vector3.zero);
         Host.StepSeconds(0.2f);
@@ -746,6 +747,14 @@ public class ToysPart2Tests : TestBase
         var presa = ordigno.transform.localPosition;
         Host.StepSeconds(0.6f);
         Assert.True(ordigno.transform.localPosition == presa && presa.x < 2f && presa.x > 1f);
+
+        // A second landed throw restarts the sparkler once more, not twice.
+        Host.TouchUp(0);
+        Host.SetAcceleration(Vector3.zero);
+        Host.StepSeconds(0.2f);
+        Host.SetAcceleration(new Vector3(1f, 0f, 0f));
+        Host.StepSeconds(1.1f);
+        Assert.Equal(3, Host.Plays(scintille.suono));
     }
 
     [Fact]

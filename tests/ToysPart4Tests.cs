@@ -349,9 +349,9 @@ public class ToysPart4Tests : TestBase
         Assert.Equal(0f, ingranaggi.roll.localEulerAngles.z);
         Assert.Equal(1f, ingranaggi.colliderManopola.radius, 3);
 
-        // The crank turned to 20 degrees (by the drag's physics) turns gear 0 once by 20 x 0.5,
-        // with a click; held still, it turns it no more.
-        gestore.manovellaRigid.transform.localEulerAngles = new Vector3(0f, 0f, 20f);
+        // The crank turned back 20 degrees past 0 (by the drag's physics) turns gear 0 once by
+        // 20 x 0.5, with a click; held still, it turns it no more.
+        gestore.manovellaRigid.transform.localEulerAngles = new Vector3(0f, 0f, -20f);
         Host.Step(10);
         Assert.Equal(10f, gestore.ingranaggi[0].eulerAngles.z, 3);
         Assert.Equal(1, Host.OneShots(gestore.GetComponent<AudioSource>()));
