@@ -30,16 +30,24 @@ public partial class CameraDrawTexture
 	[HideInInspector] public Vector2 puntoSuTexturaQuandoPremo;
 
 	/// <summary>
-	/// Paints a round stroke at a world point given as its x and z; the drawing camera maps it onto
+	/// Paints a round stroke at a world point given as its x and z, taken at ground level (y 0).
+	/// </summary>
+	public void CallBrush(Vector2 punto)
+	{
+		CallBrush(new Vector3(punto.x, 0f, punto.y));
+	}
+
+	/// <summary>
+	/// Paints a round stroke where the drawing camera sees a world point; the camera maps it onto
 	/// the texture, and the brush's place there is kept (puntoSuTexturaQuandoPremo, direzioneCursore).
 	/// Nothing is painted while canDraw is off or outside the camera's view.
 	/// </summary>
-	public void CallBrush(Vector2 punto)
+	public void CallBrush(Vector3 punto)
 	{
 		if (!canDraw)
 			return;
 		PrendiTexture();
-		Vector3 viewport = telecameraCheDisegna.WorldToViewportPoint(new Vector3(punto.x, 0f, punto.y));
+		Vector3 viewport = telecameraCheDisegna.WorldToViewportPoint(punto);
 		int cx = Mathf.RoundToInt(viewport.x * texture2D.width), cy = Mathf.RoundToInt(viewport.y * texture2D.height);
 		puntoSuTexturaQuandoPremo = new Vector2(cx, cy);
 		direzioneCursore = new Vector2(viewport.x * 2f - 1f, viewport.y * 2f - 1f);
@@ -52,14 +60,14 @@ public partial class CameraDrawTexture
 	}
 
 	/// <summary>
-	/// Feeds a touch to the brush: a press or keep paints at the touch's world point (its x and z,
-	/// as CallBrush) and puts the brush down; a release or cancel lifts it.
+	/// Feeds a touch to the brush: a press or keep paints where the drawing camera sees the touch's
+	/// world point and puts the brush down; a release or cancel lifts it.
 	/// </summary>
 	public void AggiungiTocco(Tocco tocco)
 	{
 		isCreatoCerchio = tocco.tipoTocco == Tocco.TipoTocco.Press || tocco.tipoTocco == Tocco.TipoTocco.Keep;
 		if (isCreatoCerchio)
-			CallBrush(new Vector2(tocco.posizioneMondo.x, tocco.posizioneMondo.z));
+			CallBrush(tocco.posizioneMondo);
 	}
 
 	/// <summary>

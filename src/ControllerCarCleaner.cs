@@ -8,8 +8,8 @@ public class ControllerCarCleaner : MonoBehaviour
 {
     private IEnumerator Start()
     {
-        // Waits five seconds before picking the first window, so Inizializza needs
-        // muroFinestraCorrente and must not run before this point.
+        // Waits five seconds before picking the first window; Inizializza needs
+        // muroFinestraCorrente, so the drawing is started only once it is picked.
         yield return new WaitForSeconds(5f);
         this.finestraCorrente = 0;
         // With no windows the glass keeps its current material and no window is assigned.
@@ -23,6 +23,7 @@ public class ControllerCarCleaner : MonoBehaviour
         {
             yield break;
         }
+        this.scriptCheDisegna.Inizializza();
         this.vetroFinestra.material.SetTexture("_MainTex", this.scriptCheDisegna.renderTextureOutput);
         // Keeps the coroutine alive until at least one interior is in the list; nothing follows
         // the wait.

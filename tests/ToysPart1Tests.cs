@@ -647,8 +647,9 @@ public class ToysPart1Tests : TestBase
             disegno = Nuovo<CameraDrawTexture>("Disegno");
             disegno.telecameraCheDisegna = Object.Instantiate(camera);
             disegno.telecameraCheDisegna.tag = "Untagged";
+            disegno.telecameraCheDisegna.orthographicSize = 2f; // it sees the upright pane only
             disegno.width = disegno.height = 16;
-            disegno.raggioSchermoDaMettere = 0.625f;
+            disegno.raggioSchermoDaMettere = 0.3125f;
             disegno.risoluzioneControlliPercentuale = new Vector2Int(16, 16);
             disegno.eventoInizializzato = new CameraDrawTexture.EventoRenderTexture();
             disegno.eventoInizializzato.AddListener(pulitore.Inizializza);
@@ -659,22 +660,23 @@ public class ToysPart1Tests : TestBase
             vetro.eventi.onKeep.AddListener(pulitore.OnKeep);
             vetro.eventi.onRelease.AddListener(pulitore.OnRelease);
         });
+        // The controller starts the drawing once it has picked the first window.
         Host.StepSeconds(5.1f);
-        disegno.Inizializza();
         Assert.Equal(new Vector3(0f, 1f, 0f), pulitore.vetroFinestraTransform.position);
 
-        // A spray alone leaves the edges of the pane dirty; the sponge wipes them.
+        // A spray alone leaves the edges of the pane dirty; the sponge wipes the whole pane.
         pulitore.Spruzza();
         Assert.False(finestre[0].finestraPulita);
         Assert.False(pulitore.bottoneProssimaFinestra.isAppearing);
         pulitore.PremiPulsanteSpugna();
-        foreach (float x in new[] { 350f, 650f })
-        {
-            Host.TouchDown(0, new Vector2(x, 500f));
-            Host.Step();
-            Host.TouchUp(0);
-            Host.Step();
-        }
+        foreach (float x in new[] { 350f, 500f, 650f })
+            foreach (float y in new[] { 350f, 500f, 650f })
+            {
+                Host.TouchDown(0, new Vector2(x, y));
+                Host.Step();
+                Host.TouchUp(0);
+                Host.Step();
+            }
         pulitore.Spruzza();
         Assert.True(finestre[0].finestraPulita);
         Assert.True(pulitore.bottoneProssimaFinestra.isAppearing);
