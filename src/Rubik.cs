@@ -415,7 +415,7 @@ public class Rubik : MonoBehaviour
         containerCubo.localPosition = new Vector3(Mathf.RoundToInt(containerCubo.localPosition.x), Mathf.RoundToInt(containerCubo.localPosition.y), Mathf.RoundToInt(containerCubo.localPosition.z));
 
         bool completo = true;
-        // The loop stops at the first sticker whose colour is not on its wall. The colour-to-wall
+        // Every sticker's isCorrect is refreshed, so the win check reads no stale flag. The colour-to-wall
         // index follows the same 0-5 order as above.
         foreach (MinifacciaRubik minifaccia in transform.GetComponentsInChildren<MinifacciaRubik>())
         {
@@ -450,9 +450,6 @@ public class Rubik : MonoBehaviour
                 default:
                     break;
             }
-
-            if (!completo)
-                break;
         }
 
         if (completo)

@@ -959,7 +959,7 @@ public class ToysPart5Tests : TestBase
         Assert.False(pietra.myRigid.isKinematic);
     }
 
-    /// <summary>A solved cube seen from above, swiped on its top centre; mosseMescola turns shuffle it at its start.</summary>
+    /// <summary>A solved cube seen from above and the left, swiped on its top or left centre; mosseMescola turns shuffle it at its start.</summary>
     static System.Collections.Generic.Dictionary<MinifacciaRubik, Vector3> Posti(Rubik rubik) =>
         rubik.GetComponentsInChildren<MinifacciaRubik>().ToDictionary(m => m, m => m.transform.position);
 
@@ -970,8 +970,8 @@ public class ToysPart5Tests : TestBase
     {
         Host.SetScreen(1000, 1000);
         var camera = new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-        camera.transform.position = new Vector3(0f, 10f, 0f);
-        camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+        camera.transform.position = new Vector3(-8.5f, 10f, 0f);
+        camera.transform.rotation = Quaternion.Euler(45f, 90f, 0f);
         camera.orthographic = true;
         camera.orthographicSize = 5f;
         new GameObject("Rubik_Control").AddComponent<Rubik_Control>();
@@ -1022,11 +1022,13 @@ public class ToysPart5Tests : TestBase
         rubik.minifacceBianche = minifacce[3];
         rubik.minifacceVerdi = minifacce[4];
         rubik.minifacceBlu = minifacce[5];
-        var centro = minifacce[0][4];
-        var touchable = centro.gameObject.AddComponent<Touchable>();
-        touchable.eventi.onPress.AddListener(t => rubik.OnPressMinifaccia(centro));
-        touchable.eventi.onRelease.AddListener(rubik.OnRelase);
-        touchable.eventi.onSwipe.AddListener(rubik.OnSwipeMinifaccia);
+        foreach (var centro in new[] { minifacce[0][4], minifacce[4][4] })
+        {
+            var touchable = centro.gameObject.AddComponent<Touchable>();
+            touchable.eventi.onPress.AddListener(t => rubik.OnPressMinifaccia(centro));
+            touchable.eventi.onRelease.AddListener(rubik.OnRelase);
+            touchable.eventi.onSwipe.AddListener(rubik.OnSwipeMinifaccia);
+        }
         return rubik;
     }
 
@@ -1044,13 +1046,13 @@ public class ToysPart5Tests : TestBase
         });
         Host.Step();
 
-        void Swipe(float daX, float aX)
+        void Swipe(float daX, float aX, float y = 500f)
         {
-            Host.TouchDown(0, new Vector2(daX, 500f));
+            Host.TouchDown(0, new Vector2(daX, y));
             Host.Step();
-            Host.TouchMove(0, new Vector2((daX + aX) / 2f, 500f));
+            Host.TouchMove(0, new Vector2((daX + aX) / 2f, y));
             Host.Step();
-            Host.TouchUp(0, new Vector2(aX, 500f));
+            Host.TouchUp(0, new Vector2(aX, y));
             Host.Step(3);
         }
 
@@ -1069,6 +1071,12 @@ public class ToysPart5Tests : TestBase
         Assert.True(rubik.minifacceRosse[0].isCorrect);
         Assert.Equal(new[] { vittoria }, Suonati(audio));
         Assert.Equal(1, Rubik_Control.current.contatoreRubik);
+
+        // A swipe on the left wall's centre turns the left layer: an orange sticker leaves its
+        // wall, the cube is no longer solved and the win sound does not play again.
+        Swipe(500f, 700f, 288f);
+        Assert.False(rubik.minifacceArancioni[0].isCorrect);
+        Assert.Equal(1, NumeroSuoni(audio));
     }
 
     [Fact]
