@@ -35,14 +35,14 @@ public class CurvaBezier {
 
     /// <summary>
     /// A ball's flight from the origin, lunghezza along direzione across the table (world y is up),
-    /// leaving along maniglia: both handles are raised by altezzaArco and the end is lowered by as
-    /// much, so the ball arcs up and comes down below the height it was struck at.
+    /// leaving along maniglia: both handles are raised by altezzaArco and the end is lowered by
+    /// caduta, so the ball arcs up and comes down that far below the height it was struck at.
     /// </summary>
-    public CurvaBezier(Vector3 maniglia, Vector3 direzione, float lunghezza, float altezzaArco = 0f) {
+    public CurvaBezier(Vector3 maniglia, Vector3 direzione, float lunghezza, float altezzaArco = 0f, float caduta = 0f) {
         this.lunghezza = lunghezza;
         Vector3 fine = new Vector3(direzione.x, 0f, direzione.z).normalized * lunghezza;
         destinazione = new Vector2(fine.x, fine.z);
-        puntoFinale = fine + Vector3.down * altezzaArco;
+        puntoFinale = fine + Vector3.down * caduta;
         manigliaIniziale = maniglia + Vector3.up * altezzaArco;
         manigliaFinale = fine + Vector3.up * altezzaArco;
     }

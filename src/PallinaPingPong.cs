@@ -155,7 +155,7 @@ public class PallinaPingPong : MonoBehaviour
                 tweenPallina.Pausa();
                 tweenPallina.Add(ref traiettoria);
             
-                traiettoria = new CurvaBezier(temp*arcoTraiettoria, direzione, racchettaCheHaColpito.GetVelocita * modificatorePotenza, altezzaArco);
+                traiettoria = new CurvaBezier(temp*arcoTraiettoria, direzione, racchettaCheHaColpito.GetVelocita * modificatorePotenza, altezzaArco, transform.position.y - coordinataPavimento);
                 tweenPallina.PlayTween();
 
                 
@@ -193,10 +193,12 @@ public class PallinaPingPong : MonoBehaviour
                 break;
 
             case TipoCollisore.Tavolo:
-                // A bounce on the table: the ball flies on along direzione, on a shorter arc.
+                // A bounce on the table of a ball in flight: it flies on along direzione, on a shorter
+                // arc that comes down to the floor.
+                if (traiettoria == null) break;
                 tweenPallina.Pausa();
                 tweenPallina.Add(ref traiettoria);
-                traiettoria = new CurvaBezier(direzione, direzione, traiettoria.lunghezza * coefficienteRimbalzo, altezzaArco);
+                traiettoria = new CurvaBezier(direzione, direzione, traiettoria.lunghezza * coefficienteRimbalzo, altezzaArco, transform.position.y - coordinataPavimento);
                 tweenPallina.PlayTween();
                 break;
 

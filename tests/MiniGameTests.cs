@@ -315,9 +315,10 @@ public class MiniGameTests : TestBase
                 go.AddComponent<Collisore>().tipoCollisore = tipo;
                 return go;
             }
-            // The table's top is at y 0, from z -4.5 to 4.5; the floor below it.
+            // The table's top is at y 0, from z -4.5 to 4.5; the floor 2.5 below it, well under the arc's height.
             Blocco("Tavolo", new Vector3(0f, -0.25f, 0f), new Vector3(3f, 0.5f, 9f), TipoCollisore.Tavolo);
-            Blocco("Terra", new Vector3(0f, -0.8f, 0f), new Vector3(30f, 0.2f, 30f), TipoCollisore.Terra);
+            Blocco("Terra", new Vector3(0f, -2.6f, 0f), new Vector3(30f, 0.2f, 30f), TipoCollisore.Terra);
+            pallina.coordinataPavimento = -2.5f;
             Racchetta NuovaRacchetta(string nome, Vector3 posizione, TipoCollisore tipo)
             {
                 var racchetta = Blocco(nome, posizione, new Vector3(2f, 1f, 0.5f), tipo).AddComponent<Racchetta>();
@@ -327,9 +328,9 @@ public class MiniGameTests : TestBase
                 racchetta.meshRacchetta.gameObject.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = new[] { new Vector3(-1f, 0f, 0f), new Vector3(1f, 0f, 0f) } };
                 return racchetta;
             }
-            sud = NuovaRacchetta("Sud", new Vector3(0f, 0.4f, -4f), TipoCollisore.RacchettaSud);
+            sud = NuovaRacchetta("Sud", new Vector3(0f, 0.4f, -4.8f), TipoCollisore.RacchettaSud);
             pallina.racchettaSud = sud;
-            pallina.racchettaNord = NuovaRacchetta("Nord", new Vector3(4f, 0.4f, 4f), TipoCollisore.RacchettaNord);
+            pallina.racchettaNord = NuovaRacchetta("Nord", new Vector3(4f, 0.4f, 5.2f), TipoCollisore.RacchettaNord);
             pallina.racchettaNord.CPU = true;
             pallina.racchettaNord.difficoltaCPU = 0.3f;
             var trascina = sud.gameObject.AddComponent<Draggable>();
@@ -342,15 +343,17 @@ public class MiniGameTests : TestBase
         });
         Host.Step(3);
         Assert.Equal(new Vector3(0f, 0.5f, -2.5f), pallina.transform.position);
+        // Left by the scene at the origin, the ball touched the table top before any hit: nothing threw.
+        Assert.DoesNotContain(Host.Log, l => l.Contains("Exception"));
 
-        // The south player swings the racket north into the ball and pulls it back to (x, -4); the ball flies until a point is scored.
+        // The south player swings the racket north into the ball and pulls it back to (x, -4.8); the ball flies until a point is scored.
         float piuAlta = 0f, piuANord = 0f;
         void Scambio(float x, string punti)
         {
-            Host.TouchDown(0, new Vector2(500f, 100f));
+            Host.TouchDown(0, new Vector2(500f, 20f));
             Host.Step();
-            for (int y = 130; y <= 230; y += 20) { Host.TouchMove(0, new Vector2(500f, y)); Host.Step(); }
-            Host.TouchMove(0, new Vector2(500f + x * 100f, 100f));
+            for (int y = 50; y <= 230; y += 30) { Host.TouchMove(0, new Vector2(500f, y)); Host.Step(); }
+            Host.TouchMove(0, new Vector2(500f + x * 100f, 20f));
             Host.Step();
             Host.TouchUp(0);
             Assert.True(Host.RunUntil(() =>
