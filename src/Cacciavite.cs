@@ -23,7 +23,7 @@ public class Cacciavite : MonoBehaviour
 
 	private void AggiornaViti()
 	{
-		if (this.isAvvitaPremuto)
+		if (this.isAvvitaPremuto || this.isSvitaPremuto)
 		{
 			this.ControllaViti();
 		}
@@ -365,7 +365,7 @@ public class Cacciavite : MonoBehaviour
 		float num = 360f * Mathf.Sign(this.rotazioneCacciaviteDefault.transform.localPosition.x);
 		num *= this.viteAttuale.FacciaSvitataVersoDestra() ? 1f : -1f;
 		num = this.isAvvitando ? num : 0f;
-		this.puntaCacciavite.transform.RotateAround(Vector3.zero, Vector3.up, num * Time.deltaTime);
+		this.puntaCacciavite.transform.RotateAround(this.puntaCacciavite.position, Vector3.up, num * Time.deltaTime);
 		// The screw position is updated before Svita/Avvita; unscrew wins when both buttons are
 		// held.
 		this.viteAttuale.aggiornaPosizione();
@@ -405,7 +405,7 @@ public class Cacciavite : MonoBehaviour
 			this.puntaCacciavite.transform.position = position;
 			return;
 		}
-		this.puntaCacciavite.transform.localPosition = Vector3.zero;
+		this.puntaCacciavite.transform.position = this.viteAttuale.transform.position;
 		this.puntaCacciavite.transform.rotation = this.viteAttuale.ottieniRotazioneQuaternion();
 	}
 

@@ -20,10 +20,11 @@ public class Tocco
     /// </summary>
     public int idTocco = -1;
     /// <summary>
-    /// A touch the player gives (a finger or the mouse, read by GestoreTocchi), not one made by
-    /// code, which ToccoVirtuale sends to every Touchable of its list at once.
+    /// A touch that went down on a command button, a Touchable that takes no drag (dragDisabled),
+    /// not on an area the finger drags. A touch made by code (ToccoVirtuale's) has no Touchable and
+    /// is none.
     /// </summary>
-    public bool isCommandTocco() => idTocco >= 0;
+    public bool isCommandTocco() => touchable != null && touchable.dragDisabled;
     /// <summary>
     /// The Touchable that got onPress: it gets this touch's keep, drag and release wherever the
     /// finger goes. Null for a touch that went down over no Touchable.

@@ -1059,22 +1059,29 @@ public class ToysPart3Tests : TestBase
     }
 
     [Fact]
-    public void ScrewdriverOverAScrewShowsItsShadowAndTheButtonsTurnItInAndChangeTheLayout()
+    public void ScrewdriverOverAScrewShowsItsShadowAndTheButtonsTurnItInAndOutAndChangeTheLayout()
     {
         Cacciavite cacciavite = null;
-        Vite vite = null;
+        Vite vite = null, vite2 = null;
         Host.Build(() =>
         {
             Telecamera();
-            // A screw standing out of its hole.
-            vite = new GameObject("Vite").AddComponent<Vite>();
-            Transform Parte(string nome, float y) { var t = new GameObject(nome).transform; t.SetParent(vite.transform, false); t.localPosition = new Vector3(0f, y, 0f); return t; }
-            vite.mesh = Parte("Mesh", 0.5f);
-            vite.posizioneDentro = Parte("Dentro", 0f);
-            vite.posizioneFuori = Parte("Fuori", 0.5f);
-            vite.posizioneInnesto = Parte("Innesto", 0.2f);
+            // Two screws standing out of their holes, one under the screwdriver's start.
+            Vite Nuova(Vector3 posizione)
+            {
+                var v = new GameObject("Vite").AddComponent<Vite>();
+                v.transform.position = posizione;
+                Transform Parte(string nome, float y) { var t = new GameObject(nome).transform; t.SetParent(v.transform, false); t.localPosition = new Vector3(0f, y, 0f); return t; }
+                v.mesh = Parte("Mesh", 0.5f);
+                v.posizioneDentro = Parte("Dentro", 0f);
+                v.posizioneFuori = Parte("Fuori", 0.5f);
+                v.posizioneInnesto = Parte("Innesto", 0.2f);
+                return v;
+            }
+            vite = Nuova(Vector3.zero);
+            vite2 = Nuova(new Vector3(1.8f, 0f, 0.3f));
             cacciavite = new GameObject("Cacciavite").AddComponent<Cacciavite>();
-            cacciavite.viti = new[] { vite };
+            cacciavite.viti = new[] { vite, vite2 };
             cacciavite.areaCacciavite = new Box();
             cacciavite.distanzaMassimaVitePerEsserePresa = 10f;
             cacciavite.velocitaAvvitamento = 0.01f;
@@ -1095,11 +1102,19 @@ public class ToysPart3Tests : TestBase
             var area = Tocchevole("Area", Vector3.zero, new Vector3(8f, 8f, 1f));
             area.eventi.onPress.AddListener(cacciavite.OnKeepTouchable);
             area.eventi.onKeep.AddListener(cacciavite.OnKeepTouchable);
+            area.eventi.onRelease.AddListener(cacciavite.OnReleaseCacciavite);
+            // The command buttons, which take no drag.
             var avvita = Tocchevole("Avvita", new Vector3(3f, -3f, -1f), Vector3.one);
             avvita.eventi.onPress.AddListener(cacciavite.OnPressAvvita);
             avvita.eventi.onKeep.AddListener(cacciavite.OnKeepAvvita);
             avvita.eventi.onRelease.AddListener(cacciavite.OnReleasePulsanti);
             cacciavite.pulsanteAvvita = avvita.gameObject;
+            var svita = Tocchevole("Svita", new Vector3(1.5f, -3f, -1f), Vector3.one);
+            svita.eventi.onPress.AddListener(cacciavite.OnPressSvita);
+            svita.eventi.onKeep.AddListener(cacciavite.OnKeepSvita);
+            svita.eventi.onRelease.AddListener(cacciavite.OnReleasePulsanti);
+            cacciavite.pulsanteSvita = svita.gameObject;
+            avvita.dragDisabled = svita.dragDisabled = true;
         });
         Host.Step();
         Assert.True(cacciavite.ombra.gameObject.activeSelf);
@@ -1124,25 +1139,35 @@ public class ToysPart3Tests : TestBase
         Assert.Equal(-1.8f, cacciavite.puntaCacciavite.position.x, 3);
         Assert.DoesNotContain(System.Linq.Enumerable.Skip(Host.Log, righe), l => l.StartsWith("[Exception]"));
 
-        // A new touch starts the screwdriver from its start again, over the screw.
+        // A new touch drags the screwdriver from its start near the other screw; letting go sets its tip over that screw.
         Host.TouchDown(0, Schermo(1f, 0f));
+        Host.Step();
+        Host.TouchMove(0, Schermo(0f, 0f));
         Host.Step();
         Host.TouchUp(0);
         Host.Step();
-        Assert.True(cacciavite.ombra.gameObject.activeSelf);
-        Assert.Equal(new Vector3(0f, -3f, 0f), cacciavite.ombra.position);
+        Assert.Equal(vite2.ottieniPuntoGalleggiamento(), cacciavite.puntaCacciavite.position);
+        Assert.Equal(new Vector3(1.8f, -3f, 0.3f), cacciavite.ombra.position);
 
-        // A finger holding "screw in" turns the screw under the screwdriver in, with the screwdriver's sound, until it is all the way in.
+        // A finger holding "screw in" turns the screw under the screwdriver in, with the screwdriver's sound, until it is all the way in; the tip stays over it.
         var rotazione = cacciavite.puntaCacciavite.rotation;
         Host.TouchDown(1, Schermo(3f, -3f));
         Host.StepSeconds(0.3f);
-        Assert.InRange(vite.mesh.localPosition.y, 0.1f, 0.4f);
+        Assert.InRange(vite2.mesh.localPosition.y, 0.1f, 0.4f);
         Assert.True(cacciavite.suono.isPlaying);
         Assert.NotEqual(rotazione, cacciavite.puntaCacciavite.rotation);
         Host.StepSeconds(0.7f);
         Host.TouchUp(1);
-        Assert.Equal(vite.posizioneDentro.localPosition, vite.mesh.localPosition);
+        Assert.Equal(vite2.posizioneDentro.localPosition, vite2.mesh.localPosition);
+        Assert.Equal(vite.posizioneFuori.localPosition, vite.mesh.localPosition);
+        Assert.True(vite2.ContieneXeZ(cacciavite.puntaCacciavite.position));
         Assert.False(cacciavite.suono.isPlaying);
+
+        // A finger holding "unscrew" turns it back out.
+        Host.TouchDown(1, Schermo(1.5f, -3f));
+        Host.StepSeconds(0.3f);
+        Host.TouchUp(1);
+        Assert.InRange(vite2.mesh.localPosition.y, 0.1f, 0.4f);
 
         // A finger coming onto the next-layout button: 0.8 s later every screw is taken out and the layout set again.
         Host.TouchDown(2, Schermo(0f, 0f));
@@ -1152,7 +1177,7 @@ public class ToysPart3Tests : TestBase
         Host.TouchUp(2);
         Assert.False(SchemiButton.richiestaCambioSchema);
         Host.StepSeconds(0.9f);
-        Assert.Equal(vite.posizioneFuori.localPosition, vite.mesh.localPosition);
+        Assert.Equal(vite2.posizioneFuori.localPosition, vite2.mesh.localPosition);
     }
 
     [Fact]
