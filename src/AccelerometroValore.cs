@@ -42,10 +42,9 @@ public partial class AccelerometroValore : MonoBehaviour
                 valore = Mathf.Lerp(0, 0.01f, velocitaLerp);
                 tilingOffset.z += valore;
 
-                // Only tiling x and y are passed, so the accumulated z never reaches the material
-                // offset.
-                materiale.SetTextureOffset("_MainTex", new Vector2(tilingOffset.x, tilingOffset.y));
-                materiale.SetTextureOffset("_MainTex", new Vector2(tilingOffset.x, tilingOffset.y));
+                // The accumulated z and w are passed as the material offset.
+                materiale.SetTextureOffset("_MainTex", new Vector2(tilingOffset.z, tilingOffset.w));
+                materiale.SetTextureOffset("_MainTex", new Vector2(tilingOffset.z, tilingOffset.w));
             }
 
             //fine della texture in uv
@@ -101,7 +100,13 @@ public partial class AccelerometroValore : MonoBehaviour
         materiale.SetFloat("_TransitionForce", 0);
         // The shown texture becomes the one that was faded in.
         indiceSprite = indiceSpriteSuccessivo;
+        indiceSpriteSuccessivo = indiceSprite + 1;
+        if (indiceSpriteSuccessivo >= listaSprite.Length) { indiceSpriteSuccessivo = 0; }
         materiale.SetTexture("_MainTex", listaSprite[indiceSprite]);
+        // Resets scrolling so the new image starts from its beginning.
+        timerUV = 0;
+        tilingOffset.z = 0; tilingOffset.w = 0;
+        materiale.SetTextureOffset("_MainTex", new Vector2(tilingOffset.z, tilingOffset.w));
     }
 
 
@@ -146,5 +151,6 @@ public partial class AccelerometroValore : MonoBehaviour
         }
         yield return new WaitForSeconds(time);
         isFading = false;
+        AumentaIndice();
     }
 }
