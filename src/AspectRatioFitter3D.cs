@@ -79,10 +79,11 @@ public class AspectRatioFitter3D : MonoBehaviour
     /// </summary>
     public void Regola()
     {
-        // The sprite size is a Vector2, so only X and Y are set and Z becomes 0. For example, a
-        // size of (20, 10) gives a scale of (2, 1, 0). This throws if quadratoDaTenereNellaVista
+        // The sprite size is a Vector2, so only X and Y are set and Z keeps its current value. For
+        // example, a size of (20, 10) gives a scale of (2, 1, z). This throws if quadratoDaTenereNellaVista
         // is null.
-        transform.localScale = quadratoDaTenereNellaVista.size / 10f;
+        Vector2 dimensione = quadratoDaTenereNellaVista.size / 10f;
+        transform.localScale = new Vector3(dimensione.x, dimensione.y, transform.localScale.z);
     }
 
     /// <summary>
