@@ -60,7 +60,7 @@ public class AudioManager : Singleton<AudioManager>
         }
 
         // Se non trova nessun canale ritorna
-        if (channel >= numeroCanali || (channel == -1 && IsChannelPlaying(canali.Length - 1) == true))
+        if (channel >= numeroCanali)
         {
             return;
         }
