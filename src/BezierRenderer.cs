@@ -27,6 +27,11 @@ public class BezierRenderer : MonoBehaviour
         // This throws if lineRenderer is not assigned. Reset fills it only when a LineRenderer is
         // on the same object.
         lineRenderer.widthMultiplier = 0.2f;
+
+        if(onStart)
+        {
+            Disegna();
+        }
     }
 
     private void LateUpdate()
