@@ -94,14 +94,28 @@ public partial class Bolla : MonoBehaviour
 				}
 				i += 1U;
 			}
-			// When only one Bolla is left (this one, still being destroyed) the level is reported
-			// done.
-			bool flag5 = UnityEngine.Object.FindObjectsOfType<Bolla>().Length == 1;
+			// When no Bolla with an active collider is left (popped ones, this one included, are
+			// still dissolving) the level is reported done.
+			bool flag5 = Bolla.ContaBolleAttive() == 0;
 			if (flag5)
 			{
 				GameManager.Instance.UnaLd();
 			}
 		}
+	}
+
+	private static int ContaBolleAttive()
+	{
+		int n = 0;
+		foreach (Bolla b in UnityEngine.Object.FindObjectsOfType<Bolla>())
+		{
+			Collider2D c = b.GetComponent<Collider2D>();
+			if (c != null && c.enabled)
+			{
+				n++;
+			}
+		}
+		return n;
 	}
 
 	private void Scompari()
