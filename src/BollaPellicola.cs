@@ -75,10 +75,11 @@ public class BollaPellicola : MonoBehaviour
 		}
 		else
 		{
+			float xIniziale = this.transizione.bollaPellicola.localPosition.x;
 			LTDescr ltdescr3 = LeanTween.value(base.gameObject, 0f, -1f - this.transizione.bollaPellicola.localPosition.x, this.transizione.TEMPO_TRANSIZIONE * 1.1f);
 			ltdescr3.setOnUpdate(delegate(float value)
 			{
-				this.transizione.bollaPellicola.localPosition = new Vector3(this.transizione.bollaPellicola.localPosition.x + value, this.transizione.bollaPellicola.localPosition.y);
+				this.transizione.bollaPellicola.localPosition = new Vector3(xIniziale + value, this.transizione.bollaPellicola.localPosition.y, this.transizione.bollaPellicola.localPosition.z);
 			});
 			ltdescr3.setEase(LeanTweenType.easeInOutSine);
 			ltdescr3.setOnComplete(delegate()
@@ -108,10 +109,11 @@ public class BollaPellicola : MonoBehaviour
 			return;
 		}
 		AudioManager.Instance.Play(this.transizione.suono, volume: 1f);
+		float xIniziale = this.transizione.bollaPellicola.localPosition.x;
 		LTDescr ltdescr2 = LeanTween.value(base.gameObject, 0f, -1f - this.transizione.bollaPellicola.localPosition.x, this.transizione.TEMPO_TRANSIZIONE * 1.1f);
 		ltdescr2.setOnUpdate(delegate(float value)
 		{
-			this.transizione.bollaPellicola.localPosition = new Vector3(this.transizione.bollaPellicola.localPosition.x + value, this.transizione.bollaPellicola.localPosition.y);
+			this.transizione.bollaPellicola.localPosition = new Vector3(xIniziale + value, this.transizione.bollaPellicola.localPosition.y, this.transizione.bollaPellicola.localPosition.z);
 		});
 		ltdescr2.setEase(LeanTweenType.easeInOutSine);
 		ltdescr2.setOnComplete(delegate()
