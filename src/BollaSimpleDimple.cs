@@ -56,7 +56,7 @@ public partial class BollaSimpleDimple : MonoBehaviour
 				num++;
 			}
 			int num2 = this.contenitore.tutteLeBolle.Count - 1;
-			while (num2 >= 0 && !(this.contenitore.tutteLeBolle[num2] == this) && this.contenitore.tutteLeBolle[num2].contenitore != null)
+			while (num2 >= 0 && !(this.contenitore.tutteLeBolle[num2] == this))
 			{
 				this.contenitore.tutteLeBolle[num2].OnAltrePressioni(tocco, this);
 				num2--;
