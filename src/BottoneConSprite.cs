@@ -92,7 +92,7 @@ public class BottoneConSprite : MonoBehaviour, IPointerDownHandler, IEventSystem
 
     public void Premuto()
     {
-        // Menu buttons fire their event on release instead; this path only stops the animation.
+        // Menu buttons fire their event on release instead; this path stops the animation and fires the event.
         // GetPersistentTarget(0) requires at least one persistent listener.
         if (!this.bottoneMenu)
         {
@@ -107,6 +107,7 @@ public class BottoneConSprite : MonoBehaviour, IPointerDownHandler, IEventSystem
             {
                 this.isReleasing = false;
             }
+            this.evento.Invoke();
         }
     }
 
@@ -146,6 +147,8 @@ public class BottoneConSprite : MonoBehaviour, IPointerDownHandler, IEventSystem
         // nothing.
         if (this.isPressing)
         {
+            this.CancellaAnimazioni();
+            this.isPressing = false;
             base.StartCoroutine(this.AnimazioneCancel());
         }
     }
