@@ -92,8 +92,12 @@ namespace CalveNor.Shared.Ads.AdMob {
             if(!adHolder.destroyed && adHolder.callback != null) { // still waiting for onAdLoaded or onAdFailedToLoad
 
                 if(adHolder.ad != null) {
-                    // Only the reference is dropped, so the next Show builds a new banner. The old
-                    // view keeps its load handlers and can still fire later.
+                    // The old view is hidden, unsubscribed and destroyed, so the next Show builds
+                    // a new banner.
+                    adHolder.ad.OnAdLoaded -= OnAdLoaded;
+                    adHolder.ad.OnAdFailedToLoad -= OnAdFailedToLoad;
+                    adHolder.ad.Hide();
+                    adHolder.ad.Destroy();
                     adHolder.ad = null;
                 }
 
@@ -175,7 +179,10 @@ namespace CalveNor.Shared.Ads.AdMob {
             Debug.Log("AdMobUnity FireCallback success " + success + " height " + height + " placement " + adHolder.placement);
 
             // Each callback fires at most once, because it is cleared right after the call. A
-            // second call would throw on null.
+            // second call finds no callback and does nothing.
+            if(adHolder.callback == null) {
+                return;
+            }
             adHolder.callback(success, height);
             adHolder.callback = null;
         }
