@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.Events;
 
 using System;
 
@@ -139,9 +140,12 @@ namespace CalveNor.Shared.Ads.AdMob {
 
                 stateMachine.ChangeState(State.WaitForOnlineAndEnoughMem);
 
-                // The state is checked again on every scene change, because this handler is never
-                // removed.
-                SceneManager.activeSceneChanged += delegate(Scene oldScene, Scene newScene) {
+                // The state is checked again on the next scene change, by a handler that removes
+                // itself when it runs.
+                UnityAction<Scene, Scene> handler = null;
+                handler = delegate(Scene oldScene, Scene newScene) {
+
+                    SceneManager.activeSceneChanged -= handler;
 
                     if(stateMachine.state != State.WaitForOnlineAndEnoughMem) {
                         return;
@@ -149,6 +153,7 @@ namespace CalveNor.Shared.Ads.AdMob {
 
                     WaitForOnlineAndEnoughMem(Application.internetReachability != NetworkReachability.NotReachable);
                 };
+                SceneManager.activeSceneChanged += handler;
 
                 return;
             }
