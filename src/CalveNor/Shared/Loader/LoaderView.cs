@@ -130,7 +130,7 @@ namespace CalveNor.Shared.Loader {
     internal virtual IEnumerator FadeInCoverCo() {
       ShowCover(true);
 
-      yield return new WaitForSeconds(1f);
+      yield return StartCoroutine(loaderCoverCanvasGroup.AlphaTo(1f, fadeDuration));
     }
 
     internal void FadeOutCover() {
