@@ -122,7 +122,8 @@ namespace CalveNor.Shared.Utils
         {
             // Sets the from value right away so the fade always starts there, whatever alpha the
             // graphic had before. The last argument makes the fade ignore timeScale.
-            GameObjectUtil.SetAlpha(graphic, from);
+            GameObjectUtil.SetAlpha(graphic, 1F);
+            graphic.canvasRenderer.SetAlpha(from);
             graphic.CrossFadeAlpha(to, duration, true);
         }
 
