@@ -289,9 +289,12 @@ namespace CalveNor.Shared.Views
         {
             yield return new WaitForEndOfFrame();
 
+            // A popup reopened in the meantime has left the closing set and stays active.
+            if (!closingPopupViews.Remove(popupView))
+                yield break;
+
             // Deactivation waits until the end of the frame, after the close hooks have run.
             popupView.gameObject.SetActive(false);
-            closingPopupViews.Remove(popupView);
             OnClosePopupFinished?.Invoke(popupView);
             popupView.OnCloseFinished();
         }
