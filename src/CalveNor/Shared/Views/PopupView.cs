@@ -124,9 +124,12 @@ namespace CalveNor.Shared.Views
         internal virtual IEnumerator AnimateCloseCo()
         {
             if (moveOnOpenAndClose)
-                yield return LeanTween.moveY(wrapperChild.gameObject,
+            {
+                LeanTween.moveY(wrapperChild.gameObject,
                     transform.GetComponent<RectTransform>().rect.height * 1.4f, .75f)
                     .setEase(LeanTweenType.easeInCubic);
+                yield return new WaitForSeconds(.75f);
+            }
 
             if (!hasCustomOpenOrCloseAnimation)
                 CloseFinished();
