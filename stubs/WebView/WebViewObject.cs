@@ -11,12 +11,16 @@ public class WebViewObject : MonoBehaviour
 
     bool visible;
 
-    public void Init(Callback cb = null, Callback err = null, Callback started = null, Callback hooked = null, bool transparent = false) { }
+    Callback loaded;
+
+    // The page-loaded callback (ld) is called as each address is loaded.
+    public void Init(Callback cb = null, Callback err = null, Callback started = null, Callback hooked = null, Callback ld = null, bool transparent = false) => loaded = ld;
 
     public void LoadURL(string url)
     {
         loadedUrls.Add(url);
         Debug.Log("WebViewObject.LoadURL: " + url);
+        loaded?.Invoke(url);
     }
 
     public void EvaluateJS(string js) { }

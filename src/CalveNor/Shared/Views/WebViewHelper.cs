@@ -33,8 +33,8 @@ namespace CalveNor.Shared.Views
                     onClose?.Invoke(msg == "back");
                 },
                 err: msg => Debug.LogWarning($"WebViewHelper error: {msg}"),
+                ld: msg => webViewObject.EvaluateJS($"document.body.style.background='{backgroundColor}'"),
                 transparent: false);
-            webViewObject.EvaluateJS($"document.body.style.background='{backgroundColor}'");
         }
 
         /// <summary>
@@ -50,9 +50,11 @@ namespace CalveNor.Shared.Views
         //call this method to see the web site displayed
         internal void OpenWebView(RectTransform contentRectTransform, string url)
         {
-            // Blanks and hides any earlier view first; the new object is created alongside it, not
-            // in its place.
+            // Blanks and hides any earlier view first, then destroys it so the new object takes its
+            // place.
             Close();
+            if (webViewGameObject != null)
+                Object.Destroy(webViewGameObject);
 
             webViewGameObject = new GameObject("WebViewObject");
             webViewObject = webViewGameObject.AddComponent<WebViewObject>();
@@ -60,6 +62,7 @@ namespace CalveNor.Shared.Views
             webViewObject.Init(
                 cb:  msg => Debug.Log($"WebViewHelper: {(string.IsNullOrEmpty(msg) ? "unknown error" : msg)}"),
                 err: msg => Debug.LogWarning($"WebViewHelper error: {(string.IsNullOrEmpty(msg) ? "unknown error" : msg)}"),
+                ld: msg => webViewObject.EvaluateJS($"window.postMessage('{Application.systemLanguage}')"),
                 started: msg => Debug.Log($"WebViewHelper started: {(string.IsNullOrEmpty(msg) ? "unknown error" : msg)}"),
                 hooked: msg => Debug.Log($"WebViewHelper started: {(string.IsNullOrEmpty(msg) ? "unknown error" : msg)}"),
                 transparent: true);
@@ -106,7 +109,6 @@ namespace CalveNor.Shared.Views
             webViewGameObject.transform.localPosition = transformValue;
             webViewGameObject.transform.localScale = new Vector3(bounds.size.x, bounds.size.y, 1f);
 
-            webViewObject.EvaluateJS($"window.postMessage({Application.systemLanguage})");
             webViewObject.SetCameraAccess(true);
             webViewObject.SetInteractionEnabled(true);
             webViewObject.LoadURL(url);
@@ -134,7 +136,7 @@ namespace CalveNor.Shared.Views
             float height = ((screenCorners[1] - screenCorners[0]) / 2) .y * objectScale.y;
             float width = ((screenCorners[2] - screenCorners[1]) / 2).x * objectScale.x;
 
-            Vector3 centerPoint = new Vector3(screenCorners[1].x + width * 2, screenCorners[1].y + height);
+            Vector3 centerPoint = new Vector3(screenCorners[1].x + width, screenCorners[1].y - height);
 
             Vector3 newPoint = camera.WorldToScreenPoint(centerPoint);
 
