@@ -157,9 +157,14 @@ public partial class CameraDrawTexture : MonoBehaviour
 			Texture2D texture2D = this.textureControlloColore;
 			if (texture2D != null)
 			{
-				// ReadPixels reads width x height from the camera texture into a smaller control
-				// texture; only the part that fits is kept.
-				texture2D.ReadPixels(new Rect(0f, 0f, (float)this.renderTextureCamera.width, (float)this.renderTextureCamera.height), 0, 0, false);
+				// The camera texture is scaled down to the control resolution, then ReadPixels reads
+				// the whole downscaled image.
+				RenderTexture temporanea = RenderTexture.GetTemporary(texture2D.width, texture2D.height, 0);
+				Graphics.Blit(this.renderTextureCamera, temporanea);
+				RenderTexture.active = temporanea;
+				texture2D.ReadPixels(new Rect(0f, 0f, (float)texture2D.width, (float)texture2D.height), 0, 0, false);
+				RenderTexture.active = this.renderTextureCamera;
+				RenderTexture.ReleaseTemporary(temporanea);
 			}
 			Texture2D texture2D2 = this.textureControlloColore;
 			if (texture2D2 != null)
@@ -195,10 +200,10 @@ public partial class CameraDrawTexture : MonoBehaviour
 
 	public void Resetta()
 	{
-		this.Inizializza();
-		// This is cleared after reinitialising, so Update stops copying until something sets the
-		// flag again.
+		// This is cleared before reinitialising, and Inizializza sets it again so Update keeps
+		// copying.
 		this.inizializzato = false;
+		this.Inizializza();
 	}
 
 	private void OnDestroy()
