@@ -14,6 +14,7 @@ public class CameraGyroController : MonoBehaviour
     public float sensibilitaToccoRuotaVisuale = 0.75f;
     public float rotazioneYaw = 0f;
     private Vector3 accelerazioneSmooth;
+    private Vector3 accelerazioneVelocita;
     private Vector3 deltaAccelerazione;
     private Vector3 deltaAccelerazioneSmooth;
     [Header("Bussola")]
@@ -68,7 +69,8 @@ public class CameraGyroController : MonoBehaviour
                 accelerazione = Input.gyro.rotationRateUnbiased * deltaTime * sensibilitaToccoRuotaVisuale;
             }
             // The smoothing time scales with frame time: 4 * 0.016 s gives 0.064 s.
-            Vector3 smoothed = Vector3.SmoothDamp(accelerazioneSmooth, accelerazione, ref accelerazioneSmooth, smoothnessAccelerazione * deltaTime);
+            Vector3 smoothed = Vector3.SmoothDamp(accelerazioneSmooth, accelerazione, ref accelerazioneVelocita, smoothnessAccelerazione * deltaTime);
+            accelerazioneSmooth = smoothed;
             deltaAccelerazione = accelerazione - accelerazioneSmooth;
             Vector3 smoothedDelta = Vector3.SmoothDamp(deltaAccelerazioneSmooth, deltaAccelerazione, ref deltaAccelerazioneSmooth, smoothnessAccelerazione * deltaTime);
             Vector3 v = smoothed;
