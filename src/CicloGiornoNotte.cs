@@ -79,6 +79,7 @@ using UnityEngine;
         private void Start() 
         {
             moduloEmissioneStelle = stelle.emission;
+            if(moduloEmissioneStelle.rateOverTime.constant != 0) emissioneStelleMassima = moduloEmissioneStelle.rateOverTime.constant;
             #if UNITY_EDITOR
                 PrendiSpriteColorati();
                 Applica();
