@@ -86,6 +86,7 @@ public partial class ControllerBarba : MonoBehaviour
         isStarting = true;
         yield return new WaitForSeconds(0.3f);
         if (inspector_bottone_26) { isStarting = false; yield break; }
+        isStarting = false;
     }
 
     public void Resetta()
