@@ -80,13 +80,13 @@ public class ControllerBiglie: MonoBehaviour
             float distanzaLinea = 0;
             if (centro.position.z > lineaBiglione.position.z)
             {
-                // Vector3.Distance is never negative, so it is zero only when the large marble
-                // sits exactly on the line's position.
-                distanzaLinea = -Vector3.Distance(biglione.position, lineaBiglione.position);
+                // Signed distance along z; it is zero or negative once the large marble reaches
+                // the centre's side of the line.
+                distanzaLinea = lineaBiglione.position.z - biglione.position.z;
             }
             else
             {
-                distanzaLinea = Vector3.Distance(biglione.position, lineaBiglione.position);
+                distanzaLinea = biglione.position.z - lineaBiglione.position.z;
             }
 
             if (distanzaLinea > 0)
