@@ -249,7 +249,7 @@ public class ControllerBowling : MonoBehaviour
             {
                 for (int j = 0; j < birilliInPiedi.Count; j++)
                 {
-                    if (birilli[i] == birilliInPiedi[j]) break;
+                    if (birilli[i] != birilliInPiedi[j]) continue;
 
                     birilli[i].localPosition = posizioniInizialiBirilli[i];
                 }
