@@ -524,7 +524,7 @@ public class ControllerCake : MonoBehaviour
                 // Casts from one normal length below the hit point. If this ray hits, the fruit is
                 // pushed out by its radius along that normal so it rests on the surface rather
                 // than inside it.
-                if (Physics.Raycast(raycastPosition - normaleSuperficieColpita, raycastPosition, out rayhit, Mathf.Infinity, layerCollider))
+                if (Physics.Raycast(raycastPosition - normaleSuperficieColpita, normaleSuperficieColpita, out rayhit, Mathf.Infinity, layerCollider))
                 {
                     posizioneSpawn = raycastPositionNonAllineato + rayhit.normal.normalized * raggioSpawn;
                 }
@@ -619,7 +619,12 @@ public class ControllerCake : MonoBehaviour
                                 }
                             }
                             else
-                                listaSplineCreate[listaSplineCreate.Count - 1].spline.RemoveNode(hit.transform.parent.parent.GetComponent<SplineMesh.SplineNode>());
+                            {
+                                var splineColpita = hit.transform.GetComponentInParent<SplineMesh.Spline>();
+
+                                if (splineColpita != null)
+                                    splineColpita.RemoveNode(hit.transform.parent.parent.GetComponent<SplineMesh.SplineNode>());
+                            }
                         }
                 }
             }
@@ -682,7 +687,6 @@ public class ControllerCake : MonoBehaviour
         posizioneCursorePannaFramePrecedente = posizioneUltimoNodo;
 
         distanzaPercorsaCursorePanna = 0;
-        distanzaPercorsaCursorePannaTotale = 0;
         deltaPosizioneCursorePanna = 0;
 
         var mesh = new GameObject(nodesCreated.ToString(), typeof(MeshFilter), typeof(MeshRenderer), typeof(SplineMesh.Spline), typeof(SplineSmoother), typeof(SplineExtrusion));
