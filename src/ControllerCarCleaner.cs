@@ -56,7 +56,6 @@ public class ControllerCarCleaner : MonoBehaviour
 
     private void DisattivaTuttiInterni()
     {
-        this.internoCorrente = 0;
         for (int i = 0; i < this.listaInterni.Count; i++)
         {
             this.listaInterni[i].SetActive(false);
@@ -124,7 +123,7 @@ public class ControllerCarCleaner : MonoBehaviour
             RaycastHit raycastHit;
             if (Physics.Raycast(this.triggerTouchable.transform.position, point, out raycastHit, 10f, LayerMask.GetMask("TouchableLayer")))
             {
-                if (this.modalita == ControllerCarCleaner.Modalita.Spruzzino)
+                if (this.modalita == ControllerCarCleaner.Modalita.Spruzzino && this.coroutineSpruzzino == null)
                 {
                     // With the spray bottle, a hit schedules a delayed spray at the hit point.
                     // Other modes ignore the hit.
@@ -275,13 +274,13 @@ public class ControllerCarCleaner : MonoBehaviour
         this.vetroFinestraTransform.position = this.muroFinestraCorrente.vetroPosizione.position;
         this.vetroFinestraTransform.rotation = this.muroFinestraCorrente.vetroPosizione.rotation;
         this.vetroFinestraTransform.gameObject.SetActive(true);
-        // The interior is shown and then the index is advanced. Reaching the end hides them all
-        // and restarts at 0, so the last interior is hidden straight away.
+        // The interior is shown and then the index is advanced. Reaching the end restarts the
+        // index at 0.
         this.listaInterni[this.internoCorrente].SetActive(true);
         this.internoCorrente++;
         if (this.internoCorrente >= this.listaInterni.Count)
         {
-            this.DisattivaTuttiInterni();
+            this.internoCorrente = 0;
         }
         this.pernoCameraPostProcessing.gameObject.SetActive(true);
         // The button relocks for the new dirty window.
