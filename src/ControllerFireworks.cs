@@ -137,6 +137,10 @@ public class ControllerFireworks : MonoBehaviour
 		ControllerFireworks.AssociazioniToccoScia associazioniToccoScia = new ControllerFireworks.AssociazioniToccoScia();
 		associazioniToccoScia.idTocco = tocco.idTocco;
 		associazioniToccoScia.scia = this.PrendiSciaDisponibile();
+		if (associazioniToccoScia.scia == null)
+		{
+			return;
+		}
 		this.listaAssociazioni.Add(associazioniToccoScia);
 	}
 
