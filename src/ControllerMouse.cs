@@ -150,12 +150,12 @@ public class ControllerMouse : MonoBehaviour
 			float limiteDx = limiteSchermoBassoDx.transform.position.x;
 			float limiteGiu = limiteSchermoBassoDx.transform.position.y;
 
-			// Only one axis is zeroed per call: if x is out of bounds, y is not checked in the
-			// same call.
-			if ( cursore.position.x > limiteDx || cursore.position.x < limiteSx )
+			// Each axis is checked on its own, and only velocity pointing further outside the
+			// limits is zeroed.
+			if ( ( cursore.position.x > limiteDx && velocitaCursore.x > 0 ) || ( cursore.position.x < limiteSx && velocitaCursore.x < 0 ) )
 				velocitaCursore.x = 0;
 
-			else if ( cursore.position.y < limiteGiu || cursore.position.y > limiteSu )
+			if ( ( cursore.position.y < limiteGiu && velocitaCursore.y < 0 ) || ( cursore.position.y > limiteSu && velocitaCursore.y > 0 ) )
 				velocitaCursore.y = 0;
 		}
 	}
