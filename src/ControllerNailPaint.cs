@@ -440,7 +440,7 @@ public class ControllerNailPaint : MonoBehaviour
 			n.y = Mathf.CeilToInt( val );
 
 			//Valore Lerp come percentuale
-			float valoreLerp = ( val - n.x ) / ( n.y - n.x );
+			float valoreLerp = n.y > n.x ? ( val - n.x ) / ( n.y - n.x ) : 0f;
 
 			materialeUnghia.color = Color.Lerp( coloriDisponibili[ (int) n.x ], coloriDisponibili[ (int) n.y ], valoreLerp );
 		}
@@ -449,6 +449,8 @@ public class ControllerNailPaint : MonoBehaviour
 		particelleVisiveGlitter.startColor = materialeUnghia.color;
 		materialePennellone.color = materialeUnghia.color;
 		materialePennellino.color = materialeUnghia.color;
+		trailDisegnaPennellone.material.color = materialeUnghia.color;
+		trailDisegnaPennellino.material.color = materialeUnghia.color;
 
 		colorPicker.color = materialeUnghia.color;
 	}
