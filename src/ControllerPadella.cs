@@ -245,6 +245,8 @@ public partial class ControllerPadella : MonoBehaviour
 
         this.uovoCotto = false;
 
+        this.cotturaUovo = 0f;
+
         this.suonoSfrigolio.enabled = false;
 
 		MeshRenderer component = this.scriptCheDisegna.gameObject.GetComponent<MeshRenderer>();
