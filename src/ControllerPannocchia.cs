@@ -248,7 +248,7 @@ public partial class ControllerPannocchia : MonoBehaviour
         AudioManager.Instance.VachedilloXS.volume = 1;
 
         // se ce n'è un'altra, abilita il trigger
-        if (pannocchieScoppiate < chicchiIniziali)
+        if (pannocchieScoppiate < Stato.infoLivello.total_details.Length)
             SetCanTap(true);
 
         // in pausa 1 sec
