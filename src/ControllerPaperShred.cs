@@ -69,6 +69,7 @@ public class ControllerPaperShred : MonoBehaviour
         {
             Destroy(T.gameObject);
         }
+        tritatutti = new Transform[0];
 
         CambiaModalita(modalitaAttuale);
 
@@ -113,7 +114,7 @@ public class ControllerPaperShred : MonoBehaviour
             Touchable touchable = foglioInMano.GetComponent<Touchable>();
             if (touchable.tocco != null) // muove verso il tocco
             {
-                Vector3 posizioneInSchermo = new Vector3(Input.mousePosition.x, Input.mousePosition.y, rotazioneFoglioPreso.position.z), Coordinate = Camera.main.ScreenToWorldPoint(posizioneInSchermo);
+                Vector3 posizioneInSchermo = new Vector3(Input.mousePosition.x, Input.mousePosition.y, Camera.main.WorldToScreenPoint(rotazioneFoglioPreso.position).z), Coordinate = Camera.main.ScreenToWorldPoint(posizioneInSchermo);
                 foglioInMano.transform.position = Vector3.Lerp(foglioInMano.transform.position, Coordinate, velocitaLerpFoglioInMano * Time.deltaTime);
                 foglioInMano.transform.rotation = rotazioneFoglioPreso.rotation;
             }

@@ -914,7 +914,7 @@ public class ToysPart2Tests : TestBase
             Transform T(string nome, float x, float y, float z = 0f) { var t = new GameObject(nome).transform; t.position = new Vector3(x, y, z); return t; }
             shredder.socketShredder = T("Risma", -2f, 0f);
             shredder.rotazioneFoglioAppoggiato = T("Appoggiato", -2f, 0f);
-            shredder.rotazioneFoglioPreso = T("Preso", 0f, 0f, 10f);
+            shredder.rotazioneFoglioPreso = T("Preso", 0f, 0f);
             shredder.posizioneFoglioFinale = T("Finale", 2f, 0f);
             shredder.socketShredderFinito = T("Finito", 2f, -2f);
             var foglio = new GameObject("Foglio");
