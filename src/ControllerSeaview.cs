@@ -30,6 +30,7 @@ public class ControllerSeaview : MonoBehaviour {
 
     public Gradient coloreMateriali;
     public Material[] listaMateriali;
+    private bool[] isMaterialeTrasparente;
 
     [Header("Clock")]
     public Transform orologio;
@@ -105,6 +106,12 @@ public class ControllerSeaview : MonoBehaviour {
         // before the small cloud first moves.
         timerMinuti = minuti * gradiQuadrante;
 
+        // Transparency is read once, before Aggiorna overwrites the materials' alpha.
+        isMaterialeTrasparente = new bool[listaMateriali.Length];
+        for(int i = 0; i < listaMateriali.Length; i++) {
+            isMaterialeTrasparente[i] = listaMateriali[i].color.a < 1f;
+        }
+
         Aggiorna();
     }
 
@@ -135,9 +142,9 @@ public class ControllerSeaview : MonoBehaviour {
         // The rotation is applied as the change since the last frame, which is why
         // rotazioneAccumulata stores the previous target rather than resetting the angle.
         float rotazione = Mathf.Lerp(0, rotazioneMassimaAngolo, oraDelGiorno);
-        sole.eulerAngles = new Vector3(sole.eulerAngles.x + rotazione - rotazioneAccumulata, sole.eulerAngles.y, -90);
+        sole.Rotate(0f, rotazione - rotazioneAccumulata, 0f, Space.Self);
         // The moon keeps a half-turn offset from the sun on the same axis.
-        luna.eulerAngles = new Vector3(luna.eulerAngles.x + rotazione - rotazioneAccumulata + 180, luna.eulerAngles.y, -90);
+        luna.rotation = sole.rotation * Quaternion.Euler(0f, 180f, 0f);
         rotazioneAccumulata = rotazione;
 
         materialeRiflessoSole.color = new Color(
@@ -167,7 +174,7 @@ public class ControllerSeaview : MonoBehaviour {
 
             // Materials that are already transparent receive the inverse alpha of the gradient
             // colour, so they fade opposite to the opaque ones.
-            if(listaMateriali[i].color.a < 1f) {
+            if(isMaterialeTrasparente[i]) {
                 listaMateriali[i].color = new Color(coloreMateriali.r, coloreMateriali.g, coloreMateriali.b, 1f - coloreMateriali.a);
             }
         }
