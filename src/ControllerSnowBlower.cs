@@ -109,10 +109,10 @@ public class ControllerSnowBlower : MonoBehaviour
 			// Expected clearing time: tempoImpiegato scaled by percentualeArea/width and
 			// percentualeArea/height, so an area twice as wide halves the result. A zero width or
 			// height gives an infinite or NaN time.
-			float time = Dependencies.configSnowblowers.snowblower[this.scriptDisegno.sogliaPercentuale].tempoImpiegato * ((float)Dependencies.configSnowblowers.snowblower[this.scriptDisegno.sogliaPercentuale].percentualeArea / this.area.width) * ((float)Dependencies.configSnowblowers.snowblower[this.scriptDisegno.sogliaPercentuale].percentualeArea / this.area.height);
+			float time = Dependencies.configSnowblowers.snowblower[this.stratiNeve].tempoImpiegato * ((float)Dependencies.configSnowblowers.snowblower[this.stratiNeve].percentualeArea / this.area.width) * ((float)Dependencies.configSnowblowers.snowblower[this.stratiNeve].percentualeArea / this.area.height);
 			// The tutorial scales the height by the completion threshold, e.g. altezza 2 with
 			// threshold 60 gives 1.2. Outside the tutorial the full height is used.
-			float altezzaInnevamento = Dependencies.configSnowblowers.snowblower[this.scriptDisegno.sogliaPercentuale].altezza * ((Dependencies.mostraTutorial ? this.sogliaAreaCompletata : 100f) / 100f);
+			float altezzaInnevamento = Dependencies.configSnowblowers.snowblower[this.stratiNeve].altezza * ((Dependencies.mostraTutorial ? this.sogliaAreaCompletata : 100f) / 100f);
 			this.bottoneInneva.ChangeValues(altezzaInnevamento, time);
 			this.bottoneInneva.Appari();
 		}
@@ -170,6 +170,8 @@ public class ControllerSnowBlower : MonoBehaviour
 		this.isInnevando = true;
 		yield return new WaitForSeconds(0.5f);
 		float grandezzaBlower = Dependencies.configSnowblowers.snowblower[this.stratiNeve].sogliaZolla;
+		// Regenerates every snow sprite once, before the loop.
+		this.GeneraNeve();
 		while (grandezzaBlower > 0f)
 		{
 			yield return null;
@@ -188,8 +190,6 @@ public class ControllerSnowBlower : MonoBehaviour
 			// map to full size.
 			this.scriptDisegno.scala = Mathf.SmoothStep(0.05f, 2.3f, Mathf.Clamp(grandezzaBlower * 0.1f, 0.05f, 1f));
 			this.pennello.transform.localScale = new Vector3(this.scriptDisegno.scala, this.scriptDisegno.scala, this.scriptDisegno.scala);
-			// Regenerates every snow sprite each frame of the loop.
-			this.GeneraNeve();
 		}
 		this.particelleSbuffo.Stop();
 		this.suonoMotore.Stop();
