@@ -54,7 +54,7 @@ public class ControllerStickyBall : MonoBehaviour
     if (valore > 0)
       potenzaInclinazione -= (2*Time.deltaTime);
     //scossa scatolone di colori
-    deltaAcceleration = acceleration - lowPassValue;
+    deltaAcceleration = Input.acceleration - lowPassValue;
     // A shake counts only while the gyroscope is enabled.
     if (deltaAcceleration.magnitude >= shakeDetectionThreshold && Input.gyro.enabled)
     {
