@@ -59,7 +59,7 @@ public class ElementoGrafico
 			}
 			// A CanvasRenderer belongs to the UI path, so it is dropped here to keep IsRenderer
 			// and the material count for real scene renderers only.
-			if (renderer is CanvasRenderer)
+			if (renderer is CanvasRenderer || renderer == spriteRenderer)
 			{
 				renderer = null;
 			}
@@ -394,7 +394,8 @@ public class ElementoGrafico
 
 	public Material[] GetMaterials()
 	{
-		return IsRenderer() ? componenti.renderer.materials : null;
+		// A sprite's renderer is dropped as the spriteRenderer's duplicate; its materials are the sprite's.
+		return IsRenderer() ? componenti.renderer.materials : componenti.spriteRenderer != null ? componenti.spriteRenderer.materials : null;
 	}
 
 	///<summary>
