@@ -60,7 +60,7 @@ public class EventoWrapped<T> : EventoWrapped
 
 	public void Invoke(T parametro)
 	{
-		if (this.GetEventCount() > 0)
+		if (this.evento.GetPersistentEventCount() + this.GetRuntimeEventCount() > 0)
 		{
 			this.evento.Invoke(parametro);
 		}
