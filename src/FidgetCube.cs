@@ -148,10 +148,9 @@ public class FidgetCube : MonoBehaviour
 		{
 			this.isBottoneAnimating[tasto] = true;
 			this.bottoni[tasto].DOKill(false);
-			// Pressing moves to half the depth in half the time; the completion callback clears
-			// the flag, so a release arriving after the tween ends finds the flag false and does
-			// nothing.
-			this.bottoni[tasto].DOLocalMoveZ(-(this.rientranzaBottoni / 2f), this.velocitaBottoni / 2f, false).OnComplete(() => this.isBottoneAnimating[tasto] = false);
+			// Pressing moves to half the depth in half the time; the flag stays set when the
+			// tween ends, so a release arriving after it still moves the button back out.
+			this.bottoni[tasto].DOLocalMoveZ(-(this.rientranzaBottoni / 2f), this.velocitaBottoni / 2f, false);
 			AudioManager.Instance.Play(this.suonoBottone, 1f, 0f, 0.4f);
 		}
 	}
