@@ -112,7 +112,7 @@ public class FlipMesh : MonoBehaviour
 		this.mesh = this.meshFilter.mesh;
 		if (this.meshOriginale == null)
 		{
-			this.meshOriginale = this.meshFilter.mesh;
+			this.meshOriginale = Object.Instantiate<Mesh>(this.mesh);
 		}
 		// The mesh is rebuilt from meshOriginale every time, so flips never accumulate across
 		// calls.
