@@ -89,7 +89,7 @@ public class GestoreMenu : MonoBehaviour
         BloccoUIManager.Instance.DisattivaBlocco();
 
         overlay.gameObject.SetActive(false);
-        bloccoQuietPack.gameObject.SetActive(false);
+        if (bloccoQuietPack != null) bloccoQuietPack.gameObject.SetActive(false);
         containerScaffaliQuiet.gameObject.SetActive(false);
 
         // Only Y changes, to 3387; X is read from the local position but passed as an anchored
