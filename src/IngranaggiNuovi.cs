@@ -85,8 +85,9 @@ public class IngranaggiNuovi : MonoBehaviour
             // where the finger is.
             vector = Quaternion.AngleAxis(-vectorCameraAngle,Vector3.up)*vector;
             
-            // Uses res_x and res_z, which nothing here assigns, so they stay at 0 and only the Y
-            // part follows the tilt.
+            // Uses res_x and res_z, taken from the rotated tilt, so the knob leans with the tilt.
+            res_x = vector.x;
+            res_z = vector.z;
             manopola.up = new Vector3(res_x, vector.y * 1.8f + 0.080f, res_z);
             
             Debug.DrawRay(manopola.transform.position, vector,Color.red,1f);
@@ -158,7 +159,7 @@ public class IngranaggiNuovi : MonoBehaviour
         float angoloTra = Vector2.SignedAngle(midAcc, midPrec);
         // Angle of the grip measured around the world X axis; dividing by 90 maps a quarter turn
         // to the full roll range.
-        float angoloManopola = Vector3.SignedAngle(Vector3.forward, midAcc, Vector3.right);
+        float angoloManopola = Vector3.SignedAngle(Vector3.forward, new Vector3(0, direzionePresa.y, direzionePresa.z), Vector3.right);
         Debug.Log(angoloTra);
         manopola.localEulerAngles =
             new Vector3(
