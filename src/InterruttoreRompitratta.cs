@@ -67,10 +67,9 @@ public class InterruttoreRompitratta : MonoBehaviour
             // give a tilt of 0 to 60 degrees with the default 30.
             float targetX = 1 - (Input.mousePosition.x / Screen.width);
             float targetY = 1 - (Input.mousePosition.y / Screen.height);
-            // Both axes damp from localRotation.x, which is a quaternion component and not an
-            // angle.
-            targetX = Mathf.SmoothDamp(pernoCamera.localRotation.x, angolo * (targetX * 2), ref smoothAcceleration.x, 0.1f);
-            targetY = Mathf.SmoothDamp(pernoCamera.localRotation.x, angolo * (targetY * 2), ref smoothAcceleration.y, 0.1f);
+            // Each axis damps from the current Euler angle of that axis.
+            targetX = Mathf.SmoothDampAngle(pernoCamera.localEulerAngles.y, angolo * (targetX * 2), ref smoothAcceleration.x, 0.1f);
+            targetY = Mathf.SmoothDampAngle(-pernoCamera.localEulerAngles.x, angolo * (targetY * 2), ref smoothAcceleration.y, 0.1f);
             pernoCamera.localRotation = Quaternion.Euler(-targetY, targetX, 0);
         }
 
