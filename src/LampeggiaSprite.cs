@@ -216,9 +216,9 @@ public class LampeggiaSprite : MonoBehaviour
 				{
 					eventiAnimazione[x].FireOnce();
 				}
-				// With includeEnd, this fires every frame until the end is passed, not only once,
+				// With includeEnd, this fires every frame from the start until the end is passed, not only once,
 				// unless FireOnce limits it.
-				if (eventiAnimazione[x].includeEnd && percentualeProgresso <= eventiAnimazione[x].percSuggestedEnd)
+				if (eventiAnimazione[x].includeEnd && percentualeProgresso >= eventiAnimazione[x].percSuggestedStart && percentualeProgresso <= eventiAnimazione[x].percSuggestedEnd)
 				{
 					eventiAnimazione[x].FireOnce();
 				}
@@ -226,13 +226,12 @@ public class LampeggiaSprite : MonoBehaviour
 				// Per essere sicuro che questa condizione venga letta dopo il valore di ogni chiave, da considerare quando abbiamo 2 keyframe con valori ravvicinati
 				if (eventiAnimazione[x].includeValue == true)
 				{
-					float value = eventiAnimazione[x].value;
+					double value = System.Math.Round(eventiAnimazione[x].value, eventiAnimazione[x].includeDecimals);
 
 					// Metto 2 controlli, il secondo se maggiore di a non è settato correttamente dovrà avere comunque un rapporto di tempistiche con quello precedente, siccome non sempre faccio passo a punto a mezzo punto o a tre quarti
-					if (value == System.Math.Round(currentKeyframe, eventiAnimazione[x].includeDecimals))
 					{
 						// IMPORTANTISSINO: NON DEVO USARE CURRENT FRAME MA QUELLO DI value!
-						if (eventiAnimazione[x].uguale && value == currentKeyframe) eventiAnimazione[x].FireOnce();
+						if (eventiAnimazione[x].uguale && value == System.Math.Round(currentKeyframe, eventiAnimazione[x].includeDecimals)) eventiAnimazione[x].FireOnce();
 						else if (eventiAnimazione[x].diverso && value != System.Math.Round(currentKeyframe, eventiAnimazione[x].includeDecimals)) eventiAnimazione[x].FireOnce();
 						else if (eventiAnimazione[x].minore && value < System.Math.Round(currentKeyframe, eventiAnimazione[x].includeDecimals)) eventiAnimazione[x].FireOnce();
 						else if (eventiAnimazione[x].maggiore && value > System.Math.Round(currentKeyframe, eventiAnimazione[x].includeDecimals)) eventiAnimazione[x].FireOnce();
@@ -256,21 +255,21 @@ public class LampeggiaSprite : MonoBehaviour
 					}
 					else if (eventiAnimazione[x].includeDecimals == 1.0f)  // caso da 0.1f a 1.0f
 					{
-						if (eventiAnimazione[x].uguale && eventiAnimazione[x].valoreFloat == System.Math.Round(currentKeyframe, 1)) eventiAnimazione[x].FireOnce();
-						else if (eventiAnimazione[x].diverso && eventiAnimazione[x].valoreFloat != System.Math.Round(currentKeyframe, 1)) eventiAnimazione[x].FireOnce();
-						else if (eventiAnimazione[x].minore && eventiAnimazione[x].valoreFloat < System.Math.Round(currentKeyframe, 1)) eventiAnimazione[x].FireOnce();
-						else if (eventiAnimazione[x].maggiore && eventiAnimazione[x].valoreFloat > System.Math.Round(currentKeyframe, 1)) eventiAnimazione[x].FireOnce();
-						else if (eventiAnimazione[x].minoreUguale && eventiAnimazione[x].valoreFloat <= System.Math.Round(currentKeyframe, 1)) eventiAnimazione[x].FireOnce();
-						else if (eventiAnimazione[x].maggioreUguale && eventiAnimazione[x].valoreFloat >= System.Math.Round(currentKeyframe, 1)) eventiAnimazione[x].FireOnce();
+						if (eventiAnimazione[x].uguale && System.Math.Round(eventiAnimazione[x].valoreFloat, 1) == System.Math.Round(currentKeyframe, 1)) eventiAnimazione[x].FireOnce();
+						else if (eventiAnimazione[x].diverso && System.Math.Round(eventiAnimazione[x].valoreFloat, 1) != System.Math.Round(currentKeyframe, 1)) eventiAnimazione[x].FireOnce();
+						else if (eventiAnimazione[x].minore && System.Math.Round(eventiAnimazione[x].valoreFloat, 1) < System.Math.Round(currentKeyframe, 1)) eventiAnimazione[x].FireOnce();
+						else if (eventiAnimazione[x].maggiore && System.Math.Round(eventiAnimazione[x].valoreFloat, 1) > System.Math.Round(currentKeyframe, 1)) eventiAnimazione[x].FireOnce();
+						else if (eventiAnimazione[x].minoreUguale && System.Math.Round(eventiAnimazione[x].valoreFloat, 1) <= System.Math.Round(currentKeyframe, 1)) eventiAnimazione[x].FireOnce();
+						else if (eventiAnimazione[x].maggioreUguale && System.Math.Round(eventiAnimazione[x].valoreFloat, 1) >= System.Math.Round(currentKeyframe, 1)) eventiAnimazione[x].FireOnce();
 					}
 					else if (eventiAnimazione[x].includeDecimals == 2.0f)
 					{
-						if (eventiAnimazione[x].uguale && eventiAnimazione[x].valoreFloat == System.Math.Round(currentKeyframe, 2)) eventiAnimazione[x].FireOnce();
-						else if (eventiAnimazione[x].diverso && eventiAnimazione[x].valoreFloat != System.Math.Round(currentKeyframe, 2)) eventiAnimazione[x].FireOnce();
-						else if (eventiAnimazione[x].minore && eventiAnimazione[x].valoreFloat < System.Math.Round(currentKeyframe, 2)) eventiAnimazione[x].FireOnce();
-						else if (eventiAnimazione[x].maggiore && eventiAnimazione[x].valoreFloat > System.Math.Round(currentKeyframe, 2)) eventiAnimazione[x].FireOnce();
-						else if (eventiAnimazione[x].minoreUguale && eventiAnimazione[x].valoreFloat <= System.Math.Round(currentKeyframe, 2)) eventiAnimazione[x].FireOnce();
-						else if (eventiAnimazione[x].maggioreUguale && eventiAnimazione[x].valoreFloat >= System.Math.Round(currentKeyframe, 2)) eventiAnimazione[x].FireOnce();
+						if (eventiAnimazione[x].uguale && System.Math.Round(eventiAnimazione[x].valoreFloat, 2) == System.Math.Round(currentKeyframe, 2)) eventiAnimazione[x].FireOnce();
+						else if (eventiAnimazione[x].diverso && System.Math.Round(eventiAnimazione[x].valoreFloat, 2) != System.Math.Round(currentKeyframe, 2)) eventiAnimazione[x].FireOnce();
+						else if (eventiAnimazione[x].minore && System.Math.Round(eventiAnimazione[x].valoreFloat, 2) < System.Math.Round(currentKeyframe, 2)) eventiAnimazione[x].FireOnce();
+						else if (eventiAnimazione[x].maggiore && System.Math.Round(eventiAnimazione[x].valoreFloat, 2) > System.Math.Round(currentKeyframe, 2)) eventiAnimazione[x].FireOnce();
+						else if (eventiAnimazione[x].minoreUguale && System.Math.Round(eventiAnimazione[x].valoreFloat, 2) <= System.Math.Round(currentKeyframe, 2)) eventiAnimazione[x].FireOnce();
+						else if (eventiAnimazione[x].maggioreUguale && System.Math.Round(eventiAnimazione[x].valoreFloat, 2) >= System.Math.Round(currentKeyframe, 2)) eventiAnimazione[x].FireOnce();
 					}
 				}
 			}
@@ -317,6 +316,7 @@ public class LampeggiaSprite : MonoBehaviour
     	// restarting.
     	SetIsPlaying(false);
     	// Started by name, so renaming the coroutine breaks this call without a compile error.
+    	StopCoroutine("PlayOneShotCoroutine");
     	StartCoroutine("PlayOneShotCoroutine");
     }
     IEnumerator PlayOneShotCoroutine()
