@@ -115,7 +115,7 @@ public partial class Matita : MonoBehaviour
         {
             particelle.Play();
         }
-        else if (girataAttuale >= 700 && particelle.isPlaying)
+        else if (girataAttuale >= 700)
         {
             particelle.Stop();
             AudioManager.Instance.Play(suoniTempera[UnityEngine.Random.Range(0, suoniTempera.Length)], volume: 0.4f);
