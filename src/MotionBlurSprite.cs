@@ -105,6 +105,7 @@ public class MotionBlurSprite : MonoBehaviour
                 {
                     StopCoroutine(coroutines[i - 1]);
                     isFading[i - 1] = false;
+                    coroutines[i - 1] = null;
                 }
             }
         }
@@ -119,12 +120,8 @@ public class MotionBlurSprite : MonoBehaviour
 
         for (int i = 0; i < samples - 1; i++)
         {
-            if (coroutines[i] != null)
-            {
-                isFading[i] = false;
-                StopCoroutine(coroutines[i]);
-            }
-            coroutines[i] = StartCoroutine(Disattiva(i));
+            if (coroutines[i] == null)
+                coroutines[i] = StartCoroutine(Disattiva(i));
         }
     }
 
