@@ -38,13 +38,13 @@ public class MultiDragRigidbody2DNuovo : MonoBehaviour
 	{
 		if (Input.GetTouch(i).phase == TouchPhase.Began || Input.GetTouch(i).phase == TouchPhase.Moved)
 		{
-			if(springJoints[Input.GetTouch(i).fingerId] != null) continue;
+			if(Input.GetTouch(i).fingerId >= springJoints.Length || springJoints[Input.GetTouch(i).fingerId] != null) continue;
 			Vector3 originalScreenTargetPosition = Camera.main.ScreenToWorldPoint(new Vector2(Input.GetTouch(i).position.x, Input.GetTouch(i).position.y));
 
 			RaycastHit2D hit = Physics2D.Raycast(originalScreenTargetPosition, Camera.main.transform.forward, 50f, layerMask.value);
 			if (hit.collider != null)
 			{			
-				for(int j = i ; j < Input.touchCount; j++)
+				for(int j = i ; j <= i; j++)
 				{
 					if (Input.GetTouch(j).phase == TouchPhase.Began || Input.GetTouch(j).phase == TouchPhase.Moved)
 					{
@@ -54,11 +54,6 @@ public class MultiDragRigidbody2DNuovo : MonoBehaviour
 						{
 							body.drag = dragNormale;
 							body.angularDrag = angularDragNormale;
-						}
-						else
-						{
-							body.drag = linearDrag;
-							body.angularDrag = angularDrag;							
 						}
 
 						if (centerOfMass)
@@ -93,11 +88,6 @@ public class MultiDragRigidbody2DNuovo : MonoBehaviour
 			{
 				body.drag = dragNormale;
 				body.angularDrag = angularDragNormale;
-			}
-			else
-			{
-				body.drag = linearDrag;
-				body.angularDrag = angularDrag;							
 			}
 			if (centerOfMass)
 				body.centerOfMass = Vector2.zero;
@@ -138,10 +128,11 @@ public class MultiDragRigidbody2DNuovo : MonoBehaviour
 
 #if UNITY_ANDROID && !UNITY_EDITOR
 		// ANDROID
-		while (Input.GetTouch(Id).phase == TouchPhase.Began || Input.GetTouch(Id).phase == TouchPhase.Moved )
+		Touch touch;
+		while (TrovaTouch(Id, out touch) && touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
 		{
 			// converti coordinate
-			Vector3 screenPoint = Input.GetTouch(Id).position;
+			Vector3 screenPoint = touch.position;
 			screenPoint.z = length; // distance of the plane from the camera
 			springJoints[Id].connectedAnchor = Camera.main.ScreenToWorldPoint(screenPoint);
 			yield return null;
@@ -165,5 +156,16 @@ public class MultiDragRigidbody2DNuovo : MonoBehaviour
 		springJoints[Id].attachedRigidbody.angularDrag = oldAngularDrag;
 		springJoints[Id].distance = oldDistance;
 		Destroy(springJoints[Id]);
+	}
+
+	private bool TrovaTouch(int fingerId, out Touch touch)
+	{
+		for (int k = 0; k < Input.touchCount; k++)
+		{
+			touch = Input.GetTouch(k);
+			if (touch.fingerId == fingerId) return true;
+		}
+		touch = default(Touch);
+		return false;
 	}
 }
