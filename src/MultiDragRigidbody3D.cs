@@ -29,20 +29,18 @@ public class MultiDragRigidbody3D : MonoBehaviour
 	{
 		if (Input.GetTouch(i).phase == TouchPhase.Began || Input.GetTouch(i).phase == TouchPhase.Moved)
 		{
-			if(springJoints[Input.GetTouch(i).fingerId] != null) continue;
+			if(Input.GetTouch(i).fingerId >= springJoints.Length || springJoints[Input.GetTouch(i).fingerId] != null) continue;
 			Vector3 originalScreenTargetPosition = Camera.main.ScreenToWorldPoint(new Vector2(Input.GetTouch(i).position.x, Input.GetTouch(i).position.y));
 
 			RaycastHit hit;
 			if (Physics.Raycast(originalScreenTargetPosition, Camera.main.transform.forward, out hit, 50.0f, layerMask.value))
 			{			
-				for(int j = i ; j < Input.touchCount; j++)
+				for(int j = i ; j <= i; j++)
 				{
 					if (Input.GetTouch(j).phase == TouchPhase.Began || Input.GetTouch(j).phase == TouchPhase.Moved)
 					{
 						if(springJoints[Input.GetTouch(j).fingerId] != null) continue;
 						Rigidbody body = hit.transform.GetComponent<Rigidbody>();
-						body.drag = linearDrag;
-						body.angularDrag = angularDrag;
 						if (centerOfMass)
 							body.centerOfMass = Vector3.zero;
 						body.sleepThreshold = 0.0f;
@@ -53,7 +51,9 @@ public class MultiDragRigidbody3D : MonoBehaviour
 						springJoints[Input.GetTouch(j).fingerId].maxDistance = distance;
 						springJoints[Input.GetTouch(j).fingerId].spring = dampingRatio;
 						springJoints[Input.GetTouch(j).fingerId].damper = frequency;
-						StartCoroutine(DragObject(Input.GetTouch(j).fingerId, Input.GetTouch(j).radiusVariance));
+						StartCoroutine(DragObject(Input.GetTouch(j).fingerId, Camera.main.WorldToScreenPoint(hit.transform.position).z));
+						body.drag = linearDrag;
+						body.angularDrag = angularDrag;
 					}
 				}
 				break;
@@ -72,8 +72,6 @@ public class MultiDragRigidbody3D : MonoBehaviour
 		{
 			Debug.Log(hit.collider.gameObject.name);
 			Rigidbody body = hit.transform.GetComponent<Rigidbody>();
-			body.drag = linearDrag;
-			body.angularDrag = angularDrag;
 			if (centerOfMass)
 				body.centerOfMass = Vector3.zero;
 			body.sleepThreshold = 0.0f;
@@ -86,6 +84,8 @@ public class MultiDragRigidbody3D : MonoBehaviour
 			springJoints[0].damper = frequency;
 	
 			StartCoroutine(DragObject(0, 1.0f));
+			body.drag = linearDrag;
+			body.angularDrag = angularDrag;
 		}
 	}
 	#if UNITY_STANDALONE_WIN
@@ -113,11 +113,12 @@ public class MultiDragRigidbody3D : MonoBehaviour
 		float oldDistance = springJoints[Id].maxDistance;
 		springJoints[Id].maxDistance = 0;
 #if UNITY_ANDROID && !UNITY_EDITOR
-		while (Input.GetTouch(Id).phase == TouchPhase.Began || Input.GetTouch(Id).phase == TouchPhase.Moved )
+		Touch touch;
+		while (TryGetTouchById(Id, out touch) && touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
 		{
-			Debug.Log("Ciao:" + Id + ": " + springJoints[Id].gameObject.name + ".  Touch: " + Input.GetTouch(Id));
+			Debug.Log("Ciao:" + Id + ": " + springJoints[Id].gameObject.name + ".  Touch: " + touch);
 			// converti coordinate
-			Vector3 screenPoint = Input.GetTouch(Id).position;
+			Vector3 screenPoint = touch.position;
 			screenPoint.z = length; // distance of the plane from the camera
 			springJoints[Id].connectedAnchor = Camera.main.ScreenToWorldPoint(screenPoint);
 			yield return null;
@@ -139,5 +140,16 @@ public class MultiDragRigidbody3D : MonoBehaviour
 		springJoints[Id].GetComponent<Rigidbody>().angularDrag = oldAngularDrag;
 		springJoints[Id].maxDistance = oldDistance;
 		Destroy(springJoints[Id]);
+	}
+
+	private bool TryGetTouchById(int id, out Touch touch)
+	{
+		for (int k = 0; k < Input.touchCount; k++)
+		{
+			touch = Input.GetTouch(k);
+			if (touch.fingerId == id) return true;
+		}
+		touch = default(Touch);
+		return false;
 	}
 }
