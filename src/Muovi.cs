@@ -86,8 +86,7 @@ public class Muovi : MonoBehaviour
     {
         BottonePlayOneShot();
 
-        posizioneFinaleVettoreAnchored = vettoreMovimento;
-        posizioneInizialeVettoreAnchored = new Vector3(0, 0, 0);
+        posizioneFinaleVettoreAnchored = posizioneInizialeVettoreAnchored + vettoreMovimento;
 
     }
 
@@ -115,13 +114,17 @@ public class Muovi : MonoBehaviour
 
         tempo += deltaTime;
 
-        if (tempo > offsetAnimazione)
-            tempo -= offsetAnimazione;
+        float tempoAnimazione = tempo;
+        if (tempoAnimazione > offsetAnimazione)
+            tempoAnimazione -= offsetAnimazione;
+        else
+            tempoAnimazione = 0f;
 
-        tempo /= (1 / velocita);
-        tempo += pausaTraAnimazioni;
+        tempoAnimazione /= (1 / velocita);
 
-        bool isConcluso = oldPercentualeProgresso >= percentualeProgresso;
+        percentualeProgresso = (curva.length > 0) ? Mathf.InverseLerp(curva.keys[0].time, curva.keys[curva.length - 1].time, tempoAnimazione) : 0f;
+
+        bool isConcluso = percentualeProgresso >= 1f;
 
         if (isConcluso)
         {
@@ -134,12 +137,12 @@ public class Muovi : MonoBehaviour
                 animazioneOneShotConclusa = true;
             }
         }
+        else timerPausaTraAnimazioni = 0;
 
-        t = AnimationCurve.Linear(tempoPausa, 0.0f, curva.keys[curva.length - 1].time, 0.4f).Evaluate(tempo);
+        t = curva.Evaluate(tempoAnimazione);
 
         if (eventiAnimazione.Length > 0)
         {
-            timerPausaTraAnimazioni = 0;
             float[] comp2 = new float[eventiAnimazione.Length + 1];
             for (int i = 0; i < eventiAnimazione.Length + 1; i++)
             {
@@ -187,21 +190,19 @@ public class Muovi : MonoBehaviour
         {
             Vector3 from = (isLocale) ? posizioneIniziale.localPosition : posizioneIniziale.position;
             Vector3 to = (isLocale) ? posizioneFinale.localPosition : posizioneFinale.position;
-            trans.position = Vector3.Lerp(from, to, t);
+            if (isLocale) trans.localPosition = Vector3.Lerp(from, to, t);
+            else trans.position = Vector3.Lerp(from, to, t);
         }
         else
         {
-            
-            Vector3 driving = Vector3.Lerp(Vector3.zero, vettoreMovimento, t) +
-                              Vector3.Lerp(Vector3.zero, vettoreMovimento, 1 + t);
-
             if (hasRectTrans)
             {
                 rectTrans.anchoredPosition = Vector2.Lerp(posizioneInizialeVettoreAnchored, posizioneFinaleVettoreAnchored, t);
             }
             else
             {
-                trans.position = (isLocale) ? Vector3.Lerp(posizioneInizialeVettore, posizioneFinaleVettore, t) : Vector3.Lerp(posizioneInizialeVettore, posizioneInizialeVettore + driving, t);
+                if (isLocale) trans.localPosition = Vector3.Lerp(posizioneFinaleVettore - vettoreMovimento, posizioneFinaleVettore, t);
+                else trans.position = Vector3.Lerp(posizioneInizialeVettore, posizioneFinaleVettore, t);
             }
 
         }
@@ -410,7 +411,7 @@ public class Muovi : MonoBehaviour
                 Material[] materials = new Material[rend.sharedMaterials.Length];
                 for (int i = 0; i < rend.sharedMaterials.Length; i++)
                 {
-                    materials[i] = mat;
+                    materials[i] = rend.sharedMaterials[i] != null ? rend.sharedMaterials[i] : mat;
                 }
                 rend.sharedMaterials = materials;
             }
