@@ -128,7 +128,7 @@ public class MuoviNuovo : MonoBehaviour
 				t += Time.deltaTime * velocitaEasing * 0.05f;
 				currentKeyframe = curva.Evaluate(t);
 				if (currentKeyframe <= oldKeyframe && t <= 1)
-					tempo = (currentKeyframe - oldKeyframe) / Time.deltaTime;
+					tempo = currentKeyframe - oldKeyframe;
 				else
 				{
 					tempo = 0;
@@ -168,7 +168,7 @@ public class MuoviNuovo : MonoBehaviour
 
 
 		// Movement always follows vettoreMovimento; a tempo of zero leaves the object where it is.
-		if (timeIndipendent)
+		if (timeIndipendent && Time.deltaTime > 0f)
 			trans.localPosition += vettoreMovimento * (velocita * tempo / Time.deltaTime);
 		else
 			trans.localPosition += vettoreMovimento * (velocita * tempo);
