@@ -260,7 +260,7 @@ public class Ombra : MonoBehaviour
 		{
 			case MetodoPosizionamento.Coordinate:
 				{
-					if (spriteRenderer)
+					if (spriteRenderer && !spriteRenderer.enabled)
 					{
 						ImpostaBlob();
 					}
@@ -274,7 +274,7 @@ public class Ombra : MonoBehaviour
 					// across the 0/360 wrap.
 					if (rotazione)
 					{
-						myTrans.localEulerAngles = Vector3.Lerp(myTrans.eulerAngles, new Vector3(parent.eulerAngles.x + offsetRotazione.x, parent.eulerAngles.y + offsetRotazione.y, parent.eulerAngles.z + offsetRotazione.z), velocitaLerpRotazione);
+						myTrans.localEulerAngles = Vector3.Lerp(myTrans.eulerAngles, new Vector3(90 + parent.eulerAngles.x + offsetRotazione.x, parent.eulerAngles.y + offsetRotazione.y, parent.eulerAngles.z + offsetRotazione.z), velocitaLerpRotazione);
 					}
 					else
 					{
@@ -292,7 +292,7 @@ public class Ombra : MonoBehaviour
 					// Placed at the parent before the ray. If the ray misses, the shadow stays
 					// here at the parent's height.
 					myTrans.position = new Vector3(parent.position.x + offsetPosizione.x, parent.position.y + offsetPosizione.y, parent.position.z + offsetPosizione.z);
-					myTrans.eulerAngles = Vector3.zero;
+					if (!rotazione) myTrans.eulerAngles = Vector3.zero;
 
 					// Priptiamo la direzione
 					Vector3 direzione;
