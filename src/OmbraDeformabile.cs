@@ -33,7 +33,7 @@ public class OmbraDeformabile : MonoBehaviour {
 		}
 
 		Vector3 nuovaPosizione = target.position + offset;
-		nuovaPosizione.y = target.position.y + coordinataY;
+		nuovaPosizione.y = coordinataY;
 
 		ombra.position = nuovaPosizione;
 
