@@ -62,6 +62,14 @@ public class OmbraLineRenderer : MonoBehaviour {
 	}
 	private void LateUpdate()
 	{
+		if (linea == null)
+		{
+			linea = GetComponent<LineRenderer>();
+		}
+		if (linea == null || target == null)
+		{
+			return;
+		}
 		// Points are re-copied only when the count changes. After that, the chosen mode rewrites
 		// every point each frame.
 		if (linea.positionCount != target.positionCount)
