@@ -67,10 +67,10 @@ public class PastaPizza : MonoBehaviour
 		for (int i = 0; i < listaOssaRadiali.Length; i++)
 		{
 			RaycastHit hitOsso;
-			Physics.Raycast(ossoInMezzo.position, ossoInMezzo.up, out hitOsso, raggioMassimoOssa, LayerMask.GetMask("pastaPizza"));
+			bool colpitoOsso = Physics.Raycast(ossoInMezzo.position, ossoInMezzo.up, out hitOsso, raggioMassimoOssa, LayerMask.GetMask("pastaPizza"));
 
 			Vector3 dirInizio = (ossoInMezzo.position - listaOssaRadiali[i].position).normalized;
-			Vector3 dirFine = (hitOsso.point - listaOssaRadiali[i].position).normalized;
+			Vector3 dirFine = colpitoOsso ? (hitOsso.point - listaOssaRadiali[i].position).normalized : Vector3.zero;
 			Vector3 dirPerpendicolare = Vector3.Cross(ossoInMezzo.up, dirInizio);
 
 			float valoreScala = Mathf.Lerp(0, 1, stesuraPasta);
@@ -112,7 +112,10 @@ public class PastaPizza : MonoBehaviour
 		vertices[10] = listaOssaRadiali[9].position + ossoInMezzo.up.normalized * altezzaOsso - transform.position;
 		vertices[11] = listaOssaRadiali[10].position + ossoInMezzo.up.normalized * altezzaOsso - transform.position;
 
-		meshCreata = new Mesh();
+		if (meshCreata == null)
+			meshCreata = new Mesh();
+		else
+			meshCreata.Clear();
 
 		meshCreata.vertices = vertices;
 		meshCreata.triangles = triangles;
@@ -138,7 +141,7 @@ public class PastaPizza : MonoBehaviour
 		}
 
 		_posStesuraPasta /= listaOssaRadiali.Length;
-		_posStesuraPasta = Mathf.Clamp(_posStesuraPasta, 0f, 1f);
+		_posStesuraPasta = Mathf.Clamp(_posStesuraPasta, raggioMinimoOssa, raggioMassimoOssa);
 
 		stesuraPasta = (_posStesuraPasta - raggioMinimoOssa) / (raggioMassimoOssa - raggioMinimoOssa);
 
