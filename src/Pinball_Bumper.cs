@@ -5,26 +5,28 @@ public class Pinball_Bumper : MonoBehaviour
 	private void Start()
 	{
 		this.trans = base.GetComponent<Transform>();
+		this.scala = this.trans.localScale.y;
 	}
 
 	private void Update()
 	{
 		// Each frame the scale eases toward scala at a rate set by velocitaRitorno, keeping the
 		// current z.
-		this.trans.localScale = Vector3.Lerp(base.transform.localScale, new Vector3(this.scala, this.scala, base.transform.localScale.z), Time.deltaTime * this.velocitaRitorno);
+		float scalaX = this.scala;
 		if (this.flipped)
 		{
-			this.trans.localScale = new Vector3(-this.trans.localScale.x, this.trans.localScale.y, this.trans.localScale.z);
+			scalaX = -this.scala;
 		}
+		this.trans.localScale = Vector3.Lerp(base.transform.localScale, new Vector3(scalaX, this.scala, base.transform.localScale.z), Time.deltaTime * this.velocitaRitorno);
 	}
 
 	/// <summary>
-	/// Any 2D trigger entry scores punteggio and sets the target scale to scalaGigante.
+	/// Any 2D trigger entry scores punteggio and sets the scale to scalaGigante.
 	/// </summary>
 	private void OnTriggerEnter2D()
 	{
 		this.pinballScript.AddPunti(this.punteggio);
-		this.scala = this.scalaGigante;
+		this.trans.localScale = new Vector3(this.flipped ? -this.scalaGigante : this.scalaGigante, this.scalaGigante, this.trans.localScale.z);
 	}
 
 	public Pinball pinballScript;
