@@ -101,8 +101,8 @@ public class Pottery : MonoBehaviour
     /// </summary>
     public void Premuto(Tocco tocco) //Stile vaso
     {
-        // Holds only when the scale is both above 4x and below 3x the start.
-        if (colliders[indiceCollider].localScale.x > (scalaColliderIniziale * 4) && colliders[indiceCollider].localScale.x < (scalaColliderIniziale * 3))
+        // Holds when the scale is above 3x and at most 4x the start.
+        if (colliders[indiceCollider].localScale.x > (scalaColliderIniziale * 3) && colliders[indiceCollider].localScale.x <= (scalaColliderIniziale * 4))
 
             tipoTocco = TipoTocco.Fermo;
 
