@@ -29,14 +29,13 @@ public class PozioneAlchemy : MonoBehaviour
 
     void Update()
     {
-        // Dissolve takes priority over rainbow; both advance tonalita, which is never wrapped
-        // here.
+        // Dissolve takes priority over rainbow; both advance tonalita, which wraps within
+        // [0, 1).
         if (dissolvenza == true)
         {
             materiale.SetFloat("_Dissolvenza", parametroDissolvenza);
-            tonalita += velocitaCambioColore * Time.deltaTime;
-            // Triangle ramp: tonalita 0.2 gives 0.1, 0.5 gives 0.25, 0.8 gives 0.1; past 1 the
-            // value turns negative.
+            tonalita = Mathf.Repeat(tonalita + velocitaCambioColore * Time.deltaTime, 1f);
+            // Triangle ramp: tonalita 0.2 gives 0.1, 0.5 gives 0.25, 0.8 gives 0.1.
             parametroDissolvenza = tonalita <= 0.5f ? tonalita / 2 : (1 - tonalita) / 2;
         }
         else
@@ -47,7 +46,7 @@ public class PozioneAlchemy : MonoBehaviour
             // The rainbow and fixed colors go to the same property name that dissolve sets as a
             // float.
             materiale.SetColor("_Dissolvenza", coloreArcobaleno);
-            tonalita += velocitaCambioColore * Time.deltaTime;
+            tonalita = Mathf.Repeat(tonalita + velocitaCambioColore * Time.deltaTime, 1f);
         }
         else
         {
