@@ -131,10 +131,10 @@ public class Puzzle : MonoBehaviour
         // on negative Z; Y is then pinned to 5.
         Vector3 posTrascinata = Camera.main.ScreenToWorldPoint(new Vector3(tocco.posizioneSchermo.x, tocco.posizioneSchermo.y, Camera.main.transform.position.z * -1f));
         posTrascinata = new Vector3(posTrascinata.x, 5f, posTrascinata.z);
-        isPezzoPreso = true;
         // Applica il movimento direttamente se pezzoSelezionato è valido
         if (pezzoSelezionato <= pezzi.Length)
         {
+            isPezzoPreso = true;
             pezzi[pezzoSelezionato].SetPositionAndRotation(posTrascinata, posizionePreso.rotation);
             pezzi[pezzoSelezionato].localScale = posizionePreso.localScale;
 
@@ -184,7 +184,7 @@ public class Puzzle : MonoBehaviour
                 pezzoSelezionato = 99;
                 flash.color = new Vector4(1, 1, 1, 1);
                 // The overlay turns fully white and then fades out over one second.
-                LeanTween.alpha(flash.gameObject.GetComponent<RectTransform>(), 0f, 1f);
+                LeanTween.alpha(flash.gameObject, 0f, 1f);
                 griglia.GetComponent<MeshRenderer>().material.SetTextureOffset("_EmissiveColorMap", new Vector2(0f, 0f));
             }
             else

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
-using UnityEngine.UI;
 
 public static class LeanTween
 {
@@ -40,13 +39,12 @@ public static class LeanTween
     public static LTDescr rotateLocal(GameObject gameObject, Vector3 to, float time) =>
         Closest(Add(gameObject, to, time, () => gameObject.transform.localEulerAngles, v => gameObject.transform.localEulerAngles = v));
 
-    // The alpha of the Image (else RawImage) on the rect.
-    public static LTDescr alpha(RectTransform rectTrans, float to, float time)
+    // The alpha of the object's SpriteRenderer.
+    public static LTDescr alpha(GameObject gameObject, float to, float time)
     {
-        Graphic graphic = rectTrans.GetComponent<Image>();
-        if (graphic == null) graphic = rectTrans.GetComponent<RawImage>();
-        return Add(rectTrans.gameObject, new Vector3(to, 0f), time, () => new Vector3(graphic != null ? graphic.color.a : 1f, 0f),
-            v => { if (graphic == null) return; var c = graphic.color; c.a = v.x; graphic.color = c; });
+        var sprite = gameObject.GetComponent<SpriteRenderer>();
+        return Add(gameObject, new Vector3(to, 0f), time, () => new Vector3(sprite != null ? sprite.color.a : 1f, 0f),
+            v => { if (sprite == null) return; var c = sprite.color; c.a = v.x; sprite.color = c; });
     }
 
     // Tweens a number only, handed to setOnUpdate's callback each frame.
