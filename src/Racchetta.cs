@@ -118,9 +118,8 @@ public class Racchetta : MonoBehaviour
 
         float distanzaDallaPalla = normaleAPallina.magnitude;
         float ampiezzaMesh = meshRacchetta.GetComponent<MeshFilter>().sharedMesh.bounds.size.x * myTransform.localScale.x;
-        // Velocity is divided by the step time again and scaled by 20, then clamped to 0..1, so
-        // modest swipes already saturate it.
-        float velocitaNormalizzata = (velocita.magnitude / Time.deltaTime) / 20;
+        // Speed is divided by 20, then clamped to 0..1.
+        float velocitaNormalizzata = velocita.magnitude / 20;
         velocitaNormalizzata = Mathf.Clamp01(velocitaNormalizzata);
 
         // Spin is only 0 or 1: it is 1 when the ball is within half the mesh width of the paddle
