@@ -16,7 +16,8 @@ public class RendiChildren : MonoBehaviour
         // too.
         for (int i = 1; i < children.Length; i++)
         {
-            children[i].SetParent(parent);
+            if (children[i].parent == transform)
+                children[i].SetParent(parent);
         }
     }
 }
