@@ -13,6 +13,11 @@ public class RiflessoAcqua : MonoBehaviour
         posIniziale = transform.localPosition;
     }
 
+    private void Update()
+    {
+        Anima();
+    }
+
     private void Anima()
     {
         // Maps the sine into 0..1 so the reflection swings between the two positions.
