@@ -56,6 +56,7 @@ public class RisoluzioneDinamica : MonoBehaviour
     private float timerAggiornamento = 0;
     private int framePassate = 0;
     private float timerAggiornamentoLerp;
+    private bool limitiCalcolati;
 
     private IEnumerator Start()
     {
@@ -87,6 +88,9 @@ public class RisoluzioneDinamica : MonoBehaviour
 
     private void CalcolaLimitiRisoluzione()
     {
+        if (limitiCalcolati)
+            return;
+        limitiCalcolati = true;
         if (usaLimiteInPixel)
         {
             // In pixel mode the inspector step is overwritten with 20 each time limits are
@@ -99,7 +103,7 @@ public class RisoluzioneDinamica : MonoBehaviour
         else
         {
             // Percent mode divides the step by 100, e.g. 1 becomes 0.01 of render scale.
-            // OnValidate reruns this, so each inspector edit divides the current value again.
+            // The limits are computed once per play session, so the value is divided only once.
             stepAggiustamentoRisoluzione /= 100;
         }
 
@@ -141,13 +145,13 @@ public class RisoluzioneDinamica : MonoBehaviour
                 risoluzioneAttuale = Mathf.Lerp(risoluzioneAttuale,
                     usaLimiteInPixel ? Screen.height : risoluzioneLatoCorto,
                     Time.deltaTime * 20);
-                // Pixel mode example: 680 * 540 / 1080 = 0.34. Otherwise the scale is short side
-                // over current value, which is above 1 while the current value is below the
+                // Pixel mode example: 680 * 540 / 1080 = 0.34. Otherwise the scale is current
+                // value over short side, which stays below 1 while the current value is below the
                 // target.
                 renderScaleAttuale = usaLimiteInPixel ?
                     (risoluzioneMinima * risoluzioneAttuale) /
-                    Screen.height : risoluzioneLatoCorto / 
-                    risoluzioneAttuale;
+                    Screen.height : risoluzioneAttuale / 
+                    risoluzioneLatoCorto;
                 impostazioniRenderPipeline.renderScale = renderScaleAttuale;
             }
         }
@@ -164,7 +168,7 @@ public class RisoluzioneDinamica : MonoBehaviour
                 {
                     risoluzioneAttuale = usaLimiteInPixel ?
                         (Screen.height - risoluzioneMinima) / 2 :
-                        fpsDesiderati;
+                        risoluzioneLatoCorto * renderScaleMinima;
                 }
                 if (renderScaleAttuale > renderScaleMinima)
                 {
@@ -194,6 +198,7 @@ public class RisoluzioneDinamica : MonoBehaviour
 
     private void OnValidate()
     {
-        CalcolaLimitiRisoluzione();
+        if (Application.isPlaying)
+            CalcolaLimitiRisoluzione();
     }
 }
