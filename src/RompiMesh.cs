@@ -126,7 +126,7 @@ public class RompiMesh : MonoBehaviour
                 pezziRigidbody[i].isKinematic = false;
                 // Unparenting lets each piece move freely instead of following the broken root.
                 pezzi[i].transform.SetParent(null);
-                pezzi[i].AddComponent<Collider>();
+                pezzi[i].AddComponent<MeshCollider>().convex = true;
 
                 Vector3 posizione = pezzi[i].transform.position;
                 // Force is the sum of three random ranges, so it falls between 9400 and 14000.
@@ -157,7 +157,7 @@ public class RompiMesh : MonoBehaviour
             {
                 pezziRigidbody[i].isKinematic = false;
                 pezzi[i].transform.SetParent(null);
-                pezzi[i].AddComponent<Collider>();
+                pezzi[i].AddComponent<MeshCollider>().convex = true;
                 // The impulse is divided by 30 and weighted by reverse index: with 5 pieces the
                 // first gets 5/30 of the impulse and the last 1/30. This reads contacts[0], so the
                 // collision must have at least one contact.
