@@ -110,7 +110,7 @@ public class Rotazione : MonoBehaviour
 
         //-- Se si è in play mode, il delta time corrisponde a quello fornito da Unity
         if (Application.isPlaying == true)
-            deltaTime = Time.deltaTime;
+            deltaTime = Time.unscaledDeltaTime;
 
 
         Aggiorna();
@@ -133,7 +133,13 @@ public class Rotazione : MonoBehaviour
         percentualeProgresso = 0;
         SetIsPlaying(true);
         animazioneOneShotConclusa = false;
-        yield return new WaitUntil(() => percentualeProgresso == 1);
+        float progressoPrecedente = 0;
+        yield return new WaitUntil(() =>
+        {
+            bool concluso = percentualeProgresso < progressoPrecedente;
+            progressoPrecedente = percentualeProgresso;
+            return concluso;
+        });
         SetIsPlaying(false);
         animazioneOneShotConclusa = true;
     }
@@ -209,7 +215,9 @@ public class Rotazione : MonoBehaviour
                         break;
 
                     case Space.World:
-                        trans.rotation *= Quaternion.AngleAxis(tempo * velocita, asse);
+                        trans.Rotate(Vector3.right, tempo * velocita * rotazione.x, Space.World);
+                        trans.Rotate(Vector3.up, tempo * velocita * rotazione.y, Space.World);
+                        trans.Rotate(Vector3.forward, tempo * velocita * rotazione.z, Space.World);
                         break;
                 }
 
@@ -253,7 +261,9 @@ public class Rotazione : MonoBehaviour
                         break;
 
                     case Space.World:
-                        trans.rotation *= Quaternion.AngleAxis(velocita * valoreParametro * tempo, asse);
+                        trans.Rotate(Vector3.right, tempo * velocita * rotazione.x * valoreParametro, Space.World);
+                        trans.Rotate(Vector3.up, tempo * velocita * rotazione.y * valoreParametro, Space.World);
+                        trans.Rotate(Vector3.forward, tempo * velocita * rotazione.z * valoreParametro, Space.World);
                         break;
                 }
 
@@ -272,7 +282,6 @@ public class Rotazione : MonoBehaviour
                 {
                     oldPercentualeProgresso = percentualeProgresso;
                     oldKeyframe = currentKeyframe;
-                    tempo = 0;
                 }
                 else
                 {
