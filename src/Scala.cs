@@ -78,6 +78,7 @@ public class Scala : MonoBehaviour {
 	float currentKeyframe = 0;
 	float oldKeyframe;
 	bool animazioneOneShotConclusa;
+	bool oneShot;
 	float oldPercentualeProgresso;
 	float deltaTime;
 
@@ -132,17 +133,18 @@ public class Scala : MonoBehaviour {
 			return;
 		}
 
-		// The keyframe going backwards since the last applied frame means a cycle ended; the pause
+		// A wrap detected on a previous frame means a cycle ended; the pause
 		// is armed, or a finished one-shot stops here.
-		if(oldKeyframe > currentKeyframe)
+		if(animazioneOneShotConclusa)
 		{
 			tempoPausa = pausaTraAnimazioni;
 
-			if(animazioneOneShotConclusa)
+			if(oneShot)
 			{
 				isPlaying = false;
 				return;
 			}
+			animazioneOneShotConclusa = false;
 		}
 
 		valoreParametro = velocita * deltaTime;
@@ -199,13 +201,14 @@ public class Scala : MonoBehaviour {
 		if(!Application.isPlaying) yield break;
 
 		// Resets progress and offset so the one-shot always starts from the curve's beginning.
-		currentKeyframe = percentualeProgresso = offsetAnimazione = oldPercentualeProgresso = 0;
+		currentKeyframe = oldKeyframe = percentualeProgresso = offsetAnimazione = oldPercentualeProgresso = 0;
 
 		CalcolaScalaFinale();
 
-		// Setting animazioneOneShotConclusa together with isPlaying lets the first wrap detected
+		// Marking the one-shot together with isPlaying lets the first wrap detected
 		// in Update stop playback.
-		animazioneOneShotConclusa = isPlaying = true;
+		animazioneOneShotConclusa = false;
+		oneShot = isPlaying = true;
 
 		while(isPlaying)
 		{
