@@ -4,12 +4,12 @@ public class SchemaViti : MonoBehaviour
 {
 	private void PrendiViti()
 	{
+		this.listaViti = base.gameObject.GetComponentsInChildren<Vite>(true);
 		for (int i = 0; i < this.listaViti.Length; i++)
 		{
-			// Every entry gets the same Vite component from this object, and indice grows by i on
-			// each call.
-			this.listaViti[i] = base.gameObject.GetComponent<Vite>();
-			this.listaViti[i].indice += i;
+			// Every entry gets its own Vite component from this object's hierarchy, and indice is set to
+			// its position in the list.
+			this.listaViti[i].indice = i;
 		}
 	}
 
