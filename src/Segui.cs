@@ -57,9 +57,8 @@ public class Segui : MonoBehaviour {
 
 		if(bloccaAssi.IsSomethingBlocked())
         {
-        	// Blocked axes take the target position rotated by the inverse of its local rotation,
-        	// not this object's own position.
-        	localOffset = Quaternion.Inverse(target.localRotation) * target.position;
+        	// Blocked axes keep this object's own position.
+        	localOffset = myTrans.position;
         	if(bloccaAssi.x) destinazione.x = localOffset.x;
         	if(bloccaAssi.y) destinazione.y = localOffset.y;
         	if(bloccaAssi.z) destinazione.z = localOffset.z;
