@@ -119,7 +119,7 @@ public float sogliaVibra = 0.005f;
         else
         {
                 riflesso.transform.position = Vector3.Lerp(riflesso.transform.position, transform.position, velocitaLerp * Time.deltaTime);
-                riflessoSprite.color = new Color(1, 1, 1, altezzaRiflesso);      
+                riflessoSprite.color = new Color(1, 1, 1, trasparenzaRiflesso);      
         }
 
         // Called every frame, so MuoviTrigger's alpha is ramping by 4 per second, e.g. from 0 to 1
