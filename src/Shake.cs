@@ -27,11 +27,10 @@ public class Shake : MonoBehaviour
             rigid[i].AddForce(force);
 
             // The angular speed limit is lifted, a mass-scaled upward push is added, then the
-            // limit is set to 0 before the torque impulse.
+            // limit stays lifted for the torque impulse.
             rigid[i].maxAngularVelocity = Mathf.Infinity;
             rigid[i].AddForce(transform.up * 1 * Mathf.Sqrt(rigid[i].mass) * 10 * rigid[i].mass);
 
-            rigid[i].maxAngularVelocity = 0;
             rigid[i].AddTorque(rotazioneCalcio, ForceMode.Impulse);
         }
     }
