@@ -163,17 +163,17 @@ public class SquashStretch : MonoBehaviour
         // The divisor runs from 1 down toward 0 over every second of level time, so the speed
         // factor rises within each second and falls back when the second wraps.
         valoreParametro = modificatore / (1 - (Time.timeSinceLevelLoad + deltaTime) % 1);
-        // Progress always wraps into [0,1). offsetAnimazione is added on every frame, so a
-        // non-zero offset also speeds the animation up.
-        percentualeProgresso = ((Time.deltaTime * velocita * (timeIndipendent ? 60 : 1) * valoreParametro) % 1 + percentualeProgresso + offsetAnimazione) % 1;
+        // Progress always wraps into [0,1). offsetAnimazione only shifts where the curve is
+        // sampled.
+        percentualeProgresso = ((Time.deltaTime * velocita * (timeIndipendent ? 60 : 1) * valoreParametro) % 1 + percentualeProgresso) % 1;
 
         if (pausaTraAnimazioni == 0 && !isPlaying && animazioneOneShotConclusa)
             percentualeProgresso = 0;
 
         // The main axis follows the curve, and the other axes follow the same curve half a cycle
         // later. Example: stretch 0.2 with curve 1 gives 1.2.
-        scalaMassima = curva.Evaluate(percentualeProgresso) * stretch + 1;
-        scalaMinima = curva.Evaluate((percentualeProgresso + .50f) % 1) * -stretch + 1;
+        scalaMassima = curva.Evaluate((percentualeProgresso + offsetAnimazione) % 1) * stretch + 1;
+        scalaMinima = curva.Evaluate((percentualeProgresso + offsetAnimazione + .50f) % 1) * -stretch + 1;
 
         // Divides both values by their mean so the average scale stays at 1. Example: 1.2 and 0.9
         // become about 1.143 and 0.857.
