@@ -48,6 +48,8 @@ public class SuonoInBaseAVelocita : MonoBehaviour
             myAudioSource.volume = 0;
             myAudioSource.Stop();
         }
+        else if (myAudioSource.clip != null && !myAudioSource.isPlaying)
+            myAudioSource.Play();
         if (myAudioSource == null)
         {
             if (GetComponent<AudioSource>() != null)
@@ -92,7 +94,7 @@ public class SuonoInBaseAVelocita : MonoBehaviour
                 {
                     // Compares displacement lengths: faster motion raises volume, slower motion
                     // fades it.
-                    if (posizione.magnitude > oldPosizione.magnitude)
+                    if ((target.position - oldPosizione).magnitude >= posizione.magnitude)
                     {
                         // The inner Lerp clamps magnitude to 0..1, so a displacement of 0.5 with
                         // modificatoreVolume 1 aims at 0.5.
