@@ -22,8 +22,8 @@ public class SuonoOnCollision : MonoBehaviour
             // A threshold below 1 disables the speed check, so every contact plays a sound.
             if (sogliaRumore < 1)
             {
-                // A clip already set on the source is replayed as is; since the branch below
-                // assigns one, only the first hit picks randomly.
+                // A clip already set on the source is replayed as is; the branch below plays its
+                // random clip as a one-shot without storing it, so every later hit picks again.
                 if (GetComponent<AudioSource>() && GetComponent<AudioSource>().clip != null)
                     GetComponent<AudioSource>().Play();
                 else
@@ -34,7 +34,6 @@ public class SuonoOnCollision : MonoBehaviour
                     if (GetComponent<AudioSource>())
                     {
                         GetComponent<AudioSource>().volume = modificatoreVolume;
-                        GetComponent<AudioSource>().clip = suoni[randomSound];
                         // The offset adds to the current pitch and is never reset, so pitch drifts
                         // with each hit.
                         GetComponent<AudioSource>().pitch += Random.Range(-randomPitch, randomPitch);
@@ -68,7 +67,6 @@ public class SuonoOnCollision : MonoBehaviour
                         if (GetComponent<AudioSource>())
                         {
                             GetComponent<AudioSource>().volume = modificatoreVolume;
-                            GetComponent<AudioSource>().clip = suoni[randomSound];
                             GetComponent<AudioSource>().pitch += Random.Range(-randomPitch, randomPitch);
                             GetComponent<AudioSource>().PlayOneShot(suoni[randomSound]);
                             if (vibrazione > 0)
@@ -100,7 +98,6 @@ public class SuonoOnCollision : MonoBehaviour
                     if (GetComponent<AudioSource>())
                     {
                         GetComponent<AudioSource>().volume = modificatoreVolume;
-                        GetComponent<AudioSource>().clip = suoni[randomSound];
                         GetComponent<AudioSource>().pitch += Random.Range(-randomPitch, randomPitch);
                         GetComponent<AudioSource>().PlayOneShot(suoni[randomSound]);
                         if (vibrazione > 0)
@@ -126,7 +123,6 @@ public class SuonoOnCollision : MonoBehaviour
                         if (GetComponent<AudioSource>())
                         {
                             GetComponent<AudioSource>().volume = modificatoreVolume;
-                            GetComponent<AudioSource>().clip = suoni[randomSound];
                             GetComponent<AudioSource>().pitch += Random.Range(-randomPitch, randomPitch);
                             GetComponent<AudioSource>().PlayOneShot(suoni[randomSound]);
                             if (vibrazione > 0)
