@@ -39,6 +39,7 @@ public class TagliaErba : MonoBehaviour
     float timerVibrazione;
     float deltaTime;
     int numeroFili;
+    bool containerPieno;
 
     void Start()
     {
@@ -58,6 +59,7 @@ public class TagliaErba : MonoBehaviour
                 fili[i] = filiDaMuovere[i];
                 fili[i].GetComponent<Rigidbody>().isKinematic = false;
             }
+            numeroFili = fili.Length;
             mesh.GetComponent<MeshCollider>().enabled = true;
         }
       
@@ -85,7 +87,7 @@ public class TagliaErba : MonoBehaviour
             float position = angoloBassoDx.position.z;
             numeroFili = fili.Length;
             // One row per slot; rows step by gapTraRighe from the lower corner and stop at the
-            // upper corner, leaving later slots unfilled.
+            // upper corner, dropping later slots.
             for (int indexFili = 0; indexFili < fili.Length; indexFili++)
             {
                 if (position < angoloAltoSx.position.z)
@@ -112,8 +114,9 @@ public class TagliaErba : MonoBehaviour
                 }
                 else
                 {
-                    // Exiting here skips the audio, particle and inizializzato setup below.
-                    yield break;
+                    // Unfilled slots are dropped and the setup below still runs.
+                    System.Array.Resize(ref fili, indexFili);
+                    break;
                 }
                 fili[indexFili] = Instantiate(prefab, new Vector3(angoloBassoDx.position.x, angoloBassoDx.position.y, position), Quaternion.Euler(Vector3.zero), mesh);
             }
@@ -228,12 +231,14 @@ public class TagliaErba : MonoBehaviour
             timerVibrazione -= Time.deltaTime;
             deltaTime = 0;
         }
-        // Ends the level when the container holds as many children as blades generated.
-        if (containerFili.childCount == numeroFili)
+        // Ends the level when the container comes to hold as many children as blades generated.
+        bool pieno = containerFili.childCount == numeroFili;
+        if (pieno && !containerPieno)
         {
             Debug.Log("è finito");
             StartCoroutine("ResetPratoCoroutine");
         }
+        containerPieno = pieno;
         timerUpdateScritta -= Time.deltaTime;
         if (timerUpdateScritta <= 0)
         {
