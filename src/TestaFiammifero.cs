@@ -101,6 +101,7 @@ public class TestaFiammifero : MonoBehaviour
 		this.particelle.transform.localScale = new Vector3(1f, 1f, 1f);
 		// Restores the unlit scale and the minimum emission of 2 before Start rerolls the budget.
 		this.moduloEmissione.rateOverTime = 2f;
+		this.isIgnited = false;
 		this.Start();
 	}
 
