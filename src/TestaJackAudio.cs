@@ -107,7 +107,7 @@ public class TestaJackAudio : MonoBehaviour
 				else
 				{
 					this.manigliaTesta.rotation = Quaternion.Lerp(this.manigliaTesta.rotation, this.manigliaIndietro.rotation, 50f * Time.deltaTime);
-					this.manigliaTesta.position = Vector3.Lerp(this.manigliaTesta.position, worldPoint, Time.deltaTime * 10f);
+					this.manigliaTesta.position = Vector3.Lerp(this.manigliaTesta.position, vector3, Time.deltaTime * 10f);
 				}
 				// A shorter cast decides whether the rear handle may chase the target quickly at
 				// rate 15.
