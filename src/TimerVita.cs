@@ -43,6 +43,7 @@ public class TimerVita : MonoBehaviour
     }
     public void Inizializza()
     {
+        timerVita = 0;
         inizializzato = true;
     }
     private void Update()
@@ -55,7 +56,7 @@ public class TimerVita : MonoBehaviour
     public void Aggiorna()
     {
         // timerVita is never reset here, so once it reaches tempoVita later calls do nothing and
-        // VitaTerminata fires only once.
+        // VitaTerminata fires only once per Inizializza.
         if (timerVita < tempoVita)
         {
             timerVita += Time.deltaTime;
