@@ -99,7 +99,9 @@ public class ToccoVirtuale : MonoBehaviour
         if (Input.GetMouseButton(0))
         {
             //qui per ogni frame dove tengo premuto leggo dove sta andando il mouse
-            direzione = (Input.mousePosition - transform.position).normalized;
+            Vector3 posizioneMouse = Input.mousePosition;
+            posizioneMouse.z = transform.position.z - Camera.main.transform.position.z;
+            direzione = ((Vector2)(Camera.main.ScreenToWorldPoint(posizioneMouse) - transform.position)).normalized;
         }
 
         
