@@ -12,7 +12,7 @@ public class TrancioTronco : MonoBehaviour
 	{
 		if (this.draggable.IsDragged())
 		{
-			this.myRigidbody.AddForceAtPosition(this.myRigidbody.transform.localPosition + Vector3.down, this.myRigidbody.transform.position + Vector3.down, ForceMode.Impulse);
+			this.myRigidbody.AddForceAtPosition(Vector3.down, this.myRigidbody.transform.position + Vector3.down, ForceMode.Impulse);
 		}
 	}
 }
