@@ -224,10 +224,11 @@ public class Transizione : MonoBehaviour
 	private bool inspector_spaceAttribute_3;
 
 	[SerializeField][HideInInspector]Vector3 scalaIniziale;
+	[SerializeField][HideInInspector]bool scalaInizialeCatturata;
 	[SerializeField][HideInInspector]Vector3 posizioneIniziale;
 	[SerializeField][HideInInspector]Vector3 posizioneLocaleIniziale;
 	[SerializeField][HideInInspector]Vector3 rotazioneIniziale;
-	[SerializeField][HideInInspector]private float opacitaIniziale;
+	[SerializeField][HideInInspector]private float opacitaIniziale = -1f;
 	
 	[SerializeField][HideInInspector]private ElementoGrafico elementoGrafico;
 	[SerializeField][HideInInspector]private GameObject myGameObject;
@@ -311,8 +312,11 @@ public class Transizione : MonoBehaviour
 	{
 		if( animazioneEntrata.SCALA || animazioneUscita.SCALA )
 		{
-			if( scalaIniziale == Vector3.zero )
+			if( scalaIniziale == Vector3.zero && !scalaInizialeCatturata )
+			{
 				scalaIniziale = myTransform.localScale;
+				scalaInizialeCatturata = true;
+			}
 			else
 			{
 				// When the object reappears through onEnable, captured values are written back
