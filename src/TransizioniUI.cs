@@ -129,14 +129,13 @@ public class TransizioniUI : MonoBehaviour
         trans.GetComponent<CanvasGroup>().alpha = 1;
 
         // With onStart or onEnable, it then moves the panel to the entry's starting pose. It also
-        // overwrites the stored rotation and scale with the entry values, so later resets and
-        // entries use those.
+        // overwrites the stored rotation with the entry value, so later resets and entries use
+        // that.
         if (onStart || onEnable) {
             rect.anchoredPosition = posizioneIniziale + vettoreMovimentoAppari;
             rotazioneIniziale = Quaternion.Euler(0, 0, gradiRotazioneAppari);
             trans.localRotation = rotazioneIniziale;
-            scalaIniziale = scalaInizialeAppari;
-            trans.localScale = scalaIniziale;
+            trans.localScale = scalaInizialeAppari;
             trans.GetComponent<CanvasGroup>().alpha = opacitaInizialeAppari;
         }
     }
@@ -292,6 +291,7 @@ public class TransizioniUI : MonoBehaviour
     /// </summary>
     private void CallbakScompari()
     {
+        callbackScompari.Invoke();
         if (disattivaAllUscita)
             trans.gameObject.SetActive(false);
     }
