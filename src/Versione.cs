@@ -118,11 +118,17 @@ public class Versione
     }
 
     /// <summary>
-    /// Gives the reference hash, so two equal versions can hash differently; as dictionary keys
-    /// they may not match.
+    /// Combines the three numbers, so equal versions give the same hash.
     /// </summary>
     public override int GetHashCode()
     {
-        return base.GetHashCode();
+        unchecked
+        {
+            int hash = 17;
+            hash = hash * 31 + majorVersion;
+            hash = hash * 31 + minorVersion;
+            hash = hash * 31 + hotfixVersion;
+            return hash;
+        }
     }
 }
