@@ -49,7 +49,7 @@ public class VibrationManager : SingletonIstanziabile<VibrationManager>
 					{
 						#region pattern di vibrazione
 						long[] lista = new long[] { millisecondi, millisecondiDiPausa, millisecondi, millisecondiDiPausa, millisecondi, millisecondiDiPausa, millisecondi, millisecondiDiPausa, millisecondi, millisecondiDiPausa };
-						vibrator.Call("vibrate", lista, 0); //durata della vibrazione in ms
+						vibrator.Call("vibrate", lista, -1); //durata della vibrazione in ms
 						#endregion
 					}
 				}
