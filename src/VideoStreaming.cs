@@ -123,17 +123,15 @@ public class VideoStreaming : MonoBehaviour
 		assetBundleManager.instance.sceneManager.aggiornaResolution(rawImage);
 
 		//Visualizza il video a tutto schermo
-		while (rawImage.texture.width < Screen.width || rawImage.texture.height < Screen.height)
+		while (rawImage.texture.width <= 0 || rawImage.texture.height <= 0)
 		{
-			// Waits until the texture covers the screen on both axes: 1920x1080 on a 1920x1080
-			// screen passes, 1280x720 keeps waiting.
+			// Waits until the texture has a valid size on both axes, whatever the video resolution.
 			yield return null;
 		}
 
 		isInizializzando = false;
 		
-		// Callbacks fire only after both waits; if the texture never reaches screen size they
-		// never fire.
+		// Callbacks fire only after both waits.
 		callback?.Invoke();
 		eventoOnPlay?.Invoke();
 	}
