@@ -44,9 +44,8 @@ public class VisualizzatoreTocchi : MonoBehaviour
 			{
 				Touch dito = Input.GetTouch(i);
 
-				// Stationary and ended touches neither show nor count, so a finger held still
-				// hides the marker.
-				if (dito.phase == TouchPhase.Stationary || dito.phase == TouchPhase.Ended)
+				// Ended touches neither show nor count.
+				if (dito.phase == TouchPhase.Ended)
 				{
 					continue;
 				}
