@@ -90,10 +90,10 @@ public class Zipper : MonoBehaviour
             }
             else
             {
-                distanzaDaPercorrere -= velocitaInerzia * Time.deltaTime;
-                // This doubles the speed every frame, so the remaining distance falls below zero
-                // within a few frames. Remap is then fed values under 0.
-                velocitaInerzia += velocitaInerzia;
+                distanzaDaPercorrere = Mathf.Max(0f, distanzaDaPercorrere - velocitaInerzia * Time.deltaTime);
+                // This doubles the speed every frame until the remaining distance reaches zero,
+                // where it stays.
+                if (distanzaDaPercorrere > 0f) velocitaInerzia += velocitaInerzia;
 
                 // With distance 0.25 the result is -1.8, and at 0 it is -1. The handle and the
                 // container share the same value so they move together.
