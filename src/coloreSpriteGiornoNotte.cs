@@ -25,6 +25,7 @@ public class ColoreSpriteGiornoNotte : MonoBehaviour
 
     private void Reset()
     {
+        spriteRenderer = GetComponent<SpriteRenderer>();
         gradiente = new Gradient();
         // Keys are listed out of time order. By time they run black 0.125, white 0.25, brown
         // 0.375, near-black 0.5, grey 0.625.
