@@ -1256,7 +1256,8 @@ public class ToysPart2Tests : TestBase
     public void ScreenProtectorFingerPushesTheBubbleAndTheFilmPeelsOffOnlyAfterALongPull()
     {
         ControllerPellicola pellicola = null;
-        GameObject bolla = null, bottone = null;
+        GameObject bolla = null, bottone = null, applica = null;
+        TransizionePellicola transizione = null;
         AudioManager audio = null;
         Host.Build(() =>
         {
@@ -1285,6 +1286,16 @@ public class ToysPart2Tests : TestBase
             angolo.eventi.onPress.AddListener(pellicola.OnPressTriggerAngolo);
             angolo.eventi.onKeep.AddListener(pellicola.OnKeepTriggerAngolo);
             angolo.eventi.onRelease.AddListener(pellicola.OnReleaseTriggerAngolo);
+            // The film's bubble, whose button applies the film with a sideways slide.
+            transizione = new GameObject("TransizionePellicola").AddComponent<TransizionePellicola>();
+            (transizione.bollaPellicola = new GameObject("Film").transform).localPosition = new Vector3(0.5f, 0f, 2f);
+            (transizione.materialePellicola, transizione.suono, transizione.TEMPO_TRANSIZIONE) = (Materiale(), Clip("film"), 0.5f);
+            var bollaFilm = new GameObject("BollaFilm1").AddComponent<BollaPellicola>();
+            bollaFilm.transizione = transizione;
+            transizione.bolle = new System.Collections.Generic.List<BollaPellicola> { bollaFilm };
+            for (int i = 0; i < 2; i++) new GameObject("Sprite" + i).AddComponent<SpriteRenderer>().transform.SetParent(bollaFilm.transform);
+            applica = new GameObject("Applica");
+            applica.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(bollaFilm.Appari);
         });
         Host.TouchDown(0, Schermo(0f, 0f));
         Host.Step(30);
@@ -1313,5 +1324,10 @@ public class ToysPart2Tests : TestBase
         Assert.False(pellicola.bottoneIphone6.activeSelf);
         Assert.True(pellicola.parteStaccata.position == Vector3.zero && pellicola.containerScatola.position == new Vector3(0f, -6f, 0f));
         Assert.True(pellicola.coperchio.position == new Vector3(0f, -4f, 0f) && Suoni(audio) == 3);
+
+        // The film slides sideways to its stop and keeps its depth.
+        Host.Click(applica);
+        Host.StepSeconds(1f);
+        Assert.True(Vector3.Distance(new Vector3(-1f, 0f, 2f), transizione.bollaPellicola.localPosition) < 0.01f);
     }
 }
