@@ -151,6 +151,33 @@ public class SharedPartsTests : TestBase
     }
 
     [Fact]
+    public void CameraDrawTextureLargerThanItsControlTextureCountsTheWholePicture()
+    {
+        CameraDrawTexture tela = null;
+        Host.Build(() =>
+        {
+            var telecamera = new GameObject("Telecamera").AddComponent<Camera>();
+            telecamera.orthographic = true;
+            telecamera.orthographicSize = 1f;
+            telecamera.aspect = 1f;
+            telecamera.transform.position = new Vector3(0f, 10f, 0f);
+            telecamera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+            tela = new GameObject("Tela").AddComponent<CameraDrawTexture>();
+            tela.telecameraCheDisegna = telecamera;
+            tela.width = tela.height = 64;
+            tela.risoluzioneControlliPercentuale = new Vector2Int(16, 16);
+            tela.onStart = tela.creaAtRuntime = true;
+            tela.raggioSchermoDaMettere = 0.25f;
+        });
+        Host.Step();
+
+        // A disc of radius 16 in the middle of 64 x 64 pixels covers about a fifth of the picture.
+        tela.CallBrush(new Vector2(0f, 0f));
+        Host.Step();
+        Assert.InRange(tela.PercentualeColore(Color.white), 0.15f, 0.25f);
+    }
+
+    [Fact]
     public void AudioManagerPlaysTheGamesSoundsOnItsChannels()
     {
         AudioManager audio = null;
