@@ -259,6 +259,42 @@ public class ToysPart2Tests : TestBase
     }
 
     [Fact]
+    public void MouseCursorPastTheScreenEdgeComesBackWhenDraggedInward()
+    {
+        ControllerMouse controller = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            controller = new GameObject("Mouse").AddComponent<ControllerMouse>();
+            controller.mouse = new GameObject("MouseFisico").transform;
+            controller.mouse.SetParent(new GameObject("Perno").transform);
+            controller.lookAtMouse = new GameObject("LookAt").transform;
+            controller.cursore = new GameObject("Cursore").transform;
+            controller.cursore.position = new Vector3(4.5f, 0f, 0f);
+            controller.cursorePuntatore = new GameObject("Puntatore");
+            controller.cursoreManina = new GameObject("Manina");
+            controller.limiteSchermoAltoSx = new GameObject("AltoSx").transform;
+            controller.limiteSchermoAltoSx.position = new Vector3(-4f, 4f, 0f);
+            controller.limiteSchermoBassoDx = new GameObject("BassoDx").transform;
+            controller.limiteSchermoBassoDx.position = new Vector3(4f, -4f, 0f);
+            NuovoTouchable("Tappetino", new Vector3(0f, -3f, 0f), new Vector3(6f, 2f, 1f)).eventi.onKeep.AddListener(controller.OnKeep);
+        });
+        Host.Step(2);
+
+        // The finger drags left on the mat: the cursor, right of the right edge, moves back left.
+        Host.TouchDown(0, Schermo(1f, -3f));
+        Host.Step();
+        for (int i = 1; i <= 5; i++)
+        {
+            Host.TouchMove(0, Schermo(1f - i * 0.2f, -3f));
+            Host.Step();
+        }
+        Host.TouchUp(0);
+        Host.Step(5);
+        Assert.True(controller.cursore.position.x < 4.4f);
+    }
+
+    [Fact]
     public void NailPaintBrushFollowsTheFingerSoundsInItsBoxAndTheNailComesOffClean()
     {
         ControllerNailPaint unghie = null;
@@ -333,6 +369,7 @@ public class ToysPart2Tests : TestBase
         unghie.sliderColori.value = 1f;
         Assert.Equal(Color.Lerp(Color.red, Color.blue, 0.5f), unghie.materialeUnghia.color);
         Assert.Equal(unghie.materialeUnghia.color, unghie.colorPicker.color);
+        Assert.Equal(unghie.materialeUnghia.color, unghie.trailDisegnaPennellone.material.color);
     }
 
     [Fact]
