@@ -234,6 +234,14 @@ public class ToysPart4Tests : TestBase
         Host.TouchUp(0);
         Host.StepSeconds(0.3f);
         Assert.Equal(0f, cubo.bottoni[0].localPosition.z, 3);
+
+        // A press held until the button is fully in also comes back out on release.
+        Host.TouchDown(1, new Vector2(500f, 500f));
+        Host.StepSeconds(0.3f);
+        Assert.Equal(-0.2f, cubo.bottoni[0].localPosition.z, 3);
+        Host.TouchUp(1);
+        Host.StepSeconds(0.3f);
+        Assert.Equal(0f, cubo.bottoni[0].localPosition.z, 3);
     }
 
     [Fact]
