@@ -976,7 +976,7 @@ public class ToysPart3Tests : TestBase
     {
         ControllerSnowBlower spazzaneve = null;
         var configurazione = new Dependencies.ConfigSnowblower { tempoImpiegato = 1f, percentualeArea = 4, altezza = 1f, sogliaZolla = 1, fiocchi = 3, scalaMinima = 1f, scalaMassima = 1f, carica = Vector2.one, alpha = 0.5f, sprite = new[] { new Texture2D(4, 4) } };
-        Dependencies.configSnowblowers.snowblower = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Repeat(configurazione, 101));
+        Dependencies.configSnowblowers.snowblower = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Repeat(configurazione, 3));
         foreach (var id in new[] { "neve_troppo_incompleta", "neve_troppo_incompleta_description", "neve_troppo_incompleta_confirm", "neve_troppo_incompleta_cancel", "neve_completata", "neve_completata_description" })
             Dependencies.manager.lingue.databaseOggetti[id] = new System.Collections.Generic.Dictionary<string, string> { ["it"] = id };
         Host.Build(() =>
