@@ -1287,6 +1287,9 @@ public class ToysPart2Tests : TestBase
         foreach (var chicco in chicchi) Host.Trigger(chicco.gameObject, trigger.gameObject);
         Assert.True(controller.scrittaPunteggio.text == "2/2" && Suoni(audio) == 2);
         Assert.True(vinto == Stato.modalitaCorrente && controller.pannocchiaOriginale.activeSelf);
+        // The level is over: the next cob comes but takes no taps.
+        Host.StepSeconds(3.5f);
+        Assert.False(controller.canTap);
     }
 
     [Fact]
