@@ -617,6 +617,7 @@ public class ToysPart4Tests : TestBase
             interruttore.curvaPulsante = AnimationCurve.Constant(0f, 1f, 1f);
             interruttore.velocitaPulsante = 0.5f;
             interruttore.pulsante = new GameObject("Pulsante").transform;
+            interruttore.pernoCamera = new GameObject("PernoCamera").transform;
             interruttore.posizioneOff = new GameObject("Off").transform;
             interruttore.posizioneOn = new GameObject("On").transform;
             interruttore.posizioneOn.position = new Vector3(0f, 1f, 0f);
@@ -631,7 +632,11 @@ public class ToysPart4Tests : TestBase
             }
         });
         int Click() => audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots);
+        // The camera tilts after the pointer: a quarter in from the left and from the top gives 45 degrees of turn and 15 of tilt.
+        Host.MouseMove(new Vector2(250f, 750f));
         Host.StepSeconds(1.6f);
+        Assert.Equal(45f, interruttore.pernoCamera.localEulerAngles.y, 0.5f);
+        Assert.Equal(345f, interruttore.pernoCamera.localEulerAngles.x, 0.5f);
         Assert.Equal("1", interruttore.scrittaPunti.text);
         Assert.True(interruttore.acceso);
         Assert.Equal(new Color(1f, 1f, 0.5f, 0.1f), interruttore.materiale.GetColor("_BaseColor"));
