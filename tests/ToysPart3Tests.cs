@@ -1237,6 +1237,15 @@ public class ToysPart3Tests : TestBase
         Assert.True(giostra.audioSource.isPlaying);
         Assert.True(giostra.scriptMovimentoSlitte[0].enabled);
         Assert.NotEqual(Quaternion.identity, giostra.scriptRotazioneTop.transform.rotation);
+        // The sled rides up along its vector as its curve says, rests at the top, then starts again from the bottom.
+        Transform slitta = giostra.scriptMovimentoSlitte[0].transform;
+        Assert.InRange(slitta.position.y, 0.1f, 0.3f);
+        Host.StepSeconds(1f);
+        Assert.Equal(1f, slitta.position.y, 3);
+        Host.StepSeconds(1.5f);
+        Assert.Equal(1f, slitta.position.y, 3);
+        Host.StepSeconds(0.5f);
+        Assert.InRange(slitta.position.y, 0f, 0.5f);
 
         Host.TouchDown(0, Schermo(0f, 0f));
         Host.Step();
