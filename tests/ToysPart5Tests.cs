@@ -489,6 +489,8 @@ public class ToysPart5Tests : TestBase
             var scriptBumper = bumper.AddComponent<Pinball_Bumper>();
             scriptBumper.pinballScript = pinball;
             scriptBumper.punteggio = 10;
+            scriptBumper.velocitaRitorno = 5f;
+            scriptBumper.scalaGigante = 1.5f;
         });
         Host.Step();
         var palla = Object.FindObjectsOfType<PallinaPinball>().Single(p => p.transform.position == new Vector3(2f, 3f, 0f));
@@ -508,9 +510,12 @@ public class ToysPart5Tests : TestBase
         Assert.Equal(-300f, pinball.braccioSx.motor.motorSpeed);
         Assert.Equal(300f, pinball.braccioDx.motor.motorSpeed);
 
+        // The bumper keeps its size until the ball hits it, then swells.
+        Assert.Equal(Vector3.one, bumper.transform.localScale);
         Host.Trigger2D(palla.gameObject, bumper);
         Assert.Equal(10, pinball.punteggio);
         Assert.Equal("10", pinball.scrittaPunti.text);
+        Assert.Equal(1.5f, bumper.transform.localScale.x, 2);
 
         palla.transform.position = new Vector3(0f, -6f, 0f);
         Host.Step();
@@ -519,6 +524,8 @@ public class ToysPart5Tests : TestBase
         Host.StepSeconds(1.1f);
         // The ball the table copies and the new one.
         Assert.Equal(2, Object.FindObjectsOfType<PallinaPinball>().Length);
+        // The bumper is back to its size.
+        Assert.Equal(1f, bumper.transform.localScale.x, 2);
     }
 
     [Fact]
