@@ -832,6 +832,9 @@ public class ToysPart5Tests : TestBase
         Assert.Contains(vittoria, Suonati(audio));
         Assert.Equal(1, gestore.puzzleAttuale);
         Assert.True(ultimo.gameObject.activeSelf);
+        // The white flash over the placed piece fades out in a second.
+        Host.StepSeconds(1.1f);
+        Assert.Equal(0f, primo.flash.color.a);
 
         // The last puzzle closes its screen and slides the timer bar away from where it stands.
         Incastra(ultimo);
