@@ -185,7 +185,7 @@ public class ControllerStaccionata : MonoBehaviour
       #else
         Ray ray = Camera.main.ScreenPointToRay(tocco.posizioneSchermo);
       #endif
-        Physics.Raycast(ray, out RaycastHit hit1);
+        if (!Physics.Raycast(ray, out RaycastHit hit1)) return;
         pennelloTransform.position = new Vector3(pennelloTransform.position.x + (hit1.point.x - pennelloTransform.localPosition.x), pennelloTransform.position.y, pennelloTransform.position.z + (hit1.point.z - pennelloTransform.localPosition.z));
           pennelloMesh.position = pennelloTransform.position;
           RaycastHit hit = hit1;
@@ -204,7 +204,7 @@ public class ControllerStaccionata : MonoBehaviour
       #else
         Ray ray = Camera.main.ScreenPointToRay(tocco.posizioneSchermo);
       #endif
-        Physics.Raycast(ray, out RaycastHit hit1);
+        if (!Physics.Raycast(ray, out RaycastHit hit1)) return;
         pennelloTransform.position = new Vector3(pennelloTransform.position.x + (hit1.point.x - pennelloTransform.localPosition.x), pennelloTransform.position.y, pennelloTransform.position.z + (hit1.point.z - pennelloTransform.localPosition.z));
         pennelloMesh.position = pennelloTransform.position;
         RaycastHit hit = hit1;
