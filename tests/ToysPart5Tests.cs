@@ -1331,6 +1331,9 @@ public class ToysPart5Tests : TestBase
         Tap();
         Assert.Equal(1, NumeroSuoni(audio));
         Host.StepSeconds(1f);
+        // The hands turn for one cycle of their one-shot, then stop.
+        Assert.False(orologio.lancettaMinuti.isPlaying);
+        Assert.False(orologio.lancettaOre.isPlaying);
         Tap();
         Assert.Equal(2, NumeroSuoni(audio));
     }
