@@ -708,6 +708,10 @@ public class ToysPart2Tests : TestBase
         Assert.Single(casa.listaLettereDaEstrarre);
         var lettera = casa.containerLettere.Cast<Transform>().Single(t => t.gameObject.activeSelf).gameObject;
         Assert.True(lettera.GetComponent<Renderer>().enabled);
+        // One press, one cycle of the head: it stops and draws no further letter.
+        Host.StepSeconds(0.6f);
+        Assert.Single(casa.listaLettereDaEstrarre);
+        Assert.False(casa.scritpTestaGnomo.isPlaying);
 
         casa.LetteraPresa(lettera);
         Assert.Equal("1", casa.scrittaContatore.text);
