@@ -728,6 +728,9 @@ public class ToysPart6Tests : TestBase
         Assert.False(zip.altoparlante2.isPlaying);
         Assert.True(zip.myAnimation.IsPlaying("CerniereToLimitDown"));
         Host.Step(20);
+        // Held on past the stop, the pull coasts to the end of its run and stays there.
+        Assert.Equal(-1f, zip.pirulinoAperto.localPosition.y, 4);
+        Assert.Equal(-1f, zip.container.localPosition.y, 4);
         Host.TouchUp(0);
         Host.Step();
         Assert.False(EmissionFeedback.Instance.particelle.isPlaying);
