@@ -1360,6 +1360,9 @@ public class ToysPart4Tests : TestBase
         Host.TouchMove(0, new Vector2(500f, 200f));
         Host.Step();
         Assert.False(jack.isOnIncavo);
+        // Carried off the socket, the plug's head stays in view with it.
+        Assert.InRange(jack.manigliaTesta.position.x, -5f, 5f);
+        Assert.InRange(jack.manigliaTesta.position.y, -5f, 5f);
         Assert.Equal(0, controller.cavettiInseriti[(int)ColoreCavetto.Nero]);
 
         // Let go on the socket, it stays in while the blue plug is carried across.
