@@ -259,6 +259,42 @@ public class ToysPart2Tests : TestBase
     }
 
     [Fact]
+    public void MouseCursorPastTheScreenEdgeComesBackWhenDraggedInward()
+    {
+        ControllerMouse controller = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            controller = new GameObject("Mouse").AddComponent<ControllerMouse>();
+            controller.mouse = new GameObject("MouseFisico").transform;
+            controller.mouse.SetParent(new GameObject("Perno").transform);
+            controller.lookAtMouse = new GameObject("LookAt").transform;
+            controller.cursore = new GameObject("Cursore").transform;
+            controller.cursore.position = new Vector3(4.5f, 0f, 0f);
+            controller.cursorePuntatore = new GameObject("Puntatore");
+            controller.cursoreManina = new GameObject("Manina");
+            controller.limiteSchermoAltoSx = new GameObject("AltoSx").transform;
+            controller.limiteSchermoAltoSx.position = new Vector3(-4f, 4f, 0f);
+            controller.limiteSchermoBassoDx = new GameObject("BassoDx").transform;
+            controller.limiteSchermoBassoDx.position = new Vector3(4f, -4f, 0f);
+            NuovoTouchable("Tappetino", new Vector3(0f, -3f, 0f), new Vector3(6f, 2f, 1f)).eventi.onKeep.AddListener(controller.OnKeep);
+        });
+        Host.Step(2);
+
+        // The finger drags left on the mat: the cursor, right of the right edge, moves back left.
+        Host.TouchDown(0, Schermo(1f, -3f));
+        Host.Step();
+        for (int i = 1; i <= 5; i++)
+        {
+            Host.TouchMove(0, Schermo(1f - i * 0.2f, -3f));
+            Host.Step();
+        }
+        Host.TouchUp(0);
+        Host.Step(5);
+        Assert.True(controller.cursore.position.x < 4.4f);
+    }
+
+    [Fact]
     public void NailPaintBrushFollowsTheFingerSoundsInItsBoxAndTheNailComesOffClean()
     {
         ControllerNailPaint unghie = null;
@@ -333,6 +369,7 @@ public class ToysPart2Tests : TestBase
         unghie.sliderColori.value = 1f;
         Assert.Equal(Color.Lerp(Color.red, Color.blue, 0.5f), unghie.materialeUnghia.color);
         Assert.Equal(unghie.materialeUnghia.color, unghie.colorPicker.color);
+        Assert.Equal(unghie.materialeUnghia.color, unghie.trailDisegnaPennellone.material.color);
     }
 
     [Fact]
@@ -671,6 +708,10 @@ public class ToysPart2Tests : TestBase
         Assert.Single(casa.listaLettereDaEstrarre);
         var lettera = casa.containerLettere.Cast<Transform>().Single(t => t.gameObject.activeSelf).gameObject;
         Assert.True(lettera.GetComponent<Renderer>().enabled);
+        // One press, one cycle of the head: it stops and draws no further letter.
+        Host.StepSeconds(0.6f);
+        Assert.Single(casa.listaLettereDaEstrarre);
+        Assert.False(casa.scritpTestaGnomo.isPlaying);
 
         casa.LetteraPresa(lettera);
         Assert.Equal("1", casa.scrittaContatore.text);
@@ -914,7 +955,7 @@ public class ToysPart2Tests : TestBase
             Transform T(string nome, float x, float y, float z = 0f) { var t = new GameObject(nome).transform; t.position = new Vector3(x, y, z); return t; }
             shredder.socketShredder = T("Risma", -2f, 0f);
             shredder.rotazioneFoglioAppoggiato = T("Appoggiato", -2f, 0f);
-            shredder.rotazioneFoglioPreso = T("Preso", 0f, 0f, 10f);
+            shredder.rotazioneFoglioPreso = T("Preso", 0f, 0f);
             shredder.posizioneFoglioFinale = T("Finale", 2f, 0f);
             shredder.socketShredderFinito = T("Finito", 2f, -2f);
             var foglio = new GameObject("Foglio");
@@ -1250,13 +1291,17 @@ public class ToysPart2Tests : TestBase
         foreach (var chicco in chicchi) Host.Trigger(chicco.gameObject, trigger.gameObject);
         Assert.True(controller.scrittaPunteggio.text == "2/2" && Suoni(audio) == 2);
         Assert.True(vinto == Stato.modalitaCorrente && controller.pannocchiaOriginale.activeSelf);
+        // The level is over: the next cob comes but takes no taps.
+        Host.StepSeconds(3.5f);
+        Assert.False(controller.canTap);
     }
 
     [Fact]
     public void ScreenProtectorFingerPushesTheBubbleAndTheFilmPeelsOffOnlyAfterALongPull()
     {
         ControllerPellicola pellicola = null;
-        GameObject bolla = null, bottone = null;
+        GameObject bolla = null, bottone = null, applica = null;
+        TransizionePellicola transizione = null;
         AudioManager audio = null;
         Host.Build(() =>
         {
@@ -1285,6 +1330,16 @@ public class ToysPart2Tests : TestBase
             angolo.eventi.onPress.AddListener(pellicola.OnPressTriggerAngolo);
             angolo.eventi.onKeep.AddListener(pellicola.OnKeepTriggerAngolo);
             angolo.eventi.onRelease.AddListener(pellicola.OnReleaseTriggerAngolo);
+            // The film's bubble, whose button applies the film with a sideways slide.
+            transizione = new GameObject("TransizionePellicola").AddComponent<TransizionePellicola>();
+            (transizione.bollaPellicola = new GameObject("Film").transform).localPosition = new Vector3(0.5f, 0f, 2f);
+            (transizione.materialePellicola, transizione.suono, transizione.TEMPO_TRANSIZIONE) = (Materiale(), Clip("film"), 0.5f);
+            var bollaFilm = new GameObject("BollaFilm1").AddComponent<BollaPellicola>();
+            bollaFilm.transizione = transizione;
+            transizione.bolle = new System.Collections.Generic.List<BollaPellicola> { bollaFilm };
+            for (int i = 0; i < 2; i++) new GameObject("Sprite" + i).AddComponent<SpriteRenderer>().transform.SetParent(bollaFilm.transform);
+            applica = new GameObject("Applica");
+            applica.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(bollaFilm.Appari);
         });
         Host.TouchDown(0, Schermo(0f, 0f));
         Host.Step(30);
@@ -1313,5 +1368,10 @@ public class ToysPart2Tests : TestBase
         Assert.False(pellicola.bottoneIphone6.activeSelf);
         Assert.True(pellicola.parteStaccata.position == Vector3.zero && pellicola.containerScatola.position == new Vector3(0f, -6f, 0f));
         Assert.True(pellicola.coperchio.position == new Vector3(0f, -4f, 0f) && Suoni(audio) == 3);
+
+        // The film slides sideways to its stop and keeps its depth.
+        Host.Click(applica);
+        Host.StepSeconds(1f);
+        Assert.True(Vector3.Distance(new Vector3(-1f, 0f, 2f), transizione.bollaPellicola.localPosition) < 0.01f);
     }
 }

@@ -234,6 +234,14 @@ public class ToysPart4Tests : TestBase
         Host.TouchUp(0);
         Host.StepSeconds(0.3f);
         Assert.Equal(0f, cubo.bottoni[0].localPosition.z, 3);
+
+        // A press held until the button is fully in also comes back out on release.
+        Host.TouchDown(1, new Vector2(500f, 500f));
+        Host.StepSeconds(0.3f);
+        Assert.Equal(-0.2f, cubo.bottoni[0].localPosition.z, 3);
+        Host.TouchUp(1);
+        Host.StepSeconds(0.3f);
+        Assert.Equal(0f, cubo.bottoni[0].localPosition.z, 3);
     }
 
     [Fact]
@@ -609,6 +617,7 @@ public class ToysPart4Tests : TestBase
             interruttore.curvaPulsante = AnimationCurve.Constant(0f, 1f, 1f);
             interruttore.velocitaPulsante = 0.5f;
             interruttore.pulsante = new GameObject("Pulsante").transform;
+            interruttore.pernoCamera = new GameObject("PernoCamera").transform;
             interruttore.posizioneOff = new GameObject("Off").transform;
             interruttore.posizioneOn = new GameObject("On").transform;
             interruttore.posizioneOn.position = new Vector3(0f, 1f, 0f);
@@ -623,7 +632,11 @@ public class ToysPart4Tests : TestBase
             }
         });
         int Click() => audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots);
+        // The camera tilts after the pointer: a quarter in from the left and from the top gives 45 degrees of turn and 15 of tilt.
+        Host.MouseMove(new Vector2(250f, 750f));
         Host.StepSeconds(1.6f);
+        Assert.Equal(45f, interruttore.pernoCamera.localEulerAngles.y, 0.5f);
+        Assert.Equal(345f, interruttore.pernoCamera.localEulerAngles.x, 0.5f);
         Assert.Equal("1", interruttore.scrittaPunti.text);
         Assert.True(interruttore.acceso);
         Assert.Equal(new Color(1f, 1f, 0.5f, 0.1f), interruttore.materiale.GetColor("_BaseColor"));
@@ -1347,6 +1360,9 @@ public class ToysPart4Tests : TestBase
         Host.TouchMove(0, new Vector2(500f, 200f));
         Host.Step();
         Assert.False(jack.isOnIncavo);
+        // Carried off the socket, the plug's head stays in view with it.
+        Assert.InRange(jack.manigliaTesta.position.x, -5f, 5f);
+        Assert.InRange(jack.manigliaTesta.position.y, -5f, 5f);
         Assert.Equal(0, controller.cavettiInseriti[(int)ColoreCavetto.Nero]);
 
         // Let go on the socket, it stays in while the blue plug is carried across.

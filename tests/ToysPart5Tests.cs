@@ -489,6 +489,8 @@ public class ToysPart5Tests : TestBase
             var scriptBumper = bumper.AddComponent<Pinball_Bumper>();
             scriptBumper.pinballScript = pinball;
             scriptBumper.punteggio = 10;
+            scriptBumper.velocitaRitorno = 5f;
+            scriptBumper.scalaGigante = 1.5f;
         });
         Host.Step();
         var palla = Object.FindObjectsOfType<PallinaPinball>().Single(p => p.transform.position == new Vector3(2f, 3f, 0f));
@@ -508,9 +510,12 @@ public class ToysPart5Tests : TestBase
         Assert.Equal(-300f, pinball.braccioSx.motor.motorSpeed);
         Assert.Equal(300f, pinball.braccioDx.motor.motorSpeed);
 
+        // The bumper keeps its size until the ball hits it, then swells.
+        Assert.Equal(Vector3.one, bumper.transform.localScale);
         Host.Trigger2D(palla.gameObject, bumper);
         Assert.Equal(10, pinball.punteggio);
         Assert.Equal("10", pinball.scrittaPunti.text);
+        Assert.Equal(1.5f, bumper.transform.localScale.x, 2);
 
         palla.transform.position = new Vector3(0f, -6f, 0f);
         Host.Step();
@@ -519,6 +524,8 @@ public class ToysPart5Tests : TestBase
         Host.StepSeconds(1.1f);
         // The ball the table copies and the new one.
         Assert.Equal(2, Object.FindObjectsOfType<PallinaPinball>().Length);
+        // The bumper is back to its size.
+        Assert.Equal(1f, bumper.transform.localScale.x, 2);
     }
 
     [Fact]
@@ -825,6 +832,9 @@ public class ToysPart5Tests : TestBase
         Assert.Contains(vittoria, Suonati(audio));
         Assert.Equal(1, gestore.puzzleAttuale);
         Assert.True(ultimo.gameObject.activeSelf);
+        // The white flash over the placed piece fades out in a second.
+        Host.StepSeconds(1.1f);
+        Assert.Equal(0f, primo.flash.color.a);
 
         // The last puzzle closes its screen and slides the timer bar away from where it stands.
         Incastra(ultimo);
@@ -1321,6 +1331,9 @@ public class ToysPart5Tests : TestBase
         Tap();
         Assert.Equal(1, NumeroSuoni(audio));
         Host.StepSeconds(1f);
+        // The hands turn for one cycle of their one-shot, then stop.
+        Assert.False(orologio.lancettaMinuti.isPlaying);
+        Assert.False(orologio.lancettaOre.isPlaying);
         Tap();
         Assert.Equal(2, NumeroSuoni(audio));
     }
