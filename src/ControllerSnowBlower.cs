@@ -102,8 +102,7 @@ public class ControllerSnowBlower : MonoBehaviour
 	{
 		// Runs only when the area is not both uguale and resettata, so a reset, unchanged area
 		// skips reinitialising and the button transition.
-		bool flag = !this.area.uguale || !this.area.resettata;
-		if (flag)
+		if (!this.area.uguale || !this.area.resettata)
 		{
 			this.Inizializza(Dependencies.impostazioni.RenderTextureDefault);
 			// Expected clearing time: tempoImpiegato scaled by percentualeArea/width and
@@ -138,8 +137,7 @@ public class ControllerSnowBlower : MonoBehaviour
 	private IEnumerator DisattivaContorno()
 	{
 		yield return new WaitForSecondsRealtime(1f);
-		bool flag = this.contorno != null && this.contorno.activeSelf;
-		if (flag)
+		if (this.contorno != null && this.contorno.activeSelf)
 		{
 			this.contorno.SetActive(false);
 		}
@@ -148,8 +146,7 @@ public class ControllerSnowBlower : MonoBehaviour
 
 	public void ImpostaStrati(int strati)
 	{
-		bool flag = this.stratoNeve != null && this.containerNeve != null && strati != this.stratiNeve;
-		if (flag)
+		if (this.stratoNeve != null && this.containerNeve != null && strati != this.stratiNeve)
 		{
 			this.stratiNeve = strati;
 			this.GeneraNeve();
@@ -178,10 +175,10 @@ public class ControllerSnowBlower : MonoBehaviour
 			// The step is clamped to at least deltaTime and at most 0.05, so deltaTime * 0.33 is
 			// always lifted to deltaTime. The upper bound caps the shrink per frame after long
 			// frames.
-			float num = Mathf.Clamp(Time.deltaTime * 0.33333334f, Time.deltaTime, 0.05f);
+			float passo = Mathf.Clamp(Time.deltaTime * 0.33333334f, Time.deltaTime, 0.05f);
 			// The loop only ends once grandezzaBlower reaches 0. If velocitaSnowBlower is 0 or
 			// negative, the coroutine never finishes and isInnevando stays true.
-			grandezzaBlower -= this.velocitaSnowBlower * (1.2f * 7f * (10f * Time.deltaTime)) * num;
+			grandezzaBlower -= this.velocitaSnowBlower * (1.2f * 7f * (10f * Time.deltaTime)) * passo;
 			// Progress is capped at sogliaZolla, so creaSfumatura turns false exactly when that
 			// cap is reached.
 			this.scriptDisegno.percentualeCorrente = Mathf.Clamp(this.scriptDisegno.percentualeCorrente + this.velocitaSnowBlower * (2f * Time.deltaTime), 0f, (float)Dependencies.configSnowblowers.snowblower[this.stratiNeve].sogliaZolla);
@@ -199,40 +196,38 @@ public class ControllerSnowBlower : MonoBehaviour
 
 	public void GeneraNeve()
 	{
-		bool flag = !Dependencies.main.areaNeve.uguale;
-		if (flag)
+		if (!Dependencies.main.areaNeve.uguale)
 		{
 			Debug.Log("annuvolaNeve");
 		}
 		// GetComponentsInChildren includes the container itself, so it is skipped by name. A child
 		// with the same name as the container also survives.
-		foreach (Transform transform in this.containerNeve.gameObject.GetComponentsInChildren<Transform>())
+		foreach (Transform figlio in this.containerNeve.gameObject.GetComponentsInChildren<Transform>())
 		{
-			bool flag2 = transform.gameObject.name != this.containerNeve.gameObject.name;
-			if (flag2)
+			if (figlio.gameObject.name != this.containerNeve.gameObject.name)
 			{
 				// Destroy is deferred to the end of the frame, so old and new flakes coexist for
 				// this frame.
-				Destroy(transform.gameObject);
+				Destroy(figlio.gameObject);
 			}
 		}
 		for (int j = 0; j < Dependencies.configSnowblowers.snowblower[this.stratiNeve].fiocchi; j++)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.stratoNeve, this.containerNeve);
-			UnityEngine.SpriteRenderer component = gameObject.GetComponent<UnityEngine.SpriteRenderer>();
-			float num = UnityEngine.Random.Range((float)Dependencies.configSnowblowers.snowblower[this.stratiNeve].scalaMinima, (float)Dependencies.configSnowblowers.snowblower[this.stratiNeve].scalaMassima);
-			gameObject.transform.localScale = new Vector3(num, num, 1f) * 1.8f;
-			gameObject.transform.localPosition = new Vector3(Dependencies.hat.x + UnityEngine.Random.Range(-1f, 1f) * Dependencies.configSnowblowers.snowblower[this.stratiNeve].carica.x * 0.3f, UnityEngine.Random.Range(-2f, 2f) - 3f, Dependencies.hat.z + UnityEngine.Random.Range(-1f, 1f) * Dependencies.configSnowblowers.snowblower[this.stratiNeve].carica.y * 0.3f);
-			gameObject.transform.eulerAngles += new Vector3(0f, UnityEngine.Random.Range(0f, 360f), 0f);
-			component.color = new Color(1f, 1f, 1f, 1f * Dependencies.configSnowblowers.snowblower[this.stratiNeve].alpha);
-			// num2 * fiocchi equals carica.y, so the first carica.y/2 flakes go to the shadow
+			GameObject fiocco = UnityEngine.Object.Instantiate<GameObject>(this.stratoNeve, this.containerNeve);
+			UnityEngine.SpriteRenderer rendererFiocco = fiocco.GetComponent<UnityEngine.SpriteRenderer>();
+			float scalaFiocco = UnityEngine.Random.Range(Dependencies.configSnowblowers.snowblower[this.stratiNeve].scalaMinima, Dependencies.configSnowblowers.snowblower[this.stratiNeve].scalaMassima);
+			fiocco.transform.localScale = new Vector3(scalaFiocco, scalaFiocco, 1f) * 1.8f;
+			fiocco.transform.localPosition = new Vector3(Dependencies.hat.x + UnityEngine.Random.Range(-1f, 1f) * Dependencies.configSnowblowers.snowblower[this.stratiNeve].carica.x * 0.3f, UnityEngine.Random.Range(-2f, 2f) - 3f, Dependencies.hat.z + UnityEngine.Random.Range(-1f, 1f) * Dependencies.configSnowblowers.snowblower[this.stratiNeve].carica.y * 0.3f);
+			fiocco.transform.eulerAngles += new Vector3(0f, UnityEngine.Random.Range(0f, 360f), 0f);
+			rendererFiocco.color = new Color(1f, 1f, 1f, 1f * Dependencies.configSnowblowers.snowblower[this.stratiNeve].alpha);
+			// caricaPerFiocco * fiocchi equals carica.y, so the first carica.y/2 flakes go to the shadow
 			// layer and the rest to the snow layer. A fiocchi of 0 creates nothing.
-			float num2 = Dependencies.configSnowblowers.snowblower[this.stratiNeve].carica.y / (float)Dependencies.configSnowblowers.snowblower[this.stratiNeve].fiocchi;
-			component.sortingLayerName = ((j < (int)(num2 * (float)Dependencies.configSnowblowers.snowblower[this.stratiNeve].fiocchi / 2f)) ? "OmbraNeve" : "Neve");
-			component.sortingOrder = ((j < (int)(num2 * (float)Dependencies.configSnowblowers.snowblower[this.stratiNeve].fiocchi / 2f)) ? (-Mathf.CeilToInt(j * 2000) - 1000) : (j * 200 - 2000));
+			float caricaPerFiocco = Dependencies.configSnowblowers.snowblower[this.stratiNeve].carica.y / (float)Dependencies.configSnowblowers.snowblower[this.stratiNeve].fiocchi;
+			rendererFiocco.sortingLayerName = ((j < (int)(caricaPerFiocco * (float)Dependencies.configSnowblowers.snowblower[this.stratiNeve].fiocchi / 2f)) ? "OmbraNeve" : "Neve");
+			rendererFiocco.sortingOrder = ((j < (int)(caricaPerFiocco * (float)Dependencies.configSnowblowers.snowblower[this.stratiNeve].fiocchi / 2f)) ? (-Mathf.CeilToInt(j * 2000) - 1000) : (j * 200 - 2000));
 			// The index grows with j, then is clamped into the array. The Rect uses the first
 			// sprite's size, so all textures must be at least that large.
-			component.sprite = Sprite.Create(Dependencies.configSnowblowers.snowblower[this.stratiNeve].sprite[Mathf.Clamp(Mathf.CeilToInt((float)(UnityEngine.Random.Range(0, Dependencies.configSnowblowers.snowblower[this.stratiNeve].sprite.Length) * j) / (float)Dependencies.configSnowblowers.snowblower[this.stratiNeve].fiocchi), 0, Dependencies.configSnowblowers.snowblower[this.stratiNeve].sprite.Length - 1)], new Rect(0f, 0f, (float)Dependencies.configSnowblowers.snowblower[this.stratiNeve].sprite[0].width, (float)Dependencies.configSnowblowers.snowblower[this.stratiNeve].sprite[0].height), new Vector2(0.5f, 0.5f));
+			rendererFiocco.sprite = Sprite.Create(Dependencies.configSnowblowers.snowblower[this.stratiNeve].sprite[Mathf.Clamp(Mathf.CeilToInt((float)(UnityEngine.Random.Range(0, Dependencies.configSnowblowers.snowblower[this.stratiNeve].sprite.Length) * j) / (float)Dependencies.configSnowblowers.snowblower[this.stratiNeve].fiocchi), 0, Dependencies.configSnowblowers.snowblower[this.stratiNeve].sprite.Length - 1)], new Rect(0f, 0f, (float)Dependencies.configSnowblowers.snowblower[this.stratiNeve].sprite[0].width, (float)Dependencies.configSnowblowers.snowblower[this.stratiNeve].sprite[0].height), new Vector2(0.5f, 0.5f));
 		}
 	}
 
@@ -242,8 +237,7 @@ public class ControllerSnowBlower : MonoBehaviour
 		this.snowBlower.transform.eulerAngles += new Vector3(0f, this.velocitaRotazioneSnowBlower * Time.deltaTime, 0f);
 		// Reads the expensive percentage only every sogliaCalcoloPercentuale seconds. The render
 		// texture is still redrawn every frame.
-		bool flag = this.timerCalcoloPercentuale > this.sogliaCalcoloPercentuale;
-		if (flag)
+		if (this.timerCalcoloPercentuale > this.sogliaCalcoloPercentuale)
 		{
 			this.percentuale = this.scriptDisegno.CalcolaPercentuale(this.area) * 100f;
 			this.timerCalcoloPercentuale = 0f;
@@ -253,13 +247,11 @@ public class ControllerSnowBlower : MonoBehaviour
 			this.timerCalcoloPercentuale += Time.deltaTime;
 		}
 		this.scriptDisegno.DisegnaSuRenderTexture(0f, this.area);
-		bool flag2 = this.percentuale > this.sogliaNevePresa && !this.isInnevando;
-		if (flag2)
+		if (this.percentuale > this.sogliaNevePresa && !this.isInnevando)
 		{
 			// Percentage must stay above sogliaNevePresa for over 0.25 s while not already snowing
 			// before Inneva starts. The timer is not reset when the percentage drops.
-			bool flag3 = this.timerNevePresa > 0.25f;
-			if (flag3)
+			if (this.timerNevePresa > 0.25f)
 			{
 				this.Inneva();
 				this.timerNevePresa = 0f;
@@ -269,12 +261,11 @@ public class ControllerSnowBlower : MonoBehaviour
 				this.timerNevePresa += Time.deltaTime;
 			}
 		}
-		float num = this.percentuale / this.scriptDisegno.sogliaPercentuale;
+		float completamento = this.percentuale / this.scriptDisegno.sogliaPercentuale;
 		// Speed goes from the maximum toward the slowed value as completion rises. The slowed
 		// value is cut to 75% while more than 20% remains. A ratio above 1 is clamped by Lerp.
-		this.velocitaSnowBlower = Mathf.Lerp(this.velocitaSnowBlowerMassimo, this.velocitaSnowBlowerRallentato * ((((1f - num) == 0f) ? 1f : (1f - num)) > 0.2f ? 0.75f : 1f), this.percentuale / this.scriptDisegno.sogliaPercentuale);
-		bool flag4 = this.percentuale != this.oldPercentuale;
-		if (flag4)
+		this.velocitaSnowBlower = Mathf.Lerp(this.velocitaSnowBlowerMassimo, this.velocitaSnowBlowerRallentato * ((((1f - completamento) == 0f) ? 1f : (1f - completamento)) > 0.2f ? 0.75f : 1f), this.percentuale / this.scriptDisegno.sogliaPercentuale);
+		if (this.percentuale != this.oldPercentuale)
 		{
 			this.oldPercentuale = this.percentuale;
 		}
@@ -294,20 +285,17 @@ public class ControllerSnowBlower : MonoBehaviour
 		if (canTap)
         {
 			// Disabling drawing cancels a pending press.
-			bool flag = !Dependencies.disegnaNeve;
-			if (flag)
+			if (!Dependencies.disegnaNeve)
 			{
 				this.premuto = false;
 			}
 			else
 			{
-				bool flag2 = !this.premuto;
-				if (!flag2)
+				if (this.premuto)
 				{
 					// A press only confirms when the held ray hits the button itself. Any other
 					// collider just clears premuto.
-					bool flag3 = tocco.hit.collider.gameObject == this.bottoneInneva.gameObject;
-					if (flag3)
+					if (tocco.hit.collider.gameObject == this.bottoneInneva.gameObject)
 					{
 
 						AudioManager.Instance.Play(this.suoniNeve[3]);
@@ -327,10 +315,10 @@ public class ControllerSnowBlower : MonoBehaviour
 							Dependencies.hat.rigidbody.isKinematic = true;
 							// This branch also destroys every collider object under the snow
 							// container, which the complete branch does not.
-							Collider[] componentsInChildren2 = Dependencies.manager.gameNeve.SnowBlower.containerNeve.gameObject.GetComponentsInChildren<Collider>();
-							for (int j = 0; j < componentsInChildren2.Length; j++)
+							Collider[] collidersNeve = Dependencies.manager.gameNeve.SnowBlower.containerNeve.gameObject.GetComponentsInChildren<Collider>();
+							for (int j = 0; j < collidersNeve.Length; j++)
 							{
-								Destroy(componentsInChildren2[j].gameObject);
+								Destroy(collidersNeve[j].gameObject);
 							}
 							Dependencies.manager.camerasManager.cameraNeve.Visibilita(false);
 							Dependencies.manager.camerasManager.sceneCamera.gameObject.AddComponent<DepthOfField>();
@@ -417,13 +405,11 @@ public class ControllerSnowBlower : MonoBehaviour
 			this.premuto = false;
 			// Releasing hides the starting clump and stops particles and engine sound even when no
 			// snowing started.
-			bool flag3 = this.zollaIniziale.activeSelf;
-			if (flag3)
+			if (this.zollaIniziale.activeSelf)
 			{
 				this.zollaIniziale.SetActive(false);
 			}
-			bool flag4 = this.particelleNeve.isPlaying;
-			if (flag4)
+			if (this.particelleNeve.isPlaying)
 			{
 				this.particelleNeve.Stop();
 			}
