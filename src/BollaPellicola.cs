@@ -18,32 +18,28 @@ public class BollaPellicola : MonoBehaviour
 
 	public void Appari()
 	{
-		bool flag = !this.inizializzata;
-		if (flag)
+		if (!this.inizializzata)
 		{
 			this.Inizializza();
 			this.inizializzata = true;
 		}
 		// When the film is already shown and not inverted, every bubble after this one in the list
 		// is also shown.
-		bool flag2 = this.transizione.apparsa && this.transizione.materialePellicola.GetFloat("Invert") == 0f;
-		if (flag2)
+		if (this.transizione.apparsa && this.transizione.materialePellicola.GetFloat("Invert") == 0f)
 		{
 			this.transizione.AppariPellicola();
-			int num = this.transizione.bolle.IndexOf(this);
+			int indiceBolla = this.transizione.bolle.IndexOf(this);
 			for (int i = 0; i < this.transizione.bolle.Count; i++)
 			{
 				// If this bubble is the last in the list, none of the later ones are shown.
-				bool flag3 = i > num && num != this.transizione.bolle.Count - 1;
-				if (flag3)
+				if (i > indiceBolla && indiceBolla != this.transizione.bolle.Count - 1)
 				{
 					this.transizione.bolle[i].Appari();
 				}
 			}
 		}
 		// Position reset and sound happen only on the first appearance.
-		bool flag4 = !this.apparsa;
-		if (flag4)
+		if (!this.apparsa)
 		{
 			this.transizione.bollaPellicola.localPosition = this.posizioneIniziale;
 			AudioManager.Instance.Play(this.transizione.suono, volume: 1f);
@@ -61,8 +57,7 @@ public class BollaPellicola : MonoBehaviour
 		ltdescr.setEase(this.transizione.easingTransizione);
 		// The bubble whose name contains the list count takes the horizontal slide instead of the
 		// vertical drop.
-		bool flag5 = !this.gameObject.name.Contains(this.transizione.bolle.Count.ToString());
-		if (flag5)
+		if (!this.gameObject.name.Contains(this.transizione.bolle.Count.ToString()))
 		{
 			// Drop distance scales with sibling position: sibling index 2 moves down three film
 			// heights.
@@ -97,8 +92,7 @@ public class BollaPellicola : MonoBehaviour
 		base.transform.GetChild(0).GetComponent<SpriteRenderer>().color = color;
 		// Any bubble whose name lacks "1" slides up by one film height; only those with "1" play
 		// the sound and slide sideways.
-		bool flag = !base.gameObject.name.Contains("1");
-		if (flag)
+		if (!base.gameObject.name.Contains("1"))
 		{
 			LTDescr ltdescr = LeanTween.moveLocalY(this.transizione.bollaPellicola.gameObject, this.transizione.bollaPellicola.localPosition.y + this.transizione.ALTEZZA_PELLICOLA, this.transizione.TEMPO_TRANSIZIONE * 1.1f);
 			ltdescr.setEase(this.transizione.easingTransizione);
