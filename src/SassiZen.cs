@@ -85,9 +85,9 @@ public class SassiZen : MonoBehaviour
 	/// </summary>
 	public void Shake()
 	{
-		Camera component = Camera.main;
-		component.transform.rotation = new Quaternion(component.transform.rotation.x, component.transform.rotation.y, component.transform.rotation.z, component.transform.rotation.w);
-		component.transform.Rotate(UnityEngine.Random.Range(-360f * (1f + this.potenzaShake * 20f), 360f * (1f + this.potenzaShake * 20f)), UnityEngine.Random.Range(-360f * (1f + this.potenzaShake * 20f), 360f * (1f + this.potenzaShake * 20f)), UnityEngine.Random.Range(-360f * (1f + this.potenzaShake * 20f), 360f * (1f + this.potenzaShake * 20f)));
+		Camera cameraPrincipale = Camera.main;
+		cameraPrincipale.transform.rotation = new Quaternion(cameraPrincipale.transform.rotation.x, cameraPrincipale.transform.rotation.y, cameraPrincipale.transform.rotation.z, cameraPrincipale.transform.rotation.w);
+		cameraPrincipale.transform.Rotate(UnityEngine.Random.Range(-360f * (1f + this.potenzaShake * 20f), 360f * (1f + this.potenzaShake * 20f)), UnityEngine.Random.Range(-360f * (1f + this.potenzaShake * 20f), 360f * (1f + this.potenzaShake * 20f)), UnityEngine.Random.Range(-360f * (1f + this.potenzaShake * 20f), 360f * (1f + this.potenzaShake * 20f)));
 	}
 
 	public void EntraPietra()
@@ -166,12 +166,12 @@ public class SassiZen : MonoBehaviour
 
 	public void OnKeep(Tocco tocco)
 	{
-		Vector3 vector = tocco.posizioneMondo - this.offsetTocco;
+		Vector3 destinazione = tocco.posizioneMondo - this.offsetTocco;
 		// A fixed depth of 350 keeps the dragged stone on a single plane.
-		vector.z = 350f;
+		destinazione.z = 350f;
 		if (this.pietraPresa != null)
 		{
-			this.pietraPresa.transform.position = Vector3.Lerp(vector, this.pietraPresa.transform.position, 15f * Time.deltaTime);
+			this.pietraPresa.transform.position = Vector3.Lerp(destinazione, this.pietraPresa.transform.position, 15f * Time.deltaTime);
 		}
 	}
 
