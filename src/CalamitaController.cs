@@ -40,9 +40,9 @@ public class CalamitaController : MonoBehaviour
 			return;
 		}
 		this.calamita.eulerAngles = this.calamita.rotation.eulerAngles;
-		Transform transform = this.calamita;
+		Transform transformCalamita = this.calamita;
 		// A 360 degree turn about the local up axis leaves the rotation as it was.
-		transform.rotation = Quaternion.AngleAxis(360f, this.calamita.transform.TransformVector(Vector3.up)) * transform.rotation;
+		transformCalamita.rotation = Quaternion.AngleAxis(360f, this.calamita.transform.TransformVector(Vector3.up)) * transformCalamita.rotation;
 		// Spins 120 degrees per second around z, a full turn every 3 seconds.
 		Vector3 eulerAngles = this.calamita.eulerAngles + new Vector3(0f, 0f, Time.deltaTime * 360f / 3f);
 		this.calamita.eulerAngles = eulerAngles;
@@ -56,8 +56,8 @@ public class CalamitaController : MonoBehaviour
 			{
 				this.listaGranelliRigidbody[i].AddForce(distanza.normalized * 9.81f * this.potenzaCalamita, ForceMode.Acceleration);
 			}
-			Granello component = this.listaGranelli[i].GetComponent<Granello>();
-			component.enabled = this.isGirando;
+			Granello granello = this.listaGranelli[i].GetComponent<Granello>();
+			granello.enabled = this.isGirando;
 		}
 	}
 
@@ -89,8 +89,8 @@ public class CalamitaController : MonoBehaviour
 		{
 			AudioManager.Instance.UpdatedAudioSource(AudioManager.Instance.migliorSuonoRumoreSabbia, this.suonoSabbia);
 			AudioManager.Instance.UpdatedAudioSource(AudioManager.Instance.migliorAccessorioCalamita, this.suonoGiraCalamita);
-			ColorFade component = this.fader.GetComponent<ColorFade>();
-			component.Animate(0.6f, component.coloreBase, Color.black, 1f, this.fader, base.transform);
+			ColorFade colorFade = this.fader.GetComponent<ColorFade>();
+			colorFade.Animate(0.6f, colorFade.coloreBase, Color.black, 1f, this.fader, base.transform);
 			this.isGirando = true;
 			for (int i = 0; i < this.listaGranelli.Length; i++)
 			{
@@ -111,15 +111,15 @@ public class CalamitaController : MonoBehaviour
 		{
 			this.listaGranelli[i].SetActive(false);
 		}
-		int num = this.numeroGranelli - 1;
+		int indiceGranello = this.numeroGranelli - 1;
 		// Runs once per upper-half grain, and each pass pushes every rigidbody again.
-		while (num >= 0 && num >= this.numeroGranelli / 2)
+		while (indiceGranello >= 0 && indiceGranello >= this.numeroGranelli / 2)
 		{
 			for (int j = 0; j < this.listaGranelliRigidbody.Length; j++)
 			{
 				this.listaGranelliRigidbody[j].AddForce(Camera.main.transform.forward * Time.deltaTime * 0.1f, ForceMode.Acceleration);
 			}
-			num--;
+			indiceGranello--;
 		}
 	}
 
