@@ -48,12 +48,12 @@ public partial class ControllerTuscany : MonoBehaviour
 
 	private void Update()
 	{
-		bool flag = false;
+		bool corpoDisallineato = false;
 		// True when the visible body does not match the darkness overlay: the moon is off zero in
 		// daylight or the sun is off zero in the dark.
 		if ((this.luna.localPosition.z != 0f && !this.buio.enabled) || (this.sole.localPosition.z != 0f && this.buio.enabled))
 		{
-			flag = true;
+			corpoDisallineato = true;
 		}
 		if ((this.pernoOrologio.localEulerAngles.x != 0f && this.ore < 24f) || this.isSpostandoOra)
 		{
@@ -68,7 +68,7 @@ public partial class ControllerTuscany : MonoBehaviour
 			}
 			this.isSpostandoOra = true;
 		}
-		if (flag)
+		if (corpoDisallineato)
 		{
 			if (this.buio.enabled)
 			{
