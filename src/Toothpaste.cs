@@ -92,16 +92,16 @@ public class Toothpaste : MonoBehaviour
 		// A squeeze flattens the sector by 20: from its 10 at the start, two squeezes empty it.
 		this.settori[settorePremuto] -= 20f;
 		this.mesh.SetBlendShapeWeight(settorePremuto, this.settori[settorePremuto]);
-		int num = 0;
+		int settoriPieni = 0;
 		for (int i = 0; i < this.settori.Length; i++)
 		{
 			// The tube counts as empty once no sector stays above -18; that triggers the refill.
 			if (this.settori[i] > -18f)
 			{
-				num++;
+				settoriPieni++;
 			}
 		}
-		if (num == 0)
+		if (settoriPieni == 0)
 		{
 			StartCoroutine(FineTubo());
 			
