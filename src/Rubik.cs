@@ -338,11 +338,10 @@ public class Rubik : MonoBehaviour
         yield return new WaitForSeconds(secondiAttesa);
 
         mosseMescola--;
-        int i = UnityEngine.Random.Range(0, 2);
 
         // Both branches draw from the same four moves, so the outer choice does not change which
         // move comes out.
-        switch (i)
+        switch (UnityEngine.Random.Range(0, 2))
         {
             case 0:
                 {
