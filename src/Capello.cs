@@ -24,10 +24,10 @@ public class Capello : MonoBehaviour
 	{
 		meshRenderer.material = materialeCapelloTrasparente;
 		// GetComponentInChildren also searches this object itself.
-		AudioSource componentInChildren = GetComponentInChildren<AudioSource>();
-		if ((bool)componentInChildren)
+		AudioSource suono = GetComponentInChildren<AudioSource>();
+		if (suono)
 		{
-			componentInChildren.Play();
+			suono.Play();
 		}
 	}
 	/// <summary>
@@ -46,10 +46,10 @@ public class Capello : MonoBehaviour
 	}
 	public void Taglia()
 	{
-		AudioSource componentInChildren = GetComponentInChildren<AudioSource>();
-		if ((bool)componentInChildren)
+		AudioSource suono = GetComponentInChildren<AudioSource>();
+		if (suono)
 		{
-			componentInChildren.Stop();
+			suono.Stop();
 		}
 		meshRenderer.material = materialeCapelloTagliato;
 		tagliato = true;
@@ -59,8 +59,7 @@ public class Capello : MonoBehaviour
 		if (collider.name == "Palla")
 		{
 			// A ball level with or right of the parent pushes the bone by +3.5, otherwise by -3.5.
-			bool flag = collider.transform.position.x >= base.transform.parent.position.x;
-			dynamicBone.SetForce(flag ? 3.5f : (-3.5f));
+			dynamicBone.SetForce(collider.transform.position.x >= base.transform.parent.position.x ? 3.5f : (-3.5f));
 		}
 		// The closing scissors' collider cuts the strand it reaches.
 		else if (collider.gameObject == controller.colliderForbice)
