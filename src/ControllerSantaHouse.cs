@@ -232,16 +232,16 @@ public class ControllerSantaHouse : MonoBehaviour
 
     public void LetteraPresa(GameObject lettera)
     {
-        Letterina lettEra = PrendiLetterinaCorrispondente(lettera);
+        Letterina letterina = PrendiLetterinaCorrispondente(lettera);
 
 
         // Moving the letter to the extracted list, with a Contains check, keeps a second take of
         // the same letter from adding it twice.
-        listaLettereDaEstrarre.Remove(lettEra);
+        listaLettereDaEstrarre.Remove(letterina);
 
-        if (listaLettereEstratte.Contains(lettEra) == false)
+        if (listaLettereEstratte.Contains(letterina) == false)
         {
-            listaLettereEstratte.Add(lettEra);
+            listaLettereEstratte.Add(letterina);
         }
 
         lettera.GetComponent<AppariLetterine>().ScompariTutto();
