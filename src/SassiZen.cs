@@ -41,25 +41,25 @@ public class SassiZen : MonoBehaviour
 		{
 			if (!this.dragIniziato)
 			{
-				float angle = Math.RotationAngleWithPlane(new Plane(Vector3.up, new Vector3(0f, 0f, 0f)), Input.mousePosition);
-				float angle2 = Math.RotationAngleWithPlane(new Plane(this.pietraPresa.transform.forward, new Vector3(0f, 0f, 0f)), Input.mousePosition);
+				float angoloOrizzontale = Math.RotationAngleWithPlane(new Plane(Vector3.up, new Vector3(0f, 0f, 0f)), Input.mousePosition);
+				float angoloFrontale = Math.RotationAngleWithPlane(new Plane(this.pietraPresa.transform.forward, new Vector3(0f, 0f, 0f)), Input.mousePosition);
 				// The held stone is eased toward one of several facings, chosen from the pointer's
 				// angle to the horizontal plane and to the stone's forward plane.
-				if (Mathf.Approximately(angle, 25.5f) || angle >= 25.5f)
+				if (Mathf.Approximately(angoloOrizzontale, 25.5f) || angoloOrizzontale >= 25.5f)
 				{
 					this.pietraPresa.transform.rotation = Quaternion.Slerp(this.pietraPresa.transform.rotation, Quaternion.LookRotation(Vector3.up), 10f * Time.deltaTime);
 				}
 				else
 				{
-					if (Mathf.Approximately(angle, 44f) || angle <= 44f)
+					if (Mathf.Approximately(angoloOrizzontale, 44f) || angoloOrizzontale <= 44f)
 					{
 						this.pietraPresa.transform.rotation = Quaternion.Slerp(this.pietraPresa.transform.rotation, Quaternion.LookRotation(-Vector3.up), 10f * Time.deltaTime);
 					}
 					else
 					{
-						if (!Mathf.Approximately(angle2, 0f) && angle2 >= 0.1f)
+						if (!Mathf.Approximately(angoloFrontale, 0f) && angoloFrontale >= 0.1f)
 						{
-							if (angle2 <= -0.1f)
+							if (angoloFrontale <= -0.1f)
 							{
 								this.pietraPresa.transform.rotation = Quaternion.Slerp(this.pietraPresa.transform.rotation, Quaternion.LookRotation(this.pietraPresa.transform.right), 10f * Time.deltaTime);
 							}
