@@ -143,19 +143,19 @@ public class PallinaPingPong : MonoBehaviour
 				// modificatoreDirezione 0 aims straight, 1 follows the contact.
 				direzione = Vector3.Lerp(-(racchettaSud.transform.position - racchettaNord.transform.position).normalized, (transform.position - colliderToccato.transform.position).normalized, modificatoreDirezione);
 
-                Vector3 temp = racchettaCheHaColpito.direzionePrecedente;
+                Vector3 direzionePartenza = racchettaCheHaColpito.direzionePrecedente;
 
                 // A strong push, or a racket with no previous direction, discards the stored
                 // direction and uses the fresh one.
                 if (proiezioneVelocitaSuVettoreNormale.magnitude > 0.0185 || racchettaCheHaColpito.direzionePrecedente.magnitude == 0)
-                    temp = direzione;
+                    direzionePartenza = direzione;
 
                 // Pause first, then queue the current trajectory, and only then replace it.
                 // Reordering would queue the new curve instead.
                 tweenPallina.Pausa();
                 tweenPallina.Add(ref traiettoria);
             
-                traiettoria = new CurvaBezier(temp*arcoTraiettoria, direzione, racchettaCheHaColpito.GetVelocita * modificatorePotenza, altezzaArco, transform.position.y - coordinataPavimento);
+                traiettoria = new CurvaBezier(direzionePartenza*arcoTraiettoria, direzione, racchettaCheHaColpito.GetVelocita * modificatorePotenza, altezzaArco, transform.position.y - coordinataPavimento);
                 tweenPallina.PlayTween();
 
                 
