@@ -49,31 +49,27 @@ public partial class Bolla : MonoBehaviour
 	{
 		// Runs only when the shared index moves, so the shadow toggle happens once per advance,
 		// not every frame.
-		bool flag = this.treshold != (float)Bolla.indiceCorrente;
-		if (flag)
+		if (this.treshold != Bolla.indiceCorrente)
 		{
 			this.treshold = (float)Bolla.indiceCorrente;
 			// Shadows stay visible only for bubbles still ahead of or at the current index.
-			this.ombra.gameObject.SetActive((float)this.indice >= (float)Bolla.indiceCorrente);
+			this.ombra.gameObject.SetActive(this.indice >= Bolla.indiceCorrente);
 		}
 		// At index zero a bubble without a collider is removed with the shorter dissolve.
-		bool flag2 = (float)Bolla.indiceCorrente == 0f && this.col == null;
-		if (flag2)
+		if (Bolla.indiceCorrente == 0 && this.col == null)
 		{
 			this.Scompari();
 		}
-		bool flag3 = (float)this.indice == (float)Bolla.indiceCorrente;
-		if (flag3)
+		if (this.indice == Bolla.indiceCorrente)
 		{
 			// Layer mask 1 limits the point test to layer 0; only hits on layer 5 are then
 			// destroyed, after taking this bubble's animation speed.
 			foreach (Collider2D collider2D in Physics2D.OverlapPointAll(new Vector2(base.transform.position.x, base.transform.position.y), 1))
 			{
-				bool flag4 = collider2D.gameObject.layer == 5;
-				if (flag4)
+				if (collider2D.gameObject.layer == 5)
 				{
-					Bolla component = collider2D.gameObject.GetComponent<Bolla>();
-					component.velocitaAnimazione = this.velocitaAnimazione;
+					Bolla bollaColpita = collider2D.gameObject.GetComponent<Bolla>();
+					bollaColpita.velocitaAnimazione = this.velocitaAnimazione;
 					UnityEngine.Object.Destroy(collider2D.gameObject);
 				}
 			}
@@ -96,8 +92,7 @@ public partial class Bolla : MonoBehaviour
 			}
 			// When no Bolla with an active collider is left (popped ones, this one included, are
 			// still dissolving) the level is reported done.
-			bool flag5 = Bolla.ContaBolleAttive() == 0;
-			if (flag5)
+			if (Bolla.ContaBolleAttive() == 0)
 			{
 				GameManager.Instance.UnaLd();
 			}
@@ -122,7 +117,7 @@ public partial class Bolla : MonoBehaviour
 	{
 		global::UnityEngine.Debug.Log("Scompari");
 		// The delay grows by 5 ms per index, so higher-index bubbles finish later.
-		LeanTween.value(base.gameObject, new Action<float>(this.updateValueExampleCallback), 1f, 0f, this.tempoAnimazione + 0.005f * (float)this.indice).setEaseInBack().setOnComplete(delegate()
+		LeanTween.value(base.gameObject, this.updateValueExampleCallback, 1f, 0f, this.tempoAnimazione + 0.005f * (float)this.indice).setEaseInBack().setOnComplete(delegate()
 		{
 			UnityEngine.Object.Destroy(base.gameObject);
 		});
@@ -137,17 +132,17 @@ public partial class Bolla : MonoBehaviour
 	private void Scomparsa()
 	{
 		// Each index adds 0.05 s, e.g. index 10 adds half a second to tempoAnimazione.
-		float num = this.tempoAnimazione + 0.05f * (float)this.indice;
+		float durata = this.tempoAnimazione + 0.05f * (float)this.indice;
 		base.gameObject.GetComponent<Collider2D>().enabled = false;
-		foreach (GameObject gameObject in this.riflessi)
+		foreach (GameObject riflesso in this.riflessi)
 		{
-			gameObject.GetComponent<SpriteRenderer>().color = new Vector4(255f, 255f, 255f, 0f);
+			riflesso.GetComponent<SpriteRenderer>().color = new Vector4(255f, 255f, 255f, 0f);
 		}
-		LeanTween.value(base.gameObject, new Action<float>(this.updateValueExampleCallback), 1f, 0f, num).setEaseInBack().setOnComplete(delegate()
+		LeanTween.value(base.gameObject, this.updateValueExampleCallback, 1f, 0f, durata).setEaseInBack().setOnComplete(delegate()
 		{
 			UnityEngine.Object.Destroy(base.gameObject);
 		});
-		LeanTween.value(this.ombra.gameObject, new Action<float>(this.updateValueExampleCallback), 1f, 0f, num).setEaseInBack().setOnComplete(delegate()
+		LeanTween.value(this.ombra.gameObject, this.updateValueExampleCallback, 1f, 0f, durata).setEaseInBack().setOnComplete(delegate()
 		{
 			this.ombra.gameObject.SetActive(false);
 		});
