@@ -12,8 +12,7 @@ public class BottoneSwitch : MonoBehaviour
 	public void CambiaSprite()
 	{
 		// Any sprite other than spriteOn switches to spriteOn.
-		bool flag = this.immagine.sprite == this.spriteOn;
-		if (flag)
+		if (this.immagine.sprite == this.spriteOn)
 		{
 			this.immagine.sprite = this.spriteOff;
 		}
