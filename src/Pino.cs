@@ -25,15 +25,15 @@ public class Pino : MonoBehaviour
 			// Only balls behind this object on z and with a rigidbodyComp are pushed.
 			if (pallaNatale.transform.position.z < base.transform.position.z && pallaNatale.rigidbodyComp)
 			{
-				Vector3 vector;
+				Vector3 pesiAssi;
 				// Per-axis weights damp x and z. A direction of (0.6, 0.8, 0) becomes (0.45, 0.8,
 				// 0), no longer unit length.
-				vector = new Vector3(0.75f, 1f, 0.5f);
-				Vector3 normalized = (pallaNatale.transform.position - base.transform.position).normalized;
-				normalized.x *= vector.x;
-				normalized.y *= vector.y;
-				normalized.z *= vector.z;
-				pallaNatale.rigidbodyComp.AddForce(normalized * this.potenzaShake, ForceMode.VelocityChange);
+				pesiAssi = new Vector3(0.75f, 1f, 0.5f);
+				Vector3 direzione = (pallaNatale.transform.position - base.transform.position).normalized;
+				direzione.x *= pesiAssi.x;
+				direzione.y *= pesiAssi.y;
+				direzione.z *= pesiAssi.z;
+				pallaNatale.rigidbodyComp.AddForce(direzione * this.potenzaShake, ForceMode.VelocityChange);
 			}
 		}
 	}
@@ -50,9 +50,8 @@ public class Pino : MonoBehaviour
 		this.pallaRigid = palla.GetComponent<Rigidbody>();
 		// Velocities are zeroed and gravity turned off so the ball stays where OnKeep drives it.
 		this.pallaRigid.velocity = Vector3.zero;
-		Rigidbody rigidbody = this.pallaRigid;
 		Vector3 vector = Vector3.zero;
-		rigidbody.angularVelocity = vector;
+		this.pallaRigid.angularVelocity = vector;
 		this.pallaRigid.velocity = vector;
 		this.pallaRigid.useGravity = false;
 		AudioManager.Instance.RiproduciSuonoLoop(this.suonoPallinaAttaccata);
@@ -95,26 +94,26 @@ public class Pino : MonoBehaviour
 		this.pallaRigid.isKinematic = true;
 		// Pixel deltas scale to 6.3 world units per screen width and 11.2 per height. 540 px on a
 		// 1080-wide screen gives 3.15.
-		Vector3 vector = new Vector3(tocco.posizioneMondo.x + tocco.deltaPosizioneSchermo.x / Screen.width * 6.3f, base.transform.position.y - tocco.deltaPosizioneSchermo.y / Screen.height * 11.2f, tocco.posizioneMondo.z);
-		if (vector.x > 3f)
+		Vector3 destinazione = new Vector3(tocco.posizioneMondo.x + tocco.deltaPosizioneSchermo.x / Screen.width * 6.3f, base.transform.position.y - tocco.deltaPosizioneSchermo.y / Screen.height * 11.2f, tocco.posizioneMondo.z);
+		if (destinazione.x > 3f)
 		{
-			vector.x = 3f;
+			destinazione.x = 3f;
 		}
-		if (vector.x < -3f)
+		if (destinazione.x < -3f)
 		{
-			vector.x = -3f;
+			destinazione.x = -3f;
 		}
 		// x is kept within [-3, 3] and z is fixed at 0.2.
-		vector.z = 0.2f;
+		destinazione.z = 0.2f;
 		AudioManager.Instance.Play(this.suonoCambioPosizione, waitForComplete: true);
-		Vector3 vector2 = vector - this.pallaRigid.position;
+		Vector3 scostamento = destinazione - this.pallaRigid.position;
 		// Beyond 0.3 units the speed is capped at 10. Closer, it is proportional: 0.2 away gives
 		// 2.
-		if (vector2.magnitude > 0.3f)
+		if (scostamento.magnitude > 0.3f)
 		{
-			this.pallaRigid.velocity = vector2.normalized * 10f;
+			this.pallaRigid.velocity = scostamento.normalized * 10f;
 			return;
 		}
-		this.pallaRigid.velocity = vector2 * 10f;
+		this.pallaRigid.velocity = scostamento * 10f;
 	}
 }
