@@ -30,13 +30,11 @@ public class ControllerSega : MonoBehaviour
 		{
 			// Lerp factor 10 * deltaTime closes about a sixth of the gap per frame at 60 fps (10 /
 			// 60); above 1, at under 10 fps, Lerp clamps and the pivot snaps.
-			Vector3 position = new Vector3(this.pernoCamera.position.x, Mathf.Lerp(this.pernoCamera.position.y, this.pernoCameraSu.position.y, 10f * Time.deltaTime), this.pernoCamera.position.z);
-			this.pernoCamera.position = position;
+			this.pernoCamera.position = new Vector3(this.pernoCamera.position.x, Mathf.Lerp(this.pernoCamera.position.y, this.pernoCameraSu.position.y, 10f * Time.deltaTime), this.pernoCamera.position.z);
 		}
 		else if (this.sega.position.y > this.pernoCameraGiu.position.y)
 		{
-			Vector3 position2 = new Vector3(this.pernoCamera.position.x, Mathf.Lerp(this.pernoCamera.position.y, this.pernoCameraGiu.position.y, 10f * Time.deltaTime), this.pernoCamera.position.z);
-			this.pernoCamera.position = position2;
+			this.pernoCamera.position = new Vector3(this.pernoCamera.position.x, Mathf.Lerp(this.pernoCamera.position.y, this.pernoCameraGiu.position.y, 10f * Time.deltaTime), this.pernoCamera.position.z);
 		}
 	}
 
