@@ -145,9 +145,9 @@ public partial class ControllerPadella : MonoBehaviour
 
         this.uovoGuscio.SetActive(true);
 
-		Rigidbody component = this.uovoGuscioSu.GetComponent<Rigidbody>();
+		Rigidbody rigidGuscioSu = this.uovoGuscioSu.GetComponent<Rigidbody>();
 
-		Rigidbody component2 = this.uovoGuscioGiu.GetComponent<Rigidbody>();
+		Rigidbody rigidGuscioGiu = this.uovoGuscioGiu.GetComponent<Rigidbody>();
 
 		float t = Time.time;
 
@@ -165,7 +165,7 @@ public partial class ControllerPadella : MonoBehaviour
 		this.uovoGuscioSu.transform.position = this.posizioneFinaleGuscioUovo.position;
 
 		// Physics is released only after the slide, so gravity does not fight the scripted move.
-		component.isKinematic = false;
+		rigidGuscioSu.isKinematic = false;
 
 		yield return new WaitForSeconds(0.1f);
 
@@ -183,7 +183,7 @@ public partial class ControllerPadella : MonoBehaviour
 		// from the same place.
 		this.uovoGuscioGiu.transform.position = this.uovoGuscioSu.transform.position;
 
-		component2.isKinematic = false;
+		rigidGuscioGiu.isKinematic = false;
 
 		yield break;
 	}
@@ -227,11 +227,11 @@ public partial class ControllerPadella : MonoBehaviour
 		{
 			// This is the unit direction from the pan to the butter. It divides by zero if the two
 			// positions are the same.
-			Vector3 vector = (this.panettoRigid.transform.position - this.transform.position) / (this.panettoRigid.transform.position - this.transform.position).magnitude;
+			Vector3 direzione = (this.panettoRigid.transform.position - this.transform.position) / (this.panettoRigid.transform.position - this.transform.position).magnitude;
 			
 			// The force grows with the z distance between them and is scaled by deltaTime, so it
 			// stays frame-rate independent.
-			this.panettoRigid.AddForce(vector * Mathf.Abs(this.transform.position.z - this.panettoRigid.transform.position.z) * 100f * Time.deltaTime);
+			this.panettoRigid.AddForce(direzione * Mathf.Abs(this.transform.position.z - this.panettoRigid.transform.position.z) * 100f * Time.deltaTime);
 
 			yield return new WaitForEndOfFrame();
 		}
@@ -249,9 +249,9 @@ public partial class ControllerPadella : MonoBehaviour
 
         this.suonoSfrigolio.enabled = false;
 
-		MeshRenderer component = this.scriptCheDisegna.gameObject.GetComponent<MeshRenderer>();
+		MeshRenderer rendererPadella = this.scriptCheDisegna.gameObject.GetComponent<MeshRenderer>();
 
-		foreach (Material material in component.materials)
+		foreach (Material material in rendererPadella.materials)
 		{
 			// Only the first material with this instance name has its cooking value cleared.
 			if (material.name == "PadellaSotto (Instance)")
@@ -304,9 +304,9 @@ public partial class ControllerPadella : MonoBehaviour
 		{
 			foreach (object obj in this.scriptOssa.particleToSpawn.transform)
 			{
-				Transform transform = (Transform)obj;
+				Transform particella = (Transform)obj;
 
-				Destroy(transform.gameObject);
+				Destroy(particella.gameObject);
 			}
 		}
 
