@@ -31,7 +31,7 @@ public class CameraOrbita : MonoBehaviour
 		// speed; its duration scales by that ratio.
 		if (this.inerzia && this.modificatore >= this.velocitaRotazione / 2f)
 		{
-			float num = this.modificatore / this.velocitaRotazione;
+			float rapporto = this.modificatore / this.velocitaRotazione;
 			DG.Tweening.Tween tween = this.tweenInerzia;
 			if (tween != null)
 			{
@@ -42,7 +42,7 @@ public class CameraOrbita : MonoBehaviour
 				// Each tween step adds a rotation rather than setting one, so the eased value acts
 				// as a per-frame increment.
 				this.Ruota(vettore * this.velocitaRotazione);
-			}, new Vector2(tocco.deltaPosizioneSchermo.y, -tocco.deltaPosizioneSchermo.x), this.durataInerzia * num).SetEase(this.curvaInerzia);
+			}, new Vector2(tocco.deltaPosizioneSchermo.y, -tocco.deltaPosizioneSchermo.x), this.durataInerzia * rapporto).SetEase(this.curvaInerzia);
 		}
 	}
 
