@@ -81,8 +81,8 @@ public class Balloons : MonoBehaviour
         this.GonfiaPalloncino();
         // With durataPompaggio 2 each touch adds at most 0.5, scaled down by the frame time; zero
         // gives an infinite step.
-        float num = 1f / this.durataPompaggio;
-        this.valorePompa += Mathf.Lerp(0f, num, Time.deltaTime * this.velocitaPressionePompa);
+        float passoMassimo = 1f / this.durataPompaggio;
+        this.valorePompa += Mathf.Lerp(0f, passoMassimo, Time.deltaTime * this.velocitaPressionePompa);
         this.particelle.Emit(1);
     }
 
