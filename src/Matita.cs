@@ -150,7 +150,7 @@ public partial class Matita : MonoBehaviour
 
         if (tocco.tipoTocco == Tocco.TipoTocco.Keep)
         {
-            Vector3 bersaglio = (Vector3)tocco.posizioneMondo - centroAngolo.position;
+            Vector3 bersaglio = tocco.posizioneMondo - centroAngolo.position;
 
             angolo = Vector3.SignedAngle(centroAngolo.up, bersaglio, Vector3.forward);
 
@@ -158,7 +158,7 @@ public partial class Matita : MonoBehaviour
 
             // Only moves of more than 2 degrees around the pivot count, which filters jitter;
             // Vector3.Angle is never negative, so the second test never holds.
-            if ((Vector3.Angle((Vector3)oldTocco.posizioneMondo - centroAngolo.position, (Vector3)tocco.posizioneMondo - centroAngolo.position) > 2 || Vector3.Angle((Vector3)oldTocco.posizioneMondo - centroAngolo.position, (Vector3)tocco.posizioneMondo - centroAngolo.position) < -2) && oldTocco.posizioneMondo != tocco.posizioneMondo)
+            if ((Vector3.Angle(oldTocco.posizioneMondo - centroAngolo.position, tocco.posizioneMondo - centroAngolo.position) > 2 || Vector3.Angle(oldTocco.posizioneMondo - centroAngolo.position, tocco.posizioneMondo - centroAngolo.position) < -2) && oldTocco.posizioneMondo != tocco.posizioneMondo)
             {
 
                 float a = GeometryUtility.Area(centroAngolo.position, oldTocco.posizioneMondo, tocco.posizioneMondo);
@@ -167,7 +167,7 @@ public partial class Matita : MonoBehaviour
                 float angolo = 2 * Mathf.Asin(Mathf.Sqrt(a));
                 girataAttuale += angolo;
                 // The sharpening check uses the previous touch angle, not the current one.
-                Tempera(Vector3.SignedAngle(centroAngolo.up, (Vector3)oldTocco.posizioneMondo - centroAngolo.position, Vector3.forward));
+                Tempera(Vector3.SignedAngle(centroAngolo.up, oldTocco.posizioneMondo - centroAngolo.position, Vector3.forward));
                 oldTocco = Istantanea(tocco);
             }
         }
