@@ -47,16 +47,16 @@ namespace CalveNor.Shared.Utils
         public static T GetRandomItem<T>(List<T> list)
         {
             // An empty list gives Range(0,0)=0, and indexing it throws.
-            var grid = UnityEngine.Random.Range(0, list.Count);
-            return list[grid];
+            var index = UnityEngine.Random.Range(0, list.Count);
+            return list[index];
         }
         
         // ランダムに値を返して削除する
         public static T RemoveRandomItem<T>(List<T> list)
         {
-            var grid = UnityEngine.Random.Range(0, list.Count);
-            T item = list[grid];
-            list.RemoveAt(grid);
+            var index = UnityEngine.Random.Range(0, list.Count);
+            T item = list[index];
+            list.RemoveAt(index);
             return item;
         }
         
