@@ -165,7 +165,7 @@ public class ControllerPopIt : MonoBehaviour
         float mapping(float value, float oldMin, float oldMax, float newMin, float newMax)
         {
             Debug.Log(value);
-            return (value - oldMin)/(float)(oldMax - oldMin) * (newMax - newMin) + newMin;
+            return (value - oldMin)/(oldMax - oldMin) * (newMax - newMin) + newMin;
         }
     }
     
