@@ -98,8 +98,8 @@ public class Balloons : MonoBehaviour
     {
         yield return new WaitForSeconds(this.sogliaTempoPompa);
         // Without an AudioSource child the press is just cancelled, with no sound and no score.
-        AudioSource componentInChildren = base.GetComponentInChildren<AudioSource>();
-        if (componentInChildren == null)
+        AudioSource sorgenteAudio = base.GetComponentInChildren<AudioSource>();
+        if (sorgenteAudio == null)
         {
             this.pompaGiu = false;
             base.StopAllCoroutines();
@@ -109,9 +109,9 @@ public class Balloons : MonoBehaviour
             // The shown number mixes Time.time with realtimeSinceStartup, two different clocks.
             double timerPompaGiu = (double)this.timerPompaGiu;
             double realtimeSinceStartup = (double)Time.realtimeSinceStartup;
-            componentInChildren.transform.parent.position = Camera.main.transform.position;
+            sorgenteAudio.transform.parent.position = Camera.main.transform.position;
             // suonoPompa must not be empty, or the index falls out of range.
-            componentInChildren.PlayOneShot(this.suonoPompa[UnityEngine.Random.Range(0, this.suonoPompa.Length)]);
+            sorgenteAudio.PlayOneShot(this.suonoPompa[UnityEngine.Random.Range(0, this.suonoPompa.Length)]);
             this.pallonciniScoppiati++;
             this.scrittaPunti.text = string.Concat(new object[]
             {
