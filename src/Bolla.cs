@@ -5,7 +5,7 @@ public partial class Bolla : MonoBehaviour
 {
 	public float velocitaAnimazione;
 
-	private float treshold;
+	private float ultimoIndiceVisto;
 
 	public int indice;
 
@@ -49,9 +49,9 @@ public partial class Bolla : MonoBehaviour
 	{
 		// Runs only when the shared index moves, so the shadow toggle happens once per advance,
 		// not every frame.
-		if (this.treshold != Bolla.indiceCorrente)
+		if (this.ultimoIndiceVisto != Bolla.indiceCorrente)
 		{
-			this.treshold = (float)Bolla.indiceCorrente;
+			this.ultimoIndiceVisto = (float)Bolla.indiceCorrente;
 			// Shadows stay visible only for bubbles still ahead of or at the current index.
 			this.ombra.gameObject.SetActive(this.indice >= Bolla.indiceCorrente);
 		}
