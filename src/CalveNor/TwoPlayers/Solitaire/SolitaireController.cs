@@ -315,11 +315,9 @@ namespace CalveNor.TwoPlayers.Solitaire
             {
                 // If no card accepts the move, the cards go to the suit's target pile. Failing
                 // that, they go to the big pile.
-                bool flag = card == null;
-                if (flag)
+                if (card == null)
                 {
-                    bool flag2 = targetPile != null;
-                    if (flag2)
+                    if (targetPile != null)
                     {
                         targetPile.Insert(a);
                     }
@@ -338,9 +336,8 @@ namespace CalveNor.TwoPlayers.Solitaire
         public Pile GetAvailablePile(Card card, bool draggingMultipleCards = false)
         {
             // An ace is only ever offered its suit's target pile, which may be null.
-            bool flag = card.info.number == 1;
             Pile result;
-            if (flag)
+            if (card.info.number == 1)
             {
                 result = GetPossibleTargetPile(card.info);
             }
@@ -385,8 +382,7 @@ namespace CalveNor.TwoPlayers.Solitaire
         {
             // Win condition: the big pile is empty and every target pile is filled.
             // isEnding keeps the routine from starting twice.
-            bool flag = !isEnding && bigPile.IsEmpty() && Array.TrueForAll(targetPiles, (TargetPile x) => x.IsFilled());
-            if (flag)
+            if (!isEnding && bigPile.IsEmpty() && Array.TrueForAll(targetPiles, (TargetPile x) => x.IsFilled()))
             {
                 StartCoroutine(EndAnimationRoutine());
             }
@@ -398,24 +394,24 @@ namespace CalveNor.TwoPlayers.Solitaire
             yield return new WaitForSeconds(winAnimationDelay);
             for (int i = 0; i < 200; i++)
             {
-                float num = UnityEngine.Random.Range(1f, 10f);
+                float travel = UnityEngine.Random.Range(1f, 10f);
                 // Spawn x falls in -13.5..13.5 and y in -6.75..6.75, because both ranges are
                 // scaled by 0.45.
-                GameObject particle = UnityEngine.Object.Instantiate<GameObject>(winParticle, new Vector3(UnityEngine.Random.Range(-30f, 30f), UnityEngine.Random.Range(-15f, 15f), 0f) * 0.45f, Quaternion.Euler(0f, 0f, UnityEngine.Random.Range(0f, 360f))) as GameObject;
+                GameObject particle = UnityEngine.Object.Instantiate<GameObject>(winParticle, new Vector3(UnityEngine.Random.Range(-30f, 30f), UnityEngine.Random.Range(-15f, 15f), 0f) * 0.45f, Quaternion.Euler(0f, 0f, UnityEngine.Random.Range(0f, 360f)));
                 particle.SetActive(true);
                 // The integer Range excludes its maximum, so indices 0..12 are used. numberSprites
                 // needs at least 13 entries.
                 particle.GetComponent<SpriteRenderer>().sprite = numberSprites[UnityEngine.Random.Range(0, 13)];
                 particle.GetComponent<SpriteRenderer>().color = (UnityEngine.Random.Range(0, 2) == 0) ? redColor : blackColor;
-                float a = UnityEngine.Random.Range(2f, 10f);
+                float gap = UnityEngine.Random.Range(2f, 10f);
 
                 // The gap between spawns is 2/30..10/30 s, about 0.07..0.33 s. Each particle sits
                 // still during this wait.
-                yield return new WaitForSeconds(a / 30f);
-                // The relative move goes num*1..1.5 right and num*2..3 down. For num 10 that is up
+                yield return new WaitForSeconds(gap / 30f);
+                // The relative move goes travel*1..1.5 right and travel*2..3 down. For travel 10 that is up
                 // to 15 right and 30 down. It starts after 0.3 s, lasts 1 s, and then the particle
                 // is destroyed.
-                particle.transform.DOMove(new Vector3(num * UnityEngine.Random.Range(1, 1.5f), num * -UnityEngine.Random.Range(4, 6f) / 2, 0f), 1f, false).SetDelay(0.3f).SetRelative(true).SetEase(accelerationCurve).OnComplete(delegate
+                particle.transform.DOMove(new Vector3(travel * UnityEngine.Random.Range(1, 1.5f), travel * -UnityEngine.Random.Range(4, 6f) / 2, 0f), 1f, false).SetDelay(0.3f).SetRelative(true).SetEase(accelerationCurve).OnComplete(delegate
                 {
                     UnityEngine.Object.Destroy(particle);
                 });
