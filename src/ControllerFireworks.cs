@@ -35,10 +35,10 @@ public class ControllerFireworks : MonoBehaviour
 
 	public void PoolSystemScieInizializzato()
 	{
-		PoolSystemInitializers component = GetComponent<PoolSystemInitializers>();
+		PoolSystemInitializers inizializzatori = GetComponent<PoolSystemInitializers>();
 		foreach (SciaFirework sciaFirework in this.poolScie.GetArrayFromPool<SciaFirework>())
 		{
-			component.InitScia(sciaFirework);
+			inizializzatori.InitScia(sciaFirework);
 		}
 		this.scieInizializzate = true;
 	}
@@ -69,17 +69,17 @@ public class ControllerFireworks : MonoBehaviour
 		{
 			for (int j = 0; j < associazioniToccoScia.scia.posizioni.Count; j++)
 			{
-				PositionAgeData value = associazioniToccoScia.scia.posizioni[j];
+				PositionAgeData punto = associazioniToccoScia.scia.posizioni[j];
 				// Points less than 0.05 seconds old are written back, and older points are dropped
 				// from the trail.
-				bool flag = Time.time - value.timeStamp < 0.05f;
+				bool puntoRecente = Time.time - punto.timeStamp < 0.05f;
 				// The age is 1 until 0.05 seconds, then falls to 0 over 0.66 seconds. For example,
 				// 0.38 seconds gives 1 - 0.33/0.66 = 0.5. Younger points give values above 1,
 				// which are clamped to 1.
-				value.age = Mathf.Clamp01(1f - (Time.time - value.timeStamp - 0.05f) / 0.66f);
-				if (flag)
+				punto.age = Mathf.Clamp01(1f - (Time.time - punto.timeStamp - 0.05f) / 0.66f);
+				if (puntoRecente)
 				{
-					associazioniToccoScia.scia.posizioni[j] = value;
+					associazioniToccoScia.scia.posizioni[j] = punto;
 				}
 				else
 				{
@@ -105,30 +105,30 @@ public class ControllerFireworks : MonoBehaviour
 		// right, down and up, all projected at depth 6 from the main camera.
 		for (int i = 0; i < 5; i++)
 		{
-			Vector3 vector = tocco.posizioneMondo;
+			Vector3 posizione = tocco.posizioneMondo;
 			if (i == 0)
 			{
-				vector = Camera.main.ScreenToWorldPoint(new Vector3(tocco.posizioneSchermo.x, tocco.posizioneSchermo.y, 6f));
+				posizione = Camera.main.ScreenToWorldPoint(new Vector3(tocco.posizioneSchermo.x, tocco.posizioneSchermo.y, 6f));
 			}
 			else if (i == 1)
 			{
-				vector = Camera.main.ScreenToWorldPoint(new Vector3(tocco.posizioneSchermo.x - 50f, tocco.posizioneSchermo.y, 6f));
+				posizione = Camera.main.ScreenToWorldPoint(new Vector3(tocco.posizioneSchermo.x - 50f, tocco.posizioneSchermo.y, 6f));
 			}
 			else if (i == 2)
 			{
-				vector = Camera.main.ScreenToWorldPoint(new Vector3(tocco.posizioneSchermo.x + 50f, tocco.posizioneSchermo.y, 6f));
+				posizione = Camera.main.ScreenToWorldPoint(new Vector3(tocco.posizioneSchermo.x + 50f, tocco.posizioneSchermo.y, 6f));
 			}
 			else if (i == 3)
 			{
-				vector = Camera.main.ScreenToWorldPoint(new Vector3(tocco.posizioneSchermo.x, tocco.posizioneSchermo.y - 50f, 6f));
+				posizione = Camera.main.ScreenToWorldPoint(new Vector3(tocco.posizioneSchermo.x, tocco.posizioneSchermo.y - 50f, 6f));
 			}
 			else if (i == 4)
 			{
-				vector = Camera.main.ScreenToWorldPoint(new Vector3(tocco.posizioneSchermo.x, tocco.posizioneSchermo.y + 50f, 6f));
+				posizione = Camera.main.ScreenToWorldPoint(new Vector3(tocco.posizioneSchermo.x, tocco.posizioneSchermo.y + 50f, 6f));
 			}
 			// The firework goes off as the pool activates it (FuocoArtificiale.OnEnable).
-			FuocoArtificiale component = this.poolFuochiArtificiali.Istanzia(vector).GetComponent<FuocoArtificiale>();
-			component.transform.position = vector;
+			FuocoArtificiale fuoco = this.poolFuochiArtificiali.Istanzia(posizione).GetComponent<FuocoArtificiale>();
+			fuoco.transform.position = posizione;
 		}
 	}
 
@@ -209,19 +209,19 @@ public class ControllerFireworks : MonoBehaviour
 		// Only trails idle for at least 2.5 seconds qualify, and an empty trail counts as exactly
 		// 2.5. The longest idle one wins, ties go to the later trail, and null is returned when
 		// none qualify.
-		float num = 2.5f;
+		float tempoInattivoMassimo = 2.5f;
 		foreach (SciaFirework sciaFirework in this.scie)
 		{
 			if (!(sciaFirework.material == null) && sciaFirework.DaColorareBianca())
 			{
-				float num2 = 2.5f;
+				float tempoInattivo = 2.5f;
 				if (sciaFirework.posizioni.Count > 0)
 				{
-					num2 = Time.time - sciaFirework.posizioni[sciaFirework.posizioni.Count - 1].timeStamp;
+					tempoInattivo = Time.time - sciaFirework.posizioni[sciaFirework.posizioni.Count - 1].timeStamp;
 				}
-				if (num2 >= num)
+				if (tempoInattivo >= tempoInattivoMassimo)
 				{
-					num = num2;
+					tempoInattivoMassimo = tempoInattivo;
 					result = sciaFirework;
 				}
 			}
