@@ -54,42 +54,40 @@ public class TestaJackAudio : MonoBehaviour
 			// plane.
 			worldPoint.z = (mousePosition.z = 0.25f);
 			screenHandle.y = worldPoint.y;
-			Vector3 vector = this.controller.mainCamera.ScreenToWorldPoint(mousePosition);
-			Vector3 a = this.controller.mainCamera.ScreenToWorldPoint(screenHandle);
-			Vector3 vector2 = a - vector;
-			Vector3 vector3 = worldPoint;
-			vector3.z += Mathf.Clamp(Vector3.Dot(this.controller.mainCamera.transform.right, this.controller.cameraRight.forward), -1f, 0f);
-			vector3 = this.controller.mainCamera.ScreenToWorldPoint(vector3);
+			Vector3 puntoMouse = this.controller.mainCamera.ScreenToWorldPoint(mousePosition);
+			Vector3 puntoManiglia = this.controller.mainCamera.ScreenToWorldPoint(screenHandle);
+			Vector3 scartoVerticale = puntoManiglia - puntoMouse;
+			Vector3 puntoTesta = worldPoint;
+			puntoTesta.z += Mathf.Clamp(Vector3.Dot(this.controller.mainCamera.transform.right, this.controller.cameraRight.forward), -1f, 0f);
+			puntoTesta = this.controller.mainCamera.ScreenToWorldPoint(puntoTesta);
 			// Within 0.05 of the pointer the handles are left as they are, which avoids jitter
 			// near the target.
-			if (Vector3.Distance(this.controller.mainCamera.ScreenToWorldPoint(Input.mousePosition), vector3) > 0.05f)
+			if (Vector3.Distance(this.controller.mainCamera.ScreenToWorldPoint(Input.mousePosition), puntoTesta) > 0.05f)
 			{
 				// While plugged into a socket the head stays put and only the rear handle follows.
 				if (this.incavo == null)
 				{
-					this.manigliaTesta.position = vector3;
+					this.manigliaTesta.position = puntoTesta;
 				}
-				Vector3 vector4 = this.manigliaIndietro.position - this.manigliaTesta.position;
+				Vector3 direzioneCavo = this.manigliaIndietro.position - this.manigliaTesta.position;
 				Vector3 from = Input.mousePosition - worldPoint;
-				Vector3 vector5 = Vector3.Cross(from, worldPoint);
-				float num = Vector3.SignedAngle((this.controller.mainCamera.transform.position - vector4).normalized, (this.controller.mainCamera.transform.position - vector2).normalized, this.controller.mainCamera.transform.right);
-				float y = Mathf.Clamp(Vector3.Dot(position, vector2), -1f, 1f);
+				Vector3 latoPuntatore = Vector3.Cross(from, worldPoint);
+				float angolo = Vector3.SignedAngle((this.controller.mainCamera.transform.position - direzioneCavo).normalized, (this.controller.mainCamera.transform.position - scartoVerticale).normalized, this.controller.mainCamera.transform.right);
+				float y = Mathf.Clamp(Vector3.Dot(position, scartoVerticale), -1f, 1f);
 				// The angle sign flips with which side of the target the pointer lies on.
-				if (vector5.z > 0f)
+				if (latoPuntatore.z > 0f)
 				{
-					num *= -1f;
+					angolo *= -1f;
 				}
 				if (this.incavo != null)
 				{
-					Transform transform = this.manigliaIndietro;
-					transform.position = Vector3.Lerp(this.manigliaIndietro.position, worldPoint, Time.deltaTime * 10f);
+					this.manigliaIndietro.position = Vector3.Lerp(this.manigliaIndietro.position, worldPoint, Time.deltaTime * 10f);
 				}
 				else
 				{
-					Transform transform2 = this.manigliaIndietro;
-					transform2.position = Vector3.Lerp(this.manigliaIndietro.position, this.posizioneCheckSphere.position + this.posizioneCheckSphere.forward * -2f, Time.deltaTime * 10f);
+					this.manigliaIndietro.position = Vector3.Lerp(this.manigliaIndietro.position, this.posizioneCheckSphere.position + this.posizioneCheckSphere.forward * -2f, Time.deltaTime * 10f);
 				}
-				float y2 = -num * y;
+				float y2 = -angolo * y;
 				this.manigliaIndietro.rotation = Quaternion.Lerp(this.manigliaIndietro.rotation, Quaternion.Euler(0f, y2, 0f) * this.posizioneCheckSphere.rotation * Quaternion.Euler(0f, 90f, 0f), Time.deltaTime * 10f);
 				// While plugged in, the socket box casts below are skipped.
 				if (this.incavo != null)
@@ -107,7 +105,7 @@ public class TestaJackAudio : MonoBehaviour
 				else
 				{
 					this.manigliaTesta.rotation = Quaternion.Lerp(this.manigliaTesta.rotation, this.manigliaIndietro.rotation, 50f * Time.deltaTime);
-					this.manigliaTesta.position = Vector3.Lerp(this.manigliaTesta.position, vector3, Time.deltaTime * 10f);
+					this.manigliaTesta.position = Vector3.Lerp(this.manigliaTesta.position, puntoTesta, Time.deltaTime * 10f);
 				}
 				// A shorter cast decides whether the rear handle may chase the target quickly at
 				// rate 15.
