@@ -46,11 +46,11 @@ public class TorreHanoi : MonoBehaviour
 		this.listaDischi = new DiscoHanoi[this.posizioniDischi.Length];
 		for (int j = 0; j < this.posizioniDischi.Length; j++)
 		{
-			GameObject gameObject = new GameObject("Posizione Torre " + this.numeroTorre.ToString() + " " + j.ToString());
-			DiscoHanoi item = gameObject.AddComponent<DiscoHanoi>();
-			gameObject.transform.SetParent(this.rootBase);
-			gameObject.transform.localPosition = this.posizioniDischi[j];
-			this.listaDischi[j] = item;
+			GameObject oggettoPosizione = new GameObject("Posizione Torre " + this.numeroTorre.ToString() + " " + j.ToString());
+			DiscoHanoi segnaposto = oggettoPosizione.AddComponent<DiscoHanoi>();
+			oggettoPosizione.transform.SetParent(this.rootBase);
+			oggettoPosizione.transform.localPosition = this.posizioniDischi[j];
+			this.listaDischi[j] = segnaposto;
 		}
         this.rootBase.localScale = Vector3.one;
 	}
@@ -61,12 +61,12 @@ public class TorreHanoi : MonoBehaviour
 		// 0.7 + 0.25i, e.g. 1.45 for i = 3.
 		for (int i = numeroPiani; i > 0; i--)
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.controllerLivello.prefabDisco, this.controllerLivello.containerDischi);
-			DiscoHanoi component = gameObject.GetComponent<DiscoHanoi>();
-			component.Spawnato();
-			component.numeroDisco = i;
-			gameObject.transform.localScale = new Vector3(0.7f + (float)i * 0.25f, 0.15f, 0.7f + (float)i * 0.25f);
-			this.AggiungiDisco(component);
+			GameObject oggettoDisco = UnityEngine.Object.Instantiate(this.controllerLivello.prefabDisco, this.controllerLivello.containerDischi);
+			DiscoHanoi disco = oggettoDisco.GetComponent<DiscoHanoi>();
+			disco.Spawnato();
+			disco.numeroDisco = i;
+			oggettoDisco.transform.localScale = new Vector3(0.7f + (float)i * 0.25f, 0.15f, 0.7f + (float)i * 0.25f);
+			this.AggiungiDisco(disco);
 		}
 	}
 
@@ -116,10 +116,10 @@ public class TorreHanoi : MonoBehaviour
 	public DiscoHanoi PrendiDiscoInCima()
 	{
 		// The top disc sits one position below the first free one; on a full peg it is slot 0.
-		int num = this.CalcolaPosizioneDisco();
-		if (num != 0)
+		int posizioneLibera = this.CalcolaPosizioneDisco();
+		if (posizioneLibera != 0)
 		{
-			DiscoHanoi discoHanoi = this.listaDischi[num < 0 ? 0 : this.listaDischi.Length - num];
+			DiscoHanoi discoHanoi = this.listaDischi[posizioneLibera < 0 ? 0 : this.listaDischi.Length - posizioneLibera];
 			this.TogliDisco(discoHanoi);
 			return discoHanoi;
 		}
@@ -154,16 +154,16 @@ public class TorreHanoi : MonoBehaviour
 	{
 		// Top-down walk; each disc must have a lower number than the one seen before it, with 20
 		// as a ceiling above any disc.
-		int num = 20;
+		int numeroPrecedente = 20;
 		for (int i = this.listaDischi.Length - 1; i >= 0; i--)
 		{
 			if (this.listaDischi[i] != null)
 			{
-				if (this.listaDischi[i].numeroDisco >= num)
+				if (this.listaDischi[i].numeroDisco >= numeroPrecedente)
 				{
 					return false;
 				}
-				num = this.listaDischi[i].numeroDisco;
+				numeroPrecedente = this.listaDischi[i].numeroDisco;
 			}
 		}
 		return true;
