@@ -76,7 +76,7 @@ public class ControllerCarCleaner : MonoBehaviour
         }
         // 1 when the trigger's up points straight up, falling toward -1 as it tilts. Each frame's
         // value is compared with the previous one further down.
-        float num = Vector3.Dot(this.triggerTouchable.transform.up, Vector3.up);
+        float dotProduct = Vector3.Dot(this.triggerTouchable.transform.up, Vector3.up);
         if (this.modalita != ControllerCarCleaner.Modalita.Tergivetro && this.modalita != ControllerCarCleaner.Modalita.Spugna)
         {
             // Fall speed grows by modificatoreVelocitaCadutaAcqua per second up to the cap. For
@@ -104,10 +104,10 @@ public class ControllerCarCleaner : MonoBehaviour
             else
             {
                 Quaternion localRotation = this.spruzzino.localRotation;
-                float num2 = this.inclinazioneSpruzzino / 2f;
+                float metaInclinazione = this.inclinazioneSpruzzino / 2f;
                 // Eases the Euler x angle toward minus half the tilt. For example, with a tilt of
                 // 30 it eases toward -15.
-                this.spruzzino.localRotation = Quaternion.Euler(Mathf.Lerp(localRotation.eulerAngles.x, -num2, Time.deltaTime), localRotation.eulerAngles.y, localRotation.eulerAngles.z);
+                this.spruzzino.localRotation = Quaternion.Euler(Mathf.Lerp(localRotation.eulerAngles.x, -metaInclinazione, Time.deltaTime), localRotation.eulerAngles.y, localRotation.eulerAngles.z);
             }
         }
         else
@@ -116,7 +116,7 @@ public class ControllerCarCleaner : MonoBehaviour
         }
         // A falling dot product means the trigger is tipping forward this frame. A ray 10 units
         // long, kept level, is cast along its forward direction against TouchableLayer only.
-        if (num < this.oldDotProduct)
+        if (dotProduct < this.oldDotProduct)
         {
             Vector3 point = this.triggerTouchable.transform.rotation * Vector3.forward;
             point = Vector3.ProjectOnPlane(point, Vector3.up);
@@ -133,17 +133,15 @@ public class ControllerCarCleaner : MonoBehaviour
             else
             {
                 // Without a hit, a release is sent so that no stroke stays open.
-                Tocco b = new Tocco(Tocco.TipoTocco.Release);
-                this.scriptCheDisegna.AggiungiTocco(b);
+                this.scriptCheDisegna.AggiungiTocco(new Tocco(Tocco.TipoTocco.Release));
             }
         }
-        else if (num == this.oldDotProduct)
+        else if (dotProduct == this.oldDotProduct)
         {
-            Tocco b2 = new Tocco(Tocco.TipoTocco.Release);
-            this.scriptCheDisegna.AggiungiTocco(b2);
+            this.scriptCheDisegna.AggiungiTocco(new Tocco(Tocco.TipoTocco.Release));
         }
         // Must stay last so the next frame compares against this frame's value.
-        this.oldDotProduct = num;
+        this.oldDotProduct = dotProduct;
     }
 
     public void OnPress(Tocco tocco)
