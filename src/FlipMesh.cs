@@ -41,9 +41,9 @@ public class FlipMesh : MonoBehaviour
 		// Each enabled axis negates that coordinate; flipping X and Y maps (1, 2, 3) to (-1, -2,
 		// 3).
 		Vector3[] vertici = this.mesh.vertices;
-		int num = vertici.Length;
+		int numeroVertici = vertici.Length;
 		Vector3 v = new Vector3(0f, 0f, 0f);
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < numeroVertici; i++)
 		{
 			v = vertici[i];
 			v = new Vector3(v.x, v.y, v.z);
@@ -80,9 +80,9 @@ public class FlipMesh : MonoBehaviour
 			int[] triangles = this.mesh.GetTriangles(j);
 			for (int k = 0; k < triangles.Length / 3; k++)
 			{
-				int num = triangles[k * 3 + 1];
+				int indiceScambiato = triangles[k * 3 + 1];
 				triangles[k * 3 + 1] = triangles[k * 3 + 2];
-				triangles[k * 3 + 2] = num;
+				triangles[k * 3 + 2] = indiceScambiato;
 			}
 			this.mesh.SetTriangles(triangles, j);
 		}
