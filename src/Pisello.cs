@@ -35,8 +35,8 @@ public class Pisello : MonoBehaviour
 		AudioManager.Instance.Play(this.suono);
 		this.spriteRenderer.sprite = this.spritePremuto;
 		this.piselloBullet.gameObject.SetActive(true);
-		Vector3 a = this.traiettoriaBullet.position - this.startPositionBullet.position;
-		float lunghezzaMisurata = a.magnitude;
+		Vector3 percorso = this.traiettoriaBullet.position - this.startPositionBullet.position;
+		float lunghezzaMisurata = percorso.magnitude;
 		float tempoDistanza = lunghezzaMisurata / this.velocitaBullet;
 		float tempoPercorrenza = 0f;
 		while (tempoPercorrenza < tempoDistanza)
@@ -44,8 +44,7 @@ public class Pisello : MonoBehaviour
 			float val = tempoPercorrenza / tempoDistanza;
 			// The curve value scales the whole path, so values outside 0..1 overshoot the
 			// endpoints.
-			Vector3 vector = this.startPositionBullet.position + this.curvaAnimazione.Evaluate(val) * a;
-			this.piselloBullet.position = vector;
+			this.piselloBullet.position = this.startPositionBullet.position + this.curvaAnimazione.Evaluate(val) * percorso;
 			tempoPercorrenza += Time.deltaTime;
 			yield return null;
 		}
