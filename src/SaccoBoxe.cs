@@ -106,10 +106,9 @@ public class SaccoBoxe : MonoBehaviour
 
 	public void ColpoSfx(Tocco tocco)
 	{
-		float volume = this.volume;
 		Vector3 centroSacco = this.centroSacco.position;
 		// Picks a random punch clip; an empty suonoPugno would make the index out of range.
-		AudioManager.Instance.Play(this.suonoPugno[UnityEngine.Random.Range(0, this.suonoPugno.Length)], volume: volume);
+		AudioManager.Instance.Play(this.suonoPugno[UnityEngine.Random.Range(0, this.suonoPugno.Length)], volume: this.volume);
 	}
 
 	/// <summary>
