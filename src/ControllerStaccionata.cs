@@ -248,9 +248,9 @@ public class ControllerStaccionata : MonoBehaviour
   }
   public void ControllaSeDipinto()
   {
-    int z = IsPulito();
-    int y = Observer.instance.metriPerNuovaStaccionata - z;
-    if (Observer.instance.metriPerNuovaStaccionata - z <= 0)
+    int percentuale = IsPulito();
+    int metriMancanti = Observer.instance.metriPerNuovaStaccionata - percentuale;
+    if (Observer.instance.metriPerNuovaStaccionata - percentuale <= 0)
     {
       Observer.instance.aggiornaValuta(Observer.instance.valutaPerStaccionata);
       scrittaMetri.color = Color.green;
@@ -261,7 +261,7 @@ public class ControllerStaccionata : MonoBehaviour
       {
         scrittaMetri.color = Color.red;
       }
-      scrittaMetri.text = y.ToString();
+      scrittaMetri.text = metriMancanti.ToString();
   }
   public int IsPulito()
   {
