@@ -43,21 +43,21 @@ namespace CalveNor.TwoPlayers.Solitaire
         /// </summary>
         public override List<Card> Grab(CardInfo info)
         {
-            List<Card> list = new List<Card>();
+            List<Card> grabbed = new List<Card>();
 
             for (int i = cards.Count; i > 0; i--)
             {
                 //if 0 is passed it means we just drop the card
                 if (cards[i - 1].info == info || info == default)
                 {
-                    list.Add(cards[i - 1]);
+                    grabbed.Add(cards[i - 1]);
                     cards.RemoveAt(i - 1);
-                    grabbedCards = list;
+                    grabbedCards = grabbed;
                     break;
                 }
                 else
                 {
-                    list.Add(cards[i - 1]);
+                    grabbed.Add(cards[i - 1]);
                     cards.RemoveAt(i - 1);
                 }
             }
@@ -66,7 +66,7 @@ namespace CalveNor.TwoPlayers.Solitaire
             TryRevealPileEnd();
 
 
-            return list;
+            return grabbed;
         }
 
         public override void Insert(List<Card> cards)
