@@ -143,13 +143,13 @@ public class Muovi : MonoBehaviour
 
         if (eventiAnimazione.Length > 0)
         {
-            float[] comp2 = new float[eventiAnimazione.Length + 1];
+            float[] soglieEventi = new float[eventiAnimazione.Length + 1];
             for (int i = 0; i < eventiAnimazione.Length + 1; i++)
             {
                 if (i == 0)
-                    comp2[i] = 0;
+                    soglieEventi[i] = 0;
                 else
-                    comp2[i] = eventiAnimazione[i - 1].percentuale;
+                    soglieEventi[i] = eventiAnimazione[i - 1].percentuale;
             }
 
             if (animazioneOneShotConclusa)
@@ -168,11 +168,11 @@ public class Muovi : MonoBehaviour
                 tempo = 0;
             }
 
-            comp2[0] = oldPercentualeProgresso;
+            soglieEventi[0] = oldPercentualeProgresso;
 
             for (int i = 0; i < eventiAnimazione.Length; i++)
             {
-                if (percentualeProgresso >= comp2[i] && percentualeProgresso <= comp2[i + 1])
+                if (percentualeProgresso >= soglieEventi[i] && percentualeProgresso <= soglieEventi[i + 1])
                 {
                     if (eventiAnimazione[i].isTempoBased)
                         t = AnimationCurve.Linear(tempoPausa, 0.0f, Mathf.Clamp01(1 - curva.Evaluate(0)), 1f).Evaluate(tempo - eventiAnimazione[i].secondi);
