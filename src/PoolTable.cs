@@ -45,11 +45,11 @@ public partial class PoolTable : MonoBehaviour
 			normalized.z = 0f;
 			this.traiettoria.position = normalized * 20f;
 			// Vector3.Angle returns 0..180, so this caps the value at 90.
-			float val = Vector3.Angle(normalized, Vector3.left);
-			val = Mathf.Max(Mathf.Min(val, 90f), -90f);
+			float angolo = Vector3.Angle(normalized, Vector3.left);
+			angolo = Mathf.Max(Mathf.Min(angolo, 90f), -90f);
 			// The sign of normalized.y mirrors the angle: above the ball it is positive, below it
 			// negative.
-			this.traiettoria.rotation = Quaternion.Euler(0f, 0f, normalized.y / Mathf.Abs(normalized.y) * val);
+			this.traiettoria.rotation = Quaternion.Euler(0f, 0f, normalized.y / Mathf.Abs(normalized.y) * angolo);
 		}
 	}
 
@@ -110,18 +110,18 @@ public partial class PoolTable : MonoBehaviour
 		this.traiettoria.gameObject.SetActive(true);
 		// Deltas scale to 20 world units per screen width and 40 per height. 108 px on a 1080-wide
 		// screen gives 2.
-		Vector3 vector = new Vector3(tocco.posizioneMondo.x - tocco.deltaPosizioneSchermo.x * 2f / (float)Screen.width * 10f, tocco.posizioneMondo.y - tocco.deltaPosizioneSchermo.y * 4f / (float)Screen.height * 10f, 0.2f);
+		Vector3 puntoTrazione = new Vector3(tocco.posizioneMondo.x - tocco.deltaPosizioneSchermo.x * 2f / (float)Screen.width * 10f, tocco.posizioneMondo.y - tocco.deltaPosizioneSchermo.y * 4f / (float)Screen.height * 10f, 0.2f);
 		// A pull more than 90° from the aim is replaced by a point opposite the launch position,
 		// modificatorePotenza away.
-		if (Vector3.Angle(vector - this.posizionePallaBiancaAlLancio, (base.transform.position - this.pallaBianca.position).normalized) > 90f)
+		if (Vector3.Angle(puntoTrazione - this.posizionePallaBiancaAlLancio, (base.transform.position - this.pallaBianca.position).normalized) > 90f)
 		{
-			vector = this.posizionePallaBiancaAlLancio + (this.posizionePallaBiancaAlLancio - vector).normalized * this.modificatorePotenza;
+			puntoTrazione = this.posizionePallaBiancaAlLancio + (this.posizionePallaBiancaAlLancio - puntoTrazione).normalized * this.modificatorePotenza;
 		}
-		Vector3 vector2 = vector - this.pallaBianca.position;
-		vector2.z = 0f;
+		Vector3 trazione = puntoTrazione - this.pallaBianca.position;
+		trazione.z = 0f;
 		// With a distance of 2, modificatorePotenza 5 and potenzaMassima 8, power is clamped to 8.
-		this.potenza = Mathf.Clamp(vector2.magnitude * this.modificatorePotenza, 0f, this.potenzaMassima);
-		this.cursore.position = this.pallaBianca.position - vector2.normalized * this.potenza;
+		this.potenza = Mathf.Clamp(trazione.magnitude * this.modificatorePotenza, 0f, this.potenzaMassima);
+		this.cursore.position = this.pallaBianca.position - trazione.normalized * this.potenza;
 	}
 
 	public void OnRelease(Tocco tocco)
@@ -151,9 +151,9 @@ public partial class PoolTable : MonoBehaviour
 		foreach (Rigidbody rigidbody in this.listaPalle)
 		{
 			// Each ball is cloned, parked 100 units toward -z and destroyed after 2 seconds.
-			Rigidbody cObject = UnityEngine.Object.Instantiate<Rigidbody>(rigidbody);
-			cObject.transform.position = Vector3.back * 100f;
-			UnityEngine.Object.Destroy(cObject.gameObject, 2f);
+			Rigidbody copia = UnityEngine.Object.Instantiate<Rigidbody>(rigidbody);
+			copia.transform.position = Vector3.back * 100f;
+			UnityEngine.Object.Destroy(copia.gameObject, 2f);
 		}
 		// VelocityChange ignores mass. The force is applied 0.5 units ahead of the ball along the
 		// shot.
@@ -169,16 +169,16 @@ public partial class PoolTable : MonoBehaviour
 
 	private void CadiSotto(Transform palla, bool bianca = false)
 	{
-		Vector3 a = (base.transform.position - palla.transform.position).normalized * 4f;
+		Vector3 spostamento = (base.transform.position - palla.transform.position).normalized * 4f;
 		// The ball moves 4 units toward this object and 5 along z, with the z direction set by
 		// this object's z beyond π, then hides.
 		if ((double)Mathf.Abs(base.transform.position.z) > Math.PI)
 		{
-			palla.position = a + palla.position - Vector3.forward * 5f;
+			palla.position = spostamento + palla.position - Vector3.forward * 5f;
 		}
 		else
 		{
-			palla.position = a + palla.position + Vector3.forward * 5f;
+			palla.position = spostamento + palla.position + Vector3.forward * 5f;
 		}
 		palla.gameObject.SetActive(false);
 	}
@@ -262,21 +262,21 @@ public partial class PoolTable : MonoBehaviour
 		this.vinto = false;
 		this.MettiLaPallaBianca(this.posizionePallaBiancaIniziale, new Vector3(-1f, 0f, 0f) * this.potenzaMassima);
 		this.RiposizionaBianca(true);
-		int num = 0;
+		int indicePosizione = 0;
 		foreach (Rigidbody rigidbody in this.listaPalle)
 		{
-			// The white ball is skipped by name. num counts only the other balls, so
+			// The white ball is skipped by name. indicePosizione counts only the other balls, so
 			// posizioniInizialiPalle needs one entry per non-white ball, in listaPalle order.
 			if (!(rigidbody.name == this.pallaBianca.name))
 			{
-				rigidbody.position = new Vector3(this.posizioniInizialiPalle[num].x, this.posizioniInizialiPalle[num].y, rigidbody.position.z);
+				rigidbody.position = new Vector3(this.posizioniInizialiPalle[indicePosizione].x, this.posizioniInizialiPalle[indicePosizione].y, rigidbody.position.z);
 				rigidbody.velocity = Vector3.zero;
 				rigidbody.angularVelocity = Vector3.zero;
 				rigidbody.transform.eulerAngles = Vector3.zero;
 				rigidbody.gameObject.SetActive(true);
 				rigidbody.useGravity = true;
 				Debug.DrawLine(rigidbody.transform.position, rigidbody.transform.position + Vector3.up * 5f, Color.white, 60f, false);
-				num++;
+				indicePosizione++;
 			}
 		}
 		this.scrittaTiri.text = string.Format("{0}".Trim('0'), this.tiri);
