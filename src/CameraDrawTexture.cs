@@ -26,8 +26,7 @@ public partial class CameraDrawTexture : MonoBehaviour
 	{
 		// The sampling texture uses the control resolution, 16x16 by default, not width/height, so
 		// coverage is counted on few pixels.
-		Texture2D texture = new Texture2D(this.risoluzioneControlliPercentuale.x, this.risoluzioneControlliPercentuale.y, TextureFormat.RGBA32, false, false);
-		this.textureControlloColore = texture;
+		this.textureControlloColore = new Texture2D(this.risoluzioneControlliPercentuale.x, this.risoluzioneControlliPercentuale.y, TextureFormat.RGBA32, false, false);
 		if (UtilityUnity.SupportoColoreHDR())
 		{
 			// This choice reads usaDepthBuffer before it is reassigned below, so it depends on the
@@ -94,47 +93,47 @@ public partial class CameraDrawTexture : MonoBehaviour
 	public float PercentualeColore(Color colore, float tolleranza = 0.1f, bool ancheAlfa = false)
 	{
 		Color32[] pixels = this.textureControlloColore.GetPixels32();
-		int num = 0;
+		int pixelUguali = 0;
 		foreach (Color32 color in pixels)
 		{
 			if (UtilityColor.ConfrontaColori(color, colore, (byte)(tolleranza * 255f), ancheAlfa))
 			{
-				num++;
+				pixelUguali++;
 			}
 		}
 		// A fraction from 0 to 1 of the sampled pixels that match within the tolerance, scaled
 		// from 0..1 to 0..255.
-		return (float)num / (float)pixels.Length;
+		return (float)pixelUguali / (float)pixels.Length;
 	}
 
 	public Color PercentualeCanaleRGBA()
 	{
 		Color32[] pixels = this.textureControlloColore.GetPixels32();
-		int num = 0;
-		int num2 = 0;
-		int num3 = 0;
-		int num4 = 0;
+		int pixelRossi = 0;
+		int pixelVerdi = 0;
+		int pixelBlu = 0;
+		int pixelAlfa = 0;
 		foreach (Color32 color in pixels)
 		{
 			// Counts channels strictly above 128, so a value of exactly 128 counts as off.
 			if (color.r > 128)
 			{
-				num++;
+				pixelRossi++;
 			}
 			if (color.g > 128)
 			{
-				num2++;
+				pixelVerdi++;
 			}
 			if (color.b > 128)
 			{
-				num3++;
+				pixelBlu++;
 			}
 			if (color.a > 128)
 			{
-				num4++;
+				pixelAlfa++;
 			}
 		}
-		return new Color((float)num / (float)pixels.Length, (float)num2 / (float)pixels.Length, (float)num3 / (float)pixels.Length, (float)num4 / (float)pixels.Length);
+		return new Color((float)pixelRossi / (float)pixels.Length, (float)pixelVerdi / (float)pixels.Length, (float)pixelBlu / (float)pixels.Length, (float)pixelAlfa / (float)pixels.Length);
 	}
 
 	public float PercentualeNero()
@@ -184,18 +183,18 @@ public partial class CameraDrawTexture : MonoBehaviour
 
 	private float AverageColor(Color32[] pixels)
 	{
-		int num = 0;
+		int sommaLuminanza = 0;
 		if (pixels != null)
 		{
-			int num2 = pixels.Length;
-			for (int i = 0; i < num2; i++)
+			int numeroPixel = pixels.Length;
+			for (int i = 0; i < numeroPixel; i++)
 			{
 				Color32 color = pixels[i];
 				// Rec. 601 luma weights; the int sum can overflow only at very large pixel counts.
-				num += (int)(0.299f * (float)color.r + 0.587f * (float)color.g + 0.114f * (float)color.b);
+				sommaLuminanza += (int)(0.299f * (float)color.r + 0.587f * (float)color.g + 0.114f * (float)color.b);
 			}
 		}
-		return (float)num;
+		return (float)sommaLuminanza;
 	}
 
 	public void Resetta()
