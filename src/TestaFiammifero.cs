@@ -17,8 +17,8 @@ public class TestaFiammifero : MonoBehaviour
 	{
 		// Speed is the distance moved in one physics step, capped at velocitaSfregamentoMassima,
 		// then smoothed through a Vector3 SmoothDamp on the y axis only.
-		float num = Mathf.Clamp(Vector3.Distance(this.posizioneAttuale, this.oldPosizione), 0f, this.velocitaSfregamentoMassima);
-		this.velocitaSfregamento = Vector3.SmoothDamp(Vector3.up * this.velocitaSfregamento, Vector3.up * num, ref this.velocita, Time.fixedDeltaTime * this.modificatoreVelocitaSfregamento).y;
+		float distanzaPasso = Mathf.Clamp(Vector3.Distance(this.posizioneAttuale, this.oldPosizione), 0f, this.velocitaSfregamentoMassima);
+		this.velocitaSfregamento = Vector3.SmoothDamp(Vector3.up * this.velocitaSfregamento, Vector3.up * distanzaPasso, ref this.velocita, Time.fixedDeltaTime * this.modificatoreVelocitaSfregamento).y;
 		// The old position is taken before the new one so the next step measures one step of
 		// motion.
 		this.oldPosizione = this.posizioneAttuale;
@@ -27,7 +27,7 @@ public class TestaFiammifero : MonoBehaviour
 
 	private void Update()
 	{
-		Vector3 vector = Vector3.up * this.velocitaSfregamento;
+		Vector3 sfregamento = Vector3.up * this.velocitaSfregamento;
 		// Once lit, rubbing no longer counts; the flame scale follows the burnt fraction clamped
 		// to 0.75 to 3, and the emission rate is clamped to 2 to particelleMassime.
 		if (this.isIgnited)
@@ -35,21 +35,21 @@ public class TestaFiammifero : MonoBehaviour
 			float x = this.velocitaSfregamentoMassima;
 			Vector2 vector2 = this.randomSfregamento;
 			float max = Random.Range(x + vector2.x, x + vector2.y);
-			float computedY = Mathf.Clamp(vector.y, 0f, max);
-			Vector3 vector3 = new Vector3(0f, computedY, 0f);
-			float num = Mathf.SmoothDamp(this.particelle.transform.localScale.x, Mathf.Clamp(this.fiammifero.sostanzaBruciata / this.fiammifero.sostanzaMassima, 0.75f, 3f), ref vector3.z, 0.3f, 1f);
-			this.particelle.transform.localScale = new Vector3(num, num, num);
+			float computedY = Mathf.Clamp(sfregamento.y, 0f, max);
+			Vector3 velocitaScala = new Vector3(0f, computedY, 0f);
+			float scalaFiamma = Mathf.SmoothDamp(this.particelle.transform.localScale.x, Mathf.Clamp(this.fiammifero.sostanzaBruciata / this.fiammifero.sostanzaMassima, 0.75f, 3f), ref velocitaScala.z, 0.3f, 1f);
+			this.particelle.transform.localScale = new Vector3(scalaFiamma, scalaFiamma, scalaFiamma);
 			this.moduloEmissione.rateOverTime = Mathf.Clamp(this.fiammifero.sostanzaBruciata * this.particelleMassime, 2f, this.particelleMassime);
 			return;
 		}
 		// Sound starts and stops only on a threshold crossing, so Play is not restarted every
 		// frame.
-		if (vector.y > this.sogliaTempoSfregamento && !this.isSfregando)
+		if (sfregamento.y > this.sogliaTempoSfregamento && !this.isSfregando)
 		{
 			this.isSfregando = true;
 			this.suonoSfregamento.Play();
 		}
-		else if (vector.y <= this.sogliaTempoSfregamento && this.isSfregando)
+		else if (sfregamento.y <= this.sogliaTempoSfregamento && this.isSfregando)
 		{
 			this.isSfregando = false;
 			this.suonoSfregamento.Stop();
@@ -63,16 +63,16 @@ public class TestaFiammifero : MonoBehaviour
 		}
 		// Scaled by deltaTime times 60 so the total grows per frame as if at 60 fps, whatever the
 		// real frame rate.
-		this.sfregamentoTotale += vector.y * Time.deltaTime * 60f;
+		this.sfregamentoTotale += sfregamento.y * Time.deltaTime * 60f;
 	}
 
 	public void Accendi()
 	{
 		this.isIgnited = true;
 		this.posizioneAttuale = base.transform.position;
-		Vector3 vector = Vector3.up * Mathf.Clamp(Vector3.Distance(this.posizioneAttuale, this.oldPosizione), this.modificatoreVelocitaSfregamento, Mathf.Clamp(Vector3.Distance(this.posizioneAttuale, this.oldPosizione), 0f, this.velocitaSfregamentoMassima));
+		Vector3 sfregamento = Vector3.up * Mathf.Clamp(Vector3.Distance(this.posizioneAttuale, this.oldPosizione), this.modificatoreVelocitaSfregamento, Mathf.Clamp(Vector3.Distance(this.posizioneAttuale, this.oldPosizione), 0f, this.velocitaSfregamentoMassima));
 		// A positive speedSandpapper on the match takes priority over the speed measured here.
-		float computedVelocitaSfregamento = (this.fiammifero.speedSandpapper > 0f) ? this.fiammifero.speedSandpapper : (vector.y / this.randomSfregamento.y);
+		float computedVelocitaSfregamento = (this.fiammifero.speedSandpapper > 0f) ? this.fiammifero.speedSandpapper : (sfregamento.y / this.randomSfregamento.y);
 		this.fiammifero.Accendi(this, computedVelocitaSfregamento);
 	}
 
