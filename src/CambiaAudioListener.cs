@@ -8,18 +8,18 @@ public class CambiaAudioListener : MonoBehaviour
 		// With no listener set, a random listener from the scene is chosen.
 		if (this.audioListenerDaAttivare == null)
 		{
-			AudioListener[] array = UnityEngine.Object.FindObjectsOfType<AudioListener>();
-			if (array.Length != 0)
+			AudioListener[] ascoltatori = UnityEngine.Object.FindObjectsOfType<AudioListener>();
+			if (ascoltatori.Length != 0)
 			{
-				this.audioListenerDaAttivare = array[UnityEngine.Random.Range(0, array.Length)];
+				this.audioListenerDaAttivare = ascoltatori[UnityEngine.Random.Range(0, ascoltatori.Length)];
 			}
 		}
 		// Only active objects are found; all but the chosen one are disabled, so exactly one stays
 		// on if it is among them.
-		AudioListener[] array2 = UnityEngine.Object.FindObjectsOfType<AudioListener>();
-		for (int i = 0; i < array2.Length; i++)
+		AudioListener[] ascoltatoriAttivi = UnityEngine.Object.FindObjectsOfType<AudioListener>();
+		for (int i = 0; i < ascoltatoriAttivi.Length; i++)
 		{
-			array2[i].enabled = (array2[i] == this.audioListenerDaAttivare);
+			ascoltatoriAttivi[i].enabled = (ascoltatoriAttivi[i] == this.audioListenerDaAttivare);
 		}
 	}
 

@@ -8,12 +8,12 @@ public class TogliLimiteMaxSuoniContemporanei : MonoBehaviour
 		// The scale shrinks as the frame time grows: at timeScale 1 and 1/60 s, num2 is about 0.33
 		// and every maxDistance is multiplied by about 0.45.
 		float num2 = Time.timeScale * num * Time.smoothDeltaTime;
-		float num3 = 0.15f * (1f / num2);
-		AudioSource[] array = Object.FindObjectsOfType<AudioSource>();
-		int i = array.Length;
+		float scalaDistanza = 0.15f * (1f / num2);
+		AudioSource[] sorgentiAudio = Object.FindObjectsOfType<AudioSource>();
+		int i = sorgentiAudio.Length;
 		while (i-- > 0)
 		{
-			array[i].maxDistance *= num3;
+			sorgentiAudio[i].maxDistance *= scalaDistanza;
 		}
 	}
 }
