@@ -51,26 +51,26 @@ public class CambiaTrasformazione : MonoBehaviour
 			}
 			if (this.targetRotazione != null)
 			{
-				Vector3 vector = trasformazione.rotazioneDaRaggiungere.localEulerAngles;
+				Vector3 angoliDaRaggiungere = trasformazione.rotazioneDaRaggiungere.localEulerAngles;
 				DG.Tweening.Tween tween2 = this.tweenRotazione;
 				if (tween2 != null)
 				{
 					tween2.Kill(false);
 				}
-				if (vector != this.targetRotazione.localEulerAngles)
+				if (angoliDaRaggiungere != this.targetRotazione.localEulerAngles)
 				{
 					// In cycle mode each Euler delta is brought to the nearest equivalent angle
 					// before being added back, so the rotation takes the short way round instead
 					// of spinning through 360 degrees.
 					if (this.modalitaCiclo)
 					{
-						vector -= this.targetRotazione.localEulerAngles;
-						vector.x = UtilityTween.AngoloCheMinimizza(vector.x, 0f, 360f);
-						vector.y = UtilityTween.AngoloCheMinimizza(vector.y, 0f, 360f);
-						vector.z = UtilityTween.AngoloCheMinimizza(vector.z, 0f, 360f);
-						vector += this.targetRotazione.localEulerAngles;
+						angoliDaRaggiungere -= this.targetRotazione.localEulerAngles;
+						angoliDaRaggiungere.x = UtilityTween.AngoloCheMinimizza(angoliDaRaggiungere.x, 0f, 360f);
+						angoliDaRaggiungere.y = UtilityTween.AngoloCheMinimizza(angoliDaRaggiungere.y, 0f, 360f);
+						angoliDaRaggiungere.z = UtilityTween.AngoloCheMinimizza(angoliDaRaggiungere.z, 0f, 360f);
+						angoliDaRaggiungere += this.targetRotazione.localEulerAngles;
 					}
-					this.tweenRotazione = this.targetRotazione.DOLocalRotate(vector, velocita, RotateMode.Fast).SetEase(curvaAnimazione);
+					this.tweenRotazione = this.targetRotazione.DOLocalRotate(angoliDaRaggiungere, velocita, RotateMode.Fast).SetEase(curvaAnimazione);
 				}
 			}
 			if (this.targetScala != null)
