@@ -14,10 +14,10 @@ public class ToccoPulizia : MonoBehaviour
 		// and hiding the trail; a miss re-enables it.
 		if (Physics.Raycast(new Ray(base.transform.position, -base.transform.up * 2f), out raycastHit))
 		{
-			TilePathway component = raycastHit.collider.GetComponent<TilePathway>();
-			if (component != null)
+			TilePathway mattonella = raycastHit.collider.GetComponent<TilePathway>();
+			if (mattonella != null)
 			{
-				component.MaterialeSporco();
+				mattonella.MaterialeSporco();
 				this.trail.Clear();
 				this.trail.enabled = false;
 				base.transform.position = raycastHit.point + new Vector3(0f, 0.1f, 0f);
