@@ -18,8 +18,7 @@ public class BottoneXilofono : MonoBehaviour
 	{
 		// In stone mode with no touches and not touched, pitch drops by 0.03845 per second, about
 		// 0.38 every ten seconds.
-		bool flag = this.myCollider.enabled && Input.touchCount <= 0 && GameManager.Instance.isStoneMode && !this.toccato;
-		if (flag)
+		if (this.myCollider.enabled && Input.touchCount <= 0 && GameManager.Instance.isStoneMode && !this.toccato)
 		{
 			this.pitch += -0.03845f * Time.deltaTime;
 		}
