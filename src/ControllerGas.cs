@@ -136,7 +136,7 @@ public class ControllerGas : MonoBehaviour
 
         // 5000 splats count as fully dirty: 1250 splats give 0.25 and 75 %. More than 5000 gives a
         // negative value, which the clamp below turns into 0.
-        float precentualeError = (float)presenzaTotale / (float)5000f;
+        float precentualeError = (float)presenzaTotale / 5000f;
 
         displayPercentuale = (int)(100 - (100 * precentualeError));
 
@@ -174,7 +174,7 @@ public class ControllerGas : MonoBehaviour
 
         // Empty arrays divide by zero; transparent pixels count as black but still add to the
         // pixel count.
-        return (int)((int)total[0] / (int)total[1]);
+        return (int)total[0] / (int)total[1];
     }
 
     private int ColoreGrayscale(Color32 colore)
