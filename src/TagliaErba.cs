@@ -147,10 +147,10 @@ public class TagliaErba : MonoBehaviour
         else
             altoparlante.pitch += Time.deltaTime/20f;
         // Louder mowing lengthens the ray: at full volume the reach is 2.9 units.
-        float j = altoparlante.volume * (0.9f/volumeMassimo);
+        float allungamentoRaggio = altoparlante.volume * (0.9f/volumeMassimo);
 
         RaycastHit hit;
-        if (Physics.Raycast(cesoie.position, Vector3.up, out hit,2 + j, 1 << 17, QueryTriggerInteraction.Ignore))
+        if (Physics.Raycast(cesoie.position, Vector3.up, out hit,2 + allungamentoRaggio, 1 << 17, QueryTriggerInteraction.Ignore))
         {
             isCutting = true;
             if (hit.collider.gameObject.gameObject.tag == "Barrel")
