@@ -39,20 +39,20 @@ public class Cacciavite : MonoBehaviour
 			return;
 		}
 		Vite vite = this.PrendiViteSottoCacciavite();
-		bool flag = vite != null && vite.HaIncavoPerCacciavite() && vite.gameObject.activeInHierarchy;
-		this.ombra.gameObject.SetActive(flag);
-		if (flag)
+		bool ombraVisibile = vite != null && vite.HaIncavoPerCacciavite() && vite.gameObject.activeInHierarchy;
+		this.ombra.gameObject.SetActive(ombraVisibile);
+		if (ombraVisibile)
 		{
 			// The shadow's height is kept as it is and only its x and z follow the screw, so it
 			// stays on its own plane.
 			float y = this.ombra.transform.position.y;
-			float num = Vector3.Distance(this.puntaCacciavite.position, vite.gameObject.transform.position);
+			float distanzaVite = Vector3.Distance(this.puntaCacciavite.position, vite.gameObject.transform.position);
 			// Tip-to-screw distance is mapped onto the shadow scale; InverseLerp clamps, so with a
 			// height range of (0, 2) and scale range of (1, 0.5), a distance of 1 gives scale
 			// 0.75, and 3 or more gives 0.5.
-			float t = Mathf.InverseLerp(this.intervalloAltezzaOmbra.x, this.intervalloAltezzaOmbra.y, num);
-			float num2 = Mathf.Lerp(this.intervalloScalaOmbra.x, this.intervalloScalaOmbra.y, t);
-			this.ombra.transform.localScale = Vector3.one * num2;
+			float t = Mathf.InverseLerp(this.intervalloAltezzaOmbra.x, this.intervalloAltezzaOmbra.y, distanzaVite);
+			float scalaOmbra = Mathf.Lerp(this.intervalloScalaOmbra.x, this.intervalloScalaOmbra.y, t);
+			this.ombra.transform.localScale = Vector3.one * scalaOmbra;
 			this.ombra.transform.position = vite.ottieniPuntoGalleggiamento();
 			this.ombra.transform.SetPositionY(y);
 		}
@@ -142,8 +142,8 @@ public class Cacciavite : MonoBehaviour
 
 	public void OnKeepAvvita(Tocco tocco)
 	{
-		bool flag = this.viteAttuale && this.viteAttuale.eAvvitata();
-		if (this.isAvvitaPremuto && !flag)
+		bool viteAvvitata = this.viteAttuale && this.viteAttuale.eAvvitata();
+		if (this.isAvvitaPremuto && !viteAvvitata)
 		{
 			// Moves the tip one step against its own up axis per call; the step is per callback,
 			// not scaled by frame time.
@@ -157,22 +157,22 @@ public class Cacciavite : MonoBehaviour
 
 	public void OnKeepSvita(Tocco tocco)
 	{
-		bool flag = this.viteAttuale && this.viteAttuale.eAvvitata();
-		if (flag)
+		bool viteAvvitata = this.viteAttuale && this.viteAttuale.eAvvitata();
+		if (viteAvvitata)
 		{
 			// Raised on every held frame in which the current screw reports eAvvitata(), not once.
 			EventController.svitatoObiettivoSpeciale();
 		}
-		if (this.isSvitaPremuto && !flag)
+		if (this.isSvitaPremuto && !viteAvvitata)
 		{
-			Vector3 vector = this.puntaCacciavite.position + this.puntaCacciavite.transform.up.normalized * this.velocitaAvvitamento;
-			Vector3 a = vector - this.posizioneInizialeCacciavite;
+			Vector3 nuovaPosizione = this.puntaCacciavite.position + this.puntaCacciavite.transform.up.normalized * this.velocitaAvvitamento;
+			Vector3 a = nuovaPosizione - this.posizioneInizialeCacciavite;
 			// The step is applied only if the tip stays on the positive side of
 			// posizioneInizialeCacciavite along its up axis, so unscrewing cannot pull the tip
 			// back past that start point.
 			if (Vector3.Dot(a, this.puntaCacciavite.transform.up) >= 0f)
 			{
-				this.puntaCacciavite.position = vector;
+				this.puntaCacciavite.position = nuovaPosizione;
 				this.isAvvitando = true;
 				return;
 			}
@@ -223,26 +223,25 @@ public class Cacciavite : MonoBehaviour
 
 	public void OnKeepTouchable(Tocco tocco)
 	{
-		Vector3 vector = base.transform.InverseTransformPoint(tocco.hit.point);
+		Vector3 posizioneTocco = base.transform.InverseTransformPoint(tocco.hit.point);
 		Vector3 localScale = this.posizionePartenzaRaycast.transform.localScale;
 		float d = 1.8f;
 		float d2 = 1f;
-		bool flag = tocco.tipoTocco == Tocco.TipoTocco.Press;
-		if (flag)
+		if (tocco.tipoTocco == Tocco.TipoTocco.Press)
 		{
-			this.posizionePrimaDelTocco = vector;
+			this.posizionePrimaDelTocco = posizioneTocco;
 		}
 		// Drag offset from where the touch started, in this object's local space; its y becomes
 		// the forward (z) movement.
-		Vector3 vector2 = this.posizionePrimaDelTocco - vector;
-		Vector3 a = new Vector3(vector2.x, 0f, vector2.y) * d * d2;
-		Transform transform = this.posizioneCacciaviteIniziale.transform;
-		Vector3 position = transform.position;
-		Vector3 normalized = transform.up.normalized;
-		Vector3 normalized2 = transform.right.normalized;
+		Vector3 spostamento = this.posizionePrimaDelTocco - posizioneTocco;
+		Vector3 a = new Vector3(spostamento.x, 0f, spostamento.y) * d * d2;
+		Transform partenza = this.posizioneCacciaviteIniziale.transform;
+		Vector3 position = partenza.position;
+		Vector3 asseSu = partenza.up.normalized;
+		Vector3 asseDestro = partenza.right.normalized;
 		// The offset is scaled by 1.8 and by the raycast origin's local scale, then applied along
 		// the start transform's right and up axes.
-		position += normalized2 * a.x * localScale.x + normalized * a.z * localScale.z;
+		position += asseDestro * a.x * localScale.x + asseSu * a.z * localScale.z;
 		this.puntaCacciavite.position = position;
 		// The tip sits at 0.08 on z while the touch is inside the screwdriver area and at 0.16
 		// outside it.
@@ -265,9 +264,9 @@ public class Cacciavite : MonoBehaviour
 		Vector3 result = viteSotto ? viteSotto.ottieniPuntoGalleggiamento() : position;
 		RaycastHit raycastHit;
 		Physics.Raycast(position, direction, out raycastHit, 999f, this.layerMaskRaycast);
-		foreach (Vite vite2 in this.viti)
+		foreach (Vite vite in this.viti)
 		{
-			vite2.attiva(true);
+			vite.attiva(true);
 		}
 		return result;
 	}
@@ -279,21 +278,21 @@ public class Cacciavite : MonoBehaviour
 
 	public Vite PrendiViteSottoPosizione(Vector3 posizione)
 	{
-		Vite vite = null;
-		Vite[] array = this.viti;
-		for (int i = 0; i < array.Length; i++)
+		Vite viteTrovata = null;
+		Vite[] tutteLeViti = this.viti;
+		for (int i = 0; i < tutteLeViti.Length; i++)
 		{
-			Vite vite2 = array[i];
+			Vite vite = tutteLeViti[i];
 			// Returns the first matching screw in array order, so overlapping screws resolve to
 			// the lower index. A screw is found however far in it is, so the one being turned
 			// stays the current one.
-			if (!(vite2.gameObject == null) && vite2.HaIncavoPerCacciavite() && vite2.ContieneXeZ(posizione))
+			if (!(vite.gameObject == null) && vite.HaIncavoPerCacciavite() && vite.ContieneXeZ(posizione))
 			{
-				vite = vite2;
+				viteTrovata = vite;
 				break;
 			}
 		}
-		return vite;
+		return viteTrovata;
 	}
 
 	public void EsciDaIncavoVite()
@@ -349,8 +348,7 @@ public class Cacciavite : MonoBehaviour
 		}
 		// When the tip has slid onto a different screw, the old one is released before the new one
 		// is engaged.
-		bool flag2 = this.viteAttuale == vite;
-		if (!flag2)
+		if (!(this.viteAttuale == vite))
 		{
 			this.EsciDaIncavoVite();
 			this.viteAttuale = vite;
@@ -362,10 +360,10 @@ public class Cacciavite : MonoBehaviour
 		}
 		// Full turn per second, with its sign taken from the default-rotation marker's x side and
 		// flipped by the screw's facing; zero when not turning.
-		float num = 360f * Mathf.Sign(this.rotazioneCacciaviteDefault.transform.localPosition.x);
-		num *= this.viteAttuale.FacciaSvitataVersoDestra() ? 1f : -1f;
-		num = this.isAvvitando ? num : 0f;
-		this.puntaCacciavite.transform.RotateAround(this.puntaCacciavite.position, Vector3.up, num * Time.deltaTime);
+		float velocitaRotazione = 360f * Mathf.Sign(this.rotazioneCacciaviteDefault.transform.localPosition.x);
+		velocitaRotazione *= this.viteAttuale.FacciaSvitataVersoDestra() ? 1f : -1f;
+		velocitaRotazione = this.isAvvitando ? velocitaRotazione : 0f;
+		this.puntaCacciavite.transform.RotateAround(this.puntaCacciavite.position, Vector3.up, velocitaRotazione * Time.deltaTime);
 		// The screw position is updated before Svita/Avvita; unscrew wins when both buttons are
 		// held.
 		this.viteAttuale.aggiornaPosizione();
