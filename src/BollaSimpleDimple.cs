@@ -38,8 +38,7 @@ public partial class BollaSimpleDimple : MonoBehaviour
 	/// </summary>
 	public void OnPress(Tocco tocco)
 	{
-		bool flag = !this.Premi(this.direzioneAttuale);
-		if (flag)
+		if (!this.Premi(this.direzioneAttuale))
 		{
 			MonoBehaviour.print("Ti sei distratto");
 			GameManager.Instance.SconfittaSimpleDimple();
@@ -47,19 +46,19 @@ public partial class BollaSimpleDimple : MonoBehaviour
 		else
 		{
 			this.BollaPremuta();
-			int num = 0;
+			int indiceAvanti = 0;
 			// The list is walked from the start up to this bubble, then from the end back down to
 			// it, skipping this one both ways.
-			while (num < this.contenitore.tutteLeBolle.Count && !(this.contenitore.tutteLeBolle[num] == this))
+			while (indiceAvanti < this.contenitore.tutteLeBolle.Count && !(this.contenitore.tutteLeBolle[indiceAvanti] == this))
 			{
-				this.contenitore.tutteLeBolle[num].OnAltrePressioni(tocco, this);
-				num++;
+				this.contenitore.tutteLeBolle[indiceAvanti].OnAltrePressioni(tocco, this);
+				indiceAvanti++;
 			}
-			int num2 = this.contenitore.tutteLeBolle.Count - 1;
-			while (num2 >= 0 && !(this.contenitore.tutteLeBolle[num2] == this))
+			int indiceIndietro = this.contenitore.tutteLeBolle.Count - 1;
+			while (indiceIndietro >= 0 && !(this.contenitore.tutteLeBolle[indiceIndietro] == this))
 			{
-				this.contenitore.tutteLeBolle[num2].OnAltrePressioni(tocco, this);
-				num2--;
+				this.contenitore.tutteLeBolle[indiceIndietro].OnAltrePressioni(tocco, this);
+				indiceIndietro--;
 			}
 		}
 	}
@@ -67,9 +66,8 @@ public partial class BollaSimpleDimple : MonoBehaviour
 	public bool Premi(Direzione direzione)
 	{
 		// In the editor build every press counts as wrong.
-		bool flag = Application.isEditor;
 		bool result;
-		if (flag)
+		if (Application.isEditor)
 		{
 			result = false;
 		}
@@ -80,8 +78,7 @@ public partial class BollaSimpleDimple : MonoBehaviour
 			{
 				if (direzione2 != Direzione.Down)
 				{
-					bool flag2 = direzione == Direzione.Down;
-					if (flag2)
+					if (direzione == Direzione.Down)
 					{
 						AudioManager.Instance.Play(GameManager.Instance.suoni[UnityEngine.Random.Range(0, 2)], UnityEngine.Random.Range(1.5f, 1.75f));
 					}
@@ -100,8 +97,7 @@ public partial class BollaSimpleDimple : MonoBehaviour
 				AudioManager.Instance.Play(GameManager.Instance.suoni[UnityEngine.Random.Range(0, 2)], UnityEngine.Random.Range(1.5f, 1.75f));
 			}
 			// A press during an animation targets weight 0, otherwise 1.
-			bool flag3 = this.isAnimando;
-			if (flag3)
+			if (this.isAnimando)
 			{
 				this.valoreVoluto = 0f;
 			}
@@ -128,7 +124,7 @@ public partial class BollaSimpleDimple : MonoBehaviour
 			}
 			this.valoreAttuale = this.skinnedMesh.GetBlendShapeWeight(0);
 			this.isAnimando = true;
-			LTDescr isAnimando = LeanTween.value(base.gameObject, this.valoreAttuale, this.valoreVoluto, 0.6f * this.durataAnimazioneBolla).setEase(this.curvaPremuta).setOnUpdate(delegate(float value)
+			LeanTween.value(base.gameObject, this.valoreAttuale, this.valoreVoluto, 0.6f * this.durataAnimazioneBolla).setEase(this.curvaPremuta).setOnUpdate(delegate(float value)
 			{
 				this.AggiornaShape(value);
 			});
@@ -142,7 +138,7 @@ public partial class BollaSimpleDimple : MonoBehaviour
 		// Animates blend shape 0 to weight 2, then Reset settles it back.
 		this.valoreVoluto = 2f;
 		this.isAnimando = true;
-		LTDescr isAnimando = LeanTween.value(base.gameObject, this.skinnedMesh.GetBlendShapeWeight(0), 2f, 0.6f).setEase(this.curvaPremuta).setOnUpdate(delegate(float value)
+		LeanTween.value(base.gameObject, this.skinnedMesh.GetBlendShapeWeight(0), 2f, 0.6f).setEase(this.curvaPremuta).setOnUpdate(delegate(float value)
 		{
 			this.AggiornaShape(value);
 		}).setOnComplete(delegate()
@@ -159,14 +155,13 @@ public partial class BollaSimpleDimple : MonoBehaviour
 
 	private void Reset()
 	{
-		int num = 1;
+		int indiceShape = 1;
 		// Searches blend shapes 1 and 2 for one named after the current direction and logs an
 		// error past index 2.
-		while (this.direzioneAttuale.ToString() != this.skinnedMesh.sharedMesh.GetBlendShapeName(num))
+		while (this.direzioneAttuale.ToString() != this.skinnedMesh.sharedMesh.GetBlendShapeName(indiceShape))
 		{
-			num++;
-			bool flag = num > 2;
-			if (flag)
+			indiceShape++;
+			if (indiceShape > 2)
 			{
 				Debug.LogError("Errore");
 				break;
@@ -176,14 +171,13 @@ public partial class BollaSimpleDimple : MonoBehaviour
 		this.valoreAttuale = this.skinnedMesh.GetBlendShapeWeight(0);
 		this.isAnimando = true;
 		// When bollaPremuta is set, only the flag is cleared and the return tween is skipped.
-		bool flag2 = this.bollaPremuta;
-		if (flag2)
+		if (this.bollaPremuta)
 		{
 			this.bollaPremuta = false;
 		}
 		else
 		{
-			LTDescr ltdescr = LeanTween.value(base.gameObject, this.valoreAttuale, this.valoreVoluto, 0.6f * this.durataAnimazioneBolla).setEase(this.curvaPremuta).setOnUpdate(delegate(float value)
+			LeanTween.value(base.gameObject, this.valoreAttuale, this.valoreVoluto, 0.6f * this.durataAnimazioneBolla).setEase(this.curvaPremuta).setOnUpdate(delegate(float value)
 			{
 				this.AggiornaShape(value);
 			});
