@@ -33,9 +33,7 @@ public partial class ControllerPalleNeve : MonoBehaviour
 	// Inizializza il lowPassFilterFactor e la potenza iniziale della rotazione del pupazzo
 	private void Start()
 	{
-		Vector3 vector = new Vector3(100f, 0f, 0f);
-
-		this.lowPassValue = vector;
+		this.lowPassValue = new Vector3(100f, 0f, 0f);
 
 		this.lowPassFilterFactor = 1f;
 
@@ -72,24 +70,24 @@ public partial class ControllerPalleNeve : MonoBehaviour
 
 		this.deltaAcceleration = vettore - this.acceleration;
 
-		Vector3 vector = default(Vector3);
+		Vector3 rotazioneTesta = default(Vector3);
 
 		// Only the change from the filtered value is kept, so slow tilts are dropped and quick
 		// motion turns the head.
-		vector.x = this.deltaAcceleration.x * 120f;
+		rotazioneTesta.x = this.deltaAcceleration.x * 120f;
 
-		vector.y = this.deltaAcceleration.y * -120f;
+		rotazioneTesta.y = this.deltaAcceleration.y * -120f;
 
 		// localRotation.y is a quaternion part, not an angle; 0.5 matches about 60 degrees. Inside
 		// that band the input is replaced by 2% of potenzaInclinazioneIniziale.
 		if (this.testaPupazzo.localRotation.y <= 0.5f && this.testaPupazzo.localRotation.y >= -0.5f)
 		{
-			vector.x = Mathf.Lerp(0f, this.potenzaInclinazioneIniziale, 0.02f);
+			rotazioneTesta.x = Mathf.Lerp(0f, this.potenzaInclinazioneIniziale, 0.02f);
 
-			vector.y = Mathf.Lerp(0f, this.potenzaInclinazioneIniziale, 0.02f);
+			rotazioneTesta.y = Mathf.Lerp(0f, this.potenzaInclinazioneIniziale, 0.02f);
 		}
 
-		this.testaPupazzo.transform.Rotate(vector * -1f * Time.fixedDeltaTime * this.potenzaInclinazione);
+		this.testaPupazzo.transform.Rotate(rotazioneTesta * -1f * Time.fixedDeltaTime * this.potenzaInclinazione);
 
 		// Balls get forces only when z is at or below -0.01. Their spin is eased 10% toward zero
 		// each frame, and they are pushed along the raw acceleration.
@@ -99,9 +97,7 @@ public partial class ControllerPalleNeve : MonoBehaviour
 			{
 				if (!(this.palleRigid[i] == null))
 				{
-					float num = this.palleRigid[i].angularVelocity;
-
-					this.palleRigid[i].angularVelocity = Mathf.Lerp(num, 0f, 0.1f);
+					this.palleRigid[i].angularVelocity = Mathf.Lerp(this.palleRigid[i].angularVelocity, 0f, 0.1f);
 
 					this.palleRigid[i].AddForce(vettore * 80f);
 				}
