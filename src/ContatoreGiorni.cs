@@ -16,14 +16,14 @@ public class ContatoreGiorni : MonoBehaviour
     {
         try
         {
-            int num = int.Parse(this.dataProssimoAggiornamento.Split(new char[] { '/' })[0]);
-            int num2 = int.Parse(this.dataProssimoAggiornamento.Split(new char[] { '/' })[1]);
-            int num3 = int.Parse(this.dataProssimoAggiornamento.Split(new char[] { '/' })[2]);
-            DateTime d = new DateTime(num3, num2, num);
+            int giornoAggiornamento = int.Parse(this.dataProssimoAggiornamento.Split(new char[] { '/' })[0]);
+            int meseAggiornamento = int.Parse(this.dataProssimoAggiornamento.Split(new char[] { '/' })[1]);
+            int annoAggiornamento = int.Parse(this.dataProssimoAggiornamento.Split(new char[] { '/' })[2]);
+            DateTime dataAggiornamento = new DateTime(annoAggiornamento, meseAggiornamento, giornoAggiornamento);
             // The days from now to the date; the notice window only picks the block below.
-            DateTime t = DateTime.Now;
+            DateTime adesso = DateTime.Now;
             // TotalDays is truncated, so a partial day counts as zero.
-            this.giorniMancanti = (int)(d - t).TotalDays;
+            this.giorniMancanti = (int)(dataAggiornamento - adesso).TotalDays;
             // At zero or below, less than a day is left.
             if (this.giorniMancanti <= 0)
             {
