@@ -8,7 +8,7 @@ public class BoccaAspirapolvere : MonoBehaviour
 {
     public void OnTriggerEnter(Collider collider)
     {
-        GestoreStanza componentInParent = base.transform.GetComponentInParent<GestoreStanza>();
+        GestoreStanza stanza = base.transform.GetComponentInParent<GestoreStanza>();
         // Layer 0 objects, untagged objects, walls, doors and inserts are all ignored.
         if (collider.gameObject.layer == 0)
         {
@@ -32,25 +32,25 @@ public class BoccaAspirapolvere : MonoBehaviour
         }
         // Inside a room that is not new and has a puzzle, the puzzle is checked and nothing is
         // sucked up.
-        if (componentInParent != null && !componentInParent.nuovaStanza && componentInParent.puzzle != null)
+        if (stanza != null && !stanza.nuovaStanza && stanza.puzzle != null)
         {
-            componentInParent.CheckPuzzle();
+            stanza.CheckPuzzle();
             return;
         }
         if (collider.GetComponent<Rigidbody>() != null)
         {
             Debug.Log("Sta prendendo un oggetto!");
-            Rigidbody component = collider.GetComponent<Rigidbody>();
+            Rigidbody corpo = collider.GetComponent<Rigidbody>();
             // Non-kinematic with gravity makes the object fall before it is destroyed.
-            component.isKinematic = false;
-            component.useGravity = true;
+            corpo.isKinematic = false;
+            corpo.useGravity = true;
         }
         Debug.Log("Object taken :" + collider.name);
-        GameObject gameObject = collider.gameObject;
+        GameObject oggetto = collider.gameObject;
         // Unparenting detaches it from its hierarchy before destruction so parents do not lose
         // children mid-frame.
         collider.transform.parent = null;
-        gameObject.transform.parent = null;
-        UnityEngine.Object.Destroy(gameObject);
+        oggetto.transform.parent = null;
+        UnityEngine.Object.Destroy(oggetto);
     }
 }
