@@ -95,15 +95,15 @@ namespace CalveNor.TwoPlayers.Solitaire
         /// </summary>
         public virtual List<Card> Grab(CardInfo info)
         {
-            List<Card> list = new List<Card>();
+            List<Card> grabbed = new List<Card>();
             for (int i = cards.Count; i > 0; i--)
             {
-                list.Add(cards[i - 1]);
+                grabbed.Add(cards[i - 1]);
                 cards.RemoveAt(i - 1);
-                if (list[list.Count - 1].info == info || info == null) break;
+                if (grabbed[grabbed.Count - 1].info == info || info == null) break;
             }
-            grabbedCards = list;
-            return list;
+            grabbedCards = grabbed;
+            return grabbed;
         }
 
         /// <summary>
