@@ -110,9 +110,9 @@ public class TrisController : MonoBehaviour
 
 	private bool IsPieno()
 	{
-		foreach (int num in this.matrice)
+		foreach (int cella in this.matrice)
 		{
-            if (num == 0)
+            if (cella == 0)
             {
                 return false;
             }
