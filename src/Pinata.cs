@@ -171,31 +171,31 @@ public class Pinata : MonoBehaviour
                 // repeat check never matches.
                 if (suonoEscluso == -1)
                 {
-                    int num = Random.Range(0, suoniBastonate.Length);
+                    int indiceSuono = Random.Range(0, suoniBastonate.Length);
 
                     // Evita la ripetizione tra suoni
-                    if (suonoEscluso == num)
+                    if (suonoEscluso == indiceSuono)
                     {
-                        num++;
+                        indiceSuono++;
                     }
 
-                    suonoEscluso = num;
+                    suonoEscluso = indiceSuono;
 
-                    AudioManager.Instance.Play(suoniBastonate[num]);
+                    AudioManager.Instance.Play(suoniBastonate[indiceSuono]);
                 }
                 else
                 {
-                    int num = Random.Range(0, suoniBastonate.Length - 1);
+                    int indiceSuono = Random.Range(0, suoniBastonate.Length - 1);
                    
                     // Evita la ripetizione tra suoni
-                    if (suonoEscluso == num)
+                    if (suonoEscluso == indiceSuono)
                     {
-                        num++;
+                        indiceSuono++;
                     }
 
-                    suonoEscluso = num;
+                    suonoEscluso = indiceSuono;
 
-                    AudioManager.Instance.Play(suoniBastonate[num]);
+                    AudioManager.Instance.Play(suoniBastonate[indiceSuono]);
                 }
             }
         }
