@@ -97,10 +97,10 @@ public class Pennello : MonoBehaviour
 		foglioTemporaneo.Apply();
 	}
 
-	public void CambiaColore(int num)
+	public void CambiaColore(int indiceColore)
 	{
-		numColore = num;
-		colore = colori[num];
+		numColore = indiceColore;
+		colore = colori[indiceColore];
 		gomma = false;
 		cursorePennello.SetActive(true);
 		cursoreCancellino.SetActive(false);
