@@ -29,8 +29,8 @@ public class BollaImballaggio : MonoBehaviour
 		this.gestoreBolle = GestoreBubbleWrap.instance;
 		this.numero = num;
 		// Integer range 1 to 5; slot 0 of bubblewrapSprites is never picked here.
-		int num2 = UnityEngine.Random.Range(1, 6);
-		this.spriteRenderer.sprite = this.gestoreBolle.spriteBolleSane[num2];
+		int indiceSprite = UnityEngine.Random.Range(1, 6);
+		this.spriteRenderer.sprite = this.gestoreBolle.spriteBolleSane[indiceSprite];
 		this.scoppiata = false;
 		this.coloreScoppiata = base.transform.GetChild(0).GetComponent<SpriteRenderer>().color;
 		this.coloreScoppiata.b = 123f;
@@ -41,17 +41,14 @@ public class BollaImballaggio : MonoBehaviour
 	private void Update()
 	{
 		// Forces unit scale every frame, overriding anything else that resizes the bubble.
-		bool flag = base.transform.localScale != Vector3.one;
-		if (flag)
+		if (base.transform.localScale != Vector3.one)
 		{
 			base.transform.localScale = Vector3.one;
 		}
-		bool isEditor = this.gestoreBolle.isEditor;
-		if (isEditor)
+		if (this.gestoreBolle.isEditor)
 		{
 			base.transform.GetComponent<SpriteRenderer>().sprite = this.gestoreBolle.spriteBolleSane[this.gestoreBolle.sfondo];
-			bool flag2 = this.scoppiata || this.gestoreBolle.scoperta;
-			if (flag2)
+			if (this.scoppiata || this.gestoreBolle.scoperta)
 			{
 				this.spriteRenderer.color = this.coloreScoppiata;
 			}
@@ -62,8 +59,7 @@ public class BollaImballaggio : MonoBehaviour
 		}
 		else
 		{
-			bool flag3 = this.scoppiata || this.gestoreBolle.scoperta;
-			if (flag3)
+			if (this.scoppiata || this.gestoreBolle.scoperta)
 			{
 				this.spriteRenderer.color = this.coloreScoppiata;
 			}
@@ -74,32 +70,26 @@ public class BollaImballaggio : MonoBehaviour
 				this.spriteRenderer.color = Color.Lerp(base.transform.GetChild(1).GetComponent<SpriteRenderer>().color, Color.white, Mathf.InverseLerp(0.6f, 2.6f, Vector2.Distance(base.transform.position, GestoreBubbleWrap.instance.deditoProssimita.position)));
 			}
 		}
-		bool flag4 = this.gestoreBolle != null;
-		if (flag4)
+		if (this.gestoreBolle != null)
 		{
-			bool flag5 = this.gestoreBolle.scoperta;
-			if (flag5)
+			if (this.gestoreBolle.scoperta)
 			{
 				this.spriteRenderer.color = Color.Lerp(base.transform.GetChild(1).GetComponent<SpriteRenderer>().color, Color.white, Mathf.InverseLerp(0.6f, 2.6f, Vector2.Distance(base.transform.position, GestoreBubbleWrap.instance.deditoProssimita.position)));
 			}
-			bool scoperta = this.gestoreBolle.scoperta;
-			if (scoperta)
+			if (this.gestoreBolle.scoperta)
 			{
 				this.coll.enabled = false;
 			}
 			Vector3 position = base.transform.position;
-			bool flag6 = this.gestoreBolle.deditoIndice != null;
-			if (flag6)
+			if (this.gestoreBolle.deditoIndice != null)
 			{
 				position = this.gestoreBolle.deditoIndice.position;
 			}
 			// Within 0.45 units of the index finger counts as a touch; the event fires and the
 			// bubble pops only if it is not yet popped.
-			bool flag7 = Vector2.Distance(base.transform.position, position) < 0.45f;
-			if (flag7)
+			if (Vector2.Distance(base.transform.position, position) < 0.45f)
 			{
-				bool flag8 = !this.scoppiata;
-				if (flag8)
+				if (!this.scoppiata)
 				{
 					TrackingsManager.instance.Track(new FirebaseTracking("BollaBubbleWrapScoppiata_" + (this.gestoreBolle.sfondo + 1)));
 					this.Scoppia();
@@ -107,18 +97,15 @@ public class BollaImballaggio : MonoBehaviour
 				this.coll.enabled = false;
 				this.gestoreBolle.controllaTutteScoppiate();
 			}
-			bool flag9 = this.scoppiata;
-			if (flag9)
+			if (this.scoppiata)
 			{
 				// A popped bubble pops neighbours sharing the exact same x, and below, the same y;
 				// InverseLerp under 1 means closer than 0.5 units.
 				foreach (BollaImballaggio bollaImballaggio in this.gestoreBolle.bolleVisibili)
 				{
-					bool flag10 = bollaImballaggio.transform.position.x == base.transform.position.x;
-					if (flag10)
+					if (bollaImballaggio.transform.position.x == base.transform.position.x)
 					{
-						bool flag11 = Mathf.InverseLerp(0.36f, 0.5f, Vector2.Distance(base.transform.position, bollaImballaggio.gameObject.transform.position)) < 1f;
-						if (flag11)
+						if (Mathf.InverseLerp(0.36f, 0.5f, Vector2.Distance(base.transform.position, bollaImballaggio.gameObject.transform.position)) < 1f)
 						{
 							bollaImballaggio.Scoppia();
 						}
@@ -126,11 +113,9 @@ public class BollaImballaggio : MonoBehaviour
 				}
 				foreach (BollaImballaggio bollaImballaggio2 in this.gestoreBolle.bolleVisibili)
 				{
-					bool flag12 = bollaImballaggio2.transform.position.y == base.transform.position.y;
-					if (flag12)
+					if (bollaImballaggio2.transform.position.y == base.transform.position.y)
 					{
-						bool flag13 = Mathf.InverseLerp(0.36f, 0.5f, Vector2.Distance(base.transform.position, bollaImballaggio2.gameObject.transform.position)) < 1f;
-						if (flag13)
+						if (Mathf.InverseLerp(0.36f, 0.5f, Vector2.Distance(base.transform.position, bollaImballaggio2.gameObject.transform.position)) < 1f)
 						{
 							bollaImballaggio2.Scoppia();
 						}
@@ -146,8 +131,7 @@ public class BollaImballaggio : MonoBehaviour
 	/// </summary>
 	public void Scoppia()
 	{
-		bool flag = !this.scoppiata;
-		if (flag)
+		if (!this.scoppiata)
 		{
 			this.scoppiata = true;
 			this.coll.enabled = false;
@@ -157,8 +141,7 @@ public class BollaImballaggio : MonoBehaviour
 				SpriteRenderer component = spriteRenderer.GetComponent<Transform>().GetComponent<SpriteRenderer>();
 				// Only grandchildren and deeper are hidden; direct children of the bubble are left
 				// as they are.
-				bool flag2 = spriteRenderer.gameObject.transform.parent != base.transform && component != null && spriteRenderer.gameObject.transform.parent != null;
-				if (flag2)
+				if (spriteRenderer.gameObject.transform.parent != base.transform && component != null && spriteRenderer.gameObject.transform.parent != null)
 				{
 					Color color = component.color;
 					component.color = new Color(color.r, color.g, color.b, 0f);
@@ -168,8 +151,7 @@ public class BollaImballaggio : MonoBehaviour
 			base.GetComponent<Animator>().SetTrigger("Scoppia");
 			// About one pop in five raises numScoppiate and fires a camera trigger named after
 			// that count.
-			bool flag3 = UnityEngine.Random.Range(0, 100) >= 80;
-			if (flag3)
+			if (UnityEngine.Random.Range(0, 100) >= 80)
 			{
 				this.gestoreBolle.numScoppiate++;
 				this.teleCamera.GetComponent<Animator>().SetTrigger(this.gestoreBolle.numScoppiate.ToString());
@@ -187,13 +169,12 @@ public class BollaImballaggio : MonoBehaviour
 		this.scoppiata = false;
 		this.coll.enabled = true;
 		this.numero = num;
-		int num2 = UnityEngine.Random.Range(1, 6);
-		this.spriteRenderer.sprite = this.gestoreBolle.spriteBolleSane[num2];
+		int indiceSprite = UnityEngine.Random.Range(1, 6);
+		this.spriteRenderer.sprite = this.gestoreBolle.spriteBolleSane[indiceSprite];
 		foreach (Transform transform in base.GetComponentsInChildren<Transform>(true))
 		{
 			SpriteRenderer component = transform.GetComponent<SpriteRenderer>();
-			bool flag = transform.gameObject.transform.parent != base.transform && component != null && transform.gameObject.transform.parent != null;
-			if (flag)
+			if (transform.gameObject.transform.parent != base.transform && component != null && transform.gameObject.transform.parent != null)
 			{
 				Color color = component.color;
 				component.color = new Color(color.r, color.g, color.b, 1f);
