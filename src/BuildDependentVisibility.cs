@@ -28,8 +28,7 @@ public class BuildDependentVisibility : MonoBehaviour
 	/// </summary>
 	public void Awake()
 	{
-		bool flag = this.IsEditor();
-		if (flag)
+		if (this.IsEditor())
 		{
 			this.controller.SetActive(false);
 		}
@@ -45,22 +44,18 @@ public class BuildDependentVisibility : MonoBehaviour
 	/// </summary>
 	public void Aziona()
 	{
-		bool flag = this.BuildCorrisponde();
-		bool flag2 = this.azione == BuildDependentVisibility.TipoAzione.NascondiSe;
-		bool flag3 = this.azione == BuildDependentVisibility.TipoAzione.MostraSe;
-		if (!flag2)
+		bool corrisponde = this.BuildCorrisponde();
+		bool nascondiSe = this.azione == BuildDependentVisibility.TipoAzione.NascondiSe;
+		bool mostraSe = this.azione == BuildDependentVisibility.TipoAzione.MostraSe;
+		if (!nascondiSe)
 		{
-			if (flag3)
+			if (mostraSe)
 			{
-				bool flag4 = flag;
-				bool active = flag4;
-				this.controller.SetActive(active);
+				this.controller.SetActive(corrisponde);
 			}
 			return;
 		}
-		bool flag5 = flag;
-		bool active2 = !flag5;
-		this.controller.SetActive(active2);
+		this.controller.SetActive(!corrisponde);
 	}
 
 	/// <summary>
@@ -73,8 +68,7 @@ public class BuildDependentVisibility : MonoBehaviour
 		bool releaseStore = false;
 		foreach (TipoBuild tipoBuild in this.tipoBuild)
 		{
-			bool flag = tipoBuild == TipoBuild.DebugStore;
-			if (flag)
+			if (tipoBuild == TipoBuild.DebugStore)
 			{
 				debugOn = true;
 			}
