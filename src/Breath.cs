@@ -68,43 +68,41 @@ public partial class Breath : MonoBehaviour
 
 	private void Ingrandisci()
 	{
-		LTDescr ltdescr = LeanTween.moveLocal(this.bolla.gameObject, new Vector3(0f, this.scalaFinaleBolla, 0f), this.tempoRespiro).setOnUpdate(delegate(float valore)
+		LTDescr tweenBolla = LeanTween.moveLocal(this.bolla.gameObject, new Vector3(0f, this.scalaFinaleBolla, 0f), this.tempoRespiro).setOnUpdate(delegate(float valore)
 		{
 			this.ScalaSfondo();
 		});
-		ltdescr.setEase(this.easingBreathIn);
-		LTDescr ltdescr2 = LeanTween.moveLocal(this.scrittaBreath.gameObject, new Vector3(0f, this.scalaFinaleScritta, 0f), this.tempoRespiro);
-		ltdescr2.setEase(this.easingBreathInScritta);
-		bool flag = !this.muto;
-		if (flag)
+		tweenBolla.setEase(this.easingBreathIn);
+		LTDescr tweenScritta = LeanTween.moveLocal(this.scrittaBreath.gameObject, new Vector3(0f, this.scalaFinaleScritta, 0f), this.tempoRespiro);
+		tweenScritta.setEase(this.easingBreathInScritta);
+		if (!this.muto)
 		{
 			// The tweened 0 to 120 value is not used; each update only unmutes the source.
-			LTDescr ltdescr3 = LeanTween.value(this.myAudioSource.gameObject, 0f, 120f, this.tempoRespiro).setOnUpdate(delegate(float volume)
+			LTDescr tweenVolume = LeanTween.value(this.myAudioSource.gameObject, 0f, 120f, this.tempoRespiro).setOnUpdate(delegate(float volume)
 			{
 				this.SetVolume(1f);
 			});
-			ltdescr3.setEase(this.easingBreathIn);
+			tweenVolume.setEase(this.easingBreathIn);
 		}
 	}
 
 	private void Riduci()
 	{
-		LTDescr ltdescr = LeanTween.moveLocal(this.bolla.gameObject, new Vector3(0f, this.scalaInizialeBolla, 0f), this.tempoRespiro).setOnUpdate(delegate(float valore)
+		LTDescr tweenBolla = LeanTween.moveLocal(this.bolla.gameObject, new Vector3(0f, this.scalaInizialeBolla, 0f), this.tempoRespiro).setOnUpdate(delegate(float valore)
 		{
 			this.ScalaSfondo();
 		});
-		ltdescr.setEase(this.easingBreathOut);
-		LTDescr ltdescr2 = LeanTween.moveLocal(this.scrittaBreath.gameObject, new Vector3(0f, this.scalaInizialeScritta, 0f), this.tempoRespiro);
-		ltdescr2.setEase(this.easingBreathOutScritta);
-		bool flag = !this.muto;
-		if (flag)
+		tweenBolla.setEase(this.easingBreathOut);
+		LTDescr tweenScritta = LeanTween.moveLocal(this.scrittaBreath.gameObject, new Vector3(0f, this.scalaInizialeScritta, 0f), this.tempoRespiro);
+		tweenScritta.setEase(this.easingBreathOutScritta);
+		if (!this.muto)
 		{
 			// Each update mutes the source; the volume is on or off, never faded.
-			LTDescr ltdescr3 = LeanTween.value(this.myAudioSource.gameObject, 0f, 120f, this.tempoRespiro).setOnUpdate(delegate(float volume)
+			LTDescr tweenVolume = LeanTween.value(this.myAudioSource.gameObject, 0f, 120f, this.tempoRespiro).setOnUpdate(delegate(float volume)
 			{
 				this.SetVolume(0f);
 			});
-			ltdescr3.setEase(this.easingBreathOut);
+			tweenVolume.setEase(this.easingBreathOut);
 		}
 	}
 
@@ -132,7 +130,7 @@ public partial class Breath : MonoBehaviour
 	public void ToggleMusica()
 	{
 		this.muto = !this.muto;
-		this.SetVolume((float)(this.muto ? 0 : 1));
+		this.SetVolume(this.muto ? 0 : 1);
 		this.outSprite = !this.outSprite;
 		VibrationManager.instance.SetVibrazioneAttiva(false);
 	}
