@@ -16,10 +16,10 @@ public class ControllerTritaverdure : MonoBehaviour
 		this.modificatoreVelocitaMotore = 0f;
 		// Random.Range with min above max still returns a value between the two, so the pitch
 		// lands between 0.3 and 1.1.
-		float num = 0.7f + UnityEngine.Random.Range(0.4f, -0.4f);
+		float pitchMotore = 0.7f + UnityEngine.Random.Range(0.4f, -0.4f);
 		if (this.suonoMotore.enabled)
 		{
-			this.suonoMotore.pitch = num;
+			this.suonoMotore.pitch = pitchMotore;
 		}
 		this.sogliaRumore = 0.35f;
 		this.accumuloRumore = 0f;
@@ -172,10 +172,10 @@ public class ControllerTritaverdure : MonoBehaviour
 		{
 			this.modificatoreVelocitaMotore += 0.002f;
 		}
-		Vector3 vector = this.verduraPresa.localPosition;
-		vector.z += movimento;
-		vector.z = Mathf.Lerp(this.verduraPresa.localPosition.z, vector.z, Time.deltaTime * this.velocitaLerp);
-		this.verduraPresa.localPosition = vector;
+		Vector3 posizione = this.verduraPresa.localPosition;
+		posizione.z += movimento;
+		posizione.z = Mathf.Lerp(this.verduraPresa.localPosition.z, posizione.z, Time.deltaTime * this.velocitaLerp);
+		this.verduraPresa.localPosition = posizione;
 		if (this.verduraPresa.localPosition.z < this.limiteIniziaTritare.localPosition.z && this.motoreAcceso)
 		{
 			this.AccendiMotore();
