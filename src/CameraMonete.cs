@@ -24,22 +24,13 @@ public class CameraMonete : MonoBehaviour
     private void LateUpdate()
     {
         // Camera at (0, 10, 0) with trigger scale z of 2 puts the trigger at (0, 3.5, -40.5).
-        Transform transform = trigger;
-        Vector3 position = cam.position;
-        float x = position.x;
-        float x2 = cam.position.x;
-        Vector3 position2 = cam.position;
-        float z2 = position2.z - 7.75f;
-        Vector3 position3 = cam.position;
-        float y = position3.y - 4f;
-        Vector3 position4 = cam.position;
-        float z3 = position4.z - 13.5f;
-        Vector3 localScale2 = trigger.localScale;
-        float y2 = localScale2.z;
-        Vector3 localScale3 = trigger.localScale;
-        transform.position = new Vector3(x, y - 1.25f * localScale3.z, z3 - 13.5f * y2);
+        float xBaricentro = cam.position.x;
+        float zBaricentro = cam.position.z - 7.75f;
+        float yBaricentro = cam.position.y - 4f;
+        float zTrigger = cam.position.z - 13.5f;
+        trigger.position = new Vector3(xBaricentro, yBaricentro - 1.25f * trigger.localScale.z, zTrigger - 13.5f * trigger.localScale.z);
         trigger.rotation = cam.rotation;
-        baricentro = new Vector3(x2, y, z2);
+        baricentro = new Vector3(xBaricentro, yBaricentro, zBaricentro);
         // Normalising and then scaling by twice the length gives twice baricentro; a zero vector
         // stays zero.
         distanza = baricentro.magnitude * 2f;
@@ -50,14 +41,13 @@ public class CameraMonete : MonoBehaviour
     }
     private Vector3 FindCentroid()
     {
-        Vector3 vector = default(Vector3);
+        Vector3 somma = default(Vector3);
         for (int i = 0; i < monete.Length; i++)
         {
-            Vector3 position = monete[i].transform.position;
-            vector += position;
+            somma += monete[i].transform.position;
         }
         // An empty array gives NaN components.
-        return vector / monete.Length;
+        return somma / monete.Length;
     }
     /// <summary>
     /// Once a coin has gone through every trigger, the finish line is crossed and the flags start
@@ -72,12 +62,11 @@ public class CameraMonete : MonoBehaviour
     }
     public void TagliaTraguardo(int index)
     {
-        var intero = monete;
-        foreach(Transform transform in intero)
+        foreach(Transform moneta in monete)
         {
             // Every coin must carry a Moneta component.
-            transform.tag = "Moneta";
-            transform.GetComponent<Moneta>().Collect();
+            moneta.tag = "Moneta";
+            moneta.GetComponent<Moneta>().Collect();
         }
         AudioSource.PlayClipAtPoint(suonoVittoria, new Vector3(0f, 0f, 0f), 1f);
     }
