@@ -23,11 +23,11 @@ public class ControllerVesciche : MonoBehaviour
         // and clears the flag; later holds go to the touchable pattern.
         if (toccato)
         {
-            foreach (VescicheAntistress vesciche in vesciche)
+            foreach (VescicheAntistress vescica in vesciche)
             {
-                vesciche.material.SetFloat("_coordinatyX", 500);
-                vesciche.material.SetFloat("_coordinatyY", 500);
-                vesciche.material.SetFloat("_distanceTransparentEffect", 1);
+                vescica.material.SetFloat("_coordinatyX", 500);
+                vescica.material.SetFloat("_coordinatyY", 500);
+                vescica.material.SetFloat("_distanceTransparentEffect", 1);
             }
             toccato = false;
         }
