@@ -12,10 +12,10 @@ public class CaroselloGiostra : MonoBehaviour
 	private void Start()
 	{
 		scriptRotazioneTop.enabled = false;
-		Muovi[] array = scriptMovimentoSlitte;
-		for (int i = 0; i < array.Length; i++)
+		Muovi[] slitte = scriptMovimentoSlitte;
+		for (int i = 0; i < slitte.Length; i++)
 		{
-			array[i].enabled = false;
+			slitte[i].enabled = false;
 		}
 	}
 	/// <summary>
@@ -35,10 +35,10 @@ public class CaroselloGiostra : MonoBehaviour
 	public void Accendi(bool suonoInterruttore = true)
 	{
 		scriptRotazioneTop.enabled = true;
-		Muovi[] array = scriptMovimentoSlitte;
-		for (int i = 0; i < array.Length; i++)
+		Muovi[] slitte = scriptMovimentoSlitte;
+		for (int i = 0; i < slitte.Length; i++)
 		{
-			array[i].enabled = true;
+			slitte[i].enabled = true;
 		}
 		// The switch clicks unless the caller asks for silence.
 		if (suonoInterruttore)
@@ -52,10 +52,10 @@ public class CaroselloGiostra : MonoBehaviour
 	public void Spegni()
 	{
 		scriptRotazioneTop.enabled = false;
-		Muovi[] array = scriptMovimentoSlitte;
-		for (int i = 0; i < array.Length; i++)
+		Muovi[] slitte = scriptMovimentoSlitte;
+		for (int i = 0; i < slitte.Length; i++)
 		{
-			array[i].enabled = false;
+			slitte[i].enabled = false;
 		}
 		audioSource.Stop();
 		acceso = false;
