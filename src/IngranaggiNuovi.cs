@@ -78,19 +78,19 @@ public class IngranaggiNuovi : MonoBehaviour
             
             float vectorCameraAngle = Vector2.SignedAngle(midAcc, Vector2.up);
 
-            Vector3 vector = new Vector3(accelerazione.x * 0.6f, 0,
+            Vector3 inclinazione = new Vector3(accelerazione.x * 0.6f, 0,
                 (accelerazione.y));
             
             // Rotates the tilt into the direction the grip points, so tilting forward follows
             // where the finger is.
-            vector = Quaternion.AngleAxis(-vectorCameraAngle,Vector3.up)*vector;
+            inclinazione = Quaternion.AngleAxis(-vectorCameraAngle,Vector3.up)*inclinazione;
             
             // Uses res_x and res_z, taken from the rotated tilt, so the knob leans with the tilt.
-            res_x = vector.x;
-            res_z = vector.z;
-            manopola.up = new Vector3(res_x, vector.y * 1.8f + 0.080f, res_z);
+            res_x = inclinazione.x;
+            res_z = inclinazione.z;
+            manopola.up = new Vector3(res_x, inclinazione.y * 1.8f + 0.080f, res_z);
             
-            Debug.DrawRay(manopola.transform.position, vector,Color.red,1f);
+            Debug.DrawRay(manopola.transform.position, inclinazione,Color.red,1f);
             Debug.DrawRay(Vector3.zero, -Vector3.forward, Color.red, 5);
             
             Debug.Log(angoloTra);
