@@ -83,8 +83,8 @@ namespace CalveNor.Shared.Views
             // Popups start hidden. They become active only through OpenPopup.
             for (int i = 0; i < transform.childCount; ++i)
             {
-                GameObject gameObject = transform.GetChild(i).gameObject;
-                gameObject.SetActive(false);
+                GameObject popupGameObject = transform.GetChild(i).gameObject;
+                popupGameObject.SetActive(false);
             }
         }
 
@@ -95,10 +95,10 @@ namespace CalveNor.Shared.Views
             int popupsLayer = LayerMask.NameToLayer("Popups");
             for (int i = 0; i < popupsContainerGameObject.transform.childCount; ++i)
             {
-                GameObject gameObject = popupsContainerGameObject.transform.GetChild(i).gameObject;
-                if (gameObject.layer != popupsLayer)
-                    Debug.LogWarning($"{gameObject.name} is not assigned to {LayerMask.LayerToName(popupsLayer)} layer");
-                gameObject.SetActive(false);
+                GameObject popupGameObject = popupsContainerGameObject.transform.GetChild(i).gameObject;
+                if (popupGameObject.layer != popupsLayer)
+                    Debug.LogWarning($"{popupGameObject.name} is not assigned to {LayerMask.LayerToName(popupsLayer)} layer");
+                popupGameObject.SetActive(false);
             }
             // The container is reparented under this manager and its local position and scale are
             // reset, so its placement comes from the manager. This also lets
