@@ -34,8 +34,7 @@ public class BollaImballaggio : MonoBehaviour
 		this.scoppiata = false;
 		this.coloreScoppiata = base.transform.GetChild(0).GetComponent<SpriteRenderer>().color;
 		this.coloreScoppiata.b = 123f;
-		int layer = LayerMask.NameToLayer(LayerMask.LayerToName(18));
-		base.gameObject.layer = layer;
+		base.gameObject.layer = LayerMask.NameToLayer(LayerMask.LayerToName(18));
 	}
 
 	private void Update()
@@ -136,16 +135,16 @@ public class BollaImballaggio : MonoBehaviour
 			this.scoppiata = true;
 			this.coll.enabled = false;
 			AudioManager.Instance.Play(GameManager.Instance.suoni[2], UnityEngine.Random.Range(0.15f, 0.3f));
-			foreach (SpriteRenderer spriteRenderer in base.GetComponentsInChildren<SpriteRenderer>(true))
+			foreach (SpriteRenderer figlio in base.GetComponentsInChildren<SpriteRenderer>(true))
 			{
-				SpriteRenderer component = spriteRenderer.GetComponent<Transform>().GetComponent<SpriteRenderer>();
+				SpriteRenderer rendererFiglio = figlio.GetComponent<Transform>().GetComponent<SpriteRenderer>();
 				// Only grandchildren and deeper are hidden; direct children of the bubble are left
 				// as they are.
-				if (spriteRenderer.gameObject.transform.parent != base.transform && component != null && spriteRenderer.gameObject.transform.parent != null)
+				if (figlio.gameObject.transform.parent != base.transform && rendererFiglio != null && figlio.gameObject.transform.parent != null)
 				{
-					Color color = component.color;
-					component.color = new Color(color.r, color.g, color.b, 0f);
-					component.gameObject.SetActive(false);
+					Color color = rendererFiglio.color;
+					rendererFiglio.color = new Color(color.r, color.g, color.b, 0f);
+					rendererFiglio.gameObject.SetActive(false);
 				}
 			}
 			base.GetComponent<Animator>().SetTrigger("Scoppia");
@@ -171,18 +170,17 @@ public class BollaImballaggio : MonoBehaviour
 		this.numero = num;
 		int indiceSprite = UnityEngine.Random.Range(1, 6);
 		this.spriteRenderer.sprite = this.gestoreBolle.spriteBolleSane[indiceSprite];
-		foreach (Transform transform in base.GetComponentsInChildren<Transform>(true))
+		foreach (Transform figlio in base.GetComponentsInChildren<Transform>(true))
 		{
-			SpriteRenderer component = transform.GetComponent<SpriteRenderer>();
-			if (transform.gameObject.transform.parent != base.transform && component != null && transform.gameObject.transform.parent != null)
+			SpriteRenderer rendererFiglio = figlio.GetComponent<SpriteRenderer>();
+			if (figlio.gameObject.transform.parent != base.transform && rendererFiglio != null && figlio.gameObject.transform.parent != null)
 			{
-				Color color = component.color;
-				component.color = new Color(color.r, color.g, color.b, 1f);
-				component.gameObject.SetActive(true);
+				Color color = rendererFiglio.color;
+				rendererFiglio.color = new Color(color.r, color.g, color.b, 1f);
+				rendererFiglio.gameObject.SetActive(true);
 			}
 		}
 		this.coloreScoppiata = new Color(this.coloreScoppiata.r, this.coloreScoppiata.g, this.coloreScoppiata.b, 1f);
-		int mask = LayerMask.NameToLayer(LayerMask.LayerToName(18));
-		base.gameObject.layer = mask;
+		base.gameObject.layer = LayerMask.NameToLayer(LayerMask.LayerToName(18));
 	}
 }
