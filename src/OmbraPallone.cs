@@ -1,4 +1,3 @@
-using Il2CppDummyDll;
 using UnityEngine;
 
 /// <summary>
@@ -6,10 +5,8 @@ using UnityEngine;
 /// </summary>
 public class OmbraPallone : MonoBehaviour
 {
-	[FieldOffset(Offset = "0x18")]
 	public float coordinataY;
 
-	[FieldOffset(Offset = "0x1C")]
 	public Vector3 posizioneLocale;
 
 	/// <summary>

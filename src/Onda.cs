@@ -1,4 +1,3 @@
-using Il2CppDummyDll;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,21 +15,16 @@ public class Onda : MonoBehaviour
 	{
 	}
 
-	[Attribute(Name = "IteratorStateMachineAttribute", RVA = "0x5CF60C", Offset = "0x5CF60C")]
 	private IEnumerator Animazione()
 	{
 		return default(IEnumerator);
 	}
 
-	[FieldOffset(Offset = "0x18")]
 	public float velocita;
 
-	[FieldOffset(Offset = "0x1C")]
 	public bool loop;
 
-	[FieldOffset(Offset = "0x20")]
 	public Sprite[] sprites;
 
-	[FieldOffset(Offset = "0x28")]
 	public SpriteRenderer spriteRenderer;
 }

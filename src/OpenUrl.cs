@@ -1,4 +1,3 @@
-using Il2CppDummyDll;
 using UnityEngine;
 
 /// <summary>
@@ -14,6 +13,5 @@ public class OpenUrl : MonoBehaviour
 		Application.OpenURL(url);
 	}
 
-	[FieldOffset(Offset = "0x18")]
 	public string url;
 }

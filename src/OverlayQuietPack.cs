@@ -1,8 +1,6 @@
-using Il2CppDummyDll;
 using CalveNor.Antistress.Models;
 using UnityEngine;
 
-[Token(Token = "0x200031D")]
 public class OverlayQuietPack : MonoBehaviour
 {
 	/// <summary>

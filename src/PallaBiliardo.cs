@@ -1,15 +1,12 @@
-using Il2CppDummyDll;
 using UnityEngine;
 
 public class PallaBiliardo : MonoBehaviour
 {
-	[FieldOffset(Offset = "0x18")]
 	public PoolTable controller;
 
 	/// <summary>
 	/// Marks the cue ball; other balls leave it false.
 	/// </summary>
-	[FieldOffset(Offset = "0x20")]
 	public bool bianca;
 
 	/// <summary>

@@ -1,9 +1,7 @@
-using Il2CppDummyDll;
 using UnityEngine;
 
 public class PallaBiliardoBianca : MonoBehaviour
 {
-	[FieldOffset(Offset = "0x18")]
 	public PoolTable controller;
 
 	/// <summary>

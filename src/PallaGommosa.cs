@@ -1,4 +1,3 @@
-using Il2CppDummyDll;
 using UnityEngine;
 
 /// <summary>
@@ -6,22 +5,17 @@ using UnityEngine;
 /// </summary>
 public class PallaGommosa : MonoBehaviour
 {
-	[FieldOffset(Offset = "0x18")]
 	public AudioClip[] suoni;
 
-	[FieldOffset(Offset = "0x20")]
 	public float sogliaRumore;
 
-	[FieldOffset(Offset = "0x24")]
 	public float modificatoreVolume;
 
-	[FieldOffset(Offset = "0x28")]
 	public Color[] colori;
 
 	/// <summary>
 	/// Per-instance material, so tinting one ball leaves the shared asset alone.
 	/// </summary>
-	[FieldOffset(Offset = "0x30")]
 	private Material material;
 
 	private void Start()

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// Token: 0x0200012C RID: 300
 public class SpriteMotionBlur : MonoBehaviour
 {
 	/// <summary>
@@ -99,62 +98,50 @@ public class SpriteMotionBlur : MonoBehaviour
 
 	private Quaternion rotazioneDaImpostare;
 
-	// Token: 0x06000935 RID: 2357
 	private void Start()
 	{
 	}
 
-	// Token: 0x06000936 RID: 2358
 	private void IstanziaOggettiSample()
 	{
 	}
 
-	// Token: 0x06000937 RID: 2359
 	private void Update()
 	{
 	}
 
-	// Token: 0x06000938 RID: 2360
 	public void DistruggiSamples()
 	{
 	}
 
-	// Token: 0x06000939 RID: 2361
 	public void DisattivaSamples()
 	{
 	}
 
-	// Token: 0x0600093A RID: 2362
 	public void ImpostaPosizioneSamples(Vector3 posizione)
 	{
 	}
 
-	// Token: 0x0600093B RID: 2363
 	public void ImpostaScalaSamples(Vector3 scala)
 	{
 	}
 
-	// Token: 0x0600093C RID: 2364
 	public void ImpostaRotazioneSamples(Quaternion rotazione)
 	{
 	}
 
-	// Token: 0x0600093D RID: 2365
 	private void OnEnable()
 	{
 	}
 
-	// Token: 0x0600093E RID: 2366
 	private void OnDisable()
 	{
 	}
 
-	// Token: 0x0600093F RID: 2367
 	private void AggiornaSortingOrder()
 	{
 	}
 
-	// Token: 0x06000940 RID: 2368
 	private void AggiornaColori()
 	{
 	}
