@@ -18,8 +18,8 @@ namespace CalveNor.Shared.Views
         }
 
         /// <summary>
-        /// Creates the web view on this background colour; the page's "back" message closes it
-        /// going backward, any other "close" message closes it.
+        /// Creates the web view on this background colour; the page's "back" message closes and
+        /// destroys it going backward, its "close" message closes and destroys it.
         /// </summary>
         internal void SetupCommon(string backgroundColor)
         {
@@ -30,6 +30,7 @@ namespace CalveNor.Shared.Views
                 {
                     if (msg != "back" && msg != "close") return;
                     Close();
+                    Object.Destroy(webViewGameObject);
                     onClose?.Invoke(msg == "back");
                 },
                 err: msg => Debug.LogWarning($"WebViewHelper error: {msg}"),
