@@ -12,12 +12,12 @@ public class Bilancia : MonoBehaviour
             // Example: 10 touches gives 34.52 × 10 / 19 ≈ 18.2 degrees.
             this.desiredZ = Mathf.LerpAngle(0f, 34.52f, (float)this.tocchi / 19f);
             this.realZ = Mathf.Lerp(this.realZ, this.desiredZ, this.velocita * Time.deltaTime);
-            this.ruota.localRotation = Quaternion.Euler(this.ruota.localRotation.x, this.ruota.localRotation.y, this.realZ);
+            this.ruota.localRotation = Quaternion.Euler(this.ruota.localEulerAngles.x, this.ruota.localEulerAngles.y, this.realZ);
         }
         else
         {
             this.realZ = Mathf.Lerp(this.realZ, 0f, this.velocita * Time.deltaTime);
-            this.ruota.localRotation = Quaternion.Euler(this.ruota.localRotation.x, this.ruota.localRotation.y, this.realZ);
+            this.ruota.localRotation = Quaternion.Euler(this.ruota.localEulerAngles.x, this.ruota.localEulerAngles.y, this.realZ);
         }
         // At exactly 19 the collider is disabled so no more touches register.
         if (this.tocchi == 19)
