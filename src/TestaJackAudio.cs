@@ -81,7 +81,7 @@ public class TestaJackAudio : MonoBehaviour
 				}
 				if (this.incavo != null)
 				{
-					this.manigliaIndietro.position = Vector3.Lerp(this.manigliaIndietro.position, worldPoint, Time.deltaTime * 10f);
+					this.manigliaIndietro.position = Vector3.Lerp(this.manigliaIndietro.position, puntoTesta, Time.deltaTime * 10f);
 				}
 				else
 				{
@@ -111,7 +111,7 @@ public class TestaJackAudio : MonoBehaviour
 				// rate 15.
 				if (!Physics.BoxCast(this.manigliaTesta.position + this.manigliaTesta.up * 0.1f, new Vector3(0.1f, 0.075f, 0.1f), -this.manigliaTesta.up, this.manigliaTesta.rotation, 0.3f + this.manigliaTesta.up.y * 0.5f + -Mathf.Clamp(this.manigliaIndietro.up.y, -100f, 0f) * 0.75f, this.controller.masksIncavo))
 				{
-					this.manigliaIndietro.position = Vector3.Lerp(this.manigliaIndietro.position, worldPoint, Time.deltaTime * 15f);
+					this.manigliaIndietro.position = Vector3.Lerp(this.manigliaIndietro.position, puntoTesta, Time.deltaTime * 15f);
 				}
 			}
 		}
