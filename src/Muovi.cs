@@ -254,24 +254,24 @@ public class Muovi : MonoBehaviour
                 e.change_scale.originalScale = trans.localScale;
             if (e.colore.activated)
             {
-                Image material = trans.GetComponent<Image>();
-                if (material == null)
+                Image immagine = trans.GetComponent<Image>();
+                if (immagine == null)
                 {
-                    SpriteRenderer material2 = trans.GetComponent<SpriteRenderer>();
-                    if (material2 == null)
+                    SpriteRenderer rendererSprite = trans.GetComponent<SpriteRenderer>();
+                    if (rendererSprite == null)
                         Debug.LogWarning("an element that has no Mesh Renderer was found, Sprite Renderer or Image, please remove this element to avoid errors, this WARNING will be posted at the first Play Mode");
                     else
-                        e.colore.colorOriginale = material2.color;
+                        e.colore.colorOriginale = rendererSprite.color;
                 }
                 else
-                    e.colore.colorOriginale = material.color;
+                    e.colore.colorOriginale = immagine.color;
 
                 if (e.colore.changeAlphaOnly)
                 {
-                    if (material == null)
+                    if (immagine == null)
                         e.colore.alfaOriginale = e.colore.colorOriginale.a;
                     else
-                        e.colore.alfaOriginale = material.color.a;
+                        e.colore.alfaOriginale = immagine.color.a;
 
                 }
             }
@@ -386,16 +386,16 @@ public class Muovi : MonoBehaviour
 
             if (e.colore.activated)
             {
-                Image material = transform.GetComponent<Image>();
-                if (material == null)
+                Image immagine = transform.GetComponent<Image>();
+                if (immagine == null)
                     e.colore.colorOriginale = transform.GetComponent<SpriteRenderer>().color;
                 else
-                    e.colore.colorOriginale = material.color;
+                    e.colore.colorOriginale = immagine.color;
 
                 if (e.colore.changeAlphaOnly)
                 {
-                    if (material != null)
-                        e.colore.alfaOriginale = material.color.a;
+                    if (immagine != null)
+                        e.colore.alfaOriginale = immagine.color.a;
                     else
                         e.colore.alfaOriginale = e.colore.colorOriginale.a;
 
