@@ -112,8 +112,9 @@ public class SharedPartsTests : TestBase
         Assert.True(Vector3.Distance(shaker.transform.localPosition, new Vector3(0f, 1f, -10f)) < 1e-4f);
     }
 
-    [Fact]
-    public void CameraDrawTexturePaintsBrushStrokesAndReportsHowMuchIsPainted()
+    // A drawing of lato x lato pixels, with a 16 x 16 control texture, seen by a camera looking
+    // straight down at the 2 x 2 square around the origin; built and started.
+    static CameraDrawTexture TelaDallAlto(int lato)
     {
         CameraDrawTexture tela = null;
         Host.Build(() =>
@@ -126,12 +127,19 @@ public class SharedPartsTests : TestBase
             telecamera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
             tela = new GameObject("Tela").AddComponent<CameraDrawTexture>();
             tela.telecameraCheDisegna = telecamera;
-            tela.width = tela.height = 16;
+            tela.width = tela.height = lato;
             tela.risoluzioneControlliPercentuale = new Vector2Int(16, 16);
             tela.onStart = tela.creaAtRuntime = true;
             tela.raggioSchermoDaMettere = 0.25f;
         });
         Host.Step();
+        return tela;
+    }
+
+    [Fact]
+    public void CameraDrawTexturePaintsBrushStrokesAndReportsHowMuchIsPainted()
+    {
+        CameraDrawTexture tela = TelaDallAlto(16);
         Assert.Same(tela.renderTextureCamera, tela.telecameraCheDisegna.targetTexture);
         Assert.Equal(0f, tela.PercentualeColore(Color.white));
 
@@ -153,23 +161,7 @@ public class SharedPartsTests : TestBase
     [Fact]
     public void CameraDrawTextureLargerThanItsControlTextureCountsTheWholePicture()
     {
-        CameraDrawTexture tela = null;
-        Host.Build(() =>
-        {
-            var telecamera = new GameObject("Telecamera").AddComponent<Camera>();
-            telecamera.orthographic = true;
-            telecamera.orthographicSize = 1f;
-            telecamera.aspect = 1f;
-            telecamera.transform.position = new Vector3(0f, 10f, 0f);
-            telecamera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
-            tela = new GameObject("Tela").AddComponent<CameraDrawTexture>();
-            tela.telecameraCheDisegna = telecamera;
-            tela.width = tela.height = 64;
-            tela.risoluzioneControlliPercentuale = new Vector2Int(16, 16);
-            tela.onStart = tela.creaAtRuntime = true;
-            tela.raggioSchermoDaMettere = 0.25f;
-        });
-        Host.Step();
+        CameraDrawTexture tela = TelaDallAlto(64);
 
         // A disc of radius 16 in the middle of 64 x 64 pixels covers about a fifth of the picture.
         tela.CallBrush(new Vector2(0f, 0f));
