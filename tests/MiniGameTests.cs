@@ -236,6 +236,42 @@ public class MiniGameTests : TestBase
     }
 
     [Fact]
+    public void SolitaireStockCardDraggedWithTheCardAboveItTakesBothOffTheStock()
+    {
+        var (solitario, _, grande) = NuovoSolitario();
+        grande.Setup(Carte((7, Suit.HEARTS, false), (5, Suit.CLUBS, false)));
+        foreach (var pila in solitario.gamePiles) pila.Setup(new List<CardInfo>());
+        solitario.gamePiles[0].Setup(Carte((6, Suit.HEARTS, true)));
+        solitario.gamePiles[2].Setup(Carte((6, Suit.DIAMONDS, true)));
+        Host.Step();
+
+        // A tap turns the five of clubs up; a double tap sends the six of hearts onto the stock, whose first card is the seven of hearts.
+        var cinque = grande.cards[1];
+        Host.MouseDown(Schermo(cinque.transform.position));
+        Host.Step();
+        cinque.OnClick();
+        Host.MouseUp(Schermo(cinque.transform.position));
+        Host.Step();
+        Host.StepSeconds(1f);
+        var sei = solitario.gamePiles[0].cards[0];
+        for (int tocco = 0; tocco < 2; tocco++)
+        {
+            Host.MouseDown(Schermo(sei.transform.position));
+            Host.Step();
+            sei.OnClick();
+            Host.MouseUp(Schermo(sei.transform.position));
+            Host.Step();
+        }
+        Host.StepSeconds(1f);
+        Assert.Equal(new[] { "HEARTS7", "CLUBS5", "HEARTS6" }, grande.cards.Select(c => c.info.ToString()));
+
+        // The five of clubs dragged onto the six of diamonds takes the six of hearts above it along, off the stock.
+        Trascina(cinque, solitario.gamePiles[2]);
+        Assert.Equal(new[] { "DIAMONDS6", "CLUBS5", "HEARTS6" }, solitario.gamePiles[2].cards.Select(c => c.info.ToString()));
+        Assert.Equal(new[] { "HEARTS7" }, grande.cards.Select(c => c.info.ToString()));
+    }
+
+    [Fact]
     public void TicTacToeAnswersEachMoveShowsTheWinningLineAndStartsOver()
     {
         TrisController tris = null;

@@ -229,8 +229,7 @@ namespace CalveNor.TwoPlayers.Solitaire
         {
             List<Card> list = new List<Card>();
 
-            // Walks from the top down; cards above the grabbed one are collected too and are
-            // never removed from the list.
+            // Walks from the top down; cards above the grabbed one are taken off too.
             for (int i = cards.Count; i > 0; i--)
             {
                 if (cards[i - 1].info == info)
@@ -243,7 +242,10 @@ namespace CalveNor.TwoPlayers.Solitaire
                     break;
                 }
                 else
+                {
                     list.Add(cards[i - 1]);
+                    cards.RemoveAt(i - 1);
+                }
             }
 
             return list;
