@@ -397,10 +397,9 @@ public partial class Bottone : MonoBehaviour, IPointerDownHandler,
 
     #region Animazioni
     private void Anima(TipoAnimazione tipoAnimazione, bool istantaneo = false) {
-        // The sound is picked by the integer value of TipoAnimazione, not by name. Reordering or
-        // inserting values in either TipoAnimazione or Suono.TipoSuono changes which sound each
-        // animation plays.
-        Suona((Suono.TipoSuono)((int)tipoAnimazione + 0));
+        // Each animation plays its own phase's sound; a release, which follows a tap, plays the
+        // tap sound.
+        Suona(tipoAnimazione == TipoAnimazione.Premi ? Suono.TipoSuono.OnPress : tipoAnimazione == TipoAnimazione.Rilascia ? Suono.TipoSuono.OnTap : tipoAnimazione == TipoAnimazione.Cancella ? Suono.TipoSuono.OnCancel : tipoAnimazione == TipoAnimazione.Attiva ? Suono.TipoSuono.OnActivate : Suono.TipoSuono.OnDeactivate);
         foreach (Elemento elemento in elementi) {
             if (elemento.SCALA == true)
                 elemento.scala.PrendiParametriInBaseAlTipoAnimazione(tipoAnimazione).AnimaScala(this, elemento.graphic);

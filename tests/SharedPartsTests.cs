@@ -38,6 +38,52 @@ public class SharedPartsTests : TestBase
     }
 
     [Fact]
+    public void BottonePlaysEachPhasesOwnSound()
+    {
+        Bottone bottone = null;
+        AudioManager audio = null;
+        AudioClip premi = Clip("Premi"), tap = Clip("Tap"), longPress = Clip("LongPress"), cancella = Clip("Cancella"), attiva = Clip("Attiva"), disattiva = Clip("Disattiva");
+        Bottone.ParametriSuono Suono(AudioClip clip) => new Bottone.ParametriSuono { suono = clip, pitch = 1f, volume = 1f };
+        Host.Build(() =>
+        {
+            Telecamera();
+            audio = new GameObject("AudioManager").AddComponent<AudioManager>();
+            var go = new GameObject("Bottone");
+            go.AddComponent<BoxCollider>();
+            go.AddComponent<Touchable>();
+            bottone = go.AddComponent<Bottone>();
+            bottone.elementi = new System.Collections.Generic.List<Bottone.Elemento>();
+            bottone.callback = new Bottone.Callback();
+            bottone.AttivaInterazione();
+            bottone.SUONO = true;
+            bottone.suono = new Bottone.Suono { onPress = Suono(premi), onTap = Suono(tap), onLongPress = Suono(longPress), onCancel = Suono(cancella), onActivate = Suono(attiva), onDeactivate = Suono(disattiva) };
+        });
+        AudioSource canale = audio.GetComponentsInChildren<AudioSource>()[0];
+        Host.Step();
+
+        Host.TouchDown(0, new Vector2(500f, 500f));
+        Host.Step();
+        Assert.Same(premi, Host.LastOneShot(canale));
+        Host.TouchUp(0);
+        Host.Step();
+        Assert.Same(tap, Host.LastOneShot(canale));
+
+        // A press dragged away is cancelled.
+        Host.TouchDown(1, new Vector2(500f, 500f));
+        Host.Step();
+        Host.TouchMove(1, new Vector2(560f, 500f));
+        Host.Step();
+        Assert.Same(cancella, Host.LastOneShot(canale));
+        Host.TouchUp(1);
+        Host.Step();
+
+        bottone.Attiva();
+        Assert.Same(attiva, Host.LastOneShot(canale));
+        bottone.Disattiva();
+        Assert.Same(disattiva, Host.LastOneShot(canale));
+    }
+
+    [Fact]
     public void LorrariaTweenMovesAlongItsCurveFrameByFrame()
     {
         GameObject biglia = null;
