@@ -729,9 +729,9 @@ public partial class Tween {
 						if (materialiPerRenderer == null)
 							continue;
 
-						numeroMaterialiPresentiSulRenderer = materialiPerRenderer.Length;
+						int numeroMaterialiPresentiSulRendererChildren = materialiPerRenderer.Length;
 						
-						for (int j = 0; j < numeroMaterialiPresentiSulRenderer; j++) {
+						for (int j = 0; j < numeroMaterialiPresentiSulRendererChildren; j++) {
 							Material materialeMultiplo = materialiPerRenderer[j];
 							
 							if (materialeMultiplo == null)
