@@ -816,12 +816,12 @@ public class Transizione : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Keeps ENTRATA and USCITA opposite whenever they become equal in the inspector, so USCITA is
-	/// switched to the other value.
+	/// With both ENTRATA and USCITA off in the inspector, USCITA is switched on. Both on is kept:
+	/// the callers show and hide the same object with Appari and Scompari.
 	/// </summary>
 	private void OnValidate()
 	{
-		if( ENTRATA == USCITA )
+		if( ENTRATA == false && USCITA == false )
 			USCITA = !ENTRATA;
 	}
 }
