@@ -397,9 +397,9 @@ public partial class Bottone : MonoBehaviour, IPointerDownHandler,
 
     #region Animazioni
     private void Anima(TipoAnimazione tipoAnimazione, bool istantaneo = false) {
-        // Each animation plays its own phase's sound; a release, which follows a tap, plays the
-        // tap sound.
-        Suona(tipoAnimazione == TipoAnimazione.Premi ? Suono.TipoSuono.OnPress : tipoAnimazione == TipoAnimazione.Rilascia ? Suono.TipoSuono.OnTap : tipoAnimazione == TipoAnimazione.Cancella ? Suono.TipoSuono.OnCancel : tipoAnimazione == TipoAnimazione.Attiva ? Suono.TipoSuono.OnActivate : Suono.TipoSuono.OnDeactivate);
+        // The sound is picked by the integer value of TipoAnimazione: a release, which follows a
+        // tap, plays OnTap, and from Cancella on the sounds sit one further down, past OnLongPress.
+        Suona((Suono.TipoSuono)((int)tipoAnimazione + (tipoAnimazione >= TipoAnimazione.Cancella ? 1 : 0)));
         foreach (Elemento elemento in elementi) {
             if (elemento.SCALA == true)
                 elemento.scala.PrendiParametriInBaseAlTipoAnimazione(tipoAnimazione).AnimaScala(this, elemento.graphic);
