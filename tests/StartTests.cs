@@ -35,6 +35,9 @@ public class StartTests : TestBase
         Assert.Equal("Menu", MainMenuLoader.instance.UIScene);
         // The loader keeps one camera, which the menu's canvas draws with, and one listener.
         Assert.Same(Assert.Single(Object.FindObjectsOfType<Camera>()), MainMenuLoader.instance.GetComponent<Canvas>().worldCamera);
+        // The menu's canvas lies between that camera's clip planes, so it is drawn.
+        var canvas = MainMenuLoader.instance.GetComponent<Canvas>();
+        Assert.InRange(canvas.planeDistance, canvas.worldCamera.nearClipPlane, canvas.worldCamera.farClipPlane);
         Assert.Single(Object.FindObjectsOfType<AudioListener>(), l => l.enabled);
         Assert.Equal(3, RemoteConfigModel.instance.adsInterstitialsInterval);
         Assert.Equal(new[] { "### InitializeAdsCo 1", "LoadCo 0", "LoadCo 1", "LoadCo 2" }, Host.Log.Where(l => l.Contains("LoadCo") || l.Contains("Co 1")).Select(l => l.Substring(l.IndexOf(']') + 2)));

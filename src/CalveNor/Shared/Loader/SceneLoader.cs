@@ -214,7 +214,7 @@ namespace CalveNor.Shared.Loader
             }
 
             this.mainCamera.nearClipPlane = 0.3f;
-            this.mainCamera.farClipPlane = 1.0f;
+            this.mainCamera.farClipPlane = 1000.0f;
 
             this.mainCamera.gameObject.AddComponent<AudioListener>();
         }
