@@ -252,7 +252,7 @@ static public class SaveManager
         if (inizializzato == false)
             Inizializza();
 
-        DirectoryInfo cartella = new DirectoryInfo(percorso);
+        DirectoryInfo cartella = new DirectoryInfo(GetDataPath());
 
         foreach (FileInfo file in cartella.GetFiles())
             file.Delete();

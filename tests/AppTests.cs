@@ -21,6 +21,7 @@ public class AppTests : TestBase
     [Fact]
     public void SavedFilesAndHighscoresAreReadBack()
     {
+        SaveManager.CancellaTutto();
         SaveManager.Salva("record", new Vector3(1f, 2f, 3f), true, true);
         Assert.True(SaveManager.Esiste("record", true));
         Assert.Equal(new Vector3(1f, 2f, 3f), SaveManager.Carica<Vector3>("record", true, true));
