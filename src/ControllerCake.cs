@@ -858,10 +858,6 @@ public class ControllerCake : MonoBehaviour
         splineCorrente.spline.AddNode(nodo);
         splineCorrente.splineSmoother.Rebuild();
 
-        // Clears the current stroke after every node, so the next AggiungiNodo call starts a fresh
-        // spline through CreaSpline.
-        splineCorrente = null;
-
         // Recomputed from scratch as the sum of the nodes in all strokes. A running count could
         // drift once strokes are erased.
         nodesCreated = 0;

@@ -553,6 +553,48 @@ public class ToysPart1Tests : TestBase
     }
 
     [Fact]
+    public void CakeCreamDragDrawsOneStrokeThroughEveryNode()
+    {
+        ControllerCake torta = null;
+        Host.Build(() =>
+        {
+            Telecamera();
+            torta = Nuovo<ControllerCake>("Torta");
+            torta.layerCollider = ~0;
+            torta.distanzaMinimaNodo = 0.5f;
+            torta.distanzaMassimaPanna = 100f;
+            torta.containerSpline = new GameObject("Spline").transform;
+            torta.materialePanna = new Material((Shader)null);
+            torta.materialePannaSaccapoche = new Material((Shader)null);
+            torta.cursorePanna = new GameObject("Cursore").transform;
+            torta.colori = new[] { Color.white };
+            torta.suonoSpawnOggetti = new AudioClip[0];
+            torta.spawnerSpruzzoPanna = Nuovo<SpawnerOggetti>("Spruzzo");
+            var superficie = Nuovo<Touchable>("Superficie");
+            superficie.gameObject.AddComponent<BoxCollider>().size = new Vector3(6f, 6f, 2f);
+            superficie.eventi.onPress.AddListener(torta.OnPress);
+            superficie.eventi.onKeep.AddListener(torta.OnKeep);
+            superficie.eventi.onRelease.AddListener(torta.OnRelease);
+        });
+        Host.Step(2);
+
+        torta.BottonePannaPremuto();
+        Host.TouchDown(0, new Vector2(300f, 500f));
+        Host.Step();
+        for (int x = 400; x <= 600; x += 100)
+        {
+            Host.TouchMove(0, new Vector2(x, 500f));
+            Host.Step();
+        }
+        Host.TouchUp(0);
+        Host.Step();
+
+        // One drag, one cream stroke: its start node, the press and the three steps are nodes of one spline.
+        Assert.Equal(1, torta.containerSpline.childCount);
+        Assert.Equal(5, torta.containerSpline.GetChild(0).GetComponent<SplineMesh.Spline>().nodes.Count);
+    }
+
+    [Fact]
     public void FootballFlickKicksTheBallAtTheGoalAndTheNextBallRollsIn()
     {
         ControllerCalcio calcio = null;
