@@ -373,6 +373,7 @@ public class ControllerAlchemy : MonoBehaviour
     #region FASE FLUIDO
     void EntraFaseFluido()
     {
+        calderoneScaldatoAlMassimo = true;
         StartCoroutine(EntraFaseFluidoCoroutine());
     }
     IEnumerator EntraFaseFluidoCoroutine()

@@ -210,6 +210,20 @@ public class ToysPart1Tests : TestBase
         Host.StepSeconds(0.3f);
         Assert.Equal(1f, inMano.scaler.localScale.x, 3);
         Assert.Empty(controller.ingredientiInseriti);
+
+        // Puffs down to heat 0, and one more while the hood waits: the fluid phase comes in once.
+        for (int i = 0; i < 4; i++)
+        {
+            mantice.PremiSoffietto();
+            Host.StepSeconds(0.3f);
+        }
+        Assert.Equal(0f, controller.calore);
+        Host.StepSeconds(0.5f);
+        mantice.PremiSoffietto();
+        Host.StepSeconds(0.3f);
+        Assert.True(Host.RunUntil(() => controller.faseAttuale == ControllerAlchemy.Fase.Fluido, 1000));
+        Host.StepSeconds(0.5f);
+        Assert.False(controller.scriptCamera.isFermoCameraMovimento);
     }
 
     [Fact]
