@@ -135,13 +135,13 @@ public partial class ControllerTuscany : MonoBehaviour
 		}
 		// Stars fade out in daylight quickly (factor 15) and fade in at night slowly (3.5).
 		this.moduloEmissioneStelle.rateOverTime = Mathf.Lerp(this.moduloEmissioneStelle.rateOverTime.constant, (!this.buio.enabled) ? 0f : this.emissioneStelleMassima, Time.deltaTime * ((!this.buio.enabled) ? 15f : 3.5f));
-		// The module is switched off in the dark while the rate is more than 20 below the maximum
-		// and on in daylight once the rate is above 20.
-		if (this.buio.enabled && this.moduloEmissioneStelle.rateOverTime.constant < this.emissioneStelleMassima - 20f && this.moduloEmissioneStelle.enabled)
+		// The module is switched off in daylight once the rate is more than 20 below the maximum
+		// and on in the dark once the rate is above 20.
+		if (!this.buio.enabled && this.moduloEmissioneStelle.rateOverTime.constant < this.emissioneStelleMassima - 20f && this.moduloEmissioneStelle.enabled)
 		{
 			this.moduloEmissioneStelle.enabled = false;
 		}
-		if (!this.buio.enabled && this.moduloEmissioneStelle.rateOverTime.constant > 20f && !this.moduloEmissioneStelle.enabled)
+		if (this.buio.enabled && this.moduloEmissioneStelle.rateOverTime.constant > 20f && !this.moduloEmissioneStelle.enabled)
 		{
 			this.moduloEmissioneStelle.enabled = true;
 		}

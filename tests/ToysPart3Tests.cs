@@ -659,6 +659,13 @@ public class ToysPart3Tests : TestBase
         Host.TouchUp(1);
         Host.Step();
         Assert.False(toscana.scalaIPod.isPlaying);
+
+        // In the dark the stars come out; when the scene turns to daylight they go.
+        Host.StepSeconds(2f);
+        Assert.True(toscana.stelle.emission.enabled);
+        toscana.buio.enabled = false;
+        Host.StepSeconds(1f);
+        Assert.False(toscana.stelle.emission.enabled);
     }
 
     [Fact]
