@@ -77,7 +77,10 @@ public class ControllerTritaverdure : MonoBehaviour
 			// vegetable is picked, the held one 70% of the time.
 			if (this.verdureTagliate == 0)
 			{
-				UnityEngine.Object.Destroy(this.ditoTutorial.gameObject);
+				if (this.ditoTutorial != null)
+				{
+					UnityEngine.Object.Destroy(this.ditoTutorial.gameObject);
+				}
 				base.StartCoroutine(UtilityLevel.PauseAnimator(this.verduraNonPresa, (this.verduraNonPresa.localScale != Vector3.one) ? 0.01f : 0.1f));
 				Transform prossimaVerdura = ((UnityEngine.Random.Range(0f, 100f) < 70f) ? this.verduraPresa : this.verduraNonPresa);
 				prossimaVerdura.DOScale(1f, 1f);
@@ -117,10 +120,13 @@ public class ControllerTritaverdure : MonoBehaviour
 		this.modificatoreSpostamento = ((this.verduraCorrente == ControllerTritaverdure.Verdura.Carota) ? 1f : 1.7f);
 		// While the tutorial finger is enabled, drag moves are far larger (0.3 against 0.003 or
 		// 0.0051 per unit of delta), so the first push is quick.
-		float z = this.verduraPresa.localPosition.z + -tocco.deltaPosizioneSchermo.y * (this.ditoTutorial.enabled ? 0.3f : (this.modificatoreSpostamento * 0.003f));
+		float z = this.verduraPresa.localPosition.z + -tocco.deltaPosizioneSchermo.y * ((this.ditoTutorial != null && this.ditoTutorial.enabled) ? 0.3f : (this.modificatoreSpostamento * 0.003f));
 		this.verduraPresa.localPosition = new Vector3(0f, 0f, Mathf.Lerp(this.verduraPresa.localPosition.z, z, Time.deltaTime * this.velocitaLerp));
-		this.ditoTutorial.transform.localPosition = this.verduraPresa.localPosition;
-		this.Spingi(-tocco.deltaPosizioneSchermo.y * (this.ditoTutorial.enabled ? 0.05f : (this.modificatoreSpostamento * 0.001f)));
+		if (this.ditoTutorial != null)
+		{
+			this.ditoTutorial.transform.localPosition = this.verduraPresa.localPosition;
+		}
+		this.Spingi(-tocco.deltaPosizioneSchermo.y * ((this.ditoTutorial != null && this.ditoTutorial.enabled) ? 0.05f : (this.modificatoreSpostamento * 0.001f)));
 	}
 
 	/// <summary>

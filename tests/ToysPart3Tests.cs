@@ -578,7 +578,7 @@ public class ToysPart3Tests : TestBase
             tritatutto.zucchina = tritatutto.verduraNonPresa = new GameObject("Zucchina").transform;
             tritatutto.velocitaLerp = 50f;
             tritatutto.ditoTutorial = new GameObject("Dito").AddComponent<SpriteRenderer>();
-            tritatutto.ditoTutorial.enabled = false;
+            tritatutto.ditoTutorial.enabled = true;
             tritatutto.scrittaVerdure = new GameObject("Scritta").AddComponent<UnityEngine.UI.Text>();
             Riempi(tritatutto);
             tritatutto.limiteIniziaTritare.localPosition = new Vector3(0f, 0f, 0.5f);
@@ -614,6 +614,12 @@ public class ToysPart3Tests : TestBase
         Host.Step();
         Assert.Equal(ControllerTritaverdure.Verdura.Zucchina, tritatutto.verduraCorrente);
         Assert.True(tritatutto.motoreAcceso);
+
+        // The tutorial finger is gone after the first vegetable; a drag then moves at the normal rate.
+        Assert.True(tritatutto.ditoTutorial == null);
+        Host.TouchMove(0, Schermo(0f, 4f));
+        Host.Step();
+        Assert.InRange(tritatutto.carota.localPosition.z, 0f, 1f);
     }
 
     [Fact]
