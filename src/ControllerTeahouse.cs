@@ -531,6 +531,8 @@ public class ControllerTeahouse : MonoBehaviour
 
     public void OnReleaseTeiera(Tocco tocco)
     {
+        teieraInMano = false;
+
         NascondiFlussoTeiera();
 
         teiera.transform.DOLocalMove(posizioneInizialeTeiera + new Vector3(0, 100f, 0), 0.6f).SetEase(Ease.InBack, 1.25f);

@@ -396,6 +396,11 @@ public class ToysPart3Tests : TestBase
         Host.TouchUp(3);
         Assert.InRange(casa.riempimentoTazza, 0.4f, 0.5f);
         Assert.Equal(2f * casa.riempimentoTazza, casa.liquidoInTazza.localPosition.y, 3);
+        // The teapot let go, the cup can be sipped from again.
+        Host.TouchDown(3, Schermo(-2f, 0f));
+        Host.Step();
+        Host.TouchUp(3);
+        Assert.True(casa.pendoloTazza.isPlaying);
 
         // An eaten mochi goes, and comes back five seconds later.
         Host.TouchDown(4, Schermo(0f, 3f));
