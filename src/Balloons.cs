@@ -145,6 +145,7 @@ public class Balloons : MonoBehaviour
         // otherwise the previous entry.
         this.colore = ((this.numPalloncino >= this.colori.Length) ? this.colori[this.colori.Length - 1] : ((this.numPalloncino <= 0) ? this.colori[0] : this.colori[this.numPalloncino - 1]));
         base.StopAllCoroutines();
+        this.pompaGiu = false;
         this.Colora();
     }
 

@@ -253,6 +253,13 @@ public class ToysPart1Tests : TestBase
         Assert.Equal(balloons.suonoEsplosione, Host.ClipsPlayedAtPoint.Single().clip);
         Color colore = balloons.meshPalloncino.material.GetColor("_Emission");
         Assert.True(Vector4.Distance(Color.green, colore) < 0.01f);
+
+        // A new press after the detach pumps again.
+        int suoni = Host.OneShots(sorgente);
+        Host.TouchDown(0, new Vector2(500f, 500f));
+        Host.StepSeconds(0.2f);
+        Host.TouchUp(0);
+        Assert.True(Host.OneShots(sorgente) > suoni);
     }
 
     [Fact]
