@@ -386,9 +386,9 @@ public class ControllerTeahouse : MonoBehaviour
 
         for(int j = 0; j < 3; j++)
         {
-            // Reads three slots starting at the current index, so listaMochi must hold at least
-            // mochiMangiati + 3 entries.
-            listaMochi[mochiMangiati + j].gameObject.SetActive(true);
+            // Reads three slots starting at the current index, wrapping past the last entry as
+            // the index does.
+            listaMochi[(mochiMangiati + j) % listaMochi.Length].gameObject.SetActive(true);
         }
 
         yield return new WaitForSeconds(0.15f);
@@ -399,7 +399,7 @@ public class ControllerTeahouse : MonoBehaviour
 
         for(int i = 0; i < 3; i++)
         {
-            listaMochi[mochiMangiati + i].gameObject.SetActive(false);
+            listaMochi[(mochiMangiati + i) % listaMochi.Length].gameObject.SetActive(false);
         }
 
         portaMochi.gameObject.SetActive(true);

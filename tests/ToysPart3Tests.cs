@@ -409,6 +409,15 @@ public class ToysPart3Tests : TestBase
         Assert.False(casa.listaMochi[0].myRenderer.enabled);
         Host.StepSeconds(10.1f);
         Assert.True(casa.listaMochi[0].myRenderer.enabled);
+        // The next two go in turn, each once the tray is back.
+        foreach (int k in new[] { 1, 2 })
+        {
+            Host.TouchDown(4, Schermo(0f, 3f));
+            Host.Step();
+            Host.TouchUp(4);
+            Assert.False(casa.listaMochi[k].myRenderer.enabled);
+            Host.StepSeconds(5f);
+        }
         Assert.DoesNotContain(Host.Log, l => l.Contains("couldn't be called"));
     }
 
