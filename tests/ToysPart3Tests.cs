@@ -396,6 +396,11 @@ public class ToysPart3Tests : TestBase
         Host.TouchUp(3);
         Assert.InRange(casa.riempimentoTazza, 0.4f, 0.5f);
         Assert.Equal(2f * casa.riempimentoTazza, casa.liquidoInTazza.localPosition.y, 3);
+        // The teapot let go, the cup can be sipped from again.
+        Host.TouchDown(3, Schermo(-2f, 0f));
+        Host.Step();
+        Host.TouchUp(3);
+        Assert.True(casa.pendoloTazza.isPlaying);
 
         // An eaten mochi goes, and comes back five seconds later.
         Host.TouchDown(4, Schermo(0f, 3f));
@@ -404,6 +409,15 @@ public class ToysPart3Tests : TestBase
         Assert.False(casa.listaMochi[0].myRenderer.enabled);
         Host.StepSeconds(10.1f);
         Assert.True(casa.listaMochi[0].myRenderer.enabled);
+        // The next two go in turn, each once the tray is back.
+        foreach (int k in new[] { 1, 2 })
+        {
+            Host.TouchDown(4, Schermo(0f, 3f));
+            Host.Step();
+            Host.TouchUp(4);
+            Assert.False(casa.listaMochi[k].myRenderer.enabled);
+            Host.StepSeconds(5f);
+        }
         Assert.DoesNotContain(Host.Log, l => l.Contains("couldn't be called"));
     }
 
@@ -578,7 +592,7 @@ public class ToysPart3Tests : TestBase
             tritatutto.zucchina = tritatutto.verduraNonPresa = new GameObject("Zucchina").transform;
             tritatutto.velocitaLerp = 50f;
             tritatutto.ditoTutorial = new GameObject("Dito").AddComponent<SpriteRenderer>();
-            tritatutto.ditoTutorial.enabled = false;
+            tritatutto.ditoTutorial.enabled = true;
             tritatutto.scrittaVerdure = new GameObject("Scritta").AddComponent<UnityEngine.UI.Text>();
             Riempi(tritatutto);
             tritatutto.limiteIniziaTritare.localPosition = new Vector3(0f, 0f, 0.5f);
@@ -614,6 +628,12 @@ public class ToysPart3Tests : TestBase
         Host.Step();
         Assert.Equal(ControllerTritaverdure.Verdura.Zucchina, tritatutto.verduraCorrente);
         Assert.True(tritatutto.motoreAcceso);
+
+        // The tutorial finger is gone after the first vegetable; a drag then moves at the normal rate.
+        Assert.True(tritatutto.ditoTutorial == null);
+        Host.TouchMove(0, Schermo(0f, 4f));
+        Host.Step();
+        Assert.InRange(tritatutto.carota.localPosition.z, 0f, 1f);
     }
 
     [Fact]
