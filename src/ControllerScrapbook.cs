@@ -200,10 +200,9 @@ public class ControllerScrapbook : MonoBehaviour
     {       
         if(!IsOggettoSelezionato()) return;
         if(oggettoSelezionato.livelloOccupato == livelloPiuInAlto) return;
-        // Raises every object, the selected one included, by the gap to the top. The selected
-        // object is then pinned to livelloPiuInAlto. For example, with top 5 and selected level 2,
-        // all objects rise by 3.
-        AggiungiLivello(livelloPiuInAlto - oggettoSelezionato.livelloOccupato);
+        // Raises the selected object one level at a time, each step trading places with the object
+        // above, so those above it drop by one and it ends pinned to livelloPiuInAlto.
+        while (oggettoSelezionato.livelloOccupato < livelloPiuInAlto) AlzaDiUnLivello();
         oggettoSelezionato.livelloOccupato = livelloPiuInAlto;
 		oggettoSelezionato.transform.position = new Vector3 (oggettoSelezionato.transform.position.x, 
 		                                           0 - 0.01f * livelloPiuInAlto, 

@@ -1080,6 +1080,31 @@ public class ToysPart2Tests : TestBase
         Host.TouchUp(1);
         Host.Step();
         Assert.True(Vector3.Distance(adesivo.transform.position, new Vector3(-2f, 0f, 1f)) < 0.01f);
+
+        // Two more stickers land above it; brought to the top, the first goes over both.
+        OggettoScrapbook Spawna(float x)
+        {
+            Host.TouchDown(2, Schermo(0f, -4f));
+            Host.Step();
+            Host.TouchMove(2, Schermo(x, -2f));
+            Host.Step();
+            Host.TouchMove(2, Schermo(x, 1f));
+            Host.Step();
+            Host.TouchUp(2);
+            Host.Step();
+            return scrapbook.oggettoSelezionato;
+        }
+        void Tocca(float x) { Host.TouchDown(3, Schermo(x, 1f)); Host.Step(); Host.TouchUp(3); Host.Step(); }
+        var secondo = Spawna(2f);
+        var terzo = Spawna(4f);
+        int[] Livelli() => new[] { adesivo.livelloOccupato, secondo.livelloOccupato, terzo.livelloOccupato };
+        Assert.Equal(new[] { 0, 1, 2 }, Livelli());
+        Tocca(-2f);
+        Assert.Same(adesivo, scrapbook.oggettoSelezionato);
+        scrapbook.PortaInCima();
+        Assert.Equal(new[] { 2, 0, 1 }, Livelli());
+        Assert.Equal(2, scrapbook.livelloPiuInAlto);
+        Assert.Equal(-0.01f, terzo.transform.position.y, 4);
     }
 
     [Fact]
