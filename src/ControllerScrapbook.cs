@@ -178,11 +178,10 @@ public class ControllerScrapbook : MonoBehaviour
     {
         if (!IsOggettoSelezionato()) return;
         if(oggettoSelezionato.livelloOccupato == 0) return;
-        // Shifts every object up by the selected object's level, the selected one included, before
-        // the loop and the reset below. The selected object ends at level 0 with y = 0.
-        AggiungiLivello(oggettoSelezionato.livelloOccupato);
+        // Every object below the selected one rises by one level, into the place it leaves. The
+        // selected object ends at level 0 with y = 0.
         foreach(OggettoScrapbook oggettoe in listaOggettiSulFoglio){
-            oggettoe.livelloOccupato += (oggettoSelezionato.livelloOccupato);
+            if (oggettoe.livelloOccupato < oggettoSelezionato.livelloOccupato) oggettoe.livelloOccupato++;
 			oggettoe.transform.position = new Vector3 (oggettoe.transform.position.x, 
 			                                           0 - 0.01f * oggettoe.livelloOccupato, 
 			                                           oggettoe.transform.position.z);

@@ -1105,6 +1105,13 @@ public class ToysPart2Tests : TestBase
         Assert.Equal(new[] { 2, 0, 1 }, Livelli());
         Assert.Equal(2, scrapbook.livelloPiuInAlto);
         Assert.Equal(-0.01f, terzo.transform.position.y, 4);
+
+        // Sent to the bottom, the third goes under the other two, which keep their order.
+        Tocca(4f);
+        scrapbook.PortaInFondo();
+        Assert.Equal(new[] { 2, 1, 0 }, Livelli());
+        Assert.Equal(-0.01f, secondo.transform.position.y, 4);
+        Assert.Equal(0f, terzo.transform.position.y, 4);
     }
 
     [Fact]
