@@ -24,7 +24,8 @@ public class ControllerPopIt : MonoBehaviour
         public bool isAnimando;
 
         /// <summary>
-        /// Presses are ignored while the bubble is still animating, and the method returns false.
+        /// Presses are ignored while the bubble is still animating, or once it is pushed all the way
+        /// in that direction, and the method returns false.
         /// The chosen direction also becomes the controller's current direction.
         /// </summary>
         public bool Premi(Direzione direzione)
@@ -47,6 +48,8 @@ public class ControllerPopIt : MonoBehaviour
                     valoreVoluto = -controller.curvaPremuta.Evaluate(1);
                     break;
             }
+            if (Mathf.Abs(valoreAttuale + valoreVoluto) > Mathf.Abs(valoreVoluto))
+                return false;
             isAnimando = true;
             BollaPremuta();
             return true;

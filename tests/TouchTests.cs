@@ -121,5 +121,12 @@ public class TouchTests : TestBase
         Assert.Equal(100f, bolle[0].GetBlendShapeWeight(0), 3);
         Assert.Equal(0f, bolle[1].GetBlendShapeWeight(0));
         Assert.Equal(Direzione.Up, popIt.direzioneAttuale);
+
+        // A finger held on a bubble pushes it once, however long it stays.
+        Host.TouchDown(0, new Vector2(590f, 500f));
+        Host.Step(20);
+        Host.TouchUp(0);
+        Host.Step(10);
+        Assert.Equal(100f, bolle[1].GetBlendShapeWeight(0), 3);
     }
 }
