@@ -59,18 +59,17 @@ public class ControllerPopIt : MonoBehaviour
             float a = 1;
             Debug.Log("Inizio");
             AggiornaShape(a);
-            // Tweens from 1 to 0. Once the value drops to 0.001 or below, the step is added to
-            // valoreAttuale and the bubble accepts presses again.
+            // Tweens from 1 to 0. Once the tween completes, the step is added to valoreAttuale and
+            // the bubble accepts presses again.
             DOTween.To(() => a, (float valore) =>
             {
                 AggiornaShape(valore);
-                if (valore <= 0.001f)
+            }, 0, controller.durataAnimazioneBolla).OnComplete(() =>
                 {
                     Debug.Log("Finito");
                     valoreAttuale += valoreVoluto;
                     isAnimando = false;
-                }
-            }, 0, controller.durataAnimazioneBolla);
+                });
         }
 
         public void AggiornaShape(float valore)

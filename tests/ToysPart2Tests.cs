@@ -845,6 +845,16 @@ public class ToysPart2Tests : TestBase
         Assert.Equal(180f, popIt.container.transform.eulerAngles.z, 2);
         Premi();
         Assert.Equal(0f, forma.GetBlendShapeWeight(0), 3);
+
+        // A slower bubble, turned back and pressed, still ends fully pushed, no further.
+        popIt.durataAnimazioneBolla = 1f;
+        popIt.Gira();
+        Host.StepSeconds(2.2f);
+        Host.TouchDown(0, Schermo(0f, 0f));
+        Host.Step();
+        Host.TouchUp(0);
+        Host.StepSeconds(1.2f);
+        Assert.Equal(100f, forma.GetBlendShapeWeight(0), 3);
     }
 
     [Fact]
