@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// Each object's stacking level maps to its Y position as -0.01 per level, so level 3 sits at y =
@@ -237,12 +238,12 @@ public class ControllerScrapbook : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns the level of the last object in the list, not a scan for the maximum, so it depends
-    /// on list order. It returns 0 when the list is empty.
+    /// Returns the highest level among the objects in the list, whatever their order. It returns 0
+    /// when the list is empty.
     /// </summary>
     int TrovaLivelloPiuInAlto(){
         int idx = listaOggettiSulFoglio.Count - 1;
-        if(idx >= 0) return listaOggettiSulFoglio[idx].livelloOccupato;
+        if(idx >= 0) return listaOggettiSulFoglio.Max(oggettoe => oggettoe.livelloOccupato);
         return 0;
     }
 

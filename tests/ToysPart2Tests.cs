@@ -1122,6 +1122,14 @@ public class ToysPart2Tests : TestBase
         Assert.Equal(new[] { 2, 1, 0 }, Livelli());
         Assert.Equal(-0.01f, secondo.transform.position.y, 4);
         Assert.Equal(0f, terzo.transform.position.y, 4);
+
+        // The top one deleted, a new sticker still lands above all that are left.
+        Tocca(-2f);
+        scrapbook.PulsanteEliminaOggetto();
+        Host.Step();
+        Assert.Equal(1, scrapbook.livelloPiuInAlto);
+        var quarto = Spawna(0f);
+        Assert.Equal(2, quarto.livelloOccupato);
     }
 
     [Fact]
