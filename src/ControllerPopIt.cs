@@ -24,7 +24,8 @@ public class ControllerPopIt : MonoBehaviour
         public bool isAnimando;
 
         /// <summary>
-        /// Presses are ignored while the bubble is still animating, and the method returns false.
+        /// Presses are ignored while the bubble is still animating, or once it is pushed all the way
+        /// in that direction, and the method returns false.
         /// The chosen direction also becomes the controller's current direction.
         /// </summary>
         public bool Premi(Direzione direzione)
@@ -47,6 +48,8 @@ public class ControllerPopIt : MonoBehaviour
                     valoreVoluto = -controller.curvaPremuta.Evaluate(1);
                     break;
             }
+            if (Mathf.Abs(valoreAttuale + valoreVoluto) > Mathf.Abs(valoreVoluto))
+                return false;
             isAnimando = true;
             BollaPremuta();
             return true;
@@ -56,18 +59,17 @@ public class ControllerPopIt : MonoBehaviour
             float a = 1;
             Debug.Log("Inizio");
             AggiornaShape(a);
-            // Tweens from 1 to 0. Once the value drops to 0.001 or below, the step is added to
-            // valoreAttuale and the bubble accepts presses again.
+            // Tweens from 1 to 0. Once the tween completes, the step is added to valoreAttuale and
+            // the bubble accepts presses again.
             DOTween.To(() => a, (float valore) =>
             {
                 AggiornaShape(valore);
-                if (valore <= 0.001f)
+            }, 0, controller.durataAnimazioneBolla).OnComplete(() =>
                 {
                     Debug.Log("Finito");
                     valoreAttuale += valoreVoluto;
                     isAnimando = false;
-                }
-            }, 0, controller.durataAnimazioneBolla);
+                });
         }
 
         public void AggiornaShape(float valore)

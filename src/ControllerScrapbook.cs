@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// Each object's stacking level maps to its Y position as -0.01 per level, so level 3 sits at y =
@@ -178,11 +179,10 @@ public class ControllerScrapbook : MonoBehaviour
     {
         if (!IsOggettoSelezionato()) return;
         if(oggettoSelezionato.livelloOccupato == 0) return;
-        // Shifts every object up by the selected object's level, the selected one included, before
-        // the loop and the reset below. The selected object ends at level 0 with y = 0.
-        AggiungiLivello(oggettoSelezionato.livelloOccupato);
+        // Every object below the selected one rises by one level, into the place it leaves. The
+        // selected object ends at level 0 with y = 0.
         foreach(OggettoScrapbook oggettoe in listaOggettiSulFoglio){
-            oggettoe.livelloOccupato += (oggettoSelezionato.livelloOccupato);
+            if (oggettoe.livelloOccupato < oggettoSelezionato.livelloOccupato) oggettoe.livelloOccupato++;
 			oggettoe.transform.position = new Vector3 (oggettoe.transform.position.x, 
 			                                           0 - 0.01f * oggettoe.livelloOccupato, 
 			                                           oggettoe.transform.position.z);
@@ -200,10 +200,9 @@ public class ControllerScrapbook : MonoBehaviour
     {       
         if(!IsOggettoSelezionato()) return;
         if(oggettoSelezionato.livelloOccupato == livelloPiuInAlto) return;
-        // Raises every object, the selected one included, by the gap to the top. The selected
-        // object is then pinned to livelloPiuInAlto. For example, with top 5 and selected level 2,
-        // all objects rise by 3.
-        AggiungiLivello(livelloPiuInAlto - oggettoSelezionato.livelloOccupato);
+        // Raises the selected object one level at a time, each step trading places with the object
+        // above, so those above it drop by one and it ends pinned to livelloPiuInAlto.
+        while (oggettoSelezionato.livelloOccupato < livelloPiuInAlto) AlzaDiUnLivello();
         oggettoSelezionato.livelloOccupato = livelloPiuInAlto;
 		oggettoSelezionato.transform.position = new Vector3 (oggettoSelezionato.transform.position.x, 
 		                                           0 - 0.01f * livelloPiuInAlto, 
@@ -239,12 +238,12 @@ public class ControllerScrapbook : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns the level of the last object in the list, not a scan for the maximum, so it depends
-    /// on list order. It returns 0 when the list is empty.
+    /// Returns the highest level among the objects in the list, whatever their order. It returns 0
+    /// when the list is empty.
     /// </summary>
     int TrovaLivelloPiuInAlto(){
         int idx = listaOggettiSulFoglio.Count - 1;
-        if(idx >= 0) return listaOggettiSulFoglio[idx].livelloOccupato;
+        if(idx >= 0) return listaOggettiSulFoglio.Max(oggettoe => oggettoe.livelloOccupato);
         return 0;
     }
 

@@ -845,6 +845,16 @@ public class ToysPart2Tests : TestBase
         Assert.Equal(180f, popIt.container.transform.eulerAngles.z, 2);
         Premi();
         Assert.Equal(0f, forma.GetBlendShapeWeight(0), 3);
+
+        // A slower bubble, turned back and pressed, still ends fully pushed, no further.
+        popIt.durataAnimazioneBolla = 1f;
+        popIt.Gira();
+        Host.StepSeconds(2.2f);
+        Host.TouchDown(0, Schermo(0f, 0f));
+        Host.Step();
+        Host.TouchUp(0);
+        Host.StepSeconds(1.2f);
+        Assert.Equal(100f, forma.GetBlendShapeWeight(0), 3);
     }
 
     [Fact]
@@ -1080,6 +1090,46 @@ public class ToysPart2Tests : TestBase
         Host.TouchUp(1);
         Host.Step();
         Assert.True(Vector3.Distance(adesivo.transform.position, new Vector3(-2f, 0f, 1f)) < 0.01f);
+
+        // Two more stickers land above it; brought to the top, the first goes over both.
+        OggettoScrapbook Spawna(float x)
+        {
+            Host.TouchDown(2, Schermo(0f, -4f));
+            Host.Step();
+            Host.TouchMove(2, Schermo(x, -2f));
+            Host.Step();
+            Host.TouchMove(2, Schermo(x, 1f));
+            Host.Step();
+            Host.TouchUp(2);
+            Host.Step();
+            return scrapbook.oggettoSelezionato;
+        }
+        void Tocca(float x) { Host.TouchDown(3, Schermo(x, 1f)); Host.Step(); Host.TouchUp(3); Host.Step(); }
+        var secondo = Spawna(2f);
+        var terzo = Spawna(4f);
+        int[] Livelli() => new[] { adesivo.livelloOccupato, secondo.livelloOccupato, terzo.livelloOccupato };
+        Assert.Equal(new[] { 0, 1, 2 }, Livelli());
+        Tocca(-2f);
+        Assert.Same(adesivo, scrapbook.oggettoSelezionato);
+        scrapbook.PortaInCima();
+        Assert.Equal(new[] { 2, 0, 1 }, Livelli());
+        Assert.Equal(2, scrapbook.livelloPiuInAlto);
+        Assert.Equal(-0.01f, terzo.transform.position.y, 4);
+
+        // Sent to the bottom, the third goes under the other two, which keep their order.
+        Tocca(4f);
+        scrapbook.PortaInFondo();
+        Assert.Equal(new[] { 2, 1, 0 }, Livelli());
+        Assert.Equal(-0.01f, secondo.transform.position.y, 4);
+        Assert.Equal(0f, terzo.transform.position.y, 4);
+
+        // The top one deleted, a new sticker still lands above all that are left.
+        Tocca(-2f);
+        scrapbook.PulsanteEliminaOggetto();
+        Host.Step();
+        Assert.Equal(1, scrapbook.livelloPiuInAlto);
+        var quarto = Spawna(0f);
+        Assert.Equal(2, quarto.livelloOccupato);
     }
 
     [Fact]
