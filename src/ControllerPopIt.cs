@@ -65,11 +65,11 @@ public class ControllerPopIt : MonoBehaviour
             {
                 AggiornaShape(valore);
             }, 0, controller.durataAnimazioneBolla).OnComplete(() =>
-                {
-                    Debug.Log("Finito");
-                    valoreAttuale += valoreVoluto;
-                    isAnimando = false;
-                });
+            {
+                Debug.Log("Finito");
+                valoreAttuale += valoreVoluto;
+                isAnimando = false;
+            });
         }
 
         public void AggiornaShape(float valore)

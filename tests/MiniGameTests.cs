@@ -110,6 +110,16 @@ public class MiniGameTests : TestBase
         Host.StepSeconds(1f);
     }
 
+    /// Taps the card with the mouse (its scene calls OnClick).
+    static void Tocca(Card carta)
+    {
+        Host.MouseDown(Schermo(carta.transform.position));
+        Host.Step();
+        carta.OnClick();
+        Host.MouseUp(Schermo(carta.transform.position));
+        Host.Step();
+    }
+
     /// The solitaire's scene: seven game piles, four target piles and the big pile, dealt.
     static (SolitaireController, AudioManager, BigPile) NuovoSolitario()
     {
@@ -217,11 +227,7 @@ public class MiniGameTests : TestBase
 
         // A tap on the stock: its scene calls OnClick on the top card, which turns face up and stays on top.
         var otto = grande.cards[1];
-        Host.MouseDown(Schermo(otto.transform.position));
-        Host.Step();
-        otto.OnClick();
-        Host.MouseUp(Schermo(otto.transform.position));
-        Host.Step();
+        Tocca(otto);
         Host.StepSeconds(1f);
         Assert.True(otto.isRevealed);
         Assert.Same(otto, grande.cards[1]);
@@ -247,21 +253,11 @@ public class MiniGameTests : TestBase
 
         // A tap turns the five of clubs up; a double tap sends the six of hearts onto the stock, whose first card is the seven of hearts.
         var cinque = grande.cards[1];
-        Host.MouseDown(Schermo(cinque.transform.position));
-        Host.Step();
-        cinque.OnClick();
-        Host.MouseUp(Schermo(cinque.transform.position));
-        Host.Step();
+        Tocca(cinque);
         Host.StepSeconds(1f);
         var sei = solitario.gamePiles[0].cards[0];
-        for (int tocco = 0; tocco < 2; tocco++)
-        {
-            Host.MouseDown(Schermo(sei.transform.position));
-            Host.Step();
-            sei.OnClick();
-            Host.MouseUp(Schermo(sei.transform.position));
-            Host.Step();
-        }
+        Tocca(sei);
+        Tocca(sei);
         Host.StepSeconds(1f);
         Assert.Equal(new[] { "HEARTS7", "CLUBS5", "HEARTS6" }, grande.cards.Select(c => c.info.ToString()));
 

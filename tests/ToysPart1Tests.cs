@@ -530,17 +530,33 @@ public class ToysPart1Tests : TestBase
         Assert.Equal(new Vector3(1f, 0f, 20f), bowling.birilli[1].localPosition);
     }
 
-    [Fact]
-    public void CakeFruitToolPlacesCherriesWhereTheFingerDrags()
+    /// The cake on a surface that hands its touches to it; imposta fills in the tool's parts.
+    static ControllerCake Torta(System.Action<ControllerCake> imposta)
     {
         ControllerCake torta = null;
-        SpawnerOggetti ciliegie = null;
-        AudioSource suono = null;
         Host.Build(() =>
         {
             Telecamera();
             torta = Nuovo<ControllerCake>("Torta");
             torta.layerCollider = ~0;
+            imposta(torta);
+            var superficie = Nuovo<Touchable>("Superficie");
+            superficie.gameObject.AddComponent<BoxCollider>().size = new Vector3(6f, 6f, 2f);
+            superficie.eventi.onPress.AddListener(torta.OnPress);
+            superficie.eventi.onKeep.AddListener(torta.OnKeep);
+            superficie.eventi.onRelease.AddListener(torta.OnRelease);
+        });
+        Host.Step(2);
+        return torta;
+    }
+
+    [Fact]
+    public void CakeFruitToolPlacesCherriesWhereTheFingerDrags()
+    {
+        SpawnerOggetti ciliegie = null;
+        AudioSource suono = null;
+        ControllerCake torta = Torta(torta =>
+        {
             torta.raggioCiliegia = 0.1f;
             torta.suonoSpawnOggetti = new[] { Clip("pop") };
             torta.suonoTopping = suono = Nuovo<AudioSource>("SuonoTopping");
@@ -549,13 +565,7 @@ public class ToysPart1Tests : TestBase
             torta.spawnerCiliegie = ciliegie = Nuovo<SpawnerOggetti>("Ciliegie");
             ciliegie.prefab = ciliegia;
             ciliegie.listaOggettiSpawnati = new System.Collections.Generic.List<GameObject>();
-            var superficie = Nuovo<Touchable>("Superficie");
-            superficie.gameObject.AddComponent<BoxCollider>().size = new Vector3(6f, 6f, 2f);
-            superficie.eventi.onPress.AddListener(torta.OnPress);
-            superficie.eventi.onKeep.AddListener(torta.OnKeep);
-            superficie.eventi.onRelease.AddListener(torta.OnRelease);
         });
-        Host.Step(2);
 
         torta.BottoneSelezionaFruttaPremuto();
         torta.BottoneFruttaCiliegiePremuto();
@@ -576,12 +586,8 @@ public class ToysPart1Tests : TestBase
     [Fact]
     public void CakeCreamDragDrawsOneStrokeThroughEveryNode()
     {
-        ControllerCake torta = null;
-        Host.Build(() =>
+        ControllerCake torta = Torta(torta =>
         {
-            Telecamera();
-            torta = Nuovo<ControllerCake>("Torta");
-            torta.layerCollider = ~0;
             torta.distanzaMinimaNodo = 0.5f;
             torta.distanzaMassimaPanna = 100f;
             torta.containerSpline = new GameObject("Spline").transform;
@@ -591,13 +597,7 @@ public class ToysPart1Tests : TestBase
             torta.colori = new[] { Color.white };
             torta.suonoSpawnOggetti = new AudioClip[0];
             torta.spawnerSpruzzoPanna = Nuovo<SpawnerOggetti>("Spruzzo");
-            var superficie = Nuovo<Touchable>("Superficie");
-            superficie.gameObject.AddComponent<BoxCollider>().size = new Vector3(6f, 6f, 2f);
-            superficie.eventi.onPress.AddListener(torta.OnPress);
-            superficie.eventi.onKeep.AddListener(torta.OnKeep);
-            superficie.eventi.onRelease.AddListener(torta.OnRelease);
         });
-        Host.Step(2);
 
         torta.BottonePannaPremuto();
         Host.TouchDown(0, new Vector2(300f, 500f));
