@@ -114,7 +114,7 @@ public partial class ControllerTuscany : MonoBehaviour
 		this.lancettaSecondi.localEulerAngles = new Vector3(0f, 0f, -this.secondi * 360f / 60f);
 		// 180/180 cancels, so the minute hand turns one degree per 60 minutes.
 		this.lancettaMinuti.localEulerAngles = new Vector3(0f, 0f, -this.minuti * 180f / 180f / 60f);
-		this.lancettaOre.localEulerAngles = new Vector3(0f, 0f, -this.ore * 720f / 24f / 60f);
+		this.lancettaOre.localEulerAngles = new Vector3(0f, 0f, -this.ore * 720f / 24f);
 		this.ingranaggioVolumeDesiderato = Mathf.Lerp(this.ingranaggioVolumeDesiderato, this.rotazioneAccumulata * 0.03f, Time.deltaTime * this.velocitaLerpSuonoIngranaggio);
 		this.ingranaggioPitchDesiderato = Mathf.Lerp(this.ingranaggioPitchDesiderato, 0.6f + this.ingranaggioVolumeDesiderato, Time.deltaTime * this.velocitaLerpSuonoIngranaggio * 0.5f);
 		if (this.pernoOrologio.localEulerAngles.x == 0f && this.ingranaggioVolumeDesiderato != 0f && (this.ore >= 23.9f || this.ore < 0.2f))

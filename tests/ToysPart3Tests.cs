@@ -672,7 +672,8 @@ public class ToysPart3Tests : TestBase
         Host.TouchUp(0);
         Host.Step();
         Assert.Equal(30f, toscana.pernoOrologio.localEulerAngles.x, 2);
-        Assert.Equal(-11f, Mathf.DeltaAngle(0f, toscana.lancettaOre.localEulerAngles.z), 0);
+        // The hour hand goes round twice a day: at 22 it points at ten o'clock, 60 degrees left of twelve.
+        Assert.Equal(60f, Mathf.DeltaAngle(0f, toscana.lancettaOre.localEulerAngles.z), 0);
         Assert.Equal(1, UtilityLevel.Instance().missioniDelGiocoFatte);
 
         Host.TouchDown(1, Schermo(2f, 0f));
