@@ -287,32 +287,32 @@ public class Rubik : MonoBehaviour
         }
         else
         {
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < 9; i++)
             {
                 if (!minifacceGialle[i].isCorrect)
                     return;
             }
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < 9; i++)
             {
                 if (!minifacceArancioni[i].isCorrect)
                     return;
             }
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < 9; i++)
             {
                 if (!minifacceRosse[i].isCorrect)
                     return;
             }
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < 9; i++)
             {
                 if (!minifacceBianche[i].isCorrect)
                     return;
             }
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < 9; i++)
             {
                 if (!minifacceVerdi[i].isCorrect)
                     return;
             }
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < 9; i++)
             {
                 if (!minifacceBlu[i].isCorrect)
                     return;

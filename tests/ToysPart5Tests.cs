@@ -1054,6 +1054,17 @@ public class ToysPart5Tests : TestBase
         return rubik;
     }
 
+    /// <summary>A finger swiped along the screen's row y, over the cube's top or left centre.</summary>
+    static void Swipe(float daX, float aX, float y = 500f)
+    {
+        Host.TouchDown(0, new Vector2(daX, y));
+        Host.Step();
+        Host.TouchMove(0, new Vector2((daX + aX) / 2f, y));
+        Host.Step();
+        Host.TouchUp(0, new Vector2(aX, y));
+        Host.Step(3);
+    }
+
     [Fact]
     public void RubikSwipeOnTheTopTurnsTheTopLayerAndSwipingBackSolvesIt()
     {
@@ -1067,16 +1078,6 @@ public class ToysPart5Tests : TestBase
             rubik.suonoVittoria = vittoria;
         });
         Host.Step();
-
-        void Swipe(float daX, float aX, float y = 500f)
-        {
-            Host.TouchDown(0, new Vector2(daX, y));
-            Host.Step();
-            Host.TouchMove(0, new Vector2((daX + aX) / 2f, y));
-            Host.Step();
-            Host.TouchUp(0, new Vector2(aX, y));
-            Host.Step(3);
-        }
 
         // One quarter turn of the top layer a swipe: its stickers but the centre move, its red one
         // in front to a side wall; the rest of the cube stays.
@@ -1115,6 +1116,28 @@ public class ToysPart5Tests : TestBase
         Assert.Equal(0, rubik.mosseMescola);
         Assert.False(rubik.isMixing);
         Assert.True(Spostate(rubik, posti) > 0);
+    }
+
+    [Fact]
+    public void RubikCubeShuffledOnItsBottomLayerIsNotSolvedByTurningTheTopBack()
+    {
+        AudioManager audio = null;
+        Rubik rubik = null;
+        Host.Build(() =>
+        {
+            audio = NuovoAudioManager();
+            rubik = NuovoRubik(1);
+            rubik.suonoVittoria = Clip("vittoria");
+        });
+        // This draw's one shuffle move turns the bottom layer: the side walls' last rows leave their walls.
+        Random.InitState(0);
+        Host.StepSeconds(1f);
+        Assert.Equal(90f, Quaternion.Angle(Quaternion.identity, rubik.perniRotazione[2].rotation), 1);
+
+        Swipe(500f, 700f);
+        Swipe(500f, 300f);
+        Assert.False(rubik.minifacceRosse[8].isCorrect);
+        Assert.Equal(0, NumeroSuoni(audio));
     }
 
     [Fact]
