@@ -328,7 +328,9 @@ public partial class Bottone : MonoBehaviour, IPointerDownHandler,
             return;
         }
 
+        // Interaction turned off during the press: the press ends without callbacks, as above.
         if (!interactable) {
+            premuto = false;
             return;
         }
 

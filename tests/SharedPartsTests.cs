@@ -71,7 +71,7 @@ public class SharedPartsTests : TestBase
     {
         Bottone bottone = null;
         AudioManager audio = null;
-        int tocchi = 0;
+        int tocchi = 0, tenute = 0;
         AudioClip premi = Clip("Premi"), tap = Clip("Tap"), longPress = Clip("LongPress"), cancella = Clip("Cancella"), attiva = Clip("Attiva"), disattiva = Clip("Disattiva");
         Bottone.ParametriSuono Suono(AudioClip clip) => new Bottone.ParametriSuono { suono = clip, pitch = 1f, volume = 1f };
         Host.Build(() =>
@@ -83,8 +83,9 @@ public class SharedPartsTests : TestBase
             go.AddComponent<Touchable>();
             bottone = go.AddComponent<Bottone>();
             bottone.elementi = new System.Collections.Generic.List<Bottone.Elemento>();
-            bottone.callback = new Bottone.Callback { onTap = new EventoWrapped { evento = new UnityEngine.Events.UnityEvent() } };
+            bottone.callback = new Bottone.Callback { onTap = new EventoWrapped { evento = new UnityEngine.Events.UnityEvent() }, onKeep = new EventoWrapped { evento = new UnityEngine.Events.UnityEvent() } };
             bottone.callback.onTap.AddRuntimeListener(() => tocchi++);
+            bottone.callback.onKeep.AddRuntimeListener(() => tenute++);
             bottone.AttivaInterazione();
             bottone.SUONO = true;
             bottone.suono = new Bottone.Suono { onPress = Suono(premi), onTap = Suono(tap), onLongPress = Suono(longPress), onCancel = Suono(cancella), onActivate = Suono(attiva), onDeactivate = Suono(disattiva) };
@@ -108,6 +109,17 @@ public class SharedPartsTests : TestBase
         Assert.Same(cancella, Host.LastOneShot(canale));
         Host.TouchUp(1);
         Host.Step();
+        Assert.Equal(1, tocchi);
+
+        // Interaction turned off while held: the lift ends the press, which is kept no longer.
+        Host.TouchDown(2, new Vector2(500f, 500f));
+        Host.Step();
+        bottone.DisattivaInterazione();
+        Host.TouchUp(2);
+        Host.Step();
+        tenute = 0;
+        Host.Step(3);
+        Assert.Equal(0, tenute);
         Assert.Equal(1, tocchi);
 
         bottone.Attiva();
