@@ -126,11 +126,15 @@ public partial class Tween {
 	}
 	//======================================== - SetOnStart - ========================================
 	public Tween SetOnStart(Action eventoOnStart) {
-		// With a zero duration there is no later frame to start on, so the callback runs at once.
+		// With a zero duration the callback runs at once, and is marked run so Update doesn't run
+		// it again.
 		this.eventoOnStart = eventoOnStart;
 
-		if (tempo == 0)
+		if (tempo == 0) {
 			eventoOnStart?.Invoke();
+
+			eventoOnStartInvocato = true;
+		}
 			
 		return this;
 	}

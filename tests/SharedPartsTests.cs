@@ -187,6 +187,12 @@ public class SharedPartsTests : TestBase
         LorrariaTween.Muovi(biglia, new Vector3(2f, 0f, 0f), 1f).SetFrom(Vector3.zero).SetCurvaAnimazione(TipoCurvaAnimazione.Lineare);
         Host.StepSeconds(0.5f);
         Assert.Equal(1f, biglia.transform.localPosition.x, 3);
+
+        // A move of no duration runs its start callback once.
+        int partenze = 0;
+        LorrariaTween.Muovi(figlio, Vector3.zero, 0f).SetOnStart(() => partenze++);
+        Host.Step(3);
+        Assert.Equal(1, partenze);
     }
 
     [Fact]
