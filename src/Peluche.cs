@@ -123,14 +123,14 @@ public class Peluche : MonoBehaviour
 		// Index 3 is the eyes and index 6 the mouth on the face renderer's shared materials, so
 		// that array needs at least seven slots.
 		Material[] materialiViso = occhi.sharedMaterials;
-		materialiViso[3] = occhiAperti;
-		materialiViso[6] = boccaAperta;
-		occhi.sharedMaterials = materialiViso;
-		// Eyes and mouth stay open for 0.2 seconds, then switch to the closed materials.
-		yield return new WaitForSeconds(.2f);
-		materialiViso = occhi.sharedMaterials;
 		materialiViso[3] = occhiChiusi;
 		materialiViso[6] = boccaChiusa;
+		occhi.sharedMaterials = materialiViso;
+		// Eyes and mouth stay closed for 0.2 seconds, then switch back to the open materials.
+		yield return new WaitForSeconds(.2f);
+		materialiViso = occhi.sharedMaterials;
+		materialiViso[3] = occhiAperti;
+		materialiViso[6] = boccaAperta;
 		occhi.sharedMaterials = materialiViso;
 	}
 

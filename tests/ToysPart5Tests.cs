@@ -299,7 +299,9 @@ public class ToysPart5Tests : TestBase
             orso = go.AddComponent<Peluche>();
             orso.myRigid = go.AddComponent<Rigidbody>();
             orso.velocitaLancioSuono = 2f;
-            orso.sogliaOcchi = 100f;
+            orso.sogliaOcchi = 1f;
+            orso.occhiAperti = new Material((Shader)null);
+            orso.occhiChiusi = new Material((Shader)null);
             orso.suoniPanda = new[] { squittio };
             orso.occhi = new GameObject("Occhi").AddComponent<SkinnedMeshRenderer>();
             orso.occhi.sharedMaterials = new Material[7];
@@ -316,6 +318,12 @@ public class ToysPart5Tests : TestBase
         orso.myRigid.velocity = new Vector3(3f, 1f, 0f);
         Host.Trigger2D(pelo, orso.gameObject, "Stay");
         Assert.Equal(new[] { squittio }, Suonati(audio));
+
+        // Each second it blinks: the eyes close for a moment, then open again.
+        Host.StepSeconds(1f);
+        Assert.Same(orso.occhiChiusi, orso.occhi.sharedMaterials[3]);
+        Host.StepSeconds(0.25f);
+        Assert.Same(orso.occhiAperti, orso.occhi.sharedMaterials[3]);
     }
 
     [Fact]
