@@ -194,7 +194,7 @@ static public class SaveManager
     /// <param name="chiave">Chiave associata al file di salvataggio.</param>
     /// <param name="criptato">Il nome del file di salvataggio è criptato?</param>
     /// <returns>Se il Salvataggio esiste</returns>
-    static public bool Esiste(string chiave, bool criptato = true)
+    static public bool Esiste(string chiave, bool criptato = false)
     {
         //-- Se il sistema di salvataggio non è ancora inizializzato, lo inizializzo automaticamente
         if (inizializzato == false)
@@ -225,7 +225,7 @@ static public class SaveManager
     /// <param name="chiave">Chiave per identificare il file di salvataggio da cancellare.</param>
     /// <param name="nomeFileCriptato">Se il nome del file di salvataggio è criptato</param>
     /// <returns></returns>
-    static public bool Cancella(string chiave, bool nomeFileCriptato = true)
+    static public bool Cancella(string chiave, bool nomeFileCriptato = false)
     {
         //-- Se il sistema di salvataggio non è ancora inizializzato, lo inizializzo automaticamente
         if (inizializzato == false)

@@ -27,6 +27,11 @@ public class AppTests : TestBase
         Assert.Equal(new Vector3(1f, 2f, 3f), SaveManager.Carica<Vector3>("record", true, true));
         Assert.True(SaveManager.Cancella("record", true));
         Assert.False(SaveManager.Esiste("record", true));
+        // Saved, looked for and deleted with the default names: the same plain file.
+        SaveManager.Salva("opzioni", "suono");
+        Assert.True(SaveManager.Esiste("opzioni"));
+        Assert.True(SaveManager.Cancella("opzioni"));
+        Assert.False(SaveManager.Esiste("opzioni"));
 
         var punteggi = TemporalHighscores.FindOrInitialize("popit");
         punteggi.TrackScore(40);
