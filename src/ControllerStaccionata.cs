@@ -150,7 +150,7 @@ public class ControllerStaccionata : MonoBehaviour
     while(tick < 1)
     {
       tick += Time.deltaTime * (1/velocitaSpostamento);
-      staccionataCorrente.transform.position = Vector3.Lerp(posizioneStaccionataNormale.position, posizioneStaccionataSotterrata.position, tick);
+      staccionataCorrente.transform.position = Vector3.Lerp(posizioneStaccionataSotterrata.position, posizioneStaccionataNormale.position, tick);
       yield return null;
     }
     staccionataCorrente.transform.rotation = Quaternion.identity;

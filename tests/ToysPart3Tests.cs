@@ -270,12 +270,15 @@ public class ToysPart3Tests : TestBase
             recinto.scriptCheDisegna = disegno;
             recinto.staccionataCorrente = new GameObject("Recinto");
             recinto.staccionataCorrente.AddComponent<MeshRenderer>();
+            recinto.staccionataCorrente.AddComponent<MeshFilter>();
             recinto.pennelloTransform = new GameObject("Pennello").transform;
             recinto.pennelloTransform.position = new Vector3(2f, 1f, 0f);
             recinto.pennelloTransform.gameObject.AddComponent<BoxCollider>();
             recinto.triggerTouchable = Tocchevole("Prato", Vector3.zero, new Vector3(10f, 1f, 10f));
             recinto.scrittaMetri = new GameObject("Metri").AddComponent<UnityEngine.UI.Text>();
             Riempi(recinto);
+            recinto.posizioneStaccionataSotterrata.position = new Vector3(0f, -2f, 0f);
+            recinto.velocitaSpostamento = 0.5f;
         });
         Host.Step();
 
@@ -293,6 +296,14 @@ public class ToysPart3Tests : TestBase
         Assert.Equal(Color.green, recinto.scrittaMetri.color);
         Assert.Equal(5, Observer.instance.valuta);
         Assert.True(recinto.particellaTerra.isPlaying);
+
+        // The next fence comes up out of the ground to the standing spot.
+        recinto.CambiaStaccionata();
+        Host.StepSeconds(0.25f);
+        Assert.Equal(-1f, recinto.staccionataCorrente.transform.position.y, 1);
+        Host.StepSeconds(0.35f);
+        Assert.Equal(recinto.posizioneStaccionataNormale.position, recinto.staccionataCorrente.transform.position);
+        Assert.False(recinto.particellaTerra.isPlaying);
     }
 
     [Fact]
