@@ -186,10 +186,10 @@ public class ControllerTritaverdure : MonoBehaviour
 		{
 			this.AccendiMotore();
 		}
-		// The Lerp factor is 100 minus 50 times the X scale, so it is clamped to 1 unless the
-		// scale is at least 1.98; at scale 2 it gives -0.221, at scale 1.98 it gives 0.295 for a
-		// carrot.
-		this.wantedPosition = ((this.verduraCorrente != ControllerTritaverdure.Verdura.Zucchina) ? Mathf.Lerp(-0.221f, 0.295f, 100f - this.verduraPresa.localScale.x / 2f * 100f) : Mathf.Lerp(-0.221f, 0.33f, 100f - this.verduraPresa.localScale.x / 2f * 100f));
+		// The Lerp factor is the percentage left after half the X scale, as a fraction: a full
+		// carrot at scale 1 puts the motor halfway, at 0.037, and it moves on to 0.295 as the
+		// carrot is cut down to nothing.
+		this.wantedPosition = ((this.verduraCorrente != ControllerTritaverdure.Verdura.Zucchina) ? Mathf.Lerp(-0.221f, 0.295f, (100f - this.verduraPresa.localScale.x / 2f * 100f) / 100f) : Mathf.Lerp(-0.221f, 0.33f, (100f - this.verduraPresa.localScale.x / 2f * 100f) / 100f));
 		this.motore.localPosition = new Vector3(0f, 0.23f, this.wantedPosition);
 		// Reaching the cut limit clamps the vegetable there and, if the motor is on, makes one
 		// cut: it shaves 0.03 off the X scale and plays the slice effect.

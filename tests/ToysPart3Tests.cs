@@ -624,6 +624,8 @@ public class ToysPart3Tests : TestBase
         Host.Step();
         Assert.Equal(1f, tritatutto.carota.localPosition.z, 3);
         Assert.Equal(0, tritatutto.particellaAttiva.particleCount);
+        // The whole carrot puts the motor halfway along its travel.
+        Assert.Equal(0.037f, tritatutto.motore.localPosition.z, 3);
         Host.TouchMove(0, Schermo(0f, -3f));
         Host.Step();
         Host.TouchUp(0);
