@@ -288,10 +288,10 @@ public class ControllerTeahouse : MonoBehaviour
     {
         Vector3 valoreSpostamento;
         
-        // When the wall collider is off, the wall moves by the total offset since the press. When
-        // it is on, it moves by this frame's delta only.
+        // The wall moves by this frame's offset with its collider off as well as on: adding the
+        // total offset since the press every frame would run it off faster and faster.
         if(colliderPareteSX.enabled == false)
-            valoreSpostamento = new Vector3(tocco.posizioneMondo.x - tocco.posizioneMondoIniziale.x, 0f, 0f);
+            valoreSpostamento = new Vector3(tocco.deltaPosizioneMondo.x, 0f, 0f);
         else
             valoreSpostamento = new Vector3(tocco.deltaPosizioneMondo.x, 0, 0f);
         
@@ -306,7 +306,7 @@ public class ControllerTeahouse : MonoBehaviour
         Vector3 valoreSpostamento;
         
         if(colliderPareteDX.enabled == false)
-            valoreSpostamento = new Vector3(tocco.posizioneMondo.x - tocco.posizioneMondoIniziale.x, 0f, 0f);
+            valoreSpostamento = new Vector3(tocco.deltaPosizioneMondo.x, 0f, 0f);
         else
             valoreSpostamento = new Vector3(tocco.deltaPosizioneMondo.x, 0, 0f);
 
@@ -541,8 +541,7 @@ public class ControllerTeahouse : MonoBehaviour
 
         colliderPareteSX.enabled = false;
         colliderPareteDX.enabled = false;
-        // On release the walls are kept inside -8..2 and -2..8, with the colliders off, so the
-        // next drag uses total offsets.
+        // On release the walls are kept inside -8..2 and -2..8, with the colliders off.
         pareteSinistra.transform.localPosition = new Vector3(Mathf.Clamp(pareteSinistra.transform.localPosition.x, -8f, 2f), 0, 0);
         pareteDestra.transform.localPosition = new Vector3(Mathf.Clamp(pareteDestra.transform.localPosition.x, -2f, 8f), 0, 0);
     }

@@ -369,6 +369,8 @@ public class ToysPart3Tests : TestBase
             teiera.eventi.onKeep.AddListener(casa.OnKeepTeiera);
             teiera.eventi.onRelease.AddListener(casa.OnReleaseTeiera);
             Tocchevole("Mochi", new Vector3(0f, 3f, 0f), Vector3.one).eventi.onPress.AddListener(casa.OnPressMochi);
+            Tocchevole("PareteSX", new Vector3(-4.5f, -3f, 0f), new Vector3(3f, 1f, 1f)).eventi.onDrag.AddListener(casa.OnDragPareteSinistra);
+            Tocchevole("PareteDX", new Vector3(4.5f, -3f, 0f), new Vector3(3f, 1f, 1f)).eventi.onDrag.AddListener(casa.OnDragPareteDestra);
         });
         Host.Step();
 
@@ -428,6 +430,21 @@ public class ToysPart3Tests : TestBase
             Host.TouchUp(4);
             Assert.False(casa.listaMochi[k].myRenderer.enabled);
             Host.StepSeconds(5f);
+        }
+
+        // With the teapot put down (the walls' colliders off), a wall dragged follows the finger.
+        foreach (var (parete, x) in new[] { (casa.pareteSinistra, -4.5f), (casa.pareteDestra, 4.5f) })
+        {
+            float partenza = parete.localPosition.x;
+            Host.TouchDown(5, Schermo(x - 0.5f, -3f));
+            Host.Step();
+            Host.TouchMove(5, Schermo(x, -3f));
+            Host.Step();
+            Host.TouchMove(5, Schermo(x + 0.5f, -3f));
+            Host.Step();
+            Host.TouchUp(5);
+            Host.Step();
+            Assert.Equal(partenza + 1f, parete.localPosition.x, 3);
         }
         Assert.DoesNotContain(Host.Log, l => l.Contains("couldn't be called"));
     }
