@@ -316,9 +316,9 @@ public class Cacciavite : MonoBehaviour
 		if (this.viteAttuale)
 		{
 			this.viteAttuale.staccaDaCacciavite(this);
-			// With a screw held, the screw goes back to its starting place and the tip stays with
-			// it; otherwise the tip container is moved to the rest point and takes the tip's
-			// rotation.
+			// With a screw held, the screw goes back to its starting place; otherwise the tip
+			// container is moved to the rest point and takes the tip's rotation. Either way the tip
+			// is let go, back in its container.
 			this.viteAttuale.ritornaAllaPosizioneOriginale(null, false);
 			this.viteAttuale = null;
 		}
@@ -326,9 +326,9 @@ public class Cacciavite : MonoBehaviour
 		{
 			this.puntaCacciaviteContainer.transform.ChangePosition(this.posizionePuntaCacciavite.position, false);
 			this.puntaCacciaviteContainer.transform.eulerAngles = this.puntaCacciavite.transform.eulerAngles;
-			this.cacciaviteInMano = false;
-			this.puntaCacciavite.transform.SetParent(this.puntaCacciaviteContainer.transform, true);
 		}
+		this.cacciaviteInMano = false;
+		this.puntaCacciavite.transform.SetParent(this.puntaCacciaviteContainer.transform, true);
 		this.puntaCacciavite.transform.localPosition = Vector3.zero;
 		this.rotazioneCacciaviteDefault.gameObject.SetActive(false);
 		this.puntaCacciavite.transform.eulerAngles = this.rotazioneCacciaviteDefault.transform.eulerAngles;
@@ -419,11 +419,12 @@ public class Cacciavite : MonoBehaviour
 	private IEnumerator CambiaSchemaCoroutine()
 	{
 		this.isCambiandoSchema = true;
+		// The tip leaves the current screw before that screw is forgotten.
+		this.EsciDaIncavoVite();
 		this.viteAttuale = null;
 		SchemiButton.aggiornaStatoBottone();
 		// Layouts cycle in a loop, for example with 3 layouts the index goes 0, 1, 2, 0.
 		this.schemaCorrente = (this.schemaCorrente + 1) % this.schemi.Length;
-		this.EsciDaIncavoVite();
 		// Real-time wait, so it runs even with timeScale at 0.
 		yield return new WaitForSecondsRealtime(0.8f);
 		this.ImpostaSchema();

@@ -1182,7 +1182,21 @@ public class ToysPart3Tests : TestBase
             svita.eventi.onRelease.AddListener(cacciavite.OnReleasePulsanti);
             cacciavite.pulsanteSvita = svita.gameObject;
             avvita.dragDisabled = svita.dragDisabled = true;
+            Tocchevole("Impugnatura", new Vector3(-3f, 3f, -1f), Vector3.one).eventi.onPress.AddListener(cacciavite.OnPressCacciavite);
         });
+        // Holding "unscrew" over one screw while a finger brings the screwdriver back over the first screw engages that one.
+        void Innesta()
+        {
+            Host.TouchDown(1, Schermo(1.5f, -3f));
+            Host.Step();
+            Host.TouchDown(0, Schermo(0f, 0f));
+            Host.Step();
+            Assert.True(cacciavite.cacciaviteInMano);
+            Assert.Same(vite.transform, cacciavite.puntaCacciavite.parent);
+            Host.TouchUp(0);
+            Host.TouchUp(1);
+            Host.Step();
+        }
         Host.Step();
         Assert.True(cacciavite.ombra.gameObject.activeSelf);
 
@@ -1236,15 +1250,32 @@ public class ToysPart3Tests : TestBase
         Host.TouchUp(1);
         Assert.InRange(vite2.mesh.localPosition.y, 0.1f, 0.4f);
 
-        // A finger coming onto the next-layout button: 0.8 s later every screw is taken out and the layout set again.
+        // A finger coming onto the next-layout button: the engaged tip is let go, and 0.8 s later every screw is taken out and the layout set again.
+        Innesta();
         Host.TouchDown(2, Schermo(0f, 0f));
         Host.Step();
         Host.TouchMove(2, Schermo(-3f, -3f));
         Host.Step();
         Host.TouchUp(2);
         Assert.False(SchemiButton.richiestaCambioSchema);
+        Assert.False(cacciavite.cacciaviteInMano);
         Host.StepSeconds(0.9f);
         Assert.Equal(vite2.posizioneFuori.localPosition, vite2.mesh.localPosition);
+
+        // Over the other screw, engaged on the first again, then the screwdriver pressed: it lets go, its tip back in its container.
+        Host.TouchDown(0, Schermo(1f, 0f));
+        Host.Step();
+        Host.TouchMove(0, Schermo(0f, 0f));
+        Host.Step();
+        Host.TouchUp(0);
+        Host.Step();
+        Innesta();
+        Host.TouchDown(3, Schermo(-3f, 3f));
+        Host.Step();
+        Host.TouchUp(3);
+        Host.Step();
+        Assert.False(cacciavite.cacciaviteInMano);
+        Assert.Same(cacciavite.puntaCacciaviteContainer, cacciavite.puntaCacciavite.parent);
     }
 
     [Fact]
