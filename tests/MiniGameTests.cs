@@ -139,7 +139,13 @@ public class MiniGameTests : TestBase
             foreach (var pila in solitario.targetPiles) { pila.suit = (Suit)(System.Array.IndexOf(solitario.targetPiles, pila)); pila.spacing = Vector2.zero; pila.background = pila.gameObject.AddComponent<SpriteRenderer>(); }
             grande = NuovaPila<BigPile>("BigPile", -3f, 4f);
             grande.spacing = Vector2.zero;
-            Imposta(grande, "cardPositions", new Transform[0]);
+            Imposta(grande, "cardPositions", Enumerable.Range(0, 5).Select(i =>
+            {
+                var posto = new GameObject("Posto" + i).transform;
+                posto.SetParent(grande.transform, false);
+                posto.localPosition = new Vector3(0.5f * i, -1f, 0f);
+                return posto;
+            }).ToArray());
             Imposta(grande, "normalSprite", new GameObject("Normal"));
             Imposta(grande, "restartSprite", new GameObject("Restart"));
             Imposta(solitario, "bigPile", grande);
@@ -172,6 +178,8 @@ public class MiniGameTests : TestBase
             Assert.Equal(Enumerable.Range(0, i + 1).Select(j => j == i), solitario.gamePiles[i].cards.Select(c => c.isRevealed));
         }
         Assert.Equal(24, grande.cards.Count);
+        // Its first three cards are lifted into the last three slots.
+        Assert.Equal(new[] { 1f, 1.5f, 2f }, grande.cards.Take(3).Select(c => c.transform.localPosition.x));
         Assert.Equal(52, solitario.gamePiles.Concat<Pile>(new[] { grande }).SelectMany(p => p.cards).Select(c => c.info.ToString()).Distinct().Count());
         Assert.All(solitario.targetPiles, p => Assert.True(p.IsEmpty()));
         int suoni = audio.GetComponentsInChildren<AudioSource>().Sum(Host.OneShots);

@@ -61,8 +61,6 @@ namespace CalveNor.TwoPlayers.Solitaire
         /// </summary>
         private void SpawnCards(bool removedCard = false)
         {
-            // With removedCard false this list stays empty, so the lifting loop below never moves
-            // a card.
             List<Card> temp = new List<Card>();
 
             // Recreate scuffed ugly list output
@@ -113,7 +111,7 @@ namespace CalveNor.TwoPlayers.Solitaire
                     continue;
 
                 //after the top -> lift & interactable
-                if (temp.Count - 2 >= i && temp.Count != 0)
+                if (cards.Count - 2 >= i && cards.Count != 0)
                     cards[i].transform.localPosition = cardPositions[i + 2].localPosition;
             }
         }
