@@ -186,9 +186,9 @@ public class ControllerTritaverdure : MonoBehaviour
 		{
 			this.AccendiMotore();
 		}
-		// The Lerp factor is the percentage left after half the X scale, as a fraction: a full
-		// carrot at scale 1 puts the motor halfway, at 0.037, and it moves on to 0.295 as the
-		// carrot is cut down to nothing.
+		// The Lerp factor is one minus half the X scale, worked out in percent and taken back to
+		// a fraction: a whole carrot at scale 1 puts the motor halfway, at 0.037, and it moves on
+		// to 0.295 as the carrot is cut down to nothing.
 		this.wantedPosition = ((this.verduraCorrente != ControllerTritaverdure.Verdura.Zucchina) ? Mathf.Lerp(-0.221f, 0.295f, (100f - this.verduraPresa.localScale.x / 2f * 100f) / 100f) : Mathf.Lerp(-0.221f, 0.33f, (100f - this.verduraPresa.localScale.x / 2f * 100f) / 100f));
 		this.motore.localPosition = new Vector3(0f, 0.23f, this.wantedPosition);
 		// Reaching the cut limit clamps the vegetable there and, if the motor is on, makes one
